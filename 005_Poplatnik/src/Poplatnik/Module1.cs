@@ -1,0 +1,12 @@
+using System.IO.Compression;
+
+namespace Poplatnik
+{
+    static class Module1
+    {
+        public static void RunInitProcs()
+        {
+            Functions.NoOpFirst();
+        }
+    }
+}

@@ -1,0 +1,4 @@
+internal static class Module1
+{
+	public static void RunInitProcs() => Utilities.Functions.NoOperation();
+}

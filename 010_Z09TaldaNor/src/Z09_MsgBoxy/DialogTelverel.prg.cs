@@ -1,0 +1,43 @@
+using VO;
+using XSharp;
+
+internal delegate TResult ValueMapper<T1, TResult>(T1 p0);
+public class DialogTelverel : DialogWindow {
+    protected PushButton okButton;
+    protected SingleLineEdit oDCRodcis;
+    protected SingleLineEdit oDCDatumDo;
+    protected ComboBox contractTypeComboBox;
+    protected FixedText fromText;
+    protected PushButton oCCbtnNavrat;
+    protected CheckBox oDCchkNadoba;
+    protected CheckBox subjectCheckBox;
+    protected CheckBox oDCchkSubjektNehnutelnost;
+    protected CheckBox oDCchkPorovnaj;
+    protected CheckBox oDCchkBlokujIDNehnutelnost;
+    protected CheckBox oDCchkBlokujIDNadoba;
+    protected CheckBox oDCchkBlokujPredpis;
+    protected CheckBox oDCchkBlokujSplatky;
+    protected CheckBox oDCchkBlokujNedopl;
+    protected CheckBox oDCchkBlokujDovPredpis;
+    protected CheckBox oDCchkBlokujPokutu;
+    protected CheckBox oDCchkNehnutelnost;
+    protected CheckBox oDCchkRozhodnutie;
+    public bool E_Porovnaj;
+    public bool E_BlokujIDNehnutelnost;
+    public bool E_BlokujIDNadoba;
+    public string ContractType;
+    public __Date E_DATUMOD;
+    public __Date E_DATUMDO;
+    public bool E_NAVRAT;
+    public bool E_NOVAZOSTAVA;
+    public bool WithoutDate;
+    public bool E_SUMARNA_ZOSTAVA;
+    public bool E_IbaNenulove;
+    public bool E_BlokujPredpis;
+    public bool E_BlokujSplatky;
+    public bool E_BlokujNedopl;
+    public bool E_BlokujDovPredpis;
+    public bool E_BlokujPokutu;
+    public bool E_Sumar;
+    public bool E_Excel;
+}
