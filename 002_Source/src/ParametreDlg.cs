@@ -6,7 +6,7 @@ using XSharp.VO;
 using VO;
 using Core = XSharp.Core.Functions;
 using RT = XSharp.RT.Functions;
-using Util = UTILDZN.Functions;
+using Util = Utilities.Functions;
 using Globals = Global.Functions;
 
 public partial class ParamOkno : DialogWindow

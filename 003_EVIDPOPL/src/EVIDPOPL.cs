@@ -1,7 +1,7 @@
 using System;
 using XSharp;
 using static Global.Functions;
-using static AssessmentUtils.Functions;
+using static Utilities.Functions;
 using Core = XSharp.Core.Functions;
 using RT = XSharp.RT.Functions;
 

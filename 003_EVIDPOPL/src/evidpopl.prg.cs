@@ -6,7 +6,7 @@ using bTools.bBrowser;
 using static XSharp.RT.Functions;
 using static XSharp.Core.Functions;
 using static Global.Functions;
-using static AssessmentUtils.Functions;
+using static Utilities.Functions;
 #pragma warning disable 1591
 
 public partial class EvidOknoBr : VO.DataWindow {

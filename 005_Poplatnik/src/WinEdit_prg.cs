@@ -3,7 +3,7 @@ using VO;
 using CoreFn = XSharp.Core.Functions;
 using RtFn = XSharp.RT.Functions;
 using Glob = Global.Functions;
-using Util = UTILDZN.Functions;
+using Util = Utilities.Functions;
 
 /// <summary>
 /// The WinEdit class.

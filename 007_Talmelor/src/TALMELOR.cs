@@ -263,7 +263,7 @@ public partial class TalmelorOkno : VO.DataWindow
         cSQL = cSQL + ",'','','',0,''";
         cSQL = cSQL + ",'" + EscapeSql(XSharp.Core.Functions.AllTrim((string)r1)) + "'";
         cSQL = cSQL + ",'" + EscapeSql(XSharp.Core.Functions.AllTrim(cHrmHlavicka)) + "'";
-        if ((bool)(UtilityFunctions.Functions.ExistujePolozka("tlaclib", "T_POCETKOPII")))
+        if ((bool)(UtilityFunctions.Functions.ExistujeVTabulke("tlaclib", "T_POCETKOPII")))
         {
             cSQL = cSQL + ",'" + EscapeSql(XSharp.Core.Functions.AllTrim(pocetkopii)) + "'";
         }
@@ -357,7 +357,7 @@ public partial class TalmelorOkno : VO.DataWindow
         __Usual uExtra = (x != null && x.Length > 3) ? x[3] : __Usual._NIL;
         this.OwnerWindow = __Usual.ToObject(uExtra);
         this.oCCbtnZaslanieEmailom.Show();
-        if ((bool)(UtilityFunctions.Functions.ExistujePolozka("tlaclib", "T_POCETKOPII")))
+        if ((bool)(UtilityFunctions.Functions.ExistujeVTabulke("tlaclib", "T_POCETKOPII")))
         {
             this.P_T_POCET_KOPII = true;
         }

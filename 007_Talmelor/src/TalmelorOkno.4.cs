@@ -1,7 +1,7 @@
 using VO;
 using XSharp;
 using static Global.Functions;
-using static UtilityFunctions.Functions;
+using static Utilities.Functions;
 
 /// <exclude/>
 public partial class TalmelorOkno : DataWindow

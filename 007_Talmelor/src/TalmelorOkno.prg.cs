@@ -1,4 +1,4 @@
-namespace TALMELOR {
+using TALMELOR;
     using System;
     using XSharp;
     using VO;
@@ -535,4 +535,3 @@ namespace TALMELOR {
             }
         }
     }
-}

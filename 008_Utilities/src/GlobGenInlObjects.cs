@@ -3,7 +3,7 @@ using XSharp.Internal;
 using VO;
 using static XSharp.RT.Functions;
 
-public class Dialog1 : DialogWindow
+public partial class Dialog1 : DialogWindow
 {
 	protected SingleLineEdit oDCtheSingleLineEdit1;
 	protected PushButton oCCbtnNavrat;
@@ -39,7 +39,7 @@ public class Dialog1 : DialogWindow
 		{
 			if (!__StringEquals(XSharp.Core.Functions.AllTrim(P_DIALOG1), "A") && !__StringEquals(XSharp.Core.Functions.AllTrim(P_DIALOG1), "B") && !__StringEquals(XSharp.Core.Functions.AllTrim(P_DIALOG1), "C") && !__StringEquals(XSharp.Core.Functions.AllTrim(P_DIALOG1), "D"))
 			{
-				Utilities.Functions.ShowMessage("Nesprávna sekcia", "Povolené sekcie sú A,B,C,D");
+				Utilities.Functions.OZT("Nesprávna sekcia", "Povolené sekcie sú A,B,C,D");
 				return this;
 			}
 		}

@@ -3,7 +3,7 @@ using XSharp.Internal;
 using VO;
 using static XSharp.RT.Functions;
 
-public class DIALOG2 : DialogWindow
+public partial class DIALOG2 : DialogWindow
 {
 	protected SingleLineEdit FirstEdit;
 	protected SingleLineEdit SecondEdit;

@@ -3,7 +3,7 @@ using XSharp.Internal;
 using VO;
 using static XSharp.RT.Functions;
 
-public class DIALOG4 : DialogWindow
+public partial class DIALOG4 : DialogWindow
 {
 	protected SingleLineEdit ItemEdit1;
 	protected SingleLineEdit ItemEdit2;
@@ -48,12 +48,12 @@ public class DIALOG4 : DialogWindow
 		{
 			if (MonthEdit.Value < 1 || MonthEdit.Value > 12)
 			{
-				Utilities.Functions.ShowMessage("Chyba", "Neplatný zadaný mesiac " + XSharp.Core.Functions.AllTrim(Str(MonthEdit.Value)));
+				Utilities.Functions.OZT("Chyba", "Neplatný zadaný mesiac " + XSharp.Core.Functions.AllTrim(Str(MonthEdit.Value)));
 				return this;
 			}
 			if (Empty(WaterEdit.Value) || Empty(SewerEdit.Value) || Empty(ExtraFeeEdit.Value))
 			{
-				Utilities.Functions.ShowMessage("Chyba", "Nezadané vodné/stočné");
+				Utilities.Functions.OZT("Chyba", "Nezadané vodné/stočné");
 				return this;
 			}
 			E_Dialog4_5 = (int)MonthEdit.Value;

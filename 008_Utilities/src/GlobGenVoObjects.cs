@@ -3,7 +3,7 @@ using XSharp.Internal;
 using VO;
 using static XSharp.RT.Functions;
 
-public class Dialog : DialogWindow
+public partial class Dialog : DialogWindow
 {
 	protected FixedText oDCFixedText1;
 	protected SingleLineEdit ReadingEdit;

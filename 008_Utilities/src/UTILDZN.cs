@@ -10,7 +10,7 @@ namespace Utilities
     public static partial class Functions
     {
         [XSharp.Internal.ClipperCallingConvention(new string[] { "txt1", "txt2" })]
-        public static void ShowMessage(params USUAL[] x)
+        public static void OZT(params USUAL[] x)
         {
             int count = x != null ? x.Length : 0;
             USUAL txt1 = count < 1 ? USUAL._NIL : x[0];
@@ -87,7 +87,7 @@ namespace Utilities
             USUAL pIgnoreIgnore = count >= 4 ? x[3] : USUAL._NIL;
 
 
-            ShowMessage(txt1, txt2, pClipBoard, pIgnoreIgnore);
+            OZT(txt1, txt2, pClipBoard, pIgnoreIgnore);
 
 
             return;
@@ -178,7 +178,7 @@ namespace Utilities
 
         // OZT zapis do tabulky ozttwrite
         [XSharp.Internal.ClipperCallingConvention(new string[] { "ptxt1", "plen1", "ptxt2", "plen2", "ptxt3", "plen3", "ptxt4", "plen4" })]
-        public static USUAL InsertOztWriteLog(params USUAL[] x)
+        public static USUAL ozttwrite(params USUAL[] x)
         {
             int count = x != null ? x.Length : 0;
             USUAL ptxt1 = count < 1 ? USUAL._NIL : x[0];
@@ -228,7 +228,7 @@ namespace Utilities
                 if (!IsNil(lsql.Status))
                 {
                     ShowError(lsql.ErrInfo);
-                    ShowMessage("StmtExec", ocelkovytext);
+                    OZT("StmtExec", ocelkovytext);
                     lsql.FreeStmt(1);
                     return false;
                 }
@@ -238,7 +238,7 @@ namespace Utilities
 
                 returning = __InternalSend(lsql.Connection, "Commit");
                 if (!returning)
-                    ShowMessage("SQLStatement", "Chyba pri Commit");
+                    OZT("SQLStatement", "Chyba pri Commit");
                 if (!IsNil(lsql.Status))
                     ShowError(lsql.ErrInfo);
                 lsql.FreeStmt(1);
@@ -293,7 +293,7 @@ namespace Utilities
                 if (!pOpakTalmelor)
                 {
                     if (!pBlokujOzt)
-                        ShowMessage(ptxt1, ptxt2);
+                        OZT(ptxt1, ptxt2);
                     if (pocc != 1 && pocc != 2)
                         return USUAL._NIL;
                 }
@@ -310,7 +310,7 @@ namespace Utilities
                     ocelkovytext = "create table dbo.oztwrite (idoztwrite int identity,pocc int,Druhoztwrite char(20),txt1 char(150),txt2 char(150),txt3 char(150))";
                     if (!__InternalSend(oShellOkno, "StmtExec", ocelkovytext))
                     {
-                        ShowMessage("Upozornenie", ocelkovytext);
+                        OZT("Upozornenie", ocelkovytext);
                         __InternalSend(oShellOkno, "Rollback");
                         return false;
                     }
@@ -325,7 +325,7 @@ namespace Utilities
                     StrTran(Left((string)ptxt3, 150), "'", "''") + "')";
                 if (!__InternalSend(oShellOkno, "StmtExec", ocelkovytext))
                 {
-                    ShowMessage("Upozornenie", ocelkovytext);
+                    OZT("Upozornenie", ocelkovytext);
                     __InternalSend(oShellOkno, "Rollback");
                     return false;
                 }
@@ -372,7 +372,7 @@ namespace Utilities
             int count = x != null ? x.Length : 0;
             USUAL pParameter = count >= 1 ? x[0] : USUAL._NIL;
             string prodits = "";
-            ShowMessage("ReturnVybParam", "Neexistuje volanie v programe - zistiť odkiaľ to zavolal");
+            OZT("ReturnVybParam", "Neexistuje volanie v programe - zistiť odkiaľ to zavolal");
             prodits = (string)Vrat_Dap_ini("ReturnVybParam");
             if (Empty(prodits))
                 return false;

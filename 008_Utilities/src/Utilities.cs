@@ -3,9 +3,9 @@ using System.Collections.Generic;
 using Global;
 using XSharp;
 using VO;
-using VOSQLClasses;
-using VOSystemClasses;
-using RP3RuntimeLibrary;
+// using VOSQLClasses;  (the VO SQL classes stand in namespace VO here)
+// using VOSystemClasses;  (nothing of it is used)
+// using RP3RuntimeLibrary;  (nothing of the report engine is used here)
 using static Global.Functions;
 using RT = XSharp.RT.Functions;
 using Core = XSharp.Core.Functions;
@@ -32,7 +32,7 @@ namespace Utilities
 		[XSharp.Internal.ClipperCallingConvention(new string[] { })]
 		public static __Usual IknIsRun( params __Usual[] x )
 		{
-			ShowMessage( (__Usual)"Aplikácia IKN nie je pripojená",(__Usual)"Je nutné pripojiť IKN a medzi DLL zaradiť cgsiknco.dll" ) ;
+			OZT( (__Usual)"Aplikácia IKN nie je pripojená",(__Usual)"Je nutné pripojiť IKN a medzi DLL zaradiť cgsiknco.dll" ) ;
             return (__Usual)(-1);
 
 		}
@@ -82,7 +82,7 @@ namespace Utilities
 			if (!(bool)RT.__InternalSend(new __Usual(oShellOkno), "StmtExec", new __Usual[] { cStmt }))
 			{
 				((Window)oInfoOkno).Hide(new __Usual[0]) ;
-				ShowMessage( "Chyba pri update" , cStmt ) ;
+				OZT( "Chyba pri update" , cStmt ) ;
 				RT.__InternalSend(new __Usual(oShellOkno), "Rollback", new __Usual[0]) ;
 				return false;
 			}
@@ -95,7 +95,7 @@ namespace Utilities
 				if (!(bool)RT.__InternalSend(new __Usual(oShellOkno), "StmtExec", new __Usual[] { cStmt }))
 				{
 					((Window)oInfoOkno).Hide(new __Usual[0]) ;
-					ShowMessage( "Chyba pri update" , cStmt ) ;
+					OZT( "Chyba pri update" , cStmt ) ;
 					RT.__InternalSend(new __Usual(oShellOkno), "Rollback", new __Usual[0]) ;
 					return false ;
 				}
@@ -201,7 +201,7 @@ namespace Utilities
 				}
 				if (__Usual.__InexactNotEquals(RT.IVarGet(oSel, "Status"), new __Usual((object)null)))
 				{
-					ShowMessage( "SQLSelect" , RT.IVarGet(__Usual.ToObject(RT.IVarGet(oSel, "Status")), "description") ) ;
+					OZT( "SQLSelect" , RT.IVarGet(__Usual.ToObject(RT.IVarGet(oSel, "Status")), "description") ) ;
 					return false ;
 				}
 				RT.__InternalSend(pSel, "GoTop", new __Usual[0]) ;
@@ -209,7 +209,7 @@ namespace Utilities
 				{
 					if ((bool)zobraz)
 					{
-						ShowMessage( RT.IVarGet(oSel, "NAME") + (__Usual)":Prázdny výber" , RT.IVarGet(oSel, "SQLString") ) ;
+						OZT( RT.IVarGet(oSel, "NAME") + (__Usual)":Prázdny výber" , RT.IVarGet(oSel, "SQLString") ) ;
 					}
 					if ((bool)PrazdnyVyber)
 					{
@@ -260,7 +260,7 @@ namespace Utilities
 		/// The <see cref="__Usual" />.
 		/// </returns>
 		[XSharp.Internal.ClipperCallingConvention(new string[] { "pStmtSelect" })]
-		public static __Usual ExecuteSqlSelect( params __Usual[] x )
+		public static __Usual SQLSel( params __Usual[] x )
 		{
 			__Usual pStmtSelect = x != null && x.Length >= 1 ? x[0] : __Usual._NIL ;
 			SQLSelect oSQL ;
@@ -270,7 +270,7 @@ namespace Utilities
 			{
 				if (!G_THINK)
 				{
-					ShowMessage( "Práca s "+ G_IRSP_DB +".dbo. mimo G_THINK je blokovaná" , pStmtSelect ) ;
+					OZT( "Práca s "+ G_IRSP_DB +".dbo. mimo G_THINK je blokovaná" , pStmtSelect ) ;
 					return new __Usual((object)null) ;
 				}
 			}
@@ -287,14 +287,14 @@ namespace Utilities
 			if (G_MONITOR1)
 			{
 				G_TEST_BUF = (string)((__Usual)G_TEST_BUF + (pStmtSelect + (__Usual)"\r\n")) ;
-				InsertOztWriteLog( pStmtSelect ) ;
+				ozttwrite( pStmtSelect ) ;
 			}
 
 			oSQL = new SQLSelect(new __Usual[] { pStmtSelect , new __Usual(oSpojenie1) }) ;
 			oSQL.Execute(new __Usual[0]) ;
 			if (__Usual.__InexactNotEquals(((DataServer)oSQL).Status, new __Usual((object)null)))
 			{
-				ShowMessage( "Chyba SQLSelect" , RT.IVarGet(__Usual.ToObject(((DataServer)oSQL).Status), "description") + (__Usual)"\r\n" + (__Usual)"\r\n" + oSQL.SQLString ) ;     
+				OZT( "Chyba SQLSelect" , RT.IVarGet(__Usual.ToObject(((DataServer)oSQL).Status), "description") + (__Usual)"\r\n" + (__Usual)"\r\n" + oSQL.SQLString ) ;     
 				return new __Usual((object)null) ;
 			}
 			else

@@ -2,7 +2,7 @@ using XSharp;
 using XSharp.Internal;
 using VO;
 
-public class PaymentDialog : DialogWindow
+public partial class PaymentDialog : DialogWindow
 {
 	protected ListView MatchedPaymentsList;
 	protected ListView UnmatchedPaymentsList;
@@ -165,7 +165,7 @@ public class PaymentDialog : DialogWindow
 	}
 }
 
-public class TypeDialog : DialogWindow
+public partial class TypeDialog : DialogWindow
 {
 	protected ComboBox oDCTypObj;
 	protected PushButton OkButton;

@@ -5,7 +5,7 @@ using System.Windows.Forms;
 
 using VO;
 using XSharp;
-using UtilityFunctions;
+using Utilities;
 using Core = XSharp.Core.Functions;
 using RT = XSharp.RT.Functions;
 

@@ -3,7 +3,7 @@ using vs2012lib;
 
 namespace PropertyTax.Exe
 {
-    public static class Functions
+    public static partial class Functions
     {
 
         [STAThread]

@@ -5,7 +5,7 @@ using CoreFunctions = XSharp.Core.Functions;
 using RtFunctions = XSharp.RT.Functions;
 using GlobalFunctions = Global.Functions;
 
-public class SQL_LOGIN : DialogWindow
+public partial class SQL_LOGIN : DialogWindow
 {
     protected SingleLineEdit oDCkod;
     protected SingleLineEdit oDCheslo;

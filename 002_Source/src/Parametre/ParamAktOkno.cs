@@ -3,7 +3,7 @@ using System;
 using XSharp;
 using VO;
 using static Global.Functions;
-using static UTILDZN.Functions;
+using static Utilities.Functions;
 using static Parametre.Functions;
 
 

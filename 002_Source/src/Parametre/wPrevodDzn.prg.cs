@@ -6,7 +6,7 @@ using static XSharp.RT.Functions;
 using static XSharp.Core.Functions;
 using static Global.Functions;
 using static Parametre.Functions;
-using static UTILDZN.Functions;
+using static Utilities.Functions;
 
 public partial class ParamOkno : VO.DialogWindow
 {

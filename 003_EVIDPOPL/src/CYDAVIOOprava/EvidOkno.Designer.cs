@@ -282,7 +282,7 @@ public partial class EvidOkno : VO.DataWindow
         cInfo += "\r\n\r\n";
         cInfo += "------------------------------------------------\r\n";
         cInfo = (string)((XSharp.__Usual)cInfo + (AssessmentUtils.Functions.SelectValueString("samo", "zakaznik", "rok='" + Global.Functions.G_ROK + "'") + (XSharp.__Usual)"\r\n"));
-        cInfo = (string)((XSharp.__Usual)cInfo + ((XSharp.__Usual)"\r\n" + Z06_IXTATRO.Functions.NaplnInfo() + (XSharp.__Usual)"\r\n"));
+        cInfo = (string)((XSharp.__Usual)cInfo + ((XSharp.__Usual)"\r\n" + Z09_TaldaNor.Functions.NaplnInfo() + (XSharp.__Usual)"\r\n"));
         cSQL = "select PRISTUP,POPIS,MENO,FORMAT,KSYMBOL,typ_ws,spis  from " + Global.Functions.GCISPRISTUP + " where " + Global.Functions.G_RokPodmienka + " and  program='POPLATKY' order by 5";
         oSqlPrist = new VO.SQLSelect(cSQL, new XSharp.__Usual((object)Global.Functions.oSpojenie1));
         oSqlPrist.Execute();

@@ -6,7 +6,7 @@ using static EVIDPOPL.Functions;
 using RT = XSharp.RT.Functions;
 using Core = XSharp.Core.Functions;
 
-public class EvidOkno : DataWindow
+public partial class EvidOkno : DataWindow
 {
     [XSharp.Internal.ClipperCallingConvention(new string[] { })]
     public virtual __Usual TestStavovejZostavy(params __Usual[] x)

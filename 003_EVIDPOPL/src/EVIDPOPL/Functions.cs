@@ -3,7 +3,7 @@ using XSharp.Internal;
 
 namespace EVIDPOPL
 {
-    public static class Functions
+    public static partial class Functions
     {
         private static __Usual ShellSend(string method, params __Usual[] args)
         {

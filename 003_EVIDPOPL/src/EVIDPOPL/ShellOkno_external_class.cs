@@ -1,8 +1,8 @@
 using System;
 using System.Linq;
 
-namespace EVIDPOPL
-{
+// namespace EVIDPOPL: built in the global namespace, one class with the other ShellOkno_external_class pieces
+// {
     public partial class ShellOkno_external_class : ShellOkno
     {
         public virtual XSharp.__Usual AktCitajVymerAktualny2014(params XSharp.__Usual[] args)
@@ -441,4 +441,4 @@ namespace EVIDPOPL
             return cValue == null ? cValue : cValue.Replace("'", "''");
         }
     }
-}
+// }

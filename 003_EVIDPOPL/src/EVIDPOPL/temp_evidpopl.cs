@@ -4,7 +4,7 @@ using static Global.Functions;
 
 namespace EVIDPOPL
 {
-    public static class Functions
+    public static partial class Functions
     {
         [XSharp.Internal.ClipperCallingConvention(new string[] { })]
         public static __Usual Kontrola_vymerov_rozdiel_Nedopl(params __Usual[] x)

@@ -3,7 +3,7 @@ using VO;
 using static Global.Functions;
 using RT = XSharp.RT.Functions;
 using Core = XSharp.Core.Functions;
-using Utils = AssessmentUtils.Functions;
+using Utils = Utilities.Functions;
 
 public partial class EvidOkno : DataWindow
 {

@@ -21,7 +21,7 @@ partial class EvidOknoBr : global::VO.DataWindow
         XSharp.__Float paymentsSum = (XSharp.__Float)0;
         string message = "";
 
-        global::AssessmentUtils.Functions.MONITOR("**************NastavPravDzN2013(opakuj)", isRepeat ? XSharp.Core.Functions.LTOC((bool)repeat) : "");
+        AssessmentUtils.Functions.MONITOR("**************NastavPravDzN2013(opakuj)", isRepeat ? XSharp.Core.Functions.LTOC((bool)repeat) : "");
 
         string personalId = XSharp.Core.Functions.AllTrim(XSharp.RT.Functions.Str(this.oDCRODCIS.Value));
         this.NastavPravSpolocne(personalId);
@@ -103,7 +103,7 @@ partial class EvidOknoBr : global::VO.DataWindow
         {
             if (isRepeat)
             {
-                global::AssessmentUtils.Functions.OZT("Upozornenie", message);
+                AssessmentUtils.Functions.OZT("Upozornenie", message);
             }
             else
             {
@@ -128,7 +128,7 @@ partial class EvidOknoBr : global::VO.DataWindow
         {
             if (isRepeat)
             {
-                global::AssessmentUtils.Functions.OZT("Upozornenie", "Suma predpisu " + XSharp.RT.Functions.Str(assessmentSum, 14, 2) + " - suma úhrad " + XSharp.RT.Functions.Str(paymentsSum, 14, 2) + " = "
+                AssessmentUtils.Functions.OZT("Upozornenie", "Suma predpisu " + XSharp.RT.Functions.Str(assessmentSum, 14, 2) + " - suma úhrad " + XSharp.RT.Functions.Str(paymentsSum, 14, 2) + " = "
                     + balanceText + "\r\nSúčet zvyškov:" + remainderText + "\r\n\r\nSuma predpisu - suma úhrad sa nerovná sume zvyškov");
             }
             else
@@ -162,13 +162,13 @@ partial class EvidOknoBr : global::VO.DataWindow
         this.oDCesingle_predpis.Hide();
         this.oDCesingle_uhrady.Hide();
 
-        this.EditPosition.CurrentText = global::AssessmentUtils.Functions.PocetObjPreRodcis(personalId, "POZEMKY");
-        this.oDCSTA.CurrentText = global::AssessmentUtils.Functions.PocetObjPreRodcis(personalId, "STAVBY");
-        this.BytEdit.CurrentText = global::AssessmentUtils.Functions.PocetObjPreRodcis(personalId, "BYT");
-        this.oDCPES.CurrentText = global::AssessmentUtils.Functions.PocetObjPreRodcis(personalId, "sub_PES");
-        this.oDCAUP.CurrentText = global::AssessmentUtils.Functions.PocetObjPreRodcis(personalId, "sub_AUTPRED");
-        this.oDCAUN.CurrentText = global::AssessmentUtils.Functions.PocetObjPreRodcis(personalId, "sub_AUTNEVYH");
-        XSharp.__Usual miscAmount = global::AssessmentUtils.Functions.SelectValueNumeric(Global.Functions.G_DBESKRATKA, "rozdel", "rodcis=" + personalId + " and " + Global.Functions.G_KSPodmienka);
+        this.EditPosition.CurrentText = AssessmentUtils.Functions.PocetObjPreRodcis(personalId, "POZEMKY");
+        this.oDCSTA.CurrentText = AssessmentUtils.Functions.PocetObjPreRodcis(personalId, "STAVBY");
+        this.BytEdit.CurrentText = AssessmentUtils.Functions.PocetObjPreRodcis(personalId, "BYT");
+        this.oDCPES.CurrentText = AssessmentUtils.Functions.PocetObjPreRodcis(personalId, "sub_PES");
+        this.oDCAUP.CurrentText = AssessmentUtils.Functions.PocetObjPreRodcis(personalId, "sub_AUTPRED");
+        this.oDCAUN.CurrentText = AssessmentUtils.Functions.PocetObjPreRodcis(personalId, "sub_AUTNEVYH");
+        XSharp.__Usual miscAmount = AssessmentUtils.Functions.SelectValueNumeric(Global.Functions.G_DBESKRATKA, "rozdel", "rodcis=" + personalId + " and " + Global.Functions.G_KSPodmienka);
         this.EditMiscAmount.CurrentText = XSharp.Core.Functions.AllTrim(XSharp.RT.Functions.Str(miscAmount));
 
         if (this.oDCPrav.Value)
@@ -208,11 +208,11 @@ partial class EvidOknoBr : global::VO.DataWindow
 
         if (Global.Functions.G_FAKT_ADRESA)
         {
-            this.oDCfaktadresa.Value = global::AssessmentUtils.Functions.SelectValueString("fakt_adresa", "rtrim(meno)+','+rtrim(ulica)+','+psc+' '+mesto as FAKADRESA", "rodcis=" + personalId + " and " + Global.Functions.G_KSPodmienka);
+            this.oDCfaktadresa.Value = AssessmentUtils.Functions.SelectValueString("fakt_adresa", "rtrim(meno)+','+rtrim(ulica)+','+psc+' '+mesto as FAKADRESA", "rodcis=" + personalId + " and " + Global.Functions.G_KSPodmienka);
         }
         if (Global.Functions.G_KATASTER)
         {
-            XSharp.__Float ownerIcoNumber = (XSharp.__Float)global::AssessmentUtils.Functions.SelectValueNumeric("kataster_ico", "ico", "rodcis=" + personalId + " and " + Global.Functions.G_KSPodmienka);
+            XSharp.__Float ownerIcoNumber = (XSharp.__Float)AssessmentUtils.Functions.SelectValueNumeric("kataster_ico", "ico", "rodcis=" + personalId + " and " + Global.Functions.G_KSPodmienka);
             ownerIco = XSharp.Core.Functions.AllTrim(XSharp.RT.Functions.Str(ownerIcoNumber));
             if (XSharp.RT.Functions.Empty(ownerIco))
             {
@@ -223,10 +223,10 @@ partial class EvidOknoBr : global::VO.DataWindow
                 this.oDCtxtICO.Value = "IČO vlastníka v katastri : " + ownerIco;
             }
         }
-        this.oDCtextEmail.Value = global::AssessmentUtils.Functions.SelectValueString("email", "email", "tmst=(select tmst from evidpopl where rodcis = " + personalId + ")");
+        this.oDCtextEmail.Value = AssessmentUtils.Functions.SelectValueString("email", "email", "tmst=(select tmst from evidpopl where rodcis = " + personalId + ")");
         Global.Functions.GEmail = XSharp.Core.Functions.AllTrim((string)this.oDCtextEmail.Value);
         this.NastavPravbBrowserPreDoklady2013(personalId);
-        global::AssessmentUtils.Functions.MONITOR("############# koniec NastavPravDzN2013(opakuj)");
+        AssessmentUtils.Functions.MONITOR("############# koniec NastavPravDzN2013(opakuj)");
         return XSharp.__Usual._NIL;
     }
 
@@ -262,8 +262,8 @@ partial class EvidOknoBr : global::VO.DataWindow
         }
         else
         {
-            global::AssessmentUtils.Functions.OZT("Chyba NastavPravFarby", "otherwise");
-            global::AssessmentUtils.Functions.OZT(XSharp.RT.Functions.IVarGet(firstControl, "value"), XSharp.RT.Functions.IVarGet(secondControl, "VALUE"));
+            AssessmentUtils.Functions.OZT("Chyba NastavPravFarby", "otherwise");
+            AssessmentUtils.Functions.OZT(XSharp.RT.Functions.IVarGet(firstControl, "value"), XSharp.RT.Functions.IVarGet(secondControl, "VALUE"));
             brush = defaultBrush;
         }
         XSharp.RT.Functions.IVarPut(firstControl, "BackGround", new XSharp.__Usual((object)brush));

@@ -1,4 +1,4 @@
-public class W_Zoznam_sub : VO.DataWindow
+public partial class W_Zoznam_sub : VO.DataWindow
 {
 	protected VO.DataColumn oDBTypZmeny;
 	protected VO.DataColumn oDBRC;

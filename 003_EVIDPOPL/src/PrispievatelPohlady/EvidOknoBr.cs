@@ -8,7 +8,7 @@ using bTools.bBrowser;
 using static XSharp.Core.Functions;
 using static XSharp.RT.Functions;
 using static Global.Functions;
-using static AssessmentUtils.Functions;
+using static Utilities.Functions;
 
 public partial class EvidOknoBr : DataWindow
 {

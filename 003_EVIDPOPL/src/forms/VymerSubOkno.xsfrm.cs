@@ -5,7 +5,7 @@ using XSharp;
 
 using static XSharp.RT.Functions;
 
-public class VymerSubOkno : VO.DataWindow
+public partial class VymerSubOkno : VO.DataWindow
 {
 
     // Components

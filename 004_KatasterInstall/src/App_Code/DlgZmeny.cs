@@ -2,7 +2,7 @@ using System.Windows.Forms;
 using XSharp;
 using VO;
 using static Global.Functions;
-using static UTILDZN.Functions;
+using static Utilities.Functions;
 using static XSharp.Core.Functions;
 using static XSharp.RT.Functions;
 using System.Runtime.CompilerServices;

@@ -4,7 +4,7 @@ using XSharp;
 using static XSharp.Core.Functions;
 using static XSharp.RT.Functions;
 using static Global.Functions;
-using static DRATAVIA.Functions;
+using static Utilities.Functions;
 
 public partial class DlgZmeny : DialogWindow
 {

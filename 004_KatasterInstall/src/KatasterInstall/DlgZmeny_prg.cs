@@ -3,7 +3,7 @@ using XSharp.Internal;
 using VO;
 using static XSharp.RT.Functions;
 using static Global.Functions;
-using static UTILDZN.Functions;
+using static Utilities.Functions;
 #pragma warning disable RS0016, RS0009, RS0029
 public partial class DlgZmeny : VO.DialogWindow
 {

@@ -6,7 +6,7 @@ using VO;
 using RT = XSharp.RT.Functions;
 using Core = XSharp.Core.Functions;
 
-public class ShellOkno_external_class : ShellOkno
+public partial class ShellOkno_external_class : ShellOkno
 {
 	private const uint UsualTypeDate = 2;
 	private const uint UsualTypeFloat = 3;

@@ -3,7 +3,7 @@ using XSharp.Internal;
 using VO;
 using static XSharp.Core.Functions;
 using static XSharp.RT.Functions;
-using static UTILDZN.Functions;
+using static Utilities.Functions;
 using static Global.Functions;
 
 public partial class DlgZmeny : DialogWindow

@@ -2,7 +2,7 @@ using VO;
 using XSharp;
 using XSharp.Internal;
 using static Global.Functions;
-using static UTILDZN.Functions;
+using static Utilities.Functions;
 
 public partial class DlgZmeny : DialogWindow
 {

@@ -6,10 +6,9 @@ using System.Runtime.CompilerServices;
 
 using XSharp;
 using static Global.Functions;
-using static UTILDZN.Functions;
+using static Utilities.Functions;
 using static XSharp.Core.Functions;
 using static XSharp.RT.Functions;
-using VO = XSharp.VO;
 public partial class WinEdit : VO.DataWindow
 {
 
@@ -138,10 +137,5 @@ public partial class WinEdit : VO.DataWindow
         {
             return "go";
         }
-    }
-
-    private static string SqlText(string value)
-    {
-        return value == null ? value : value.Replace("'", "''");
     }
 }

@@ -1,11 +1,10 @@
 using XSharp;
 using VO;
-using XSharp.RDD.Enums;
 using XSharp.RDD;
 using RT = XSharp.RT.Functions;
 using XCore = XSharp.Core.Functions;
 using Glob = Global.Functions;
-using Util = UTILDZN.Functions;
+using Util = Utilities.Functions;
 
 public partial class WinEdit : DataWindow
 {

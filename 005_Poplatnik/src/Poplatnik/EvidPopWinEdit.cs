@@ -136,11 +136,6 @@ public partial class WinEdit : VO.DataWindow
         return XSharp.__Usual._NIL;
     }
 
-    private static string SqlText(string value)
-    {
-        return value == null ? "" : value.Replace("'", "''");
-    }
-
     [XSharp.Internal.ClipperCallingConvention(new string[] { "podkial" })]
     public virtual XSharp.__Usual HladajCentralAdress(params XSharp.__Usual[] args)
     {

@@ -5,7 +5,7 @@ using ISSAMO.Core.Mail;
 using static XSharp.Core.Functions;
 using static XSharp.RT.Functions;
 using static Global.Functions;
-using static UTILDZN.Functions;
+using static Utilities.Functions;
 
 public partial class WinEdit : DataWindow
 {
@@ -498,10 +498,5 @@ public partial class WinEdit : DataWindow
         oInfoOkno.Hide();
 
         return true;
-    }
-
-    private static string SqlText(string cText)
-    {
-        return (cText ?? "").Replace("'", "''");
     }
 }

@@ -5,7 +5,7 @@ using XSharp.Internal;
 using VO;
 using Core = XSharp.Core.Functions;
 using RT = XSharp.RT.Functions;
-using Util = UTILDZN.Functions;
+using Util = Utilities.Functions;
 #pragma warning disable 1591
 
 /// <summary>

@@ -1,7 +1,7 @@
 using XSharp;
 using VO;
 using static Global.Functions;
-using static UTILDZN.Functions;
+using static Utilities.Functions;
 using RT = XSharp.RT.Functions;
 using Core = XSharp.Core.Functions;
 

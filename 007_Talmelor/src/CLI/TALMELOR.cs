@@ -5,7 +5,7 @@ using VO;
 using static XSharp.Core.Functions;
 using static XSharp.RT.Functions;
 using static Global.Functions;
-using static UtilityFunctions.Functions;
+using static Utilities.Functions;
 
 public partial class TalmelorOkno : DataWindow
 {

@@ -3,7 +3,7 @@ using XSharp;
 using static Global.Functions;
 using Core = XSharp.Core.Functions;
 using RT = XSharp.RT.Functions;
-using Util = UtilityFunctions.Functions;
+using Util = Utilities.Functions;
 
 namespace TALMELOR
 {
@@ -448,17 +448,17 @@ namespace TALMELOR
 				int lnPORADIE = 0;
 				string lcSql = "INSERT INTO " + G_POSTA_DATABAZA + ".dbo.R_ZAZNAM ";
 				lcSql += "Values(";
-				lcSql += SqlText(lcId_zaznam);
-				lcSql += SqlText(lcKodDennik);
+				lcSql += SqlTextArg(lcId_zaznam);
+				lcSql += SqlTextArg(lcKodDennik);
 				lcSql += SqlNumber(lnROK_DENNIK);
 				lcSql += "0,0,";
-				lcSql += SqlText(lcID_SPIS);
+				lcSql += SqlTextArg(lcID_SPIS);
 				lcSql += SqlNumber(lnPORADIE);
-				lcSql += SqlText(lcLOKALNE);
-				lcSql += SqlText(lcDRUH_POSTY1);
-				lcSql += SqlText(lcDRUH_POSTY2);
-				lcSql += SqlText(lcDRUH_MEDIA);
-				lcSql += SqlText(lcVEC);
+				lcSql += SqlTextArg(lcLOKALNE);
+				lcSql += SqlTextArg(lcDRUH_POSTY1);
+				lcSql += SqlTextArg(lcDRUH_POSTY2);
+				lcSql += SqlTextArg(lcDRUH_MEDIA);
+				lcSql += SqlTextArg(lcVEC);
 				if (RT.Empty(ldDATUM_POD))
 				{
 					lcSql += "'" + Core.Space(10u) + "',";
@@ -467,31 +467,31 @@ namespace TALMELOR
 				else
 				{
 					lcSql += "'" + RT.DToC(ldDATUM_POD) + "',";
-					lcSql += SqlText(lcCAS_POD);
+					lcSql += SqlTextArg(lcCAS_POD);
 				}
-				lcSql += SqlText(lcPRIJAL_ORGSTR1);
-				lcSql += SqlText(lcPRIJAL_ORGSTR2);
-				lcSql += SqlText(lcPRIJAL_KTO);
-				lcSql += SqlText(lcPRIJAL_POPIS);
-				lcSql += SqlText(lcPOZN_PRIJAL);
+				lcSql += SqlTextArg(lcPRIJAL_ORGSTR1);
+				lcSql += SqlTextArg(lcPRIJAL_ORGSTR2);
+				lcSql += SqlTextArg(lcPRIJAL_KTO);
+				lcSql += SqlTextArg(lcPRIJAL_POPIS);
+				lcSql += SqlTextArg(lcPOZN_PRIJAL);
 				lcSql += SqlDate(ldDATUM_PRIJAL);
-				lcSql += SqlText(lcORGSTR_VYBAVUJE1);
-				lcSql += SqlText(lcORGSTR_VYBAVUJE2);
-				lcSql += SqlText(lcKTO_VYBAVUJE);
-				lcSql += SqlText(lcPOPIS_VYBAVUJE);
-				lcSql += SqlText(lcORGSTR_ODOSIELA1);
-				lcSql += SqlText(lcORGSTR_ODOSIELA2);
-				lcSql += SqlText(lcKTO_ODOSIELA);
-				lcSql += SqlText(lcNAZOV_ODOSIELA);
+				lcSql += SqlTextArg(lcORGSTR_VYBAVUJE1);
+				lcSql += SqlTextArg(lcORGSTR_VYBAVUJE2);
+				lcSql += SqlTextArg(lcKTO_VYBAVUJE);
+				lcSql += SqlTextArg(lcPOPIS_VYBAVUJE);
+				lcSql += SqlTextArg(lcORGSTR_ODOSIELA1);
+				lcSql += SqlTextArg(lcORGSTR_ODOSIELA2);
+				lcSql += SqlTextArg(lcKTO_ODOSIELA);
+				lcSql += SqlTextArg(lcNAZOV_ODOSIELA);
 				lcSql += SqlDate(ldDATUM_ODOSL);
-				lcSql += SqlText(lcPOZN_ODOSL);
+				lcSql += SqlTextArg(lcPOZN_ODOSL);
 				lcSql += SqlDate(ldDATUM_VYBAV);
 				lcSql += SqlDate(ldDATUM_BEZ_ZS);
-				lcSql += SqlText(lcNAVRH_TEXT);
-				lcSql += SqlText(lcNAVRH_KTO);
-				lcSql += SqlText(lcNAVRH_SKD);
-				lcSql += SqlText(lcNAVRH_VYBKTO);
-				lcSql += SqlText(lcSPOSOB_DOSLANIA);
+				lcSql += SqlTextArg(lcNAVRH_TEXT);
+				lcSql += SqlTextArg(lcNAVRH_KTO);
+				lcSql += SqlTextArg(lcNAVRH_SKD);
+				lcSql += SqlTextArg(lcNAVRH_VYBKTO);
+				lcSql += SqlTextArg(lcSPOSOB_DOSLANIA);
 				lcSql += SqlDate(ldDATUM_OZNAM);
 				lcSql += SqlDate(ldDATUM_VRAT);
 				if (RT.Empty(ldDATUM_DORUC))
@@ -502,23 +502,23 @@ namespace TALMELOR
 				else
 				{
 					lcSql += "'" + RT.DToC(ldDATUM_DORUC) + "',";
-					lcSql += SqlText(lcCAS_DORUC);
+					lcSql += SqlTextArg(lcCAS_DORUC);
 				}
-				lcSql += SqlText(lcSUVISI_TEXT);
-				lcSql += SqlText(lcODPOVED_NA);
-				lcSql += SqlText(lcAKCIA_POPIS);
+				lcSql += SqlTextArg(lcSUVISI_TEXT);
+				lcSql += SqlTextArg(lcODPOVED_NA);
+				lcSql += SqlTextArg(lcAKCIA_POPIS);
 				lcSql += SqlNumber(lnEPRIPISANE);
 				lcSql += SqlNumber(lnEDORUCENE);
-				lcSql += SqlText(lcTYP_ZASIELKY);
-				lcSql += SqlText(lcPOSTA);
+				lcSql += SqlTextArg(lcTYP_ZASIELKY);
+				lcSql += SqlTextArg(lcPOSTA);
 				lcSql += RT.StrTran(Core.AllTrim(RT.Str(lnPOSTOVNE, 8, 2)), ",", ".") + ",";
-				lcSql += SqlText(lcPOPIS_PONUKY);
-				lcSql += SqlText(lcMENO_POTVRDIL);
-				lcSql += SqlText(lcTYP_POTVRD);
-				lcSql += SqlText(lcKOREPOSTA);
+				lcSql += SqlTextArg(lcPOPIS_PONUKY);
+				lcSql += SqlTextArg(lcMENO_POTVRDIL);
+				lcSql += SqlTextArg(lcTYP_POTVRD);
+				lcSql += SqlTextArg(lcKOREPOSTA);
 				lcSql += SqlNumber(lnDRUH_POSTY);
-				lcSql += SqlText(lcD_ODOSLANIA);
-				lcSql += SqlText(lcCIS_ROZH);
+				lcSql += SqlTextArg(lcD_ODOSLANIA);
+				lcSql += SqlTextArg(lcCIS_ROZH);
 				lcSql += "'',";
 
 				int lnAdrCislo1 = 0;
@@ -767,7 +767,7 @@ namespace TALMELOR
 			return value == null ? "" : value.Replace("'", "''");
 		}
 
-		private static string SqlText(string value)
+		private static string SqlTextArg(string value)
 		{
 			return "'" + SqlEscape(Core.AllTrim(value)) + "',";
 		}

@@ -13,7 +13,7 @@ using VO;
 using static XSharp.RT.Functions;
 using static XSharp.Core.Functions;
 using static Global.Functions;
-using static UtilityFunctions.Functions;
+using static Utilities.Functions;
 
 public partial class TalmelorOkno : DataWindow
 {
@@ -125,11 +125,6 @@ public partial class TalmelorOkno : DataWindow
         SQLExportDoExcel("TKOFO", "select * from " + hTable, true);
 
         return true;
-    }
-
-    private static string EscapeSqlText(string cValue)
-    {
-        return cValue == null ? "" : cValue.Replace("'", "''");
     }
 
 }

@@ -10,15 +10,12 @@ using static XSharp.Core.Functions;
 using static XSharp.RT.Functions;
 using static Global.Functions;
 using rp3runtimelibrary;
-using static UtilityFunctions.Functions;
+using static Utilities.Functions;
 
 namespace TALMELOR
 {
-	public static class Functions
+	public static partial class Functions
 	{
-		public const System.Int32 IDM_KNIZNICAMENU_Oprava_ID = ((System.Int32)10369);
-		public const System.Int32 IDM_KNIZNICAMENU_Rôzne_Nová_veta_ID = ((System.Int32)10365);
-		public const System.Int32 IDM_KNIZNICAMENU_Rôzne_Vymaž_vetu_ID = ((System.Int32)10366);
 
 		[ClipperCallingConvention(new string[] { "vdobe", "ldruh" }) ] 
 		public static XSharp.__Usual VjazdZostavaStmt(params XSharp.__Usual[] x)
@@ -263,11 +260,6 @@ namespace TALMELOR
 			}
 			vrp3report.Preview();
 			return vrp3report;
-		}
-
-		private static string SqlText(XSharp.__Usual value)
-		{
-			return StrTran(AsString(value), "'", "''");
 		}
 
 	}

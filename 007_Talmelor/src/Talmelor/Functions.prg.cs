@@ -6,7 +6,7 @@ using VO;
 
 using Global;
 
-using UtilityFunctions;
+using Utilities;
 
 using static Global.Functions;
 
@@ -51,7 +51,7 @@ namespace TALMELOR
 
                 cQry1 = "select combopopis,count(*) as pocet from " + (string)G_FORMAT[0];
                 cQry1 += " group by combopopis order by 1 ";
-                oSel = new SQLSelect(new __Usual[] { cQry1, (object)oSpojenie1 });
+                oSel = new SQLSelect(new __Usual[] { cQry1, oSpojenie1 });
                 oSel.Execute();
                 if (!(bool)UtilityFunctions.Functions.ShowSelError_xide(new __Usual[] { false, false, (object)oSel }))
                 {
@@ -172,7 +172,7 @@ namespace TALMELOR
             cQry1 = "select combopopis,count(*) as pocet from " + (string)G_FORMAT[0] + " where len(combopopis)>0 ";
             cQry1 += " and substring(datum,4,2)=" + SqlNumber(G_PRE_PRENOS);
             cQry1 += " group by combopopis order by 1 ";
-            oSel = new SQLSelect(new __Usual[] { cQry1, (object)oSpojenie1 });
+            oSel = new SQLSelect(new __Usual[] { cQry1, oSpojenie1 });
             oSel.Execute();
             if (!(bool)UtilityFunctions.Functions.ShowSelError_xide(new __Usual[] { false, false, (object)oSel }))
             {
@@ -226,11 +226,6 @@ namespace TALMELOR
             __InternalSend((object)oShellOkno, "commit");
             G_TALMELOR_RP2SUCET = "Spolu:" + Space(15) + Str(nSumma3, 5) + "          " + Str(nSumma2, 12, 2);
             return true;
-        }
-
-        private static string SqlText(string cText)
-        {
-            return cText == null ? "" : cText.Replace("'", "''");
         }
 
         private static string SqlNumber(string cText)

@@ -3,7 +3,7 @@ using System.Linq;
 using XSharp;
 using RT = XSharp.RT.Functions;
 using Core = XSharp.Core.Functions;
-using Util = UtilityFunctions.Functions;
+using Util = Utilities.Functions;
 using static Global.Functions;
 
 
@@ -57,11 +57,6 @@ namespace TALMELOR
         public static  __Array aStavovaZostavaSplatky;
         public static  __Array aStavovaZostavaPoplatnik;
         public static  __Array aStavovaZostavaBP2;
-
-        private static string SqlText(__Usual value)
-        {
-            return RT.AsString(value).Replace("'", "''");
-        }
 
         [XSharp.Internal.ClipperCallingConvention(new string[] { })]
         public static  __Usual Delete_R_ZAZNAM_Po_chybe(params __Usual[] x)

@@ -3,7 +3,7 @@ using XSharp;
 using VO;
 using RT = XSharp.RT.Functions;
 using Core = XSharp.Core.Functions;
-using Util = UtilityFunctions.Functions;
+using Util = Utilities.Functions;
 
 namespace TALMELOR
 { 
@@ -486,11 +486,6 @@ namespace TALMELOR
 			oSQL1.Close();
 			Global.Functions.oInfoOkno.Hide();
 			return true;
-		}
-
-		private static string SqlText(string cText)
-		{
-			return cText == null ? cText : cText.Replace("'", "''");
 		}
 	}
 }

@@ -4,11 +4,11 @@ using XSharp.Internal;
 using static XSharp.Core.Functions;
 using static XSharp.RT.Functions;
 using static Global.Functions;
-using static UtilityFunctions.Functions;
+using static Utilities.Functions;
 
 namespace TALMELOR
 {
-    public static class Functions
+    public static partial class Functions
     {
         public static __Usual PublicVariable1;
         public static __Usual PublicVariable10;

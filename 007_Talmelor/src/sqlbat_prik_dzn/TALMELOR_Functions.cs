@@ -3,7 +3,7 @@ using System.Linq;
 using System;
 using Global;
 using VO;
-using UtilityFunctions;
+using Utilities;
 namespace TALMELOR
 {
     public static partial class Functions

@@ -242,15 +242,5 @@ namespace TALMELOR
         {
             ((__Array)aPole[(int)nRiadok - 1])[nStlpec - 1] = xHodnota;
         }
-
-        private static string SqlText(string cText)
-        {
-            return cText == null ? cText : cText.Replace("'", "''");
-        }
-
-        private static __Usual SqlText(__Usual xHodnota)
-        {
-            return RT.IsString(xHodnota) ? (__Usual)((string)xHodnota).Replace("'", "''") : xHodnota;
-        }
     }
 }

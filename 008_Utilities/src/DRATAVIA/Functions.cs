@@ -96,7 +96,7 @@ namespace Utilities
             {
                 if (!(__Usual.__InexactNotEquals(lNenastPol_hl, __Usual._NIL) && (bool)lNenastPol_hl))
                 {
-                    ShowMessage("Nenastavená filtrovacia položka", "Nastav kurzor na položku, podľa ktorej chceš filtrovať!");
+                    OZT("Nenastavená filtrovacia položka", "Nastav kurzor na položku, podľa ktorej chceš filtrovať!");
                 }
                 Send(Okno, "Hidebtn");
                 Global.Functions.PodmFilter = "";

@@ -209,7 +209,7 @@ public partial class SplatkovyKalendar : DataDialog
     {
         if ((bool)RTFunctions.IVarGet(__Usual.ToObject(this.Server), "EoF"))
         {
-            Utilities.Functions.ShowMessage("Upozornenie", "Žiadny záznam");
+            Utilities.Functions.OZT("Upozornenie", "Žiadny záznam");
             return new __Usual(this);
         }
         E_POPIS = CoreFunctions.AllTrim((string)RTFunctions.IVarGet(__Usual.ToObject(this.Server), "popis"));
@@ -431,7 +431,7 @@ public partial class SplatkovyKalendar : DataDialog
     {
         if ((bool)RTFunctions.IVarGet(__Usual.ToObject(this.Server), "BOF") && (bool)RTFunctions.IVarGet(__Usual.ToObject(this.Server), "EOF"))
         {
-            Utilities.Functions.ShowMessage("Oznam", "Prázdny výber");
+            Utilities.Functions.OZT("Oznam", "Prázdny výber");
             return __Usual._NIL;
         }
         this.Hide();

@@ -97,7 +97,7 @@ namespace Utilities
             oSQLId.Execute();
             if( !ShowSelError_xide( false, false, oSQLId ) )
             {
-                ShowMessage( "WS_ZapisDoDMS", cSQLd );
+                OZT( "WS_ZapisDoDMS", cSQLd );
                 return false;
             }
             
@@ -136,7 +136,7 @@ namespace Utilities
             
             if( IVarGet( oTempObj, "ErrorCode" ) != 0 )
             {
-                ShowMessage( "WS_ZapisDoDMS_ZENMENEX PripojPrilohu_EXT_XML", "pKodPosta=" + pKodPosta + " " + IVarGet( oTempObj, "errorMessage" ) );
+                OZT( "WS_ZapisDoDMS_ZENMENEX PripojPrilohu_EXT_XML", "pKodPosta=" + pKodPosta + " " + IVarGet( oTempObj, "errorMessage" ) );
             }
             else
             {

@@ -6,7 +6,7 @@ using static XSharp.Core.Functions;
 using static Global.Functions;
 using static Utilities.Functions;
 
-public class IndexOkno : DialogWindow
+public partial class IndexOkno : DialogWindow
 {
 	protected SingleLineEdit oDCtheSingleLineEdit1;
 	protected PushButton oCCbtnZrusIndex;

@@ -6,7 +6,7 @@ using static XSharp.Core.Functions;
 using static Global.Functions;
 using static Utilities.Functions;
 
-public class HladajOkno : DialogWindow
+public partial class HladajOkno : DialogWindow
 {
 	protected FixedText oDCtheFixedText1;
 	protected ComboBox oDCtheComboBox1;

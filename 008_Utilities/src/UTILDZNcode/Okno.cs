@@ -24,7 +24,7 @@ partial class ShellOkno : ShellWindow
 
 		if (IsNil(pSkratka))
 		{
-			ShowMessage("Chyba oShellOkno:NaplnKoef", "Nezadaná skratka");
+			OZT("Chyba oShellOkno:NaplnKoef", "Nezadaná skratka");
 			return __Usual._NIL;
 		}
 
@@ -60,7 +60,7 @@ partial class ShellOkno : ShellWindow
 		if ((bool)oKoef.EoF && (bool)oKoef.BoF)
 		{
 			oKoef.Close();
-			ShowMessage(pSkratka, "Nenaplnený číselník KOEF");
+			OZT(pSkratka, "Nenaplnený číselník KOEF");
 			return __Usual._NIL;
 		}
 		else
@@ -69,7 +69,7 @@ partial class ShellOkno : ShellWindow
 			{
 				if (Empty(oKoef.FIELDGET(ControlSymbols._popis)))
 				{
-					ShowMessage("Chyba", "Prázdny popis v KOEF");
+					OZT("Chyba", "Prázdny popis v KOEF");
 					return __Usual._NIL;
 				}
 
@@ -112,7 +112,7 @@ partial class ShellOkno : ShellWindow
 		oCmd = new SQLStatement(__Usual._NIL, oSpojenie);
 		if (!(bool)Send(oCmd.Connection, "Commit"))
 		{
-			ShowMessage("SQLStatement", "Chyba pri Commit");
+			OZT("SQLStatement", "Chyba pri Commit");
 		}
 
 		if (!IsNil(oCmd.Status))
@@ -122,7 +122,7 @@ partial class ShellOkno : ShellWindow
 		oCmd.FreeStmt(1);
 		if (G_MONITOR1)
 		{
-			InsertOztWriteLog("====== Commit", 20);
+			ozttwrite("====== Commit", 20);
 		}
 		if (G_MONITOR)
 		{
@@ -150,7 +150,7 @@ partial class ShellOkno : ShellWindow
 		oCmd.FreeStmt(1);
 		if (G_MONITOR1)
 		{
-			InsertOztWriteLog("===== Rollback", 20);
+			ozttwrite("===== Rollback", 20);
 		}
 		if (G_MONITOR)
 		{
@@ -177,7 +177,7 @@ partial class ShellOkno : ShellWindow
 
 		if (Len(AllTrim((string)cStmt)) == 0)
 		{
-			ShowMessage("StmtExec", "Nulové stmt");
+			OZT("StmtExec", "Nulové stmt");
 			return false;
 		}
 
@@ -197,7 +197,7 @@ partial class ShellOkno : ShellWindow
 		if (G_MONITOR1)
 		{
 			G_TEST_BUF += (string)cStmt + "\r\n";
-			InsertOztWriteLog("======" + cStmt);
+			ozttwrite("======" + cStmt);
 		}
 
 		oStmt = new SQLStatement(cStmt, oSpojenie);
@@ -209,7 +209,7 @@ partial class ShellOkno : ShellWindow
 			if (lShowErr)
 			{
 				ShowError(oStmt.ErrInfo);
-				ShowMessage("StmtExec - Chyba spojenia SQLStatement", cStmt);
+				OZT("StmtExec - Chyba spojenia SQLStatement", cStmt);
 			}
 			oStmt.FreeStmt(1);
 			return false;

@@ -4,7 +4,7 @@ using VO;
 
 namespace Utilities
 {
-    public class InfoPanel : DialogWindow
+    public partial class InfoPanel : DialogWindow
     {
         protected MultiLineEdit oDCMultiLineEdit1;
         protected PushButton oCCbtnOK;
@@ -24,7 +24,7 @@ namespace Utilities
             cHlasenie = cHlasenie + "            3.dap.ini - OPBK_Http=http://...; -ak existuje - prepíše \r\n";
             cHlasenie = cHlasenie + "\r\n";
 
-            Functions.ShowMessage(new __Usual[] { "Help pre InfoPanel", cHlasenie });
+            Functions.OZT(new __Usual[] { "Help pre InfoPanel", cHlasenie });
 
             return this;
         }
@@ -59,7 +59,7 @@ namespace Utilities
         }
     }
 
-    public class ProgressOkno : DialogWindow
+    public partial class ProgressOkno : DialogWindow
     {
         protected ProgressBar oDCProgressBar1;
         protected PushButton oCCPushButton1;
@@ -124,7 +124,7 @@ namespace Utilities
         }
     }
 
-    public class ProgresOkno : DataWindow
+    public partial class ProgresOkno : DataWindow
     {
         protected ProgressBar oDCProgressBar1;
 
@@ -156,7 +156,7 @@ namespace Utilities
         }
     }
 
-    public class RtfHelp : DialogWindow
+    public partial class RtfHelp : DialogWindow
     {
         protected RichEdit oDCrtfHelp;
         protected PushButton oCCbtnOK;

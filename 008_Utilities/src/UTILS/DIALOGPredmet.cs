@@ -3,7 +3,7 @@
 using System;
 using System.Text.RegularExpressions;
 
-public class DialogPredmet : VO.DialogWindow
+public partial class DialogPredmet : VO.DialogWindow
 {
     protected VO.PushButton oCCbtnOK;
     protected VO.SingleLineEdit oDCDatumOd;

@@ -6,7 +6,7 @@ using static Global.Functions;
 using Core = XSharp.Core.Functions;
 using RT = XSharp.RT.Functions;
 
-public class CisKoefDlg : VO.DataDialog
+public partial class CisKoefDlg : VO.DataDialog
 {
     protected VO.DataColumn oDBKATASTER;
     protected VO.DataColumn oDBPARAM2;
@@ -143,7 +143,7 @@ public class CisKoefDlg : VO.DataDialog
         SQLSelect oSqlSel;
         if (RT.Empty(AbbreviationEdit.Value))
         {
-            Utilities.Functions.ShowMessage("Chyba", "Nezadaná skratka");
+            Utilities.Functions.OZT("Chyba", "Nezadaná skratka");
             AbbreviationEdit.SetFocus();
             return __Usual._NIL;
         }
@@ -166,7 +166,7 @@ public class CisKoefDlg : VO.DataDialog
             }
             if (!(Core.AllTrim((string)AbbreviationEdit.Value) == "URO"))
             {
-                Utilities.Functions.ShowMessage("Upozornenie", "Po zmene sadzby je nutné vykonať Celkový prepočet");
+                Utilities.Functions.OZT("Upozornenie", "Po zmene sadzby je nutné vykonať Celkový prepočet");
             }
             SendToPartner(oMainWindow, "NaplnListView");
         }
@@ -178,16 +178,16 @@ public class CisKoefDlg : VO.DataDialog
                 cSql = "select * from koef where " + G_RokPodmienka + " and ";
                 cSql = cSql + "skratka = '" + SqlText((string)AbbreviationEdit.Value) + "'";
                 cSql = cSql + " and druh = '" + SqlText(Core.AllTrim((string)KindEdit.Value)) + "'";
-                oSqlSel = (SQLSelect)__Usual.ToObject(Utilities.Functions.ExecuteSqlSelect(cSql));
+                oSqlSel = (SQLSelect)__Usual.ToObject(Utilities.Functions.SQLSel(cSql));
                 if (oSqlSel == null)
                 {
-                    Utilities.Functions.ShowMessage("Koef - chyba pri hľadaní", cSql);
+                    Utilities.Functions.OZT("Koef - chyba pri hľadaní", cSql);
                     return __Usual._NIL;
                 }
                 if (!((bool)oSqlSel.BoF && (bool)oSqlSel.EoF))
                 {
                     oSqlSel.Close();
-                    Utilities.Functions.ShowMessage("Koef " + (string)AbbreviationEdit.Value + "/" + (string)KindEdit.Value,
+                    Utilities.Functions.OZT("Koef " + (string)AbbreviationEdit.Value + "/" + (string)KindEdit.Value,
                         "Zadaný koeficient už existuje");
                     KindEdit.SetFocus();
                     SendToPartner(oShellOkno, "Rollback");
@@ -203,7 +203,7 @@ public class CisKoefDlg : VO.DataDialog
             else
             {
                 // neznamy druh
-                Utilities.Functions.ShowMessage(Caption, "Neznámy druh činnosti");
+                Utilities.Functions.OZT(Caption, "Neznámy druh činnosti");
             }
         }
         EndWindow(true);
@@ -288,7 +288,7 @@ public class CisKoefDlg : VO.DataDialog
         {
             cSql = "select * from koef where " +
                 "tmst='" + G_CISKOEF + "'";
-            oSqlSel = (SQLSelect)__Usual.ToObject(Utilities.Functions.ExecuteSqlSelect(cSql));
+            oSqlSel = (SQLSelect)__Usual.ToObject(Utilities.Functions.SQLSel(cSql));
             if (oSqlSel == null)
             {
                 return __Usual._NIL;

@@ -45,7 +45,7 @@ namespace Utilities
             iID_ADR = SQLMAX_ID_ADR();
             if (iID_ADR == 0)
             {
-                ShowMessage("Chyba pri zápise do ADRESAR", "iID_ADR = 0, zápis bude ukončený.");
+                OZT("Chyba pri zápise do ADRESAR", "iID_ADR = 0, zápis bude ukončený.");
                 return "";
             }
             MENOX = pULICA;
@@ -81,13 +81,13 @@ namespace Utilities
             }
 
             if (G_THINK || (Lower(SQL_KOD_LOGIN) == "tester"))
-                ShowMessage("THINK/tester-" + pRC + " hľadaj v Adresari", "select * from " + SQL_UCTZDROJ + ".dbo.ADRESAR where " + cWhere);
+                OZT("THINK/tester-" + pRC + " hľadaj v Adresari", "select * from " + SQL_UCTZDROJ + ".dbo.ADRESAR where " + cWhere);
 
             iID_ADR1 = SelectValueNumeric(SQL_UCTZDROJ + ".dbo.ADRESAR", "id_adr", cWhere);
             if (iID_ADR1 > 0)
             {
                 if (G_THINK || (Lower(SQL_KOD_LOGIN) == "tester"))
-                    ShowMessage(pRC + " už existuje v Adresari-" + AllTrim(Str(iID_ADR1)), "select * from " + SQL_UCTZDROJ + ".dbo.ADRESAR where " + cWhere);
+                    OZT(pRC + " už existuje v Adresari-" + AllTrim(Str(iID_ADR1)), "select * from " + SQL_UCTZDROJ + ".dbo.ADRESAR where " + cWhere);
                 return AllTrim(Str(iID_ADR1));
             }
             qry = "INSERT INTO " + SQL_UCTZDROJ + ".dbo.ADRESAR ";
@@ -169,7 +169,7 @@ namespace Utilities
             Send(Global.Functions.oShellOkno, "Commit");
 
             if (G_THINK || (Lower(SQL_KOD_LOGIN) == "tester"))
-                ShowMessage("THINK/tester-INSERT INTO SAMONEUR.DBO.ADRESAR", qry);
+                OZT("THINK/tester-INSERT INTO SAMONEUR.DBO.ADRESAR", qry);
 
             if (G_UCT_GDPR == "ANO")
             {
@@ -234,7 +234,7 @@ namespace Utilities
             if (((bool)osqlMDZamestnanecAp.BoF && (bool)osqlMDZamestnanecAp.EoF))
             {
                 osqlMDZamestnanecAp.Close();
-                ShowMessage("EOF", q);
+                OZT("EOF", q);
                 return false;
             }
 

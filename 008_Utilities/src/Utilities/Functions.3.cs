@@ -11,8 +11,8 @@ namespace Utilities
 {
 	public static partial class Functions
 	{
-		[DllImport("shell32.dll", CharSet = CharSet.Auto)]
-		private static extern IntPtr ShellExecute(IntPtr hwnd, string lpOperation, string lpFile, string lpParameters, string lpDirectory, int nShowCmd);
+		// [DllImport("shell32.dll", CharSet = CharSet.Auto)]  opening a file in another program: a host not rebuilt here (out/run)
+		private static IntPtr ShellExecute(IntPtr hwnd, string lpOperation, string lpFile, string lpParameters, string lpDirectory, int nShowCmd) { ZapisPreHost("run", "ShellExecute.txt", lpOperation + " " + lpFile); return IntPtr.Zero; }
 
 		#region 128
 
@@ -48,7 +48,7 @@ namespace Utilities
 
 			if (nWidth == 0 || nHeight == 0)
 			{
-				ShowMessage("Save128Code Nesprávne rozmery", "Šírka:" + Core.AllTrim(RT.Str(nWidth)) + "\r\nVýška:" + Core.AllTrim(RT.Str(nHeight)) + "\r\nOkraj:" + Core.AllTrim(RT.Str(nOkraj)) + "\r\n");
+				OZT("Save128Code Nesprávne rozmery", "Šírka:" + Core.AllTrim(RT.Str(nWidth)) + "\r\nVýška:" + Core.AllTrim(RT.Str(nHeight)) + "\r\nOkraj:" + Core.AllTrim(RT.Str(nOkraj)) + "\r\n");
 				return "false";
 			}
 			oZXing = RT.Send(new __Usual(Global.Functions.GOLEAutoObjectFenrevia), "CreateObject", "vs2012lib.ZXingLib.CodeGenerator");
@@ -93,7 +93,7 @@ namespace Utilities
 
 			if (nWidth == 0 || nHeight == 0)
 			{
-				ShowMessage("SaveQRCode Nesprávne rozmery", "Šírka:" + Core.AllTrim(RT.Str(nWidth)) + "\r\nVýška:" + Core.AllTrim(RT.Str(nHeight)) + "\r\nOkraj:" + Core.AllTrim(RT.Str(nOkraj)) + "\r\n");
+				OZT("SaveQRCode Nesprávne rozmery", "Šírka:" + Core.AllTrim(RT.Str(nWidth)) + "\r\nVýška:" + Core.AllTrim(RT.Str(nHeight)) + "\r\nOkraj:" + Core.AllTrim(RT.Str(nOkraj)) + "\r\n");
 				return "false";
 			}
 			oZXing = RT.Send(new __Usual(Global.Functions.GOLEAutoObjectFenrevia), "CreateObject", "vs2012lib.ZXingLib.CodeGenerator");
@@ -125,7 +125,7 @@ namespace Utilities
 			oZostava.Execute();
 			if (!(bool)ShowSelError_xide(false, false, new __Usual(oZostava)))
 			{
-				ShowMessage("Chyba SQLExportDoCsv", pselect);
+				OZT("Chyba SQLExportDoCsv", pselect);
 				return __Usual._NIL;
 			}
 
@@ -170,7 +170,7 @@ namespace Utilities
 					}
 					else
 					{
-						ShowMessage("Chyba", "Neznámy typ StructTyp[pocc]=" + StructTyp[(int)pocc - 1]);
+						OZT("Chyba", "Neznámy typ StructTyp[pocc]=" + StructTyp[(int)pocc - 1]);
 					}
 				}
 				cStr = cStr + "\r\n";
@@ -251,7 +251,7 @@ namespace Utilities
 						oZostava.Execute();
 						if (!(bool)ShowSelError_xide(false, false, new __Usual(oZostava)))
 						{
-							ShowMessage("Chyba pri synchronizácii dokladov", cStr);
+							OZT("Chyba pri synchronizácii dokladov", cStr);
 							return __Usual._NIL;
 						}
 						cServerName = (string)oZostava.FIELDGET(ControlSymbols._servername);
@@ -275,14 +275,14 @@ namespace Utilities
 				{
 					if (!Core.FErase(DocPath + ".xls"))
 					{
-						ShowMessage("SQLExportDoExcel", "Chyba FErase " + DocPath + ".xls");
+						OZT("SQLExportDoExcel", "Chyba FErase " + DocPath + ".xls");
 					}
 				}
 				if (Core.File(DocPath + ".csv"))
 				{
 					if (!Core.FErase(DocPath + ".csv"))
 					{
-						ShowMessage("SQLExportDoExcel", "Chyba FErase " + DocPath + ".csv");
+						OZT("SQLExportDoExcel", "Chyba FErase " + DocPath + ".csv");
 					}
 				}
 				SQLExportDoCSV(DocPath, cSelect, false);
@@ -292,7 +292,7 @@ namespace Utilities
 				}
 				else
 				{
-					ShowMessage("Zostava:" + DocPath, "Zostava v tvare XLS bola vytvorená");
+					OZT("Zostava:" + DocPath, "Zostava v tvare XLS bola vytvorená");
 				}
 				return __Usual._NIL;
 			}
@@ -305,7 +305,7 @@ namespace Utilities
 					oZostava.Execute();
 					if (!(bool)ShowSelError_xide(false, false, new __Usual(oZostava)))
 					{
-						ShowMessage("Chyba pri synchronizácii dokladov", cStr);
+						OZT("Chyba pri synchronizácii dokladov", cStr);
 						return __Usual._NIL;
 					}
 					cServerName = (string)oZostava.FIELDGET(ControlSymbols._servername);
@@ -324,7 +324,7 @@ namespace Utilities
 			{
 				if (!Core.FErase(DocPath + ".xls"))
 				{
-					ShowMessage("SQLExportDoExcel", "Chyba FErase " + DocPath + ".xls");
+					OZT("SQLExportDoExcel", "Chyba FErase " + DocPath + ".xls");
 				}
 			}
 
@@ -343,7 +343,7 @@ namespace Utilities
 			}
 			else
 			{
-				ShowMessage("Zostava:" + DocPath, "Zostava v tvare EXCEL bola vytvorená");
+				OZT("Zostava:" + DocPath, "Zostava v tvare EXCEL bola vytvorená");
 			}
 			return __Usual._NIL;
 		}

@@ -39,7 +39,7 @@ namespace Utilities
                 if (__Usual.__InexactEquals(dd, __Usual._NIL))
                 {
                     __Usual[] aErr = { "ACIS_OBSAD", "Nezadaný DD v ACIS_OBSAD" };
-                    ShowMessage(aErr);
+                    OZT(aErr);
                     return "0";
                 }
 
@@ -83,7 +83,7 @@ namespace Utilities
                     __Usual[] m000 = { sqlPOM.ErrInfo };
                     ShowError(m000);
                     __Usual[] m001 = { "ACIS_OBSAD", sSQLcmd };
-                    ShowMessage(m001);
+                    OZT(m001);
                     return " ";
                 }
                 if (!sqlPOM.BoF)
@@ -107,7 +107,7 @@ namespace Utilities
                         __Usual[] m002 = { sqlUP.ErrInfo };
                         ShowError(m002);
                         __Usual[] m003 = { "ACIS_OBSAD", sSQLcmd };
-                        ShowMessage(m003);
+                        OZT(m003);
                         return " ";
                     }
                     if (!sqlUP.BoF)

@@ -35,20 +35,20 @@ namespace Utilities {
             cODPAR ="P";
             cTYPDOKL=(string) DATDOKhl;
             if ( __Usual.__InexactEquals(OBDOBIEp, __Usual._NIL) ) {
-                ShowMessage(new __Usual[] {"zapTRANS_HL", "Nie je zadané obdobie"});
+                OZT(new __Usual[] {"zapTRANS_HL", "Nie je zadané obdobie"});
                 return (__Usual)false;
             }
             cZdrojSkratka = XSharp.Core.Functions.Left( (string) OBDOBIEp, 4u);
             if ( __Usual.__InexactEquals(IDp, __Usual._NIL) ) {
-                ShowMessage(new __Usual[] {"zapTRANS_HL", "Nie je zadané ID"});
+                OZT(new __Usual[] {"zapTRANS_HL", "Nie je zadané ID"});
                 return (__Usual)false;
             }
             if ( __Usual.__InexactEquals(DDp, __Usual._NIL) ) {
-                ShowMessage(new __Usual[] {"zapTRANS_HL", "Nie je zadaný  DD"});
+                OZT(new __Usual[] {"zapTRANS_HL", "Nie je zadaný  DD"});
                 return (__Usual)false;
             }
             if ( __Usual.__InexactEquals(OKRUHp, __Usual._NIL) ) {
-                ShowMessage(new __Usual[] {"zapTRANS_HL", "Nie je zadaný  OKRUH"});
+                OZT(new __Usual[] {"zapTRANS_HL", "Nie je zadaný  OKRUH"});
                 return (__Usual)false;
             }
             cINSERT = (string)((__Usual)("INSERT INTO " + Global.Functions.SQL_UCTZDROJ + ".dbo." + SqlName("TRANS_HL" +  cZdrojSkratka) + " VALUES ('") + SqlQuote(IDp) + "','" + SqlQuote(DDp) + "','" + SqlQuote(OKRUHp) + "','" + SqlQuote(EVChl) + "',");
@@ -102,15 +102,15 @@ namespace Utilities {
                 cSUMA = "";
                 cVALUTA = "";
                 if ( __Usual.__InexactEquals(IDp, __Usual._NIL) ) {
-                    ShowMessage(new __Usual[] {"Chyba", "Nevyplnené ID HL"});
+                    OZT(new __Usual[] {"Chyba", "Nevyplnené ID HL"});
                     return (__Usual)false;
                 }
                 if ( __Usual.__InexactEquals(EVCp, __Usual._NIL) ) {
-                    ShowMessage(new __Usual[] {"Chyba", "Nevyplnené EVC"});
+                    OZT(new __Usual[] {"Chyba", "Nevyplnené EVC"});
                     return (__Usual)false;
                 }
                 if ( __Usual.__InexactEquals(DATUMp, __Usual._NIL) ) {
-                    ShowMessage(new __Usual[] {"Chyba", "Nevyplnené DATUM DC"});
+                    OZT(new __Usual[] {"Chyba", "Nevyplnené DATUM DC"});
                     return (__Usual)false;
                 }
                 if ( __Usual.__InexactEquals(HSMDp, __Usual._NIL) ) {
@@ -126,7 +126,7 @@ namespace Utilities {
                     UDALp = " ";
                 }
                 if ( __Usual.__InexactEquals(SUMAp, __Usual._NIL) ) {
-                    ShowMessage(new __Usual[] {"Chyba", "Nevyplnena SUMA"});
+                    OZT(new __Usual[] {"Chyba", "Nevyplnena SUMA"});
                     return (__Usual)false;
                 }
                 if ( __Usual.__InexactEquals(VALUTAp, __Usual._NIL) ) {
@@ -163,7 +163,7 @@ namespace Utilities {
                     PARcop = " ";
                 }
                 if ( __Usual.__InexactEquals(IDdcp, __Usual._NIL) ) {
-                    ShowMessage(new __Usual[] {"Chyba", "Nevyplnené ID DC"});
+                    OZT(new __Usual[] {"Chyba", "Nevyplnené ID DC"});
                     return (__Usual)false;
                 }
                 if ( __Usual.__InexactEquals(VYPp, __Usual._NIL) ) {
@@ -194,7 +194,7 @@ namespace Utilities {
                                 SqlQuote(XSharp.Core.Functions.Left((string) VARSYMdcp, 10u)) + "','" + SqlQuote(XSharp.Core.Functions.Left((string) KONSYMdcp, 10u)) + "','" + SqlQuote(XSharp.Core.Functions.Left((string) ICOdcp, 11u)) + "','" + SqlQuote(XSharp.Core.Functions.Left((string) MENOdcp, 40u)) + "','" + SqlQuote(IDPARp) + "','" + SqlQuote(PARcop) + "','" +
                                 SqlQuote(IDdcp) + "','" + SqlQuote(VYPp) + "','" + SqlQuote(TYPDPHp) + "','" + SqlQuote(XSharp.Core.Functions.Left((string) AKCIAdcp, 11u)) + "',' ','')");
                 if ( ! XSharp.RT.Functions.__InternalSend( new __Usual((object) Global.Functions.oShellOkno), "StmtExec", new __Usual[] {cINSERT} ) ) {
-                    ShowMessage(new __Usual[] {"Upozornenie", "Zápis DO TRANS_DC sa nevykonal"});
+                    OZT(new __Usual[] {"Upozornenie", "Zápis DO TRANS_DC sa nevykonal"});
                     XSharp.RT.Functions.__InternalSend( new __Usual((object) Global.Functions.oShellOkno), "Rollback", new __Usual[0] );
                     return (__Usual)false;
                 }

@@ -31,13 +31,13 @@ namespace Utilities
             cPole = (string)ZistiMenoPola(pSelf);
             if (Core.Upper((string)Rt.IVarGet(server, "Name")) == Core.Upper(Global.Functions.G_DBUHRADY))
             {
-                ShowMessage(cPole, "Tabuľku " + (string)Rt.IVarGet(server, "Name") + " nie je možné meniť príkazom Vyplň");
+                OZT(cPole, "Tabuľku " + (string)Rt.IVarGet(server, "Name") + " nie je možné meniť príkazom Vyplň");
                 return false;
             }
 
             if (cPole == "RODCIS" || cPole == "PRIEZVISKO" || cPole == "KS" || cPole == "POCET")
             {
-                ShowMessage(cPole, "Položku nie je možné meniť príkazom Vyplň");
+                OZT(cPole, "Položku nie je možné meniť príkazom Vyplň");
                 return false;
             }
 

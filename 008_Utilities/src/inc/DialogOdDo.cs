@@ -6,7 +6,7 @@ using static Global.Functions;
 using RT = XSharp.RT.Functions;
 using Core = XSharp.Core.Functions;
 
-public class DialogOdDo : DialogWindow
+public partial class DialogOdDo : DialogWindow
 {
 
 	protected CheckBox Installment1Box;
@@ -67,7 +67,7 @@ public class DialogOdDo : DialogWindow
 		{
 			if ((__Date)oDCdatumod.Value < RT.CToD("01.01.2000"))
 			{
-				Utilities.Functions.ShowMessage("Nesprávny dátum", RT.DToC((__Date)oDCdatumod.Value));
+				Utilities.Functions.OZT("Nesprávny dátum", RT.DToC((__Date)oDCdatumod.Value));
 				G_DATUMOD = RT.CToD("01.01.2099");
 				G_DATUMDO = RT.CToD("01.01.2099");
 				return __Usual._NIL;
@@ -77,7 +77,7 @@ public class DialogOdDo : DialogWindow
 		{
 			if ((__Date)oDCdatumdo.Value < RT.CToD("01.01.2000"))
 			{
-				Utilities.Functions.ShowMessage("Nesprávny dátum", RT.DToC((__Date)oDCdatumdo.Value));
+				Utilities.Functions.OZT("Nesprávny dátum", RT.DToC((__Date)oDCdatumdo.Value));
 				G_DATUMOD = RT.CToD("01.01.2099");
 				G_DATUMDO = RT.CToD("01.01.2099");
 				return __Usual._NIL;
@@ -87,7 +87,7 @@ public class DialogOdDo : DialogWindow
 		{
 			if (G_DATUMDO != __Date.NullDate())
 			{
-				Utilities.Functions.ShowMessage("Chyba", "Dátum DO je menší ako dátum OD");
+				Utilities.Functions.OZT("Chyba", "Dátum DO je menší ako dátum OD");
 				G_DATUMOD = RT.CToD("01.01.2099");
 				G_DATUMDO = RT.CToD("01.01.2099");
 				return __Usual._NIL;

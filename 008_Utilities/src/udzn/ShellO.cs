@@ -18,7 +18,7 @@ public partial class ShellOkno : VO.ShellWindow
         if (!(bool)StmtExec(cSql))
         {
             Rollback();
-            Utilities.Functions.ShowMessage("Varovanie", "Chyba pri aktualizácii poznámky v EvidPopl");
+            Utilities.Functions.OZT("Varovanie", "Chyba pri aktualizácii poznámky v EvidPopl");
         }
         else
         {
@@ -197,7 +197,7 @@ public partial class ShellOkno : VO.ShellWindow
             if (!(bool)XSharp.RT.Functions.Send(Global.Functions.oShellOkno, "StmtExec", cUpdate))
             {
                 XSharp.RT.Functions.Send(Global.Functions.oShellOkno, "Rollback");
-                Utilities.Functions.ShowMessage("Varovanie", "Chyba pri aktualizácii fakt. adresy v EvidPopl");
+                Utilities.Functions.OZT("Varovanie", "Chyba pri aktualizácii fakt. adresy v EvidPopl");
             }
 
             cUpdate = "update evidpopl set faktadresa=(select rtrim(meno)+','+rtrim(ulica)+','+psc+' '+mesto from fakt_adresa where rodcis=evidpopl.rodcis and " + Global.Functions.G_KSPodmienka + ")";
@@ -217,7 +217,7 @@ public partial class ShellOkno : VO.ShellWindow
                 cSql = (string)pFilter;
             }
 
-            Global.Functions.dbevidpopl = __Usual.ToObject(Utilities.Functions.ExecuteSqlSelect(!Global.Functions.G_IbaJeden ? (__Usual)cSql : cWhere));
+            Global.Functions.dbevidpopl = __Usual.ToObject(Utilities.Functions.SQLSel(!Global.Functions.G_IbaJeden ? (__Usual)cSql : cWhere));
 
             if (Global.Functions.dbevidpopl == null)
             {
@@ -251,7 +251,7 @@ public partial class ShellOkno : VO.ShellWindow
                     cSqlRodcis = cSql;
                 }
                 cSqlRodcis = cSqlRodcis + " and rodcis=" + XSharp.Core.Functions.AllTrim(XSharp.RT.Functions.Str(pRodcis));
-                oSelect = (VO.SQLSelect)__Usual.ToObject(Utilities.Functions.ExecuteSqlSelect(cSqlRodcis));
+                oSelect = (VO.SQLSelect)__Usual.ToObject(Utilities.Functions.SQLSel(cSqlRodcis));
                 if ((bool)oSelect.EoF && (bool)oSelect.BoF)
                 {
                     XSharp.RT.Functions.Send(Global.Functions.dbevidpopl, "gotop");

@@ -1,7 +1,6 @@
 using VO;
 using XSharp;
 
-internal delegate TResult ValueMapper<T1, TResult>(T1 p0);
 public class DialogTelverel : DialogWindow {
     protected PushButton okButton;
     protected SingleLineEdit oDCRodcis;

@@ -1,7 +1,7 @@
 using XSharp;
 using RT = XSharp.RT.Functions;
 using G = Global.Functions;
-using U = UtilityFunctions.Functions;
+using U = Utilities.Functions;
 
 #pragma warning disable 1591
 

@@ -4,7 +4,7 @@ using VO;
 using static XSharp.RT.Functions;
 using static XSharp.Core.Functions;
 using static Global.Functions;
-using static UtilityFunctions.Functions;
+using static Utilities.Functions;
 
 
 namespace Z09_TaldaNor

@@ -3,7 +3,7 @@ using VO;
 using Core = XSharp.Core.Functions;
 using RT = XSharp.RT.Functions;
 using Glb = Global.Functions;
-using Util = UtilityFunctions.Functions;
+using Util = Utilities.Functions;
 
 public partial class W_Terasy : DataWindow
 {

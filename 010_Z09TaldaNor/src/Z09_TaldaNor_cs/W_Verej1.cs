@@ -2,7 +2,7 @@ using XSharp;
 using Rt = XSharp.RT.Functions;
 using Core = XSharp.Core.Functions;
 using Globals = Global.Functions;
-using Util = UtilityFunctions.Functions;
+using Util = Utilities.Functions;
 
 // Verejnopravna evidencia so zlozenkami
 public partial class W_Verej1 : VO.DataWindow

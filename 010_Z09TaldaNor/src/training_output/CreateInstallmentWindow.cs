@@ -2,7 +2,6 @@ using Global;
 using VO;
 using XSharp;
 using static Global.Functions;
-using static XSharp.Functions;
 
 public partial class CreateInstallmentWindow : VO.DataWindow
 {

@@ -451,12 +451,5 @@ namespace PropertyTax.Exe
             RT.__InternalSend((__Usual)oShellOkno, "Commit");
             return true;
         }
-
-        // zdvoji apostrofy v hodnote vkladanej do SQL retazca
-        private static string SqlText(__Usual hodnota)
-        {
-            string text = (string)hodnota;
-            return text == null ? text : text.Replace("'", "''");
-        }
     }
 }

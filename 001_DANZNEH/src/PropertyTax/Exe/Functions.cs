@@ -359,18 +359,5 @@ namespace PropertyTax.Exe
             return true;
         }
 
-        private static __Usual SqlText(__Usual value)
-        {
-            if (XSharp.RT.Functions.IsString(value))
-            {
-                string text = (string)value;
-                if (text != null)
-                {
-                    return text.Replace("'", "''");
-                }
-            }
-            return value;
-        }
-
     }
 }

@@ -108,11 +108,6 @@ public partial class ParamOkno : DialogWindow
 		return true;
 	}
 
-	private static string SqlText(string cValue)
-	{
-		return cValue == null ? cValue : cValue.Replace("'", "''");
-	}
-
 	[ClipperCallingConvention(new string[] { })]
 	public virtual __Usual btnGDPRinfo(params __Usual[] args)
 	{

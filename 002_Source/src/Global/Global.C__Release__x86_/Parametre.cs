@@ -5,7 +5,7 @@ using XSharp;
 using vs2012lib;
 using static XSharp.RT.Functions;
 using static Global.Functions;
-using static UTILDZN.Functions;
+using static Utilities.Functions;
 
 public partial class ParamOkno : DialogWindow
 {

@@ -3,7 +3,7 @@ using VO;
 using static XSharp.RT.Functions;
 using static XSharp.Core.Functions;
 using static Global.Functions;
-using static UTILDZN.Functions;
+using static Utilities.Functions;
 
 namespace Parametre
 {

@@ -4,7 +4,7 @@ using XSharp;
 using vs2012lib;
 using static XSharp.Core.Functions;
 using static XSharp.RT.Functions;
-using static AssessmentUtils.Functions;
+using static Utilities.Functions;
 namespace EVIDPOPL
 {
     public static partial class Functions

@@ -4,7 +4,8 @@ using XSharp.Internal;
 using VO;
 using System.Windows.Forms;
 
-using static XSharp.Core_Functions;
+using static XSharp.Core.Functions;
+using Usual = XSharp.__Usual;
 using static XSharp.RT.Functions;
 
 #pragma warning disable CS0105
@@ -31,13 +32,13 @@ public partial class EvidOkno : DataWindow
         {
             AssessmentUtils.Functions.OZT(new Usual[2] { "Oznam", "Vymazanie je možné iba v obrazovkovom režime" });
 			
-		    return null;
+		    return Usual._NIL;
         }
 		if(IVarGet(oSFEvidOknoBr.Server,"RecCount") == 1)
         {
             AssessmentUtils.Functions.OZT(new Usual[2] { "Oznam", "Vymazanie posledného záznamu je blokované" });
 			
-		    return null;
+		    return Usual._NIL;
         }
 		string cTextPlatBlok = "";
 		nPocet1 = AssessmentUtils.Functions.SelectPocet(new Usual[2] { "ZMLUVYNAJB" + Global.Functions.G_ROK, "rodcis=" + AllTrim(Str(rc)) + " and ks='43'" });
@@ -68,7 +69,7 @@ public partial class EvidOkno : DataWindow
                 {
                     Global.Functions.oInfoOkno.Hide();
 					Send(Owner, "Rollback");
-                    return null;
+                    return Usual._NIL;
                 }
 				nPocet1 = sqlsel.RecCount;
 	
@@ -88,11 +89,11 @@ public partial class EvidOkno : DataWindow
        if(Len(cTextPlatBlok) > 0)
        {
 	     AssessmentUtils.Functions.OZT(new Usual[2] { "Vymazanie je blokované",cTextPlatBlok });
-	     return null;
+	     return Usual._NIL;
        }
 
        if(!AssessmentUtils.Functions.OznamOtazka(new Usual[2] {"Vymazanie","Skutocne chceš vymazat ?"}))
-           return null;
+           return Usual._NIL;
 
 
        if(Global.Functions.G_IbaJeden)
@@ -126,10 +127,10 @@ public partial class EvidOkno : DataWindow
 		{
 		   Global.Functions.oInfoOkno.Hide();
 		   Send(Owner, "Rollback");
-		   return null;
+		   return Usual._NIL;
 		}
 
-        Send(this.Owner, "P_Zurnal", oldtmstS,Global.Functions.CCODE,rc,"V","P","splatky",0,null,oldsumaS);
+        Send(this.Owner, "P_Zurnal", oldtmstS,Global.Functions.CCODE,rc,"V","P","splatky",0,Usual._NIL,oldsumaS);
 	}
 
 
@@ -143,7 +144,7 @@ public partial class EvidOkno : DataWindow
            {
                Global.Functions.oInfoOkno.Hide();
                Send(Owner, "Rollback");
-               return null;
+               return Usual._NIL;
            }
 
            if (Global.Functions.G_POZNAMKA)
@@ -155,7 +156,7 @@ public partial class EvidOkno : DataWindow
                if (!result)
                {
                    Send(Owner, "Rollback");
-                   return null;
+                   return Usual._NIL;
                }
            }
 
@@ -212,7 +213,7 @@ public partial class EvidOkno : DataWindow
 		oSel.Execute();
 
         if(!AssessmentUtils.Functions.ShowSelError_xide(new Usual[3] { false, false, oSel })) 
-			return null;
+			return Usual._NIL;
 
 		if(oSel.BoF && oSel.EoF) 
 		{
@@ -234,7 +235,7 @@ public partial class EvidOkno : DataWindow
 			}
 
 			Global.Functions.UnicavoFilter="";
-			return null;
+			return Usual._NIL;
    		}
 		
 		oZurnal_Okno = new ZurnalOkno(this.Owner);

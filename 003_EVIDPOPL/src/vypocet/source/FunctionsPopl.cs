@@ -9,7 +9,7 @@ using static Global.Functions;
 namespace EVIDPOPL
 {
 	// Hlavna Evidencia poplatnikov
-	public static class Functions
+	public static partial class Functions
 	{
 		[XSharp.Internal.ClipperCallingConvention(new string[] { "ViewBrowse", "GoToRecno", "TimeStamp", "pStart", "pRodcis" })]
 		public static __Usual OpenEvidOkno(params __Usual[] args)

@@ -4,7 +4,7 @@ using VO;
 using static XSharp.Core.Functions;
 using static XSharp.RT.Functions;
 using static Global.Functions;
-using static UTILDZN.Functions;
+using static Utilities.Functions;
 
 /// <summary>
 /// The DlgZmeny class.

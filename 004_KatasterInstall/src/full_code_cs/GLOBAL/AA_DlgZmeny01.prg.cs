@@ -1,7 +1,7 @@
 using System;
 using System.Linq;
 using VO;
-using UTILDZN;
+using Utilities;
 using XSharp.RDD;
 using TALMELOR;
 using Global;

@@ -4,7 +4,7 @@ using XSharp.Internal;
 using VO;
 using static XSharp.Core.Functions;
 using static XSharp.RT.Functions;
-using static UTILDZN.Functions;
+using static Utilities.Functions;
 using static Global.Functions;
 
 

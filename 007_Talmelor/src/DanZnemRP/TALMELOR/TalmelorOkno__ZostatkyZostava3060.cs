@@ -6,8 +6,7 @@ using static XSharp.Core.Functions;
 using static XSharp.RT.Functions;
 using static Global.Functions;
 
-namespace TALMELOR
-{
+using TALMELOR;
     public partial class TalmelorOkno : DataWindow
     {
         [ClipperCallingConvention(new string[] { "talmelor" })]
@@ -268,10 +267,4 @@ namespace TALMELOR
                 return (int)UtilityFunctions.Functions.SelectValueNumeric("pescelkzost", "max(por_cis) as por_cis");
             }
         }
-
-        private static string EscapeSqlText(string text)
-        {
-            return text == null ? text : text.Replace("'", "''");
-        }
     }
-}

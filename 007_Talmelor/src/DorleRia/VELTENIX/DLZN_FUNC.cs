@@ -1,10 +1,10 @@
 using System;
 using XSharp;
 using System.Windows.Forms;
-using UtilityFunctions;
+using Utilities;
 using static XSharp.RT.Functions;
 using static XSharp.Core.Functions;
-using static UtilityFunctions.Functions;
+using static Utilities.Functions;
 
 namespace TALMELOR
 {

@@ -5,7 +5,7 @@ using XSharp.Internal;
 using static XSharp.Core.Functions;
 using static XSharp.RT.Functions;
 using static Global.Functions;
-using static UtilityFunctions.Functions;
+using static Utilities.Functions;
 public partial class TalmelorOkno : DataWindow
 {
     [ClipperCallingConvention(new string[] { "TalmelorVzor", "pemail" })]

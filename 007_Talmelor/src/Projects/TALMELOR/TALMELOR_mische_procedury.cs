@@ -3,7 +3,7 @@ using System.Runtime.CompilerServices;
 using XSharp;
 using XSharp.Internal;
 using static Global.Functions;
-using static UtilityFunctions.Functions;
+using static Utilities.Functions;
 using static XSharp.Core.Functions;
 using static XSharp.RT.Functions;
 

@@ -4,8 +4,7 @@ using VO;
 using Core = XSharp.Core.Functions;
 using RT = XSharp.RT.Functions;
 
-namespace TALMELOR
-{
+using TALMELOR;
     public partial class TalmelorOkno : DataWindow
     {
         [XSharp.Internal.ClipperCallingConvention(new string[] { })]
@@ -167,15 +166,4 @@ namespace TALMELOR
                 RT.__MemVarRelease(nMemVar);
             }
         }
-
-        private static __Usual ShellSend(string method, params __Usual[] args)
-        {
-            return RT.__InternalSend(new __Usual((object)Global.Functions.oShellOkno), method, args);
-        }
-
-        private static string SqlText(string value)
-        {
-            return value == null ? value : value.Replace("'", "''");
-        }
     }
-}

@@ -136,11 +136,11 @@ namespace TALMELOR
 
                 if (XSharp.__Usual.__InexactEquals(pzdrojpredpisu, "doklady") )
                 {
-                    lScan = XSharp.RT.Functions.AScan(aDokladRodcis, (XSharp.__Usual)(object) new CodeBlock(new Projector<XSharp.__Usual, XSharp.__Usual>(r => (XSharp.__Usual)(r[7] == ptmst && r[5] == Global.Functions.G_INDKS[1] && r[3] == "6")), "{|x|x[7]=ptmst .and. x[5]=G_INDKS[1] .and. x[3]=\"6\" }"));
+                    lScan = XSharp.RT.Functions.AScan(aDokladRodcis, (XSharp.__Usual) new CodeBlock(new Projector<XSharp.__Usual, XSharp.__Usual>(r => (XSharp.__Usual)(r[7] == ptmst && r[5] == Global.Functions.G_INDKS[1] && r[3] == "6")), "{|x|x[7]=ptmst .and. x[5]=G_INDKS[1] .and. x[3]=\"6\" }"));
                 }
                 else
                 {
-                    lScan = XSharp.RT.Functions.AScan(aDokladRodcis, (XSharp.__Usual)(object) new CodeBlock(new Projector<XSharp.__Usual, XSharp.__Usual>(r => (XSharp.__Usual)(r[1] == lrodcis && r[2] == lrodcis1 && r[5] == lks && r[3] == pDruhPredpisu)), "{|x|x[1]=lrodcis .and. x[2]=lrodcis1 .and. x[5]=lks .and. x[3]=pDruhPredpisu }"));
+                    lScan = XSharp.RT.Functions.AScan(aDokladRodcis, (XSharp.__Usual) new CodeBlock(new Projector<XSharp.__Usual, XSharp.__Usual>(r => (XSharp.__Usual)(r[1] == lrodcis && r[2] == lrodcis1 && r[5] == lks && r[3] == pDruhPredpisu)), "{|x|x[1]=lrodcis .and. x[2]=lrodcis1 .and. x[5]=lks .and. x[3]=pDruhPredpisu }"));
                 }
                 if (lScan != 0)
                 {
@@ -275,8 +275,8 @@ namespace TALMELOR
 
             UtilityFunctions.Functions.debugwrite(XSharp.__Usual._NIL, "DEBUG_CELKOVÝ_VÝMER", Global.Functions.G_TALMELOR_MIESTO, "ZostatkyZostavaCreate ", "create table dbo.ZostatkyZostava");
             R="drop table ZostatkyZostava";
-            XSharp.RT.Functions.__InternalSend((XSharp.__Usual)(object)Global.Functions.oShellOkno, "StmtExec", new XSharp.__Usual[] { R, false });
-            XSharp.RT.Functions.__InternalSend((XSharp.__Usual)(object)Global.Functions.oShellOkno, "Commit", new XSharp.__Usual[0]);
+            XSharp.RT.Functions.__InternalSend(XSharp.__Usual.op_Implicit(Global.Functions.oShellOkno), "StmtExec", new XSharp.__Usual[] { R, false });
+            XSharp.RT.Functions.__InternalSend(XSharp.__Usual.op_Implicit(Global.Functions.oShellOkno), "Commit", new XSharp.__Usual[0]);
 
             R="create table dbo.ZostatkyZostava (";
             R+="[por_cis] [int] identity,";
@@ -299,12 +299,12 @@ namespace TALMELOR
             R+="[saldo_out] [numeric](14, 2) null,";
             R+="[saldo_over] [numeric](14, 2) null";
             R+=") ON [PRIMARY]";
-            if (!(bool)XSharp.RT.Functions.__InternalSend((XSharp.__Usual)(object)Global.Functions.oShellOkno, "StmtExec", new XSharp.__Usual[] { R }))
+            if (!(bool)XSharp.RT.Functions.__InternalSend(XSharp.__Usual.op_Implicit(Global.Functions.oShellOkno), "StmtExec", new XSharp.__Usual[] { R }))
             {
-                XSharp.RT.Functions.__InternalSend((XSharp.__Usual)(object)Global.Functions.oShellOkno, "Rollback", new XSharp.__Usual[0]);
+                XSharp.RT.Functions.__InternalSend(XSharp.__Usual.op_Implicit(Global.Functions.oShellOkno), "Rollback", new XSharp.__Usual[0]);
                 return false;
             }
-            XSharp.RT.Functions.__InternalSend((XSharp.__Usual)(object)Global.Functions.oShellOkno, "Commit", new XSharp.__Usual[0]);
+            XSharp.RT.Functions.__InternalSend(XSharp.__Usual.op_Implicit(Global.Functions.oShellOkno), "Commit", new XSharp.__Usual[0]);
             return true;
         }
 

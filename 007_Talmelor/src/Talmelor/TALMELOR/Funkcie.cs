@@ -5,7 +5,7 @@ using static System.Math;
 using static XSharp.RT.Functions;
 using static XSharp.Core.Functions;
 using static Global.Functions;
-using static UtilityFunctions.Functions;
+using static Utilities.Functions;
 using static TALMELOR.Functions;
 
 // globalne funkcie musia byt IN metody v publicej statickej clase s Using v hlavicke suboru
@@ -87,7 +87,7 @@ namespace TALMELOR
                 return __Usual._NIL;
             }
             else
-                oShellOkno.commit();
+                oShellOkno.Commit();
 
             cSql = "";
             pBu = 0;
@@ -182,7 +182,7 @@ namespace TALMELOR
                 return __Usual._NIL;
             }
             else
-                oShellOkno.commit();
+                oShellOkno.Commit();
 
             dialog.EndWindow();
 

@@ -1,5 +1,4 @@
-namespace TALMELOR
-{
+using TALMELOR;
     using Global;
     using VO;
     using XSharp;
@@ -429,4 +428,3 @@ namespace TALMELOR
             }
         }
     }
-}

@@ -8,10 +8,6 @@ using static XSharp.Core.Functions;
 using static Global.Functions;
 using XSharp.RDD;
 using VO;
-using VOSystemClasses;
-using VORDDClasses;
-using VOSQLClasses;
-using VOReportClasses;
 
 namespace TALMELOR
 {

@@ -3,7 +3,7 @@ using XSharp.Internal;
 using static XSharp.Core.Functions;
 using static XSharp.RT.Functions;
 using static Global.Functions;
-using static UtilityFunctions.Functions;
+using static Utilities.Functions;
 
 namespace TALMELOR
 {
@@ -178,11 +178,6 @@ namespace TALMELOR
             cFilter = "select * from PesRallaviaExcel order by priezvisko,pcp";
             SQLExportDoExcel(new __Usual[] { "PesRallaviaExcel", cFilter, true });
             return true;
-        }
-
-        private static string SqlText(string cValue)
-        {
-            return cValue == null ? "" : cValue.Replace("'", "''");
         }
     }
 }

@@ -759,7 +759,7 @@ namespace TALMELOR
                         __InternalSend(Global.Functions.GOLEAutoObjectFenrevia, "CAVO_TaskProgressWindow_Show",
                             "Naplnenie aPreplatokRodcis", Str(lnCount) + " / " + Str(lnRecCount), true);
                         lnExist = AScan(aPreplatokRodcis,
-                            new global::TALMELOR.CodeBlock(new Evaluator<__Usual, __Usual>(row =>
+                            new CodeBlock(new Evaluator<__Usual, __Usual>(row =>
                                     __Usual.__InexactEquals(((__Array) row)[0], oSel.FIELDGET(FieldNames._rodcis)) &&
                                     __Usual.__InexactEquals(((__Array) row)[1], oSel.FIELDGET(FieldNames._rodcis2)) &&
                                     __Usual.__InexactEquals(((__Array) row)[3], AllTrim((string) oSel.FIELDGET(FieldNames._ks)))),
@@ -823,7 +823,7 @@ namespace TALMELOR
                         lrodcis = (int) oSel.FIELDGET(FieldNames._rodcis);
                         ldovpredpisks = AllTrim((string) oSel.FIELDGET(FieldNames._ks));
                         lnExist = AScan(aPreplatokRodcis,
-                            new global::TALMELOR.CodeBlock(new Evaluator<__Usual, __Usual>(row =>
+                            new CodeBlock(new Evaluator<__Usual, __Usual>(row =>
                                     __Usual.__InexactEquals(((__Array) row)[0], lrodcis) &&
                                     __Usual.__InexactEquals(((__Array) row)[1], lrodcis2) &&
                                     __Usual.__InexactEquals(((__Array) row)[3], ldovpredpisks)),

@@ -2,7 +2,7 @@ using XSharp;
 using XSharp.Internal;
 using VO;
 using static Global.Functions;
-using static UtilityFunctions.Functions;
+using static Utilities.Functions;
 using RT = XSharp.RT.Functions;
 
 namespace TALMELOR

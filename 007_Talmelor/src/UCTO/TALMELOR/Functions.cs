@@ -2,7 +2,7 @@ using XSharp;
 using static XSharp.Core.Functions;
 using static XSharp.RT.Functions;
 using static Global.Functions;
-using static UtilityFunctions.Functions;
+using static Utilities.Functions;
 
 namespace TALMELOR
 {
@@ -138,11 +138,6 @@ namespace TALMELOR
 					}
 				}
 			}
-		}
-
-		private static string EscapeSqlText(string value)
-		{
-			return value == null ? null : value.Replace("'", "''");
 		}
 	}
 }

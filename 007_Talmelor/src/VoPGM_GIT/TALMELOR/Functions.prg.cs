@@ -4,7 +4,7 @@ using XSharp.Internal;
 using VO;
 using static XSharp.Core.Functions;
 using static XSharp.RT.Functions;
-using static UtilityFunctions.Functions;
+using static Utilities.Functions;
 using static Global.Functions;
 #pragma warning disable RCS1036 // Remove unnecessary blank line.
 #pragma warning disable RCS1163 // Unused parameter.

@@ -216,9 +216,4 @@ public partial class TalmelorOkno : VO.DataWindow
     {
         return XSharp.RT.Functions.__InternalSend(Global.Functions.oShellOkno, cMethod, aArgs);
     }
-
-    private static string SqlText(string cValue)
-    {
-        return cValue == null ? "" : cValue.Replace("'", "''");
-    }
 }

@@ -247,9 +247,4 @@ public partial class TalmelorOkno : VO.DataWindow
     {
         return new XSharp.__Usual(value);
     }
-
-    private static string EscapeSqlText(string value)
-    {
-        return value == null ? "" : value.Replace("'", "''");
-    }
 }

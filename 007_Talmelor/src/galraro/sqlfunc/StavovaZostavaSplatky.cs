@@ -4,8 +4,8 @@ using VO;
 using RT = XSharp.RT.Functions;
 using Core = XSharp.Core.Functions;
 
-using UtilityFunctions;
-using static UtilityFunctions.Functions;
+using Utilities;
+using static Utilities.Functions;
 using static Global.Functions;
 using static TALMELOR.Functions;
 
@@ -44,9 +44,9 @@ namespace TALMELOR
             if (!RT.Empty(ppredmet))
                 lcqry = (string)(lcqry + (@" and rtrim(ltrim(str(rodcis)))+rtrim(ltrim(str(pov_rodcis))) in " +
                 @"(select rtrim(ltrim(str(rodcis)))+rtrim(ltrim(str(rodcis1))) from " + G_FORMAT[0] + @" where " + ppredmet + @")"));
-            sqlPH = new SQLSelect(lcqry, (__Usual)(object)oSpojenie1);
+            sqlPH = new SQLSelect(lcqry, __Usual.op_Implicit(oSpojenie1));
             sqlPH.Execute();
-            if (!(bool)ShowSelError_xide(false, false, (__Usual)(object)sqlPH))
+            if (!(bool)ShowSelError_xide(false, false, __Usual.op_Implicit(sqlPH)))
             {
                 oInfoOkno.Hide();
                 return false;
@@ -102,7 +102,7 @@ namespace TALMELOR
                     lSpl13 = (__Float)sqlPH.FIELDGET("spl13");
                 else
                     lSpl13 = (__Float)0;
-                var uhradyArgs = new __Usual[] { (__Usual)(object)sqlPH, i, lSpl13, ldatumdo, new __Usual((__Usual)prico, true) };
+                var uhradyArgs = new __Usual[] { __Usual.op_Implicit(sqlPH), i, lSpl13, ldatumdo, new __Usual((__Usual)prico, true) };
                 aUhrady = (__Array)Priprav_aUhrady(uhradyArgs);
                 prico = (__Float)uhradyArgs[4];
                 for (j = 1; j <= i; j++)

@@ -6,7 +6,7 @@ using static XSharp.Core.Functions;
 using static XSharp.RT.Functions;
 using static Global.Functions;
 using static TALMELOR.Functions;
-using static UtilityFunctions.Functions;
+using static Utilities.Functions;
 using vs2012lib;
 
 #pragma warning disable 219

@@ -6,7 +6,7 @@ using VO;
 
 namespace TALMELOR
 {
-    public static class Functions
+    public static partial class Functions
     {
         [ClipperCallingConvention(new string[] { "StmtSelect", "aUhrSuma", "aUhrDatum", "IbaSuma" })]
         public static __Usual SumPaidAmounts(params __Usual[] x)

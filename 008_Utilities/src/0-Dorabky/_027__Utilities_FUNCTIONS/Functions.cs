@@ -132,7 +132,7 @@ namespace Utilities
             //*********** DP ****************
             if (Global.Functions.G_CHKDP)
             {
-                ShowMessage("2020.0130 Upozornenie", "Nemalo by nastať - nastavuje sa cez Filter_chkdp, ktorý je blokovaný");
+                OZT("2020.0130 Upozornenie", "Nemalo by nastať - nastavuje sa cez Filter_chkdp, ktorý je blokovaný");
                 Global.Functions.FEvidPodm += " and rodcis in (select rodcis from evidpopl where chkdp='.T.')";
                 Global.Functions.FEvidPodm += " and chkdp='.T.'";
                 Global.Functions.FEvidPodm1 += ") and rodcis in (select rodcis from evidpopl where chkdp='.T.'";
@@ -282,7 +282,7 @@ namespace Utilities
             }
             else
             {
-                ShowMessage("Chyba " + uppodmienka, "Nie je možné určiť pom_ind");
+                OZT("Chyba " + uppodmienka, "Nie je možné určiť pom_ind");
             }
             pom_ind = "update evidpopl set pom_ind=" + XSharp.Core.Functions.AllTrim(XSharp.RT.Functions.Str(n_pom_ind)) + " where rodcis=" + rodcis;
             if (!(bool)XSharp.RT.Functions.Send(Global.Functions.oShellOkno, "StmtExec", pom_ind))
@@ -309,7 +309,7 @@ namespace Utilities
             __Usual closePos = XSharp.Core.Functions.At("]", caption);
             if (openPos == 0 || closePos == 0)
             {
-                ShowMessage("StavRiadok", caption + "-caption nemá tvar [...]");
+                OZT("StavRiadok", caption + "-caption nemá tvar [...]");
                 return __Usual._NIL;
             }
             __Usual newCaption = XSharp.RT.Functions.SubStr(caption, openPos, closePos - openPos + 1);

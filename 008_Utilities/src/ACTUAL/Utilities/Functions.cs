@@ -174,7 +174,7 @@ namespace Utilities
 					pomTMST = (string)ZistiTimeStamp();
 					if (__Usual.__InexactEquals(RT.Val((string)selRodcis), 0))
 					{
-						ShowMessage("Upozornenie-AktPocetSplatok", "Vytvorenie splátky pre rodcis=0");
+						OZT("Upozornenie-AktPocetSplatok", "Vytvorenie splátky pre rodcis=0");
 					}
 
 					update = "insert into splatky Values (";
@@ -257,7 +257,7 @@ namespace Utilities
 					else
 					{
 						SendShell("Rollback");
-						ShowMessage("AktPocetSplatokDzn2013- insert into splatky", string.Concat("Chybný objekt ", idMCasti));
+						OZT("AktPocetSplatokDzn2013- insert into splatky", string.Concat("Chybný objekt ", idMCasti));
 						return false;
 					}
 					update = string.Concat(update, ",''");

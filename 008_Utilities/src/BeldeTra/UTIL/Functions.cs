@@ -82,7 +82,7 @@ namespace Utilities
             {
                 Obsah = MemoRead("c:\\DaP.ini");
                 Global.Functions.G_FPathName = FPathName();
-                ShowMessage("Upozornenie", "Dap.ini sa nachádza na c:\\");
+                OZT("Upozornenie", "Dap.ini sa nachádza na c:\\");
 
                 return Obsah;
             }
@@ -133,10 +133,10 @@ namespace Utilities
                 }
                 else
                 {
-                    ShowMessage("Vrat_Dap_ini", "otherwise");
+                    OZT("Vrat_Dap_ini", "otherwise");
                 }
 
-                ShowMessage("Chyba " + _odkial, "Neexistuje textový súbor parametrov DaP.ini" + "\r\n" + "(Ikona začať v priečinku, WorkDir()\\DaP.ini alebo c:\\DaP.ini");
+                OZT("Chyba " + _odkial, "Neexistuje textový súbor parametrov DaP.ini" + "\r\n" + "(Ikona začať v priečinku, WorkDir()\\DaP.ini alebo c:\\DaP.ini");
                 return "";
                 
             }
@@ -170,13 +170,13 @@ namespace Utilities
 
                 if ( _pppp ==  0  )
                 {
-                    ShowMessage( "Príkaz neobsahuje bodkočiarku" , temp_string);                            
+                    OZT( "Príkaz neobsahuje bodkočiarku" , temp_string);                            
                     return "";
                 }
 
                 if (  (_riadok > 0)  &&  (_pppp > _riadok)  )
                 {
-                    ShowMessage("Príkaz neobsahuje bodkočiarku", temp_string);                            
+                    OZT("Príkaz neobsahuje bodkočiarku", temp_string);                            
                     return "";
                 }
 
@@ -276,7 +276,7 @@ namespace Utilities
             }
             else
             {
-                ShowMessage("ZapisDoTelverelKontrola", "Neexistujúci pClass " + _class);
+                OZT("ZapisDoTelverelKontrola", "Neexistujúci pClass " + _class);
             }
 
             if (IsString(_class)) { _class = StrTran(_class, "'", "''"); }
@@ -387,7 +387,7 @@ namespace Utilities
             dbse1.Execute();
             if (!(bool)ShowSelError_xide(false, false, dbse1))
             {
-                ShowMessage("Chyba pri select v splátkach", temp_string);
+                OZT("Chyba pri select v splátkach", temp_string);
                 return 0;
             }
 
@@ -428,7 +428,7 @@ namespace Utilities
             dbse1.Execute();
             if (!(bool)ShowSelError_xide(false, false, dbse1))
             {
-                ShowMessage("Chyba pri select v splátkach", temp_string);
+                OZT("Chyba pri select v splátkach", temp_string);
                 return 0;
             }
 
@@ -474,7 +474,7 @@ namespace Utilities
             {
                 dbse1.Close();
                 dbse1 = null;
-                ShowMessage("Chyba ZistiServerDatum", _va);
+                OZT("Chyba ZistiServerDatum", _va);
                 return "";
             }
 

@@ -157,7 +157,7 @@ public partial class ShellOkno : VO.ShellWindow
 
             if (RT.Val((string)rodcis) == 0)
             {
-                ShowMessage("Upozornenie-AktPocetSplatok", "Vytvorenie splátky pre rodcis=0");
+                OZT("Upozornenie-AktPocetSplatok", "Vytvorenie splátky pre rodcis=0");
             }
 
             cSQLIns = "insert into splatky Values (";
@@ -229,7 +229,7 @@ public partial class ShellOkno : VO.ShellWindow
         {
             if (lBezPrepoctu)
             {
-                ShowMessage("Var.symbol:" + rodcis, "Splátka bez prepočtu - je možná iba manuálna zmena splátkového kalendára");
+                OZT("Var.symbol:" + rodcis, "Splátka bez prepočtu - je možná iba manuálna zmena splátkového kalendára");
                 return true;
             }
 

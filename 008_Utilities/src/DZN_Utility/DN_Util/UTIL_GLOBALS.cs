@@ -169,7 +169,7 @@ namespace Utilities
                     && !RtFunctions.__StringEquals(CoreFunctions.Lower(Globals.G_KontrolaHesla), "iba_sql")
                     && !RtFunctions.__StringEquals(CoreFunctions.Lower(Globals.G_KontrolaHesla), "kody_aj_sql"))
                 {
-                    ShowMessage("Upozornenie - nepovolený paramater " + Globals.G_KontrolaHesla,
+                    OZT("Upozornenie - nepovolený paramater " + Globals.G_KontrolaHesla,
                         "Hodnota pre kód KontrolaHesla môže byť iba_kody,iba_sql alebo kody_aj_sql");
                 }
             }

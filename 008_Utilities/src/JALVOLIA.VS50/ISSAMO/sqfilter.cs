@@ -242,7 +242,7 @@ public partial class sqfilter : DataDialog
 		}
 		else
 		{
-			Utilities.Functions.ShowMessage("self:mode", "Neznámy druh činnosti");
+			Utilities.Functions.OZT("self:mode", "Neznámy druh činnosti");
 		}
 
 		PodmFilter = RT.StrTran(PodmFilter, ".2013", string.Concat(".", G_ROK));
@@ -294,7 +294,7 @@ public partial class sqfilter : DataDialog
 	public virtual __Usual ReopenSQFilter(params __Usual[] args)
 	{
 		__Usual tmst = args != null && args.Length >= 1 ? args[0] : __Usual._NIL;
-		object oSel;
+		SQLSelect oSel;
 
 		oSel = new SQLSelect("select * from sqfilter" +
 			" order by convert(datetime,tmst)", oSpojenie1);

@@ -29,11 +29,11 @@ nZostava  =  ( ( XSharp.RT.Functions.CToD ( ( "31.12."+ (G_ROK) ) ) - XSharp.RT.
 }  else {
 nZostava  =  ( ( XSharp.RT.Functions.CToD ( ( "31.12." + ( XSharp.Core.Functions.Right ( ( XSharp.RT.Functions.DToC ( DatumDo ) ), 4 ) ) ) ) - XSharp.RT.Functions.CToD ( ( "01.01." + ( XSharp.Core.Functions.Right ( ( XSharp.RT.Functions.DToC ( DatumOd ) ), 4 ) ) ) ) ) + 1 ); 
 }; if ( nZostava < 0 ) {
-ShowMessage ( ( XSharp.RT.Functions.DToC ( DatumDo ) ) + " - " + ( XSharp.RT.Functions.DToC ( DatumOd ) ) + " = " + ( XSharp.Core.Functions.AllTrim ( ( XSharp.RT.Functions.Str ( nZostava ) ) ) ), "VS:" + ( XSharp.Core.Functions.AllTrim ( ( XSharp.RT.Functions.Str ( pRodcis ) ) ) ) + " -  nesprávne zadané obdobie od - do" ); 
+OZT ( ( XSharp.RT.Functions.DToC ( DatumDo ) ) + " - " + ( XSharp.RT.Functions.DToC ( DatumOd ) ) + " = " + ( XSharp.Core.Functions.AllTrim ( ( XSharp.RT.Functions.Str ( nZostava ) ) ) ), "VS:" + ( XSharp.Core.Functions.AllTrim ( ( XSharp.RT.Functions.Str ( pRodcis ) ) ) ) + " -  nesprávne zadané obdobie od - do" ); 
 }; if ( nZostava > 366 ) {
-ShowMessage ( ( XSharp.RT.Functions.DToC ( DatumDo ) ) + " - " + ( XSharp.RT.Functions.DToC ( DatumOd ) ) + " = " + ( XSharp.Core.Functions.AllTrim ( ( XSharp.RT.Functions.Str ( nZostava ) ) ) ), "VS:" + ( XSharp.Core.Functions.AllTrim ( ( XSharp.RT.Functions.Str ( pRodcis ) ) ) ) + " -  zadané obdobie od - do presahuje obdobie jedného roka" ); 
+OZT ( ( XSharp.RT.Functions.DToC ( DatumDo ) ) + " - " + ( XSharp.RT.Functions.DToC ( DatumOd ) ) + " = " + ( XSharp.Core.Functions.AllTrim ( ( XSharp.RT.Functions.Str ( nZostava ) ) ) ), "VS:" + ( XSharp.Core.Functions.AllTrim ( ( XSharp.RT.Functions.Str ( pRodcis ) ) ) ) + " -  zadané obdobie od - do presahuje obdobie jedného roka" ); 
 }; if ( nZostava == 0 && (bool)(pErrOznam) ) {
-ShowMessage ( "od:" + ( XSharp.RT.Functions.DToC ( DatumOd ) ) + " - do:" + ( XSharp.RT.Functions.DToC ( DatumDo ) ), "VS:" + ( XSharp.Core.Functions.AllTrim ( ( XSharp.RT.Functions.Str ( pRodcis ) ) ) ) + " -  nezadané obdobie od - do" ); 
+OZT ( "od:" + ( XSharp.RT.Functions.DToC ( DatumOd ) ) + " - do:" + ( XSharp.RT.Functions.DToC ( DatumDo ) ), "VS:" + ( XSharp.Core.Functions.AllTrim ( ( XSharp.RT.Functions.Str ( pRodcis ) ) ) ) + " -  nezadané obdobie od - do" ); 
 }; return (nZostava); }
 finally { if (PCount___ >3) {x[3]=pZG_ROK;};if (PCount___>4) {x[4]=pErrOznam;}}
 }

@@ -44,7 +44,7 @@ public partial class ShellOkno : VO.ShellWindow
 
         if (XSharp.RT.Functions.Empty(cid_app))
         {
-            Utilities.Functions.ShowMessage("Oznam", "Záznam nie je elektronické podanie ");
+            Utilities.Functions.OZT("Oznam", "Záznam nie je elektronické podanie ");
             return false;
         }
         string cid_app_sql = cid_app.Replace("'", "''");
@@ -107,7 +107,7 @@ public partial class ShellOkno : VO.ShellWindow
 
         if (Global.Functions.G_IbaCitanie)
         {
-            Utilities.Functions.ShowMessage("Oznam", "Pre režim práce Iba čítanie je notifikácia blokovaná");
+            Utilities.Functions.OZT("Oznam", "Pre režim práce Iba čítanie je notifikácia blokovaná");
             return false;
         }
 
@@ -130,7 +130,7 @@ public partial class ShellOkno : VO.ShellWindow
             ii = (int)Utilities.Functions.WS_ZapisDoDMS("notifikácia", cid_app, cid_app, Global.Functions.CCODE, csubor);
             if (ii == -1)
             {
-                Utilities.Functions.ShowMessage("Notifikácia", "WS_ZapisDoDMS - Chyba pri zápise do DMS");
+                Utilities.Functions.OZT("Notifikácia", "WS_ZapisDoDMS - Chyba pri zápise do DMS");
             }
         }
         else
@@ -151,7 +151,7 @@ public partial class ShellOkno : VO.ShellWindow
         {
             if (XSharp.Core.Functions.At("vzorovy", XSharp.Core.Functions.AllTrim((string)Utilities.Functions.SelectValueString("evidpopl", "idgovis", "rodcis=" + XSharp.Core.Functions.AllTrim(XSharp.RT.Functions.Str(Global.Functions.G_RODCIS))))) != 0)
             {
-                Utilities.Functions.ShowMessage("Upozornenie", "Zaslanie notifikácie na email je blokované");
+                Utilities.Functions.OZT("Upozornenie", "Zaslanie notifikácie na email je blokované");
                 return false;
             }
         }
@@ -159,19 +159,19 @@ public partial class ShellOkno : VO.ShellWindow
         lok = (bool)Utilities.Functions.WS_Notifikacia(cid_app, "Notifikácia", XSharp.RT.Functions.IVarGet(oW_notifikacia, "E_TextNotifikacie"), lok);
         if (!lok)
         {
-            Utilities.Functions.ShowMessage("WS_Notifikacia", "Chyba pri notifikácii " + cid_app);
+            Utilities.Functions.OZT("WS_Notifikacia", "Chyba pri notifikácii " + cid_app);
             return false;
         }
 
         if (__Usual.__InexactEquals(XSharp.RT.Functions.IVarGet(oW_notifikacia, "E_Prijatie"), "OK"))
         {
-            Utilities.Functions.ShowMessage("NOTIKÁCIA PODANIA", "Notifikácia o správnosti a úplnosti podania " + cid_app + " bola zaslaná.");
+            Utilities.Functions.OZT("NOTIKÁCIA PODANIA", "Notifikácia o správnosti a úplnosti podania " + cid_app + " bola zaslaná.");
         }
         else
         {
             if (pVlastnik.IsNil)
             {
-                Utilities.Functions.ShowMessage("NOTIKÁCIA PODANIA", "Informácia o odmietnutí podania " + cid_app + " bola zaslaná.");
+                Utilities.Functions.OZT("NOTIKÁCIA PODANIA", "Informácia o odmietnutí podania " + cid_app + " bola zaslaná.");
                 return true;
             }
             else
@@ -179,7 +179,7 @@ public partial class ShellOkno : VO.ShellWindow
                 string ctmst_sql = (ctmst ?? "").Replace("'", "''");
                 Utilities.Functions.UpdateTable(Global.Functions.G_FORMAT[0], "DatumNotifikacie='" + XSharp.RT.Functions.DToC(XSharp.RT.Functions.Today()) + "'", "tmst='" + ctmst_sql + "'", true);
                 Utilities.Functions.UpdateTable(Global.Functions.G_FORMAT[0], "rodcis=-" + crodcis, "tmst='" + ctmst_sql + "'", true);
-                Utilities.Functions.ShowMessage("NOTIKÁCIA PODANIA", "Informácia o odmietnutí podania " + cid_app + " bola zaslaná.\r\nObjekt bol zmenený na nedaňový");
+                Utilities.Functions.OZT("NOTIKÁCIA PODANIA", "Informácia o odmietnutí podania " + cid_app + " bola zaslaná.\r\nObjekt bol zmenený na nedaňový");
                 return false;
             }
         }

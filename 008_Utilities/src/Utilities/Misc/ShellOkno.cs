@@ -62,7 +62,7 @@ public partial class ShellOkno : VO.ShellWindow {
                         for (uint i = 1; i <= XSharp.RT.Functions.Len(prebytok_doklad); i++) {
                             cText = (string)((XSharp.__Usual)cText + (prebytok_doklad[(int)i - 1] + (XSharp.__Usual)"\r\n"));
                         }
-                        Utilities.Functions.ShowMessage("Upozornenie", Global.Functions.G_POSTA_DATABAZA + ".dbo.R_IMPORT obsahuje double zdroj_id_zaznam\r\n" + cText);
+                        Utilities.Functions.OZT("Upozornenie", Global.Functions.G_POSTA_DATABAZA + ".dbo.R_IMPORT obsahuje double zdroj_id_zaznam\r\n" + cText);
                         cPkt = "update doklady set cisposta=(select top 1 str(evc_zaznam_rok) from " + Global.Functions.G_POSTA_DATABAZA + ".dbo.R_IMPORT where evc_zaznam_rok>0 and zdroj_id_zaznam=doklady.tmst)";
                     }
                     else {

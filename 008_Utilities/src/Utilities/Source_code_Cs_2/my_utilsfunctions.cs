@@ -5,7 +5,7 @@ using System.Runtime.Versioning;
 using System.Windows.Forms;
 
 using VO;
-using VOSYSEXTENSIONS;
+// using VOSYSEXTENSIONS;  (nothing of it is used)
 using static System.Runtime.CompilerServices.RuntimeHelpers;
 
 using XSharp;
@@ -36,7 +36,7 @@ namespace Utilities
             if ((bool)serverSel.EoF && (bool)serverSel.BoF)
             {
                 serverSel.Close();
-                ShowMessage("ID_ZAM:" + idZam, "Nenašiel sa popis " + G_POSTA_DATABAZA + @".dbo.r_adresy");
+                OZT("ID_ZAM:" + idZam, "Nenašiel sa popis " + G_POSTA_DATABAZA + @".dbo.r_adresy");
                 return "";
             }
 

@@ -6,7 +6,7 @@ using Globals = Global.Functions;
 
 namespace Utilities
 {
-    public class CisKoefPnl : DataDialog
+    public partial class CisKoefPnl : DataDialog
     {
         private const int MessageBoxYesNoQuestion = 36;
         private const int DialogResultYes = 6;
@@ -41,7 +41,7 @@ namespace Utilities
             object selectedItem = __Usual.ToObject(oDCCisKoefList.GetSelectedItem());
             if (oDCCisKoefList.ItemCount > 0 && selectedItem == null)
             {
-                Functions.ShowMessage("Chyba", "Neoznačená položka");
+                Functions.OZT("Chyba", "Neoznačená položka");
                 return new __Usual(this);
             }
             else
@@ -59,7 +59,7 @@ namespace Utilities
             ListViewItem oItem = (ListViewItem)__Usual.ToObject(oDCCisKoefList.GetSelectedItem());
             if (oItem == null)
             {
-                Functions.ShowMessage("Chyba", "Neoznačená položka");
+                Functions.OZT("Chyba", "Neoznačená položka");
                 return "FALSE";
             }
             else
@@ -88,7 +88,7 @@ namespace Utilities
 
             if (oItem == null)
             {
-                Functions.ShowMessage("Chyba", "Neoznačená položka");
+                Functions.OZT("Chyba", "Neoznačená položka");
                 return __Usual._NIL;
             }
             else
@@ -172,7 +172,7 @@ namespace Utilities
                 }
             }
             Sqlstr += " order by skratka,druh";
-            oStmt = (SQLSelect)__Usual.ToObject(Functions.ExecuteSqlSelect(Sqlstr));
+            oStmt = (SQLSelect)__Usual.ToObject(Functions.SQLSel(Sqlstr));
             if (oStmt == null)
             {
                 return __Usual._NIL;

@@ -164,7 +164,7 @@ namespace Utilities
 			}
 		}
 
-		private static __Usual EscapeSqlText(__Usual value)
+		private static __Usual EscapeSqlText_quavizo(__Usual value) // second copy of zapisFAKdzn.cs EscapeSqlText: the calls here use that one
 		{
 			if (RT.Functions.IsString(value))
 			{
@@ -294,7 +294,7 @@ namespace Utilities
 				}
 				else
 				{
-					ShowMessage((__Usual) "Odoslanie EMailom.", (__Usual) "Dokončené.");
+					OZT((__Usual) "Odoslanie EMailom.", (__Usual) "Dokončené.");
 				}
 			}
 			catch
@@ -327,7 +327,7 @@ namespace Utilities
 		{
 			if (( string.IsNullOrWhiteSpace(filePath) ))
 			{
-				ShowMessage((__Usual) "Chyba", (__Usual) "Chýbajúci parameter: filePath");
+				OZT((__Usual) "Chyba", (__Usual) "Chýbajúci parameter: filePath");
 			}
 			else
 			{
@@ -339,7 +339,7 @@ namespace Utilities
 				}
 				catch (Exception ex)
 				{
-					ShowMessage((__Usual) "Chyba", (__Usual) "Chyba pri otváraní súboru.");
+					OZT((__Usual) "Chyba", (__Usual) "Chyba pri otváraní súboru.");
 					Konzola.WriteLine("UTILDZN.FileOpen()", ex.Message, null);
 				}
 			}
@@ -406,7 +406,7 @@ namespace Utilities
 				}
 				else
 				{
-					ShowMessage((__Usual) "Informácia", (__Usual) "Kontrola prebehla úspešne. Neboli zistené žiadne chyby.");
+					OZT((__Usual) "Informácia", (__Usual) "Kontrola prebehla úspešne. Neboli zistené žiadne chyby.");
 				}
 			}
 			Konzola.WriteEndLine("UTILDZN.CheckEmails()");

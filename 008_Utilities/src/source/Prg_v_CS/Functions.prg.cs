@@ -3,7 +3,7 @@ using System.Linq;
 using VO;
 using XSharp;
 using XSharp.RDD;
-using XSharp.RDD.Enums;
+// using XSharp.RDD.Enums;  (nothing of it is used)
 using XSharp.RT;
 
 using ISSAMO.ProgramModules;
@@ -24,13 +24,13 @@ namespace Utilities
             System.Boolean lPrejde = true;
             if ((XSharp.RT.Functions.Len((XSharp.__Usual)XSharp.Core.Functions.AllTrim(Global.Functions.PodmHladaj)) == 0U) || XSharp.Core.Functions.At(Global.Functions.PodmMeno, Global.Functions.PodmHladaj) == 0U)
             {
-                ShowMessage((XSharp.__Usual)("Pokračuj v hľadaní"), (XSharp.__Usual)("Podmienka hľadania nie je nastavená"));
+                OZT((XSharp.__Usual)("Pokračuj v hľadaní"), (XSharp.__Usual)("Podmienka hľadania nie je nastavená"));
                 return XSharp.__Usual._NIL;
             }
             XSharp.RT.Functions.Send(XSharp.RT.Functions.IVarGet(__Usual.ToObject(oOkno), ("Server")), ("skip"));
             if ((bool)XSharp.RT.Functions.IVarGet(__Usual.ToObject(XSharp.RT.Functions.IVarGet(__Usual.ToObject(oOkno), ("Server"))), ("EOF")))
             {
-                XSharp.RT.Functions.Send((XSharp.__Usual)(object)(Global.Functions.oShellOkno), ("WarningMessage"), (XSharp.__Usual)Global.Functions.PodmHladaj, (XSharp.__Usual)("Ďaľšia veta sa nenašla"));
+                XSharp.RT.Functions.Send((XSharp.__Usual)(Global.Functions.oShellOkno), ("WarningMessage"), (XSharp.__Usual)Global.Functions.PodmHladaj, (XSharp.__Usual)("Ďaľšia veta sa nenašla"));
                 XSharp.RT.Functions.Send(XSharp.RT.Functions.IVarGet(__Usual.ToObject(oOkno), ("Server")), ("GoTo"), nRec);
                 return XSharp.__Usual._NIL;
             }
@@ -50,7 +50,7 @@ namespace Utilities
             catch (Exception)
             {
                 lPrejde = false;
-                ShowMessage((XSharp.__Usual)("Pokračuj v hľadaní"), (XSharp.__Usual)("Podmienka hľadania je chybne nastavená"));
+                OZT((XSharp.__Usual)("Pokračuj v hľadaní"), (XSharp.__Usual)("Podmienka hľadania je chybne nastavená"));
             }
             if (!lPrejde)
             {
@@ -58,7 +58,7 @@ namespace Utilities
             }
             if ((XSharp.RT.Functions.ValType(result) != "L"))
             {
-                ShowMessage((XSharp.__Usual)("Pokračuj v hľadaní"), (XSharp.__Usual)("Podmienka hľadania je chybne nastavená"));
+                OZT((XSharp.__Usual)("Pokračuj v hľadaní"), (XSharp.__Usual)("Podmienka hľadania je chybne nastavená"));
                 return XSharp.__Usual._NIL;
             }
             Global.Functions.oInfoOkno.info((XSharp.__Usual)("Pokračuj"), (XSharp.__Usual)Global.Functions.PodmHladaj);
@@ -76,7 +76,7 @@ namespace Utilities
             ((VO.Window)Global.Functions.oInfoOkno).Hide();
             if ((bool)XSharp.RT.Functions.IVarGet(__Usual.ToObject(XSharp.RT.Functions.IVarGet(__Usual.ToObject(oOkno), ("Server"))), ("EOF")))
             {
-                XSharp.RT.Functions.Send((XSharp.__Usual)(object)(Global.Functions.oShellOkno), ("WarningMessage"), (XSharp.__Usual)Global.Functions.PodmHladaj, (XSharp.__Usual)("Ďaľšia veta sa nenašla"));
+                XSharp.RT.Functions.Send((XSharp.__Usual)(Global.Functions.oShellOkno), ("WarningMessage"), (XSharp.__Usual)Global.Functions.PodmHladaj, (XSharp.__Usual)("Ďaľšia veta sa nenašla"));
                 XSharp.RT.Functions.Send(XSharp.RT.Functions.IVarGet(__Usual.ToObject(oOkno), ("Server")), ("GoTo"), nRec);
             }
             XSharp.RT.Functions.Send(XSharp.RT.Functions.IVarGet(__Usual.ToObject(oOkno), ("Server")), ("skip"), (XSharp.__Usual)(-1));
@@ -93,7 +93,7 @@ namespace Utilities
 
             {
 
-                XSharp.RT.Functions.Send((XSharp.__Usual)(object)(Global.Functions.oEvidOkno), ("StavRiadok"));
+                XSharp.RT.Functions.Send((XSharp.__Usual)(Global.Functions.oEvidOkno), ("StavRiadok"));
 
             }
             else
@@ -104,7 +104,7 @@ namespace Utilities
 
                 {
 
-                    XSharp.RT.Functions.Send((XSharp.__Usual)(object)(Global.Functions.oVymerOkno), ("StavRiadok"));
+                    XSharp.RT.Functions.Send((XSharp.__Usual)(Global.Functions.oVymerOkno), ("StavRiadok"));
 
                 }
 
@@ -151,7 +151,7 @@ namespace Utilities
             pFokusMenoDBF = Global.Functions.PodmSuma;
             if (__Usual.__InexactNotEquals(XSharp.RT.Functions.Send(XSharp.RT.Functions.IVarGet(__Usual.ToObject(oOkno), ("server")), ("FIELDInfo"), (XSharp.__Usual)2, (XSharp.__Usual)Global.Functions.PodmSuma), ("N")))
             {
-                ShowMessage((XSharp.__Usual)("Upozornenie"), (XSharp.__Usual)("Nenumerické pole"));
+                OZT((XSharp.__Usual)("Upozornenie"), (XSharp.__Usual)("Nenumerické pole"));
                 return XSharp.__Usual._NIL;
             }
             PodmSQLString = (string)((XSharp.__Usual)"select PoplSuma = SUM(" + pFokusMenoDBF + (XSharp.__Usual)") from ");
@@ -161,11 +161,11 @@ namespace Utilities
             {
                 PodmSQLString = string.Concat(PodmSQLString, " where ", SQLString);
             }
-            XSharp.RT.Functions.Send((XSharp.__Usual)(object)(Global.Functions.oHodinyOkno), ("info"), (XSharp.__Usual)("Suma"), pFokusMenoDBF);
-            oSQLSelect = (VO.SQLSelect)(new VO.SQLSelect((XSharp.__Usual)PodmSQLString, (XSharp.__Usual)(object)Global.Functions.oSpojenie1));
+            XSharp.RT.Functions.Send((XSharp.__Usual)(Global.Functions.oHodinyOkno), ("info"), (XSharp.__Usual)("Suma"), pFokusMenoDBF);
+            oSQLSelect = (VO.SQLSelect)(new VO.SQLSelect((XSharp.__Usual)PodmSQLString, (XSharp.__Usual)Global.Functions.oSpojenie1));
             oSQLSelect.Execute();
-            XSharp.RT.Functions.Send((XSharp.__Usual)(object)(Global.Functions.oHodinyOkno), ("hide"));
-            if ((bool)ShowSelError_xide((XSharp.__Usual)(false), (XSharp.__Usual)(false), (XSharp.__Usual)(object)oSQLSelect))
+            XSharp.RT.Functions.Send((XSharp.__Usual)(Global.Functions.oHodinyOkno), ("hide"));
+            if ((bool)ShowSelError_xide((XSharp.__Usual)(false), (XSharp.__Usual)(false), (XSharp.__Usual)oSQLSelect))
             {
                 if (__Usual.__InexactNotEquals(XSharp.RT.Functions.IVarGet(oSQLSelect, ("PoplSuma")), XSharp.__Usual._NIL))
                 {
@@ -192,8 +192,8 @@ namespace Utilities
             oSQLSelect.Close();
             oSQLSelect = null;
             oSumaDlg = (SumaDlg)(new SumaDlg(oOkno));
-            XSharp.RT.Functions.Send((XSharp.__Usual)(object)(oSumaDlg), ("SetText"), nSuma);
-            XSharp.RT.Functions.Send((XSharp.__Usual)(object)(oSumaDlg), ("show"));
+            XSharp.RT.Functions.Send((XSharp.__Usual)(oSumaDlg), ("SetText"), nSuma);
+            XSharp.RT.Functions.Send((XSharp.__Usual)(oSumaDlg), ("show"));
 
             XSharp.RT.Functions.Send(oOkno, ("StavRiadok"));
 
@@ -204,7 +204,7 @@ namespace Utilities
         {
             XSharp.__Usual oOkno = (x != null && x.Length >= 1) ? x[0] : XSharp.__Usual._NIL;
             Global.Functions.G_TLACOPRAVA = false;
-            ShowMessage((XSharp.__Usual)("Hlavny _Tlač"), (XSharp.__Usual)("tlač pomocne alebo poplatok - nie je zapojené lebo v partial_ existuje method _Talmelor "));
+            OZT((XSharp.__Usual)("Hlavny _Tlač"), (XSharp.__Usual)("tlač pomocne alebo poplatok - nie je zapojené lebo v partial_ existuje method _Talmelor "));
             return oOkno;
         }
 

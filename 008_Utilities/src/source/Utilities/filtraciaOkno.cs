@@ -7,7 +7,7 @@ using static XSharp.Core.Functions;
 using static Global.Functions;
 
 #pragma warning disable RCS1138 // Add summary to documentation comment.
-public class FilterOkno : VO.DialogWindow
+public partial class FilterOkno : VO.DialogWindow
 {
 
     protected VO.FixedText oDCcolumname1;
@@ -273,7 +273,7 @@ public class FilterOkno : VO.DialogWindow
     {
         if (Len(Global.Functions.A_TmstPreFilter) == 0u)
         {
-            Utilities.Functions.ShowMessage((__Usual)"Upozornenie", (__Usual)"Žiadna označená položka");
+            Utilities.Functions.OZT((__Usual)"Upozornenie", (__Usual)"Žiadna označená položka");
             return XSharp.__Usual._NIL;
         }
         else
@@ -401,7 +401,7 @@ public class FilterOkno : VO.DialogWindow
         return this;
     }
 
-    public virtual XSharp.__Usual HideBtn(params XSharp.__Usual[] x)
+    public virtual XSharp.__Usual Hidebtn(params XSharp.__Usual[] x)
     {
         ((VO.Control)oCCbtnfilter).Hide();
         ((VO.Control)oCCbtnaddfilter).Hide();

@@ -3,7 +3,7 @@ using VO;
 
 #pragma warning disable 219
 
-namespace Utilities {
+// namespace Utilities {  (ShellOkno is one class in the global namespace: this piece joins it)
 	public partial class ShellOkno : VO.ShellWindow {
 
 #region aktualizujsplatkypoplatok(),
@@ -228,4 +228,4 @@ namespace Utilities {
 #endregion
 
 	}
-}
+// }

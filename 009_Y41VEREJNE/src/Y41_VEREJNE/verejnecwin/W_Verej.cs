@@ -1,6 +1,5 @@
 using XSharp;
 using XSharp.VO;
-using VO = XSharp.VO;
 
 public partial class W_Verej : VO.DataWindow {
     public virtual XSharp.__Usual chkStvrtok9 {

@@ -2,7 +2,7 @@ using XSharp;
 using RT = XSharp.RT.Functions;
 using Core = XSharp.Core.Functions;
 using G = Global.Functions;
-using Util = UtilityFunctions.Functions;
+using Util = Utilities.Functions;
 using AppFunctions = Z09_TaldaNor.Functions;
 
 public partial class W_SpravPopl8 : VO.DataWindow

@@ -2,7 +2,7 @@ using System;
 using XSharp;
 using VO;
 
-using N_Class = UtilityFunctions.Functions;
+using N_Class = Utilities.Functions;
 using RT = XSharp.RT.Functions;
 using Core = XSharp.Core.Functions;
 #pragma warning disable 1591

@@ -3,8 +3,6 @@ using XSharp;
 using VO;
 using static XSharp.Core.Functions;
 using static XSharp.RT.Functions;
-using Y41_VEREJNE;
-using X3_Rozvoj;
 
 #pragma warning disable CS0108 // Member hides inherited member; missing new keyword
 

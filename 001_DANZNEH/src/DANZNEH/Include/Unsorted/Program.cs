@@ -2,6 +2,8 @@ using XSharp;
 using VO;
 using RT = XSharp.RT.Functions;
 using Core = XSharp.Core.Functions;
+using static EVIDPOPL.Functions;
+using Utilities;
 
 namespace PropertyTax.Exe
 {

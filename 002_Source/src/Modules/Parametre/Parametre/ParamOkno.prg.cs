@@ -2,7 +2,7 @@ using XSharp;
 using XSharp.Internal;
 using VO;
 using static Global.Functions;
-using UTILDZN;
+using Utilities;
 
 public partial class ParamOkno : VO.DialogWindow
 {

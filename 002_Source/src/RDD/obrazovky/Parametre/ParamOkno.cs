@@ -2,7 +2,7 @@ using System;
 using XSharp;
 using XSharp.Internal;
 using static Global.Functions;
-using static UTILDZN.Functions;
+using static Utilities.Functions;
 using RT = XSharp.RT.Functions;
 using Core = XSharp.Core.Functions;
 

@@ -3,7 +3,7 @@ using XSharp;
 using VO;
 using static XSharp.RT.Functions;
 using static XSharp.Core.Functions;
-using static AssessmentUtils.Functions;
+using static Utilities.Functions;
 using static TALMELOR.Functions;
 using static Global.Functions;
 using static Z09_TaldaNor.Functions;
@@ -257,7 +257,7 @@ public partial class PZurnalOkno : DataWindow
 	}
 	public virtual __Usual Rôzne_Info(params __Usual[] args)
 	{
-		AssessmentUtils.Functions.InfoSQL(this, Global.Functions.oShellOkno, __Usual._NIL, ((__Symbol)CurrentView == FieldSymbols._browseview ? IVarGet(__Usual.ToObject(IVarGet(__Usual.ToObject(this.Browser), "CurrentColumn")), "Name") : Global.Functions.pFokusMenoDBFPrem));
+		AssessmentUtils.Functions.InfoSQL(this, Global.Functions.oShellOkno, __Usual._NIL, ((__Symbol)CurrentView == FieldSymbols._browseview ? IVarGet(__Usual.ToObject(IVarGet(__Usual.ToObject(this.Browser), "CurrentColumn")), "Name") : (__Usual)Global.Functions.pFokusMenoDBFPrem));
 		return this;
 	}
 	public virtual __Usual _Hľadaj(params __Usual[] args)

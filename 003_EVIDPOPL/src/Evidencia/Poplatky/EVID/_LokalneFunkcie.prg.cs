@@ -4,7 +4,7 @@ using XSharp;
 
 namespace EVIDPOPL
 {
-    public static class Functions {
+    public static partial class Functions {
         [XSharp.Internal.ClipperCallingConvention(new string[] { "buff", "pdruh" })]
         public static __Usual TestVymer(params __Usual[] x) {
             int nPocet = x == null ? 0 : x.Length;

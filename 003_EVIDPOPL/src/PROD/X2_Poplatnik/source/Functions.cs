@@ -18,6 +18,7 @@ namespace EVIDPOPL
 
             aMestskeCasti = new __Array(new __Usual[] {
                 "TestPopl",
+                "Staré Mesto",
                 "TorteNor",
                 "Seltelor",
                 "Obsanor",

@@ -210,7 +210,7 @@ public partial class EvidOkno : VO.DataWindow
 	}
 
 	[ClipperCallingConvention(new string[] { })]
-	public virtual __Usual ClearResultsList(params __Usual[] x)
+	public virtual __Usual NulujZoznam(params __Usual[] x)
 	{
 		ItemList.CurrentText = "";
 		ItemList.Value = "";

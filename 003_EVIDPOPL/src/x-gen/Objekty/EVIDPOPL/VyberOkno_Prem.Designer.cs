@@ -6,7 +6,7 @@ using VO;
 using static XSharp.RT.Functions;
 using Core = XSharp.Core.Functions;
 
-public class VyberOkno : DataDialog
+public partial class VyberOkno : DataDialog
 {
 
 	#region DataFields

@@ -3,7 +3,7 @@ using VO;
 using XSharp;
 using RT = XSharp.RT.Functions;
 using Core = XSharp.Core.Functions;
-using Util = UTILDZN.Functions;
+using Util = Utilities.Functions;
 using G = Global.Functions;
 
 public partial class DlgZmeny : DialogWindow

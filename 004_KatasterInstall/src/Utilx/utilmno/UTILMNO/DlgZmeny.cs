@@ -4,7 +4,7 @@ using System.Runtime.CompilerServices;
 using XSharp;
 using VO;
 using static XSharp.RT.Functions;
-using static UTILDZN.Functions;
+using static Utilities.Functions;
 using static Global.Functions;
 
 public partial class DlgZmeny : DialogWindow

@@ -3,7 +3,7 @@ using XSharp.Internal;
 using VO;
 using static XSharp.RT.Functions;
 using static Global.Functions;
-using static UTILDZN.Functions;
+using static Utilities.Functions;
 
 /// <summary>
 /// The WinEdit DataWindow Window Class.<br/>

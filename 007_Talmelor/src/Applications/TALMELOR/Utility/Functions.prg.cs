@@ -3,7 +3,6 @@ using System.Runtime;
 using XSharp;
 using XSharp.Internal;
 using XSharp.RDD;
-using XSharp.RDD.Support;
 using static XSharp.RT.Functions;
 using VO;
 using TALMELOR;

@@ -3,7 +3,7 @@ using XSharp;
 using RT = XSharp.RT.Functions;
 using Core = XSharp.Core.Functions;
 using G = Global.Functions;
-using Util = UtilityFunctions.Functions;
+using Util = Utilities.Functions;
 
 namespace TALMELOR
 {

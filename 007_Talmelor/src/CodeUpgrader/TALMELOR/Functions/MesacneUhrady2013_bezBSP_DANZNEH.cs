@@ -1,6 +1,6 @@
 using System;
 using static XSharp.RT.Functions;
-using static UtilityFunctions.Functions;
+using static Utilities.Functions;
 
 namespace TALMELOR
 {

@@ -6,7 +6,7 @@ using XSharp.RT;
 using static XSharp.Core.Functions;
 using static XSharp.RT.Functions;
 using static Global.Functions;
-using static UtilityFunctions.Functions;
+using static Utilities.Functions;
 namespace TALMELOR
 {
 	public static partial class Functions

@@ -3,12 +3,11 @@ using XSharp;
 using XSharp.Internal;
 using VO;
 using static Global.Functions;
-using static UtilityFunctions.Functions;
+using static Utilities.Functions;
 using static EmailDLL.Functions;
 using static XSharp.Core.Functions;
 
-namespace TALMELOR
-{
+using TALMELOR;
     /// <summary>
     /// The TalmelorOkno DataWindow class.
     /// </summary>
@@ -91,4 +90,3 @@ namespace TALMELOR
             return true;
         }
     }
-}

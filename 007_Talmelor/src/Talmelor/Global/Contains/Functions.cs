@@ -1,7 +1,7 @@
 using XSharp;
 using RT = XSharp.RT.Functions;
 using Core = XSharp.Core.Functions;
-using Util = UtilityFunctions.Functions;
+using Util = Utilities.Functions;
 
 namespace TALMELOR
 {

@@ -150,10 +150,5 @@ namespace TALMELOR
 			}
 			return true;
 		}
-
-		private static string EscapeSqlText(string value)
-		{
-			return value == null ? null : value.Replace("'", "''");
-		}
 	}
 }

@@ -4,7 +4,7 @@ using XSharp;
 using VFPIF = global::XSharp.RT.Functions;
 using XCore = global::XSharp.Core.Functions;
 using ppp1 = global::Global.Functions;
-using utildzn = global::UtilityFunctions.Functions;
+using utildzn = global::Utilities.Functions;
 
 namespace TALMELOR
 {
@@ -364,11 +364,6 @@ namespace TALMELOR
 			((VO.DataServer)ksbp).Close();
 			((VO.Window)ppp1.oInfoOkno).Hide();
 			return true;
-		}
-
-		private static string SqlText(string value)
-		{
-			return value == null ? "" : value.Replace("'", "''");
 		}
 	}
 	#endregion

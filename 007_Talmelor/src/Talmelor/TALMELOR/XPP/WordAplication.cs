@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using Microsoft.Office.Interop.Word;
-using UtilityFunctions;
+using Utilities;
 using XSharp.RT;
 using VOWin32APILibrary;
 using vs2012lib;
@@ -10,7 +10,7 @@ using Global;
 using XSharp;
 using XSharp.Core;
 using static Global.Functions;
-using static UtilityFunctions.Functions;
+using static Utilities.Functions;
 
 namespace TALMELOR
 {
@@ -175,11 +175,11 @@ namespace TALMELOR
 
                     if ( XSharp.Core.Functions.At("15.0",cWordVerzia)!=0 )
                     {               // WORD 2013
-                        WordAplication_View((object)G_oApp);
+                        WordAplication_View(G_oApp);
                     }
                     if ( XSharp.Core.Functions.At("16.0",cWordVerzia)!=0 )
                     {   // word 2016
-                        WordAplication_View((object)G_oApp);
+                        WordAplication_View(G_oApp);
                     }
 
                     VOWin32APILibrary.Functions.SetForegroundWindow(VOWin32APILibrary.Functions.FindWindow(new __Psz(XSharp.Internal.CompilerServices.String2Psz("OpusApp", __pinned1)), new __Psz(XSharp.Internal.CompilerServices.String2Psz("", __pinned1))));

@@ -7,7 +7,7 @@ using bTools;
 using System.Net.Mime;
 
 using static Global.Functions;
-using static UtilityFunctions.Functions;
+using static Utilities.Functions;
 
 using xWindow = VO.Window;
 

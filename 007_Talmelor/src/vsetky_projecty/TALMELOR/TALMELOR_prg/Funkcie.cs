@@ -3,73 +3,13 @@ using System.IO;
 using XSharp;
 using static XSharp.Core.Functions;
 using static XSharp.RT.Functions;
-using static UtilityFunctions.Functions;
+using static Utilities.Functions;
 
 namespace TALMELOR
 { 
     public static partial class Functions
     {
 		public static string GZmluvyPredmet = "";
-		public static __Usual PublicVariable1;
-		public static __Usual PublicVariable10;
-		public static __Usual LandValue;
-		public static __Usual BuildingValue;
-		public static __Usual ApartmentValue;
-		public static __Usual PublicVariable14;
-		public static __Usual PublicVariable15;
-		public static __Usual PublicVariable16;
-		public static __Usual PublicVariable17;
-		public static __Usual PublicVariable18;
-		public static __Usual PublicVariable19;
-		public static __Usual PublicVariable2;
-		public static __Usual PublicVariable20;
-		public static __Usual PublicVariable21;
-		public static __Usual PublicVariable22;
-		public static __Usual PublicVariable23;
-		public static __Usual PublicVariable24;
-		public static __Usual PublicVariable25;
-		public static __Usual PublicVariable26;
-		public static __Usual PublicVariable27;
-		public static __Usual PublicVariable28;
-		public static __Usual PublicVariable29;
-		public static __Usual PublicVariable3;
-		public static __Usual PublicVariable30;
-		public static __Usual PublicVariable31;
-		public static __Usual PublicVariable32;
-		public static __Usual PublicVariable33;
-		public static __Usual PublicVariable34;
-		public static __Usual PublicVariable35;
-		public static __Usual PublicVariable36;
-		public static __Usual PublicVariable37;
-		public static __Usual PublicVariable38;
-		public static __Usual PublicVariable39;
-		public static __Usual PublicVariable4;
-		public static __Usual PublicVariable40;
-		public static __Usual FirstTestValue;
-		public static __Usual PublicVariable42;
-		public static __Usual PubTextSecond;
-		public static __Usual PublicVariable44;
-		public static __Usual PublicVariable45;
-		public static __Usual PublicVariable46;
-		public static __Usual PublicVariable47;
-		public static __Usual PublicVariable48;
-		public static __Usual PublicVariable49;
-		public static __Usual PublicVariable5;
-		public static __Usual PublicVariable50;
-		public static __Usual PublicVariable51;
-		public static __Usual PublicVariable52;
-		public static __Usual PublicVariable53;
-		public static __Usual PublicVariable54;
-		public static __Usual PublicVariable55;
-		public static __Usual PublicVariable56;
-		public static __Usual PublicVariable57;
-		public static __Usual PublicVariable58;
-		public static __Usual PublicVariable59;
-		public static __Usual PublicVariable6;
-		public static __Usual PublicVariable60;
-		public static __Usual PublicVariable7;
-		public static __Usual PublicVariable8;
-		public static __Usual PublicVariable9;
         public static string ReadHRM(string TalmelorVzor, string TalmelorHRM)
         {
 			string hrmname = "";

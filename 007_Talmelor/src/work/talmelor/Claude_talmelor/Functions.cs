@@ -3,7 +3,7 @@ using VO;
 using RT = XSharp.RT.Functions;
 using Core = XSharp.Core.Functions;
 using Glob = Global.Functions;
-using Util = UtilityFunctions.Functions;
+using Util = Utilities.Functions;
 
 namespace TALMELOR
 {

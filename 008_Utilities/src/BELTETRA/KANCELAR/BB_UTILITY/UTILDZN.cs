@@ -56,7 +56,7 @@ namespace Utilities
                 oSpojenie.Execute();
                 if (!(bool)ShowSelError_xide(false, false, oSpojenie))
                 {
-                    ShowMessage("WS_ZapisDoDMS", cSQL);
+                    OZT("WS_ZapisDoDMS", cSQL);
                     return __Usual._NIL;
                 }
 
@@ -159,7 +159,7 @@ namespace Utilities
             }
             else                                // chybný doklad pre DMS
             {
-                ShowMessage("WS_ZapisDoDMS", "Neznámy druh " + pDruh);
+                OZT("WS_ZapisDoDMS", "Neznámy druh " + pDruh);
             }
 
             // volanie DLL + zapis dokumentu do DMS
@@ -170,7 +170,7 @@ namespace Utilities
             oResult = __Usual.ToObject(XSharp.RT.Functions.Send(oDms, "ZapisSuborSMetadata", oZT, pSubor));
             if (__Usual.__InexactNotEquals(XSharp.RT.Functions.IVarGet(oResult, "errorCode"), 0))
             {
-                ShowMessage("WS_ZapisDoDMS", XSharp.RT.Functions.IVarGet(oResult, "errorMessage"));
+                OZT("WS_ZapisDoDMS", XSharp.RT.Functions.IVarGet(oResult, "errorMessage"));
                 return -1;
             }
 

@@ -36,7 +36,7 @@ namespace Utilities
         {
           if (oRegisterUlica.RecCount > 1)
           {
-            ShowMessage("Chyba - pre id_ulica existuje viac položiek", cSql);
+            OZT("Chyba - pre id_ulica existuje viac položiek", cSql);
             aUdaj = new __Array(new __Usual[] { "", "0", 0, "", "", "", "", "" });
             return aUdaj;
           }
@@ -185,7 +185,7 @@ namespace Utilities
               }
               else
               {
-                ShowMessage("NaplnTxt", "Neznámy class=" + pClass);
+                OZT("NaplnTxt", "Neznámy class=" + pClass);
               }
             }
             if (!Global.Functions.G_CelkovyPohlad)
@@ -271,7 +271,7 @@ namespace Utilities
         Retval = (int)XSharp.RT.Functions.Send(XSharp.RT.Functions.IVarGet(Global.Functions.oShellOkno, "Owner"), "run", cBuf);
         if (Retval > 0 && !(Retval > 32))
         {
-          ShowMessage(cBuf, "Chyba");
+          OZT(cBuf, "Chyba");
         }
         return __Usual._NIL;
       }

@@ -1,7 +1,7 @@
 using XSharp;
 using System.Runtime.CompilerServices;
 
-public class DialogPrepocet : VO.DialogWindow
+public partial class DialogPrepocet : VO.DialogWindow
 {
     protected VO.RadioButton oCCRadioIbaRozne;
     protected VO.RadioButton oCCRadioVsetky;

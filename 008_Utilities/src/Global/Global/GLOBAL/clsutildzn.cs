@@ -31,7 +31,7 @@ namespace Utilities
         [XSharp.Internal.ClipperCallingConvention(new string[] { "psource", "pdestination" })]
         public static __Usual DownloadFenrevia(params __Usual[] x)
         {
-            ShowMessage("DownloadFenrevia", "zápis vzoru z FTP do vzory zákazníka");
+            OZT("DownloadFenrevia", "zápis vzoru z FTP do vzory zákazníka");
             return false;
         }
         [XSharp.Internal.ClipperCallingConvention(new string[] { "pSubor_in", "pSubor_out" })]
@@ -45,7 +45,7 @@ namespace Utilities
             result = RT.Send(voFile, "Convert_File_ToUTF8", pSubor_in, pSubor_out);
             if (RT.IVarGet(__Usual.ToObject(result), "ErrorCode") != 0)
             {
-                ShowMessage("Zdrojový súbor:" + pSubor_in, RT.IVarGet(__Usual.ToObject(result), "ErrorMessage"));
+                OZT("Zdrojový súbor:" + pSubor_in, RT.IVarGet(__Usual.ToObject(result), "ErrorMessage"));
                 return false;
             }
             else
@@ -74,7 +74,7 @@ namespace Utilities
             poIRSP = RT.Send(oIRSP, "OdosliOdpoved", pID_Zaznam, pID_Upvs, 0);
             if (RT.IVarGet(__Usual.ToObject(poIRSP), "errorCode") != 0)
             {
-                ShowMessage("oIRSP:OdosliDoUpvs", RT.IVarGet(__Usual.ToObject(poIRSP), "errorMessage"));
+                OZT("oIRSP:OdosliDoUpvs", RT.IVarGet(__Usual.ToObject(poIRSP), "errorMessage"));
                 return false;
             }
             else
@@ -118,7 +118,7 @@ namespace Utilities
                 defaultUzivatel = Core.AllTrim(RT.Str(vid_dms));
                 if (vid_dms == -1)
                 {
-                    ShowMessage("PripojPrilohu_IRSP", "WS_ZapisDoDMS - Chyba pri zápise do DMS");
+                    OZT("PripojPrilohu_IRSP", "WS_ZapisDoDMS - Chyba pri zápise do DMS");
                 }
                 //ak je subor xml tak sa nezapisuje do dms_metadata
                 if (Core.At(".xml", Core.Lower((string)pStartFolder)) == 0)
@@ -148,7 +148,7 @@ namespace Utilities
             pradok = RT.Send(oIRSP, "PripojPrilohuKZaznamu", pID_ZAZNAM, pStartFolder, pMeta_name, pMeta_version, pNaOdoslanie);
             if (RT.IVarGet(__Usual.ToObject(pradok), "ErrorCode") != 0)
             {
-                ShowMessage("PripojPrilohuKZaznamu", RT.IVarGet(__Usual.ToObject(pradok), "ErrorMessage"));
+                OZT("PripojPrilohuKZaznamu", RT.IVarGet(__Usual.ToObject(pradok), "ErrorMessage"));
                 return "";
             }
             else
@@ -203,7 +203,7 @@ namespace Utilities
             {
                 if ((bool)pDorucenka)
                 {
-                    ShowMessage("Upozornenie", "Parameter Dorucenka v WS_OtvorDMS nemôže byť true");
+                    OZT("Upozornenie", "Parameter Dorucenka v WS_OtvorDMS nemôže byť true");
                     return false;
                 }
             }
@@ -225,7 +225,7 @@ namespace Utilities
                     filepath = Global.Functions.G_TEMP_TALMELOR + "\\" + cSubor;
                     if (!Core.File(filepath))
                     {
-                        ShowMessage("Upozornenie", Global.Functions.G_TEMP_TALMELOR + "\\" + cSubor + " sa nenašiel");
+                        OZT("Upozornenie", Global.Functions.G_TEMP_TALMELOR + "\\" + cSubor + " sa nenašiel");
                     }
                     return filepath;
                 }
@@ -238,7 +238,7 @@ namespace Utilities
                     }
                     else
                     {
-                        ShowMessage("Chyba", RT.IVarGet(__Usual.ToObject(presult), "errorMessage"));
+                        OZT("Chyba", RT.IVarGet(__Usual.ToObject(presult), "errorMessage"));
                     }
                     return fileResult;
                 }

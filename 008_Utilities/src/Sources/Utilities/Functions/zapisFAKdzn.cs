@@ -129,7 +129,7 @@ namespace Utilities
 				cQuery = (string)(cQuery + (EscapeSqlText(IDPARp) + "','" + EscapeSqlText(PARco) + "','" + EscapeSqlText(HS_MDp) + "','" + EscapeSqlText(HS_DALp) + "',"));
 				cQuery = (string)(cQuery + (FormatSqlNumber(POCSp, 8, 0) + "," + FormatSqlNumber(KONSp, 8, 0) + ","));
 				cQuery = (string)(cQuery + (FormatSqlNumber(VALUTAp, 12, 2) + ",'" + EscapeSqlText(MENAp) + "','" + EscapeSqlText(AKCIAp) + "','"));
-				cQuery = (string)(cQuery + (EscapeSqlText(DPHUPLp) + "'," + QuoteSqlText(pIcop) + ",'"));
+				cQuery = (string)(cQuery + (EscapeSqlText(DPHUPLp) + "'," + QuoteSqlLiteral(pIcop) + ",'"));
 				cQuery = (string)(cQuery + (EscapeSqlText(pCISPOL) + "')"));
 				bool failed = (bool)!XSharp.RT.Functions.__InternalSend(new __Usual(Global.Functions.oShellOkno), "StmtExec", cQuery);
 				if (failed)
@@ -170,7 +170,7 @@ namespace Utilities
 			return value;
 		}
 
-		private static __Usual QuoteSqlText(__Usual value)
+		private static __Usual QuoteSqlLiteral(__Usual value) // quoted; the QuoteSqlText of UTILDZN_functions.cs escapes without quotes
 		{
 			if (XSharp.RT.Functions.IsString(value))
 			{

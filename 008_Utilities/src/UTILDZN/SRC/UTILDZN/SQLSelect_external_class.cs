@@ -48,7 +48,7 @@ public class SQLSelect_external_class : SQLSelect
 		if (Global.Functions.G_MONITOR1)
 		{
 			Global.Functions.G_TEST_BUF = (string)(Global.Functions.G_TEST_BUF + (SQLString + "\r\n"));
-			Utilities.Functions.InsertOztWriteLog(SQLString);
+			Utilities.Functions.ozttwrite(SQLString);
 		}
 
 		object status = __Usual.ToObject(Status);
@@ -56,7 +56,7 @@ public class SQLSelect_external_class : SQLSelect
 		{
 			if ((bool)zobrazChybovyOznam)
 			{
-				Utilities.Functions.ShowMessage("SQLSelect", IVarGet(status, "description"));
+				Utilities.Functions.OZT("SQLSelect", IVarGet(status, "description"));
 			}
 			return false;
 		}
@@ -66,7 +66,7 @@ public class SQLSelect_external_class : SQLSelect
 		{
 			if ((bool)prazdnyVyber)
 			{
-				Utilities.Functions.ShowMessage(Name + ":Prázdny výber", SQLString);
+				Utilities.Functions.OZT(Name + ":Prázdny výber", SQLString);
 			}
 			if ((bool)zobraz)
 			{

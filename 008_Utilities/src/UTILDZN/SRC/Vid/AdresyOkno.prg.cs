@@ -4,7 +4,7 @@ using VO;
 using static XSharp.Core.Functions;
 using static XSharp.RT.Functions;
 
-public class AdresyOkno : DialogWindow
+public partial class AdresyOkno : DialogWindow
 {
 	protected ListView oDCListAdresy;
 	protected PushButton oCCbtnVyber;
@@ -27,7 +27,7 @@ public class AdresyOkno : DialogWindow
 		oItem = (ListViewItem)__Usual.ToObject(oDCListAdresy.GetSelectedItem());
 		if (oItem == null)
 		{
-			Utilities.Functions.ShowMessage("Chyba", "Neoznačená položka");
+			Utilities.Functions.OZT("Chyba", "Neoznačená položka");
 			return __Usual._NIL;
 		}
 		P_RET = AllTrim((string)oItem.GetValue(ControlSymbols._ico));

@@ -3,7 +3,7 @@ using XSharp.Internal;
 using VO;
 using static XSharp.RT.Functions;
 
-public class EmailOkno : DialogWindow
+public partial class EmailOkno : DialogWindow
 {
 	protected SingleLineEdit oDCEmailFrom;
 	protected SingleLineEdit oDCEmailTo;

@@ -4,7 +4,7 @@ using VO;
 using static XSharp.Core.Functions;
 using static XSharp.RT.Functions;
 
-public class ZoznameDesk : DialogWindow
+public partial class ZoznameDesk : DialogWindow
 {
 	protected ListView oDCZoznamViev;
 	protected PushButton oCCbtnNavrat;
@@ -28,7 +28,7 @@ public class ZoznameDesk : DialogWindow
 		oItem = (ListViewItem)__Usual.ToObject(oDCZoznamViev.GetSelectedItem());
 		if (oItem == null)
 		{
-			Utilities.Functions.ShowMessage("Chyba", "Neoznačená položka");
+			Utilities.Functions.OZT("Chyba", "Neoznačená položka");
 			return __Usual._NIL;
 		}
 

@@ -2,7 +2,7 @@ using VO;
 using XSharp;
 using XSharp.Internal;
 
-public class DialogPredmetPribevex : DialogWindow
+public partial class DialogPredmetPribevex : DialogWindow
 {
     protected ComboBox oDCcmbDovod;
     protected PushButton oCCbtnOK;

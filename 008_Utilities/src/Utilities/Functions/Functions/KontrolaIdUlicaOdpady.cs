@@ -95,7 +95,7 @@ namespace Utilities
 
                     if (!(bool)ShowSelError_xide(false, false, oQuery1))
                     {
-                        ShowMessage("false", aSQL[(int)p - 1]);
+                        OZT("false", aSQL[(int)p - 1]);
 
                         result = false;
                         return result;
@@ -162,7 +162,7 @@ namespace Utilities
                     {
                         if ((bool)pKontext)
                         {
-                            ShowMessage("Oznam", "Porovnanie id_ulica bez závad");
+                            OZT("Oznam", "Porovnanie id_ulica bez závad");
                         }
 
                         result = true;

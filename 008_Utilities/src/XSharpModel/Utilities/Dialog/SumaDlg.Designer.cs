@@ -2,7 +2,7 @@ using System.Runtime.CompilerServices;
 using XSharp;
 using XSharp.Internal;
 
-public class SumaDlg : VO.DialogWindow
+public partial class SumaDlg : VO.DialogWindow
 {
 	[ClipperCallingConvention(new string[] { })]
 	public virtual __Usual btnSuma(params __Usual[] x)

@@ -2,7 +2,7 @@ using System.Runtime.CompilerServices;
 using XSharp;
 using XSharp.Internal;
 
-public class VyplnOkno : VO.DialogWindow
+public partial class VyplnOkno : VO.DialogWindow
 {
 	[ClipperCallingConvention(new string[] { })]
 	public virtual __Usual btnPrepocetNaEuro(params __Usual[] x)
@@ -29,7 +29,7 @@ public class VyplnOkno : VO.DialogWindow
 			}
 			else
 			{
-				Utilities.Functions.ShowMessage("uPOZORNENIE", "Zadaj počet miest");
+				Utilities.Functions.OZT("uPOZORNENIE", "Zadaj počet miest");
 				return __Usual._NIL;
 			}
 

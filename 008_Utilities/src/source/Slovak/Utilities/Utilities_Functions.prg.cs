@@ -122,7 +122,7 @@ namespace Utilities {
 						pDatumDO = cDatumDO;
 						pDruh = cDruh;
 						pDrzanie = cDrzanie;
-						pPenUrok = XSharp.RT.Functions.Str(oSel.FIELDGET(ControlSymbols._ulava, 12, 2));
+						pPenUrok = XSharp.RT.Functions.Str(oSel.FIELDGET(ControlSymbols._ulava), 12, 2);
 						pPocetPreVymer = XSharp.Core.Functions.AllTrim(XSharp.RT.Functions.Str(pPocetP));
 						pSadzbaPreVymer = XSharp.RT.Functions.Str(pSadzba, 6, 2);
 						pSumaPreVymer = XSharp.RT.Functions.Str(pPredpis, 12, 2);
@@ -132,7 +132,7 @@ namespace Utilities {
 						pDatumDO = pDatumDO + "\r\n" + cDatumDO;
 						pDruh = pDruh + "\r\n" + cDruh;
 						pDrzanie = pDrzanie + "\r\n" + cDrzanie;
-						pPenUrok = pPenUrok + "\r\n" + XSharp.RT.Functions.Str(oSel.FIELDGET(ControlSymbols._ulava, 12, 2));
+						pPenUrok = pPenUrok + "\r\n" + XSharp.RT.Functions.Str(oSel.FIELDGET(ControlSymbols._ulava), 12, 2);
 						pPocetPreVymer = pPocetPreVymer + "\r\n" + XSharp.Core.Functions.AllTrim(XSharp.RT.Functions.Str(pPocetP));
 						pSadzbaPreVymer = pSadzbaPreVymer + "\r\n" + XSharp.RT.Functions.Str(pSadzba, 6, 2);
 						pSumaPreVymer = pSumaPreVymer + "\r\n" + XSharp.RT.Functions.Str(pPredpis, 12, 2);

@@ -123,7 +123,7 @@ namespace Utilities
 			int num = args == null ? 0 : args.Length;
             XSharp.__Usual value = (num < 1) ? XSharp.__Usual._NIL : args[0];
             XSharp.__Usual value2 = (num < 2) ? XSharp.__Usual._NIL : args[1];
-            object obj = new Dialog1(new XSharp.__Usual[] { (object)Global.Functions.oShellOkno });
+            object obj = new Dialog1(new XSharp.__Usual[] { Global.Functions.oShellOkno });
 			bool flag = XSharp.__Usual.__InexactNotEquals(value, XSharp.__Usual._NIL);
 			if (flag)
 			{
@@ -144,7 +144,7 @@ namespace Utilities
             XSharp.__Usual value = (num < 1) ? XSharp.__Usual._NIL : args[0];
             XSharp.__Usual value2 = (num < 2) ? XSharp.__Usual._NIL : args[1];
             XSharp.__Usual value3 = (num < 3) ? XSharp.__Usual._NIL : args[2];
-            object obj = new DIALOG2(new XSharp.__Usual[] { (object)Global.Functions.oShellOkno });
+            object obj = new DIALOG2(new XSharp.__Usual[] { Global.Functions.oShellOkno });
             XSharp.RT.Functions.__InternalSend(obj, "SetValue1", value);
             XSharp.RT.Functions.__InternalSend(obj, "SetValue2", value2);
 			bool flag = XSharp.__Usual.__InexactNotEquals(value3, XSharp.__Usual._NIL);
@@ -160,7 +160,7 @@ namespace Utilities
 		{
 			int num = args == null ? 0 : args.Length;
             XSharp.__Usual value = (num < 1) ? XSharp.__Usual._NIL : args[0];
-            object obj = new DialogOdDo(new XSharp.__Usual[] { (object)Global.Functions.oShellOkno });
+            object obj = new DialogOdDo(new XSharp.__Usual[] { Global.Functions.oShellOkno });
 			XSharp.RT.Functions.__InternalSend(obj, "NaplnOd", value);
 			XSharp.RT.Functions.__InternalSend(obj, "show");
 			return XSharp.__Usual._NIL;
@@ -170,7 +170,7 @@ namespace Utilities
 		{
 			int num = args == null ? 0 : args.Length;
             XSharp.__Usual value = (num < 1) ? XSharp.__Usual._NIL : args[0];
-            object obj = new DialogOdDo(new XSharp.__Usual[] { (object)Global.Functions.oShellOkno });
+            object obj = new DialogOdDo(new XSharp.__Usual[] { Global.Functions.oShellOkno });
 			XSharp.RT.Functions.__InternalSend(obj, "NaplnOdDo", value);
 			XSharp.RT.Functions.__InternalSend(obj, "show");
 			return XSharp.__Usual._NIL;
@@ -181,7 +181,7 @@ namespace Utilities
 			int num = args == null ? 0 : args.Length;
             XSharp.__Usual value = (num < 1) ? XSharp.__Usual._NIL : args[0];
             XSharp.__Usual value2 = (num < 2) ? XSharp.__Usual._NIL : args[1];
-            object obj = new DialogSuma(new XSharp.__Usual[] { (object)Global.Functions.oShellOkno });
+            object obj = new DialogSuma(new XSharp.__Usual[] { Global.Functions.oShellOkno });
 			bool flag = XSharp.__Usual.__InexactNotEquals(value, XSharp.__Usual._NIL);
 			if (flag)
 			{
@@ -348,7 +348,7 @@ namespace Utilities
 					bool flag8 = XSharp.Core.Functions.File(text);
 					if (!flag8)
 					{
-						ShowMessage(new XSharp.__Usual[]
+						OZT(new XSharp.__Usual[]
 						{
 							"Upozornenie",
 							text + " sa nenašiel"
@@ -389,7 +389,7 @@ namespace Utilities
 						result = false;
                         return result;
                     }
-					obj = new RtfHelp(new XSharp.__Usual[] { (object)Global.Functions.oShellOkno });
+					obj = new RtfHelp(new XSharp.__Usual[] { Global.Functions.oShellOkno });
 					XSharp.RT.Functions.__InternalSend(obj, "napln", new XSharp.__Usual[]
 					{
 						"Help",

@@ -2,7 +2,7 @@ using XSharp;
 using XSharp.Internal;
 using VO;
 
-public class DialogSuma : DialogWindow
+public partial class DialogSuma : DialogWindow
 {
 	protected SingleLineEdit oDCsuma;
 	protected PushButton oCCbtnOK;

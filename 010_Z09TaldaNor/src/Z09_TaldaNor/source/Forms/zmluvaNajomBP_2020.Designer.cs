@@ -1,16 +1,7 @@
 using System.Runtime.CompilerServices;
 using System.Windows.Forms;
-using DevExpress.XtraDataLayout;
-using DevExpress.XtraEditors;
-using DevExpress.XtraEditors.Repository;
-using DevExpress.XtraLayout;
 using XSharp;
 using XSharp.VO;
-using XSharp.VO.ComboBoxExtension;
-using XSharp.VO.Errors;
-using XSharp.VO.Helpers;
-using XSharp.VO.SDK;
-using XSharp.VO.TextBoxExtension;
 namespace Z09_TaldaNor
 {
 	internal static class ContractControlIds

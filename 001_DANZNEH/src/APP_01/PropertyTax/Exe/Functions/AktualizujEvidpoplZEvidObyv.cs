@@ -5,6 +5,7 @@ using VO;
 using static XSharp.Core.Functions;
 using static XSharp.RT.Functions;
 using static Utilities.Functions;
+using Utilities;
 using static Global.Functions;
 
 namespace PropertyTax.Exe

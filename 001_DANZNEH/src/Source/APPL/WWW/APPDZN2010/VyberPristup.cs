@@ -979,10 +979,5 @@ namespace PropertyTax.Exe
 
             return true;
         }
-
-        private static string SqlText(string value)
-        {
-            return value == null ? value : value.Replace("'", "''");
-        }
     }
 }

@@ -4,7 +4,7 @@ using XSharp;
 using XSharp.Internal;
 using Core = XSharp.Core.Functions;
 using RT = XSharp.RT.Functions;
-using Util = UTILDZN.Functions;
+using Util = Utilities.Functions;
 using G = Global.Functions;
 using Param = Parametre.Functions;
 

@@ -220,8 +220,4 @@ public partial class ParamOkno : VO.DialogWindow
 		return Send(new __Usual((object)Global.Functions.oShellOkno), method, args);
 	}
 
-	private static string SqlText(string text)
-	{
-		return text == null ? text : text.Replace("'", "''");
-	}
 }

@@ -1,9 +1,7 @@
 using System.Windows.Forms;
 using XSharp;
-using VO = XSharp.VO;
-using static XSharp.Conversions;
 using static Global.Functions;
-using static UTILDZN.Functions;
+using static Utilities.Functions;
 public partial class ParamOkno : VO.DialogWindow
 {
     [XSharp.Internal.ClipperCallingConvention(new string[] { })]

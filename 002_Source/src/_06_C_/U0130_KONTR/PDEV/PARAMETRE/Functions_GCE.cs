@@ -1,5 +1,5 @@
 using XSharp;
-using UTILDZN;
+using Utilities;
 using static XSharp.RT.Functions;
 
 namespace Parametre

@@ -9,7 +9,7 @@ using static XSharp.Core.Functions;
 using XSharp.RDD;
 
 
-using AssessmentUtils;
+using Utilities;
 
 public partial class EvidOknoBr : DataWindow
 {

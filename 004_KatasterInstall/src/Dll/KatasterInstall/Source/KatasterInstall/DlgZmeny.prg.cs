@@ -3,7 +3,7 @@ using VO;
 using static XSharp.Core.Functions;
 using static XSharp.RT.Functions;
 using static Global.Functions;
-using static UTILDZN.Functions;
+using static Utilities.Functions;
 
 public partial class DlgZmeny : DialogWindow
 {

@@ -3,7 +3,7 @@
 using XSharp;
 using VO;
 using static Global.Functions;
-using static UTILDZN.Functions;
+using static Utilities.Functions;
 using Core = XSharp.Core.Functions;
 using RT = XSharp.RT.Functions;
 

@@ -5,7 +5,6 @@ using XSharp;
 
 public partial class DlgZmeny : VO.DialogWindow
 {
-    private const int YesNoQuestion = 36;
     private const int BoxReplyYes = 6;
 
     protected VO.PushButton oCCbtnTalmelorZmienVL;

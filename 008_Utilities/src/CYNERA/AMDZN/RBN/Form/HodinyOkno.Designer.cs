@@ -6,7 +6,7 @@ using VO;
 using XSharp;
 using static XSharp.Core.Functions;
 
-public class HodinyOkno : DialogWindow
+public partial class HodinyOkno : DialogWindow
 {
     protected FixedText oDCFixedText1;
 	protected FixedText oDCFixedText2;

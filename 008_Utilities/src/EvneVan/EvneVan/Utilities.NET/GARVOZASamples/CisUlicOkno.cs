@@ -6,7 +6,7 @@ using RT = XSharp.RT.Functions;
 using Globals = Global.Functions;
 using Utils = Utilities.Functions;
 
-public class CisUlicOkno : DataWindow
+public partial class CisUlicOkno : DataWindow
 {
     private const int MB_YESNO = 0x04;
     private const int MB_ICONQUESTION = 0x20;
@@ -106,7 +106,7 @@ public class CisUlicOkno : DataWindow
         }
         else
         {
-            Utils.ShowMessage("UPOZORNENIE", "Zadaná hodnota sa nenašla");
+            Utils.OZT("UPOZORNENIE", "Zadaná hodnota sa nenašla");
         }
         return this;
     }
@@ -119,7 +119,7 @@ public class CisUlicOkno : DataWindow
         }
         else
         {
-            Utils.ShowMessage("UPOZORNENIE", "Ďalšia hodnota sa nenašla");
+            Utils.OZT("UPOZORNENIE", "Ďalšia hodnota sa nenašla");
         }
         return this;
     }
@@ -203,7 +203,7 @@ public class CisUlicOkno : DataWindow
         }
         else
         {
-            Utils.ShowMessage("UPOZORNENIE", "Neznámy kód činnosti");
+            Utils.OZT("UPOZORNENIE", "Neznámy kód činnosti");
         }
 
         if (nPomocna == 1)
@@ -277,7 +277,7 @@ public class CisUlicOkno : DataWindow
         if (__Usual.__InexactEquals(RT.IVarGet(__Usual.ToObject(oSFCisUlicList.Server), "id"), __Usual._NIL))
         {
             oCCbtnOk.Disable();
-            Utils.ShowMessage("Oznam", "Tabuľka Cisulic neobsahuje ID identity, úprava nie je možná");
+            Utils.OZT("Oznam", "Tabuľka Cisulic neobsahuje ID identity, úprava nie je možná");
             EndWindow();
             return this;
         }
@@ -315,7 +315,7 @@ public class CisUlicOkno : DataWindow
         if (__Usual.__InexactEquals(RT.IVarGet(__Usual.ToObject(oSFCisUlicList.Server), "id"), __Usual._NIL))
         {
             oCCbtnOk.Disable();
-            Utils.ShowMessage("Oznam", "Tabuľka Cisulic neobsahuje ID identity, vymazanie nie je možné");
+            Utils.OZT("Oznam", "Tabuľka Cisulic neobsahuje ID identity, vymazanie nie je možné");
             return this;
         }
 
@@ -503,7 +503,7 @@ public class CisUlicOkno : DataWindow
             {
                 if ((int)Utils.SelectPocet("cisulic", "ulica='" + EscapeSql(cPomocna1) + "' and psc='" + EscapeSql(cPomocna2) + "' and posta='" + EscapeSql(cPomocna3) + "'") > 0)
                 {
-                    Utils.ShowMessage("Upozornenie", "Ulica " + cPomocna1 + "," + cPomocna2 + " " + cPomocna3 + " už v CISPOPL existuje");
+                    Utils.OZT("Upozornenie", "Ulica " + cPomocna1 + "," + cPomocna2 + " " + cPomocna3 + " už v CISPOPL existuje");
                     return 0;
                 }
                 nPomID = (int)Utils.SelectValueNumeric("cisulic", "max(id_ulica) as MAXID");
@@ -554,7 +554,7 @@ public class CisUlicOkno : DataWindow
         }
         else
         {
-            Utils.ShowMessage("UPOZORNENIE", "Nezadané potrebné údaje!");
+            Utils.OZT("UPOZORNENIE", "Nezadané potrebné údaje!");
             return 0;
         }
     }
@@ -615,7 +615,7 @@ public class CisUlicOkno : DataWindow
         }
         else
         {
-            Utils.ShowMessage("UPOZORNENIE", "Nezadané potrebné údaje!");
+            Utils.OZT("UPOZORNENIE", "Nezadané potrebné údaje!");
             return 0;
         }
     }
@@ -843,7 +843,7 @@ public class CisUlicOkno : DataWindow
         }
         else
         {
-            Utils.ShowMessage("UPOZORNENIE", "Nezadané potrebné údaje!");
+            Utils.OZT("UPOZORNENIE", "Nezadané potrebné údaje!");
             return 0;
         }
     }
@@ -906,7 +906,7 @@ public class CisUlicOkno : DataWindow
         }
         else
         {
-            Utils.ShowMessage("UPOZORNENIE", "Nezadané potrebné údaje!");
+            Utils.OZT("UPOZORNENIE", "Nezadané potrebné údaje!");
             return 0;
         }
     }

@@ -113,7 +113,7 @@ namespace Utilities
 				return false;
 			return true;
 		}
-		private static __Usual EscapeSql(__Usual value)
+		private static __Usual EscapeSql_Genesis(__Usual value) // second copy of Functions.4.cs EscapeSql(__Usual): the calls here use that one
 		{
 			if (XSharp.RT.Functions.IsString(value))
 				return ((string)value).Replace("'", "''");
@@ -216,7 +216,7 @@ namespace Utilities
 			do1.Execute();
 			if (!(bool)ShowSelError_xide(false, false, do1))
 			{
-				ShowMessage("CreateOleObjectTRimel()",cmd);
+				OZT("CreateOleObjectTRimel()",cmd);
 				return false;
 			}
 			hash = (string)do1.FIELDGET("servername");
@@ -235,7 +235,7 @@ namespace Utilities
 					do1.Execute();
 					if (!(bool)ShowSelError_xide(false, false, do1))
 					{
-						ShowMessage("CreateOleObjectTRimel()",cmd);
+						OZT("CreateOleObjectTRimel()",cmd);
 						return false;
 					}
 					hash = (string)do1.FIELDGET("servername");
@@ -253,7 +253,7 @@ namespace Utilities
 			if (!(bool)XSharp.RT.Functions.Send(XSharp.RT.Functions.IVarGet(Global.Functions.GOLEAutoObjectTrimel, "O_DMS"), "Try_Nastav_Databazy_DMS", __Usual._NIL))
 				vs2012lib.Konzola.WriteLine("WebSluzby1.CreateOleObjectTRimel()",  "Chyba pri Nastav_Databazy_DMS()");
             vs2012lib.Konzola.WriteEndLine("WebSluzby1.CreateOleObjectTRimel()");
-            return (object)null;
+            return __Usual._NIL;
 		}
 
 		[ClipperCallingConvention(new string[] { "GoToRecno", "TimeStamp", "pAktBrowser" })]
@@ -275,7 +275,7 @@ namespace Utilities
 			oSel = new SQLSelect(scmd, Global.Functions.oSpojenie1);
 			oSel.Execute();
 			if (!(bool)ShowSelError_xide(false, false, oSel))
-				return (object)null;
+				return __Usual._NIL;
 			if ((bool)oSel.EoF && (bool)oSel.BoF) 
 			{
 				Global.Functions.UnicavoFilter = "";
@@ -318,7 +318,7 @@ namespace Utilities
 		[ClipperCallingConvention(new string[] { })]
 		public static __Usual F_ReOpenPoplatokOkno(params __Usual[] __ClippArgs) 
 		{
-			ShowMessage(" iba oznam nepoužíva sa ","ReOpenPoplatokOkno() Class DataWindo w");
+			OZT(" iba oznam nepoužíva sa ","ReOpenPoplatokOkno() Class DataWindo w");
 			return __Usual._NIL;
 		}
 	}

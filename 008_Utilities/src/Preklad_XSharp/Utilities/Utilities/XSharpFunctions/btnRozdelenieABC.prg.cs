@@ -47,7 +47,7 @@ namespace Utilities
 			}
 			else
 			{
-				ShowMessage("Chyba", "Nie je G_DANZNEHN  .and. G_ROZDEL=2 alebo G_FORMAT_BEZ_ROK[1]=ROZVOJ");
+				OZT("Chyba", "Nie je G_DANZNEHN  .and. G_ROZDEL=2 alebo G_FORMAT_BEZ_ROK[1]=ROZVOJ");
 
 				return __Usual._NIL;
 			}
@@ -99,7 +99,7 @@ namespace Utilities
 
 				cOznam += "\r\nPočet daňovníkov spolu:" + XCore.AllTrim(XRT.Str(cPocPom_ind1 + cPocPom_ind2 + cPocPom_ind3 + cPocPom_ind4));
 
-				ShowMessage("KOntrola pom_ind", cOznam);
+				OZT("KOntrola pom_ind", cOznam);
 			}
 
 			if (cPocLen != cPocPom_ind1 + cPocPom_ind2 + cPocPom_ind3 + cPocPom_ind4)	// nie je ok
@@ -112,7 +112,7 @@ namespace Utilities
 
 				cPomSelect += " where " + kPodmSkratky + " and pom_ind not in (1,2,3,4)";
 
-				kSelectPopl = (VO.SQLSelect)__Usual.ToObject(ExecuteSqlSelect(cPomSelect));
+				kSelectPopl = (VO.SQLSelect)__Usual.ToObject(SQLSel(cPomSelect));
 
 				if (kSelectPopl == null)
 				{
@@ -188,7 +188,7 @@ namespace Utilities
 						break;
 				}
 
-				kSelectPopl = (VO.SQLSelect)__Usual.ToObject(ExecuteSqlSelect(cPomSelect));
+				kSelectPopl = (VO.SQLSelect)__Usual.ToObject(SQLSel(cPomSelect));
 
 				if (kSelectPopl == null)
 				{
@@ -234,7 +234,7 @@ namespace Utilities
 			{
 				if (!(bool)OznamOtazka("Chceš opraviť rozdelenie daňovníkov ?", cOznam + "\r\n\r\n" + cOznam2))
 				{
-					ShowMessage("Oznam", "Oprava rozdelenia nebola vykonaná");
+					OZT("Oznam", "Oprava rozdelenia nebola vykonaná");
 
 					return __Usual._NIL;
 				}
@@ -266,14 +266,14 @@ namespace Utilities
 
 				XRT.Send(oShellOkno, "Commit");
 
-				ShowMessage("Oznam", "Oprava rozdelenie t.j. priradenie správneho POM_IND na základe podmienky ABC bolo úspešne vykonané");
+				OZT("Oznam", "Oprava rozdelenie t.j. priradenie správneho POM_IND na základe podmienky ABC bolo úspešne vykonané");
 
 				return __Usual._NIL;
 			}
 
 			if (!XRT.Empty(cOznam) || !XRT.Empty(cOznam2))
 			{
-				ShowMessage("Konec", cOznam + "\r\n\r\n" + cOznam2);
+				OZT("Konec", cOznam + "\r\n\r\n" + cOznam2);
 			}
 
 			return __Usual._NIL;
@@ -337,7 +337,7 @@ namespace Utilities
 		}
 
 		[XSharp.Internal.ClipperCallingConvention(new string[] { "pTabulka", "pMeno" })]
-		public static __Usual ExistujePolozka(params __Usual[] x)
+		public static __Usual ExistujeVTabulke(params __Usual[] x)
 		{
 			__Usual pTabulka = x != null && x.Length >= 1 ? x[0] : __Usual._NIL;
 			__Usual pMeno = x != null && x.Length >= 2 ? x[1] : __Usual._NIL;
@@ -346,11 +346,11 @@ namespace Utilities
 
 			cSelect = (string)("select top 1 * from " + pTabulka);
 
-			VO.SQLSelect kExistujeSelect = (VO.SQLSelect)__Usual.ToObject(ExecuteSqlSelect(cSelect));
+			VO.SQLSelect kExistujeSelect = (VO.SQLSelect)__Usual.ToObject(SQLSel(cSelect));
 
 			if (kExistujeSelect == null || (bool)kExistujeSelect.EoF)
 			{
-				ShowMessage("Existenia položky " + pMeno, "Neexistujúca tabulka " + pTabulka);
+				OZT("Existenia položky " + pMeno, "Neexistujúca tabulka " + pTabulka);
 
 				kExistujeSelect?.Close();
 

@@ -2,7 +2,7 @@ using XSharp;
 using XSharp.Internal;
 using VO;
 
-public class DialogDatum : DialogWindow
+public partial class DialogDatum : DialogWindow
 {
 	protected MonthCalendar oDCMonthCalendar1;
 	protected PushButton oCCbtnOK;

@@ -6,7 +6,7 @@ using VO;
 #pragma warning disable 219
 
 #pragma warning disable 162
-public class DialogPenale : DialogWindow
+public partial class DialogPenale : DialogWindow
 {
 	private const string CRLF = "\r\n";
 	private const int BUTTONYESNO = 4;
@@ -60,12 +60,12 @@ public class DialogPenale : DialogWindow
 		Global.Functions.G_DATUMDO = XSharp.RT.Functions.CToD(XSharp.Core.Functions.AllTrim((string)oDCdatum.TextValue));
 		if (Global.Functions.G_DATUMOD == default(__Date))
 		{
-			Utilities.Functions.ShowMessage("Nesprávny dátum OD", oDCdatum_od.TextValue);
+			Utilities.Functions.OZT("Nesprávny dátum OD", oDCdatum_od.TextValue);
 			Global.Functions.G_DATUMOD = XSharp.RT.Functions.CToD("01.01.2099");
 		}
 		else if (Global.Functions.G_DATUMDO == default(__Date))
 		{
-			Utilities.Functions.ShowMessage("Nesprávny dátum prepočtu", oDCdatum.TextValue);
+			Utilities.Functions.OZT("Nesprávny dátum prepočtu", oDCdatum.TextValue);
 			Global.Functions.G_DATUMDO = XSharp.RT.Functions.CToD("01.01.2099");
 		}
 		else

@@ -6,7 +6,7 @@ using VO;
 using static global::XSharp.Core.Functions;
 using static global::XSharp.RT.Functions;
 using static global::Global.Functions;
-using static global::UTILDZN.Functions;
+using static global::Utilities.Functions;
 
 namespace Poplatnik
 {

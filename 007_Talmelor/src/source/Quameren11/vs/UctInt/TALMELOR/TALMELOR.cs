@@ -1,7 +1,7 @@
 using XSharp;
 using Core = XSharp.Core.Functions;
 using RT = XSharp.RT.Functions;
-using Util = UtilityFunctions.Functions;
+using Util = Utilities.Functions;
 using Globals = Global.Functions;
 
 public partial class TalmelorOkno : VO.DataWindow
@@ -474,10 +474,5 @@ public partial class TalmelorOkno : VO.DataWindow
     private static void WriteUnassignedDebug(string payerIdText, string constSymbol, string description)
     {
         Util.debugwrite(1, "DEBUG_TLAČ", "NeplaticiZverejnenie", "VS:" + payerIdText + " KS:" + constSymbol, "Popis " + description + " nezaradený do zostavy - kontaktujte dodávateľa");
-    }
-
-    private static string EscapeSqlText(string value)
-    {
-        return value == null ? value : value.Replace("'", "''");
     }
 }

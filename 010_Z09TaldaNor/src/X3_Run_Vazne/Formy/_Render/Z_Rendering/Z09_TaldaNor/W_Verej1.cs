@@ -1,7 +1,7 @@
 using XSharp;
 using VO;
 using static Global.Functions;
-using static UtilityFunctions.Functions;
+using static Utilities.Functions;
 using Core = XSharp.Core.Functions;
 using RT = XSharp.RT.Functions;
 

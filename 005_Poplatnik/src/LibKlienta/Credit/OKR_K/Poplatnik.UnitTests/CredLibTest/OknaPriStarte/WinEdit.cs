@@ -3,7 +3,7 @@ using XSharp;
 using Data = XSharp.__Usual;
 using RTFunctions = XSharp.RT.Functions;
 using CoreFunctions = XSharp.Core.Functions;
-using UtilFunctions = UTILDZN.Functions;
+using UtilFunctions = Utilities.Functions;
 
 public partial class WinEdit : VO.DataWindow
 {

@@ -1,0 +1,143 @@
+-- The part Global (missing from the first commit): a little demo data for DaP's database: the office (SAMO,
+-- PARAMSAMO), one user (KODY/PRISTUP/CISPRISTUP) for property tax (KS 02: flats, buildings, land), code lists,
+-- three taxpayers with their assessments, instalments, arrears and payments. Years 2026 (the demo year) and 2025.
+-- An empty date is written as DToC of an empty date, '  .  .    ', as the program writes and looks for it.
+-- The user's password in KODY.HESLO is stored as the program stores it (Zakryptuj, 008), see 03_demo_password.sql.
+
+INSERT INTO samo (rok, zakaznik, nazovuradu, ulicauradu, pscmestouradu, icouradu, ikntext, alterpoc, novaverzia) VALUES
+ ('2025', 'Staré Mesto', 'Mestská časť Staré Mesto', 'Radničná 1', '811 01 Bratislava', '00603147', 'N', 0, ''),
+ ('2026', 'Staré Mesto', 'Mestská časť Staré Mesto', 'Radničná 1', '811 01 Bratislava', '00603147', 'N', 1, '');
+
+INSERT INTO paramsamo (kod, hodnota, popis, a_rok)
+SELECT p.kod, p.hodnota, p.popis, r.rok
+FROM (VALUES ('2025'), ('2026')) AS r(rok),
+     (VALUES ('splatky', '4', 'počet splátok'),
+             ('datspl1', '31.03.', 'dátum 1. splátky'), ('datspl2', '31.05.', 'dátum 2. splátky'),
+             ('datspl3', '31.08.', 'dátum 3. splátky'), ('datspl4', '30.11.', 'dátum 4. splátky'),
+             ('p_spllimit', '33', 'limit splátok FO'), ('f_spllimit', '33', 'limit splátok PO'), ('danlimit', '3', 'limit dane'),
+             ('zurnal', 'A', 'žurnál práce'), ('cisulic', 'A', 'číselník ulíc'), ('rc_lomitko', 'A', 'rodné číslo s lomítkom'),
+             ('uctzdroj', 'uct', 'databáza účtovníctva'), ('dbuhrady', 'uhrady', 'tabuľka úhrad'),
+             ('dbeskratka', 'e_skratka', 'tabuľka skratiek'), ('ikntext', 'N', 'kataster'), ('gdpr', '', 'GDPR'),
+             ('funkcia', 'starosta', 'funkcia'), ('meno_starostu', 'Ján Vzorový', 'meno starostu'),
+             ('v_obci', 'Bratislave', 'v obci'), ('cislo_vzn', '1/2025', 'číslo VZN')) AS p(kod, hodnota, popis);
+
+INSERT INTO paramsam (kod, hodnota, popis) VALUES
+ ('NAZOV_SERVERA', 'localhost', 'názov servera'), ('IRSP_URL', '', 'IRSP'), ('GDPR', '', 'GDPR');
+
+-- the demo user: code "demo" (the PostgreSQL login role of the same name is created by scripts/setup.sh)
+INSERT INTO kody (kod, heslo, priezvisko, telefon, email, komentar, rozne, tmst)
+VALUES ('demo', '', 'Demo Referent', '02/12345678', 'demo@example.sk', 'demo používateľ', '', '01.01.2025  08:00:00:001');
+INSERT INTO pristup (kod, program, pristup, spis) VALUES ('demo', 'POPLATKY', 'BYT', 0);
+INSERT INTO cispristup (a_rok, program, pristup, ksymbol, format, meno, popis, spis)
+SELECT r, 'POPLATKY', 'BYT', '02', 'BYT', 'Daň z nehnuteľností', 'Daň z nehnuteľností', 0 FROM unnest(ARRAY['2025', '2026']) r;
+
+INSERT INTO nazku (cislo, nazku) VALUES (804096, 'Staré Mesto'), (804274, 'Karlova Ves');
+INSERT INTO cisulic (ulica, psc, posta, id_ulica) VALUES
+ ('Radničná', '81101', 'Bratislava', 1), ('Panská', '81101', 'Bratislava', 2), ('Obchodná', '81106', 'Bratislava', 3);
+INSERT INTO sviatky (sviatok) VALUES ('01.01.2026'), ('06.01.2026'), ('01.05.2026'), ('08.05.2026'), ('05.07.2026'),
+ ('29.08.2026'), ('01.09.2026'), ('15.09.2026'), ('01.11.2026'), ('17.11.2026'), ('24.12.2026'), ('25.12.2026'), ('26.12.2026');
+INSERT INTO pravna_forma (kod, forma) VALUES ('101', 'Fyzická osoba'), ('112', 'Spoločnosť s ručením obmedzeným');
+INSERT INTO ctkrajina (krajina_id, krajina_popis) VALUES ('SK', 'Slovensko'), ('CZ', 'Česko');
+INSERT INTO pes_plemena (plemeno) VALUES ('kríženec'), ('labrador');
+INSERT INTO koef (tmst, skratka, druh, popis, p75, pzakl, ppodn, pobyv, pperc, param1, param2, kataster, a_rok)
+SELECT '01.01.' || r || '  08:00:00:00' || n, s, d, p, 0, z, 0, 0, 0, 0, 0, '', r
+FROM unnest(ARRAY['2025', '2026']) r,
+     (VALUES (1, 'BYT', '1', 'byty', 0.50), (2, 'STA', '1', 'stavby na bývanie', 0.60), (3, 'POZ', '1', 'záhrady', 0.25)) AS k(n, s, d, p, z);
+
+-- taxpayers (rodcis = the taxpayer's number in DaP)
+INSERT INTO evidpopl (tmst, rodcis, priezv, meno, titul, ulica, obec, psc, nazov, statt, telefon, fax, ulicap, obecp, pscp, nazovp,
+  statp, telefp, faxp, pen_ust, ucet, nskb, pozn, rc, prav, a_rok, priezvisko, ico, priezv_bez_abc, chkdp, foico, fofirma,
+  pravna_forma, postav_k_po, pov_rodcis, id_mcasti, datum_podania, pom_ind, chkdp2006)
+VALUES
+ ('05.01.2025  09:00:00:001', 1, 'Nováková', 'Jana', 'Ing.', 'Panská 12', 0, 81101, 'Bratislava', 'Slovensko', '0900111222', '',
+  '', 0, 0, '', '', '', '', '', 'SK3111000000001234567890', '', '', '655512/1234', '.F.', '02', 'Nováková Jana', 0, 'Novakova Jana',
+  '.T.', 0, '', '101', '', 0, 0, '31.01.2025', 2, '.F.'),
+ ('05.01.2025  09:00:00:002', 2, 'Horváth', 'Peter', '', 'Obchodná 5', 0, 81106, 'Bratislava', 'Slovensko', '', '',
+  '', 0, 0, '', '', '', '', '', '', '', '', '701010/1111', '.F.', '02', 'Horváth Peter', 0, 'Horvath Peter',
+  '.T.', 0, '', '101', '', 0, 0, '30.01.2025', 1, '.F.'),
+ ('05.01.2025  09:00:00:003', 3, 'Stavby Staré Mesto s.r.o.', '', '', 'Radničná 3', 0, 81101, 'Bratislava', 'Slovensko', '', '',
+  '', 0, 0, '', '', '', '', '', '', '', '', '', '.T.', '02', 'Stavby Staré Mesto s.r.o.', 35123456, 'Stavby Stare Mesto s.r.o.',
+  '.T.', 0, '', '112', '', 0, 0, '28.01.2025', 3, '.F.');
+
+INSERT INTO e_skratka2025 (rodcis, ks, rozdel, prav) VALUES (1, '02', 0, '.F.'), (2, '02', 0, '.F.'), (3, '02', 0, '.T.');
+INSERT INTO e_skratka2026 (rodcis, ks, rozdel, prav) VALUES (1, '02', 0, '.F.'), (2, '02', 0, '.F.'), (3, '02', 0, '.T.');
+
+-- objects and the tax on them
+INSERT INTO byt2026 (tmst, rodcis, rodcis1, ks, prav, priezvisko, ulica, supis, cisbytu, parcela, lv, kataster, druh, popis, vymera,
+  sadzba, podiel, p_dan, spolu, zvysp_dan, a_rok)
+VALUES ('10.01.2026  10:00:00:001', 1, 1, '02', '.F.', 'Nováková Jana', 'Panská 12', '120', '4', '101/1', '1500', 804096, '1',
+        'byt', 68.00, 0.50, 1, 34.00, 34.00, 34.00, '02'),
+       ('10.01.2026  10:00:00:002', 2, 1, '02', '.F.', 'Horváth Peter', 'Obchodná 5', '55', '12', '220/3', '2100', 804096, '1',
+        'byt', 82.50, 0.50, 1, 41.25, 41.25, 41.25, '02');
+INSERT INTO stavby2026 (tmst, rodcis, rodcis1, ks, prav, priezvisko, ulica, supis, parcela, lv, kataster, druh, popis, vymera,
+  sadzba, podiel, p_dan, spolu, zvysp_dan, a_rok)
+VALUES ('10.01.2026  10:00:00:003', 3, 1, '02', '.T.', 'Stavby Staré Mesto s.r.o.', 'Radničná 3', '7', '15/2', '300', 804096, '1',
+        'stavba', 420.00, 0.60, 1, 252.00, 252.00, 252.00, '02');
+INSERT INTO pozemky2026 (tmst, rodcis, rodcis1, ks, prav, priezvisko, ulica, parcela, lv, kataster, druh, popis, vymera,
+  sadzba, podiel, p_dan, spolu, zvysp_dan, a_rok)
+VALUES ('10.01.2026  10:00:00:004', 1, 2, '02', '.F.', 'Nováková Jana', 'Panská 12', '101/7', '1500', 804096, '1',
+        'záhrada', 300.00, 0.25, 1, 75.00, 75.00, 75.00, '02');
+INSERT INTO byt2025 SELECT * FROM byt2026;
+UPDATE byt2025 SET tmst = replace(tmst, '2026', '2025');
+INSERT INTO stavby2025 SELECT * FROM stavby2026;
+UPDATE stavby2025 SET tmst = replace(tmst, '2026', '2025');
+INSERT INTO pozemky2025 SELECT * FROM pozemky2026;
+UPDATE pozemky2025 SET tmst = replace(tmst, '2026', '2025');
+
+-- the assessments (doklady), instalments (splatky), payments (uhrady2026) and arrears (nedopl)
+INSERT INTO doklady (tmst, rodcis, rodcis1, rodcis2, a_rok, ks, priezv, priezvisko, druhdokl, druhpredpisu, popis, sumadokl, sumauhr,
+  sumazost, datum, datdor, datprav, datprav1)
+VALUES ('20.02.2026  11:00:00:001', 1, 1, 0, '2026', '02', 'Nováková', 'Nováková Jana', '1', '1', 'Rozhodnutie - daň z nehnuteľností 2026',
+        109.00, 50.00, 59.00, '20.02.2026', '25.02.2026', '13.03.2026', '13.03.2026'),
+       ('20.02.2026  11:00:00:002', 2, 1, 0, '2026', '02', 'Horváth', 'Horváth Peter', '1', '1', 'Rozhodnutie - daň z nehnuteľností 2026',
+        41.25, 0, 41.25, '20.02.2026', '  .  .    ', '  .  .    ', '  .  .    '),
+       ('20.02.2026  11:00:00:003', 3, 1, 0, '2026', '02', 'Stavby Staré Mesto s.r.o.', 'Stavby Staré Mesto s.r.o.', '1', '1',
+        'Rozhodnutie - daň z nehnuteľností 2026', 252.00, 252.00, 0, '20.02.2026', '23.02.2026', '10.03.2026', '10.03.2026');
+INSERT INTO splatky (tmst, rodcis, ks, prav, priezvisko, suma, splzvysok, pocet, spl1, spl2, splzvys1, splzvys2, datspl1, datspl2,
+  a_rok, uhrady, p_dan, pov_rodcis, sumabyty, sumapozemky, sumastavby)
+VALUES ('20.02.2026  11:00:00:101', 1, '02', '.F.', 'Nováková Jana', 109.00, 59.00, '2', 54.50, 54.50, 4.50, 54.50, '13.03.2026', '31.05.2026',
+        '2026', 50.00, 109.00, 0, 34.00, 75.00, 0),
+       ('20.02.2026  11:00:00:102', 2, '02', '.F.', 'Horváth Peter', 41.25, 41.25, '1', 41.25, 0, 41.25, 0, '31.03.2026', ' ',
+        '2026', 0, 41.25, 0, 41.25, 0, 0),
+       ('20.02.2026  11:00:00:103', 3, '02', '.T.', 'Stavby Staré Mesto s.r.o.', 252.00, 0, '1', 252.00, 0, 0, 0, '10.03.2026', ' ',
+        '2026', 252.00, 252.00, 0, 0, 0, 252.00);
+INSERT INTO uhrady2026 (tmst, rodcis, rodcis1, kspopl, druh, podnik, priezvisko, datuhr, datprev, suma, uhradene, vs, popis, a_rok)
+VALUES ('12.03.2026  08:30:00:001', 1, 1, '02', ' ', 'Nováková Jana', 'Nováková Jana', '12.03.2026', '12.03.2026', 50.00, 50.00, '1', 'úhrada dane', '2026'),
+       ('09.03.2026  08:30:00:002', 3, 1, '02', ' ', 'Stavby Staré Mesto s.r.o.', 'Stavby Staré Mesto s.r.o.', '09.03.2026', '09.03.2026',
+        252.00, 252.00, '3', 'úhrada dane', '2026');
+INSERT INTO nedopl (tmst, rodcis, priezv, ks, prav, nedopl, rok, popis, a_rok, priezvisko, zvysok, rodcis1, povnedopl, uhrady,
+  datvyrub, druh, typ, byty)
+VALUES ('02.01.2026  07:00:00:001', 2, 'Horváth', '02', '.F.', 12.00, '2025', 'Nedoplatok 2025', '2026', 'Horváth Peter', 12.00, 1,
+        12.00, 0, '20.02.2025', 'Daň z nehnuteľností', '8', 12.00);
+INSERT INTO poznamka (tmst, rodcis, ks, pozn, pov_rodcis, id_mcasti, a_rok)
+VALUES ('05.01.2026  09:00:00:001', 2, '02', 'Upomienka odoslaná', 2, 2026, '2026');
+
+-- saved filters, instalment calendar, delivery districts
+INSERT INTO sqfilter (tmst, okno, ks, popis, filter1, filter2)
+VALUES ('05.01.2026  09:10:00:001', 'EvidOkno', '02', 'Právnické osoby', 'prav=''.T.''', '');
+INSERT INTO splatkovykalendar (tmst, ks, odkial, popis, datspl1, datspl2, datspl3, datspl4)
+VALUES ('05.01.2026  09:20:00:001', '02', 'demo', 'Štyri splátky', '31.03.2026', '31.05.2026', '31.08.2026', '30.11.2026');
+INSERT INTO doruc_rajon (rajon, ulica, cislo) VALUES ('1', 'Panská', '1-20'), ('2', 'Obchodná', '1-60');
+
+-- the user's own schema (SQL Server: the objects a user owns), where the program keeps its total-assessment table
+-- G_VYMERC = <user>.<user>_VC_<rok> (008 CreateVymer drops and makes it again with select ... into)
+CREATE SCHEMA demo AUTHORIZATION dap_users;
+CREATE TABLE demo.demo_vc_2026 (rodcis integer, tmst varchar(24), priezvisko varchar(100), saldo numeric(14,2) DEFAULT 0,
+  dan numeric(14,2) DEFAULT 0, nedopl numeric(14,2) DEFAULT 0, pokuta numeric(14,2) DEFAULT 0, dovpredpis numeric(14,2) DEFAULT 0,
+  penale numeric(14,2) DEFAULT 0, urok numeric(14,2) DEFAULT 0, uhradene numeric(14,2) DEFAULT 0);
+INSERT INTO demo.demo_vc_2026 (rodcis, tmst, priezvisko) SELECT rodcis, tmst, priezvisko FROM evidpopl;
+CREATE TABLE demo.demo_vc_2025 (LIKE demo.demo_vc_2026 INCLUDING DEFAULTS);
+
+-- the register of inhabitants (paramsamo evidobyv = 'evidobyv': the same database)
+INSERT INTO paramsamo (kod, hodnota, popis, a_rok) VALUES ('evidobyv', 'evidobyv', 'evidencia obyvateľstva', '2025'),
+  ('evidobyv', 'evidobyv', 'evidencia obyvateľstva', '2026');
+INSERT INTO evidobyv (rodcis, pobyt, priezvisko, meno, titul_pred, trv_ulica, trv_cislo_or, trv_psc, trv_mesto, statprisl, dat_prihlasenia)
+VALUES ('655512/1234', 'P', 'Nováková', 'Jana', 'Ing.', 'Panská', '12', '81101', 'Bratislava', 'SK', '2001-05-04'),
+       ('701010/1111', 'P', 'Horváth', 'Peter', '', 'Obchodná', '5', '81106', 'Bratislava', 'SK', '1995-03-01');
+INSERT INTO eo_ulica (ulica, obec, psc, id_ulica, or_cislo, sup_cislo) VALUES
+ ('Radničná', 'Bratislava', '81101', 1, 1, 100), ('Panská', 'Bratislava', '81101', 2, 12, 120), ('Obchodná', 'Bratislava', '81106', 3, 5, 55);
+INSERT INTO evobyvciszmien (typzmeny, popis) VALUES ('ADR', 'zmena adresy'), ('MEN', 'zmena mena'), ('UMR', 'úmrtie');
+INSERT INTO evobyvzmeny (tmst, stav, typzmeny, rc, meno, ulica, mesto, psc, pozn, datumzmeny) VALUES
+ ('02.03.2026  10:00:00:001', 'V', 'ADR', '655512/1234', 'Nováková Jana', 'Panská 12', 'Bratislava', '81101', '', '01.03.2026'),
+ ('15.04.2026  10:00:00:002', 'N', 'ADR', '701010/1111', 'Horváth Peter', 'Obchodná 7', 'Bratislava', '81106', 'nové číslo domu', '14.04.2026'),
+ ('20.05.2026  10:00:00:003', 'N', 'MEN', '655512/1234', 'Nováková-Malá Jana', 'Panská 12', 'Bratislava', '81101', '', '19.05.2026');

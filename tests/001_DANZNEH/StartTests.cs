@@ -1,0 +1,371 @@
+// Tests of part 001 (the start): login dialog, the two connections, access rights, start-time checks and schema
+// upgrade, the start and logout rows of the journal; then rules and error paths of the same code.
+using System;
+using System.Linq;
+using Xunit;
+using XSharp;
+using Tests.Common;
+using G = Global.Functions;
+using F = PropertyTax.Exe.Functions;
+using RT = XSharp.RT.Functions;
+
+namespace Tests.DANZNEH
+{
+    [Collection("DaP")]
+    public class StartTests
+    {
+        static VO.SQLConnection Spojenie(object o)
+        {
+            return o as VO.SQLConnection ?? (VO.SQLConnection)__Usual.ToObject((__Usual)o);
+        }
+
+        // first column of the first row, read on the program's second (read-only) connection
+        static object Hodnota(string sql)
+        {
+            var s = new VO.SQLSelect(sql, Spojenie(G.oSpojenie1));
+            s.Execute();
+            object v = s.EoF ? null : __Usual.ToObject(s.FIELDGET("hodnota"));
+            s.Close();
+            return v is __Float f ? (double)f : v;
+        }
+
+        static int Pocet(string sql)
+        {
+            return Convert.ToInt32(Hodnota("select count(*) as hodnota from " + sql));
+        }
+
+        static string Rok => G.G_ROK;
+        static string Zurnal => "p_zurnal" + G.G_ROK;
+
+        static bool Prikaz(string sql)
+        {
+            bool ok = (bool)RT.Send(G.oShellOkno, "StmtExec", sql);
+            RT.Send(G.oShellOkno, ok ? "Commit" : "Rollback");
+            return ok;
+        }
+
+        // globals the login touches, put back after a test that logs in again
+        static Action Zapamataj()
+        {
+            string kod = G.SQL_KOD, heslo = G.SQL_HESLO, login = G.SQL_KOD_LOGIN, ccode = G.CCODE, rok = G.G_ROK;
+            bool iba = G.G_IbaCitanie;
+            return () =>
+            {
+                G.SQL_KOD = kod; G.SQL_HESLO = heslo; G.SQL_KOD_LOGIN = login; G.CCODE = ccode; G.G_IbaCitanie = iba;
+                Utilities.Functions.NastavRok(rok);
+            };
+        }
+
+        // the whole start as bash scripts/start.sh runs it (XApp.Start; no person at the screen, so the message loop
+        // returns at once): the login dialog takes the demo user, the shell and register open, a new start row is written
+        [Fact]
+        public void XAppStart_LoginDialogThenShellRegisterAndStartRow()
+        {
+            DapSession.Run(() =>
+            {
+                string kod = DapSession.Kod;
+                int riadkov = Pocet(Zurnal + " where kod='" + kod + "' and cinnost='Š' and skupina='Š'");
+                int okien = VO.Window.OpenWindows.Count(w => w.GetType().Name == "EvidOkno");
+                G.SQL_KOD_LOGIN = "";
+                DapSession.Login(kod, DapSession.Heslo, () => new XApp().Start());
+                Assert.Equal(kod, G.SQL_KOD_LOGIN);
+                Assert.Equal(kod, G.CCODE);
+                Assert.Equal(1, G.G_PocetStartov);
+                Assert.StartsWith("Staré Mesto", G.G_VERSION);
+                Assert.Equal(okien + 1, VO.Window.OpenWindows.Count(w => w.GetType().Name == "EvidOkno"));
+                Assert.Equal(riadkov + 1, Pocet(Zurnal + " where kod='" + kod + "' and cinnost='Š' and skupina='Š'"));
+            });
+        }
+
+        // 1. the login dialog: the demo password lets in, a wrong one is refused (VyberPristup checks it against KODY)
+        [Fact]
+        public void Login_WrongPasswordRefused_DemoPasswordLetsIn()
+        {
+            DapSession.Run(() =>
+            {
+                var spat = Zapamataj();
+                try
+                {
+                    G.CCODE = "";
+                    DapSession.Login(DapSession.Kod, "zle-heslo", () => new SQL_LOGIN(G.oShellOkno).Show());
+                    Assert.Equal("OK", G.CCODE);
+                    Assert.Equal("zle-heslo", G.SQL_HESLO);
+                    Assert.Equal(DapSession.Kod, G.SQL_KOD_LOGIN);
+                    var boxy = DapSession.BoxesOf(() => Assert.False((bool)F.VyberPristup()));
+                    Assert.Contains(boxy, b => b.Contains("Chybné heslo"));
+
+                    DapSession.Login(DapSession.Kod, DapSession.Heslo, () => new SQL_LOGIN(G.oShellOkno).Show());
+                    Assert.Equal(DapSession.Heslo, G.SQL_HESLO);
+                    Assert.True((bool)F.VyberPristup());
+                }
+                finally
+                {
+                    spat();
+                    F.VyberPristup();
+                }
+            });
+        }
+
+        // 2. both connections are open on the DSN that DaP.ini names; the second one is read-only
+        [Fact]
+        public void Connections_BothOpenOnTheDsnOfDaPIni()
+        {
+            DapSession.Run(() =>
+            {
+                string ini = (string)Utilities.Functions.Vrat_Dap_ini("test");
+                string dsn = (string)Utilities.Functions.VYB_PARAM("SQL_ODBC_ZDROJ", ini);
+                var s = Spojenie(G.oSpojenie);
+                var s1 = Spojenie(G.oSpojenie1);
+                Assert.NotSame(s, s1);
+                Assert.True(s.Connected);
+                Assert.True(s1.Connected);
+                Assert.Equal(dsn.ToLowerInvariant(), s.DataSource.ToLowerInvariant());
+                Assert.Equal(dsn.ToLowerInvariant(), s1.DataSource.ToLowerInvariant());
+                Assert.Equal(1, Convert.ToInt32(__Usual.ToObject(s1.AccessMode)));
+                Assert.Equal(G.SQL_KOD, s.UserID.ToLowerInvariant());
+            });
+        }
+
+        // 3. VyberPristup: the rights of the user come from KODY, PRISTUP and CISPRISTUP
+        [Fact]
+        public void VyberPristup_SetsRightsFromKodyPristupCispristup()
+        {
+            DapSession.Run(() =>
+            {
+                string kod = G.SQL_KOD.Replace("'", "''");
+                int riadkov = Pocet(G.GCISPRISTUP + " where a_rok='" + Rok + "' and pristup in (select pristup from " + G.GPRISTUP
+                    + " where kod='" + kod + "' and program='POPLATKY')");
+                Assert.True(riadkov > 0);
+                Assert.True(RT.Len(G.G_PRISTUP) > 0);
+                Assert.Equal(RT.Len(G.G_PRISTUP), RT.Len(G.G_KS));
+                Assert.Equal(RT.Len(G.G_PRISTUP), RT.Len(G.G_FORMAT));
+                string ks = (string)G.G_INDKS[0];
+                Assert.Equal(ks, G.G_KSYMBOL);
+                Assert.Equal(1, Pocet(G.GCISPRISTUP + " where a_rok='" + Rok + "' and rtrim(ksymbol)='" + ks + "' and pristup='" + (string)G.G_PRISTUP[0] + "'"));
+                bool ibaCitanie = ".T." == ((string)Hodnota("select ibacitanie as hodnota from kody where kod='" + kod + "'") ?? "").Trim();
+                Assert.Equal(ibaCitanie, G.G_IbaCitanie_kody);
+                Assert.Equal("rtrim(ks)='" + ks + "'", G.G_KSPodmienka);
+                Assert.Equal("A_ROK='" + Rok + "'", G.G_RokPodmienka);
+            });
+        }
+
+        // 4. the start-time checks ran (ExternEvid), the schema upgrade is done and the taxpayer register is open
+        [Fact]
+        public void ExternEvid_ChecksRunSchemaUpgradedRegisterOpen()
+        {
+            DapSession.Run(() =>
+            {
+                Assert.Equal(12, G.G_AKTDATUM.Length);
+                Assert.Contains(VO.Window.OpenWindows, w => w.GetType().Name == "EvidOkno");
+                object br = G.oEvidOknoBr;
+                Assert.NotNull(br is __Usual u ? __Usual.ToObject(u) : br);
+                if (G.G_DANZNEHN)
+                {
+                    Assert.Equal(Pocet("nazku"), (int)RT.Len(G.G_NAZKU));
+                }
+                object alterpoc = Hodnota("select alterpoc as hodnota from samo where rok='" + Rok + "'");
+                Assert.True((bool)F.DoplnStrukturuTabuliek(Convert.ToInt32(alterpoc)));
+                Assert.Equal(Convert.ToInt32(alterpoc), Convert.ToInt32(Hodnota("select alterpoc as hodnota from samo where rok='" + Rok + "'")));
+            });
+        }
+
+        // the schema upgrade of 2025 (samo.alterpoc 0 in the demo): P_ZURNAL2025.objekt becomes char(30) NOT NULL and
+        // samo remembers the step, so a second start does not do it again
+        [Fact]
+        public void DoplnStrukturuTabuliek_2025_AltersJournalOnce()
+        {
+            DapSession.Run(() =>
+            {
+                string rok = G.G_ROK;
+                try
+                {
+                    Utilities.Functions.NastavRok("2025");
+                    int alterpoc = Convert.ToInt32(Hodnota("select alterpoc as hodnota from samo where rok='2025'"));
+                    Assert.True((bool)F.DoplnStrukturuTabuliek(alterpoc));
+                    Assert.True(Convert.ToInt32(Hodnota("select alterpoc as hodnota from samo where rok='2025'")) >= 1);
+                    string stlpec = "from information_schema.columns where table_name='p_zurnal2025' and column_name='objekt'";
+                    Assert.Equal(30, Convert.ToInt32(Hodnota("select character_maximum_length as hodnota " + stlpec)));
+                    Assert.Equal("NO", ((string)Hodnota("select is_nullable as hodnota " + stlpec)).Trim());
+                    Assert.True((bool)F.DoplnStrukturuTabuliek(Convert.ToInt32(Hodnota("select alterpoc as hodnota from samo where rok='2025'"))));
+                }
+                finally
+                {
+                    Utilities.Functions.NastavRok(rok);
+                }
+            });
+        }
+
+        // 5. the start wrote its journal row ("Š") and closing the shell writes the logout row ("K")
+        [Fact]
+        public void Journal_StartRowWritten_LogoutRowOnClosingShell()
+        {
+            DapSession.Run(() =>
+            {
+                string kod = G.CCODE.Replace("'", "''");
+                Assert.True(Pocet(Zurnal + " where kod='" + kod + "' and cinnost='Š' and skupina='Š'") >= 1);
+                Assert.Equal(G.G_MAXSTART, Convert.ToInt32(Hodnota("select max(saldo) as hodnota from " + Zurnal + " where kod='" + kod + "' and cinnost='Š'")));
+
+                int odhlasenia = Pocet(Zurnal + " where kod='" + kod + "' and cinnost='K' and skupina='K'");
+                var spat = Zapamataj();
+                try
+                {
+                    // the X button of the shell: VO asks QueryClose (the box "Chceš naozaj ukončiť program?" answers yes)
+                    Assert.True((bool)RT.Send(G.oShellOkno, "QueryClose"));
+                }
+                finally
+                {
+                    spat();
+                }
+                Assert.Equal(odhlasenia + 1, Pocet(Zurnal + " where kod='" + kod + "' and cinnost='K' and skupina='K'"));
+            });
+        }
+
+        // the login dialog offers the years from 2011 to this one (and the next one from 1 December), the year of the
+        // start chosen, the code and password of DaP.ini filled in
+        [Fact]
+        public void LoginDialog_OffersYearsFrom2011()
+        {
+            DapSession.Run(() =>
+            {
+                var d = new SQL_LOGIN(G.oShellOkno);
+                try
+                {
+                    var roky = (VO.ComboBox)d.GetControl("YearComboBox");
+                    int rok = (int)RT.Year(G.GToDay);
+                    bool december = G.GToDay.Value >= new DateTime(rok, 12, 1);
+                    Assert.Equal("2011", (string)roky.GetItem(1));
+                    Assert.Equal(rok.ToString(), (string)roky.GetItem(rok - 2010));
+                    Assert.Equal(rok - 2010 + (december ? 1 : 0), roky.ItemCount);
+                    Assert.Equal(G.G_ROK, ((string)roky.Value).Trim());
+                    Assert.Equal(G.SQL_KOD, d.GetControl("kod").TextValue.Trim());
+                }
+                finally
+                {
+                    d.EndDialog(0);
+                }
+            });
+        }
+
+        // a code that KODY does not know is refused
+        [Fact]
+        public void VyberPristup_UnknownCodeRefused()
+        {
+            DapSession.Run(() =>
+            {
+                var spat = Zapamataj();
+                try
+                {
+                    G.SQL_KOD = "nikto_p001";
+                    G.SQL_HESLO = "x";
+                    var boxy = DapSession.BoxesOf(() => Assert.False((bool)F.VyberPristup()));
+                    Assert.NotEmpty(boxy);
+                }
+                finally
+                {
+                    spat();
+                    F.VyberPristup();
+                }
+            });
+        }
+
+        // a DSN that does not exist: SQL_CONNECT_POPL reports it and the start stops
+        [Fact]
+        public void Connect_UnknownDsnStopsStart()
+        {
+            DapSession.Run(() =>
+            {
+                var s = G.oSpojenie;
+                var s1 = G.oSpojenie1;
+                string dsn = G.SQL_ODBC_ZDROJ, heslo = G.SQL_HESLO, kod = G.SQL_KOD, ccode = G.CCODE;
+                try
+                {
+                    G.oSpojenie = new VO.SQLConnection();
+                    G.oSpojenie1 = new VO.SQLConnection();
+                    G.SQL_ODBC_ZDROJ = "NoSuchDsn_p001";
+                    G.SQL_HESLO = "x";
+                    var boxy = DapSession.BoxesOf(() => Assert.False((bool)F.SQL_CONNECT_POPL()));
+                    Assert.Contains(boxy, b => b.Contains("Chyba pripojenia") && b.Contains("NoSuchDsn_p001"));
+                }
+                finally
+                {
+                    G.oSpojenie = s; G.oSpojenie1 = s1;
+                    G.SQL_ODBC_ZDROJ = dsn; G.SQL_HESLO = heslo; G.SQL_KOD = kod; G.CCODE = ccode;
+                }
+            });
+        }
+
+        // AlterTableAdd adds a missing column with its default value and NOT NULL, and leaves an existing one alone
+        [Fact]
+        public void AlterTableAdd_AddsMissingColumnOnce()
+        {
+            DapSession.Run(() =>
+            {
+                Prikaz("drop table if exists p001_alter");
+                Assert.True(Prikaz("create table p001_alter (id int)"));
+                try
+                {
+                    Assert.True(Prikaz("insert into p001_alter values (1)"));
+                    var meno = new __Array(new __Usual[] { "stav" });
+                    var typ = new __Array(new __Usual[] { "char(5)" });
+                    var hodn = new __Array(new __Usual[] { "'nove'" });
+                    Assert.True((bool)F.AlterTableAdd(0, "p001_alter", meno, typ, hodn));
+                    Assert.Equal("nove", ((string)Hodnota("select stav as hodnota from p001_alter")).Trim());
+                    Assert.False(Prikaz("insert into p001_alter (id) values (2)"));   // NOT NULL
+                    Assert.True(Prikaz("update p001_alter set stav='iny'"));
+                    Assert.True((bool)F.AlterTableAdd(0, "p001_alter", meno, typ, hodn));
+                    Assert.Equal("iny", ((string)Hodnota("select stav as hodnota from p001_alter")).Trim());
+                }
+                finally
+                {
+                    Prikaz("drop table if exists p001_alter");
+                }
+            });
+        }
+
+        // InsertIntoParamsamo writes a parameter of the year once (apostrophes doubled) and never twice
+        [Fact]
+        public void InsertIntoParamsamo_WritesOnce()
+        {
+            DapSession.Run(() =>
+            {
+                string kod = "p001_test'x";
+                Prikaz("delete from paramsamo where kod='p001_test''x'");
+                try
+                {
+                    Assert.True((bool)F.InsertIntoParamsamo(kod, "hodnota's", "popis"));
+                    Assert.True((bool)F.InsertIntoParamsamo(kod, "ina", "popis"));
+                    Assert.Equal(1, Pocet("paramsamo where kod='p001_test''x' and a_rok='" + Rok + "'"));
+                    Assert.Equal("hodnota's", ((string)Hodnota("select hodnota as hodnota from paramsamo where kod='p001_test''x'")).Trim());
+                }
+                finally
+                {
+                    Prikaz("delete from paramsamo where kod='p001_test''x'");
+                }
+            });
+        }
+
+        // NastavCaption can run again (the restart after btnZrusCitanie): G_VERSION does not grow
+        [Fact]
+        public void NastavCaption_RepeatableAfterRestart()
+        {
+            DapSession.Run(() =>
+            {
+                string ccode = G.CCODE;
+                try
+                {
+                    F.NastavCaption();
+                    string verzia = G.G_VERSION;
+                    string caption = (string)RT.IVarGet(G.oShellOkno, "Caption");
+                    F.NastavCaption();
+                    Assert.Equal(verzia, G.G_VERSION);
+                    Assert.StartsWith("[ " + G.G_ROK + "] ", caption);
+                    Assert.Contains("[" + G.SQL_DATABAZA + "]", caption);
+                }
+                finally
+                {
+                    G.CCODE = ccode;
+                }
+            });
+        }
+    }
+}

@@ -1,0 +1,564 @@
+// Tests of part 003 (the taxpayer register EvidOkno/EvidOknoBr, totals WinVymer, journals, population-register
+// changes, checks): one test per job of the part, through the program's own code as its menu and buttons reach it,
+// then rules and error paths of the same code.
+using System;
+using System.IO;
+using System.Linq;
+using Xunit;
+using XSharp;
+using Tests.Common;
+using G = Global.Functions;
+using RT = XSharp.RT.Functions;
+
+namespace Tests.EVIDPOPL
+{
+	[Collection("DaP")]
+	public class RegisterTests
+	{
+		// ---- helpers: the database through the program's own read connection, the register's server ----
+
+		static VO.SQLConnection Spojenie => Pripojenie(G.oSpojenie1);
+
+		static VO.SQLConnection Pripojenie(object o)
+		{
+			return o is __Usual u ? (VO.SQLConnection)__Usual.ToObject(u) : (VO.SQLConnection)o;
+		}
+
+		static object Hodnota(string sql)
+		{
+			var s = new VO.SQLSelect(sql, Spojenie);
+			s.Execute();
+			object v = s.EoF ? null : __Usual.ToObject(s.FIELDGET(1));
+			s.Close();
+			return v is __Float f ? (double)f : v;
+		}
+
+		static int Pocet(string sql) => Convert.ToInt32(Hodnota("select count(*) from " + sql));
+
+		static bool Prikaz(string sql)
+		{
+			bool ok = (bool)RT.Send(G.oShellOkno, "StmtExec", sql);
+			RT.Send(G.oShellOkno, ok ? "Commit" : "Rollback");
+			return ok;
+		}
+
+		static object Server => __Usual.ToObject(G.oEvidOknoBr.Server);
+		static int Rodcis => Convert.ToInt32(__Usual.ToObject(RT.IVarGet(Server, "rodcis")));
+		static int RecCount => Convert.ToInt32(__Usual.ToObject(RT.IVarGet(Server, "RecCount")));
+
+		// the variable symbols of the register in the order the register shows them
+		static int[] Poradie()
+		{
+			string order = G.PAR_INDEX == "priezv" ? "priezvisko,id" : "rodcis";
+			var s = new VO.SQLSelect("select rodcis from evidpopl where " + G.FEvidPodm + " order by " + order, Spojenie);
+			s.Execute();
+			var l = new System.Collections.Generic.List<int>();
+			while (!s.EoF) { l.Add(Convert.ToInt32(__Usual.ToObject(s.FIELDGET(1)))); s.Skip(); }
+			s.Close();
+			return l.ToArray();
+		}
+
+		static VO.Window[] Okna() => VO.Window.OpenWindows.ToArray();
+		static T Nove<T>(VO.Window[] pred) where T : VO.Window => VO.Window.OpenWindows.OfType<T>().FirstOrDefault(w => !pred.Contains(w));
+
+		static string Obsah(string txtName)
+		{
+			// MemoWrit maps G_TEMP_TXT ("c:\...") under DAP_DRIVES
+			string p = Path.Combine(Environment.GetEnvironmentVariable("DAP_DRIVES"), Core(G.G_TEMP_TXT), txtName);
+			return File.Exists(p) ? File.ReadAllText(p) : "";
+		}
+
+		static string Core(string winPath)
+		{
+			string s = (winPath ?? "").Replace('\\', '/');
+			if (s.Length > 1 && s[1] == ':')
+			{
+				s = char.ToLowerInvariant(s[0]) + s.Substring(2);
+			}
+			return s.TrimStart('/');
+		}
+
+		static void NaZaciatok()
+		{
+			G.oEvidOkno.GoTop();
+		}
+
+		// ---- 1. the register opens at start with the taxpayers (OpenEvidOkno from the start) ----
+		[Fact]
+		public void Register_opens_at_start_with_the_taxpayers()
+		{
+			DapSession.Run(() =>
+			{
+				Assert.NotNull(G.oEvidOkno);
+				Assert.Same(G.oEvidOknoBr, G.oEvidOkno.GetType().GetField("oSFEvidOknoBr", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(G.oEvidOkno));
+				int n = Pocet("evidpopl where " + G.FEvidPodm);
+				Assert.True(n > 0);
+				Assert.Equal(n, G.EvidPocetViet);
+				Assert.Equal(n, RecCount);
+				Assert.StartsWith("[Evid. poplatníkov]", G.oEvidOkno.Caption);
+				Assert.Contains("Veta:", G.oEvidOkno.Caption);
+				Assert.IsType<MENUEVID>(__Usual.ToObject(G.oEvidOkno.Menu));
+			});
+		}
+
+		// ---- 2. navigation (menu Rôzne: Začiatok, Dopredu, Koniec, Späť), search by VS and surname ----
+		[Fact]
+		public void Register_navigates_and_finds_a_taxpayer()
+		{
+			DapSession.Run(() =>
+			{
+				int[] p = Poradie();
+				Assert.True(p.Length >= 2);
+				G.oEvidOkno.ChooseMenuItem(EVIDPOPL.Functions.IDM_MENUEVID_Rôzne_Začiatok_ID.ToString());
+				Assert.Equal(p[0], Rodcis);
+				Assert.Equal(p[0], G.G_RODCIS);
+				G.oEvidOkno.ChooseMenuItem("SkipNext");
+				Assert.Equal(p[1], Rodcis);
+				Assert.Equal(p[1], G.G_RODCIS);
+				Assert.Contains("Veta:2/" + p.Length, G.oEvidOkno.Caption);
+				G.oEvidOkno.ChooseMenuItem("GoBottom");
+				Assert.Equal(p[p.Length - 1], Rodcis);
+				G.oEvidOkno.ChooseMenuItem("SkipPrevious");
+				Assert.Equal(p[p.Length - 2], Rodcis);
+
+				Assert.True((bool)RT.Send(G.oEvidOkno, "HladajRodcis", p[0]));
+				Assert.Equal(p[0], Rodcis);
+				string priezv = ((string)Hodnota("select priezvisko from evidpopl where rodcis=" + p[1])).Trim();
+				Assert.True((bool)RT.Send(G.oEvidOkno, "HladajPriezv", p[1], priezv));
+				Assert.Equal(p[1], G.G_RODCIS);
+			});
+		}
+
+		[Fact]
+		public void Search_for_a_missing_taxpayer_says_so_and_stays()
+		{
+			var boxes = DapSession.BoxesOf(() =>
+			{
+				NaZaciatok();
+				int pred = Rodcis;
+				Assert.False((bool)RT.Send(G.oEvidOkno, "HladajRodcis", 987654));
+				Assert.Equal(pred, Rodcis);
+			});
+			Assert.Contains(boxes, b => b.Contains("987654") && b.Contains("sa nenašlo"));
+		}
+
+		// the search box VS: leaving it with a number finds the taxpayer and empties the box
+		[Fact]
+		public void The_VS_search_box_finds_the_taxpayer()
+		{
+			DapSession.Run(() =>
+			{
+				int[] p = Poradie();
+				NaZaciatok();
+				var box = (VO.SingleLineEdit)G.oEvidOkno.GetControl("RodcisHladaj");
+				box.TextValue = p[p.Length - 1].ToString();
+				G.oEvidOkno.EditFocusChange(new VO.EditFocusChangeEvent(box, false));
+				Assert.Equal(p[p.Length - 1], Rodcis);
+				Assert.Equal("", box.TextValue.Trim());
+			});
+		}
+
+		// ---- 3. a fee button of the taxpayer's form opens the fee window (Fevid_OpenPoplatokOkno) ----
+		[Fact]
+		public void A_fee_button_opens_the_fee_window()
+		{
+			DapSession.Run(() =>
+			{
+				NaZaciatok();
+				G.oEvidOknoBr.ViewAs(new __Symbol("FORMVIEW"));
+				var button = G.oEvidOknoBr.Controls.OfType<VO.PushButton>().First(b => b.Native.Visible
+					&& (b.Name == "UNIT" || b.Name.StartsWith("OPENBUTTON")));
+				var pred = Okna();
+				G.oEvidOknoBr.PressButton(button.Name);
+				Assert.Equal(((string)(__Usual)G.G_FORMAT[0]).ToUpperInvariant(), G.FORMATNAME.ToUpperInvariant());
+				Assert.Contains(VO.Window.OpenWindows, w => !pred.Contains(w));
+			});
+		}
+
+		// ---- 4. edit a taxpayer (btnPopl → WinEdit) and delete one (Rôzne_Vymaž_vetu_kromkova) ----
+		[Fact]
+		public void The_taxpayer_button_opens_the_edit_window()
+		{
+			DapSession.Run(() =>
+			{
+				NaZaciatok();
+				var pred = Okna();
+				G.oEvidOkno.PressButton("btnPopl");
+				Assert.Equal("E", G.pAKCIA);
+				Assert.Equal(Rodcis, G.G_RODCIS);
+				Assert.IsType<WinEdit>(G.oAktualneOkno);
+				((VO.Window)G.oAktualneOkno).EndWindow();
+			});
+		}
+
+		[Fact]
+		public void Delete_takes_the_taxpayer_off_the_rent_contracts_and_logs_it()
+		{
+			string rok = G.G_ROK;
+			Assert.True(Prikaz("delete from evidpopl where rodcis=9101"));
+			Assert.True(Prikaz("insert into evidpopl (tmst,rodcis,priezvisko,priezv,meno,a_rok) values ('T9101',9101,'Zmazaný','ZMAZANY','Test','" + rok + "')"));
+			Assert.True(Prikaz("insert into e_skratka" + rok + " (rodcis,ks) values (9101,'43')"));
+			int zurnal = Pocet("p_zurnal" + rok + " where rodcis=9101");
+			DapSession.Run(() =>
+			{
+				EVIDPOPL.Functions.OpenEvidOkno();
+				Assert.True((bool)RT.Send(G.oEvidOkno, "HladajRodcis", 9101));
+				G.oEvidOknoBr.ViewAs(new __Symbol("FORMVIEW"));
+				G.oEvidOkno.ChooseMenuItem(EVIDPOPL.Functions.IDM_MENUEVID_Rôzne_Vymaž_vetu_ID.ToString());
+			});
+			Assert.Equal(0, Pocet("e_skratka" + rok + " where rodcis=9101 and ks='43'"));
+			Assert.True(Pocet("p_zurnal" + rok + " where rodcis=9101") > zurnal);
+			Prikaz("delete from evidpopl where rodcis=9101");
+			DapSession.Run(() => EVIDPOPL.Functions.OpenEvidOkno());
+		}
+
+		[Fact]
+		public void Delete_is_refused_in_the_rows_view()
+		{
+			var boxes = DapSession.BoxesOf(() =>
+			{
+				G.oEvidOkno.ChooseMenuItem("Rôzne_Riadok");
+				Assert.Equal("BROWSEVIEW", G.oEvidOknoBr.CurrentView.ToString().TrimStart('#').ToUpperInvariant());
+				G.oEvidOkno.ChooseMenuItem("Rôzne_Vymaž_vetu_kromkova");
+				G.oEvidOkno.ChooseMenuItem("Rôzne_Obraz");
+			});
+			Assert.Contains(boxes, b => b.Contains("Vymazanie je možné iba v obrazovkovom režime"));
+		}
+
+		// ---- 5. the taxpayer's payments, instalments, arrears ... (btnUhrady, btnSplatky, btnNedopl, btnDoklady) ----
+		[Fact]
+		public void The_payments_button_shows_the_taxpayers_payments()
+		{
+			DapSession.Run(() =>
+			{
+				int vs = Convert.ToInt32(Hodnota("select min(rodcis) from " + G.G_DBUHRADY + " where " + G.G_KSPodmienkaUhrady + " and " + G.G_Okruh
+					+ " and rodcis in (select rodcis from evidpopl)"));
+				Assert.True((bool)RT.Send(G.oEvidOkno, "HladajRodcis", vs));
+				var pred = Okna();
+				G.oEvidOkno.PressButton("btnUhrady");
+				var okno = VO.Window.OpenWindows.OfType<VO.DataWindow>().First(w => !pred.Contains(w));
+				Assert.StartsWith("[uhrady]", okno.Caption);
+				int n = Pocet(G.G_DBUHRADY + " where rodcis=" + vs + " and " + G.G_KSPodmienkaUhrady + " and " + G.G_Okruh);
+				Assert.Equal(n, Convert.ToInt32(__Usual.ToObject(RT.IVarGet(__Usual.ToObject(okno.Server), "RecCount"))));
+				okno.EndWindow();
+			});
+		}
+
+		[Fact]
+		public void A_sub_table_without_rows_says_so()
+		{
+			var boxes = DapSession.BoxesOf(() =>
+			{
+				NaZaciatok();
+				Assert.True(Prikaz("delete from pokuty where rodcis=" + Rodcis));
+				G.oEvidOkno.PressButton("btnPokuty");
+			});
+			Assert.Contains(boxes, b => b.Contains("nemá záznam v tabuľke pokuty"));
+		}
+
+		// the form shows the taxpayer's balance: assessment - payments (NastavPrav)
+		[Fact]
+		public void The_form_shows_the_balance_of_the_taxpayer()
+		{
+			DapSession.Run(() =>
+			{
+				NaZaciatok();
+				G.oEvidOknoBr.ViewAs(new __Symbol("FORMVIEW"));
+				G.oEvidOknoBr.NastavPrav(true);
+				var predpis = G.oEvidOknoBr.GetControl("single_predpis");
+				var saldo = G.oEvidOknoBr.GetControl("single_saldo");
+				var uhrady = (double)(__Float)RT.Send(G.oShellOkno, "SumaUhrad", Rodcis.ToString());
+				Assert.Equal(Cislo(predpis.Value) - uhrady, Cislo(saldo.Value), 2);
+			});
+		}
+
+		static double Cislo(__Usual v)
+		{
+			object o = __Usual.ToObject(v);
+			if (o is string s) return double.Parse(s.Replace(" ", "").Replace(",", "."), System.Globalization.CultureInfo.InvariantCulture);
+			return Convert.ToDouble(o is __Float f ? (double)f : o);
+		}
+
+		// ---- 6. totals window WinVymer (check box "Celkový pohľad" + Výmer) ----
+		[Fact]
+		public void The_totals_window_shows_the_total_assessment()
+		{
+			DapSession.Run(() =>
+			{
+				RT.IVarPut(G.oEvidOkno, "CheckBox2", true);
+				G.oEvidOkno.PressButton("btnVymer");
+				var vymer = G.oVymerOkno as WinVymer;
+				Assert.NotNull(vymer);
+				Assert.StartsWith("[Celkový výmer]", vymer.Caption);
+				int n = Pocet(G.G_VYMERC);
+				Assert.Contains("/" + n, vymer.Caption);
+				vymer.ChooseMenuItem("_Návrat");
+				Assert.Null(G.oVymerOkno);
+				RT.IVarPut(G.oEvidOkno, "CheckBox2", false);
+			});
+		}
+
+		// ---- 7. work journal and address journal ----
+		[Fact]
+		public void The_work_journal_shows_the_taxpayers_rows()
+		{
+			DapSession.Run(() =>
+			{
+				NaZaciatok();
+				int vs = Rodcis;
+				string zurnal = "p_zurnal" + (G.G_ROK != "2011" ? G.G_ROK : "");
+				Prikaz("insert into " + zurnal + " (tmstpov,datum,cas,kod,rodcis,cinnost,skupina,objekt,a_rok) values ('TZ1','01.02." + G.G_ROK + "','10:00','demo'," + vs + ",'Z','E','evidpopl','" + RT.AsString(G.G_INDKS[0]) + "')");
+				var pred = Okna();
+				G.oEvidOkno.ChooseMenuItem("Rôzne_Žurnál_práce");
+				var okno = Nove<PZurnalOkno>(pred);
+				Assert.NotNull(okno);
+				int n = Pocet(zurnal + " where a_rok='" + RT.AsString(G.G_INDKS[0]) + "' and rodcis=" + vs);
+				Assert.Equal(n, Convert.ToInt32(__Usual.ToObject(RT.IVarGet(__Usual.ToObject(okno.Server), "RecCount"))));
+				okno.EndWindow();
+			});
+		}
+
+		[Fact]
+		public void The_address_journal_opens_or_says_it_is_empty()
+		{
+			var pred = DapSession.Run(() => Okna());
+			var boxes = DapSession.BoxesOf(() => G.oEvidOkno.ChooseMenuItem("Rôzne_Žurnál_adries"));
+			DapSession.Run(() =>
+			{
+				var okno = Nove<ZurnalOkno>(pred);
+				Assert.True(okno != null || boxes.Any(), "neither the address journal nor a message");
+				okno?.EndWindow();
+			});
+		}
+
+		// ---- 8. population-register changes (VyberOkno): while the dialog runs, its list shows the unsettled ones ----
+		[Fact]
+		public void Population_register_changes_list_the_unsettled_ones()
+		{
+			int riadky = -1;
+			var before = VO.Window.OnShowModal;
+			VO.Window.OnShowModal = w =>
+			{
+				if (w is VyberOkno)
+				{
+					var zoznam = VO.Window.OpenWindows.OfType<W_Zoznam>().LastOrDefault();
+					if (zoznam != null)
+					{
+						var sub = (VO.DataWindow)typeof(W_Zoznam).GetField("oSFW_Zoznam_sub", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(zoznam);
+						riadky = Convert.ToInt32(__Usual.ToObject(RT.IVarGet(__Usual.ToObject(sub.Server), "RecCount")));
+					}
+				}
+				else
+				{
+					before?.Invoke(w);
+				}
+			};
+			try
+			{
+				DapSession.Run(() => G.oEvidOkno.ChooseMenuItem("ZmenyEvidObyv"));
+			}
+			finally
+			{
+				VO.Window.OnShowModal = before;
+			}
+			Assert.Equal(Pocet("evobyvzmeny where stav='N'"), riadky);
+		}
+
+		// ---- 9. the checks that write a text report ----
+		[Fact]
+		public void Pairing_check_finds_a_payment_on_an_unknown_VS()
+		{
+			string uhrady = G.G_DBUHRADY;
+			bool ok = DapSession.Run(() => (bool)RT.Send(G.oEvidOkno, "Rôzne_Kontrola_párovania", true));
+			Assert.True(Prikaz("insert into " + uhrady + " (tmst,rodcis,kspopl,druh,suma,datuhr,a_rok) values ('TP1',98765,'" + RT.AsString(G.G_INDKS[0]) + "','6',12.5,'01.03." + G.G_ROK + "','" + G.G_ROK + "')"));
+			try
+			{
+				bool chyba = DapSession.Run(() => (bool)RT.Send(G.oEvidOkno, "Rôzne_Kontrola_párovania", true));
+				Assert.False(chyba);
+				Assert.Contains("98765", Obsah("kontrpar.txt"));
+			}
+			finally
+			{
+				Prikaz("delete from " + uhrady + " where tmst='TP1'");
+			}
+			Assert.Equal(ok, DapSession.Run(() => (bool)RT.Send(G.oEvidOkno, "Rôzne_Kontrola_párovania", true)));
+		}
+
+		[Fact]
+		public void Integrity_check_reports_an_arrear_without_a_taxpayer()
+		{
+			Assert.True(Prikaz("insert into nedopl (tmst,rodcis,ks,nedopl,zvysok,a_rok) values ('TN1',98766,'" + RT.AsString(G.G_INDKS[0]) + "',5,5,'" + G.G_ROK + "')"));
+			try
+			{
+				DapSession.Run(() => G.oEvidOkno.ChooseMenuItem("Rôzne_Kontrola_integrity"));
+				string txt = Obsah("kontrint.txt");
+				Assert.Contains("Kontrola integrity", txt);
+				Assert.Contains("98766", txt);
+			}
+			finally
+			{
+				Prikaz("delete from nedopl where tmst='TN1'");
+			}
+		}
+
+		// ---- 10. batch recalculation of interest from the menu: what is left after the payments of kind 4 ----
+		[Fact]
+		public void Batch_interest_recalculation_takes_off_the_payments()
+		{
+			string ks = RT.AsString(G.G_INDKS[0]).Trim();
+			int vs = DapSession.Run(() => { NaZaciatok(); return Rodcis; });
+			Assert.True(Prikaz("insert into urok1 (tmst,rodcis,rodcis1,ks,urokcelkom,urokzvysok,a_rok) values ('TU1'," + vs + ",77,'" + ks + "',10,10,'" + G.G_ROK + "')"));
+			Assert.True(Prikaz("insert into " + G.G_DBUHRADY + " (tmst,rodcis,rodcis1,kspopl,druh,suma,datuhr,a_rok) values ('TU2'," + vs + ",77,'" + ks + "','4',4,'01.03." + G.G_ROK + "','" + G.G_ROK + "')"));
+			try
+			{
+				DapSession.Run(() => G.oEvidOkno.ChooseMenuItem("Hromadny_prepocet_uroku"));
+				Assert.Equal(6.0, Convert.ToDouble(Hodnota("select urokzvysok from urok1 where tmst='TU1'")), 2);
+			}
+			finally
+			{
+				Prikaz("delete from urok1 where tmst='TU1'");
+				Prikaz("delete from " + G.G_DBUHRADY + " where tmst='TU2'");
+			}
+		}
+
+		// ---- 11. print from the register (_Tlač → the report engine's window) ----
+		[Fact]
+		public void Print_opens_the_report_window()
+		{
+			DapSession.Run(() =>
+			{
+				var pred = Okna();
+				G.oEvidOkno.ChooseMenuItem("_Tlač");
+				Assert.Contains(VO.Window.OpenWindows, w => !pred.Contains(w) && w.GetType().Name == "TalmelorOkno");
+				foreach (var w in VO.Window.OpenWindows.Where(w => !pred.Contains(w)).ToArray())
+				{
+					w.EndWindow();
+				}
+			});
+		}
+
+		// ---- 12. the info panel and the exit (answered "no": the program stays) ----
+		[Fact]
+		public void Info_tells_the_office_and_exit_asks_first()
+		{
+			DapSession.Run(() => RT.Send(G.oEvidOkno, "Evidencia_poplatníkov_Info"));
+			string before = Environment.GetEnvironmentVariable("DAP_AUTOREPLY");
+			Environment.SetEnvironmentVariable("DAP_AUTOREPLY", "no");
+			try
+			{
+				var boxes = DapSession.BoxesOf(() => G.oEvidOkno.ChooseMenuItem("_Návrat"));
+				Assert.Contains(boxes, b => b.Contains("Chceš naozaj ukončiť program?"));
+				DapSession.Run(() =>
+				{
+					Assert.False(G.G_QueryClose);
+					Assert.Contains(G.oEvidOkno, VO.Window.OpenWindows);
+				});
+			}
+			finally
+			{
+				Environment.SetEnvironmentVariable("DAP_AUTOREPLY", before);
+			}
+		}
+
+		// ---- rules ----
+
+		// the unknown payers (VS above G_NEZNAMY_0) have no assessment window
+		[Fact]
+		public void Assessment_of_an_unknown_payer_is_refused()
+		{
+			int vs = (int)RT.Val(G.G_NEZNAMY_0) + 1;
+			Prikaz("delete from evidpopl where rodcis=" + vs);
+			Assert.True(Prikaz("insert into evidpopl (tmst,rodcis,priezvisko,priezv,a_rok) values ('TX1'," + vs + ",'Neznámy','NEZNAMY','" + G.G_ROK + "')"));
+			try
+			{
+				var boxes = DapSession.BoxesOf(() =>
+				{
+					EVIDPOPL.Functions.OpenEvidOkno();
+					Assert.True((bool)RT.Send(G.oEvidOkno, "HladajRodcis", vs));
+					G.oEvidOkno.PressButton("btnVymer");
+				});
+				Assert.Contains(boxes, b => b.Contains("Prístup je blokovaný"));
+			}
+			finally
+			{
+				Prikaz("delete from evidpopl where tmst='TX1'");
+				DapSession.Run(() => EVIDPOPL.Functions.OpenEvidOkno());
+			}
+		}
+
+		// a filter check box narrows the register (natural persons only)
+		[Fact]
+		public void The_natural_persons_check_box_narrows_the_register()
+		{
+			DapSession.Run(() =>
+			{
+				int vsetci = RecCount;
+				var box = (VO.CheckBox)G.oEvidOkno.GetControl("CheckBoxFyz");
+				box.Checked = true;
+				G.oEvidOkno.ButtonClick(new VO.ControlEvent(box));
+				try
+				{
+					Assert.True(G.G_CHECKFYZ);
+					Assert.Equal(Pocet("evidpopl where " + G.FEvidPodm), RecCount);
+					Assert.True(RecCount < vsetci);
+				}
+				finally
+				{
+					box = (VO.CheckBox)G.oEvidOkno.GetControl("CheckBoxFyz");
+					box.Checked = false;
+					G.oEvidOkno.ButtonClick(new VO.ControlEvent(box));
+				}
+				Assert.Equal(vsetci, RecCount);
+			});
+		}
+
+		// the menu's print library follows the parameter G_EnableTlaclib
+		[Fact]
+		public void The_print_library_item_follows_its_parameter()
+		{
+			DapSession.Run(() =>
+			{
+				bool pred = G.G_EnableTlaclib, think = G.G_THINK;
+				try
+				{
+					G.G_THINK = false;
+					G.G_EnableTlaclib = false;
+					RT.Send(G.oEvidOkno, "EnabDisEvidOkno");
+					var menu = (VO.Menu)__Usual.ToObject(G.oEvidOkno.Menu);
+					Assert.False(menu.IsItemEnabled(EVIDPOPL.Functions.IDM_MENUEVID_Rôzne_TLačová_knižnica_ID));
+					G.G_EnableTlaclib = true;
+					RT.Send(G.oEvidOkno, "EnabDisEvidOkno");
+					Assert.True(menu.IsItemEnabled(EVIDPOPL.Functions.IDM_MENUEVID_Rôzne_TLačová_knižnica_ID));
+				}
+				finally
+				{
+					G.G_EnableTlaclib = pred;
+					G.G_THINK = think;
+					RT.Send(G.oEvidOkno, "EnabDisEvidOkno");
+				}
+			});
+		}
+
+		// ReadSAMO: the office of the demo (SAMO.zakaznik "Staré Mesto") is known; any other customer is refused
+		[Fact]
+		public void ReadSAMO_knows_the_office_and_refuses_another_customer()
+		{
+			string zakaznik = ((string)Hodnota("select zakaznik from samo where rok='" + G.G_ROK + "'")).Trim();
+			string verzia = G.G_VERSION;
+			Assert.True(DapSession.Run(() => (bool)EVIDPOPL.Functions.ReadSAMO()));
+			Assert.True(Prikaz("update samo set zakaznik='Nikto' where rok='" + G.G_ROK + "'"));
+			try
+			{
+				bool ok = true;
+				var boxes = DapSession.BoxesOf(() => ok = (bool)EVIDPOPL.Functions.ReadSAMO());
+				Assert.False(ok);
+				Assert.Contains(boxes, b => b.Contains("Neexistujúci názov zákazníka v SAMO"));
+			}
+			finally
+			{
+				Prikaz("update samo set zakaznik='" + zakaznik.Replace("'", "''") + "' where rok='" + G.G_ROK + "'");
+				G.G_VERSION = verzia;
+			}
+		}
+	}
+}

@@ -1,0 +1,205 @@
+// Shared start of DaP for the tests of every part: starts the program the way XApp.Start does, without the message
+// loop, once per test run: globals, DaP.ini (SpracujIni), the shell, the login dialog answered as the demo user,
+// both connections, SAMO, PARAMSAMO, access rights, start-time checks and the taxpayer register (XApp.Spusti).
+// Use: put [Collection("DaP")] on a test class; the fixture starts the session before its first test. The windows
+// live on one STA thread: run the program's code through DapSession.Run(() => ...).
+using System;
+using System.Collections.Concurrent;
+using System.Collections.Generic;
+using System.IO;
+using System.Runtime.ExceptionServices;
+using System.Threading;
+using Xunit;
+using XSharp;
+using G = Global.Functions;
+
+namespace Tests.Common
+{
+    public static class DapSession
+    {
+        // the demo user of the demo database (scripts/setup.sh); DAP_DEMO_KOD / DAP_DEMO_HESLO override
+        public static string Kod => Environment.GetEnvironmentVariable("DAP_DEMO_KOD") ?? "demo";
+        public static string Heslo => Environment.GetEnvironmentVariable("DAP_DEMO_HESLO") ?? "demo2026";
+
+        public static XApp App { get; private set; }
+
+        // every message box the program showed: "caption | text => reply"
+        public static readonly List<string> Boxes = new List<string>();
+
+        static readonly object gate = new object();
+        static bool prepared;
+        static Exception failure;
+
+        public static void Start()
+        {
+            Run(Start1);
+        }
+
+        static void Start1()
+        {
+            lock (gate)
+            {
+                if (App != null)
+                {
+                    return;
+                }
+                if (failure != null)
+                {
+                    throw new InvalidOperationException("the DaP start failed before: " + failure.Message, failure);
+                }
+                try
+                {
+                    var app = new XApp();
+                    G.GToDay = XSharp.RT.Functions.Today();
+                    G.G_VERSION = XApp.VERZIA;
+                    G.G_PocetStartov = 1;
+                    bool ok = Login(Kod, Heslo, () => app.Spusti());
+                    if (!ok)
+                    {
+                        throw new InvalidOperationException("the DaP start stopped; messages: " + string.Join(" / ", Boxes));
+                    }
+                    App = app;
+                }
+                catch (Exception e)
+                {
+                    failure = e;
+                    throw;
+                }
+            }
+        }
+
+        static Thread ui;
+        static readonly BlockingCollection<Action> work = new BlockingCollection<Action>();
+
+        // runs the code on the session's STA thread (where the windows were made) and returns its result or exception
+        public static T Run<T>(Func<T> f)
+        {
+            lock (work)
+            {
+                if (ui == null)
+                {
+                    ui = new Thread(() =>
+                    {
+                        foreach (var a in work.GetConsumingEnumerable())
+                        {
+                            a();
+                            System.Windows.Forms.Application.DoEvents();
+                        }
+                    });
+                    ui.IsBackground = true;
+                    ui.SetApartmentState(ApartmentState.STA);
+                    ui.Start();
+                }
+            }
+            if (Thread.CurrentThread == ui)
+            {
+                return f();
+            }
+            T r = default(T);
+            Exception ex = null;
+            using (var done = new ManualResetEventSlim())
+            {
+                work.Add(() =>
+                {
+                    try { r = f(); }
+                    catch (Exception e) { ex = e; }
+                    finally { done.Set(); }
+                });
+                done.Wait();
+            }
+            if (ex != null)
+            {
+                ExceptionDispatchInfo.Capture(ex).Throw();
+            }
+            return r;
+        }
+
+        public static void Run(Action a)
+        {
+            Run<object>(() => { a(); return null; });
+        }
+
+        // the test environment: no person at the screen (every box answers "yes" and is logged), the data folder
+        // beside the tests, the current directory where DaP.ini is (as scripts/start.sh runs the program)
+        public static void Prepare()
+        {
+            if (prepared)
+            {
+                return;
+            }
+            prepared = true;
+            string bin = Path.GetDirectoryName(typeof(DapSession).Assembly.Location);
+            if (string.IsNullOrEmpty(Environment.GetEnvironmentVariable("DAP_AUTOREPLY")))
+            {
+                Environment.SetEnvironmentVariable("DAP_AUTOREPLY", "yes");
+            }
+            if (string.IsNullOrEmpty(Environment.GetEnvironmentVariable("DAP_DRIVES")))
+            {
+                Environment.SetEnvironmentVariable("DAP_DRIVES", Path.Combine(bin, "drives"));
+            }
+            Directory.CreateDirectory(Path.Combine(Environment.GetEnvironmentVariable("DAP_DRIVES"), "c", "talmelor"));
+            string ini = Path.Combine(bin, "DaP.ini");
+            string root = Environment.GetEnvironmentVariable("DAP_ROOT");
+            if (!File.Exists(ini) && !string.IsNullOrEmpty(root))
+            {
+                ini = Path.Combine(root, "000_Global", "DaP.ini");
+            }
+            Directory.SetCurrentDirectory(Path.GetDirectoryName(Path.GetFullPath(ini)));
+            VO.TextBox.OnShow += (box, reply) => Boxes.Add(box.Caption + " | " + box.Message + " => " + reply);
+        }
+
+        // runs a piece of the program while a person answers the login dialog SQL_LOGIN with code, password and
+        // (if given) year, and presses OK; other modal dialogs are left to DAP_AUTOREPLY
+        public static T Login<T>(string kod, string heslo, Func<T> run, string rok = null)
+        {
+            Prepare();
+            var before = VO.Window.OnShowModal;
+            VO.Window.OnShowModal = w =>
+            {
+                if (w is SQL_LOGIN)
+                {
+                    w.GetControl("kod").TextValue = kod;
+                    w.GetControl("heslo").TextValue = heslo;
+                    if (rok != null)
+                    {
+                        ((VO.ComboBox)w.GetControl("YearComboBox")).Value = rok;
+                    }
+                    w.PressButton("btnOK");
+                }
+                else
+                {
+                    before?.Invoke(w);
+                }
+            };
+            try
+            {
+                return Run(run);
+            }
+            finally
+            {
+                VO.Window.OnShowModal = before;
+            }
+        }
+
+        // the message boxes shown while running a piece of the program
+        public static List<string> BoxesOf(Action run)
+        {
+            int n = Boxes.Count;
+            Run(run);
+            return Boxes.GetRange(n, Boxes.Count - n);
+        }
+    }
+
+    public class DapFixture
+    {
+        public DapFixture()
+        {
+            DapSession.Start();
+        }
+    }
+
+    [CollectionDefinition("DaP")]
+    public class DapCollection : ICollectionFixture<DapFixture>
+    {
+    }
+}
