@@ -2,7 +2,7 @@ using XSharp;
 using XSharp.Internal;
 using VO;
 
-public class ParamSamoPnl : DataDialog
+public partial class ParamSamoPnl : DataDialog
 {
     private const int ALIGN_RIGHT = 1;
 

@@ -4,7 +4,7 @@ using XSharp;
 public partial class TalmelorOkno : VO.DataWindow
 {
     [XSharp.Internal.ClipperCallingConvention(new string[] { })]
-    public virtual __Usual btnTalmelorAutzostava(params __Usual[] x)
+    public virtual __Usual btnTlacAutzostava(params __Usual[] x)
     {
         this.CreateVzorAutZostava();
         this.btntlac(false, true, true);
@@ -12,7 +12,7 @@ public partial class TalmelorOkno : VO.DataWindow
     }
 
     [XSharp.Internal.ClipperCallingConvention(new string[] { })]
-    public virtual __Usual btnTalmelorExcel(params __Usual[] x)
+    public virtual __Usual btnTlacExcel(params __Usual[] x)
     {
         this.CreateZostavaExcel();
         return __Usual._NIL;
@@ -224,7 +224,7 @@ public partial class TalmelorOkno : VO.DataWindow
         cSQL = "select SelectChar=convert(char(24),current_timestamp,113)";
         oSel = new VO.SQLSelect(new __Usual[]{(__Usual)cSQL,(__Usual)Global.Functions.oSpojenie1});
         XSharp.RT.Functions.__InternalSend(oSel, "execute");
-        if ((bool)(UtilityFunctions.Functions.ShowSelError_xide(false, false, oSel)))
+        if ((bool)(UtilityFunctions.Functions.ShowSelError_xide(false, false, new __Usual(oSel))))
         {
             if (__Usual.__InexactNotEquals(XSharp.RT.Functions.IVarGet(oSel, "SelectChar"), __Usual._NIL))
             {

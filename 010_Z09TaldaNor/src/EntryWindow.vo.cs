@@ -157,7 +157,7 @@ public partial class EntryWindow : VO.DataWindow
 		Global.Functions.GBolaKopia5 = false;
 		Global.Functions.GBolaKopia = false;
 		EndWindow();
-		UtilityFunctions.Functions.SP4_ReOpenPoplatokOkno(nRecOld, __Usual._NIL, __Usual._NIL, __Usual._NIL, __Usual._NIL, oAktBrowser);
+		UtilityFunctions.Functions.SP4_ReOpenPoplatokOkno(nRecOld, __Usual._NIL, __Usual._NIL, __Usual._NIL, __Usual._NIL, new __Usual(oAktBrowser));
 
 		return __Usual._NIL;
 	}
@@ -207,7 +207,7 @@ public partial class EntryWindow : VO.DataWindow
 			Global.Functions.GBolaKopia5 = false;
 
 			EndWindow(true);
-			UtilityFunctions.Functions.SP4_ReOpenPoplatokOkno(nRecOld - 1, __Usual._NIL, __Usual._NIL, __Usual._NIL, __Usual._NIL, oAktBrowser);
+			UtilityFunctions.Functions.SP4_ReOpenPoplatokOkno(nRecOld - 1, __Usual._NIL, __Usual._NIL, __Usual._NIL, __Usual._NIL, new __Usual(oAktBrowser));
 			return __Usual._NIL;
 		}
 		else
@@ -215,7 +215,7 @@ public partial class EntryWindow : VO.DataWindow
 			Global.Functions.GBolaKopia = false;
 
 			EndWindow(true);
-			UtilityFunctions.Functions.SP4_ReOpenPoplatokOkno(nRecOld, __Usual._NIL, __Usual._NIL, __Usual._NIL, __Usual._NIL, oAktBrowser);
+			UtilityFunctions.Functions.SP4_ReOpenPoplatokOkno(nRecOld, __Usual._NIL, __Usual._NIL, __Usual._NIL, __Usual._NIL, new __Usual(oAktBrowser));
 		}
 
 		return __Usual._NIL;

@@ -43,7 +43,7 @@ public partial class W_ParkKarty : DataWindow
 		VO.Control oControl;
         __Usual oControlEvent = (x != null && x.Length >= 1) ? x[0] : __Usual._NIL;
         __Usual uControl = default(__Usual);
-        if (!(oControlEvent == (object)null))
+        if (!(__Usual.ToObject(oControlEvent) == (object)null))
         {
             uControl = IVarGet(__Usual.ToObject(oControlEvent), "Control");
         }
@@ -174,7 +174,7 @@ public partial class W_ParkKarty : DataWindow
 		Send(Global.Functions.oHodinyOkno, "hide");
 		BolaZmena = false;
       	EndWindow();
-		UtilityFunctions.Functions.SP4_ReOpenPoplatokOkno(aktRec, __Usual._NIL, __Usual._NIL, __Usual._NIL, __Usual._NIL, oAktBrowser);
+		UtilityFunctions.Functions.SP4_ReOpenPoplatokOkno(aktRec, __Usual._NIL, __Usual._NIL, __Usual._NIL, __Usual._NIL, new __Usual(oAktBrowser));
         return __Usual._NIL;
     }
 
@@ -198,7 +198,7 @@ public partial class W_ParkKarty : DataWindow
             }
         }
         EndWindow(true);
-		UtilityFunctions.Functions.SP4_ReOpenPoplatokOkno(aktRec, __Usual._NIL, __Usual._NIL, __Usual._NIL, __Usual._NIL, oAktBrowser);
+		UtilityFunctions.Functions.SP4_ReOpenPoplatokOkno(aktRec, __Usual._NIL, __Usual._NIL, __Usual._NIL, __Usual._NIL, new __Usual(oAktBrowser));
         return __Usual._NIL;
     }
 

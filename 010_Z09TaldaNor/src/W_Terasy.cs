@@ -82,7 +82,7 @@ public partial class W_Terasy : VO.DataWindow
         RT.Send(Global.Functions.oHodinyOkno, "hide");
         BolaZmena = false;
         this.EndWindow();
-        UtilityFunctions.Functions.SP4_ReOpenPoplatokOkno(nRecCislo, __Usual._NIL, __Usual._NIL, __Usual._NIL, __Usual._NIL, oAktBrowser);
+        UtilityFunctions.Functions.SP4_ReOpenPoplatokOkno(nRecCislo, __Usual._NIL, __Usual._NIL, __Usual._NIL, __Usual._NIL, new __Usual(oAktBrowser));
         return __Usual._NIL;
     }
 
@@ -104,7 +104,7 @@ public partial class W_Terasy : VO.DataWindow
             }
         }
         this.EndWindow(true);
-        UtilityFunctions.Functions.SP4_ReOpenPoplatokOkno(nRecCislo, __Usual._NIL, __Usual._NIL, __Usual._NIL, __Usual._NIL, oAktBrowser);
+        UtilityFunctions.Functions.SP4_ReOpenPoplatokOkno(nRecCislo, __Usual._NIL, __Usual._NIL, __Usual._NIL, __Usual._NIL, new __Usual(oAktBrowser));
         return __Usual._NIL;
     }
 

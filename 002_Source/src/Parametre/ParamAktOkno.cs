@@ -7,8 +7,6 @@ using static Utilities.Functions;
 using static Parametre.Functions;
 
 
-namespace ParametreNS
-{
 	/// <summary>
 	/// The ParamOkno WorkSpace.
 	/// </summary>
@@ -314,4 +312,4 @@ namespace ParametreNS
 			return new XSharp.__Usual(this);
 		}
 	}
-}
+

@@ -28,7 +28,7 @@ public partial class ParamOkno : VO.DialogWindow
     protected VO.PushButton oCCbtnPrikazVS;
     protected VO.MultiLineEdit oDCMultiLinePrikaz;
     protected VO.PushButton oCCbtnPrikazCelkPohlad;
-    protected VO.PushButton oCCbtnPrikazTrimel;
+    protected VO.PushButton oCCbtnPrikazFenrevia;
     protected VO.CheckBox oDCchkBezDiakrit;
     protected VO.PushButton oCCbtnEnableTlaclib;
     protected VO.PushButton oCCbtnEnable;

@@ -6,7 +6,7 @@ namespace Poplatnik
     {
         public static void RunInitProcs()
         {
-            Functions.NoOpFirst();
+            EVIDPOPL.Functions.NoOpFirst();
         }
     }
 }

@@ -2,7 +2,7 @@ using Core = XSharp.Core.Functions;
 using RT = XSharp.RT.Functions;
 using Usual = XSharp.__Usual;
 
-public class Zastupca : VO.DataWindow
+public partial class Zastupca : VO.DataWindow
 {
     protected VO.SingleLineEdit oDCpriezv;
     protected VO.SingleLineEdit oDCsz_meno;

@@ -11,7 +11,7 @@ using Util = Utilities.Functions;
 /// <summary>
 /// The ZoznamPopl class.
 /// </summary>
-public class ZoznamPopl : DialogWindow
+public partial class ZoznamPopl : DialogWindow
 {
     private const int LVCFMT_RIGHT = 1;
 

@@ -136,7 +136,7 @@ namespace TALMELOR
 				}
 				oSelect = new SQLSelect(vSQLString, oSpojenie1);
 				Send(oSelect, "execute");
-				if (!(bool)ShowSelError_xide(false, false, oSelect))
+				if (!(bool)ShowSelError_xide(false, false, new XSharp.__Usual(oSelect)))
 				{
 					Send(oShellOkno, "Rollback");
 					return XSharp.__Usual._NIL;
@@ -157,7 +157,7 @@ namespace TALMELOR
 				else
 				{
 					G_TLACKNIZNICA = true;
-					oTalmelorOkno = new TalmelorOkno(oShellOkno, XSharp.__Usual._NIL, XSharp.__Usual._NIL, oSelect);
+					oTalmelorOkno = new TalmelorOkno(oShellOkno, XSharp.__Usual._NIL, XSharp.__Usual._NIL, new XSharp.__Usual(oSelect));
 					Send(oTalmelorOkno, "ZrusButton");
 					Send(oTalmelorOkno, "showHladat");
 					IVarPut(oTalmelorOkno, "P_T_POCET_KOPII", false);
@@ -216,10 +216,10 @@ namespace TALMELOR
 			var vSQLFilterWhere_P = (x == null || x.Length < 2) ? XSharp.__Usual._NIL : x[1];
 			var vSQLOrder_P = (x == null || x.Length < 3) ? XSharp.__Usual._NIL : x[2];
 			var vNadpis_P = (x == null || x.Length < 4) ? XSharp.__Usual._NIL : x[3];
-			PrezeranieZostavy((string)vsMenoZostavy_P, (string)vSQLFilterWhere_P, (string)vSQLOrder_P, (string)vNadpis_P, "");
+			PrezeranieZostavyTyp((string)vsMenoZostavy_P, (string)vSQLFilterWhere_P, (string)vSQLOrder_P, (string)vNadpis_P, "");
 			return XSharp.__Usual._NIL;
 		}
-		public static XSharp.__Usual PrezeranieZostavy(string sMenoZostavy_P, string SQLFilterWhere_P, string SQLOrder_P, string Nadpis_P, string TypSuboru)
+		public static XSharp.__Usual PrezeranieZostavyTyp(string sMenoZostavy_P, string SQLFilterWhere_P, string SQLOrder_P, string Nadpis_P, string TypSuboru)
 		{
 			PrintReport(oSpojenie1, sMenoZostavy_P, SQLFilterWhere_P, SQLOrder_P, (VO.ShellWindow)(object)oShellOkno, false, TypSuboru);
 			return XSharp.__Usual._NIL;

@@ -10,7 +10,7 @@ using static XSharp.RT.Functions;
 using static XSharp.Core.Functions;
 using vs2012lib;
 namespace TALMELOR {
-    public class DialogPohladTalmelor : VO.DialogWindow 
+    public partial class DialogPohladTalmelor : VO.DialogWindow 
 	{
         protected VO.CheckBox oDCchkDoVlastnychRuk;
         protected VO.CheckBox oDCchkSFikciouDorucenia;

@@ -6,7 +6,7 @@ using static Global.Functions;
 
 namespace TALMELOR
 {
-    public class DialogZapisDoDokladov : VO.DialogWindow
+    public partial class DialogZapisDoDokladov : VO.DialogWindow
     {
         protected VO.RadioButton oCCRadioPrepis;
         protected VO.RadioButton oCCRadioNovy;

@@ -540,7 +540,7 @@ namespace TALMELOR
 
 			public override __Usual Eval(params __Usual[] args)
 			{
-				return Myerror(args != null && args.Length > 0 ? args[0] : __Usual._NIL);
+				return MyError(args != null && args.Length > 0 ? args[0] : __Usual._NIL);
 			}
 		}
 	}

@@ -10,7 +10,7 @@ namespace TALMELOR
     public static partial class Functions
     {
         [XSharp.Internal.ClipperCallingConvention(new string[] { "pTalmelorVzor" })]
-        public static __Usual UhradyZaObdobie_NO02(
+        public static __Usual UhradyZaObdobie(
           [System.Runtime.CompilerServices.CompilerGenerated] params __Usual[] x
         )
         {

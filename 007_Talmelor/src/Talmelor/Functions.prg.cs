@@ -53,7 +53,7 @@ namespace TALMELOR
                 cQry1 += " group by combopopis order by 1 ";
                 oSel = new SQLSelect(new __Usual[] { cQry1, oSpojenie1 });
                 oSel.Execute();
-                if (!(bool)UtilityFunctions.Functions.ShowSelError_xide(new __Usual[] { false, false, (object)oSel }))
+                if (!(bool)UtilityFunctions.Functions.ShowSelError_xide(new __Usual[] { false, false, oSel }))
                 {
                     return false;
                 }
@@ -174,7 +174,7 @@ namespace TALMELOR
             cQry1 += " group by combopopis order by 1 ";
             oSel = new SQLSelect(new __Usual[] { cQry1, oSpojenie1 });
             oSel.Execute();
-            if (!(bool)UtilityFunctions.Functions.ShowSelError_xide(new __Usual[] { false, false, (object)oSel }))
+            if (!(bool)UtilityFunctions.Functions.ShowSelError_xide(new __Usual[] { false, false, oSel }))
             {
                 return false;
             }

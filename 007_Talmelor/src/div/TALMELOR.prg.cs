@@ -110,7 +110,7 @@ public partial class TalmelorOkno : DataWindow
                     return false;
                 }
 
-                if ((bool)TALMELOR.Functions.WordAplication(oWordApp, oWordDocs, oWordDoc, cConn, cText, cSubor, cVzor, __Usual._NIL, "btnEditVzor") == false)
+                if ((bool)TALMELOR.Functions.WordAplication(new __Usual(oWordApp), new __Usual(oWordDocs), new __Usual(oWordDoc), cConn, cText, cSubor, cVzor, __Usual._NIL, "btnEditVzor") == false)
                 {
                     return false;
                 }

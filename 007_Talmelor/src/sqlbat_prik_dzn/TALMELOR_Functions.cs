@@ -78,7 +78,7 @@ namespace TALMELOR
                 UtilityFunctions.Functions.debugwrite(__Usual._NIL, "DEBUG_CELKOVÝ_VÝMER", "-------------StavovaZostavaPokuta", "Počet pokút" + XSharp.Core.Functions.AllTrim(XSharp.RT.Functions.Str(ISQLLocalPOKUTY.RecCount)),
                     "pDruh=" + pdruh + " predmet=" + XSharp.RT.Functions.StrTran(ppredmet, "'", ""));
 
-                StavovaZostava3478((System.Object)(ISQLLocalPOKUTY), pdatumdo, pindks, psumarnazostava, pdruh, pIbaNenulove,
+                StavovaZostava3478((ISQLLocalPOKUTY), pdatumdo, pindks, psumarnazostava, pdruh, pIbaNenulove,
                     pZohladnenieDokladov, ppredmet, ppohladavkyzostava, "8", "pokuta", "pokuta");
                 ISQLLocalPOKUTY.Close();
                 return true;

@@ -84,7 +84,7 @@ public partial class W_SplatkovyKalendar : DataWindow
 			return __Usual._NIL;
 		}
 		NaplnOkno();
-		StavRiadok(oAktBrowser);
+		StavRiadok(new __Usual(oAktBrowser));
 		return __Usual._NIL;
 	}
 
@@ -113,7 +113,7 @@ public partial class W_SplatkovyKalendar : DataWindow
 			return __Usual._NIL;
 		}
 		NaplnOkno();
-		StavRiadok(oAktBrowser);
+		StavRiadok(new __Usual(oAktBrowser));
 		return __Usual._NIL;
 	}
 

@@ -1,7 +1,7 @@
 using VO;
 using XSharp;
 
-public class DialogTelverel : DialogWindow {
+public partial class DialogTelverel : DialogWindow {
     protected PushButton okButton;
     protected SingleLineEdit oDCRodcis;
     protected SingleLineEdit oDCDatumDo;

@@ -247,7 +247,7 @@ public partial class W_ParkKarty : VO.DataWindow
         XSharp.RT.Functions.Send(nacitajObj, "Execute");
         XSharp.RT.Functions.Send(Global.Functions.oHodinyOkno, "Hide");
         bool lChyba;
-        lChyba = (bool)UtilityFunctions.Functions.ShowSelError_xide(false, false, nacitajObj);
+        lChyba = (bool)UtilityFunctions.Functions.ShowSelError_xide(false, false, new __Usual(nacitajObj));
         if (lChyba)
         {
             if (XSharp.RT.Functions.IVarGet(nacitajObj, "PoplSuma") != __Usual._NIL)

@@ -3,7 +3,7 @@ using VO;
 using CoreFunctions = XSharp.Core.Functions;
 using RuntimeFunctions = XSharp.RT.Functions;
 
-public class CiselnikPnl : DataDialog
+public partial class CiselnikPnl : DataDialog
 {
 	private const int MB_YESNO = 4;
 	private const int MB_ICONQUESTION = 32;

@@ -362,7 +362,7 @@ public partial class ContractDataWindow : DataWindow
         RT.__InternalSend(Global.Functions.oHodinyOkno, "hide");
 
         NaplnZmluvy();
-        StavRiadok(oAktBrowser);
+        StavRiadok(new __Usual(oAktBrowser));
 
         return __Usual._NIL;
     }
@@ -387,7 +387,7 @@ public partial class ContractDataWindow : DataWindow
         RT.__InternalSend(Global.Functions.oHodinyOkno, "hide");
 
         NaplnZmluvy();
-        StavRiadok(oAktBrowser);
+        StavRiadok(new __Usual(oAktBrowser));
 
         return __Usual._NIL;
     }

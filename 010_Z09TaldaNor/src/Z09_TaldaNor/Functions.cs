@@ -9,7 +9,7 @@ using static Utilities.Functions;
 
 namespace Z09_TaldaNor
 {
-    public static class Functions
+    public static partial class Functions
     {
         [XSharp.Internal.ClipperCallingConvention(new string[] { })]
         public static __Usual _KontrolaVerzie(params __Usual[] x)

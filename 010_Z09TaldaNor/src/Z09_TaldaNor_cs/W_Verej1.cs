@@ -26,7 +26,7 @@ public partial class W_Verej1 : VO.DataWindow
         Rt.Send(Globals.oHodinyOkno, "hide");
         // 020818	Úprava listu
         NaplnVerej1();
-        this.StavRiadok(oAktBrowser);
+        this.StavRiadok(new __Usual(oAktBrowser));
 
         return __Usual._NIL;
     }

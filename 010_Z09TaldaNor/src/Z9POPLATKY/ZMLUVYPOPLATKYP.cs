@@ -126,7 +126,7 @@ public partial class ContractDataWindow : DataWindow
 
 		BolaZmena = false;
 		EndWindow();
-		UtilityFunctions.Functions.SP4_ReOpenPoplatokOkno(naktrec, Usual._NIL, Usual._NIL, Usual._NIL, Usual._NIL, oAktBrowser);
+		UtilityFunctions.Functions.SP4_ReOpenPoplatokOkno(naktrec, Usual._NIL, Usual._NIL, Usual._NIL, Usual._NIL, new __Usual(oAktBrowser));
 		return Usual._NIL;
 	}
 
@@ -151,7 +151,7 @@ public partial class ContractDataWindow : DataWindow
 		}
 
 		EndWindow(true);
-		UtilityFunctions.Functions.SP4_ReOpenPoplatokOkno(naktrec, Usual._NIL, Usual._NIL, Usual._NIL, Usual._NIL, oAktBrowser);
+		UtilityFunctions.Functions.SP4_ReOpenPoplatokOkno(naktrec, Usual._NIL, Usual._NIL, Usual._NIL, Usual._NIL, new __Usual(oAktBrowser));
 		return Usual._NIL;
 	}
 

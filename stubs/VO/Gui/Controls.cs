@@ -208,6 +208,12 @@ namespace VO
             set
             {
                 var vt = ValTypeOf(value);
+                if (FieldSpec != null && FieldSpec.ValType != "C" && vt != null && vt != FieldSpec.ValType)
+                {   // a typed edit (FieldSpec "D"/"N"/"L") keeps its type whatever is assigned, as VO's
+                    value = Parse(U.Str(value), FieldSpec.ValType);
+                    vt = FieldSpec.ValType;
+                }
+                if (FieldSpec != null) vt = FieldSpec.ValType;
                 if (vt != null && vt != "O") _valType = vt;
                 _value = value;
                 Programmatic = true;

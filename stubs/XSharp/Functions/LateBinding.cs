@@ -25,6 +25,7 @@ namespace XSharp.RT
         public static __Usual IVarGet(__Usual o, string ivar) => LateBind.Get(o.ToObject(), ivar);
         public static __Usual IVarPut(object o, string ivar, __Usual value) => LateBind.Put(LateBind.Unwrap(o), ivar, value);
         public static __Usual IVarPut(__Usual o, string ivar, __Usual value) => LateBind.Put(o.ToObject(), ivar, value);
+        public static __Usual IVarPut(object o, string ivar, object value) => LateBind.Put(LateBind.Unwrap(o), ivar, __Usual.op_Implicit(value));
 
         /// <summary>IsInstanceOf(o, "ClassName"): the object's class or one of its bases has that name (case-insensitive).</summary>
         public static bool IsInstanceOf(object o, string className)

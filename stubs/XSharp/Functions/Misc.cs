@@ -10,6 +10,9 @@ namespace XSharp.RT
 {
     public static partial class Functions
     {
+        /// <summary>DataServer:FieldInfo kinds: the field's name, type, length and decimals.</summary>
+        public const int DBS_NAME = 1, DBS_TYPE = 2, DBS_LEN = 3, DBS_DEC = 4;
+
         public static bool Empty(__Usual u) => u.IsEmpty;
         public static bool IsNil(__Usual u) => u.IsNil || (u.IsObject && u.ToObject() == null);
         public static bool IsString(__Usual u) => u.IsString;

@@ -9,6 +9,7 @@ namespace XSharp.Core
     public static partial class Functions
     {
         public static string AllTrim(string c) => c == null ? "" : c.Trim(' ');
+        public static string Trim(string c) => c == null ? "" : c.TrimEnd(' ');
         public static string RTrim(string c) => c == null ? "" : c.TrimEnd(' ');
         public static string LTrim(string c) => c == null ? "" : c.TrimStart(' ');
         public static string Upper(string c) => c == null ? "" : c.ToUpperInvariant();

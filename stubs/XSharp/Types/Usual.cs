@@ -288,6 +288,7 @@ namespace XSharp
         public static implicit operator __Usual(__Psz p) => new __Usual(p);
         public static implicit operator __Usual(Codeblock c) => new __Usual(c);
         public static implicit operator __Usual(IntPtr p) => new __Usual(p);
+        public static implicit operator __Usual(Exception e) => FromObject(e);
 
         // ---- indexers: u[i] on a USUAL holding an array (0-based) or an object that has an indexer ----
         public __Usual this[int index]

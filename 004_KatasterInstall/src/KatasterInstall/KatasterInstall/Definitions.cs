@@ -11,7 +11,7 @@ internal static class DatabaseColumns {
     /// <summary>DRV</summary>
     internal readonly static __Symbol DrvCode = new __Symbol("DRV");
     /// <summary>CISLO</summary>
-    internal readonly static __Symbol _cislo = new __Symbol("CISLO");
+    internal readonly static __Symbol CisloCode = new __Symbol("CISLO");
     /// <summary>RODCIS</summary>
     internal readonly static __Symbol _rodcis = new __Symbol("RODCIS");
     /// <summary>PRIEZV_BEZ_ABC</summary>
@@ -214,6 +214,8 @@ internal static class DatabaseColumns {
     internal readonly static __Symbol HouseNumber = new __Symbol("CISBYTU");
     /// <summary>SUPIS</summary>
     internal readonly static __Symbol _supis = new __Symbol("SUPIS");
+    // the same fields under the names other files of the part use
+    internal readonly static __Symbol IcoCode = _ico, RodcisCode = _rodcis, PriezviskoCode = _priezvisko, MenoCode = _meno, UlicaCode = _ulica, KatasterCode = _kataster;
 }
 
 namespace KatasterInstall {

@@ -84,7 +84,7 @@ public partial class DlgZmeny : VO.DialogWindow
 	public virtual __Usual btnNavrat(params __Usual[] args)
 	{
 		EndDialog();
-		return (__Usual)(object)this;
+		return __Usual.op_Implicit((object)this);
 	}
 
 	/// <summary>

@@ -1,7 +1,7 @@
 using XSharp;
 using VO;
 
-public class VyberRodcis : DialogWindow
+public partial class VyberRodcis : DialogWindow
 {
 	private const int AlignRight = 1;
 

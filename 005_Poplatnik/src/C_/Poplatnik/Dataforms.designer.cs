@@ -5,7 +5,7 @@ using XSharp.Internal;
 using CoreFunctions = XSharp.Core.Functions;
 using RtFunctions = XSharp.RT.Functions;
 
-public class Prechbydlisko : VO.DataWindow
+public partial class Prechbydlisko : VO.DataWindow
 {
     protected VO.SingleLineEdit		SurnameEdit;
     protected VO.SingleLineEdit		oDCsz_meno;

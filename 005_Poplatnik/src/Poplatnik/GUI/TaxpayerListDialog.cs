@@ -8,7 +8,7 @@ using static Utilities.Functions;
 using static Global.Functions;
 
 
-public class TaxpayerListDialog : DialogWindow
+public partial class TaxpayerListDialog : DialogWindow
 {
     private static readonly __Usual NIL = __Usual._NIL;
 
@@ -26,7 +26,7 @@ public class TaxpayerListDialog : DialogWindow
         string cSql = "";
         string cPriezvisko = "";
 
-        lvItem = (ListViewItem)(object)ResultsListView.GetSelectedItem();
+        lvItem = (ListViewItem)__Usual.ToObject(ResultsListView.GetSelectedItem());
         if (lvItem == null)
         {
             OZT("Chyba", "Neoznačená položka");

@@ -60,7 +60,7 @@ namespace TALMELOR
 
             oSelect = new VO.SQLSelect(L_cS2, Global.Functions.oSpojenie1);
             Send(oSelect, "execute");
-            if (!(bool)ShowSelError_xide(false, false, oSelect))
+            if (!(bool)ShowSelError_xide(false, false, new __Usual(oSelect)))
             {
                 return false;
             }

@@ -11,7 +11,7 @@ namespace TALMELOR
     {
 
         [ClipperCallingConvention(new string[] { })]
-        public static __Usual PesRallaviaExcel(params __Usual[] args)
+        public static __Usual PesPetrzalkaExcel(params __Usual[] args)
         {
             string cFilter = "";
             string cFilter1 = "";
@@ -90,7 +90,7 @@ namespace TALMELOR
             cSQL += " and " + cFilter + cFilter1;
             cSQL += " order by priezvisko,rodcis1";
             oSel =  new VO.SQLSelect(new __Usual[] { cSQL, oSpojenie1 });
-            ((VO.DataServer)oSel).Execute();
+            ((VO.SQLSelect)oSel).Execute();
             if (!(bool)ShowSelError_xide(false, false, oSel)) 
             {
                 oInfoOkno.Hide();

@@ -60,7 +60,7 @@ namespace TALMELOR
 				{
 					((XSharp.__Array)aHRMpodmprikaz)[(int)nArrayAt - 1] = StrtranPreVista(((XSharp.__Array)aHRMpodmprikaz)[(int)nArrayAt - 1]);
 					Global.Functions.ErrGenCode = 0;
-					newError = (object)new CodeBlock(inf_err => MyError(inf_err), " {|inf_err|MYERROR(inf_err)}");
+					newError = new CodeBlock(inf_err => MyError(inf_err), " {|inf_err|MYERROR(inf_err)}");
 					oldError = XSharp.RT.Functions.ErrorBlock((XSharp.Codeblock)newError);
 					
 					try
@@ -196,7 +196,7 @@ namespace TALMELOR
 				{
 					((XSharp.__Array)aHRMpodmprikaz)[(int)nArrayAt - 1] = StrtranPreVista(((XSharp.__Array)aHRMpodmprikaz)[(int)nArrayAt - 1]);
 					Global.Functions.ErrGenCode = 0;
-					newError = (object)new CodeBlock(inf_err => MyError(inf_err), " {|inf_err|MYERROR(inf_err)}");
+					newError = new CodeBlock(inf_err => MyError(inf_err), " {|inf_err|MYERROR(inf_err)}");
 					oldError = XSharp.RT.Functions.ErrorBlock((XSharp.Codeblock)newError);
 					try
 					{

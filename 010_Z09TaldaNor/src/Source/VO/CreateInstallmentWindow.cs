@@ -114,7 +114,7 @@ public partial class CreateInstallmentWindow : DataWindow
         RT.Send(Global.Functions.oHodinyOkno, "hide");
         BolaZmena = false;
         this.EndWindow();
-        N_Class.SP4_ReOpenPoplatokOkno(nrec, __Usual._NIL, __Usual._NIL, __Usual._NIL, __Usual._NIL, oAktBrowser);
+        N_Class.SP4_ReOpenPoplatokOkno(nrec, __Usual._NIL, __Usual._NIL, __Usual._NIL, __Usual._NIL, new __Usual(oAktBrowser));
         return __Usual._NIL;
     }
 
@@ -141,7 +141,7 @@ public partial class CreateInstallmentWindow : DataWindow
             }
         }
         this.EndWindow(true);
-        N_Class.SP4_ReOpenPoplatokOkno(nrec, __Usual._NIL, __Usual._NIL, __Usual._NIL, __Usual._NIL, oAktBrowser);
+        N_Class.SP4_ReOpenPoplatokOkno(nrec, __Usual._NIL, __Usual._NIL, __Usual._NIL, __Usual._NIL, new __Usual(oAktBrowser));
         return __Usual._NIL;
     }
 

@@ -10,7 +10,7 @@ public partial class DlgZmeny
     {
         string hstmt = "";
         string cSqlExecut = "";
-        InfoNotice oInfoOkno = Global.Functions.oInfoOkno;
+        var oInfoOkno = Global.Functions.oInfoOkno;
         oInfoOkno.info(new __Usual[] { "Zmeny v katastri - obnovenie IND" });
         cSqlExecut = "select clv,crc,kataster,ico from " + Global.Functions.G_IKNtext + "vlold where IND='A'";
         SQLSelect oStmt = new SQLSelect(new __Usual[] { cSqlExecut, new __Usual((object)Global.Functions.oSpojenie1) });

@@ -214,7 +214,7 @@ namespace TALMELOR
                 for (int s1 = 1; s1 <= 20; s1 += 1)
                 {
                     bool cMyError1 = false;
-                    CodeBlock oMyError1 = new CodeBlock(new Evaluator<__Usual, __Usual>(infErr => MYERROR(infErr)), " {|inf_err|MYERROR(inf_err)}");
+                    CodeBlock oMyError1 = new CodeBlock(new Evaluator<__Usual, __Usual>(infErr => MyError(infErr)), " {|inf_err|MYERROR(inf_err)}");
                     __Usual oOldError1 = XSharp.RT.Functions.ErrorBlock(oMyError1);
                     try
                     {
@@ -239,7 +239,7 @@ namespace TALMELOR
                         }
                         else if (ex is XSharp.Error)
                         {
-                            oErrorParam1 = ex;
+                            oErrorParam1 = new __Usual((object)ex);
                         }
                         else
                         {
@@ -294,7 +294,7 @@ namespace TALMELOR
                         }
                         else if (ex is XSharp.Error)
                         {
-                            oChyba = ex;
+                            oChyba = new __Usual((object)ex);
                         }
                         else
                         {

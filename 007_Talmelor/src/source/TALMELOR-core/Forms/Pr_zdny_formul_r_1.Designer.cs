@@ -4,7 +4,7 @@ using XSharp.Internal;
 using Core = XSharp.Core.Functions;
 using RT = XSharp.RT.Functions;
 
-public class Sub_Form3 : DataWindow
+public partial class Sub_Form3 : DataWindow
 {
   [ClipperCallingConvention(new string[] { "pointer" })]
   public virtual __Usual EnableTalmelor(params __Usual[] x)

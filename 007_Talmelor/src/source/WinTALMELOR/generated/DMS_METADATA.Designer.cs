@@ -4,7 +4,7 @@ using VO;
 using RT = XSharp.RT.Functions;
 using Core = XSharp.Core.Functions;
 
-public class DMS_METADATA : DataDialog
+public partial class DMS_METADATA : DataDialog
 {
 
 #region Controls
@@ -211,7 +211,7 @@ public class DMS_METADATA : DataDialog
         cSql = cSql + " ORDER BY ZAR_DATUM DESC ";
         oP_Sel = new SQLSelect(cSql, Global.Functions.oSpojenie1);
         ((SQLSelect)oP_Sel).Execute();
-        if (!((bool)UtilityFunctions.Functions.ShowSelError_xide(false, false, oP_Sel)))
+        if (!((bool)UtilityFunctions.Functions.ShowSelError_xide(false, false, new __Usual(oP_Sel))))
         {
             return false;
         }

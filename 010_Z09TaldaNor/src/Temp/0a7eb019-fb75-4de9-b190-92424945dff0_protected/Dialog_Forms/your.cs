@@ -1244,7 +1244,7 @@ public partial class W_Terasy : DataWindow
             XSharp.RT.Functions.__InternalSend(XSharp.RT.Functions.IVarGet(oAktBrowser, "server"), "skip", new __Usual[0]);
             XSharp.RT.Functions.__InternalSend(Global.Functions.oHodinyOkno, "hide", new __Usual[0]);
             NaplnTerasy();
-            StavRiadok(oAktBrowser);
+            StavRiadok(new __Usual(oAktBrowser));
             retval = __Usual._NIL;
          }
 

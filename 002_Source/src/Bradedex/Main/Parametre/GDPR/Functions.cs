@@ -24,7 +24,7 @@ namespace Parametre
             string cSO;
             bool lPred, lPriez;
             string cSt;
-            object oSpojenie;
+            VO.SQLConnection oSpojenie;
             try
             {
                 cUlica = "";
@@ -57,7 +57,7 @@ namespace Parametre
                 cSO = "";
                 cSt = "";
                 cSt = Global.Functions.G_DAP_GDPR;
-                oSpojenie = XSharp.__Usual.ToObject(oS);
+                oSpojenie = (VO.SQLConnection)XSharp.__Usual.ToObject(oS);
                 dbpopl = Global.Functions.SQL_DATABAZA;
                 if (XSharp.__Usual.__InexactEquals(lObnovenie, XSharp.__Usual._NIL)) { lObnovenie = false; }
 

@@ -8,7 +8,7 @@ using Util = Utilities.Functions;
 using G = Global.Functions;
 using Param = Parametre.Functions;
 
-public class ParamSamoDlg : DataDialog
+public partial class ParamSamoDlg : DataDialog
 {
 	protected ComboBox oDCkod;
 	protected SingleLineEdit oDChodnota;

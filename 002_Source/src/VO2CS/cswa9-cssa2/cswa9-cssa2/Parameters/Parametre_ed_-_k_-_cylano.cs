@@ -1,5 +1,6 @@
 using System.Windows.Forms;
 using XSharp;
+using static XSharp.Core.Functions;
 using static Global.Functions;
 using static Utilities.Functions;
 public partial class ParamOkno : VO.DialogWindow

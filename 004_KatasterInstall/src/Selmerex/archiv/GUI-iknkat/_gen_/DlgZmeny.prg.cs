@@ -194,7 +194,7 @@ public partial class DlgZmeny : VO.DialogWindow
         cText = cText + "\t[rodcis] [int] NOT NULL ,";
         cText = cText + "\t[ks] [char] (5) NOT NULL ,";
         cText = cText + "\t[ico] [numeric](10, 0) NOT NULL, ";
-        cText = cText + "\t[icoU] [numeric](10, 0) NOT NULL ";
+        cText = cText + "\t[icoU] [numeric](10, 0) NOT NULL, [pov_rodcis] [int] NOT NULL, [id_mcasti] [int] NOT NULL ";
         cText = cText + "\t) ON [PRIMARY]";
         if (!(bool)XSharp.RT.Functions.Send(Global.Functions.oShellOkno, "StmtExec", cText))
         {

@@ -6,7 +6,7 @@ using static Global.Functions;
 namespace TALMELOR {
     public static partial class Functions {
 
-        public static __Usual xHrmPohladTalmelorZostava(params __Usual[] x) {
+        public static __Usual HrmPohladTalmelorZostava(params __Usual[] x) {
             int nParams = x == null ? 0 : x.Length;
             __Usual TalmelorVzor = nParams < 1 ? __Usual._NIL : x[0];
             __Usual ZostavaPointer = nParams < 3 ? __Usual._NIL : x[2];
@@ -315,7 +315,7 @@ namespace TALMELOR {
             }
 
             public override __Usual Eval(params __Usual[] args) {
-                return MYERROR(args != null && args.Length > 0 ? args[0] : __Usual._NIL);
+                return MyError(args != null && args.Length > 0 ? args[0] : __Usual._NIL);
             }
         }
     }

@@ -61,7 +61,7 @@ public partial class W_Verej1 : DataWindow
 		RT.Send(oHodinyOkno, "hide");
 		BolaZmena = false;
 		this.EndWindow();
-		SP4_ReOpenPoplatokOkno(nRecno, __Usual._NIL, __Usual._NIL, __Usual._NIL, __Usual._NIL, oAktBrowser);
+		SP4_ReOpenPoplatokOkno(nRecno, __Usual._NIL, __Usual._NIL, __Usual._NIL, __Usual._NIL, new __Usual(oAktBrowser));
 
 		return __Usual._NIL;
 	}
@@ -190,7 +190,7 @@ public partial class W_Verej1 : DataWindow
 			}
 		}
 		this.EndWindow(true);
-		SP4_ReOpenPoplatokOkno(nRecno, __Usual._NIL, __Usual._NIL, __Usual._NIL, __Usual._NIL, oAktBrowser);
+		SP4_ReOpenPoplatokOkno(nRecno, __Usual._NIL, __Usual._NIL, __Usual._NIL, __Usual._NIL, new __Usual(oAktBrowser));
 
 		return __Usual._NIL;
 	}

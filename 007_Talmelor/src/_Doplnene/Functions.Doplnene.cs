@@ -1,0 +1,357 @@
+// Part 007 (TALMELOR): members the first commit's code calls but nobody defines (issue 12, "missing own code").
+// Written from their callers; hosts (Word, notepad) go through the stand-ins that write to <drives>/out/.
+using System;
+using XSharp;
+using VO;
+using static XSharp.Core.Functions;
+using static XSharp.RT.Functions;
+using static Global.Functions;
+using Util = Utilities.Functions;
+
+namespace TALMELOR
+{
+	public static partial class Functions
+	{
+
+		// the delegate and cache types the converter put inside Functions (TALMELORFunctions.2.cs)
+		public delegate TResult Callback<T1, TResult>(T1 p0);
+		public sealed class CallbackCache
+		{
+			public static readonly CallbackCache Instance = new CallbackCache();
+			public static Callback<__Usual, __Usual> ValidationRule10, ValidationRule11;
+			public __Usual ReportError10(__Usual oError) => MyError(oError);
+			public __Usual ReportError11(__Usual oError) => MyError(oError);
+		}
+
+		/// <summary>The error block handler {|inf_err|MYERROR(inf_err)}: notes the error (ErrGenCode) and shows it.</summary>
+		public static __Usual MyError(params __Usual[] x)
+		{
+			__Usual oError = Arg(x, 0);
+			ErrGenCode = 1;
+			object o = __Usual.ToObject(oError);
+			string cText = o is Exception e ? e.Message : AsString(oError);
+			Util.debugwrite(__Usual._NIL, "DEBUG_TLAČ", G_TALMELOR_MIESTO, "MyError", cText);
+			Util.OZT("Chyba vo výraze", cText);
+			return false;
+		}
+
+		/// <summary>Print dispatcher: opens (pMakro "write", notepad/write programs) or prints a document. The Word/DMS
+		/// path goes to RunWordSQL_posta (registry) or RunWordSQL_IbaDMS; else the file goes to the printer host.</summary>
+		[XSharp.Internal.ClipperCallingConvention(new string[] { "pTalmelorProgram", "pTalmelorVzor", "pMakro", "pAutoTalmelor", "pPocKopii", "pEmail", "pKoniec", "pPocetViet", "pTmstDoklad" })]
+		public static __Usual RunWord(params __Usual[] x)
+		{
+			string cProgram = IsString(Arg(x, 0)) ? AllTrim((string)Arg(x, 0)) : "";
+			string cSubor = IsString(Arg(x, 1)) ? (string)Arg(x, 1) : "";
+			string cMakro = IsString(Arg(x, 2)) ? (string)Arg(x, 2) : "";
+			GPoslednyRunWord = cSubor;
+			if (Empty(cSubor))
+				return false;
+			if (!File(cSubor))
+			{
+				Util.OZT("Súbor neexistuje", cSubor);
+				return false;
+			}
+			bool lPis = Lower(cMakro) == "write" || At("notepad", Lower(cProgram)) != 0 || At("write", Lower(cProgram)) != 0;
+			if (!lPis && (Lower(cMakro) == "talmelordzn" || At(".doc", Lower(cSubor)) != 0))
+			{
+				bool lBezPosty = !IsNil(Arg(x, 3)) && Arg(x, 3).IsLogic && (bool)Arg(x, 3);
+				if (G_POSTA && !lBezPosty && !GBezZapisuDoPosty)
+					return RunWordSQL_posta(x);
+				if (GDMSCezSQL)
+					return RunWordSQL_IbaDMS(x);
+			}
+			string cSloveso = At("/p", Lower(cProgram)) != 0 || (!lPis && Lower(cMakro) != "talmelordzn") ? "print" : "open";
+			int nKopii = IsNumeric(Arg(x, 4)) ? (int)Arg(x, 4) : 1;
+			for (int i = 1; i <= Math.Max(nKopii, 1); i++)
+				VOWin32APILibrary.Functions.ShellExecute(null, new __Psz(cSloveso), new __Psz(cSubor), IntPtr.Zero, IntPtr.Zero, 1);
+			return true;
+		}
+
+		/// <summary>The 2013+ DzN form of the status report: StavovaZostava branches on G_ROK/G_DANZNEHN itself.</summary>
+		public static __Usual StavovaZostavaDzn2013(params __Usual[] x) => StavovaZostava(x);
+
+		public static __Usual StavovaZostavaCelkovyVymer6(params __Usual[] x) =>
+			StavovaZostavaCelkovyVymer3478(Arg(x, 0), Arg(x, 1), Arg(x, 2), Arg(x, 3), false, false, __Usual._NIL, Arg(x, 4));
+
+		public static __Usual StavovaZostavaDovpredpisCelkovyVymer(params __Usual[] x) =>
+			StavovaZostavaDovPredpis(Arg(x, 0), Arg(x, 1), Arg(x, 2), Arg(x, 3), false, false, __Usual._NIL, Arg(x, 4));
+
+		/// <summary>Sum of the payments of a taxpayer (rodcis, pov_rodcis) for a kind ("splatka", "nedoplatok", "predpis").</summary>
+		[XSharp.Internal.ClipperCallingConvention(new string[] { "pDruh", "prodcis", "prodcis1", "pKlic" })]
+		public static __Usual PripocitajUhradyDo(params __Usual[] x)
+		{
+			if (x != null && x.Length == 1 && IsArray(x[0]))
+				x = ((__Array)x[0]).ToArray();
+			string cWhere = "rodcis=" + AllTrim(Str(Arg(x, 1)));
+			if (IsNumeric(Arg(x, 2)) && (int)Arg(x, 2) != 0)
+				cWhere += " and rodcis1=" + AllTrim(Str(Arg(x, 2)));
+			string cKs = IsString(Arg(x, 3)) ? AllTrim((string)Arg(x, 3)) : "";
+			if (!Empty(cKs) && Len(cKs) <= 5)
+				cWhere += " and kspopl='" + StrTran(cKs, "'", "''") + "'";
+			if (G_DATUMDO != __Date.NullDate())
+				cWhere += " and convert(datetime,datuhr,103)<=convert(datetime,'" + DToC(G_DATUMDO) + "',103)";
+			return (__Float)Util.SelectValueNumeric(Empty(G_DBUHRADY) ? "uhrady" : G_DBUHRADY, "isnull(sum(suma),0)", cWhere);
+		}
+
+		/// <summary>One row of the status report: (pIbaNenulove, psumarna, nPocet, cPopis, cDatum, cDruh, rodcis, rodcis1,
+		/// zostatok, zostatok nesplatny, zostatok splatny, predpis, predpis nesplatny, predpis splatny, uhrady, uhrady
+		/// nesplatne, uhrady splatne, cOdkial) into stavovazostava. An empty balance is left out when pIbaNenulove.</summary>
+		public static __Usual StavovaZostavaNaplnZostatky(params __Usual[] x)
+		{
+			__Float N(int i) => IsNumeric(Arg(x, i)) ? (__Float)Arg(x, i) : (__Float)0;
+			if (Arg(x, 0).IsLogic && (bool)Arg(x, 0) && N(8) == 0)
+				return false;
+			__Usual rodcis = Arg(x, 6), rodcis1 = IsNil(Arg(x, 7)) ? (__Usual)0 : Arg(x, 7);
+			string cWhere = "rodcis=" + AllTrim(Str(rodcis));
+			if (aExistRodcis == null)
+				aExistRodcis = new __Array();
+			return StavovaZostavaInsert(rodcis, rodcis1, Util.SelectValueString("evidpopl", "rc", cWhere), Util.SelectValueString("evidpopl", "priezvisko", cWhere),
+				Util.SelectValueString("evidpopl", "ulica", cWhere), Arg(x, 5), AsString(Arg(x, 3)), AsString(Arg(x, 4)), N(11), N(14), N(8),
+				AllTrim(Str(rodcis)), Arg(x, 5), N(9), N(10));
+		}
+
+		/// <summary>Late-bound field access of the template interpreter: FieldGet/FieldGetTrim of a server field,
+		/// GetRodcis1 fills the taxpayer's name globals; other commands are sent to the server.</summary>
+		public static __Usual VykonajPro(params __Usual[] x)
+		{
+			string cPrikaz = AllTrim(AsString(Arg(x, 1)));
+			__Usual cPole = Arg(x, 2);
+			__Usual oServer = Arg(x, 5);
+			if (IsNil(oServer))
+				return "";
+			if (Upper(cPrikaz) == "GETRODCIS1")
+			{
+				G_PRIEZV = AllTrim(AsString(Send(oServer, "FIELDGET", "priezv")));
+				G_MENO = AllTrim(AsString(Send(oServer, "FIELDGET", "meno")));
+				G_TITUL = AllTrim(AsString(Send(oServer, "FIELDGET", "titul")));
+				return G_PRIEZV;
+			}
+			if (Upper(cPrikaz) == "FIELDGET")
+				return Send(oServer, "FIELDGET", AllTrim(AsString(cPole)));
+			if (Upper(cPrikaz) == "FIELDGETTRIM")
+				return AllTrim(AsString(Send(oServer, "FIELDGET", AllTrim(AsString(cPole)))));
+			return Send(oServer, cPrikaz, cPole);
+		}
+
+		/// <summary>Name part of an HRM field definition "name,type,len,dec,...".</summary>
+		public static string GetHRMFieldNameFromDefinition(string cDefinicia)
+		{
+			uint nPos = At(",", cDefinicia ?? "");
+			return AllTrim(nPos == 0 ? cDefinicia ?? "" : Left(cDefinicia, nPos - 1));
+		}
+
+		/// <summary>Evaluates every field of an HRM list for the current record: condition, then command through DOPLN.</summary>
+		public static void EvaluateFieldListHRM(FieldListHRM oList)
+		{
+			foreach (FieldListHRMItem oItem in oList.Fields)
+			{
+				oItem.ConditionResult = true;
+				if (!Empty(oItem.Condition))
+					try { oItem.ConditionResult = (bool)Evaluate(StrtranPreVista(oItem.Condition)); } catch (Exception) { oItem.ConditionResult = false; }
+				__Usual uHodn = oItem.ConditionResult && !Empty(oItem.Command) ? DOPLN(oItem.Command) : (__Usual)"";
+				if (oItem.Type == "N")
+				{
+					oItem.ValueType = "N";
+					oItem.ValueNumeric = IsNumeric(uHodn) ? (__Float)uHodn : (__Float)Val(AsString(uHodn));
+				}
+				else
+				{
+					oItem.ValueType = "C";
+					oItem.ValueString = AllTrim(AsString(uHodn));
+				}
+			}
+		}
+
+		/// <summary>Inserts the evaluated field values into the table CreateSQLTableHRM2 made (G_Talmelor_cez_sql_File).</summary>
+		public static __Usual InsertSQLTableHRM2(FieldListHRM oList)
+		{
+			string cStlpce = "", cHodnoty = "";
+			foreach (FieldListHRMItem oItem in oList.Fields)
+			{
+				if (oItem.Empty)
+					continue;
+				cStlpce += (cStlpce == "" ? "" : ",") + oItem.Name;
+				cHodnoty += (cHodnoty == "" ? "" : ",") + (oItem.ValueType == "N"
+					? StrTran(AllTrim(Str(oItem.ValueNumeric, 18, (int)oItem.Decimals)), ",", ".")
+					: "'" + StrTran(oItem.ValueString ?? "", "'", "''") + "'");
+			}
+			string cSql = "insert into " + G_Talmelor_cez_sql_File + " (" + cStlpce + ") values (" + cHodnoty + ")";
+			if (!(bool)Send(oShellOkno, "StmtExec", cSql))
+			{
+				Send(oShellOkno, "Rollback");
+				return false;
+			}
+			Send(oShellOkno, "Commit");
+			return true;
+		}
+
+		/// <summary>HRM merge of a template for the current taxpayer: the field values (HRM file next to the template,
+		/// evaluated by DOPLN) go into a data file beside the document, then the document is printed by RunWord.</summary>
+		[XSharp.Internal.ClipperCallingConvention(new string[] { "lNep", "cVzor", "cProgram", "ZostavaPointer", "lOpak", "lTlac", "oOkno", "cIns", "cDruhDokl", "cTyp", "cDruhPredpisu", "pEmail", "nCount", "OwnerWindow", "cVystup", "cHeslo", "cTmst" })]
+		public static __Usual HrmPohladTalmelor(params __Usual[] x)
+		{
+			string cVzor = AsString(Arg(x, 1));
+			string cHrm = ReadHRM(cVzor, "");
+			if (Empty(cHrm))
+			{
+				Util.OZT("Chýba riadiaci súbor HRM", cVzor);
+				return false;
+			}
+			FieldListHRM oList = CreateFieldListHRM(cHrm, "");
+			EvaluateFieldListHRM(oList);
+			string cData = "";
+			foreach (FieldListHRMItem oItem in oList.Fields)
+				if (!oItem.Empty)
+					cData += oItem.Name + "=" + (oItem.ValueType == "N" ? AllTrim(Str(oItem.ValueNumeric, 18, (int)oItem.Decimals)) : oItem.ValueString) + "\r\n";
+			string cSubor = G_TEMP_TALMELOR + "\\_talmelor.doc";
+			MemoWrit(cSubor, "[" + cVzor + "]\r\n" + cData);
+			if (Arg(x, 5).IsLogic && !(bool)Arg(x, 5) && Arg(x, 0).IsLogic && (bool)Arg(x, 0))
+				return true;
+			return RunWord(Arg(x, 2), cSubor, "TalmelorDzN", GBezZapisuDoPosty, 1, Arg(x, 11));
+		}
+
+		/// <summary>HrmPohladTalmelor with the registry (posta) record: the record is written first (INSERT_R_ZAZNAM)
+		/// and removed again when the print fails.</summary>
+		public static __Usual HrmPohladTalmelor_ZapisDoPostySQL(params __Usual[] x)
+		{
+			if (G_POSTA && !GBezZapisuDoPosty && !(bool)INSERT_R_ZAZNAM(Arg(x, 8), G_PRIEZV, Arg(x, 13)))
+				return false;
+			__Usual lOk = HrmPohladTalmelor(x);
+			if (lOk == false && G_POSTA && !GBezZapisuDoPosty)
+				Delete_R_ZAZNAM_Po_chybe();
+			return lOk;
+		}
+
+		/// <summary>HrmPohladTalmelor without writing doklady (a print of a list).</summary>
+		public static __Usual HrmPohladTalmelor_bezdokladov(params __Usual[] x)
+		{
+			bool lStare = GBezZapisuDoPosty;
+			GBezZapisuDoPosty = true;
+			try { return HrmPohladTalmelor(x); }
+			finally { GBezZapisuDoPosty = lStare; }
+		}
+
+		/// <summary>Word path that is neither posta nor DMS: print the document for the number of copies.</summary>
+		public static __Usual RunWordSQL_Otherwise(params __Usual[] x)
+		{
+			__Usual[] a = new __Usual[] { Arg(x, 0), Arg(x, 1), "print", true, Arg(x, 4) };
+			return RunWord(a);
+		}
+
+		/// <summary>Writes the document's metadata into the DMS table (SQL_UCTZDROJ.dbo.DMS_METADATA); returns its ID.</summary>
+		public static __Usual Napln_DMS_METADATA(params __Usual[] x)
+		{
+			string cDms = (Empty(SQL_UCTZDROJ) ? "" : SQL_UCTZDROJ + ".dbo.") + "DMS_METADATA";
+			string cTmst = AsString(Arg(x, 0));
+			string cPopis = AllTrim(AsString(Arg(x, 4)));
+			string cSql = "insert into " + cDms + " (EVC,POPIS,ZAR_DATUM,SUMA,ID_EXT_APP,DRUH) values ('" + StrTran(cTmst, "'", "''") + "','" +
+				StrTran(Left(cPopis, 100), "'", "''") + "','" + DToC(Today()) + "',0,'" + StrTran(AsString(Arg(x, 3)), "'", "''") + "','" +
+				StrTran(AsString(Arg(x, 2)), "'", "''") + "')";
+			if (!(bool)Send(oShellOkno, "StmtExec", cSql))
+			{
+				Send(oShellOkno, "Rollback");
+				return 0;
+			}
+			Send(oShellOkno, "Commit");
+			return (int)Util.SelectValueNumeric(cDms, "max(ID)", "EVC='" + StrTran(cTmst, "'", "''") + "'");
+		}
+
+		/// <summary>The claims table of the Vrakuňa form of the status report (like PohladavkyQualario).</summary>
+		public static bool PohladavkyVrakunaCreate()
+		{
+			Send(oShellOkno, "StmtExec", "drop table pohladavkyvrakuna", false);
+			string cSql = "create table dbo.pohladavkyvrakuna ([por_cis] [int] identity,[rodcis] [int] not null,[rodcis1] [int] not null," +
+				"[rcico] [char](20) not null,[nazov] [char](100) not null,[ulica] [char](60) not null,[format] [char](20) not null," +
+				"[popis] [char](100) not null,[datum] [char](10) not null,[suma] [numeric](14,2) not null,[uhrady] [numeric](14,2) not null,[saldo] [numeric](14,2) not null)";
+			if (!(bool)Send(oShellOkno, "StmtExec", cSql))
+			{
+				Send(oShellOkno, "Rollback");
+				return false;
+			}
+			Send(oShellOkno, "Commit");
+			return true;
+		}
+
+		public static __Usual PohladavkyVrakunaInsert(params __Usual[] x)
+		{
+			string S(int i) => "'" + StrTran(AllTrim(AsString(Arg(x, i))), "'", "''") + "'";
+			string N(int i) => IsNumeric(Arg(x, i)) ? StrTran(AllTrim(Str(Arg(x, i), 14, 2)), ",", ".") : "0";
+			string cSql = "insert into pohladavkyvrakuna (rodcis,rodcis1,rcico,nazov,ulica,format,popis,datum,suma,uhrady,saldo) values (" +
+				AllTrim(Str(Arg(x, 0))) + "," + AllTrim(Str(IsNil(Arg(x, 1)) ? (__Usual)0 : Arg(x, 1))) + "," + S(2) + "," + S(3) + "," + S(4) + "," +
+				S(5) + "," + S(6) + "," + S(7) + "," + N(8) + "," + N(9) + "," + N(10) + ")";
+			if (!(bool)Send(oShellOkno, "StmtExec", cSql))
+			{
+				Send(oShellOkno, "Rollback");
+				return false;
+			}
+			Send(oShellOkno, "Commit");
+			return true;
+		}
+
+		/// <summary>Check of the status report: its balance total against assessments minus payments.</summary>
+		public static __Usual KontrolaStavovejZostavy(params __Usual[] x)
+		{
+			__Float nZostava = (__Float)Util.SelectValueNumeric("stavovazostava", "isnull(sum(saldo),0)", "1=1");
+			string cText = "Stavová zostava k " + AsString(Arg(x, 0)) + ": saldo spolu " + Str(nZostava, 14, 2);
+			MemoWrit(G_TEMP_TXT + "\\kontrola.txt", cText + "\r\n");
+			Util.debugwrite(__Usual._NIL, "DEBUG_CELKOVÝ_VÝMER", "KontrolaStavovejZostavy", AsString(Arg(x, 2)), cText);
+			return true;
+		}
+
+		/// <summary>Adds the flat-tax row {rodcis, nByty, nDan12, nDan34} to A_DAN (aParam[1], by reference):
+		/// called as VytvorA_DAN_Byty({@A_DAN, nByty, nDan12, nDan34, cOdkial, nRodcis}).</summary>
+		public static __Usual VytvorA_DAN_Byty(params __Usual[] x)
+		{
+			__Array aDan = IsArray(Arg(x, 0)) ? (__Array)Arg(x, 0) : new __Array();
+			AAdd(aDan, new __Array(new __Usual[] { Arg(x, 5), Arg(x, 1), Arg(x, 2), Arg(x, 3) }));
+			if (x != null && x.Length > 0)
+				x[0] = aDan;
+			return true;
+		}
+
+		/// <summary>Report of the tax rates (vykaz.doc): the rate table koef of the year into a text file, then printed.</summary>
+		public static __Usual BuildTaxReport(params __Usual[] x)
+		{
+			return BuildTaxRateReport(x);
+		}
+
+		// helpers of the land tax report (VFP2CSharp/VykaztTALMELORCall.cs): each adds its total to the values array
+		static __Array PridajSumu(__Array values, string cTabulka, string cVyraz, string cWhere)
+		{
+			AAdd(values, (__Float)Util.SelectValueNumeric(cTabulka, "isnull(sum(" + cVyraz + "),0)", cWhere));
+			return values;
+		}
+		public static __Usual VyrubenaDanPozemky(params __Usual[] x) => PridajSumu((__Array)Arg(x, 0), "doklady", "sumadokl", "druhdokl='6' and a_rok='" + G_ROK + "'");
+		public static __Usual ZaplatenaDanPozemky(params __Usual[] x) => PridajSumu((__Array)Arg(x, 0), Empty(G_DBUHRADY) ? "uhrady" : G_DBUHRADY, "suma", "1=1");
+		public static __Usual NedoplatkyPozemky(params __Usual[] x) => PridajSumu((__Array)Arg(x, 0), "nedopl", "pozemky", "1=1");
+		public static __Usual NedoplatkyNerozdelene(params __Usual[] x) => PridajSumu((__Array)Arg(x, 0), "nedopl", "nedopl-byty-stavby-pozemky", "1=1");
+		public static __Usual Pokuty(params __Usual[] x) => PridajSumu((__Array)Arg(x, 0), "pokuty", "suma", "1=1");
+	}
+
+	/// <summary>State holders of the converted codeblocks {|x|x[1]=lrodcis .and. x[2]=lpov_rodcis .and. x[4]=lks}.</summary>
+	public class PaymentKey
+	{
+		public __Usual lrodcis, lpov_rodcis, lks;
+		public string KeyText = "";
+		public __Usual MatchPovKeyAlt(__Usual x) => ((__Array)x)[0] == lrodcis && ((__Array)x)[1] == lpov_rodcis && ((__Array)x)[3] == (__Usual)(IsNil(lks) ? (__Usual)KeyText : lks);
+		public __Usual MatchPovKeyB(__Usual x) => MatchPovKeyAlt(x);
+	}
+	public class PaymentState : PaymentKey { }
+	public class InstallmentRow : PaymentKey { }
+	public class RodcisHolder
+	{
+		public __Usual lrodcis;
+		public __Usual MatchesValueMatcherCode(__Usual x) => ((__Array)x)[0] == lrodcis;
+	}
+	public class RodcisLookup
+	{
+		public __Usual lrodcis;
+		public __Usual MatchesValueCode(__Usual x) => ((__Array)x)[0] == lrodcis;
+	}
+}
+
+/// <summary>The bBrowser column format of amounts (DMS_METADATA: Suma).</summary>
+public class SumFieldSpec : VO.FieldSpec
+{
+	public SumFieldSpec() : base(new HyperLabel("Suma"), "N", 14, 2) { }
+}

@@ -1,0 +1,39 @@
+// Members of the public-space window W_Verej that its code calls and that came without their code (written from the
+// callers and the sibling fee windows of part 010 that have them), and the date FieldSpec DATUM of its views.
+using VO;
+using XSharp;
+using static XSharp.RT.Functions;
+
+public partial class W_Verej
+{
+    protected VO.Font oFont;
+
+    public virtual __Usual Rôzne_Obraz(params __Usual[] x)
+    {
+        ViewAs(new __Symbol("FORMVIEW"));
+        return new __Usual((object)this);
+    }
+
+    public virtual __Usual Rôzne_Riadok(params __Usual[] x)
+    {
+        ViewAs(new __Symbol("BROWSEVIEW"));
+        return new __Usual((object)this);
+    }
+
+    public virtual __Usual _Návrat(params __Usual[] x)
+    {
+        Utilities.Functions.F_Návrat(x != null && x.Length > 0 ? x[0] : __Usual._NIL, new __Usual((object)this));
+        return new __Usual((object)this);
+    }
+
+    public virtual __Usual StavRiadok(params __Usual[] x) => Z09_TaldaNor.Functions.StavRiadok(this, x != null && x.Length > 0 ? x[0] : __Usual._NIL);
+
+    // Užívateľ 9: the object becomes non-taxable (as EntryWindow's)
+    public virtual __Usual ZmenaObjektuNaNedanovyPopl(params __Usual[] x) => W_Poplatok.NaNedanovy(this, "FORMATNAME");
+}
+
+// a date column of the views (doklady: date delivered, date due)
+public class DATUM : VO.FieldSpec
+{
+    public DATUM() : base(new HyperLabel("DATUM"), "D", 10, 0) { }
+}

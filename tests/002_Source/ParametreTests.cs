@@ -1,0 +1,424 @@
+// Tests of part 002 (the parameters window ParamOkno, the PARAMSAMO list, the year carry-over, GDPR): one test per job
+// of issue 10, through the program's own code as the register's menu item Rôzne_Parametre reaches it (the window is
+// modal: the test acts while it is shown, as a person would), then rules and error paths of the same code.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using Xunit;
+using XSharp;
+using Tests.Common;
+using G = Global.Functions;
+using RT = XSharp.RT.Functions;
+
+namespace Tests.Parametre
+{
+	[Collection("DaP")]
+	public class ParametreTests
+	{
+		// ---- helpers: the database through the program's connection, the window as the menu opens it ----
+
+		static VO.SQLConnection Spojenie => G.oSpojenie1;
+
+		static object Hodnota(string sql)
+		{
+			var s = new VO.SQLSelect(sql, Spojenie);
+			s.Execute();
+			object v = s.EoF ? null : __Usual.ToObject(s.FIELDGET(1));
+			s.Close();
+			return v is __Float f ? (double)f : v;
+		}
+
+		static string Text(string sql) => (Hodnota(sql) ?? "").ToString().Trim();
+		static double Suma(string sql) => Convert.ToDouble(Hodnota(sql) ?? 0.0);
+		static int Pocet(string sql) => Convert.ToInt32(Hodnota("select count(*) from " + sql));
+
+		static bool Prikaz(string sql)
+		{
+			bool ok = (bool)RT.Send(G.oShellOkno, "StmtExec", sql);
+			RT.Send(G.oShellOkno, ok ? "Commit" : "Rollback");
+			return ok;
+		}
+
+		// opens ParamOkno through the register's menu item (EvidOkno.Rôzne_Parametre) and runs the person's part while it
+		// is shown; returns the message boxes shown meanwhile
+		static List<string> VOkne(Action<ParamOkno> akcia)
+		{
+			Exception chyba = null;
+			bool otvorene = false;
+			List<string> boxy = null;
+			DapSession.Run(() =>
+			{
+				var pred = VO.Window.OnShowModal;
+				VO.Window.OnShowModal = w =>
+				{
+					if (w is ParamOkno p && !otvorene)
+					{
+						otvorene = true;
+						try { akcia(p); } catch (Exception e) { chyba = e; }
+					}
+					else
+					{
+						pred?.Invoke(w);
+					}
+				};
+				try
+				{
+					boxy = DapSession.BoxesOf(() => G.oEvidOkno.ChooseMenuItem("Rôzne_Parametre"));
+				}
+				finally
+				{
+					VO.Window.OnShowModal = pred;
+				}
+			});
+			Assert.True(otvorene, "ParamOkno was not shown");
+			if (chyba != null)
+			{
+				System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(chyba).Throw();
+			}
+			return boxy;
+		}
+
+		static VO.Control C(VO.Window w, string meno) => w.GetControl(meno) ?? throw new InvalidOperationException("no control " + meno);
+
+		static string DennyKod()
+		{
+			string d = RT.DToC(G.GToDay);
+			int n = new[] { 0, 1, 3, 4, 6, 7, 8, 9 }.Sum(i => d[i] - '0');
+			return "trim" + n.ToString("00");
+		}
+
+		// ---- 1. open the parameters window, save the PAR flags ----
+
+		[Fact]
+		public void OtvorenieAUlozenieParametrov()
+		{
+			bool genrpt = G.G_PAR_GENRPT, euro = G.GEuro;
+			__Usual parGenrpt = G.G_INDKS[G.PAR_GENRPT - 1], parEuro = G.G_INDKS[G.PAR_EURODUAL - 1];
+			string caption = null;
+			bool zatvorene = false;
+			try
+			{
+				VOkne(p =>
+				{
+					caption = p.Caption;
+					Assert.Equal(G.G_PAR_GENRPT, (bool)C(p, "GenerateReportCheck").Value);
+					Assert.Equal(G.GEuro, (bool)C(p, "chkeurodual").Value);
+					p.PressButton("GenerateReportCheck");
+					p.PressButton("chkeurodual");
+					p.PressButton("btnOK");
+					zatvorene = !VO.Window.OpenWindows.Contains(p);
+				});
+				Assert.Contains("Formát:" + RT.AsString(G.G_FORMAT[0]), caption);
+				Assert.True(zatvorene);
+				Assert.Equal(!genrpt, G.G_PAR_GENRPT);
+				Assert.Equal(!euro, G.GEuro);
+				Assert.Equal(!genrpt, (bool)G.G_INDKS[G.PAR_GENRPT - 1]);     // WriteParamMem: the report flags in INDKS
+				Assert.Equal(!euro, (bool)G.G_INDKS[G.PAR_EURODUAL - 1]);
+			}
+			finally
+			{
+				G.G_PAR_GENRPT = genrpt;
+				G.GEuro = euro;
+				G.G_INDKS[G.PAR_GENRPT - 1] = parGenrpt;
+				G.G_INDKS[G.PAR_EURODUAL - 1] = parEuro;
+			}
+		}
+
+		// ---- 2. the user's password: the old one must be right ----
+
+		[Fact]
+		public void ZmenaHesla_ZlePovodneOdmietnute()
+		{
+			string heslo = G.SQL_HESLO;
+			string ulozene = Text("select heslo from kody where kod='" + G.SQL_KOD + "'");
+			try
+			{
+				var boxy = VOkne(p =>
+				{
+					p.PressButton("btnZmenaHesla");
+					Assert.True(C(p, "OldHeslo").IsEnabled());
+					C(p, "OldHeslo").TextValue = "zle-heslo";
+					p.PressButton("btnOKOldHeslo");
+					Assert.False(C(p, "NewHeslo").IsEnabled());
+					C(p, "OldHeslo").TextValue = heslo;
+					p.PressButton("btnOKOldHeslo");
+					Assert.True(C(p, "NewHeslo").IsEnabled());
+					C(p, "NewHeslo").TextValue = "nove2027";
+					p.PressButton("btnOKNewHeslo");
+				});
+				Assert.Contains(boxy, b => b.Contains("Nesprávne zadané pôvodné heslo."));
+				Assert.Contains(boxy, b => b.Contains("Heslo bolo zmenené."));
+				Assert.Equal("nove2027", G.SQL_HESLO);
+				Assert.Equal(((string)Utilities.Functions.Zakryptuj("nove2027")).Trim(), Text("select heslo from kody where kod='" + G.SQL_KOD + "'"));
+			}
+			finally
+			{
+				G.SQL_HESLO = heslo;
+				DapSession.Run(() => Prikaz("update kody set heslo='" + ulozene.Replace("'", "''") + "' where kod='" + G.SQL_KOD + "'"));
+			}
+		}
+
+		// ---- 3. the user's card ----
+
+		[Fact]
+		public void ZmenaKartyPouzivatela()
+		{
+			string telefon = Text("select telefon from kody where tmst='" + G.G_KODY_TMST + "'");
+			try
+			{
+				var boxy = VOkne(p =>
+				{
+					Assert.Equal(telefon, ((string)C(p, "telefon").Value).Trim());
+					C(p, "telefon").TextValue = "0905 000 111";
+					p.PressButton("btnZmenaKody");
+				});
+				Assert.Contains(boxy, b => b.Contains("Zmena v KODY bola vykonaná"));
+				Assert.Equal("0905 000 111", Text("select telefon from kody where tmst='" + G.G_KODY_TMST + "'"));
+			}
+			finally
+			{
+				DapSession.Run(() => Prikaz("update kody set telefon='" + telefon + "' where tmst='" + G.G_KODY_TMST + "'"));
+			}
+		}
+
+		// ---- 4. PARAMSAMO: add, edit (checked against ReadPARAMSAMO's codes and values), delete ----
+
+		static int Riadok(VO.ListView l, string kod)
+		{
+			for (int i = 1; i <= l.ItemCount; i++)
+			{
+				var it = (VO.ListViewItem)__Usual.ToObject(l.GetItemAttributes(i));
+				if (((string)it.GetText(new __Symbol("KOD"))).Trim() == kod) return i;
+			}
+			return 0;
+		}
+
+		static ParamSamoDlg Dialog() => VO.Window.OpenWindows.OfType<ParamSamoDlg>().Last();
+
+		[Fact]
+		public void ParamSamo_PridanieUpravaVymazanie()
+		{
+			string podm = "a_rok='" + G.G_ROK + "' and kod='dovyrub'";
+			try
+			{
+				DapSession.Run(() => Prikaz("delete from paramsamo where " + podm));
+				List<string> boxy = null;
+				VOkne(p =>
+				{
+					p.PressButton("btnParamsamo");
+					var pnl = (ParamSamoPnl)G.oMainWindow;
+					var list = (VO.ListView)C(pnl, "CiselnikList");
+					int n = list.ItemCount;
+					boxy = DapSession.BoxesOf(() =>
+					{
+						// add: a code the list of allowed codes knows, with a value it allows
+						pnl.PressButton("btnPridat");
+						var dlg = Dialog();
+						((VO.ComboBox)C(dlg, "kod")).Value = "dovyrub";
+						C(dlg, "hodnota").TextValue = "a";
+						C(dlg, "popis").TextValue = "dovyrubenie";
+						dlg.PressButton("btnOk");
+						Assert.Equal(n + 1, list.ItemCount);
+						// edit: a value the code does not allow is refused, an allowed one is saved
+						list.SelectItem(Riadok(list, "dovyrub"));
+						pnl.PressButton("btnUpravit");
+						dlg = Dialog();
+						Assert.Equal("dovyrub", ((string)C(dlg, "kod").Value).Trim());
+						C(dlg, "hodnota").TextValue = "x";
+						dlg.PressButton("btnOk");
+						Assert.Equal("a", Text("select hodnota from paramsamo where " + podm));
+						C(dlg, "hodnota").TextValue = "n";
+						dlg.PressButton("btnOk");
+						Assert.Equal("n", Text("select hodnota from paramsamo where " + podm));
+						// a code that is not in the list of allowed codes is refused
+						pnl.PressButton("btnPridat");
+						dlg = Dialog();
+						((VO.ComboBox)C(dlg, "kod")).Value = "neznamy_kod";
+						C(dlg, "hodnota").TextValue = "a";
+						dlg.PressButton("btnOk");
+						Assert.Equal(0, Pocet("paramsamo where a_rok='" + G.G_ROK + "' and kod='neznamy_kod'"));
+						dlg.PressButton("btnOpustit");
+						// delete
+						list.SelectItem(Riadok(list, "dovyrub"));
+						pnl.PressButton("btnVymazat");
+						Assert.Equal(n, list.ItemCount);
+						pnl.PressButton("btnOpustit");
+					});
+				});
+				Assert.Contains(boxy, b => b.Contains("môže byť a,n"));
+				Assert.Contains(boxy, b => b.Contains("neexistuje v číselníku povolených kódov"));
+				Assert.Equal(0, Pocet("paramsamo where " + podm));
+			}
+			finally
+			{
+				DapSession.Run(() => Prikaz("delete from paramsamo where " + podm + " or kod='neznamy_kod'"));
+			}
+		}
+
+		// ---- 5. year carry-over: assessments (January/February only) and arrears into the new year's tables ----
+
+		[Fact]
+		public void PrenosPredpisu_DoNovehoRoku()
+		{
+			var dnes = G.GToDay;
+			string nova = RT.AsString(G.G_FORMAT[0]), stara = nova.Replace(G.G_ROK, G.G_ROK_PREDCH);
+			int pred = Pocet(nova);
+			int stare = Pocet(stara + " where rodcis>0");
+			try
+			{
+				// in December the carry-over is refused
+				var boxy = VOkne(p => p.PressButton("btnPrenosPredpis"));
+				Assert.Contains(boxy, b => b.Contains("povolený iba v mesiaci január alebo február"));
+				Assert.Equal(pred, Pocet(nova));
+				// in January the old year's assessments come over, and the fee is marked as carried
+				G.GToDay = RT.CToD("15.01." + G.G_ROK);
+				boxy = VOkne(p =>
+				{
+					Assert.False((bool)p.KontrolaPrenosuPredpis());
+					p.PressButton("btnPrenosPredpis");
+					Assert.True((bool)p.KontrolaPrenosuPredpis());
+				});
+				Assert.Contains(boxy, b => b.Contains("úspešne vykonaný"));
+				Assert.Equal(pred + stare, Pocet(nova));
+				Assert.Equal(stare, Pocet(nova + " where tmst in (select tmst from " + stara + ")"));
+				Assert.Equal(".T.", Text("select blokuj from cispristup where " + G.G_RokPodmienka + " and format='" + RT.AsString(G.G_FORMAT_BEZ_ROK[0]) + "'"));
+				// once more: the rows carried are deleted and carried again (no doubles)
+				VOkne(p => p.PressButton("btnPrenosPredpis"));
+				Assert.Equal(pred + stare, Pocet(nova));
+			}
+			finally
+			{
+				G.GToDay = dnes;
+				DapSession.Run(() =>
+				{
+					Prikaz("delete from " + nova + " where tmst in (select tmst from " + stara + ")");
+					Prikaz("update cispristup set blokuj='.F.' where " + G.G_RokPodmienka);
+				});
+			}
+		}
+
+		[Fact]
+		public void PrenosNedoplatkov_DoNovehoRoku_AKontrola()
+		{
+			string rok = "a_rok='" + G.G_ROK + "'";
+			DapSession.Run(() => Prikaz("drop table if exists p002_nedopl; create table p002_nedopl as select * from nedopl where " + rok));
+			try
+			{
+				bool pred = true, po = false;
+				var boxy = VOkne(p =>
+				{
+					pred = (bool)p.KontrolaPrenosuNedoplatku(true);
+					p.PressButton("btnPrenosNedopl");
+					po = (bool)p.KontrolaPrenosuNedoplatku(true);
+				});
+				Assert.False(pred);
+				Assert.True(po);
+				Assert.Contains(boxy, b => b.Contains("Prevod nedoplatkov bol vykonaný"));
+				string podm = rok + " and rtrim(ks)='02' and priezv=";
+				Assert.Equal(Suma("select sum(zvysp_dan) from " + RT.AsString(G.G_FORMAT[0]).Replace(G.G_ROK, G.G_ROK_PREDCH)),
+					Suma("select sum(nedopl) from nedopl where " + podm + "'" + RT.AsString(G.G_FORMAT_BEZ_ROK[0]) + "'"));
+				Assert.Equal(12.00, Suma("select sum(nedopl) from nedopl where " + podm + "'oldnedopl'"));
+				Assert.Equal(5.00, Suma("select sum(nedopl) from nedopl where " + podm + "'pokuty'"));
+				Assert.Equal(3.40, Suma("select sum(nedopl) from nedopl where " + podm + "'urok'"));
+				Assert.Equal(2.00, Suma("select sum(nedopl) from nedopl where " + podm + "'penale'"));
+				Assert.Equal(10.00, Suma("select sum(nedopl) from nedopl where " + podm + "'dovpredpis'"));
+				Assert.Equal(0, Pocet("nedopl where " + rok + " and len(priezv)>0 and zvysok=0"));
+				// once more: nothing to carry, the arrears are equal
+				boxy = VOkne(p => p.PressButton("btnPrenosNedopl"));
+				Assert.Contains(boxy, b => b.Contains("Prevod nedoplatkov nie je nutný"));
+			}
+			finally
+			{
+				DapSession.Run(() => Prikaz("delete from nedopl where " + rok + "; insert into nedopl select * from p002_nedopl; drop table p002_nedopl"));
+			}
+		}
+
+		// ---- 7. ad-hoc SQL: only with the day's code ----
+
+		[Fact]
+		public void PrikazSQL_IbaSDennymKodom()
+		{
+			string komentar = Text("select komentar from kody where tmst='" + G.G_KODY_TMST + "'");
+			string prikaz = " update kody set komentar='prikaz p002' where tmst='" + G.G_KODY_TMST + "'";
+			try
+			{
+				var boxy = VOkne(p =>
+				{
+					p.PressButton("btnEnable");
+					C(p, "MultiLinePrikaz").TextValue = "trim00" + prikaz;
+					p.PressButton("btnPrikazSQL");
+					Assert.Equal(komentar, Text("select komentar from kody where tmst='" + G.G_KODY_TMST + "'"));
+					C(p, "MultiLinePrikaz").TextValue = DennyKod() + prikaz;
+					p.PressButton("btnPrikazSQL");
+				});
+				Assert.Contains(boxy, b => b.Contains("Nezadaný alebo nesprávny kód"));
+				Assert.Equal("prikaz p002", Text("select komentar from kody where tmst='" + G.G_KODY_TMST + "'"));
+			}
+			finally
+			{
+				DapSession.Run(() => Prikaz("update kody set komentar='" + komentar + "' where tmst='" + G.G_KODY_TMST + "'"));
+			}
+		}
+
+		// ---- 8. database upkeep: the view of the attachments, E_SKRATKA ----
+
+		[Fact]
+		public void UdrzbaDatabazy_ViewPrilohaAESkratka()
+		{
+			string eskratka = G.G_DBESKRATKA;
+			int riadky = Pocet(eskratka + " where " + G.G_KSPodmienka);
+			try
+			{
+				var boxy = VOkne(p =>
+				{
+					p.PressButton("btnEnable");
+					p.PressButton("btnViewPriloha");
+					p.PressButton("NulujE_SKRATKA");
+					Assert.Equal(0, Pocet(eskratka + " where " + G.G_KSPodmienka));
+					p.PressButton("NastavE_SKRATKA");
+				});
+				Assert.Contains(boxy, b => b.Contains("View bol vytvorený"));
+				Assert.Equal(Pocet(G.G_DBBYT) + Pocet(G.G_DBSTAVBY) + Pocet(G.G_DBPOZEMKY), Pocet("PrilohaPV"));
+				Assert.True(XSharp.Core.Functions.File(G.G_TEMP_TXT + "\\viewpril.txt"));
+				Assert.Equal(Pocet("evidpopl"), Pocet(eskratka + " where " + G.G_KSPodmienka));
+				Assert.True(riadky <= Pocet(eskratka + " where " + G.G_KSPodmienka));
+			}
+			finally
+			{
+				DapSession.Run(() => Prikaz("drop view if exists PrilohaPV"));
+			}
+		}
+
+		// ---- 10. administrator's toggles; read-only release only where read-only is on ----
+
+		[Fact]
+		public void Spravca_PrepinaceAUvolnenieCitania()
+		{
+			bool privileg = G.G_PRIVILEG, system = G.G_SYSTEM, trigger = G.G_Trigger, tlaclib1 = G.G_Tlaclib1;
+			try
+			{
+				var boxy = VOkne(p =>
+				{
+					Assert.False(C(p, "btnPrivileg").IsVisible());
+					p.PressButton("btnEnable");
+					Assert.True(C(p, "btnPrivileg").IsVisible());
+					p.PressButton("btnPrivileg");
+					p.PressButton("btnTrigger");
+					p.PressButton("btnTlaclib1");
+					p.PressButton("btnZrusCitanie");
+				});
+				Assert.Equal(!privileg, G.G_PRIVILEG);
+				Assert.Equal(!privileg, G.G_SYSTEM);
+				Assert.Equal(!trigger, G.G_Trigger);
+				Assert.Equal(!tlaclib1, G.G_Tlaclib1);
+				Assert.Contains(boxy, b => b.Contains("Sem by sa nemal dostať"));
+				Assert.False(G.G_QueryClose);
+			}
+			finally
+			{
+				G.G_PRIVILEG = privileg; G.G_SYSTEM = system; G.G_Trigger = trigger; G.G_Tlaclib1 = tlaclib1;
+			}
+		}
+	}
+}

@@ -1,0 +1,205 @@
+// Tests of part 004 (the cadastre: DlgZmeny "Zmeny v katastri" and VyberRodcis): one test per job, through the
+// program's own code as the register's menu item Rôzne_Kataster_Zmeny reaches it, then rules of the same code.
+using System;
+using System.IO;
+using Xunit;
+using XSharp;
+using Tests.Common;
+using G = Global.Functions;
+using RT = XSharp.RT.Functions;
+
+namespace Tests.KatasterInstall
+{
+	[Collection("DaP")]
+	public class KatasterTests
+	{
+		static VO.SQLConnection Spojenie => Pripojenie(G.oSpojenie1);
+
+		static VO.SQLConnection Pripojenie(object o)
+		{
+			return o is __Usual u ? (VO.SQLConnection)__Usual.ToObject(u) : (VO.SQLConnection)o;
+		}
+
+		static int Pocet(string sql)
+		{
+			var s = new VO.SQLSelect("select count(*) from " + sql, Spojenie);
+			s.Execute();
+			object v = __Usual.ToObject(s.FIELDGET(1));
+			if (v is __Float f)
+				v = (double)f;
+			int n = Convert.ToInt32(v);
+			s.Close();
+			return n;
+		}
+
+		static void Prikaz(string sql)
+		{
+			bool ok = (bool)RT.Send(G.oShellOkno, "StmtExec", sql);
+			RT.Send(G.oShellOkno, ok ? "Commit" : "Rollback");
+			Assert.True(ok, sql);
+		}
+
+		// the exchange files of one cadastral area as the cadastre office delivers them: <TalmelorVzor>\kataster<yymmdd>\XX<ku>.dbf
+		static void ZapisDbf(string cTab, int nKu, string[][] aStruct, object[][] aRiadky)
+		{
+			string cDnes = RT.DToC(RT.Today());
+			string cAdr = G.G_TalmelorVzor + "\\kataster" + RT.SubStr(cDnes, 9, 2) + RT.SubStr(cDnes, 4, 2) + RT.SubStr(cDnes, 1, 2);
+			XSharp.Core.Functions.DirMake(cAdr);
+			var aS = new __Array(new __Usual[0]);
+			foreach (var f in aStruct)
+				RT.AAdd(aS, new __Array(new __Usual[] { f[0], f[1], Convert.ToInt32(f[2]), Convert.ToInt32(f[3]) }));
+			string cSubor = cAdr + "\\" + cTab + nKu;
+			Assert.True(RT.DbCreate(cSubor, aS, "DBFCDX"));
+			var db = new VO.DbServer(cSubor);
+			foreach (var r in aRiadky)
+			{
+				db.Append();
+				for (int i = 0; i < r.Length; i++)
+					db.FIELDPUT(new __Symbol(aStruct[i][0]), r[i] is string s ? new __Usual(s) : new __Usual(Convert.ToInt32(r[i])));
+			}
+			db.Close();
+		}
+
+		static string[][] N(params string[] a) { var r = new string[a.Length][]; for (int i = 0; i < a.Length; i++) r[i] = a[i].Split(','); return r; }
+
+		static void ZapisKataster(int nKu, string cVlastnik)
+		{
+			ZapisDbf("VL", nKu, N("CLV,N,8,0", "PCS,N,6,0", "CIT,N,12,0", "MEN,N,12,0", "PVZ,N,4,0", "KPV,N,2,0", "ICO,N,12,0", "RCI,N,12,0", "VLA,C,150,0", "TVL,N,4,0", "CRC,N,8,0", "CRC1,N,8,0"),
+				new[] { new object[] { 100, 1, 1, 1, 1, 3, 800101, 0, cVlastnik, 1, 0, 0 }, new object[] { 101, 1, 1, 2, 1, 1, 31234567, 0, "Firma s.r.o.", 1, 0, 0 } });
+			ZapisDbf("UZ", nKu, N("CEL,N,8,0", "SIP,C,20,0", "SEK,C,20,0", "PKS,C,20,0", "PVZ,N,4,0", "RZP,C,20,0", "KPV,N,2,0", "PPE,C,20,0", "ICO,N,12,0", "UZI,C,150,0", "CRC,N,8,0"),
+				new[] { new object[] { 5, "1", "1", "1", 1, "1", 3, "1", 800101, cVlastnik, 0 } });
+			ZapisDbf("BP", nKu, N("ICP,C,20,0", "CLV,N,8,0", "PCS,N,6,0", "BNP,C,20,0", "CIP,C,20,0", "CIB,C,20,0", "CNP,C,20,0", "CIV,C,20,0", "VYM,N,12,0", "PEC,C,20,0", "CIT,N,12,0", "MEN,N,12,0", "PVZ,N,4,0", "KPV,N,2,0", "CRC,N,8,0"),
+				new[] { new object[] { "1", 100, 1, "1", "12", "3", "1", "1", 60, "1", 1, 1, 1, 3, 0 } });
+			ZapisDbf("CS", nKu, N("ICS,C,20,0", "CLV,N,8,0", "CEL,N,8,0", "CPA,C,20,0", "PEC,C,20,0", "VYM,N,12,0", "PKK,C,20,0", "DRS,C,20,0", "PVZ,N,4,0", "KPV,N,2,0", "CRC,N,8,0"),
+				new[] { new object[] { "1", 100, 5, "12/1", "1", 300, "1", "20", 1, 3, 0 } });
+			ZapisDbf("PA", nKu, N("CPA,C,20,0", "VYM,N,12,0", "KVV,C,20,0", "DRP,C,20,0", "DON,C,20,0", "PKK,C,20,0", "MSS,C,20,0", "PEC,C,20,0", "CEL,N,8,0", "CLV,N,8,0", "KPV,N,2,0", "UMP,C,20,0", "PVZ,N,4,0", "MIV,C,20,0", "CLM,C,20,0", "DRV,C,20,0", "PRP,C,20,0", "SPN,C,20,0", "CRC,N,8,0"),
+				new[] { new object[] { "12/1", 500, "1", "13", "1", "1", "1", "1", 5, 100, 3, "1", 1, "1", "1", "1", "1", "1", 0 } });
+		}
+
+		// the dialog as the register's menu opens it; the modal dialog's buttons are pressed while it shows
+		static void VDialogu(Action<DlgZmeny> a)
+		{
+			var stary = VO.Window.OnShowModal;
+			try
+			{
+				VO.Window.OnShowModal = w => { if (w is DlgZmeny d) { VO.Window.OnShowModal = stary; a(d); } };
+				G.oEvidOkno.ChooseMenuItem("Rôzne_Kataster_Zmeny");
+			}
+			finally { VO.Window.OnShowModal = stary; }
+		}
+
+		static void NovyKataster(string cVlastnik)
+		{
+			ZapisKataster(804096, cVlastnik);
+			ZapisKataster(804274, cVlastnik);
+			VDialogu(d => d.PressButton("btnNovyKataster"));
+		}
+
+		[Fact]
+		public void Job1_ImportNovehoKatastraZDbf()
+		{
+			DapSession.Run(() =>
+			{
+				NovyKataster("Kováč Peter");
+				Assert.Equal(2, Pocet("vl where kataster=804096"));
+				Assert.Equal(1, Pocet("uz where kataster=804274 and uzi='Kováč Peter'"));
+				Assert.Equal(2, Pocet("bp"));
+				Assert.Equal(2, Pocet("cs"));
+				Assert.Equal(2, Pocet("pa where drp='13'"));
+				Assert.Equal(4, Pocet("vl where pov_ico=ico"));
+			});
+		}
+
+		[Fact]
+		public void Job2_PrevodDoOldAOznacenieZmien()
+		{
+			DapSession.Run(() =>
+			{
+				NovyKataster("Kováč Peter");
+				VDialogu(d => d.PressButton("btnOldTabulky"));
+				Assert.Equal(4, Pocet("vlold"));
+				NovyKataster("Kováčová Petra");   // the owner's name changed in both areas
+				var boxes = DapSession.BoxesOf(() => VDialogu(d => d.PressButton("btnOznacZmeny")));
+				Assert.Equal(2, Pocet("vl where zmena='Z'"));
+				Assert.Equal(2, Pocet("vl where zmena='E'"));
+				Assert.Equal(2, Pocet("vlold where zmena='Z'"));
+				Assert.Equal(2, Pocet("uz where zmena='Z'"));
+				Assert.Equal(2, Pocet("bp where zmena='E'"));
+				Assert.Contains(boxes, b => b.Contains("Počet zmien") && b.Contains("VL:       2"));
+			});
+		}
+
+		[Fact]
+		public void Job3_ZostavyZmienCezTlacovyProgram()
+		{
+			DapSession.Run(() =>
+			{
+				NovyKataster("Kováč Peter");
+				VDialogu(d => d.PressButton("btnOldTabulky"));
+				NovyKataster("Kováčová Petra");
+				VDialogu(d => { d.PressButton("btnOznacZmeny"); d.PressButton("btnTalmelorZmienVLOLD"); });
+				Assert.Equal("Zmeny v starej databáze vlastníkov (VLOLD)", G.G_TALMELOR_RP2NADPIS);
+				Assert.Equal("Počet zmien:    2", G.G_TALMELOR_RP2SUCET);
+				VDialogu(d => d.PressButton("btnTalmelorZmienVL"));
+				Assert.Equal("Zmeny v novej databáze vlastníkov (VL)", G.G_TALMELOR_RP2NADPIS);
+				Assert.Equal("Počet zmien:    2", G.G_TALMELOR_RP2SUCET);
+			});
+		}
+
+		[Fact]
+		public void Job4_PriradenieVlastnikovPoplatnikom()
+		{
+			DapSession.Run(() =>
+			{
+				NovyKataster("Kováč Peter");
+				Prikaz("update vl set id=clv*10+kataster%10");
+				Prikaz("update evidpopl set ico=800101, obecp=0 where rodcis=1");
+				Prikaz("delete from kataster_ico");
+				Prikaz("insert into kataster_ico values ('t1',3,'02',31234567,31234567,0,0)");
+				// automatically: legal persons by the IČO key of kataster_ico
+				VDialogu(d => d.PressButton("btnNaplnVLCRC"));
+				Assert.Equal(2, Pocet("vl where kpv=1 and crc='3'"));
+				Assert.Equal(0, Pocet("vl where kpv=3 and crc<>'0'"));
+				// by hand: VyberRodcis offers the unlinked owners with the taxpayer's IČO; the user links the first one
+				Prikaz("update vl set crc=0, crc1=0");
+				var stary = VO.Window.OnShowModal;
+				int nVyber = 0;
+				try
+				{
+					VDialogu(d =>
+					{
+						VO.Window.OnShowModal = w =>
+						{
+							if (!(w is VyberRodcis v)) return;
+							nVyber++;
+							var lvE = (VO.ListView)v.GetControl("LISTVIEWEVIDPOPL");
+							var lvVL = (VO.ListView)v.GetControl("LISTVIEWVL");
+							lvE.SelectItem(1);
+							lvVL.SelectItem(1);
+							v.PressButton("BTNOK");
+							v.PressButton("BTNKONIEC");
+						};
+						d.PressButton("btnManualneNaplnenieVLCRC2");
+					});
+				}
+				finally { VO.Window.OnShowModal = stary; }
+				Prikaz("update evidpopl set ico=0 where rodcis=1");
+				Prikaz("delete from kataster_ico");
+				Assert.Equal(1, nVyber);
+				Assert.Equal(1, Pocet("vl where crc='1'"));
+			});
+		}
+
+		[Fact]
+		public void KatasterIco_MaStlpceKtoreKartaPoplatnikaZapisuje()
+		{
+			DapSession.Run(() =>
+			{
+				VDialogu(d => d.PressButton("btnKatasterIco"));
+				Prikaz("insert into kataster_ico values ('t2',2,'02',1,1,0,0)");
+				Assert.Equal(1, Pocet("kataster_ico where rodcis=2"));
+				Prikaz("delete from kataster_ico");
+			});
+		}
+	}
+}
