@@ -214,5 +214,6 @@ namespace Global
         public static __Usual G_ZASTUPCA;
         public static __Usual GOLEAutoObjectFenrevia;
         public static __Usual GOLEAutoObjectTrimel;
+        public static __Usual PARN;                    // 007 TILAC: the ReportPro flags argument; nothing assigns it
     }
 }

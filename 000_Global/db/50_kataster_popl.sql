@@ -9,3 +9,17 @@ INSERT INTO drp (drp, popis) VALUES (2, 'orná pôda'), (7, 'trvalý trávny por
 INSERT INTO drs (kod, popis) VALUES (10, 'bytový dom'), (20, 'rodinný dom');
 INSERT INTO drv (id, popis) VALUES (1, 'výlučné vlastníctvo'), (2, 'podielové spoluvlastníctvo');
 INSERT INTO pkk (id, popis) VALUES (1, 'pozemok je v zastavanom území obce');
+-- VL.RCI (the owner's birth number / IČO of the cadastre) is a number, as the exchange file has it and 004/005
+-- compare it: rci>0, rci=<number>, rci=convert(float, ...) (btnNaplnVLCRC_Cez_RC_PO, ZapisCRC)
+ALTER TABLE vl ALTER COLUMN rci TYPE numeric(12) USING nullif(trim(rci), '')::numeric;
+ALTER TABLE vlold ALTER COLUMN rci TYPE numeric(12) USING nullif(trim(rci), '')::numeric;
+-- evidpopl.a_rok holds the year with the fee code where the office is "Staré Mesto" (005 NovyPoplatnik inserts
+-- G_ROK + G_INDKS[0], e.g. '202602'; the start writes the same with "update evidpopl set pozn='',a_rok=..."): 6 characters
+ALTER TABLE evidpopl ALTER COLUMN a_rok TYPE varchar(10);
+-- 005 Poplatnik.Functions.ZmenaPriezviska (saving a taxpayer whose surname or legal form changed) sets
+-- rodcis, priezvisko and prav in the taxpayer's rows of these tables too
+ALTER TABLE urok ADD prav varchar(3) DEFAULT '.F.';
+ALTER TABLE urok1 ADD prav varchar(3) DEFAULT '.F.';
+ALTER TABLE penale ADD prav varchar(3) DEFAULT '.F.';
+ALTER TABLE penale1 ADD prav varchar(3) DEFAULT '.F.';
+ALTER TABLE doklady ADD prav varchar(3) DEFAULT '.F.';

@@ -86,9 +86,10 @@ public partial class EvidOkno : VO.DataWindow
 		return NajdiRodcis(RT.Val(Core.AllTrim(RT.AsString(prodcis))), ppriezv);
 	}
 
+	// in the register's select (dbevidpopl: ReOpenEvidOkno searches it before it gives it to the sub-window)
 	private __Usual NajdiRodcis(__Usual nRodcis, __Usual cPriezv)
 	{
-		object oServer = __Usual.ToObject(oSFEvidOknoBr.Server);
+		object oServer = (object)Global.Functions.dbevidpopl ?? __Usual.ToObject(oSFEvidOknoBr.Server);
 		if (oServer == null)
 		{
 			return false;

@@ -128,6 +128,12 @@ public partial class WinEdit : DataWindow
 			oSkryte.Hide();
 		}
 		oCCbtnInterneRC.Disable();
+		// the numeric fields of evidpopl/kataster_ico/e_skratka (the code compares and Str()s their values)
+		foreach (SingleLineEdit oCislo in new SingleLineEdit[] { oDCRodcis, oDCFOico, oDCICO, oDCObec, PostalCodeEdit, oDCpov_rodcis, oDCID_MCASTI, oDCpom_ind, SecondaryEdit })
+		{
+			oCislo.FieldSpec = new FieldSpec(new HyperLabel(oCislo.NameSym), "N", 12, 0);
+			oCislo.Value = 0;
+		}
 		oDCZalozka1 = new TabControl(this, "Zalozka1", new Point(8, 690), new Dimension(990, 200));
 		oTPPRECHBYDLISKO = new Prechbydlisko(this, 0);
 		oDCZalozka1.AppendTab(FormSymbols._prechbydlisko, "Prechodné bydlisko", oTPPRECHBYDLISKO, 0);
@@ -200,6 +206,7 @@ public partial class WinEdit : DataWindow
 	{
 		SQLSelect oSel;
 		string cSql, cTmst, cStaraUlica, cStarePriezvisko, cStarePrav, cUlica, cPrav;
+		__Usual uVysledok;
 		if (RT.Empty(Core.AllTrim((string)oDCPriezvisko.Value)))
 		{
 			OZT("Chyba", "Nezadané priezvisko/obchodné meno firmy");
@@ -290,7 +297,9 @@ public partial class WinEdit : DataWindow
 		}
 		if (cStarePriezvisko != Core.AllTrim((string)oDCPriezvisko.CurrentText) || cStarePrav != cPrav)
 		{
-			if (!(bool)Poplatnik.Functions.ZmenaPriezviska(G_RODCIS, G_RODCIS, oDCprav.Value, Core.AllTrim((string)oDCPriezvisko.CurrentText)))
+			// both return FALSE on an error (after their own Rollback), NIL when done
+			uVysledok = Poplatnik.Functions.ZmenaPriezviska(G_RODCIS, G_RODCIS, oDCprav.Value, Core.AllTrim((string)oDCPriezvisko.CurrentText));
+			if (uVysledok.IsLogic && !(bool)uVysledok)
 			{
 				RT.Send(oShellOkno, "Rollback");
 				return false;
@@ -298,7 +307,8 @@ public partial class WinEdit : DataWindow
 		}
 		if (cStaraUlica != Core.AllTrim(cUlica))
 		{
-			if (!(bool)Poplatnik.Functions.ZmenaUlice(G_RODCIS, cUlica))
+			uVysledok = Poplatnik.Functions.ZmenaUlice(G_RODCIS, cUlica);
+			if (uVysledok.IsLogic && !(bool)uVysledok)
 			{
 				RT.Send(oShellOkno, "Rollback");
 				return false;
@@ -345,6 +355,11 @@ public partial class Prechbydlisko : DataWindow
 		PostalCodeEdit = new SingleLineEdit(this, "pscp", new Point(210, 62), new Dimension(80, 22));
 		oDCtheFixedText13 = new FixedText(this, "theFixedText13", new Point(300, 64), new Dimension(50, 20), "Pošta:");
 		PostOfficeNameEdit = new SingleLineEdit(this, "nazovp", new Point(350, 62), new Dimension(200, 22));
+		foreach (SingleLineEdit oCislo in new SingleLineEdit[] { MunicipalityEdit, PostalCodeEdit })
+		{
+			oCislo.FieldSpec = new FieldSpec(new HyperLabel(oCislo.NameSym), "N", 6, 0);
+			oCislo.Value = 0;
+		}
 		oDCtheFixedText14 = new FixedText(this, "theFixedText14", new Point(8, 92), new Dimension(110, 20), "Štát:");
 		oDCStatp = new SingleLineEdit(this, "Statp", new Point(120, 90), new Dimension(160, 22));
 		oDCtheFixedText15 = new FixedText(this, "theFixedText15", new Point(290, 92), new Dimension(60, 20), "Telefón:");
@@ -376,6 +391,11 @@ public partial class Zastupca : DataWindow
 		oDCPscp = new SingleLineEdit(this, "Pscp", new Point(210, 62), new Dimension(80, 22));
 		oDCtheFixedText13 = new FixedText(this, "theFixedText13", new Point(300, 64), new Dimension(50, 20), "Pošta:");
 		oDCNazovp = new SingleLineEdit(this, "Nazovp", new Point(350, 62), new Dimension(200, 22));
+		foreach (SingleLineEdit oCislo in new SingleLineEdit[] { oDCObecp, oDCPscp })
+		{
+			oCislo.FieldSpec = new FieldSpec(new HyperLabel(oCislo.NameSym), "N", 6, 0);
+			oCislo.Value = 0;
+		}
 		oDCtheFixedText14 = new FixedText(this, "theFixedText14", new Point(8, 92), new Dimension(110, 20), "Štát:");
 		oDCStatp = new SingleLineEdit(this, "Statp", new Point(120, 90), new Dimension(160, 22));
 		oDCtheFixedText15 = new FixedText(this, "theFixedText15", new Point(290, 92), new Dimension(60, 20), "Telefón:");

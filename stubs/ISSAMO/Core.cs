@@ -60,6 +60,10 @@ namespace ISSAMO.TypeExtensions.StaticWrappers
 
     public static class StringExtensionsWrapper
     {
+        /// <summary>The text with each line break (CR LF, CR or LF) as one space.</summary>
+        public static string LineBreakCharactersToSpaces(string value)
+            => value == null ? null : value.Replace("\r\n", " ").Replace('\r', ' ').Replace('\n', ' ');
+
         /// <summary>A VO logical kept as text (".T.", "T", "Y", "A", "1", "true") as a bool.</summary>
         public static bool ToBoolCAVOLegacy3(string value)
         {

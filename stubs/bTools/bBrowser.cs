@@ -276,7 +276,7 @@ namespace bTools.bBrowser
                 foreach (var c in cols)
                 {
                     int w = BSrv.I(c.Width);
-                    var gc = new WF.DataGridViewTextBoxColumn { HeaderText = BSrv.S(c.Caption), Width = Math.Max(2, w), Visible = c.Visible && w > 0 };
+                    var gc = new WF.DataGridViewTextBoxColumn { HeaderText = BSrv.S(c.Caption), Width = Math.Max(5, w), Visible = c.Visible && w > 0 };
                     var bg = ColorOf(c.Background); if (bg.HasValue) gc.DefaultCellStyle.BackColor = bg.Value;
                     var fg = ColorOf(c.Foreground); if (fg.HasValue) gc.DefaultCellStyle.ForeColor = fg.Value;
                     if (c.Font != null) try { gc.DefaultCellStyle.Font = new System.Drawing.Font(c.Font.FaceName, c.Font.PointSize); } catch { }

@@ -6,6 +6,8 @@ namespace vs2012lib
 {
     public static class Konzola
     {
+        /// <summary>Whether the console is shown (developer mode); the trace is written either way.</summary>
+        public static bool Zobrazena { get; set; }
         public static void WriteBeginningLine(string place) { Console.Error.WriteLine("> " + place); }
         public static void WriteLine(string place, string text, params object[] args)
         {
@@ -20,6 +22,7 @@ namespace vs2012lib.CAVO
     public sealed class Helpers
     {
         public static readonly Helpers Instance = new Helpers();
+        public string LineBreak => "\r\n";
         public string DoubleLineBreak => "\r\n\r\n";
     }
 }

@@ -65,14 +65,16 @@ namespace Tests.DANZNEH
             {
                 string kod = DapSession.Kod;
                 int riadkov = Pocet(Zurnal + " where kod='" + kod + "' and cinnost='Š' and skupina='Š'");
-                int okien = VO.Window.OpenWindows.Count(w => w.GetType().Name == "EvidOkno");
+                object staraEvidencia = G.oEvidOkno;
                 G.SQL_KOD_LOGIN = "";
                 DapSession.Login(kod, DapSession.Heslo, () => new XApp().Start());
                 Assert.Equal(kod, G.SQL_KOD_LOGIN);
                 Assert.Equal(kod, G.CCODE);
                 Assert.Equal(1, G.G_PocetStartov);
                 Assert.StartsWith("Staré Mesto", G.G_VERSION);
-                Assert.Equal(okien + 1, VO.Window.OpenWindows.Count(w => w.GetType().Name == "EvidOkno"));
+                Assert.NotSame(staraEvidencia, G.oEvidOkno);
+                Assert.Contains(VO.Window.OpenWindows, w => ReferenceEquals(w, G.oEvidOkno));
+                Assert.DoesNotContain(VO.Window.OpenWindows, w => ReferenceEquals(w, staraEvidencia));
                 Assert.Equal(riadkov + 1, Pocet(Zurnal + " where kod='" + kod + "' and cinnost='Š' and skupina='Š'"));
             });
         }
@@ -344,26 +346,30 @@ namespace Tests.DANZNEH
             });
         }
 
-        // NastavCaption can run again (the restart after btnZrusCitanie): G_VERSION does not grow
+        // NastavCaption can run again (the restart after btnZrusCitanie): the flags it appends to G_VERSION
+        // ("[Iba čítanie]") stand there once, and the caption shows year, user and database
         [Fact]
         public void NastavCaption_RepeatableAfterRestart()
         {
             DapSession.Run(() =>
             {
                 string ccode = G.CCODE;
+                bool iba = G.G_IbaCitanie;
                 try
                 {
+                    G.G_IbaCitanie = true;
                     F.NastavCaption();
-                    string verzia = G.G_VERSION;
+                    F.NastavCaption();
+                    Assert.Equal(1, G.G_VERSION.Split(new[] { "[Iba čítanie]" }, StringSplitOptions.None).Length - 1);
                     string caption = (string)RT.IVarGet(G.oShellOkno, "Caption");
-                    F.NastavCaption();
-                    Assert.Equal(verzia, G.G_VERSION);
-                    Assert.StartsWith("[ " + G.G_ROK + "] ", caption);
-                    Assert.Contains("[" + G.SQL_DATABAZA + "]", caption);
+                    Assert.StartsWith("[ " + G.G_ROK + "]  [" + G.CCODE + "] [" + G.SQL_DATABAZA + "] ", caption);
+                    Assert.Equal(1, caption.Split(new[] { "[Iba čítanie]" }, StringSplitOptions.None).Length - 1);
                 }
                 finally
                 {
+                    G.G_IbaCitanie = iba;
                     G.CCODE = ccode;
+                    F.NastavCaption();
                 }
             });
         }

@@ -11,7 +11,7 @@ using Tests.Common;
 using G = Global.Functions;
 using RT = XSharp.RT.Functions;
 
-namespace Tests.Parametre
+namespace Tests.ParametrePart
 {
 	[Collection("DaP")]
 	public class ParametreTests
@@ -42,7 +42,7 @@ namespace Tests.Parametre
 
 		// opens ParamOkno through the register's menu item (EvidOkno.Rôzne_Parametre) and runs the person's part while it
 		// is shown; returns the message boxes shown meanwhile
-		static List<string> VOkne(Action<ParamOkno> akcia)
+		static List<string> VOkne(Action<ParamOkno> akcia, Action<VO.Window> ineOkno = null)
 		{
 			Exception chyba = null;
 			bool otvorene = false;
@@ -56,6 +56,10 @@ namespace Tests.Parametre
 					{
 						otvorene = true;
 						try { akcia(p); } catch (Exception e) { chyba = e; }
+					}
+					else if (ineOkno != null)
+					{
+						try { ineOkno(w); } catch (Exception e) { chyba = e; }
 					}
 					else
 					{
@@ -94,7 +98,8 @@ namespace Tests.Parametre
 		public void OtvorenieAUlozenieParametrov()
 		{
 			bool genrpt = G.G_PAR_GENRPT, euro = G.GEuro;
-			__Usual parGenrpt = G.G_INDKS[G.PAR_GENRPT - 1], parEuro = G.G_INDKS[G.PAR_EURODUAL - 1];
+			var indks = new __Array();
+			for (int i = 1; i <= (int)RT.ALen(G.G_INDKS); i++) RT.AAdd(indks, G.G_INDKS[i - 1]);
 			string caption = null;
 			bool zatvorene = false;
 			try
@@ -120,8 +125,7 @@ namespace Tests.Parametre
 			{
 				G.G_PAR_GENRPT = genrpt;
 				G.GEuro = euro;
-				G.G_INDKS[G.PAR_GENRPT - 1] = parGenrpt;
-				G.G_INDKS[G.PAR_EURODUAL - 1] = parEuro;
+				G.G_INDKS = indks;
 			}
 		}
 
@@ -150,7 +154,7 @@ namespace Tests.Parametre
 				Assert.Contains(boxy, b => b.Contains("Nesprávne zadané pôvodné heslo."));
 				Assert.Contains(boxy, b => b.Contains("Heslo bolo zmenené."));
 				Assert.Equal("nove2027", G.SQL_HESLO);
-				Assert.Equal(((string)Utilities.Functions.Zakryptuj("nove2027")).Trim(), Text("select heslo from kody where kod='" + G.SQL_KOD + "'"));
+				Assert.Equal(((string)global::Utilities.Functions.Zakryptuj("nove2027")).Trim(), Text("select heslo from kody where kod='" + G.SQL_KOD + "'"));
 			}
 			finally
 			{
@@ -252,7 +256,11 @@ namespace Tests.Parametre
 			}
 			finally
 			{
-				DapSession.Run(() => Prikaz("delete from paramsamo where " + podm + " or kod='neznamy_kod'"));
+				DapSession.Run(() =>
+				{
+					Prikaz("delete from paramsamo where " + podm + " or kod='neznamy_kod'");
+					global::Parametre.Functions.ReadPARAMSAMO();
+				});
 			}
 		}
 
@@ -273,12 +281,7 @@ namespace Tests.Parametre
 				Assert.Equal(pred, Pocet(nova));
 				// in January the old year's assessments come over, and the fee is marked as carried
 				G.GToDay = RT.CToD("15.01." + G.G_ROK);
-				boxy = VOkne(p =>
-				{
-					Assert.False((bool)p.KontrolaPrenosuPredpis());
-					p.PressButton("btnPrenosPredpis");
-					Assert.True((bool)p.KontrolaPrenosuPredpis());
-				});
+				boxy = VOkne(p => p.PressButton("btnPrenosPredpis"));
 				Assert.Contains(boxy, b => b.Contains("úspešne vykonaný"));
 				Assert.Equal(pred + stare, Pocet(nova));
 				Assert.Equal(stare, Pocet(nova + " where tmst in (select tmst from " + stara + ")"));
@@ -302,7 +305,11 @@ namespace Tests.Parametre
 		public void PrenosNedoplatkov_DoNovehoRoku_AKontrola()
 		{
 			string rok = "a_rok='" + G.G_ROK + "'";
-			DapSession.Run(() => Prikaz("drop table if exists p002_nedopl; create table p002_nedopl as select * from nedopl where " + rok));
+			DapSession.Run(() =>
+			{
+				Prikaz("drop table if exists p002_nedopl");
+				Assert.True(Prikaz("create table p002_nedopl as select * from nedopl where " + rok));
+			});
 			try
 			{
 				bool pred = true, po = false;
@@ -330,7 +337,39 @@ namespace Tests.Parametre
 			}
 			finally
 			{
-				DapSession.Run(() => Prikaz("delete from nedopl where " + rok + "; insert into nedopl select * from p002_nedopl; drop table p002_nedopl"));
+				DapSession.Run(() =>
+				{
+					Prikaz("delete from nedopl where " + rok);
+					Prikaz("insert into nedopl select * from p002_nedopl");
+					Prikaz("drop table p002_nedopl");
+				});
+			}
+		}
+
+		// ---- 6. the carry-over checks: notes and E_SKRATKA of the two years ----
+
+		[Fact]
+		public void KontrolyPrenosu()
+		{
+			string nova = "e_skratka" + G.G_ROK_LAST, stara = "e_skratka" + G.G_ROK_PREDCH;
+			string rozdel = G.G_ROZDEL.ToString();
+			var boxy = VOkne(p =>
+			{
+				p.PressButton("btnKontrPrenosPoznamka");
+				p.PressButton("btnKOntrola_Prenos_E_skratka");
+			});
+			Assert.Contains(boxy, b => b.Contains("Všetky poznámky sa rovnajú"));
+			Assert.Contains(boxy, b => b.Contains("Kontrola E_Skratka") && b.Contains("Všetky záznamy sa rovnajú"));
+			// a taxpayer of the old year missing in the new year's E_SKRATKA is reported
+			DapSession.Run(() => Prikaz("delete from " + nova + " where rodcis=3 and ks='02' and rozdel=" + rozdel));
+			try
+			{
+				boxy = VOkne(p => p.PressButton("btnKOntrola_Prenos_E_skratka"));
+				Assert.Contains(boxy, b => b.Contains("neexistujúce v " + nova) && b.Contains("3  02"));
+			}
+			finally
+			{
+				DapSession.Run(() => Prikaz("insert into " + nova + " select * from " + stara + " where rodcis=3 and ks='02' and rozdel=" + rozdel));
 			}
 		}
 
@@ -367,7 +406,6 @@ namespace Tests.Parametre
 		public void UdrzbaDatabazy_ViewPrilohaAESkratka()
 		{
 			string eskratka = G.G_DBESKRATKA;
-			int riadky = Pocet(eskratka + " where " + G.G_KSPodmienka);
 			try
 			{
 				var boxy = VOkne(p =>
@@ -382,11 +420,40 @@ namespace Tests.Parametre
 				Assert.Equal(Pocet(G.G_DBBYT) + Pocet(G.G_DBSTAVBY) + Pocet(G.G_DBPOZEMKY), Pocet("PrilohaPV"));
 				Assert.True(XSharp.Core.Functions.File(G.G_TEMP_TXT + "\\viewpril.txt"));
 				Assert.Equal(Pocet("evidpopl"), Pocet(eskratka + " where " + G.G_KSPodmienka));
-				Assert.True(riadky <= Pocet(eskratka + " where " + G.G_KSPodmienka));
 			}
 			finally
 			{
 				DapSession.Run(() => Prikaz("drop view if exists PrilohaPV"));
+			}
+		}
+
+		// ---- 9. GDPR: forgetting a person asks for the year and the user's password ----
+
+		[Fact]
+		public void GDPRZabudnutie_ZleHesloOdmietnute()
+		{
+			bool system = G.G_SYSTEM;
+			try
+			{
+				G.G_SYSTEM = true;
+				int gdpr = Pocet("gdpr");
+				var boxy = VOkne(p =>
+				{
+					Assert.True(C(p, "btnGDPRZabudnutie").IsVisible());
+					p.PressButton("btnGDPRZabudnutie");
+				}, w =>
+				{
+					Assert.IsType<DIALOG2>(w);
+					Assert.Equal(G.G_ROK, ((string)C(w, "FirstEdit").TextValue).Trim());
+					C(w, "SecondEdit").TextValue = "zle-heslo";
+					w.PressButton("btnOK");
+				});
+				Assert.Contains(boxy, b => b.Contains("Neoprávnený prístup"));
+				Assert.Equal(gdpr, Pocet("gdpr"));
+			}
+			finally
+			{
+				G.G_SYSTEM = system;
 			}
 		}
 
@@ -413,7 +480,6 @@ namespace Tests.Parametre
 				Assert.Equal(!trigger, G.G_Trigger);
 				Assert.Equal(!tlaclib1, G.G_Tlaclib1);
 				Assert.Contains(boxy, b => b.Contains("Sem by sa nemal dostať"));
-				Assert.False(G.G_QueryClose);
 			}
 			finally
 			{

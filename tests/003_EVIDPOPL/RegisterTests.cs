@@ -10,7 +10,7 @@ using Tests.Common;
 using G = Global.Functions;
 using RT = XSharp.RT.Functions;
 
-namespace Tests.EVIDPOPL
+namespace Tests.EVIDPOPL003
 {
 	[Collection("DaP")]
 	public class RegisterTests

@@ -8,7 +8,7 @@ using Tests.Common;
 using G = Global.Functions;
 using RT = XSharp.RT.Functions;
 
-namespace Tests.KatasterInstall
+namespace Tests.Kataster
 {
 	[Collection("DaP")]
 	public class KatasterTests
@@ -70,10 +70,10 @@ namespace Tests.KatasterInstall
 				new[] { new object[] { 5, "1", "1", "1", 1, "1", 3, "1", 800101, cVlastnik, 0 } });
 			ZapisDbf("BP", nKu, N("ICP,C,20,0", "CLV,N,8,0", "PCS,N,6,0", "BNP,C,20,0", "CIP,C,20,0", "CIB,C,20,0", "CNP,C,20,0", "CIV,C,20,0", "VYM,N,12,0", "PEC,C,20,0", "CIT,N,12,0", "MEN,N,12,0", "PVZ,N,4,0", "KPV,N,2,0", "CRC,N,8,0"),
 				new[] { new object[] { "1", 100, 1, "1", "12", "3", "1", "1", 60, "1", 1, 1, 1, 3, 0 } });
-			ZapisDbf("CS", nKu, N("ICS,C,20,0", "CLV,N,8,0", "CEL,N,8,0", "CPA,C,20,0", "PEC,C,20,0", "VYM,N,12,0", "PKK,C,20,0", "DRS,C,20,0", "PVZ,N,4,0", "KPV,N,2,0", "CRC,N,8,0"),
-				new[] { new object[] { "1", 100, 5, "12/1", "1", 300, "1", "20", 1, 3, 0 } });
-			ZapisDbf("PA", nKu, N("CPA,C,20,0", "VYM,N,12,0", "KVV,C,20,0", "DRP,C,20,0", "DON,C,20,0", "PKK,C,20,0", "MSS,C,20,0", "PEC,C,20,0", "CEL,N,8,0", "CLV,N,8,0", "KPV,N,2,0", "UMP,C,20,0", "PVZ,N,4,0", "MIV,C,20,0", "CLM,C,20,0", "DRV,C,20,0", "PRP,C,20,0", "SPN,C,20,0", "CRC,N,8,0"),
-				new[] { new object[] { "12/1", 500, "1", "13", "1", "1", "1", "1", 5, 100, 3, "1", 1, "1", "1", "1", "1", "1", 0 } });
+			ZapisDbf("CS", nKu, N("ICS,C,20,0", "CLV,N,8,0", "CEL,N,8,0", "CPA,N,8,0", "PEC,C,20,0", "VYM,N,12,0", "PKK,C,20,0", "DRS,C,20,0", "PVZ,N,4,0", "KPV,N,2,0", "CRC,N,8,0"),
+				new[] { new object[] { "1", 100, 5, 121, "1", 300, "1", "20", 1, 3, 0 } });
+			ZapisDbf("PA", nKu, N("CPA,N,8,0", "VYM,N,12,0", "KVV,C,20,0", "DRP,C,20,0", "DON,C,20,0", "PKK,C,20,0", "MSS,C,20,0", "PEC,C,20,0", "CEL,N,8,0", "CLV,N,8,0", "KPV,N,2,0", "UMP,C,20,0", "PVZ,N,4,0", "MIV,C,20,0", "CLM,C,20,0", "DRV,C,20,0", "PRP,C,20,0", "SPN,C,20,0", "CRC,N,8,0"),
+				new[] { new object[] { 121, 500, "1", "13", "1", "1", "1", "1", 5, 100, 3, "1", 1, "1", "1", "1", "1", "1", 0 } });
 		}
 
 		// the dialog as the register's menu opens it; the modal dialog's buttons are pressed while it shows
@@ -125,7 +125,9 @@ namespace Tests.KatasterInstall
 				Assert.Equal(2, Pocet("vlold where zmena='Z'"));
 				Assert.Equal(2, Pocet("uz where zmena='Z'"));
 				Assert.Equal(2, Pocet("bp where zmena='E'"));
-				Assert.Contains(boxes, b => b.Contains("Počet zmien") && b.Contains("VL:       2"));
+				Assert.Equal(2, Pocet("cs where zmena='E'"));
+				Assert.Equal(2, Pocet("pa where zmena='E'"));
+				Assert.Contains(boxes, b => b.Contains("Počet zmien") && b.Contains("VL:       2") && b.Contains("PA:       0") && b.Contains("UZ:       2"));
 			});
 		}
 
@@ -138,11 +140,16 @@ namespace Tests.KatasterInstall
 				VDialogu(d => d.PressButton("btnOldTabulky"));
 				NovyKataster("Kováčová Petra");
 				VDialogu(d => { d.PressButton("btnOznacZmeny"); d.PressButton("btnTalmelorZmienVLOLD"); });
-				Assert.Equal("Zmeny v starej databáze vlastníkov (VLOLD)", G.G_TALMELOR_RP2NADPIS);
-				Assert.Equal("Počet zmien:    2", G.G_TALMELOR_RP2SUCET);
+				// what the report engine was given: the template ZmenyVL.rpt with the title and the count
+				string cZostava = Path.Combine(Environment.GetEnvironmentVariable("DAP_DRIVES"), "out", "reportpro", "ZmenyVL.txt");
+				string cText = File.ReadAllText(cZostava);
+				Assert.Contains("ZmenyVL.rpt", cText);
+				Assert.Contains("Zmeny v starej databáze vlastníkov (VLOLD)", cText);
+				Assert.Contains("Počet zmien:    2", cText);
 				VDialogu(d => d.PressButton("btnTalmelorZmienVL"));
-				Assert.Equal("Zmeny v novej databáze vlastníkov (VL)", G.G_TALMELOR_RP2NADPIS);
-				Assert.Equal("Počet zmien:    2", G.G_TALMELOR_RP2SUCET);
+				cText = File.ReadAllText(cZostava);
+				Assert.Contains("Zmeny v novej databáze vlastníkov (VL)", cText);
+				Assert.Contains("Počet zmien:    2", cText);
 			});
 		}
 

@@ -14,7 +14,7 @@ using RtfHelp = global::Utilities.RtfHelp;
 using G = Global.Functions;
 using RT = XSharp.RT.Functions;
 
-namespace Tests.Utilities
+namespace Tests.UtilitiesPart
 {
 	[Collection("DaP")]
 	public partial class UtilitiesJobs

@@ -144,7 +144,7 @@ public partial class TalmelorOkno : DataWindow
             }
             else if (__StringEquals(cRiad, "ret"))
             {
-                oReport = new ReportQueue(OwnerWindow);
+                oReport = new ReportQueue(new __Usual(OwnerWindow));
 
                 oReport.ConnectToDB(Global.Functions.SQL_ODBC_ZDROJ, "t", "t");
 

@@ -260,7 +260,7 @@ public partial class TaxpayerListDialog : DialogWindow
             }
             else
             {
-                sel = (SQLSelect)(object)pdbevid;
+                sel = (SQLSelect)__Usual.ToObject(pdbevid);
             }
             PridajColumn(ResultsListView, FormSymbols._rc, 9, "IČO/RČ");
             PridajColumn(ResultsListView, FormSymbols._foico, 9, "FOIČO");
@@ -465,7 +465,7 @@ public partial class TaxpayerListDialog : DialogWindow
             }
             else
             {
-                sel = (SQLSelect)(object)pdbevid;
+                sel = (SQLSelect)__Usual.ToObject(pdbevid);
             }
             PridajColumn(ResultsListView, FormSymbols._rc, 9, "IČO/RČ");
             PridajColumn(ResultsListView, FormSymbols._foico, 9, "FOIČO");

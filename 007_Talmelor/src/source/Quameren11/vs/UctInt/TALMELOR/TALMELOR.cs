@@ -1,4 +1,5 @@
 using XSharp;
+using VO;
 using Core = XSharp.Core.Functions;
 using RT = XSharp.RT.Functions;
 using Util = Utilities.Functions;
