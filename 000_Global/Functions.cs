@@ -145,7 +145,7 @@ namespace Global
         public static string G_TEMP_HRM = "";
         public static string G_TEMP_RPT = "c:\\talmelor";   // work folder of the report jobs (GENRPT.DBF)
         public static string G_TEMP_TALMELOR = "c:\\talmelor";   // work folder of the print jobs (OverDirTalmelor creates c:\talmelor)
-        public static string G_TEMP_TXT = "";
+        public static string G_TEMP_TXT = "c:\\talmelor\\hrmtlac";   // folder of the text outputs (G_TEMP_TXT + "\\kontrint.txt"), as 001 IbaPreThink sets it
         public static string G_TEST_BUF = "";
         public static string G_TITUL = "";
         public static string G_TLACKS = "";

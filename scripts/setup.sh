@@ -70,6 +70,8 @@ FILES=(stubs/sqlserver/compat.sql 000_Global/db/*.sql)
 HASH=$(cat scripts/setup.sh "${FILES[@]}" | sha256sum | cut -c1-16)
 have=$(psql_su -d postgres -tAc "SELECT shobj_description(oid, 'pg_database') FROM pg_database WHERE datname = '$DB'")
 if [ "$RESET" = 1 ] || [ "$have" != "dap-schema $HASH" ]; then
+  # a test run holds /tmp/dap-db.lock shared (flock -s) while it uses the database: the rebuild waits for it
+  exec 9>/tmp/dap-db.lock; flock -x 9
   psql_su -d postgres -c "DROP DATABASE IF EXISTS $DB WITH (FORCE)"
   psql_su -d postgres -c "CREATE DATABASE $DB OWNER $OWNER ENCODING 'UTF8' LC_COLLATE 'C' LC_CTYPE 'C' TEMPLATE template0"
   psql_su -d "$DB" <<SQL
@@ -84,6 +86,7 @@ SQL
       | psql_su -d "$DB" -f - >/dev/null || { echo "setup: loading $f failed" >&2; exit 1; }
   done
   psql_su -d postgres -c "COMMENT ON DATABASE $DB IS 'dap-schema $HASH'"
+  flock -u 9
 fi
 
 # 5. one login role per user code in KODY (lower case, as the program logs in), member of the trusted group; its
@@ -118,4 +121,7 @@ Protocol=7.4-2
 INI
 } > "$tmp"
 $SUDO cp "$tmp" "$ODBCINI"; $SUDO chmod 644 "$ODBCINI"; rm -f "$tmp"
+# the data folder of scripts/start.sh's run: the start lists the folders of c:\ (001 OverDirTalmelor) and DaP.ini's
+# TalmelorVzor is c:\talmelor ($DAP_DRIVES, default the folder "drives" beside the exe)
+mkdir -p "${DAP_DRIVES:-$ROOT/bin/Release/net48/drives}/c/talmelor"
 echo "setup: PostgreSQL $VER/$CLUSTER on port $PORT, database $DB, ODBC DSN $DSN"

@@ -124,7 +124,8 @@ INSERT INTO doruc_rajon (rajon, ulica, cislo) VALUES ('1', 'Panská', '1-20'), (
 CREATE SCHEMA demo AUTHORIZATION dap_users;
 CREATE TABLE demo.demo_vc_2026 (rodcis integer, tmst varchar(24), priezvisko varchar(100), saldo numeric(14,2) DEFAULT 0,
   dan numeric(14,2) DEFAULT 0, nedopl numeric(14,2) DEFAULT 0, pokuta numeric(14,2) DEFAULT 0, dovpredpis numeric(14,2) DEFAULT 0,
-  penale numeric(14,2) DEFAULT 0, urok numeric(14,2) DEFAULT 0, uhradene numeric(14,2) DEFAULT 0);
+  penale numeric(14,2) DEFAULT 0, urok numeric(14,2) DEFAULT 0, uhradene numeric(14,2) DEFAULT 0,
+  nedopl_id_mcasti integer DEFAULT 0, nedopl_sk numeric(14,2) DEFAULT 0);   -- summed by 003 WinVymer
 INSERT INTO demo.demo_vc_2026 (rodcis, tmst, priezvisko) SELECT rodcis, tmst, priezvisko FROM evidpopl;
 CREATE TABLE demo.demo_vc_2025 (LIKE demo.demo_vc_2026 INCLUDING DEFAULTS);
 

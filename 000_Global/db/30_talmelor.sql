@@ -20,3 +20,14 @@ INSERT INTO tlaclib (tmst, t_popis, t_popis1, t_vzor, t_hrm, t_riad, t_format, t
   '', '', 'EXPORT_POPLATNIKOV', '', '', '', '', '0', '', 1, ''),
  ('01.01.2026 08:00:00:006', 'Zostava ÚPVS', '', 'c:\vzory\RP3zost2_sql.rpt', '', 'exe', 'Automatická zostava', '', '', '', '.F.', '.F.',
   '', '', 'ZOSTAVA ÚPVS', '', '', '', '', '0', '', 1, '');
+-- t_kodobalka counts the uses of a template (btntlac: t_kodobalka=t_kodobalka+1): a number
+ALTER TABLE tlaclib ALTER COLUMN t_kodobalka TYPE integer USING coalesce(nullif(trim(t_kodobalka), ''), '0')::integer;
+ALTER TABLE tlaclib ALTER COLUMN t_kodobalka SET DEFAULT 0;
+ALTER TABLE tlaclib1 ALTER COLUMN t_kodobalka TYPE integer USING coalesce(nullif(trim(t_kodobalka), ''), '0')::integer;
+ALTER TABLE tlaclib1 ALTER COLUMN t_kodobalka SET DEFAULT 0;
+-- doklady: the split of a document's amount by kind of tax/fee, read by the status report (StavovaZostavaPredpis)
+ALTER TABLE doklady ADD COLUMN IF NOT EXISTS byty numeric(15,2) DEFAULT 0, ADD COLUMN IF NOT EXISTS stavby numeric(15,2) DEFAULT 0,
+  ADD COLUMN IF NOT EXISTS pozemky numeric(15,2) DEFAULT 0, ADD COLUMN IF NOT EXISTS pes numeric(15,2) DEFAULT 0,
+  ADD COLUMN IF NOT EXISTS autpred numeric(15,2) DEFAULT 0, ADD COLUMN IF NOT EXISTS autnevyh numeric(15,2) DEFAULT 0;
+-- doklady.datstorno: the date a document was cancelled (the status report leaves cancelled documents out)
+ALTER TABLE doklady ADD COLUMN IF NOT EXISTS datstorno varchar(10) DEFAULT '';

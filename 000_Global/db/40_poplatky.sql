@@ -64,7 +64,7 @@ BEGIN
   EXECUTE format('CREATE TABLE zmluvy%s (tmst varchar(24), rodcis integer, rodcis1 integer DEFAULT 0, priezvisko varchar(100) DEFAULT '''',
     ks varchar(5) DEFAULT '''', prav varchar(3) DEFAULT ''.F.'', druh varchar(30) DEFAULT '''', evc varchar(30) DEFAULT '''',
     evc1 varchar(30) DEFAULT '''', pov_ucel varchar(254) DEFAULT '''', predmet varchar(254) DEFAULT '''', parccislo varchar(60) DEFAULT '''',
-    supisne varchar(254) DEFAULT '''', platnod varchar(10) DEFAULT '''', platndo varchar(10) DEFAULT '''', aktod varchar(10) DEFAULT '''',
+    supisne numeric(15,2) DEFAULT 0, platnod varchar(10) DEFAULT '''', platndo varchar(10) DEFAULT '''', aktod varchar(10) DEFAULT '''',
     aktdo varchar(10) DEFAULT '''', vymera numeric(15,2) DEFAULT 0, sadzba numeric(15,3) DEFAULT 0, poplatok numeric(15,2) DEFAULT 0,
     nazov varchar(254) DEFAULT '''', kataster varchar(254) DEFAULT '''', pocet_rok numeric(15,2) DEFAULT 0, ulava numeric(15,2) DEFAULT 0,
     ulava_perc numeric(15,2) DEFAULT 0, korekcia varchar(3) DEFAULT ''.F.'', chk_neurcito varchar(3) DEFAULT ''.F.'',

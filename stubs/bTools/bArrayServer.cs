@@ -26,7 +26,6 @@ namespace bTools.bServer
 
         public int FCount => _struct.Length;
         public int RecCount => _data.Length;
-        public int LastRec => _data.Length;
         public int RecNo => _eof ? _data.Length + 1 : _rec;
         public bool EoF => _eof;
         public bool BoF => _bof;
@@ -99,6 +98,5 @@ namespace bTools.bServer
         /// <summary>server:field in macros and late access (IVarGet) reads the field of the current row.</summary>
         public __Usual NoIVarGet(__Usual name) => FieldGet(name);
         public __Usual NoIVarPut(__Usual name, __Usual value) => FieldPut(name, value);
-        public __Array DataArray => _data;
     }
 }

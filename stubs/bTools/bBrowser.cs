@@ -210,11 +210,6 @@ namespace bTools.bBrowser
             if (pos >= 1 && pos <= _open.Count) _open.Insert(pos - 1, c); else _open.Add(c);
             return true;
         }
-        public virtual __Usual CloseColumn(params __Usual[] a)
-        {
-            if (a != null && a.Length > 0 && a[0].ToObject() is bBrowserColumn c) _open.Remove(c);
-            return true;
-        }
         public virtual __Usual RemoveColumn(params __Usual[] a)
         {
             if (a != null && a.Length > 0 && a[0].ToObject() is bBrowserColumn c) { _open.Remove(c); _all.Remove(c); }
@@ -237,8 +232,6 @@ namespace bTools.bBrowser
         public virtual __Usual EnableRowResize(params __Usual[] a) { Grid.AllowUserToResizeRows = a == null || a.Length == 0 || BSrv.B(a[0]); return __Usual._NIL; }
         public virtual __Usual EnableSelector(params __Usual[] a) { Grid.RowHeadersVisible = a == null || a.Length == 0 || BSrv.B(a[0]); return __Usual._NIL; }
         public virtual __Usual EnableSort(params __Usual[] a) => __Usual._NIL;
-        public virtual __Usual SuspendUpdate(params __Usual[] a) => __Usual._NIL;
-        public virtual __Usual RestoreUpdate(params __Usual[] a) { Reload(); return __Usual._NIL; }
         public virtual __Usual GoTop(params __Usual[] a) { BSrv.Call(ServerObject, "GoTop"); ShowCurrent(); return true; }
         public virtual __Usual Skip(params __Usual[] a) { BSrv.Call(ServerObject, "Skip", a == null || a.Length == 0 ? 1 : BSrv.I(a[0])); ShowCurrent(); return true; }
         __Usual _selBg, _selFg;

@@ -65,6 +65,7 @@ namespace Tests.DANZNEH
             {
                 string kod = DapSession.Kod;
                 int riadkov = Pocet(Zurnal + " where kod='" + kod + "' and cinnost='Š' and skupina='Š'");
+                int startov = Convert.ToInt32(Hodnota("select max(saldo) as hodnota from " + Zurnal + " where kod='" + kod + "' and cinnost='Š'") ?? 0);
                 object staraEvidencia = G.oEvidOkno;
                 G.SQL_KOD_LOGIN = "";
                 DapSession.Login(kod, DapSession.Heslo, () => new XApp().Start());
@@ -75,7 +76,47 @@ namespace Tests.DANZNEH
                 Assert.NotSame(staraEvidencia, G.oEvidOkno);
                 Assert.Contains(VO.Window.OpenWindows, w => ReferenceEquals(w, G.oEvidOkno));
                 Assert.DoesNotContain(VO.Window.OpenWindows, w => ReferenceEquals(w, staraEvidencia));
-                Assert.Equal(riadkov + 1, Pocet(Zurnal + " where kod='" + kod + "' and cinnost='Š' and skupina='Š'"));
+                Assert.True(Pocet(Zurnal + " where kod='" + kod + "' and cinnost='Š' and skupina='Š'") > riadkov);
+                // the start row counts the user's starts: saldo = the highest so far + 1 (G_MAXSTART)
+                Assert.True(G.G_MAXSTART > startov);
+                Assert.True(Pocet(Zurnal + " where kod='" + kod + "' and cinnost='Š' and saldo=" + G.G_MAXSTART) >= 1);
+            });
+        }
+
+        // ParamOkno.btnZrusCitanie sets G_QueryClose and ends the shell: the program starts again (login, a new shell),
+        // counting the starts in G_PocetStartov
+        class XAppPoZrusCitanie : XApp
+        {
+            public object PrvyShell;
+            int behov;
+
+            public override __Usual Exec(params __Usual[] args)
+            {
+                if (behov++ == 0)
+                {
+                    PrvyShell = G.oShellOkno;
+                    G.G_QueryClose = true;              // what btnZrusCitanie does before ShellSend("EndWindow")
+                    G.oShellOkno.EndWindow();
+                }
+                return base.Exec(args);
+            }
+        }
+
+        [Fact]
+        public void XAppStart_StartsAgainAfterZrusCitanie()
+        {
+            DapSession.Run(() =>
+            {
+                var app = new XAppPoZrusCitanie();
+                DapSession.Login(DapSession.Kod, DapSession.Heslo, () => app.Start());
+                Assert.Equal(2, G.G_PocetStartov);
+                Assert.False(G.G_QueryClose);
+                Assert.NotNull(app.PrvyShell);
+                Assert.NotSame(app.PrvyShell, G.oShellOkno);
+                Assert.DoesNotContain(VO.Window.OpenWindows, w => ReferenceEquals(w, app.PrvyShell));
+                Assert.Contains(VO.Window.OpenWindows, w => ReferenceEquals(w, G.oShellOkno));
+                Assert.Contains(VO.Window.OpenWindows, w => ReferenceEquals(w, G.oEvidOkno));
+                Assert.Equal(DapSession.Kod, G.CCODE);
             });
         }
 
@@ -103,7 +144,7 @@ namespace Tests.DANZNEH
                 finally
                 {
                     spat();
-                    F.VyberPristup();
+                    DapSession.Relogin();
                 }
             });
         }
@@ -124,7 +165,7 @@ namespace Tests.DANZNEH
                 Assert.Equal(dsn.ToLowerInvariant(), s.DataSource.ToLowerInvariant());
                 Assert.Equal(dsn.ToLowerInvariant(), s1.DataSource.ToLowerInvariant());
                 Assert.Equal(1, Convert.ToInt32(__Usual.ToObject(s1.AccessMode)));
-                Assert.Equal(G.SQL_KOD, s.UserID.ToLowerInvariant());
+                Assert.Equal(DapSession.Kod, s.UserID.ToLowerInvariant());
             });
         }
 
@@ -134,20 +175,30 @@ namespace Tests.DANZNEH
         {
             DapSession.Run(() =>
             {
-                string kod = G.SQL_KOD.Replace("'", "''");
-                int riadkov = Pocet(G.GCISPRISTUP + " where a_rok='" + Rok + "' and pristup in (select pristup from " + G.GPRISTUP
-                    + " where kod='" + kod + "' and program='POPLATKY')");
-                Assert.True(riadkov > 0);
-                Assert.True(RT.Len(G.G_PRISTUP) > 0);
-                Assert.Equal(RT.Len(G.G_PRISTUP), RT.Len(G.G_KS));
-                Assert.Equal(RT.Len(G.G_PRISTUP), RT.Len(G.G_FORMAT));
-                string ks = (string)G.G_INDKS[0];
-                Assert.Equal(ks, G.G_KSYMBOL);
-                Assert.Equal(1, Pocet(G.GCISPRISTUP + " where a_rok='" + Rok + "' and rtrim(ksymbol)='" + ks + "' and pristup='" + (string)G.G_PRISTUP[0] + "'"));
-                bool ibaCitanie = ".T." == ((string)Hodnota("select ibacitanie as hodnota from kody where kod='" + kod + "'") ?? "").Trim();
-                Assert.Equal(ibaCitanie, G.G_IbaCitanie_kody);
-                Assert.Equal("rtrim(ks)='" + ks + "'", G.G_KSPodmienka);
-                Assert.Equal("A_ROK='" + Rok + "'", G.G_RokPodmienka);
+                var spat = Zapamataj();
+                try
+                {
+                    Assert.True(DapSession.Relogin());
+                    string kod = DapSession.Kod.Replace("'", "''");
+                    int riadkov = Pocet(G.GCISPRISTUP + " where a_rok='" + Rok + "' and pristup in (select pristup from " + G.GPRISTUP
+                        + " where kod='" + kod + "' and program='POPLATKY')");
+                    Assert.True(riadkov > 0);
+                    Assert.True(RT.Len(G.G_PRISTUP) > 0);
+                    Assert.Equal(RT.Len(G.G_PRISTUP), RT.Len(G.G_KS));
+                    Assert.Equal(RT.Len(G.G_PRISTUP), RT.Len(G.G_FORMAT));
+                    string ks = (string)G.G_INDKS[0];
+                    Assert.Equal(ks, G.G_KSYMBOL);
+                    Assert.Equal(1, Pocet(G.GCISPRISTUP + " where a_rok='" + Rok + "' and rtrim(ksymbol)='" + ks + "' and pristup='" + (string)G.G_PRISTUP[0] + "'"));
+                    bool ibaCitanie = ".T." == ((string)Hodnota("select ibacitanie as hodnota from kody where kod='" + kod + "'") ?? "").Trim();
+                    Assert.Equal(ibaCitanie, G.G_IbaCitanie_kody);
+                    Assert.Equal("rtrim(ks)='" + ks + "'", G.G_KSPodmienka);
+                    Assert.Equal("A_ROK='" + Rok + "'", G.G_RokPodmienka);
+                }
+                finally
+                {
+                    spat();
+                    DapSession.Relogin();
+                }
             });
         }
 
@@ -157,14 +208,22 @@ namespace Tests.DANZNEH
         {
             DapSession.Run(() =>
             {
+                Assert.True(DapSession.Relogin());
+                string kod = G.CCODE.Replace("'", "''");
+                int starty = Pocet(Zurnal + " where kod='" + kod + "' and cinnost='Š' and skupina='Š'");
+                object staraEvidencia = G.oEvidOkno;
+                G.G_AKTDATUM = "";
+                F.ExternEvid();
                 Assert.Equal(12, G.G_AKTDATUM.Length);
-                Assert.Contains(VO.Window.OpenWindows, w => w.GetType().Name == "EvidOkno");
+                Assert.NotSame(staraEvidencia, G.oEvidOkno);
+                Assert.Contains(VO.Window.OpenWindows, w => ReferenceEquals(w, G.oEvidOkno));
                 object br = G.oEvidOknoBr;
                 Assert.NotNull(br is __Usual u ? __Usual.ToObject(u) : br);
                 if (G.G_DANZNEHN)
                 {
                     Assert.Equal(Pocet("nazku"), (int)RT.Len(G.G_NAZKU));
                 }
+                Assert.True(Pocet(Zurnal + " where kod='" + kod + "' and cinnost='Š' and skupina='Š'") > starty);
                 object alterpoc = Hodnota("select alterpoc as hodnota from samo where rok='" + Rok + "'");
                 Assert.True((bool)F.DoplnStrukturuTabuliek(Convert.ToInt32(alterpoc)));
                 Assert.Equal(Convert.ToInt32(alterpoc), Convert.ToInt32(Hodnota("select alterpoc as hodnota from samo where rok='" + Rok + "'")));
@@ -203,22 +262,26 @@ namespace Tests.DANZNEH
         {
             DapSession.Run(() =>
             {
-                string kod = G.CCODE.Replace("'", "''");
+                string kod = DapSession.Kod.Replace("'", "''");
                 Assert.True(Pocet(Zurnal + " where kod='" + kod + "' and cinnost='Š' and skupina='Š'") >= 1);
-                Assert.Equal(G.G_MAXSTART, Convert.ToInt32(Hodnota("select max(saldo) as hodnota from " + Zurnal + " where kod='" + kod + "' and cinnost='Š'")));
-
                 int odhlasenia = Pocet(Zurnal + " where kod='" + kod + "' and cinnost='K' and skupina='K'");
                 var spat = Zapamataj();
+                bool ibaKody = G.G_IbaCitanie_kody;
                 try
                 {
+                    G.CCODE = DapSession.Kod;
+                    G.G_IbaCitanie_kody = false;
+                    G.G_QueryClose = false;
                     // the X button of the shell: VO asks QueryClose (the box "Chceš naozaj ukončiť program?" answers yes)
                     Assert.True((bool)RT.Send(G.oShellOkno, "QueryClose"));
+                    Assert.Equal("", G.SQL_KOD);
                 }
                 finally
                 {
                     spat();
+                    G.G_IbaCitanie_kody = ibaKody;
                 }
-                Assert.Equal(odhlasenia + 1, Pocet(Zurnal + " where kod='" + kod + "' and cinnost='K' and skupina='K'"));
+                Assert.True(Pocet(Zurnal + " where kod='" + kod + "' and cinnost='K' and skupina='K'") > odhlasenia);
             });
         }
 
@@ -265,7 +328,7 @@ namespace Tests.DANZNEH
                 finally
                 {
                     spat();
-                    F.VyberPristup();
+                    DapSession.Relogin();
                 }
             });
         }

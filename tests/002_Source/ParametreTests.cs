@@ -32,6 +32,7 @@ namespace Tests.ParametrePart
 		static string Text(string sql) => (Hodnota(sql) ?? "").ToString().Trim();
 		static double Suma(string sql) => Convert.ToDouble(Hodnota(sql) ?? 0.0);
 		static int Pocet(string sql) => Convert.ToInt32(Hodnota("select count(*) from " + sql));
+		static string Kusy(double[] a) => string.Join(" ", a.Select(x => x.ToString("0.00", System.Globalization.CultureInfo.InvariantCulture)));
 
 		static bool Prikaz(string sql)
 		{
@@ -134,8 +135,10 @@ namespace Tests.ParametrePart
 		[Fact]
 		public void ZmenaHesla_ZlePovodneOdmietnute()
 		{
-			string heslo = G.SQL_HESLO;
-			string ulozene = Text("select heslo from kody where kod='" + G.SQL_KOD + "'");
+			string predtym = G.SQL_HESLO, kodPredtym = G.SQL_KOD, heslo = DapSession.Heslo;
+			G.SQL_HESLO = heslo;     // as after the login (SpracujZnovuIni, after a PARAMSAMO change, reads them again from DaP.ini)
+			G.SQL_KOD = DapSession.Kod;
+			string ulozene = Text("select heslo from kody where kod='" + DapSession.Kod + "'");
 			try
 			{
 				var boxy = VOkne(p =>
@@ -158,8 +161,9 @@ namespace Tests.ParametrePart
 			}
 			finally
 			{
-				G.SQL_HESLO = heslo;
-				DapSession.Run(() => Prikaz("update kody set heslo='" + ulozene.Replace("'", "''") + "' where kod='" + G.SQL_KOD + "'"));
+				G.SQL_HESLO = predtym;
+				G.SQL_KOD = kodPredtym;
+				DapSession.Run(() => Prikaz("update kody set heslo='" + ulozene.Replace("'", "''") + "' where kod='" + DapSession.Kod + "'"));
 			}
 		}
 
@@ -271,24 +275,24 @@ namespace Tests.ParametrePart
 		{
 			var dnes = G.GToDay;
 			string nova = RT.AsString(G.G_FORMAT[0]), stara = nova.Replace(G.G_ROK, G.G_ROK_PREDCH);
-			int pred = Pocet(nova);
-			int stare = Pocet(stara + " where rodcis>0");
+			string prenesene = nova + " where tmst in (select tmst from " + stara + ")";
+			int stare = Pocet(stara + " where rodcis>0"), predtym = Pocet(prenesene);
 			try
 			{
 				// in December the carry-over is refused
+				G.GToDay = RT.CToD("10.12." + G.G_ROK);
 				var boxy = VOkne(p => p.PressButton("btnPrenosPredpis"));
 				Assert.Contains(boxy, b => b.Contains("povolený iba v mesiaci január alebo február"));
-				Assert.Equal(pred, Pocet(nova));
+				Assert.Equal(predtym, Pocet(prenesene));
 				// in January the old year's assessments come over, and the fee is marked as carried
 				G.GToDay = RT.CToD("15.01." + G.G_ROK);
 				boxy = VOkne(p => p.PressButton("btnPrenosPredpis"));
 				Assert.Contains(boxy, b => b.Contains("úspešne vykonaný"));
-				Assert.Equal(pred + stare, Pocet(nova));
-				Assert.Equal(stare, Pocet(nova + " where tmst in (select tmst from " + stara + ")"));
+				Assert.Equal(stare, Pocet(prenesene));
 				Assert.Equal(".T.", Text("select blokuj from cispristup where " + G.G_RokPodmienka + " and format='" + RT.AsString(G.G_FORMAT_BEZ_ROK[0]) + "'"));
 				// once more: the rows carried are deleted and carried again (no doubles)
 				VOkne(p => p.PressButton("btnPrenosPredpis"));
-				Assert.Equal(pred + stare, Pocet(nova));
+				Assert.Equal(stare, Pocet(prenesene));
 			}
 			finally
 			{
@@ -301,14 +305,55 @@ namespace Tests.ParametrePart
 			}
 		}
 
+		// a property-tax user (G_DANZNEHN, group 2): flats, buildings and land come over together (PrenosPredpisDzn)
+		[Fact]
+		public void PrenosPredpisuDzn_ByStavbyPozemky()
+		{
+			var dnes = G.GToDay;
+			bool dzn = G.G_DANZNEHN;
+			int rozdel = G.G_ROZDEL;
+			var tabulky = new[] { G.G_DBBYT, G.G_DBSTAVBY, G.G_DBPOZEMKY };
+			Func<string, string> stara = t => t.Replace(G.G_ROK, G.G_ROK_PREDCH);
+			Func<string, string> prenesene = t => t + " where tmst in (select tmst from " + stara(t) + ")";
+			try
+			{
+				G.G_DANZNEHN = true;
+				G.G_ROZDEL = 2;
+				G.GToDay = RT.CToD("20.02." + G.G_ROK);
+				var boxy = VOkne(p => p.PressButton("btnPrenosPredpis"));
+				Assert.Contains(boxy, b => b.Contains("Prenos predpisu dane z nehnuteľností") && b.Contains("úspešne vykonaný"));
+				for (int i = 0; i < tabulky.Length; i++)
+				{
+					int stare = Pocet(stara(tabulky[i]) + " where rodcis>0");
+					Assert.Equal(stare, Pocet(prenesene(tabulky[i])));
+				}
+				Assert.Equal(".T.", Text("select blokuj from cispristup where " + G.G_RokPodmienka + " and format='BYT'"));
+				// pressed again: what was carried is deleted and carried once more
+				VOkne(p => p.PressButton("btnPrenosPredpis"));
+				Assert.Equal(Pocet(stara(tabulky[0]) + " where rodcis>0"), Pocet(prenesene(tabulky[0])));
+			}
+			finally
+			{
+				G.G_DANZNEHN = dzn;
+				G.G_ROZDEL = rozdel;
+				G.GToDay = dnes;
+				DapSession.Run(() =>
+				{
+					foreach (var t in tabulky)
+						Prikaz("delete from " + t + " where tmst in (select tmst from " + stara(t) + ")");
+					Prikaz("update cispristup set blokuj='.F.' where " + G.G_RokPodmienka);
+				});
+			}
+		}
+
 		[Fact]
 		public void PrenosNedoplatkov_DoNovehoRoku_AKontrola()
 		{
-			string rok = "a_rok='" + G.G_ROK + "'";
+			string rok = "a_rok='" + G.G_ROK + "'", kopia = "p002_nedopl_" + System.Diagnostics.Process.GetCurrentProcess().Id;
 			DapSession.Run(() =>
 			{
-				Prikaz("drop table if exists p002_nedopl");
-				Assert.True(Prikaz("create table p002_nedopl as select * from nedopl where " + rok));
+				Prikaz("drop table if exists " + kopia);
+				Assert.True(Prikaz("create table " + kopia + " as select * from nedopl where " + rok));
 			});
 			try
 			{
@@ -325,11 +370,16 @@ namespace Tests.ParametrePart
 				string podm = rok + " and rtrim(ks)='02' and priezv=";
 				Assert.Equal(Suma("select sum(zvysp_dan) from " + RT.AsString(G.G_FORMAT[0]).Replace(G.G_ROK, G.G_ROK_PREDCH)),
 					Suma("select sum(nedopl) from nedopl where " + podm + "'" + RT.AsString(G.G_FORMAT_BEZ_ROK[0]) + "'"));
-				Assert.Equal(12.00, Suma("select sum(nedopl) from nedopl where " + podm + "'oldnedopl'"));
-				Assert.Equal(5.00, Suma("select sum(nedopl) from nedopl where " + podm + "'pokuty'"));
-				Assert.Equal(3.40, Suma("select sum(nedopl) from nedopl where " + podm + "'urok'"));
-				Assert.Equal(2.00, Suma("select sum(nedopl) from nedopl where " + podm + "'penale'"));
-				Assert.Equal(10.00, Suma("select sum(nedopl) from nedopl where " + podm + "'dovpredpis'"));
+				// the old year's debts, each kind under its mark in the new year
+				string stare = "a_rok='" + G.G_ROK_PREDCH + "' and rtrim(ks)='02'";
+				string ocakavane = Kusy(new[] {
+					Suma("select sum(zvysok) from nedopl where " + stare), Suma("select sum(zvysok) from pokuty where " + stare),
+					Suma("select sum(urokzvysok) from urok where " + stare), Suma("select sum(zvysok) from penale where " + stare),
+					Suma("select sum(zvysok) from dovpredpis where " + stare) });
+				string prenesene = Kusy(new[] { "oldnedopl", "pokuty", "urok", "penale", "dovpredpis" }
+					.Select(k => Suma("select sum(nedopl) from nedopl where " + podm + "'" + k + "'")).ToArray());
+				Assert.True(ocakavane == prenesene, ocakavane + " / " + prenesene + "\n" + string.Join("\n", boxy));
+				Assert.NotEqual("0.00 0.00 0.00 0.00 0.00", prenesene);
 				Assert.Equal(0, Pocet("nedopl where " + rok + " and len(priezv)>0 and zvysok=0"));
 				// once more: nothing to carry, the arrears are equal
 				boxy = VOkne(p => p.PressButton("btnPrenosNedopl"));
@@ -340,8 +390,8 @@ namespace Tests.ParametrePart
 				DapSession.Run(() =>
 				{
 					Prikaz("delete from nedopl where " + rok);
-					Prikaz("insert into nedopl select * from p002_nedopl");
-					Prikaz("drop table p002_nedopl");
+					Prikaz("insert into nedopl select * from " + kopia);
+					Prikaz("drop table " + kopia);
 				});
 			}
 		}
@@ -400,12 +450,20 @@ namespace Tests.ParametrePart
 			}
 		}
 
-		// ---- 8. database upkeep: the view of the attachments, E_SKRATKA ----
+		// ---- 8. database upkeep: the view of the attachments, E_SKRATKA, names without diacritics, coefficients ----
 
 		[Fact]
 		public void UdrzbaDatabazy_ViewPrilohaAESkratka()
 		{
 			string eskratka = G.G_DBESKRATKA;
+			var bezAbc = new Dictionary<int, string>();
+			DapSession.Run(() =>
+			{
+				var s = new VO.SQLSelect("select rodcis,priezv_bez_abc from evidpopl", Spojenie);
+				s.Execute();
+				while (!s.EoF) { bezAbc[Convert.ToInt32(__Usual.ToObject(s.FIELDGET(1)))] = RT.AsString(s.FIELDGET(2)); s.Skip(); }
+				s.Close();
+			});
 			try
 			{
 				var boxy = VOkne(p =>
@@ -415,7 +473,13 @@ namespace Tests.ParametrePart
 					p.PressButton("NulujE_SKRATKA");
 					Assert.Equal(0, Pocet(eskratka + " where " + G.G_KSPodmienka));
 					p.PressButton("NastavE_SKRATKA");
+					p.PressButton("btnDiakritika");
+					p.PressButton("btnKoef");
+					Assert.IsType<global::Utilities.CisKoefPnl>(G.oMainWindow);
+					G.oMainWindow.EndWindow();
 				});
+				Assert.Equal("novakova jana", Text("select priezv_bez_abc from evidpopl where rodcis=1"));
+				Assert.Equal("horvath peter", Text("select priezv_bez_abc from evidpopl where rodcis=2"));
 				Assert.Contains(boxy, b => b.Contains("View bol vytvorený"));
 				Assert.Equal(Pocet(G.G_DBBYT) + Pocet(G.G_DBSTAVBY) + Pocet(G.G_DBPOZEMKY), Pocet("PrilohaPV"));
 				Assert.True(XSharp.Core.Functions.File(G.G_TEMP_TXT + "\\viewpril.txt"));
@@ -423,7 +487,12 @@ namespace Tests.ParametrePart
 			}
 			finally
 			{
-				DapSession.Run(() => Prikaz("drop view if exists PrilohaPV"));
+				DapSession.Run(() =>
+				{
+					Prikaz("drop view if exists PrilohaPV");
+					foreach (var r in bezAbc)
+						Prikaz("update evidpopl set priezv_bez_abc='" + r.Value.Replace("'", "''") + "' where rodcis=" + r.Key);
+				});
 			}
 		}
 
@@ -455,6 +524,24 @@ namespace Tests.ParametrePart
 			{
 				G.G_SYSTEM = system;
 			}
+		}
+
+		// ---- 11. registry settings: the registry product (not rebuilt here) is asked which registry the office has ----
+
+		[Fact]
+		public void NastavenieRegistratury()
+		{
+			string dir = VO.OutLog.Dir("registratura");
+			var pred = new HashSet<string>(Directory.GetFiles(dir));
+			var boxy = VOkne(p => p.PressButton("btnDialogPosta"));
+			var nove = Directory.GetFiles(dir).Where(f => !pred.Contains(f)).ToList();
+			// the registry is not ISSAMO's: the product's own file choice is called with the user, year, KS and fee group
+			string vyber = nove.Single(f => f.EndsWith("_CAVO_Registratura_VyberSpis.txt"));
+			string obsah = File.ReadAllText(vyber);
+			Assert.Contains("arg1: " + G.SQL_KOD_LOGIN, obsah);
+			Assert.Contains("arg3: " + G.G_KSYMBOL, obsah);
+			Assert.Single(nove, f => f.EndsWith("_CAVO_VratTypRegistratury.txt"));
+			Assert.Contains(boxy, b => b.StartsWith("Vyber spis |"));
 		}
 
 		// ---- 10. administrator's toggles; read-only release only where read-only is on ----

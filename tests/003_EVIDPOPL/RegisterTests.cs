@@ -61,26 +61,31 @@ namespace Tests.EVIDPOPL003
 		static VO.Window[] Okna() => VO.Window.OpenWindows.ToArray();
 		static T Nove<T>(VO.Window[] pred) where T : VO.Window => VO.Window.OpenWindows.OfType<T>().FirstOrDefault(w => !pred.Contains(w));
 
+		// a report the program wrote into its text folder, read the way the program reads files
 		static string Obsah(string txtName)
 		{
-			// MemoWrit maps G_TEMP_TXT ("c:\...") under DAP_DRIVES
-			string p = Path.Combine(Environment.GetEnvironmentVariable("DAP_DRIVES"), Core(G.G_TEMP_TXT), txtName);
-			return File.Exists(p) ? File.ReadAllText(p) : "";
-		}
-
-		static string Core(string winPath)
-		{
-			string s = (winPath ?? "").Replace('\\', '/');
-			if (s.Length > 1 && s[1] == ':')
-			{
-				s = char.ToLowerInvariant(s[0]) + s.Substring(2);
-			}
-			return s.TrimStart('/');
+			return XSharp.Core.Functions.MemoRead(G.G_TEMP_TXT + "\\" + txtName);
 		}
 
 		static void NaZaciatok()
 		{
 			G.oEvidOkno.GoTop();
+		}
+
+		// a constant symbol the access's condition G_KSPodmienka lets through
+		static string Ks => ((string)Hodnota("select min(ks) from e_skratka" + G.G_ROK + " where " + G.G_KSPodmienka)).Trim();
+
+		// the register as the start opens it: all taxpayers of the access, no filter, no "only one", no own order
+		// (other tests of the session may leave it otherwise)
+		static void Evidencia()
+		{
+			G.EvidFilter = "";
+			G.VymercFilter = "";
+			G.SQL_EVIDORDER = "";
+			G.G_IbaJeden = false;
+			G.G_CHECKPRAV = true;
+			G.G_CHECKFYZ = true;
+			EVIDPOPL.Functions.OpenEvidOkno(__Usual._NIL, __Usual._NIL, __Usual._NIL, false);
 		}
 
 		// ---- 1. the register opens at start with the taxpayers (OpenEvidOkno from the start) ----
@@ -89,6 +94,7 @@ namespace Tests.EVIDPOPL003
 		{
 			DapSession.Run(() =>
 			{
+				Evidencia();
 				Assert.NotNull(G.oEvidOkno);
 				Assert.Same(G.oEvidOknoBr, G.oEvidOkno.GetType().GetField("oSFEvidOknoBr", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(G.oEvidOkno));
 				int n = Pocet("evidpopl where " + G.FEvidPodm);
@@ -107,8 +113,9 @@ namespace Tests.EVIDPOPL003
 		{
 			DapSession.Run(() =>
 			{
+				Evidencia();
 				int[] p = Poradie();
-				Assert.True(p.Length >= 2);
+				Assert.True(p.Length >= 2, "register rows: " + p.Length + " / " + G.FEvidPodm);
 				G.oEvidOkno.ChooseMenuItem(EVIDPOPL.Functions.IDM_MENUEVID_Rôzne_Začiatok_ID.ToString());
 				Assert.Equal(p[0], Rodcis);
 				Assert.Equal(p[0], G.G_RODCIS);
@@ -134,7 +141,7 @@ namespace Tests.EVIDPOPL003
 		{
 			var boxes = DapSession.BoxesOf(() =>
 			{
-				NaZaciatok();
+				Evidencia();
 				int pred = Rodcis;
 				Assert.False((bool)RT.Send(G.oEvidOkno, "HladajRodcis", 987654));
 				Assert.Equal(pred, Rodcis);
@@ -148,6 +155,7 @@ namespace Tests.EVIDPOPL003
 		{
 			DapSession.Run(() =>
 			{
+				Evidencia();
 				int[] p = Poradie();
 				NaZaciatok();
 				var box = (VO.SingleLineEdit)G.oEvidOkno.GetControl("RodcisHladaj");
@@ -158,21 +166,51 @@ namespace Tests.EVIDPOPL003
 			});
 		}
 
-		// ---- 3. a fee button of the taxpayer's form opens the fee window (Fevid_OpenPoplatokOkno) ----
+		// ---- 3. the fee button of the taxpayer's form opens the fee window (OtvorButtonOkno -> Fevid_OpenPoplatokOkno ->
+		// Z09's F2_CaseFormat): with the public-space fee VEREJ (KS 33) as the user's first access ----
 		[Fact]
-		public void A_fee_button_opens_the_fee_window()
+		public void The_fee_button_opens_the_fee_window()
 		{
-			DapSession.Run(() =>
+			var povodne = new[] { G.G_FORMAT[0], G.G_FORMAT_BEZ_ROK[0], G.G_KS[0], G.G_INDKS[0], G.G_PRISTUP[0] };
+			string ksymbol = G.G_KSYMBOL;
+			try
 			{
-				NaZaciatok();
-				G.oEvidOknoBr.ViewAs(new __Symbol("FORMVIEW"));
-				var button = G.oEvidOknoBr.Controls.OfType<VO.PushButton>().First(b => b.Native.Visible
-					&& (b.Name == "UNIT" || b.Name.StartsWith("OPENBUTTON")));
-				var pred = Okna();
-				G.oEvidOknoBr.PressButton(button.Name);
-				Assert.Equal(((string)(__Usual)G.G_FORMAT[0]).ToUpperInvariant(), G.FORMATNAME.ToUpperInvariant());
-				Assert.Contains(VO.Window.OpenWindows, w => !pred.Contains(w));
-			});
+				G.G_FORMAT[0] = "VEREJ" + G.G_ROK;
+				G.G_FORMAT_BEZ_ROK[0] = "VEREJ";
+				G.G_KS[0] = "33";
+				G.G_PRISTUP[0] = "VEREJ";
+				DapSession.Run(() =>
+				{
+					Evidencia();
+					// the demo taxpayer 2 with a public-space fee of his own
+					int vs = 2;
+					Assert.True(Prikaz("insert into verej" + G.G_ROK + " (tmst,rodcis,rodcis1,priezvisko,ks) values ('TV1',2,1,'Horváth','33')"));
+					Assert.True((bool)RT.Send(G.oEvidOkno, "HladajRodcis", vs));
+					G.oEvidOknoBr.ViewAs(new __Symbol("FORMVIEW"));
+					var pred = Okna();
+					G.oEvidOknoBr.PressButton("UNIT");
+					Assert.Equal("VEREJ" + G.G_ROK, G.FORMATNAME.ToUpperInvariant());
+					Assert.Equal(vs, G.G_RODCIS);
+					var okno = VO.Window.OpenWindows.OfType<VO.DataWindow>().LastOrDefault(w => !pred.Contains(w));
+					Assert.NotNull(okno);
+					Assert.Equal("W_Verej", okno.GetType().Name);
+					foreach (var w in VO.Window.OpenWindows.Where(w => !pred.Contains(w)).ToArray())
+					{
+						w.EndWindow();
+					}
+				});
+			}
+			finally
+			{
+				G.G_FORMAT[0] = povodne[0];
+				G.G_FORMAT_BEZ_ROK[0] = povodne[1];
+				G.G_KS[0] = povodne[2];
+				G.G_INDKS[0] = povodne[3];
+				G.G_PRISTUP[0] = povodne[4];
+				G.G_KSYMBOL = ksymbol;
+				G.FORMATNAME = "EVIDPOPL";
+				Prikaz("delete from verej" + G.G_ROK + " where tmst='TV1'");
+			}
 		}
 
 		// ---- 4. edit a taxpayer (btnPopl → WinEdit) and delete one (Rôzne_Vymaž_vetu_kromkova) ----
@@ -181,6 +219,7 @@ namespace Tests.EVIDPOPL003
 		{
 			DapSession.Run(() =>
 			{
+				Evidencia();
 				NaZaciatok();
 				var pred = Okna();
 				G.oEvidOkno.PressButton("btnPopl");
@@ -198,10 +237,11 @@ namespace Tests.EVIDPOPL003
 			Assert.True(Prikaz("delete from evidpopl where rodcis=9101"));
 			Assert.True(Prikaz("insert into evidpopl (tmst,rodcis,priezvisko,priezv,meno,a_rok) values ('T9101',9101,'Zmazaný','ZMAZANY','Test','" + rok + "')"));
 			Assert.True(Prikaz("insert into e_skratka" + rok + " (rodcis,ks) values (9101,'43')"));
+			Assert.True(Prikaz("insert into e_skratka" + rok + " (rodcis,ks) values (9101,'" + Ks + "')"));
 			int zurnal = Pocet("p_zurnal" + rok + " where rodcis=9101");
 			DapSession.Run(() =>
 			{
-				EVIDPOPL.Functions.OpenEvidOkno();
+				Evidencia();
 				Assert.True((bool)RT.Send(G.oEvidOkno, "HladajRodcis", 9101));
 				G.oEvidOknoBr.ViewAs(new __Symbol("FORMVIEW"));
 				G.oEvidOkno.ChooseMenuItem(EVIDPOPL.Functions.IDM_MENUEVID_Rôzne_Vymaž_vetu_ID.ToString());
@@ -209,6 +249,7 @@ namespace Tests.EVIDPOPL003
 			Assert.Equal(0, Pocet("e_skratka" + rok + " where rodcis=9101 and ks='43'"));
 			Assert.True(Pocet("p_zurnal" + rok + " where rodcis=9101") > zurnal);
 			Prikaz("delete from evidpopl where rodcis=9101");
+			Prikaz("delete from e_skratka" + rok + " where rodcis=9101");
 			DapSession.Run(() => EVIDPOPL.Functions.OpenEvidOkno());
 		}
 
@@ -231,8 +272,9 @@ namespace Tests.EVIDPOPL003
 		{
 			DapSession.Run(() =>
 			{
+				Evidencia();
 				int vs = Convert.ToInt32(Hodnota("select min(rodcis) from " + G.G_DBUHRADY + " where " + G.G_KSPodmienkaUhrady + " and " + G.G_Okruh
-					+ " and rodcis in (select rodcis from evidpopl)"));
+					+ " and rodcis in (select rodcis from evidpopl where " + G.FEvidPodm + ")"));
 				Assert.True((bool)RT.Send(G.oEvidOkno, "HladajRodcis", vs));
 				var pred = Okna();
 				G.oEvidOkno.PressButton("btnUhrady");
@@ -262,6 +304,7 @@ namespace Tests.EVIDPOPL003
 		{
 			DapSession.Run(() =>
 			{
+				Evidencia();
 				NaZaciatok();
 				G.oEvidOknoBr.ViewAs(new __Symbol("FORMVIEW"));
 				G.oEvidOknoBr.NastavPrav(true);
@@ -304,6 +347,7 @@ namespace Tests.EVIDPOPL003
 		{
 			DapSession.Run(() =>
 			{
+				Evidencia();
 				NaZaciatok();
 				int vs = Rodcis;
 				string zurnal = "p_zurnal" + (G.G_ROK != "2011" ? G.G_ROK : "");
@@ -315,6 +359,7 @@ namespace Tests.EVIDPOPL003
 				int n = Pocet(zurnal + " where a_rok='" + RT.AsString(G.G_INDKS[0]) + "' and rodcis=" + vs);
 				Assert.Equal(n, Convert.ToInt32(__Usual.ToObject(RT.IVarGet(__Usual.ToObject(okno.Server), "RecCount"))));
 				okno.EndWindow();
+				Prikaz("delete from " + zurnal + " where tmstpov='TZ1'");
 			});
 		}
 
@@ -370,7 +415,7 @@ namespace Tests.EVIDPOPL003
 		{
 			string uhrady = G.G_DBUHRADY;
 			bool ok = DapSession.Run(() => (bool)RT.Send(G.oEvidOkno, "Rôzne_Kontrola_párovania", true));
-			Assert.True(Prikaz("insert into " + uhrady + " (tmst,rodcis,kspopl,druh,suma,datuhr,a_rok) values ('TP1',98765,'" + RT.AsString(G.G_INDKS[0]) + "','6',12.5,'01.03." + G.G_ROK + "','" + G.G_ROK + "')"));
+			Assert.True(Prikaz("insert into " + uhrady + " (tmst,rodcis,kspopl,druh,suma,datuhr,a_rok) values ('TP1',98765,'" + Ks + "','6',12.5,'01.03." + G.G_ROK + "','" + G.G_ROK + "')"));
 			try
 			{
 				bool chyba = DapSession.Run(() => (bool)RT.Send(G.oEvidOkno, "Rôzne_Kontrola_párovania", true));
@@ -387,7 +432,7 @@ namespace Tests.EVIDPOPL003
 		[Fact]
 		public void Integrity_check_reports_an_arrear_without_a_taxpayer()
 		{
-			Assert.True(Prikaz("insert into nedopl (tmst,rodcis,ks,nedopl,zvysok,a_rok) values ('TN1',98766,'" + RT.AsString(G.G_INDKS[0]) + "',5,5,'" + G.G_ROK + "')"));
+			Assert.True(Prikaz("insert into nedopl (tmst,rodcis,ks,nedopl,zvysok,a_rok) values ('TN1',98766,'" + Ks + "',5,5,'" + G.G_ROK + "')"));
 			try
 			{
 				DapSession.Run(() => G.oEvidOkno.ChooseMenuItem("Rôzne_Kontrola_integrity"));
@@ -405,7 +450,7 @@ namespace Tests.EVIDPOPL003
 		[Fact]
 		public void Batch_interest_recalculation_takes_off_the_payments()
 		{
-			string ks = RT.AsString(G.G_INDKS[0]).Trim();
+			string ks = Ks;
 			int vs = DapSession.Run(() => { NaZaciatok(); return Rodcis; });
 			Assert.True(Prikaz("insert into urok1 (tmst,rodcis,rodcis1,ks,urokcelkom,urokzvysok,a_rok) values ('TU1'," + vs + ",77,'" + ks + "',10,10,'" + G.G_ROK + "')"));
 			Assert.True(Prikaz("insert into " + G.G_DBUHRADY + " (tmst,rodcis,rodcis1,kspopl,druh,suma,datuhr,a_rok) values ('TU2'," + vs + ",77,'" + ks + "','4',4,'01.03." + G.G_ROK + "','" + G.G_ROK + "')"));
@@ -469,11 +514,12 @@ namespace Tests.EVIDPOPL003
 			int vs = (int)RT.Val(G.G_NEZNAMY_0) + 1;
 			Prikaz("delete from evidpopl where rodcis=" + vs);
 			Assert.True(Prikaz("insert into evidpopl (tmst,rodcis,priezvisko,priezv,a_rok) values ('TX1'," + vs + ",'Neznámy','NEZNAMY','" + G.G_ROK + "')"));
+			Assert.True(Prikaz("insert into e_skratka" + G.G_ROK + " (rodcis,ks) values (" + vs + ",'" + Ks + "')"));
 			try
 			{
 				var boxes = DapSession.BoxesOf(() =>
 				{
-					EVIDPOPL.Functions.OpenEvidOkno();
+					Evidencia();
 					Assert.True((bool)RT.Send(G.oEvidOkno, "HladajRodcis", vs));
 					G.oEvidOkno.PressButton("btnVymer");
 				});
@@ -482,30 +528,34 @@ namespace Tests.EVIDPOPL003
 			finally
 			{
 				Prikaz("delete from evidpopl where tmst='TX1'");
+				Prikaz("delete from e_skratka" + G.G_ROK + " where rodcis=" + vs);
 				DapSession.Run(() => EVIDPOPL.Functions.OpenEvidOkno());
 			}
 		}
 
-		// a filter check box narrows the register (natural persons only)
+		// the filter check boxes: without "Právnické" the register holds the natural persons only
 		[Fact]
-		public void The_natural_persons_check_box_narrows_the_register()
+		public void Unchecking_legal_persons_leaves_the_natural_ones()
 		{
 			DapSession.Run(() =>
 			{
+				Evidencia();
 				int vsetci = RecCount;
-				var box = (VO.CheckBox)G.oEvidOkno.GetControl("CheckBoxFyz");
-				box.Checked = true;
+				var box = (VO.CheckBox)G.oEvidOkno.GetControl("CheckBoxPrav");
+				bool pred = box.Checked;
+				box.Checked = false;
 				G.oEvidOkno.ButtonClick(new VO.ControlEvent(box));
 				try
 				{
-					Assert.True(G.G_CHECKFYZ);
+					Assert.False(G.G_CHECKPRAV);
 					Assert.Equal(Pocet("evidpopl where " + G.FEvidPodm), RecCount);
+					Assert.Equal(0, Pocet("evidpopl where " + G.FEvidPodm + " and prav='.T.'"));
 					Assert.True(RecCount < vsetci);
 				}
 				finally
 				{
-					box = (VO.CheckBox)G.oEvidOkno.GetControl("CheckBoxFyz");
-					box.Checked = false;
+					box = (VO.CheckBox)G.oEvidOkno.GetControl("CheckBoxPrav");
+					box.Checked = pred;
 					G.oEvidOkno.ButtonClick(new VO.ControlEvent(box));
 				}
 				Assert.Equal(vsetci, RecCount);
@@ -558,6 +608,64 @@ namespace Tests.EVIDPOPL003
 			{
 				Prikaz("update samo set zakaznik='" + zakaznik.Replace("'", "''") + "' where rok='" + G.G_ROK + "'");
 				G.G_VERSION = verzia;
+			}
+		}
+
+		// sort: the field of the form that has the focus, the sort dialog's "Index" button -> the register in that order
+		[Fact]
+		public void Sort_by_the_focused_field_orders_the_register()
+		{
+			var before = VO.Window.OnShowModal;
+			VO.Window.OnShowModal = w =>
+			{
+				if (w.GetType().Name == "IndexOkno")
+				{
+					w.PressButton("btnIndex");
+				}
+				else
+				{
+					before?.Invoke(w);
+				}
+			};
+			try
+			{
+				DapSession.Run(() =>
+				{
+					Evidencia();
+					G.oEvidOknoBr.ViewAs(new __Symbol("FORMVIEW"));
+					G.pFokusMenoDBFPrem = "RODCIS";
+					G.oEvidOkno.ChooseMenuItem("_Index");
+					Assert.Equal("RODCIS", (G.SQL_EVIDORDER ?? "").Trim().ToUpperInvariant());
+					Assert.Contains("Index:", G.oEvidOkno.Caption);
+					int prvy = Convert.ToInt32(Hodnota("select min(rodcis) from evidpopl where " + G.FEvidPodm));
+					Assert.Equal(prvy, Rodcis);
+				});
+			}
+			finally
+			{
+				VO.Window.OnShowModal = before;
+				DapSession.Run(() => Evidencia());
+			}
+		}
+
+		// assessment check: a fee of the access without any document is reported (kontrvy.txt, the ##kontrvym work table)
+		[Fact]
+		public void Assessment_check_reports_a_fee_without_documents()
+		{
+			string tab = ((string)(__Usual)G.G_FORMAT[0]).Trim();
+			int vs = DapSession.Run(() => { Evidencia(); return Rodcis; });
+			Assert.True(Prikaz("insert into " + tab + " (tmst,rodcis,rodcis1,ks,p_dan) values ('TK1'," + vs + ",98,'" + Ks + "',7)"));
+			Prikaz("delete from doklady where rodcis=" + vs + " and tmst='TK2'");
+			try
+			{
+				DapSession.Run(() => G.oEvidOkno.ChooseMenuItem("Rôzne_Kontroly_výmerov_Existencia_výmeru_pre_nenulovú_daň"));
+				string txt = Obsah("kontrvy.txt");
+				Assert.Contains("Kontrola na neexistujúce výmery", txt);
+				Assert.Contains(vs.ToString(), txt);
+			}
+			finally
+			{
+				Prikaz("delete from " + tab + " where tmst='TK1'");
 			}
 		}
 	}

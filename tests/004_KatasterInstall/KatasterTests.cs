@@ -160,19 +160,25 @@ namespace Tests.Kataster
 			{
 				NovyKataster("Kováč Peter");
 				Prikaz("update vl set id=clv*10+kataster%10");
-				Prikaz("update evidpopl set ico=800101, obecp=0 where rodcis=1");
-				Prikaz("delete from kataster_ico");
-				Prikaz("insert into kataster_ico values ('t1',3,'02',31234567,31234567,0,0)");
-				// automatically: legal persons by the IČO key of kataster_ico
-				VDialogu(d => d.PressButton("btnNaplnVLCRC"));
-				Assert.Equal(2, Pocet("vl where kpv=1 and crc='3'"));
-				Assert.Equal(0, Pocet("vl where kpv=3 and crc<>'0'"));
-				// by hand: VyberRodcis offers the unlinked owners with the taxpayer's IČO; the user links the first one
-				Prikaz("update vl set crc=0, crc1=0");
+				// the test's own taxpayer of the property tax: a natural person whose IČO key is the owner's
+				string cKs = G.G_DBESKRATKA;
+				Prikaz("delete from " + cKs + " where rodcis=9521");
+				Prikaz("delete from evidpopl where rodcis=9521");
+				Prikaz("insert into evidpopl (tmst, rodcis, priezv, meno, ulica, rc, prav, priezvisko, priezv_bez_abc, ico, obecp) "
+					+ "values ('t9521', 9521, ' ', 'Peter', 'Hlavná 1', '', '.F.', 'Kováč Peter', 'Kovac Peter', 800101, 0)");
+				Prikaz("insert into " + cKs + " (rodcis, ks, rozdel, prav) values (9521, '02', 0, '.F.')");
+				Prikaz("delete from kataster_ico where rodcis in (9521, 9523)");
+				Prikaz("insert into kataster_ico values ('t9523',9523,'02',31234567,31234567,0,0)");
 				var stary = VO.Window.OnShowModal;
 				int nVyber = 0;
 				try
 				{
+					// automatically: legal persons by the IČO key of kataster_ico
+					VDialogu(d => d.PressButton("btnNaplnVLCRC"));
+					Assert.Equal(2, Pocet("vl where kpv=1 and crc='9523'"));
+					Assert.Equal(0, Pocet("vl where kpv=3 and crc<>'0'"));
+					// by hand: VyberRodcis offers the unlinked owners with the taxpayer's IČO; the user links the first one
+					Prikaz("update vl set crc=0, crc1=0");
 					VDialogu(d =>
 					{
 						VO.Window.OnShowModal = w =>
@@ -189,11 +195,15 @@ namespace Tests.Kataster
 						d.PressButton("btnManualneNaplnenieVLCRC2");
 					});
 				}
-				finally { VO.Window.OnShowModal = stary; }
-				Prikaz("update evidpopl set ico=0 where rodcis=1");
-				Prikaz("delete from kataster_ico");
+				finally
+				{
+					VO.Window.OnShowModal = stary;
+					Prikaz("delete from " + cKs + " where rodcis=9521");
+					Prikaz("delete from evidpopl where rodcis=9521");
+					Prikaz("delete from kataster_ico where rodcis in (9521, 9523)");
+				}
 				Assert.Equal(1, nVyber);
-				Assert.Equal(1, Pocet("vl where crc='1'"));
+				Assert.Equal(1, Pocet("vl where crc='9521'"));
 			});
 		}
 
@@ -203,9 +213,9 @@ namespace Tests.Kataster
 			DapSession.Run(() =>
 			{
 				VDialogu(d => d.PressButton("btnKatasterIco"));
-				Prikaz("insert into kataster_ico values ('t2',2,'02',1,1,0,0)");
-				Assert.Equal(1, Pocet("kataster_ico where rodcis=2"));
-				Prikaz("delete from kataster_ico");
+				Prikaz("insert into kataster_ico values ('t9522',9522,'02',1,1,0,0)");
+				Assert.Equal(1, Pocet("kataster_ico where rodcis=9522"));
+				Prikaz("delete from kataster_ico where rodcis=9522");
 			});
 		}
 	}

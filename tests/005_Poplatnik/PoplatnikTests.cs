@@ -28,10 +28,52 @@ namespace Tests.KartaPoplatnika
 			return v;
 		}
 
-		// the card of taxpayer 1 (a natural person of the demo), as the register's button "Poplatník" opens it
-		static WinEdit Karta()
+		// the test's own taxpayers: a natural person FO and a legal person PO of this fee, with a document and a flat
+		const int FO = 9501, PO = 9503;
+
+		static string KS => RT.AsString(G.G_INDKS[0]).Trim();
+
+		static void ZalozPoplatnikov()
 		{
-			NaPoplatnika1();
+			ZmazPoplatnikov();
+			Prikaz("insert into evidpopl (tmst, rodcis, priezv, meno, titul, ulica, obec, psc, nazov, statt, telefon, fax, ulicap, obecp, pscp, nazovp, statp, "
+				+ "telefp, faxp, pen_ust, ucet, nskb, pozn, rc, prav, a_rok, priezvisko, ico, priezv_bez_abc, chkdp, foico, fofirma, pravna_forma, postav_k_po, "
+				+ "pov_rodcis, id_mcasti, datum_podania, pom_ind, chkdp2006) values "
+				+ "('t9501', 9501, ' ', 'Jana', '', 'Panská 12', 0, 81101, 'Bratislava', 'Slovensko', '0900111222', '', '', 0, 0, '', '', '', '', '', '', '', '', "
+				+ "'', '.F.', '" + KS + "', 'Testová Jana', 0, 'Testova Jana', '.F.', 0, '', '', '', 0, 0, '', 0, '.F.'), "
+				+ "('t9503', 9503, 'Konateľ', 'Peter', '', 'Obchodná 5', 0, 81106, 'Bratislava', 'Slovensko', '', '', '', 0, 0, '', '', '', '', '', '', '', '', "
+				+ "'31234567', '.T.', '" + KS + "', 'Testfirma s.r.o.', 0, 'Testfirma s.r.o.', '.F.', 0, '', '112', 'konateľ', 0, 0, '', 0, '.F.')");
+			Prikaz("insert into " + G.G_DBESKRATKA + " (rodcis, ks, rozdel, prav) values (9501, '" + KS + "', 0, '.F.'), (9503, '" + KS + "', 0, '.T.')");
+			Prikaz("insert into doklady (tmst, rodcis, a_rok, ks, priezvisko) values ('d9501', 9501, '2026', '" + KS + "', 'Testová Jana')");
+			Prikaz("insert into byt2026 (tmst, rodcis, ks, priezvisko) values ('b9501', 9501, '" + KS + "', 'Testová Jana')");
+			RT.Send(G.oShellOkno, "ReOpenEvidOkno");
+		}
+
+		static void ZmazPoplatnikov()
+		{
+			foreach (string t in new[] { "zastupca where tmstevidpopl in ('t9501','t9503')", "email where tmst in ('t9501','t9503')",
+				"doklady where rodcis in (9501,9503)", "byt2026 where rodcis in (9501,9503)", "poznamka where rodcis in (9501,9503)",
+				"fakt_adresa where rodcis in (9501,9503)", "kataster_ico where rodcis in (9501,9503)", G.G_DBESKRATKA + " where rodcis in (9501,9503)",
+				"evidpopl where rodcis in (9501,9503)" })
+				Prikaz("delete from " + t);
+		}
+
+		// the test's own taxpayers around the code, the register read again afterwards
+		static void SPoplatnikmi(Action a)
+		{
+			ZalozPoplatnikov();
+			try { a(); }
+			finally
+			{
+				ZmazPoplatnikov();
+				RT.Send(G.oShellOkno, "ReOpenEvidOkno");
+			}
+		}
+
+		// the card of a taxpayer, as the register's button "Poplatník" opens it
+		static WinEdit Karta(int nRodcis = FO)
+		{
+			NaPoplatnika(nRodcis);
 			G.oEvidOkno.PressButton("btnPopl");
 			var w = Assert.IsType<WinEdit>(G.oAktualneOkno);
 			Assert.Equal("E", G.pAKCIA);
@@ -41,100 +83,77 @@ namespace Tests.KartaPoplatnika
 		[Fact]
 		public void Job6_ZmenaExistujucehoPoplatnika()
 		{
-			DapSession.Run(() =>
+			DapSession.Run(() => SPoplatnikmi(() =>
 			{
 				var w = Karta();
-				int nRodcis = G.G_RODCIS;
-				string cStareMeno = Text("select meno from evidpopl where rodcis=" + nRodcis);
-				string cStaryTelefon = Text("select telefon from evidpopl where rodcis=" + nRodcis);
-				try
-				{
-					Assert.Equal(Text("select priezvisko from evidpopl where rodcis=" + nRodcis), w.GetControl("priezvisko").TextValue.Trim());
-					w.GetControl("meno").TextValue = "Jozefína";
-					w.GetControl("telefon").TextValue = "0900 123 456";
-					w.PressButton("btnOK");
-					Assert.Equal("Jozefína", Text("select meno from evidpopl where rodcis=" + nRodcis));
-					Assert.Equal("0900 123 456", Text("select telefon from evidpopl where rodcis=" + nRodcis));
-				}
-				finally
-				{
-					RT.Send(G.oShellOkno, "StmtExec", "update evidpopl set meno='" + cStareMeno + "', telefon='" + cStaryTelefon + "' where rodcis=" + nRodcis);
-					RT.Send(G.oShellOkno, "Commit");
-				}
-			});
+				Assert.Equal(FO, G.G_RODCIS);
+				Assert.Equal("Testová Jana", w.GetControl("priezvisko").TextValue.Trim());
+				Assert.Equal("Panská", w.GetControl("ulica").TextValue.Trim());
+				Assert.Equal("12", w.GetControl("cisul").TextValue.Trim());
+				w.GetControl("meno").TextValue = "Jozefína";
+				w.GetControl("telefon").TextValue = "0900 123 456";
+				w.PressButton("btnOK");
+				Assert.Equal("Jozefína", Text("select meno from evidpopl where rodcis=" + FO));
+				Assert.Equal("0900 123 456", Text("select telefon from evidpopl where rodcis=" + FO));
+				Assert.Equal("Panská 12", Text("select ulica from evidpopl where rodcis=" + FO));
+			}));
 		}
 
-		// a new surname is carried into the taxpayer's rows of the fee tables (ZmenaPriezviska), then put back the same way
+		// a new surname is carried into the taxpayer's rows of the fee tables (ZmenaPriezviska)
 		[Fact]
 		public void ZmenaPriezviska_PrenesieSaDoPoplatkov()
 		{
-			DapSession.Run(() =>
+			DapSession.Run(() => SPoplatnikmi(() =>
 			{
-				string cStare = Text("select priezvisko from evidpopl where rodcis=1");
 				var w = Karta();
-				w.GetControl("priezvisko").TextValue = "Nováková-Malá Jana";
+				w.GetControl("priezvisko").TextValue = "Testová-Malá Jana";
 				w.PressButton("btnOK");
-				try
-				{
-					Assert.Equal("Nováková-Malá Jana", Text("select priezvisko from evidpopl where rodcis=1"));
-					Assert.Equal("Nováková-Malá Jana", Text("select priezvisko from doklady where rodcis=1 and a_rok='2026'"));
-					Assert.Equal("Nováková-Malá Jana", Text("select priezvisko from byt2026 where rodcis=1"));
-				}
-				finally
-				{
-					w = Karta();
-					w.GetControl("priezvisko").TextValue = cStare;
-					w.PressButton("btnOK");
-				}
-				Assert.Equal(cStare, Text("select priezvisko from doklady where rodcis=1 and a_rok='2026'"));
-			});
+				Assert.Equal("Testová-Malá Jana", Text("select priezvisko from evidpopl where rodcis=" + FO));
+				Assert.Equal("Testová-Malá Jana", Text("select priezvisko from doklady where rodcis=" + FO + " and a_rok='2026'"));
+				Assert.Equal("Testová-Malá Jana", Text("select priezvisko from byt2026 where rodcis=" + FO));
+			}));
 		}
 
 		// with the cadastre on, removing the legal person's IČO from the card removes its key and unlinks its owners (NulujCRC)
 		[Fact]
 		public void ZrusenieIcaKatastra_UvolniVlastnikov()
 		{
-			DapSession.Run(() =>
+			DapSession.Run(() => SPoplatnikmi(() =>
 			{
 				bool lKataster = G.G_KATASTER;
 				try
 				{
 					G.G_KATASTER = true;
-					Prikaz("delete from kataster_ico where rodcis=3");
-					Prikaz("insert into kataster_ico values ('k3',3,'02',31234567,31234567,0,0)");
-					Prikaz("insert into vl (clv, pcs, kpv, ico, rci, vla, crc, crc1, id, kataster) values (200, 1, 1, 31234567, 0, 'Firma s.r.o.', 3, 0, 9, 804096)");
-					NaPoplatnika(3);
-					G.oEvidOkno.PressButton("btnPopl");
-					var w = Assert.IsType<WinEdit>(G.oAktualneOkno);
+					Prikaz("insert into kataster_ico values ('k9503'," + PO + ",'" + KS + "',31234567,31234567,0,0)");
+					Prikaz("delete from vl where id=95031");
+					Prikaz("insert into vl (clv, pcs, kpv, ico, rci, vla, crc, crc1, id, kataster) values (200, 1, 1, 31234567, 0, 'Testfirma s.r.o.', " + PO + ", 0, 95031, 804096)");
+					var w = Karta(PO);
 					Assert.Equal("31234567", w.GetControl("ICO").TextValue.Trim());
 					w.GetControl("ICO").TextValue = "";
 					w.PressButton("btnOK");
-					Assert.Null(Text("select ico from kataster_ico where rodcis=3"));
-					Assert.Equal("0", Text("select crc from vl where id=9"));
+					Assert.Null(Text("select ico from kataster_ico where rodcis=" + PO));
+					Assert.Equal("0", Text("select crc from vl where id=95031"));
 				}
 				finally
 				{
 					G.G_KATASTER = lKataster;
-					Prikaz("delete from vl where id=9");
-					Prikaz("delete from kataster_ico where rodcis=3");
+					Prikaz("delete from vl where id=95031");
 				}
-			});
+			}));
 		}
 
 		[Fact]
 		public void PrazdnePriezvisko_KartaSaNeulozi()
 		{
-			DapSession.Run(() =>
+			DapSession.Run(() => SPoplatnikmi(() =>
 			{
 				var w = Karta();
-				int nRodcis = G.G_RODCIS;
-				string cPriezvisko = Text("select priezvisko from evidpopl where rodcis=" + nRodcis);
 				w.GetControl("priezvisko").TextValue = "";
 				var boxes = DapSession.BoxesOf(() => w.PressButton("btnOK"));
 				Assert.Contains(boxes, b => b.Contains("Nezadané priezvisko"));
-				Assert.Equal(cPriezvisko, Text("select priezvisko from evidpopl where rodcis=" + nRodcis));
+				Assert.Equal("Testová Jana", Text("select priezvisko from evidpopl where rodcis=" + FO));
 				w.EndWindow();
-			});
+			}));
 		}
 
 		static void Prikaz(string sql)
@@ -147,14 +166,12 @@ namespace Tests.KartaPoplatnika
 		static VO.Window Stranka(WinEdit w, string cPole) =>
 			(VO.Window)typeof(WinEdit).GetField(cPole, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(w);
 
-		// the register on taxpayer 1: the card takes the layout (natural/legal person) of the register's current row
-		static void NaPoplatnika1() => NaPoplatnika(1);
-
+		// the register on a taxpayer: the card takes the layout (natural/legal person) of the register's current row
 		static void NaPoplatnika(int nRodcis)
 		{
 			G.oEvidOkno.GoTop();
 			object srv = __Usual.ToObject(G.oEvidOknoBr.Server);
-			for (int i = 0; i < 100 && Convert.ToInt32(__Usual.ToObject(RT.IVarGet(srv, "rodcis"))) != nRodcis; i++)
+			for (int i = 0; i < 1000 && !(bool)RT.IVarGet(srv, "EOF") && Convert.ToInt32(__Usual.ToObject(RT.IVarGet(srv, "rodcis"))) != nRodcis; i++)
 				RT.Send(srv, "Skip");
 			Assert.Equal(nRodcis, Convert.ToInt32(__Usual.ToObject(RT.IVarGet(srv, "rodcis"))));
 		}
@@ -162,7 +179,7 @@ namespace Tests.KartaPoplatnika
 		// the card for a new taxpayer, as the register's menu item "Nová veta" opens it
 		static WinEdit NovaKarta()
 		{
-			NaPoplatnika1();
+			NaPoplatnika(FO);
 			G.oEvidOkno.ChooseMenuItem("Rôzne_Nová_veta");
 			var w = Assert.IsType<WinEdit>(G.oAktualneOkno);
 			Assert.Equal("N", G.pAKCIA);
@@ -172,10 +189,10 @@ namespace Tests.KartaPoplatnika
 		[Fact]
 		public void Job5_NovyPoplatnik_DuplicityPriPisani()
 		{
-			DapSession.Run(() =>
+			DapSession.Run(() => SPoplatnikmi(() =>
 			{
 				// two people of that name in the whole register, none of them in this fee's register
-				Prikaz("insert into evidpopl (tmst, rodcis, priezv, meno, ulica, rc, prav, priezvisko) values ('d1', 9001, ' ', 'Anna', 'Dlhá 1', '', '.F.', 'Duplicitná'), ('d2', 9002, ' ', 'Eva', 'Dlhá 2', '', '.F.', 'Duplicitná')");
+				Prikaz("insert into evidpopl (tmst, rodcis, priezv, meno, ulica, rc, prav, priezvisko) values ('d9511', 9511, ' ', 'Anna', 'Dlhá 1', '', '.F.', 'Duplicitná'), ('d9512', 9512, ' ', 'Eva', 'Dlhá 2', '', '.F.', 'Duplicitná')");
 				var stary = VO.Window.OnShowModal;
 				string cOdkial = null, cVybrany = null;
 				int nRiadkov = -1;
@@ -203,16 +220,16 @@ namespace Tests.KartaPoplatnika
 				finally
 				{
 					VO.Window.OnShowModal = stary;
-					Prikaz("delete from " + G.G_DBESKRATKA + " where rodcis in (9001, 9002)");
-					Prikaz("delete from evidpopl where rodcis in (9001, 9002)");
+					Prikaz("delete from " + G.G_DBESKRATKA + " where rodcis in (9511, 9512)");
+					Prikaz("delete from evidpopl where rodcis in (9511, 9512)");
 				}
-			});
+			}));
 		}
 
 		[Fact]
 		public void Job7_VyberZEvidencieObyvatelstva()
 		{
-			DapSession.Run(() =>
+			DapSession.Run(() => SPoplatnikmi(() =>
 			{
 				// two inhabitants of that name in the population register, nobody of that name among the taxpayers
 				Prikaz("insert into evidobyv (rodcis, pobyt, priezvisko, meno, titul_pred, titul_za, trv_ulica, trv_cislo_or, trv_psc, trv_mesto, statprisl) values "
@@ -245,20 +262,20 @@ namespace Tests.KartaPoplatnika
 					VO.Window.OnShowModal = stary;
 					Prikaz("delete from evidobyv where priezvisko='Obyvateľová'");
 				}
-			});
+			}));
 		}
 
 		[Fact]
 		public void Job5_NovyPoplatnik_UlozenieSoZastupcomAPrechodnymBydliskom()
 		{
-			DapSession.Run(() =>
+			DapSession.Run(() => SPoplatnikmi(() =>
 			{
 				var stary = VO.Window.OnShowModal;
 				int nVs = 0;
 				try
 				{
 					var w = NovaKarta();
-					w.GetControl("priezvisko").TextValue = "Nováková";
+					w.GetControl("priezvisko").TextValue = "Novotestová";
 					w.GetControl("meno").TextValue = "Eva";
 					w.GetControl("ulica").TextValue = "Hlavná";
 					w.GetControl("cisul").TextValue = "5";
@@ -280,24 +297,24 @@ namespace Tests.KartaPoplatnika
 				finally { VO.Window.OnShowModal = stary; }
 				try
 				{
-					Assert.Equal("Nováková", Text("select priezvisko from evidpopl where rodcis=" + nVs));
+					Assert.Equal("Novotestová", Text("select priezvisko from evidpopl where rodcis=" + nVs));
 					Assert.Equal("Krátka 3", Text("select ulicap from evidpopl where rodcis=" + nVs));
 					Assert.Equal("Novák", Text("select z.priezvisko from zastupca z join evidpopl e on z.tmstevidpopl=e.tmst where e.rodcis=" + nVs));
 				}
 				finally
 				{
-					if (nVs > 0) Prikaz("delete from " + G.G_DBESKRATKA + " where rodcis=" + nVs);
-					Prikaz("delete from email where tmst in (select tmst from evidpopl where priezvisko='Nováková')");
-					Prikaz("delete from zastupca where tmstevidpopl in (select tmst from evidpopl where priezvisko='Nováková')");
-					Prikaz("delete from evidpopl where priezvisko='Nováková'");
+					Prikaz("delete from " + G.G_DBESKRATKA + " where rodcis in (select rodcis from evidpopl where priezvisko='Novotestová')");
+					Prikaz("delete from email where tmst in (select tmst from evidpopl where priezvisko='Novotestová')");
+					Prikaz("delete from zastupca where tmstevidpopl in (select tmst from evidpopl where priezvisko='Novotestová')");
+					Prikaz("delete from evidpopl where priezvisko='Novotestová'");
 				}
-			});
+			}));
 		}
 
 		[Fact]
 		public void RozdelUlicu_OddeliCisloOdUlice()
 		{
-			DapSession.Run(() =>
+			DapSession.Run(() => SPoplatnikmi(() =>
 			{
 				var w = Karta();
 				bool lStary = G.G_CISULIC;
@@ -312,7 +329,7 @@ namespace Tests.KartaPoplatnika
 					Assert.Equal("Hlavná ulica 12", RT.AsString(a[0]));
 				}
 				finally { G.G_CISULIC = lStary; w.EndWindow(); }
-			});
+			}));
 		}
 	}
 }

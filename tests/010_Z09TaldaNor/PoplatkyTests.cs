@@ -43,7 +43,7 @@ namespace Tests.Z09TaldaNor
                 G.G_FORMAT_BEZ_ROK[0] = cFormat;
                 G.G_KS[0] = cKS;
                 G.G_INDKS[0] = cKS;
-                G.G_PRISTUP[0] = cFormat;
+                G.G_PRISTUP[0] = "PO1";
                 G.G_KSYMBOL = cKS;
             }
             public void Dispose()
@@ -443,8 +443,8 @@ namespace Tests.Z09TaldaNor
                 DapSession.Run(() =>
                 {
                     var browse = Window.OpenWindows.OfType<W_SpravPopl8>().First(x => !x.Caption.Contains("oprava"));
-                    Window.OnShowModal = d => { if (d is DialogPrepocet) RT.IVarPut(d, "eDialogprepocet", "Vsetky"); };
-                    try { browse.CelkPrepocet(true); }
+                    Window.OnShowModal = d => { if (d is DialogPrepocet) { d.PressButton("RadioVsetky"); d.PressButton("btnOK"); } };
+                    try { browse.ChooseMenuItem("Užívateľ__1"); }
                     finally { Window.OnShowModal = null; }
                 });
                 Assert.Equal(10m, (decimal)Cislo(Hodnota(p.Tab, "p_dan", "tmst='T010-1'")));

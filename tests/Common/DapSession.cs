@@ -181,6 +181,18 @@ namespace Tests.Common
             }
         }
 
+        // puts the demo user's login and access rights back (as after the start: SQL_KOD, SQL_HESLO, CCODE,
+        // SQL_KOD_LOGIN, then VyberPristup), for tests that changed them
+        public static bool Relogin()
+        {
+            return Run(() =>
+            {
+                G.SQL_KOD = G.SQL_KOD_LOGIN = G.CCODE = Kod;
+                G.SQL_HESLO = Heslo;
+                return (bool)PropertyTax.Exe.Functions.VyberPristup();
+            });
+        }
+
         // the message boxes shown while running a piece of the program
         public static List<string> BoxesOf(Action run)
         {

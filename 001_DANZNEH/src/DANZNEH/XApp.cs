@@ -95,6 +95,9 @@ public class XApp : App
         {
             return false;
         }
+        // the OLE objects of vs2012lib that 002, 007 and 008 send to
+        G.GOLEAutoObjectFenrevia = new __Usual((object)new vs2012lib.Fenrevia.Fenrevia());
+        G.GOLEAutoObjectTrimel = new __Usual((object)vs2012lib.Trimel.Trimel.Instance);
         F.IbaPreThink();
 
         if (!(bool)EVIDPOPL.Functions.ReadSAMO())
@@ -110,6 +113,8 @@ public class XApp : App
         {
             return false;
         }
+        // the KODY row of the logged-in user, as VyberPristup reads it (002 ParamOkno, 007 read this condition)
+        G.G_CCODE_podmienka = "kod='" + Core.Lower(Core.AllTrim(G.SQL_KOD)).Replace("'", "''") + "'";
 
         F.Nastav_G_OPBK_XXXX();
         F.Nastav_GVykazPovolenyRozdiel();

@@ -9,7 +9,7 @@ public partial class W_Verej : DataWindow
     public W_Verej(params __Usual[] args) : base(args.Length > 0 ? args[0] : __Usual._NIL, "W_Verej")
     {
         var oServer = args.Length > 2 ? args[2] : __Usual._NIL;
-        Caption = "Verejné priestranstvo";
+        Caption = "[Verejné priestranstvo]";
         oDCrodcis1 = new SingleLineEdit(this, "rodcis1", new Point(10, 10), new Dimension(235, 22));
         oDCrodcis1.FieldSpec = new FieldSpec(new HyperLabel("rodcis1"), "N", 10, 0);
         oDCRODCIS = new SingleLineEdit(this, "RODCIS", new Point(255, 10), new Dimension(235, 22));

@@ -9,13 +9,14 @@ public partial class ContractDataWindow : VO.DataWindow
     public ContractDataWindow(params __Usual[] args) : base(args.Length > 0 ? args[0] : __Usual._NIL, "ContractDataWindow")
     {
         var oServer = args.Length > 2 ? args[2] : __Usual._NIL;
-        Caption = "Zmluvy";
+        Caption = "[Zmluvy]";
         oDCRODCIS1 = new SingleLineEdit(this, "RODCIS1", new Point(10, 10), new Dimension(235, 22));
         oDCRODCIS1.FieldSpec = new FieldSpec(new HyperLabel("RODCIS1"), "N", 10, 0);
         oDCRODCIS = new SingleLineEdit(this, "RODCIS", new Point(255, 10), new Dimension(235, 22));
         oDCRODCIS.FieldSpec = new FieldSpec(new HyperLabel("RODCIS"), "N", 10, 0);
         oDCDruh = new SingleLineEdit(this, "Druh", new Point(500, 10), new Dimension(235, 22));
         oDCsupisne = new MultiLineEdit(this, "supisne", new Point(745, 10), new Dimension(235, 22));
+        oDCsupisne.FieldSpec = new FieldSpec(new HyperLabel("supisne"), "N", 15, 2);
         oDCsadzba = new SingleLineEdit(this, "sadzba", new Point(10, 36), new Dimension(235, 22));
         oDCsadzba.FieldSpec = new FieldSpec(new HyperLabel("sadzba"), "N", 15, 3);
         oDCchk_neurcito = new CheckBox(this, "chk_neurcito", new Point(255, 36), new Dimension(235, 22), "chk_neurcito");

@@ -49,7 +49,7 @@ public partial class CreateInstallmentWindow : DataWindow
     public CreateInstallmentWindow(params __Usual[] args) : base(args.Length > 0 ? args[0] : __Usual._NIL, "CreateInstallmentWindow")
     {
         var oServer = args.Length > 2 ? args[2] : __Usual._NIL;
-        Caption = "KP4528";
+        Caption = "[KP4528]";
         oDCAKTDO = new SingleLineEdit(this, "AKTDO", new Point(10, 10), new Dimension(235, 22));
         oDCAKTDO.FieldSpec = new DATUM();
         oDCAKTOD = new SingleLineEdit(this, "AKTOD", new Point(255, 10), new Dimension(235, 22));
@@ -93,6 +93,7 @@ public partial class CreateInstallmentWindow : DataWindow
         oDCspolu = new SingleLineEdit(this, "spolu", new Point(10, 192), new Dimension(235, 22));
         oDCspolu.FieldSpec = new FieldSpec(new HyperLabel("spolu"), "N", 15, 2);
         oDCsupisne = new MultiLineEdit(this, "supisne", new Point(255, 192), new Dimension(235, 22));
+        oDCsupisne.FieldSpec = new FieldSpec(new HyperLabel("supisne"), "N", 15, 2);
         oDCucel = new SingleLineEdit(this, "ucel", new Point(500, 192), new Dimension(235, 22));
         oDCuhrp_dan = new SingleLineEdit(this, "uhrp_dan", new Point(745, 192), new Dimension(235, 22));
         oDCuhrp_dan.FieldSpec = new FieldSpec(new HyperLabel("uhrp_dan"), "N", 15, 2);

@@ -87,7 +87,7 @@ public partial class EntryWindow : VO.DataWindow
     public EntryWindow(params __Usual[] args) : base(args.Length > 0 ? args[0] : __Usual._NIL, "EntryWindow")
     {
         var oServer = args.Length > 2 ? args[2] : __Usual._NIL;
-        Caption = "Vjazd";
+        Caption = "[Vjazd]";
         DayCountEdit = new SingleLineEdit(this, "PocetDni", new Point(10, 10), new Dimension(235, 22));
         DayCountEdit.FieldSpec = new FieldSpec(new HyperLabel("PocetDni"), "N", 10, 0);
         ExcessPenaltiesEdit = new SingleLineEdit(this, "zvyspok", new Point(255, 10), new Dimension(235, 22));

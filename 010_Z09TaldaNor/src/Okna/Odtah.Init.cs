@@ -54,7 +54,7 @@ public partial class Odtah : DataWindow
     public Odtah(params __Usual[] args) : base(args.Length > 0 ? args[0] : __Usual._NIL, "Odtah")
     {
         var oServer = args.Length > 2 ? args[2] : __Usual._NIL;
-        Caption = "Odtah";
+        Caption = "[Odtah]";
         oCCbtnVytvorSplatku1 = new PushButton(this, "btnVytvorSplatku1", new Point(10, 10), new Dimension(235, 22), "VytvorSplatku1");
         oDCAKTDO = new SingleLineEdit(this, "AKTDO", new Point(255, 10), new Dimension(235, 22));
         oDCAKTDO.FieldSpec = new DATUM();
@@ -105,6 +105,7 @@ public partial class Odtah : DataWindow
         oDCspolu = new SingleLineEdit(this, "spolu", new Point(10, 218), new Dimension(235, 22));
         oDCspolu.FieldSpec = new FieldSpec(new HyperLabel("spolu"), "N", 15, 2);
         oDCsupisne = new MultiLineEdit(this, "supisne", new Point(255, 218), new Dimension(235, 22));
+        oDCsupisne.FieldSpec = new FieldSpec(new HyperLabel("supisne"), "N", 15, 2);
         oDCtxteur = new FixedText(this, "txteur", new Point(500, 218), new Dimension(235, 22), "txteur");
         oDCucel = new SingleLineEdit(this, "ucel", new Point(745, 218), new Dimension(235, 22));
         oDCuhrp_dan = new SingleLineEdit(this, "uhrp_dan", new Point(10, 244), new Dimension(235, 22));

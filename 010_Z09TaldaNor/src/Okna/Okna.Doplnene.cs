@@ -81,6 +81,38 @@ public partial class EntryWindow
 
 public partial class W_ParkKarty
 {
+    // the edit window of the card under the browse's cursor (the register's fee button sends it for a new card)
+    public virtual __Usual Rôzne_Oprava(params __Usual[] x)
+    {
+        if ((bool)IVarGet(__Usual.ToObject(Server), "BOF") && (bool)IVarGet(__Usual.ToObject(Server), "EOF"))
+        {
+            Utilities.Functions.OZT("Oznam", "Prázdny výber");
+            return __Usual._NIL;
+        }
+        W_ParkKarty oWin = new W_ParkKarty(Owner, __Usual._NIL, __Usual._NIL, new __Usual((object)this));
+        oWin.Size = new __Usual((object)G.G_POPL_SIZE);
+        oWin.Origin = new __Usual((object)new Point(1, 1));
+        oWin.EnableParkKarty();
+        oWin.Show();
+        oWin.StavRiadok(new __Usual((object)this));
+        return __Usual._NIL;
+    }
+
+    // a new card of the taxpayer (row number after his last one), then its edit window
+    public virtual __Usual Rôzne_Nová_veta(params __Usual[] x)
+    {
+        Send(Owner, "ZistiIdentUdaje", IVarGet(__Usual.ToObject(Server), "ks"));
+        string cTmst = AsString(F.InsPoplatok());
+        if (Len(cTmst) == 0)
+        {
+            Send(Owner, "Rollback");
+            return __Usual._NIL;
+        }
+        Send(Owner, "Commit");
+        Utilities.Functions.SP4_ReOpenPoplatokOkno(__Usual._NIL, cTmst, __Usual._NIL, __Usual._NIL, __Usual._NIL, new __Usual((object)this));
+        return Rôzne_Oprava();
+    }
+
     public virtual __Usual StavRiadok(params __Usual[] x) => F.StavRiadok(this, x != null && x.Length > 0 ? x[0] : __Usual._NIL);
 
     public virtual __Usual _Návrat(params __Usual[] x)
@@ -145,6 +177,7 @@ public partial class CreateInstallmentWindow
 
 public partial class Odtah
 {
+    public virtual __Usual StavRiadok(params __Usual[] x) => F.StavRiadok(this, x != null && x.Length > 0 ? x[0] : __Usual._NIL);
     public virtual __Usual PoplZmenaVlastnika(params __Usual[] x) => F.PoplZmenaVlastnika(this);
 }
 

@@ -66,7 +66,7 @@ public partial class W_ParkKarty : DataWindow
     public W_ParkKarty(params __Usual[] args) : base(args.Length > 0 ? args[0] : __Usual._NIL, "W_ParkKarty")
     {
         var oServer = args.Length > 2 ? args[2] : __Usual._NIL;
-        Caption = "Parkovacie karty";
+        Caption = "[Parkovacie karty]";
         oCCbtnEdit = new PushButton(this, "btnEdit", new Point(10, 10), new Dimension(235, 22), "Edit");
         oCCbtnZobrazPrilohy = new PushButton(this, "btnZobrazPrilohy", new Point(255, 10), new Dimension(235, 22), "ZobrazPrilohy");
         oDCCasPodania = new SingleLineEdit(this, "CasPodania", new Point(500, 10), new Dimension(235, 22));

@@ -9,7 +9,7 @@ public partial class W_Priestupky : VO.DataWindow
     public W_Priestupky(params __Usual[] args) : base(args.Length > 0 ? args[0] : __Usual._NIL, "W_Priestupky")
     {
         var oServer = args.Length > 2 ? args[2] : __Usual._NIL;
-        Caption = "Priestupky";
+        Caption = "[Priestupky]";
         oDCSC_KS = new FixedText(this, "SC_KS", new Point(10, 10), new Dimension(235, 22), "SC_KS");
         oDCSC_RODCIS = new FixedText(this, "SC_RODCIS", new Point(255, 10), new Dimension(235, 22), "SC_RODCIS");
         oDCSC_NAZOV = new FixedText(this, "SC_NAZOV", new Point(500, 10), new Dimension(235, 22), "SC_NAZOV");

@@ -9,7 +9,7 @@ public partial class W_SplatkovyKalendar : DataWindow
     public W_SplatkovyKalendar(params __Usual[] args) : base(args.Length > 0 ? args[0] : __Usual._NIL, "W_SplatkovyKalendar")
     {
         var oServer = args.Length > 2 ? args[2] : __Usual._NIL;
-        Caption = "Splátkový kalendár";
+        Caption = "[Splátkový kalendár]";
         oDCpopis = new SingleLineEdit(this, "popis", new Point(10, 10), new Dimension(235, 22));
         oDCFixedText1 = new FixedText(this, "FixedText1", new Point(255, 10), new Dimension(235, 22), "FixedText1");
         oDCdatspl1 = new SingleLineEdit(this, "datspl1", new Point(500, 10), new Dimension(235, 22));

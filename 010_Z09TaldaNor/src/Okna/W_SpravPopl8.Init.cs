@@ -9,7 +9,7 @@ public partial class W_SpravPopl8 : VO.DataWindow
     public W_SpravPopl8(params __Usual[] args) : base(args.Length > 0 ? args[0] : __Usual._NIL, "W_SpravPopl8")
     {
         var oServer = args.Length > 2 ? args[2] : __Usual._NIL;
-        Caption = "Správne poplatky";
+        Caption = "[Správne poplatky]";
         oDCrodcis1 = new SingleLineEdit(this, "rodcis1", new Point(10, 10), new Dimension(235, 22));
         oDCrodcis1.FieldSpec = new FieldSpec(new HyperLabel("rodcis1"), "N", 10, 0);
         oDCComboPopis = new ComboBox(this, "ComboPopis", new Point(255, 10), new Dimension(235, 22));

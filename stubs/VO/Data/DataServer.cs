@@ -72,7 +72,6 @@ namespace VO
             return n == 0 ? "" : Columns[n - 1].Name.ToUpperInvariant();
         }
 
-        public virtual __Symbol FieldSym(__Usual field) => new __Symbol(FieldName(field));
 
         public virtual __Usual FieldInfo(__Usual kind, __Usual field)
         {
@@ -151,7 +150,6 @@ namespace VO
         public virtual bool EoF => true;
         public virtual bool BoF => true;
         public virtual int RecCount => 0;
-        public virtual int LastRec => RecCount;
         public virtual int RecNo => 0;
         public virtual bool Used => true;
         public virtual bool Skip(params __Usual[] args) => false;

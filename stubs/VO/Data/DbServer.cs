@@ -47,7 +47,6 @@ namespace VO
             }
         }
 
-        public string FileSpec => _path ?? "";
         public override bool Used => _fs != null;
 
         private static string Find(string file)
@@ -319,13 +318,6 @@ namespace VO
             return true;
         }
 
-        public bool Recall(params __Usual[] args)
-        {
-            if (_fs == null || _eof || _readOnly) return false;
-            _rec[0] = (byte)' ';
-            Save();
-            return true;
-        }
 
         public override bool Commit(params __Usual[] args) { _fs?.Flush(); return _fs != null; }
 

@@ -81,7 +81,6 @@ namespace VO
         public __Usual ErrInfo => _errInfo == null ? __Usual._NIL : new __Usual((object)_errInfo);
         public __Usual Status => ErrInfo;
 
-        public OdbcConnection Handle => _conn;
 
         /// <summary>DriverConnect(hWindow, nDriverCompletion, cConnectString).</summary>
         public bool DriverConnect(params __Usual[] args)

@@ -117,6 +117,8 @@ namespace VO
         private void EnsureExecuted() { if (!_executed) Execute(); }
 
         public override int FieldPos(__Usual field) { EnsureExecuted(); return base.FieldPos(field); }
+        /// <summary>oSelect:field late bound: a field the select lacks sets Status and gives NIL, as FIELDGET (VO raises no error).</summary>
+        public override __Usual NoIVarGet(__Usual name) => FIELDGET(name);
         public override int FCount { get { EnsureExecuted(); return base.FCount; } }
         public override int NumResultColumns => FCount;
         public override __Array DBStruct { get { EnsureExecuted(); return base.DBStruct; } }
@@ -243,6 +245,8 @@ namespace VO
         }
 
         public bool FreeStmt(params __Usual[] args) => true;
+        /// <summary>GetData(uField): the field's value in the current row, as FIELDGET.</summary>
+        public __Usual GetData(__Usual field) => FIELDGET(field);
 
         // ---- writing back: the single table of the FROM clause ------------------------------------------------------
         public override bool Append(params __Usual[] args)

@@ -109,7 +109,6 @@ namespace VO
             var m = U.Str(U.Arg(a, 1));
             if (m.Length > 0) { if (m.Contains("*")) Mask = m; else FileName = m; }
         }
-        public virtual __Usual SetFilter(params __Usual[] a) { Mask = U.Str(U.Arg(a, 0)); return __Usual._NIL; }
         public virtual __Usual Show(params __Usual[] a)
         {
             if (OutLog.AutoReply() != null)

@@ -27,7 +27,6 @@ namespace VO
         internal bool Bound;             // shows and writes the field of the owner's server with the same name
         internal bool Programmatic;      // a change made by code, not by a person
         public __Usual Cargo { get; set; }
-        public int ControlID { get; }
 
         public Control(Window owner, __Usual id, Point origin = null, Dimension size = null, __Usual extra = default)
         {
@@ -68,9 +67,8 @@ namespace VO
         public HyperLabel HyperLabel
         {
             get => _hl;
-            set { _hl = value; if (value != null && !string.IsNullOrEmpty(value.Name)) _name = value.Name; if (value != null && !string.IsNullOrEmpty(value.Description)) StatusText = value.Description; }
+            set { _hl = value; if (value != null && !string.IsNullOrEmpty(value.Name)) _name = value.Name; }
         }
-        public string StatusText { get; set; }
         FieldSpec _fs;
         public FieldSpec FieldSpec { get => _fs; set { _fs = value; if (value != null) _valType = value.ValType; } }
 
@@ -100,7 +98,6 @@ namespace VO
         public __Usual Background { get => _bg; set { _bg = value; var c = Color.From(value); if (c.HasValue) Native.BackColor = c.Value; } }
         public __Usual TextColor { get => _fg; set { _fg = value; var c = Color.From(value); if (c.HasValue) Native.ForeColor = c.Value; } }
         public Font Font { get => _font; set { _font = value; if (value != null) Native.Font = value.ToDrawing(); } }
-        public __Usual SetStyle(params __Usual[] a) => __Usual._NIL;
 
         /// <summary>Tests and scripts: types the text as a person would and leaves the control (EditChange, then the bound
         /// field of the server gets the value, then EditFocusChange).</summary>
@@ -234,7 +231,6 @@ namespace VO
         public virtual __Usual Paste(params __Usual[] a) { Box.Paste(); return __Usual._NIL; }
         public virtual __Usual Copy(params __Usual[] a) { Box.Copy(); return __Usual._NIL; }
         public virtual __Usual Cut(params __Usual[] a) { Box.Cut(); return __Usual._NIL; }
-        public int TextLimit { get => Box.MaxLength; set => Box.MaxLength = value; }
     }
 
     /// <summary>A multi-line edit; AddItem(cLine) appends a line.</summary>
@@ -436,16 +432,7 @@ namespace VO
         }
         public virtual __Usual SelectItem(params __Usual[] a) { int n = U.Int(U.Arg(a, 0)); SelIndex = n >= 1 && n <= Items.Count ? n - 1 : -1; return __Usual._NIL; }
         public virtual __Usual GetItem(params __Usual[] a) { int n = U.Int(U.Arg(a, 0)); return n >= 1 && n <= Items.Count ? ((ListEntry)Items[n - 1]).Text : ""; }
-        public virtual __Usual GetItemValue(params __Usual[] a) { int n = U.Int(U.Arg(a, 0)); return n >= 1 && n <= Items.Count ? ((ListEntry)Items[n - 1]).Value : __Usual._NIL; }
-        public virtual __Usual FindItem(params __Usual[] a)
-        {
-            var s = U.Str(U.Arg(a, 0));
-            for (int i = 0; i < Items.Count; i++) if (((ListEntry)Items[i]).Text.StartsWith(s, StringComparison.OrdinalIgnoreCase)) return i + 1;
-            return 0;
-        }
         public int ItemCount => Items.Count;
-        public int CurrentItemNo { get => SelIndex + 1; set => SelIndex = value - 1; }
-        public string CurrentItem => SelIndex >= 0 ? ((ListEntry)Items[SelIndex]).Text : "";
         public override __Usual Value
         {
             get => SelIndex >= 0 ? ((ListEntry)Items[SelIndex]).Value : (__Usual)Native.Text;

@@ -211,7 +211,6 @@ namespace VO
         public virtual __Usual Commit(params __Usual[] args) => Move("Commit");
         public virtual __Usual Cancel(params __Usual[] args) { Refresh(); return true; }
         public virtual __Usual PreValidate(params __Usual[] args) => true;
-        public virtual __Usual Validate(params __Usual[] args) => true;
         /// <summary>The OK button of a data window: ends the window.</summary>
         public virtual __Usual OK(params __Usual[] args) { EndWindow(); return true; }
 
@@ -405,7 +404,6 @@ namespace VO
                 return cell.ColumnIndex >= 0 && cell.ColumnIndex < cols.Count ? U.Of(cols[cell.ColumnIndex]) : __Usual._NIL;
             }
         }
-        public virtual __Usual SetColumnFocus(params __Usual[] a) => __Usual._NIL;
         /// <summary>SetStandardStyle(nStyle): VO's browser looks (0 = grid lines and row selector, as shown here).</summary>
         public virtual __Usual SetStandardStyle(params __Usual[] a)
         {
@@ -414,8 +412,6 @@ namespace VO
             return __Usual._NIL;
         }
         public override __Usual Refresh(params __Usual[] a) { Reload(); return __Usual._NIL; }
-        public virtual __Usual SuspendUpdate(params __Usual[] a) => __Usual._NIL;
-        public virtual __Usual RestoreUpdate(params __Usual[] a) { Reload(); return __Usual._NIL; }
 
         List<DataColumn> Shown()
         {
@@ -478,7 +474,7 @@ namespace VO
             int i = _recnos.IndexOf(Srv.RecNo(s));
             if (i < 0 || Grid.Columns.Count == 0) return;
             _loading = true;
-            try { Grid.CurrentCell = Grid.Rows[i].Cells[0]; } catch (InvalidOperationException) { }
+            try { Grid.CurrentCell = Grid.Rows[i].Cells[0]; } catch (InvalidOperationException) { } catch (ArgumentOutOfRangeException) { }   // mono, grid not laid out yet
             finally { _loading = false; }
         }
         void RowChanged()
@@ -500,8 +496,6 @@ namespace VO
             Srv.FieldPut(s, c.Name, Parse(text, c.FieldSpec?.ValType ?? ValTypeOf(old) ?? "C"));
             Win?.BrowserMoved();
         }
-        /// <summary>The server's record number of each grid row (tests).</summary>
-        public IReadOnlyList<int> RecordNumbers => _recnos;
         public override __Usual Value { get => __Usual._NIL; set { } }
     }
 }

@@ -42,7 +42,6 @@ namespace VO
     {
         internal MenuItemDef Item;
         internal MenuCommandEvent(Window w, MenuItemDef item) : base(w) { Item = item; }
-        public int ItemID => Item?.Id ?? 0;
         public string Name => Item?.Name?.ToUpperInvariant() ?? "";
         public __Symbol NameSym => new __Symbol(Name);
         public Menu Menu => Item?.Menu;

@@ -42,6 +42,14 @@ namespace VO
         public ListViewItem() { }
         public ListViewItem(params __Usual[] a) { }
 
+        internal ListViewItem Copy()
+        {
+            var c = new ListViewItem { Cargo = Cargo, ImageIndex = ImageIndex };
+            foreach (var kv in Texts) c.Texts[kv.Key] = kv.Value;
+            foreach (var kv in Values) c.Values[kv.Key] = kv.Value;
+            return c;
+        }
+
         static string Key(__Usual col) => U.Name(col).ToUpperInvariant();
 
         public virtual __Usual SetText(params __Usual[] a)
@@ -112,7 +120,8 @@ namespace VO
         }
         public virtual __Usual AddItem(params __Usual[] a)
         {
-            if (!(U.ArgObj(a, 0) is ListViewItem it)) return 0;
+            if (!(U.ArgObj(a, 0) is ListViewItem src)) return 0;
+            var it = src.Copy();   // VO keeps its own item: the caller may fill the same object again for the next row
             it.Owner = this;
             _items.Add(it);
             it.Native = new WF.ListViewItem { Tag = it };
@@ -146,12 +155,10 @@ namespace VO
             try { LV.Items[n - 1].Selected = true; LV.Items[n - 1].Focused = true; } finally { Programmatic = false; }
             return true;
         }
-        public virtual __Usual DeselectItem(params __Usual[] a) { int n = U.Int(U.Arg(a, 0)); if (n >= 1 && n <= LV.Items.Count) LV.Items[n - 1].Selected = false; return true; }
         public virtual __Usual GetSelectedItem(params __Usual[] a) => LV.SelectedItems.Count > 0 ? U.Of(LV.SelectedItems[0].Tag) : __Usual._NIL;
         public virtual __Usual GetItemAttributes(params __Usual[] a) { int n = U.Int(U.Arg(a, 0)); return n >= 1 && n <= LV.Items.Count ? U.Of(LV.Items[n - 1].Tag) : __Usual._NIL; }
         public virtual __Usual EnsureVisible(params __Usual[] a) { int n = U.Int(U.Arg(a, 0)); if (n >= 1 && n <= LV.Items.Count) LV.EnsureVisible(n - 1); return true; }
         public int ItemCount => LV.Items.Count;
-        public int SelectedCount => LV.SelectedItems.Count;
         bool _sort;
         public virtual __Usual EnableSort(params __Usual[] a) { _sort = a == null || a.Length == 0 || U.Bool(a[0]); return __Usual._NIL; }
         void SortBy(int col)
@@ -162,7 +169,6 @@ namespace VO
         __Usual _tbg, _bg;
         public __Usual TextBackgroundColor { get => _tbg; set { _tbg = value; var c = Color.From(value); if (c.HasValue) LV.BackColor = c.Value; } }
         public __Usual BackgroundColor { get => _bg; set { _bg = value; var c = Color.From(value); if (c.HasValue) LV.BackColor = c.Value; } }
-        public __Usual TextColor2 { get; set; }
         public override __Usual Value { get => GetSelectedItem(); set { } }
     }
 }

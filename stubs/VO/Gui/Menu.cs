@@ -40,8 +40,6 @@ namespace VO
             if (Window != null && U.Obj(Window.Menu) == this) Window.Menu = this;   // rebuild the shown menu
             return it.Id;
         }
-        /// <summary>Same as AddItem: the VO name of registering an item.</summary>
-        public virtual __Usual RegisterItem(params __Usual[] a) => AddItem(a);
 
         static WF.Keys ParseKeys(string s)
         {
@@ -68,15 +66,6 @@ namespace VO
         public virtual __Usual CheckItem(params __Usual[] a) { var i = Item(a); if (i != null) { i.Checked = true; i.Sync(); } return __Usual._NIL; }
         public virtual __Usual UncheckItem(params __Usual[] a) { var i = Item(a); if (i != null) { i.Checked = false; i.Sync(); } return __Usual._NIL; }
         public bool IsItemEnabled(int id) => Items.FirstOrDefault(i => i.Id == id)?.Enabled ?? false;
-        public virtual __Usual GetItemText(params __Usual[] a) => Item(a)?.Caption ?? "";
-        public virtual __Usual SetItemText(params __Usual[] a)
-        {
-            var i = Item(a);
-            if (i != null) { i.Caption = U.Str(U.Arg(a, 1)); i.Sync(); }
-            return __Usual._NIL;
-        }
-        public __Usual Accelerator { get; set; }
-        public __Usual ToolBar { get; set; }
 
         internal WF.MenuStrip Build(Window w)
         {

@@ -72,7 +72,6 @@ namespace VO
         public virtual __Usual Origin { get => new Point(Form.Left, Form.Top); set { if (U.Obj(value) is Point p) { Form.StartPosition = WF.FormStartPosition.Manual; Form.Location = p.ToDrawing(); } } }
         /// <summary>Outer size (a VO.Dimension; USUAL as the code assigns it).</summary>
         public virtual __Usual Size { get => new Dimension(Form.Width, Form.Height); set { if (U.Obj(value) is Dimension d) Form.Size = d.ToDrawing(); } }
-        public virtual Dimension CanvasArea => new Dimension(Form.ClientSize.Width, Form.ClientSize.Height);
         public __Usual Background
         {
             get => _background;
@@ -84,11 +83,8 @@ namespace VO
             get => _pointer;
             set { _pointer = value; Form.Cursor = (U.Obj(value) as Pointer)?.ToCursor() ?? WF.Cursors.Default; }
         }
-        public string HelpDisplay { get; set; }
         public __Usual Icon { get; set; }
-        public __Usual IconSm { get; set; }
         public virtual __Usual EnableMinBox(params __Usual[] a) { Form.MinimizeBox = a == null || a.Length == 0 || U.Bool(a[0]); return __Usual._NIL; }
-        public virtual __Usual EnableMaxBox(params __Usual[] a) { Form.MaximizeBox = a == null || a.Length == 0 || U.Bool(a[0]); return __Usual._NIL; }
         public virtual __Usual EnableSystemMenu(params __Usual[] a) { Form.ControlBox = a == null || a.Length == 0 || U.Bool(a[0]); return __Usual._NIL; }
         public bool IsVisible() => Form.Visible;
         public bool IsEnabled() => Form.Enabled;
@@ -129,7 +125,6 @@ namespace VO
         }
 
         // ---- life ----
-        public virtual __Usual PreInit(params __Usual[] args) => __Usual._NIL;
         public virtual __Usual PostInit(params __Usual[] args) => __Usual._NIL;
 
         /// <summary>Show(): shows the window (modeless). Show(SHOWCENTERED = 3) centres it.</summary>
@@ -178,10 +173,8 @@ namespace VO
         }
         public bool IsDestroyed => _destroyed;
         public virtual __Usual SetFocus(params __Usual[] args) { Form.Activate(); return __Usual._NIL; }
-        public virtual __Usual ToTop(params __Usual[] args) { Form.BringToFront(); return __Usual._NIL; }
         public virtual __Usual Center(params __Usual[] args) { Form.StartPosition = WF.FormStartPosition.CenterScreen; return __Usual._NIL; }
         public virtual __Usual Update(params __Usual[] args) { Form.Refresh(); return __Usual._NIL; }
-        public virtual __Usual Repaint(params __Usual[] args) { Form.Invalidate(); return __Usual._NIL; }
 
         // ---- events the program overrides (the defaults do what VO's do: nothing, or the name dispatch) ----
         public virtual __Usual QueryClose(params __Usual[] args) => true;
@@ -193,15 +186,12 @@ namespace VO
         public virtual __Usual ListBoxSelect(params __Usual[] args) => __Usual._NIL;
         public virtual __Usual ListBoxClick(params __Usual[] args) => __Usual._NIL;
         public virtual __Usual MenuCommand(params __Usual[] args) => __Usual._NIL;
-        public virtual __Usual MenuSelect(params __Usual[] args) => __Usual._NIL;
         public virtual __Usual ControlNotify(params __Usual[] args) => __Usual._NIL;
         public virtual __Usual Expose(params __Usual[] args) => __Usual._NIL;
         public virtual __Usual Resize(params __Usual[] args) => __Usual._NIL;
         public virtual __Usual Activate(params __Usual[] args) => __Usual._NIL;
         public virtual __Usual Deactivate(params __Usual[] args) => __Usual._NIL;
         public virtual __Usual MouseButtonDoubleClick(params __Usual[] args) => __Usual._NIL;
-        public virtual __Usual MouseButtonDown(params __Usual[] args) => __Usual._NIL;
-        public virtual __Usual KeyDown(params __Usual[] args) => __Usual._NIL;
         public virtual __Usual AnimationStart(params __Usual[] args) => __Usual._NIL;
         public virtual __Usual Timer(params __Usual[] args) => __Usual._NIL;
 
@@ -223,7 +213,6 @@ namespace VO
         // ---- messages ----
         public virtual __Usual WarningMessage(params __Usual[] args) => BoxMessage(args, 48);
         public virtual __Usual ErrorMessage(params __Usual[] args) => BoxMessage(args, 16);
-        public virtual __Usual InfoMessage(params __Usual[] args) => BoxMessage(args, 64);
         __Usual BoxMessage(__Usual[] args, int icon)
         {
             string cap, txt;
@@ -231,24 +220,6 @@ namespace VO
             else { cap = U.Str(args[0]); txt = U.Str(args[1]); }
             return new TextBox(this, cap, txt, icon).Show();
         }
-        /// <summary>Status bar text: kept here and written to the status strip when the window has one.</summary>
-        public string StatusText { get; private set; } = "";
-        public virtual __Usual StatusMessage(params __Usual[] args)
-        {
-            StatusText = U.Str(U.Arg(args, 0));
-            var target = this is ShellWindow || App.Shell == null || App.Shell.IsDestroyed ? this : App.Shell;
-            target.StatusText = StatusText;
-            if (target.Form.IsDisposed) return __Usual._NIL;
-            if (target._status == null)
-            {
-                target._status = new WF.StatusStrip();
-                target._status.Items.Add(new WF.ToolStripStatusLabel());
-                target.Form.Controls.Add(target._status);
-            }
-            target._status.Items[0].Text = StatusText;
-            return __Usual._NIL;
-        }
-        WF.StatusStrip _status;
 
         // ---- controls ----
         /// <summary>A person changed the value of a control (a DataWindow writes it to its server's field).</summary>
@@ -268,7 +239,6 @@ namespace VO
         public IReadOnlyList<Control> Controls => ControlList;
         /// <summary>The control with that name (case-insensitive), or null.</summary>
         public Control GetControl(string name) => ControlList.FirstOrDefault(c => U.Same(c.Name, name));
-        public __Usual GetAllChildren(params __Usual[] args) => new __Usual(new __Array(ControlList.Select(c => U.Of(c)).ToArray()));
 
         /// <summary>Late access (IVarGet/IVarPut) to a name the class does not declare: the control of that name (its value),
         /// as the accessors the VO window editor generates for a window's controls.</summary>
@@ -456,7 +426,6 @@ namespace VO
             }
             catch { return false; }
         }
-        public virtual __Usual GetAppWindow(params __Usual[] args) => U.Of(Shell);
         public static explicit operator App(__Usual u) => (App)__Usual.ToObject(u);
     }
 }

@@ -62,12 +62,6 @@ namespace XSharp.Core
             XSharp.RT.Functions.StrTranCore(c, search, replace, start, count == uint.MaxValue ? -1 : count);
 
         public static string Chr(uint code) => code < 256 ? Encoding.GetEncoding(1250).GetString(new[] { (byte)code }) : ((char)code).ToString();
-        internal static uint AnsiCode(char ch)
-        {
-            if (ch < 128) return ch;
-            var b = Encoding.GetEncoding(1250).GetBytes(new[] { ch });
-            return b.Length == 1 && b[0] != (byte)'?' ? b[0] : ch;
-        }
         public static bool IsDigit(string c) => !string.IsNullOrEmpty(c) && c[0] >= '0' && c[0] <= '9';
 
         public static string LTOC(bool l) => l ? "T" : "F";

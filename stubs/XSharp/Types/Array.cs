@@ -93,8 +93,6 @@ namespace XSharp
             foreach (var u in _items) a._items.Add(u.IsArray ? new __Usual(((__Array)u)?.Clone()) : u);
             return a;
         }
-        /// <summary>ACloneShallow: a copy sharing the sub-arrays.</summary>
-        public __Array CloneShallow() => new __Array(_items);
         public __Usual[] ToArray() => _items.ToArray();
 
         public IEnumerator<__Usual> GetEnumerator() => _items.GetEnumerator();

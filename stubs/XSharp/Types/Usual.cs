@@ -102,7 +102,6 @@ namespace XSharp
         public bool IsObject => _type == __UsualType.Object;
         public bool IsSymbol => _type == __UsualType.Symbol;
         public bool IsCodeblock => _type == __UsualType.Codeblock;
-        public bool IsPtr => _type == __UsualType.Ptr;
         /// <summary>Empty() as VO has it: NIL, "" or blanks, 0, FALSE, empty date, empty array, NULL_OBJECT.</summary>
         public bool IsEmpty
         {
