@@ -31,3 +31,6 @@ ALTER TABLE doklady ADD COLUMN IF NOT EXISTS byty numeric(15,2) DEFAULT 0, ADD C
   ADD COLUMN IF NOT EXISTS autpred numeric(15,2) DEFAULT 0, ADD COLUMN IF NOT EXISTS autnevyh numeric(15,2) DEFAULT 0;
 -- doklady.datstorno: the date a document was cancelled (the status report leaves cancelled documents out)
 ALTER TABLE doklady ADD COLUMN IF NOT EXISTS datstorno varchar(10) DEFAULT '';
+-- the texts the breakdown report (ROZPIS) groups by: pokuty.popis, penale.pozn
+ALTER TABLE pokuty ADD COLUMN IF NOT EXISTS popis varchar(254) DEFAULT '';
+ALTER TABLE penale ADD COLUMN IF NOT EXISTS pozn varchar(254) DEFAULT '';

@@ -23,3 +23,9 @@ ALTER TABLE urok1 ADD prav varchar(3) DEFAULT '.F.';
 ALTER TABLE penale ADD prav varchar(3) DEFAULT '.F.';
 ALTER TABLE penale1 ADD prav varchar(3) DEFAULT '.F.';
 ALTER TABLE doklady ADD prav varchar(3) DEFAULT '.F.';
+-- PA.PKK and CS.PKK are the numeric codes of the code list PKK (ID float, as btnCreateCiselniky creates it):
+-- btnKontrolaCiselnikov compares them (pkk not in (select id from pkk)), OznacZmenyPA takes Str(pkk)
+ALTER TABLE pa ALTER COLUMN pkk TYPE numeric(10) USING nullif(trim(pkk), '')::numeric;
+ALTER TABLE paold ALTER COLUMN pkk TYPE numeric(10) USING nullif(trim(pkk), '')::numeric;
+ALTER TABLE cs ALTER COLUMN pkk TYPE numeric(10) USING nullif(trim(pkk), '')::numeric;
+ALTER TABLE csold ALTER COLUMN pkk TYPE numeric(10) USING nullif(trim(pkk), '')::numeric;

@@ -70,10 +70,8 @@ namespace Microsoft.Office.Interop.Word
 
     public interface _Document
     {
-        string FullName { get; }
         string Name { get; }
         MailMerge MailMerge { get; }
-        Window ActiveWindow { get; }
         Characters Characters { get; }
         Range Range(object Start = null, object End = null);
         void SaveAs(object FileName = null, object FileFormat = null);

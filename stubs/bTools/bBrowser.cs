@@ -94,7 +94,6 @@ namespace bTools.bBrowser
         public __Usual Foreground { get; set; }
         public VO.Font Font { get; set; }
         public bool Visible { get; set; } = true;
-        public __Usual Cargo { get; set; }
         public bColorConditionList ColorCondition { get; } = new bColorConditionList();
     }
 
@@ -231,7 +230,6 @@ namespace bTools.bBrowser
         public virtual __Usual Recalculate(params __Usual[] a) { Reload(); return true; }
         public virtual __Usual EnableRowResize(params __Usual[] a) { Grid.AllowUserToResizeRows = a == null || a.Length == 0 || BSrv.B(a[0]); return __Usual._NIL; }
         public virtual __Usual EnableSelector(params __Usual[] a) { Grid.RowHeadersVisible = a == null || a.Length == 0 || BSrv.B(a[0]); return __Usual._NIL; }
-        public virtual __Usual EnableSort(params __Usual[] a) => __Usual._NIL;
         public virtual __Usual GoTop(params __Usual[] a) { BSrv.Call(ServerObject, "GoTop"); ShowCurrent(); return true; }
         public virtual __Usual Skip(params __Usual[] a) { BSrv.Call(ServerObject, "Skip", a == null || a.Length == 0 ? 1 : BSrv.I(a[0])); ShowCurrent(); return true; }
         __Usual _selBg, _selFg;

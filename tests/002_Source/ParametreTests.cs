@@ -361,12 +361,19 @@ namespace Tests.ParametrePart
 				var boxy = VOkne(p =>
 				{
 					pred = (bool)p.KontrolaPrenosuNedoplatku(true);
+					p.PressButton("btnKontrPrenosNedoplCezPorovnanieVymerov");
 					p.PressButton("btnPrenosNedopl");
 					po = (bool)p.KontrolaPrenosuNedoplatku(true);
+					p.PressButton("btnKontrPrenosNedoplCezPorovnanieVymerov");
 				});
 				Assert.False(pred);
 				Assert.True(po);
 				Assert.Contains(boxy, b => b.Contains("Prevod nedoplatkov bol vykonaný"));
+				// the per-taxpayer check: differences before the carry-over, none after
+				var kontroly = boxy.Where(b => b.StartsWith("Kontrola prenosu zostatkov |")).ToList();
+				Assert.Equal(2, kontroly.Count);
+				Assert.Contains("Počet rozdielov:", kontroly[0]);
+				Assert.Contains("Zostatky sa rovnajú", kontroly[1]);
 				string podm = rok + " and rtrim(ks)='02' and priezv=";
 				Assert.Equal(Suma("select sum(zvysp_dan) from " + RT.AsString(G.G_FORMAT[0]).Replace(G.G_ROK, G.G_ROK_PREDCH)),
 					Suma("select sum(nedopl) from nedopl where " + podm + "'" + RT.AsString(G.G_FORMAT_BEZ_ROK[0]) + "'"));
@@ -430,6 +437,15 @@ namespace Tests.ParametrePart
 		{
 			string komentar = Text("select komentar from kody where tmst='" + G.G_KODY_TMST + "'");
 			string prikaz = " update kody set komentar='prikaz p002' where tmst='" + G.G_KODY_TMST + "'";
+			int rodcis = G.G_RODCIS;
+			var pozn = new Dictionary<int, string>();
+			DapSession.Run(() =>
+			{
+				var s = new VO.SQLSelect("select rodcis,pozn from evidpopl", Spojenie);
+				s.Execute();
+				while (!s.EoF) { pozn[Convert.ToInt32(__Usual.ToObject(s.FIELDGET(1)))] = RT.AsString(s.FIELDGET(2)); s.Skip(); }
+				s.Close();
+			});
 			try
 			{
 				var boxy = VOkne(p =>
@@ -443,10 +459,26 @@ namespace Tests.ParametrePart
 				});
 				Assert.Contains(boxy, b => b.Contains("Nezadaný alebo nesprávny kód"));
 				Assert.Equal("prikaz p002", Text("select komentar from kody where tmst='" + G.G_KODY_TMST + "'"));
+				// "for the VS": the command is limited to the current taxpayer
+				G.G_RODCIS = 2;
+				boxy = VOkne(p =>
+				{
+					p.PressButton("btnEnable");
+					C(p, "MultiLinePrikaz").TextValue = "update evidpopl set pozn='prikaz p002'";
+					p.PressButton("btnPrikazVS");
+				});
+				Assert.True(1 == Pocet("evidpopl where pozn='prikaz p002'"), string.Join("\n", boxy));
+				Assert.Equal(1, Pocet("evidpopl where pozn='prikaz p002' and rodcis=2"));
 			}
 			finally
 			{
-				DapSession.Run(() => Prikaz("update kody set komentar='" + komentar + "' where tmst='" + G.G_KODY_TMST + "'"));
+				G.G_RODCIS = rodcis;
+				DapSession.Run(() =>
+				{
+					Prikaz("update kody set komentar='" + komentar + "' where tmst='" + G.G_KODY_TMST + "'");
+					foreach (var r in pozn)
+						Prikaz("update evidpopl set pozn='" + r.Value.Replace("'", "''") + "' where rodcis=" + r.Key);
+				});
 			}
 		}
 
@@ -470,6 +502,7 @@ namespace Tests.ParametrePart
 				{
 					p.PressButton("btnEnable");
 					p.PressButton("btnViewPriloha");
+					p.PressButton("btnViewPredp");
 					p.PressButton("NulujE_SKRATKA");
 					Assert.Equal(0, Pocet(eskratka + " where " + G.G_KSPodmienka));
 					p.PressButton("NastavE_SKRATKA");
@@ -481,7 +514,11 @@ namespace Tests.ParametrePart
 				Assert.Equal("novakova jana", Text("select priezv_bez_abc from evidpopl where rodcis=1"));
 				Assert.Equal("horvath peter", Text("select priezv_bez_abc from evidpopl where rodcis=2"));
 				Assert.Contains(boxy, b => b.Contains("View bol vytvorený"));
-				Assert.Equal(Pocet(G.G_DBBYT) + Pocet(G.G_DBSTAVBY) + Pocet(G.G_DBPOZEMKY), Pocet("PrilohaPV"));
+				Assert.Equal(Pocet(G.G_DBBYT) + Pocet(G.G_DBSTAVBY) + Pocet(G.G_DBPOZEMKY), Pocet("PredpisPV"));
+				// the view lists the objects of the three tables by their kind (UNION: equal rows once)
+				Assert.Equal(Pocet("(select distinct rodcis,parcela from " + G.G_DBBYT + ") x"), Pocet("(select distinct rodcis,parcela from PrilohaPV where typpril='Byt') x"));
+				Assert.Equal(Pocet("(select distinct rodcis,parcela from " + G.G_DBPOZEMKY + ") x"), Pocet("(select distinct rodcis,parcela from PrilohaPV where typpril='Pozemok') x"));
+				Assert.Equal(Pocet("(select distinct rodcis,parcela from " + G.G_DBSTAVBY + ") x"), Pocet("(select distinct rodcis,parcela from PrilohaPV where tried=2) x"));
 				Assert.True(XSharp.Core.Functions.File(G.G_TEMP_TXT + "\\viewpril.txt"));
 				Assert.Equal(Pocet("evidpopl"), Pocet(eskratka + " where " + G.G_KSPodmienka));
 			}
@@ -490,6 +527,7 @@ namespace Tests.ParametrePart
 				DapSession.Run(() =>
 				{
 					Prikaz("drop view if exists PrilohaPV");
+					Prikaz("drop view if exists PredpisPV");
 					foreach (var r in bezAbc)
 						Prikaz("update evidpopl set priezv_bez_abc='" + r.Value.Replace("'", "''") + "' where rodcis=" + r.Key);
 				});
@@ -549,7 +587,8 @@ namespace Tests.ParametrePart
 		[Fact]
 		public void Spravca_PrepinaceAUvolnenieCitania()
 		{
-			bool privileg = G.G_PRIVILEG, system = G.G_SYSTEM, trigger = G.G_Trigger, tlaclib1 = G.G_Tlaclib1;
+			bool privileg = G.G_PRIVILEG, system = G.G_SYSTEM, trigger = G.G_Trigger, tlaclib1 = G.G_Tlaclib1, tlaclib = G.G_EnableTlaclib;
+			bool blokuj = G.G_BLOKUJ_AKTIVNU_PRACU;
 			try
 			{
 				var boxy = VOkne(p =>
@@ -561,7 +600,17 @@ namespace Tests.ParametrePart
 					p.PressButton("btnTrigger");
 					p.PressButton("btnTlaclib1");
 					p.PressButton("btnZrusCitanie");
+					p.PressButton("btnEnableTlaclib");
+					p.PressButton("btnZobrazSamo");
+					p.PressButton("btnSqlIni");
+					G.G_BLOKUJ_AKTIVNU_PRACU = true;     // active work blocked by PARAMSAMO blokuj_aktivnu_pracu
+					p.PressButton("btnZrusBlokovanie");
 				});
+				Assert.False(G.G_BLOKUJ_AKTIVNU_PRACU);
+				Assert.Contains(boxy, b => b.Contains("Blokovanie aktívnej práce bolo zrušené"));
+				Assert.True(G.G_EnableTlaclib);
+				Assert.Contains("00603147", File.ReadAllText(Path.Combine(Environment.GetEnvironmentVariable("DAP_DRIVES"), G.G_TEMP_TXT.Substring(0, 1).ToLower() + G.G_TEMP_TXT.Substring(2).Replace('\\', '/'), "samo.txt")));
+				Assert.Contains(boxy, b => b.Contains("Zmena Dap.ini sa prejaví po reštarte programu"));
 				Assert.Equal(!privileg, G.G_PRIVILEG);
 				Assert.Equal(!privileg, G.G_SYSTEM);
 				Assert.Equal(!trigger, G.G_Trigger);
@@ -570,7 +619,8 @@ namespace Tests.ParametrePart
 			}
 			finally
 			{
-				G.G_PRIVILEG = privileg; G.G_SYSTEM = system; G.G_Trigger = trigger; G.G_Tlaclib1 = tlaclib1;
+				G.G_PRIVILEG = privileg; G.G_SYSTEM = system; G.G_Trigger = trigger; G.G_Tlaclib1 = tlaclib1; G.G_EnableTlaclib = tlaclib; G.G_BLOKUJ_AKTIVNU_PRACU = blokuj;
+				DapSession.Run(() => RT.Send(G.oEvidOkno, "EnabDisEvidOkno"));
 			}
 		}
 	}

@@ -184,7 +184,7 @@ namespace Tests.EVIDPOPL003
 					Evidencia();
 					// the demo taxpayer 2 with a public-space fee of his own
 					int vs = 2;
-					Assert.True(Prikaz("insert into verej" + G.G_ROK + " (tmst,rodcis,rodcis1,priezvisko,ks) values ('TV1',2,1,'Horváth','33')"));
+					Assert.True(Prikaz("insert into verej" + G.G_ROK + " (tmst,rodcis,rodcis1,priezvisko,ks) values ('01.01.2026  00:00:09:201',2,1,'Horváth','33')"));
 					Assert.True((bool)RT.Send(G.oEvidOkno, "HladajRodcis", vs));
 					G.oEvidOknoBr.ViewAs(new __Symbol("FORMVIEW"));
 					var pred = Okna();
@@ -209,7 +209,7 @@ namespace Tests.EVIDPOPL003
 				G.G_PRISTUP[0] = povodne[4];
 				G.G_KSYMBOL = ksymbol;
 				G.FORMATNAME = "EVIDPOPL";
-				Prikaz("delete from verej" + G.G_ROK + " where tmst='TV1'");
+				Prikaz("delete from verej" + G.G_ROK + " where tmst='01.01.2026  00:00:09:201'");
 			}
 		}
 
@@ -235,7 +235,7 @@ namespace Tests.EVIDPOPL003
 		{
 			string rok = G.G_ROK;
 			Assert.True(Prikaz("delete from evidpopl where rodcis=9101"));
-			Assert.True(Prikaz("insert into evidpopl (tmst,rodcis,priezvisko,priezv,meno,a_rok) values ('T9101',9101,'Zmazaný','ZMAZANY','Test','" + rok + "')"));
+			Assert.True(Prikaz("insert into evidpopl (tmst,rodcis,priezvisko,priezv,meno,a_rok) values ('01.01.2026  00:00:09:101',9101,'Zmazaný','ZMAZANY','Test','" + rok + "')"));
 			Assert.True(Prikaz("insert into e_skratka" + rok + " (rodcis,ks) values (9101,'43')"));
 			Assert.True(Prikaz("insert into e_skratka" + rok + " (rodcis,ks) values (9101,'" + Ks + "')"));
 			int zurnal = Pocet("p_zurnal" + rok + " where rodcis=9101");
@@ -351,7 +351,7 @@ namespace Tests.EVIDPOPL003
 				NaZaciatok();
 				int vs = Rodcis;
 				string zurnal = "p_zurnal" + (G.G_ROK != "2011" ? G.G_ROK : "");
-				Prikaz("insert into " + zurnal + " (tmstpov,datum,cas,kod,rodcis,cinnost,skupina,objekt,a_rok) values ('TZ1','01.02." + G.G_ROK + "','10:00','demo'," + vs + ",'Z','E','evidpopl','" + RT.AsString(G.G_INDKS[0]) + "')");
+				Prikaz("insert into " + zurnal + " (tmstpov,datum,cas,kod,rodcis,cinnost,skupina,objekt,a_rok) values ('01.01.2026  00:00:09:701','01.02." + G.G_ROK + "','10:00','demo'," + vs + ",'Z','E','evidpopl','" + RT.AsString(G.G_INDKS[0]) + "')");
 				var pred = Okna();
 				G.oEvidOkno.ChooseMenuItem("Rôzne_Žurnál_práce");
 				var okno = Nove<PZurnalOkno>(pred);
@@ -359,7 +359,7 @@ namespace Tests.EVIDPOPL003
 				int n = Pocet(zurnal + " where a_rok='" + RT.AsString(G.G_INDKS[0]) + "' and rodcis=" + vs);
 				Assert.Equal(n, Convert.ToInt32(__Usual.ToObject(RT.IVarGet(__Usual.ToObject(okno.Server), "RecCount"))));
 				okno.EndWindow();
-				Prikaz("delete from " + zurnal + " where tmstpov='TZ1'");
+				Prikaz("delete from " + zurnal + " where tmstpov='01.01.2026  00:00:09:701'");
 			});
 		}
 
@@ -415,7 +415,7 @@ namespace Tests.EVIDPOPL003
 		{
 			string uhrady = G.G_DBUHRADY;
 			bool ok = DapSession.Run(() => (bool)RT.Send(G.oEvidOkno, "Rôzne_Kontrola_párovania", true));
-			Assert.True(Prikaz("insert into " + uhrady + " (tmst,rodcis,kspopl,druh,suma,datuhr,a_rok) values ('TP1',98765,'" + Ks + "','6',12.5,'01.03." + G.G_ROK + "','" + G.G_ROK + "')"));
+			Assert.True(Prikaz("insert into " + uhrady + " (tmst,rodcis,kspopl,druh,suma,datuhr,a_rok) values ('01.01.2026  00:00:09:401',98765,'" + Ks + "','6',12.5,'01.03." + G.G_ROK + "','" + G.G_ROK + "')"));
 			try
 			{
 				bool chyba = DapSession.Run(() => (bool)RT.Send(G.oEvidOkno, "Rôzne_Kontrola_párovania", true));
@@ -424,7 +424,7 @@ namespace Tests.EVIDPOPL003
 			}
 			finally
 			{
-				Prikaz("delete from " + uhrady + " where tmst='TP1'");
+				Prikaz("delete from " + uhrady + " where tmst='01.01.2026  00:00:09:401'");
 			}
 			Assert.Equal(ok, DapSession.Run(() => (bool)RT.Send(G.oEvidOkno, "Rôzne_Kontrola_párovania", true)));
 		}
@@ -432,7 +432,7 @@ namespace Tests.EVIDPOPL003
 		[Fact]
 		public void Integrity_check_reports_an_arrear_without_a_taxpayer()
 		{
-			Assert.True(Prikaz("insert into nedopl (tmst,rodcis,ks,nedopl,zvysok,a_rok) values ('TN1',98766,'" + Ks + "',5,5,'" + G.G_ROK + "')"));
+			Assert.True(Prikaz("insert into nedopl (tmst,rodcis,ks,nedopl,zvysok,a_rok) values ('01.01.2026  00:00:09:501',98766,'" + Ks + "',5,5,'" + G.G_ROK + "')"));
 			try
 			{
 				DapSession.Run(() => G.oEvidOkno.ChooseMenuItem("Rôzne_Kontrola_integrity"));
@@ -442,7 +442,7 @@ namespace Tests.EVIDPOPL003
 			}
 			finally
 			{
-				Prikaz("delete from nedopl where tmst='TN1'");
+				Prikaz("delete from nedopl where tmst='01.01.2026  00:00:09:501'");
 			}
 		}
 
@@ -452,17 +452,17 @@ namespace Tests.EVIDPOPL003
 		{
 			string ks = Ks;
 			int vs = DapSession.Run(() => { NaZaciatok(); return Rodcis; });
-			Assert.True(Prikaz("insert into urok1 (tmst,rodcis,rodcis1,ks,urokcelkom,urokzvysok,a_rok) values ('TU1'," + vs + ",77,'" + ks + "',10,10,'" + G.G_ROK + "')"));
-			Assert.True(Prikaz("insert into " + G.G_DBUHRADY + " (tmst,rodcis,rodcis1,kspopl,druh,suma,datuhr,a_rok) values ('TU2'," + vs + ",77,'" + ks + "','4',4,'01.03." + G.G_ROK + "','" + G.G_ROK + "')"));
+			Assert.True(Prikaz("insert into urok1 (tmst,rodcis,rodcis1,ks,urokcelkom,urokzvysok,a_rok) values ('01.01.2026  00:00:09:301'," + vs + ",77,'" + ks + "',10,10,'" + G.G_ROK + "')"));
+			Assert.True(Prikaz("insert into " + G.G_DBUHRADY + " (tmst,rodcis,rodcis1,kspopl,druh,suma,datuhr,a_rok) values ('01.01.2026  00:00:09:302'," + vs + ",77,'" + ks + "','4',4,'01.03." + G.G_ROK + "','" + G.G_ROK + "')"));
 			try
 			{
 				DapSession.Run(() => G.oEvidOkno.ChooseMenuItem("Hromadny_prepocet_uroku"));
-				Assert.Equal(6.0, Convert.ToDouble(Hodnota("select urokzvysok from urok1 where tmst='TU1'")), 2);
+				Assert.Equal(6.0, Convert.ToDouble(Hodnota("select urokzvysok from urok1 where tmst='01.01.2026  00:00:09:301'")), 2);
 			}
 			finally
 			{
-				Prikaz("delete from urok1 where tmst='TU1'");
-				Prikaz("delete from " + G.G_DBUHRADY + " where tmst='TU2'");
+				Prikaz("delete from urok1 where tmst='01.01.2026  00:00:09:301'");
+				Prikaz("delete from " + G.G_DBUHRADY + " where tmst='01.01.2026  00:00:09:302'");
 			}
 		}
 
@@ -513,7 +513,7 @@ namespace Tests.EVIDPOPL003
 		{
 			int vs = (int)RT.Val(G.G_NEZNAMY_0) + 1;
 			Prikaz("delete from evidpopl where rodcis=" + vs);
-			Assert.True(Prikaz("insert into evidpopl (tmst,rodcis,priezvisko,priezv,a_rok) values ('TX1'," + vs + ",'Neznámy','NEZNAMY','" + G.G_ROK + "')"));
+			Assert.True(Prikaz("insert into evidpopl (tmst,rodcis,priezvisko,priezv,a_rok) values ('01.01.2026  00:00:09:991'," + vs + ",'Neznámy','NEZNAMY','" + G.G_ROK + "')"));
 			Assert.True(Prikaz("insert into e_skratka" + G.G_ROK + " (rodcis,ks) values (" + vs + ",'" + Ks + "')"));
 			try
 			{
@@ -527,7 +527,7 @@ namespace Tests.EVIDPOPL003
 			}
 			finally
 			{
-				Prikaz("delete from evidpopl where tmst='TX1'");
+				Prikaz("delete from evidpopl where tmst='01.01.2026  00:00:09:991'");
 				Prikaz("delete from e_skratka" + G.G_ROK + " where rodcis=" + vs);
 				DapSession.Run(() => EVIDPOPL.Functions.OpenEvidOkno());
 			}
@@ -654,8 +654,8 @@ namespace Tests.EVIDPOPL003
 		{
 			string tab = ((string)(__Usual)G.G_FORMAT[0]).Trim();
 			int vs = DapSession.Run(() => { Evidencia(); return Rodcis; });
-			Assert.True(Prikaz("insert into " + tab + " (tmst,rodcis,rodcis1,ks,p_dan) values ('TK1'," + vs + ",98,'" + Ks + "',7)"));
-			Prikaz("delete from doklady where rodcis=" + vs + " and tmst='TK2'");
+			Assert.True(Prikaz("insert into " + tab + " (tmst,rodcis,rodcis1,ks,p_dan) values ('01.01.2026  00:00:09:601'," + vs + ",98,'" + Ks + "',7)"));
+			Prikaz("delete from doklady where rodcis=" + vs + " and tmst='01.01.2026  00:00:09:602'");
 			try
 			{
 				DapSession.Run(() => G.oEvidOkno.ChooseMenuItem("Rôzne_Kontroly_výmerov_Existencia_výmeru_pre_nenulovú_daň"));
@@ -665,7 +665,7 @@ namespace Tests.EVIDPOPL003
 			}
 			finally
 			{
-				Prikaz("delete from " + tab + " where tmst='TK1'");
+				Prikaz("delete from " + tab + " where tmst='01.01.2026  00:00:09:601'");
 			}
 		}
 	}

@@ -48,7 +48,7 @@ namespace Tests.Kataster
 			var aS = new __Array(new __Usual[0]);
 			foreach (var f in aStruct)
 				RT.AAdd(aS, new __Array(new __Usual[] { f[0], f[1], Convert.ToInt32(f[2]), Convert.ToInt32(f[3]) }));
-			string cSubor = cAdr + "\\" + cTab + nKu;
+			string cSubor = cAdr + "\\" + cTab + (nKu > 0 ? nKu.ToString() : "");
 			Assert.True(RT.DbCreate(cSubor, aS, "DBFCDX"));
 			var db = new VO.DbServer(cSubor);
 			foreach (var r in aRiadky)
@@ -107,6 +107,24 @@ namespace Tests.Kataster
 				Assert.Equal(2, Pocet("cs"));
 				Assert.Equal(2, Pocet("pa where drp='13'"));
 				Assert.Equal(4, Pocet("vl where pov_ico=ico"));
+				// the code lists of the same delivery: tables made again and filled from DRP/DRS/DRV/PKK.dbf
+				ZapisDbf("DRP", 0, N("DRP,N,2,0", "POPIS,C,30,0"), new[] { new object[] { 13, "zastavaná plocha" }, new object[] { 2, "orná pôda" } });
+				ZapisDbf("DRS", 0, N("KOD,N,3,0", "POPIS,C,100,0"), new[] { new object[] { 20, "rodinný dom" } });
+				ZapisDbf("DRV", 0, N("ID,N,2,0", "POPIS,C,90,0"), new[] { new object[] { 1, "výlučné vlastníctvo" } });
+				ZapisDbf("PKK", 0, N("ID,N,10,0", "POPIS,C,254,0"), new[] { new object[] { 1, "pozemok v zastavanom území" } });
+				VDialogu(d => d.PressButton("btnCreateCiselniky"));
+				Assert.Equal(2, Pocet("drp"));
+				Assert.Equal(1, Pocet("drs where kod=20 and popis='rodinný dom'"));
+				Assert.Equal(1, Pocet("pkk"));
+				// every code of the new cadastre is in its list
+				var boxes = DapSession.BoxesOf(() => VDialogu(d => d.PressButton("btnKontrolaCiselnikov")));
+				Assert.Contains(boxes, b => b.Contains("Kontrola číselníkov") && b.Contains("Bez závad"));
+				// a code missing from its list is written to kontrcis.txt
+				Prikaz("delete from drs where kod=20");
+				VDialogu(d => d.PressButton("btnKontrolaCiselnikov"));
+				string cKontrola = XSharp.Core.Functions.MemoRead(G.G_TEMP_TXT + "\\kontrcis.txt");
+				Assert.Contains("DRS v CS neexistuje", cKontrola);
+				Assert.Contains("20", cKontrola);
 			});
 		}
 
@@ -165,10 +183,10 @@ namespace Tests.Kataster
 				Prikaz("delete from " + cKs + " where rodcis=9521");
 				Prikaz("delete from evidpopl where rodcis=9521");
 				Prikaz("insert into evidpopl (tmst, rodcis, priezv, meno, ulica, rc, prav, priezvisko, priezv_bez_abc, ico, obecp) "
-					+ "values ('t9521', 9521, ' ', 'Peter', 'Hlavná 1', '', '.F.', 'Kováč Peter', 'Kovac Peter', 800101, 0)");
+					+ "values ('01.12.2026  10:00:00:521', 9521, ' ', 'Peter', 'Hlavná 1', '', '.F.', 'Kováč Peter', 'Kovac Peter', 800101, 0)");
 				Prikaz("insert into " + cKs + " (rodcis, ks, rozdel, prav) values (9521, '02', 0, '.F.')");
 				Prikaz("delete from kataster_ico where rodcis in (9521, 9523)");
-				Prikaz("insert into kataster_ico values ('t9523',9523,'02',31234567,31234567,0,0)");
+				Prikaz("insert into kataster_ico values ('01.12.2026  10:00:03:523',9523,'02',31234567,31234567,0,0)");
 				var stary = VO.Window.OnShowModal;
 				int nVyber = 0;
 				try
@@ -213,7 +231,7 @@ namespace Tests.Kataster
 			DapSession.Run(() =>
 			{
 				VDialogu(d => d.PressButton("btnKatasterIco"));
-				Prikaz("insert into kataster_ico values ('t9522',9522,'02',1,1,0,0)");
+				Prikaz("insert into kataster_ico values ('01.12.2026  10:00:03:522',9522,'02',1,1,0,0)");
 				Assert.Equal(1, Pocet("kataster_ico where rodcis=9522"));
 				Prikaz("delete from kataster_ico where rodcis=9522");
 			});

@@ -39,19 +39,19 @@ namespace Tests.KartaPoplatnika
 			Prikaz("insert into evidpopl (tmst, rodcis, priezv, meno, titul, ulica, obec, psc, nazov, statt, telefon, fax, ulicap, obecp, pscp, nazovp, statp, "
 				+ "telefp, faxp, pen_ust, ucet, nskb, pozn, rc, prav, a_rok, priezvisko, ico, priezv_bez_abc, chkdp, foico, fofirma, pravna_forma, postav_k_po, "
 				+ "pov_rodcis, id_mcasti, datum_podania, pom_ind, chkdp2006) values "
-				+ "('t9501', 9501, ' ', 'Jana', '', 'Panská 12', 0, 81101, 'Bratislava', 'Slovensko', '0900111222', '', '', 0, 0, '', '', '', '', '', '', '', '', "
+				+ "('01.12.2026  10:00:00:501', 9501, ' ', 'Jana', '', 'Panská 12', 0, 81101, 'Bratislava', 'Slovensko', '0900111222', '', '', 0, 0, '', '', '', '', '', '', '', '', "
 				+ "'', '.F.', '" + KS + "', 'Testová Jana', 0, 'Testova Jana', '.F.', 0, '', '', '', 0, 0, '', 0, '.F.'), "
-				+ "('t9503', 9503, 'Konateľ', 'Peter', '', 'Obchodná 5', 0, 81106, 'Bratislava', 'Slovensko', '', '', '', 0, 0, '', '', '', '', '', '', '', '', "
+				+ "('01.12.2026  10:00:00:503', 9503, 'Konateľ', 'Peter', '', 'Obchodná 5', 0, 81106, 'Bratislava', 'Slovensko', '', '', '', 0, 0, '', '', '', '', '', '', '', '', "
 				+ "'31234567', '.T.', '" + KS + "', 'Testfirma s.r.o.', 0, 'Testfirma s.r.o.', '.F.', 0, '', '112', 'konateľ', 0, 0, '', 0, '.F.')");
 			Prikaz("insert into " + G.G_DBESKRATKA + " (rodcis, ks, rozdel, prav) values (9501, '" + KS + "', 0, '.F.'), (9503, '" + KS + "', 0, '.T.')");
-			Prikaz("insert into doklady (tmst, rodcis, a_rok, ks, priezvisko) values ('d9501', 9501, '2026', '" + KS + "', 'Testová Jana')");
-			Prikaz("insert into byt2026 (tmst, rodcis, ks, priezvisko) values ('b9501', 9501, '" + KS + "', 'Testová Jana')");
+			Prikaz("insert into doklady (tmst, rodcis, a_rok, ks, priezvisko) values ('01.12.2026  10:00:01:501', 9501, '2026', '" + KS + "', 'Testová Jana')");
+			Prikaz("insert into byt2026 (tmst, rodcis, ks, priezvisko) values ('01.12.2026  10:00:02:501', 9501, '" + KS + "', 'Testová Jana')");
 			RT.Send(G.oShellOkno, "ReOpenEvidOkno");
 		}
 
 		static void ZmazPoplatnikov()
 		{
-			foreach (string t in new[] { "zastupca where tmstevidpopl in ('t9501','t9503')", "email where tmst in ('t9501','t9503')",
+			foreach (string t in new[] { "zastupca where tmstevidpopl in ('01.12.2026  10:00:00:501','01.12.2026  10:00:00:503')", "email where tmst in ('01.12.2026  10:00:00:501','01.12.2026  10:00:00:503')",
 				"doklady where rodcis in (9501,9503)", "byt2026 where rodcis in (9501,9503)", "poznamka where rodcis in (9501,9503)",
 				"fakt_adresa where rodcis in (9501,9503)", "kataster_ico where rodcis in (9501,9503)", G.G_DBESKRATKA + " where rodcis in (9501,9503)",
 				"evidpopl where rodcis in (9501,9503)" })
@@ -124,7 +124,7 @@ namespace Tests.KartaPoplatnika
 				try
 				{
 					G.G_KATASTER = true;
-					Prikaz("insert into kataster_ico values ('k9503'," + PO + ",'" + KS + "',31234567,31234567,0,0)");
+					Prikaz("insert into kataster_ico values ('01.12.2026  10:00:03:503'," + PO + ",'" + KS + "',31234567,31234567,0,0)");
 					Prikaz("delete from vl where id=95031");
 					Prikaz("insert into vl (clv, pcs, kpv, ico, rci, vla, crc, crc1, id, kataster) values (200, 1, 1, 31234567, 0, 'Testfirma s.r.o.', " + PO + ", 0, 95031, 804096)");
 					var w = Karta(PO);
@@ -192,7 +192,7 @@ namespace Tests.KartaPoplatnika
 			DapSession.Run(() => SPoplatnikmi(() =>
 			{
 				// two people of that name in the whole register, none of them in this fee's register
-				Prikaz("insert into evidpopl (tmst, rodcis, priezv, meno, ulica, rc, prav, priezvisko) values ('d9511', 9511, ' ', 'Anna', 'Dlhá 1', '', '.F.', 'Duplicitná'), ('d9512', 9512, ' ', 'Eva', 'Dlhá 2', '', '.F.', 'Duplicitná')");
+				Prikaz("insert into evidpopl (tmst, rodcis, priezv, meno, ulica, rc, prav, priezvisko) values ('01.12.2026  10:00:00:511', 9511, ' ', 'Anna', 'Dlhá 1', '', '.F.', 'Duplicitná'), ('01.12.2026  10:00:00:512', 9512, ' ', 'Eva', 'Dlhá 2', '', '.F.', 'Duplicitná')");
 				var stary = VO.Window.OnShowModal;
 				string cOdkial = null, cVybrany = null;
 				int nRiadkov = -1;

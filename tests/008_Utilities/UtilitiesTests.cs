@@ -19,6 +19,13 @@ namespace Tests.UtilitiesPart
 	[Collection("DaP")]
 	public partial class UtilitiesJobs
 	{
+		// every test starts as a person does after whatever ran before: no pending transaction, no dialog hook
+		public UtilitiesJobs()
+		{
+			(G.oShellOkno as ShellOkno)?.Rollback();
+			Window.OnShowModal = null;
+		}
+
 		static int Pocet(string cTab, string cPodm) => (int)U.SelectPocet(cTab, cPodm);
 
 		// a modal dialog of the program answered by a "person": fill and press inside the hook
@@ -343,7 +350,7 @@ namespace Tests.UtilitiesPart
 			Assert.True(U.Podmienka_Pom_ind("GAŠPAR", 2, "RozdelenieABCPreRodcis_2022"));
 			Assert.True(U.Podmienka_Pom_ind("ŽIAK", 4, "RozdelenieABCPreRodcis_2022"));      // the second range of the group
 
-			int nRodcis = (int)U.SelectValueNumeric("evidpopl", "min(rodcis)", "rodcis>0");
+			int nRodcis = (int)U.SelectValueNumeric("evidpopl", "min(rodcis)", "rodcis>0 and upper(left(priezvisko,1)) between 'A' and 'Z'");
 			string cPriezvisko = ((string)U.SelectValueString("evidpopl", "priezvisko", "rodcis=" + nRodcis)).ToUpperInvariant();
 			int nOcakavana = Enumerable.Range(1, 4).First(n => U.Podmienka_Pom_ind(cPriezvisko, n, "RozdelenieABCPreRodcis_2022"));
 			int nPovodna = (int)U.SelectValueNumeric("evidpopl", "pom_ind", "rodcis=" + nRodcis);
@@ -468,13 +475,21 @@ namespace Tests.UtilitiesPart
 			var panel = new InfoPanel(G.oShellOkno);
 			panel.Napln("Test", "riadok 1\r\nriadok 2");
 			Assert.Contains("riadok 2", (string)panel.GetControl("MultiLineEdit1").TextValue);
+			panel.PressButton("btnZobrazCezWrite");                 // the text goes to Write (another program: out/run)
 			panel.EndWindow();
+			string cDrives = Environment.GetEnvironmentVariable("DAP_DRIVES");
+			Assert.Contains("notepad.txt", File.ReadAllText(Path.Combine(cDrives, "out", "run", "FileOpen.txt")));
 		}
 	}
 
 	[Collection("DaP")]
 	public class UtilitiesRules
 	{
+		public UtilitiesRules()
+		{
+			(G.oShellOkno as ShellOkno)?.Rollback();
+		}
+
 		// the values the program reads back from the database
 		[Fact]
 		public void SelectValue_cislo_a_text()

@@ -302,16 +302,24 @@ public partial class ParamOkno : DialogWindow
 		return this;
 	}
 
-	// "Kontrola zostatkov cez výmery": the taxpayers whose arrears carried into the new year differ from the old year's
-	// unpaid remainders of the assessment table (the comparison KontrolaPrenosuNedoplatku makes in sums, per taxpayer)
+	// "Kontrola zostatkov cez výmery": per taxpayer, the old year's unpaid assessment (the fee's table, or for the property
+	// tax the instalments) against the arrears carried from it into the new year (priezv = the fee / 'DzN', as
+	// BTN_Popl / Prevod_SPLATKY_DZN mark them): the comparison KontrolaPrenosuNedoplatku makes in sums
 	[XSharp.Internal.ClipperCallingConvention(new string[] { })]
 	public virtual __Usual btnKontrPrenosNedoplCezPorovnanieVymerov(params __Usual[] u)
 	{
-		string cStmt, cText;
+		string cStmt, cText, cStary, cZvysok, cPriezv, cPodm;
 		int nPocet = 0;
-		string cStary = G_DANZNEHN ? P_BYT_OLD : P_FILE_OLD;
-		cStmt = "select a.rodcis,a.zvysok,isnull((select sum(n.nedopl) from nedopl n where " + G_RokPodmienka + " and n.rodcis=a.rodcis and len(n.priezv)>0 and n.priezv<>'oldnedopl'),0) as nedopl";
-		cStmt += " from (select rodcis,sum(zvysp_dan) as zvysok from " + cStary + " where rodcis>0 group by rodcis) a";
+		if (G_DANZNEHN)
+		{
+			cStary = "splatky"; cZvysok = "splzvysok"; cPriezv = "DzN"; cPodm = "a_rok='" + G_ROK_OLD + "' and ks='02' and rodcis<>99999";
+		}
+		else
+		{
+			cStary = P_FILE_OLD; cZvysok = "zvysp_dan"; cPriezv = (string)G_FORMAT_BEZ_ROK[0]; cPodm = "rodcis>0";
+		}
+		cStmt = "select a.rodcis,a.zvysok,isnull((select sum(n.nedopl) from nedopl n where " + G_RokPodmienka + " and n.rodcis=a.rodcis and n.priezv='" + cPriezv + "'),0) as nedopl";
+		cStmt += " from (select rodcis,sum(" + cZvysok + ") as zvysok from " + cStary + " where " + cPodm + " group by rodcis having sum(" + cZvysok + ")<>0) a";
 		SQLSelect oSel = new SQLSelect(cStmt, oSpojenie1);
 		oSel.Execute();
 		if (!(bool)ShowSelError_xide(false, false, oSel))
@@ -319,7 +327,7 @@ public partial class ParamOkno : DialogWindow
 			OZT("Chyba", cStmt);
 			return false;
 		}
-		cText = "Kontrola prenosu zostatkov " + cStary + " do " + G_ROK + "\r\n";
+		cText = "Kontrola prenosu zostatkov " + cStary + " " + G_ROK_OLD + " do " + G_ROK + "\r\n";
 		while (!(bool)oSel.EoF)
 		{
 			if (Str(oSel.FIELDGET("zvysok"), 15, 2) != Str(oSel.FIELDGET("nedopl"), 15, 2))

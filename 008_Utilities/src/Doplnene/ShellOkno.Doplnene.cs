@@ -82,7 +82,7 @@ public partial class ShellOkno
 		return TALMELOR.Functions.PrezeranieZostavy(x);
 	}
 
-	// the UPVS fields of a fee window from its server, then shown/coloured by ShowUpvs
+	// the UPVS fields of a fee window from its server (the window shows and colours them itself through ShowUpvs)
 	[ClipperCallingConvention(new string[] { "pServer", "oDCpopis_ws", "oDCtyp_ws", "oDCtxttyp_ws", "oDCid_upvs", "oDCtxtid_upvs", "oDCDatumPodania", "oDCtxtDatumPodania", "oDCCasPodania", "oDCtxtCasPodania", "oDCFormaVystupu", "oDCtxtFormaVystupu", "oDCGroupUpvs", "oDCDatumPrevzatia", "oDCtxtDatumPrevzatia", "oDCDatumNotifikacie", "oDCtxtDatumNotifikacie" })]
 	public virtual __Usual NaplnUpvs(params __Usual[] x)
 	{
@@ -95,10 +95,7 @@ public partial class ShellOkno
 			__Usual uHodn = RT.Send(pServer, "FIELDGET", aPolia[i]);
 			RT.IVarPut(GetArg(x, i + 1), "Value", RT.IsNil(uHodn) ? (__Usual)"" : (RT.IsString(uHodn) ? (__Usual)Core.AllTrim((string)uHodn) : uHodn));
 		}
-		__Usual[] aShow = new __Usual[22];
-		for (int i = 0; i < 22; i++)
-			aShow[i] = i < 16 ? GetArg(x, i + 1) : __Usual._NIL;
-		return ShowUpvs(aShow);
+		return this;
 	}
 
 	// a new row of the fee table G_FORMAT[0] for the taxpayer ZistiIdentUdaje found (G_RODCIS, G_PRIEZV, G_PRAV, G_KSYMBOL);

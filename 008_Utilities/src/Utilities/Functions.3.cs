@@ -12,7 +12,7 @@ namespace Utilities
 	public static partial class Functions
 	{
 		// [DllImport("shell32.dll", CharSet = CharSet.Auto)]  opening a file in another program: a host not rebuilt here (out/run)
-		private static IntPtr ShellExecute(IntPtr hwnd, string lpOperation, string lpFile, string lpParameters, string lpDirectory, int nShowCmd) { ZapisPreHost("run", "ShellExecute.txt", lpOperation + " " + lpFile); return IntPtr.Zero; }
+		private static IntPtr ShellExecute(IntPtr hwnd, string lpOperation, string lpFile, string lpParameters, string lpDirectory, int nShowCmd) { ZapisPreHost("run", "ShellExecute.txt", lpOperation + " " + lpFile + " -> " + NaDisk(lpFile)); return IntPtr.Zero; }
 
 		#region 128
 

@@ -174,7 +174,6 @@ namespace VO
             return true;
         }
         public virtual bool UnRegisterClient(object client) => _clients.Remove(client);
-        public IList<object> Clients => _clients.AsReadOnly();
 
         public virtual void SuspendNotification(params __Usual[] args) => _suspend++;
         public virtual void ResetNotification(params __Usual[] args) { if (_suspend > 0) _suspend--; }

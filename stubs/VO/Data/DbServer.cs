@@ -245,7 +245,6 @@ namespace VO
         public override bool BoF => _bof;
         public override int RecCount => _recCount;
         public override int RecNo => _recNo;
-        public bool Deleted => _rec != null && !_eof && _rec[0] == (byte)'*';
 
         public override bool GoTop(params __Usual[] args)
         {

@@ -179,7 +179,6 @@ namespace VO
         public override bool BoF { get { EnsureExecuted(); return _bof || _rows.Count == 0; } }
         public override int RecCount { get { EnsureExecuted(); return _rows.Count; } }
         public override int RecNo { get { EnsureExecuted(); return _pos + 1; } }
-        public int NumSuccessfulRows => RecCount;
 
         public override bool Skip(params __Usual[] args)
         {
@@ -244,7 +243,6 @@ namespace VO
             return true;
         }
 
-        public bool FreeStmt(params __Usual[] args) => true;
         /// <summary>GetData(uField): the field's value in the current row, as FIELDGET.</summary>
         public __Usual GetData(__Usual field) => FIELDGET(field);
 

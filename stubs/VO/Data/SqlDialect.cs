@@ -2,7 +2,7 @@
 // turned into PostgreSQL's where a function can't do it (the functions and operators are in
 // stubs/sqlserver/compat.sql): [names], TOP n, alias = expr, convert(type, x[, style]), datepart(part, x),
 // #temp and ##temp tables, db.dbo.table, COLLATE, USE db, index names (per table), IDENTITY(1,1), ON [PRIMARY], FILLFACTOR,
-// @@IDENTITY, @@SERVERNAME, DELETE table, ALTER COLUMN c type, DECLARE @variable batches (a DO block), the identity
+// @@IDENTITY, @@SERVERNAME, AS 'alias', DELETE table, ALTER COLUMN c type, DECLARE @variable batches (a DO block), the identity
 // column left out of a positional insert.
 // String literals are left alone.
 using System;
@@ -62,6 +62,8 @@ namespace VO
             s = Regex.Replace(s, @"\bcreate\s+(unique\s+)?index\s+(\w+)\s+on\s+(?:dbo\.)?(\w+)", "create $1index $3_$2 on $3", I);
             s = Regex.Replace(s, @"\bwith\s*\(?\s*fillfactor\s*=\s*\d+\s*\)?", "", I);
             s = Regex.Replace(s, @"@@identity\b", "lastval()", I);
+            s = Regex.Replace(s, "\\bas\\s+\u0001(\\d+)\u0002", m =>                       // a column alias written as a literal: AS 'Identity'
+                "as \"" + lits[int.Parse(m.Groups[1].Value)].Trim('\'').Replace("\"", "").ToLowerInvariant() + "\"", I);
             s = Regex.Replace(s, @"@@servername\b", "serverproperty('ServerName')", I);
             s = Regex.Replace(s, @"\bdelete\s+(?!from\b)(?=[\w""])", "delete from ", I);
             s = Regex.Replace(s, @"\balter\s+column\s+(\w+)\s+(?!type\b|set\b|drop\b)([^,;]+?)\s+not\s+null\b",

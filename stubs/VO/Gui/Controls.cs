@@ -26,7 +26,6 @@ namespace VO
         protected string _shownText;
         internal bool Bound;             // shows and writes the field of the owner's server with the same name
         internal bool Programmatic;      // a change made by code, not by a person
-        public __Usual Cargo { get; set; }
 
         public Control(Window owner, __Usual id, Point origin = null, Dimension size = null, __Usual extra = default)
         {
@@ -225,12 +224,8 @@ namespace VO
             get => Native.Text;
             set { Programmatic = true; Native.Text = value ?? ""; Programmatic = false; _shownText = null; }
         }
-        public virtual int SelectionStart { get => Box.SelectionStart; set => Box.SelectionStart = value; }
-        public virtual __Usual SelectAll(params __Usual[] a) { Box.SelectAll(); return __Usual._NIL; }
         public virtual __Usual Clear(params __Usual[] a) { TextValue = ""; return __Usual._NIL; }
-        public virtual __Usual Paste(params __Usual[] a) { Box.Paste(); return __Usual._NIL; }
         public virtual __Usual Copy(params __Usual[] a) { Box.Copy(); return __Usual._NIL; }
-        public virtual __Usual Cut(params __Usual[] a) { Box.Cut(); return __Usual._NIL; }
     }
 
     /// <summary>A multi-line edit; AddItem(cLine) appends a line.</summary>
@@ -243,12 +238,6 @@ namespace VO
             var t = new WF.TextBox { Multiline = true, ScrollBars = WF.ScrollBars.Vertical, AcceptsReturn = true, WordWrap = true };
             t.TextChanged += (a, b) => Changed();
             return t;
-        }
-        public virtual __Usual AddItem(params __Usual[] a)
-        {
-            var s = U.Str(U.Arg(a, 0));
-            TextValue = Native.Text.Length == 0 ? s : Native.Text + "\r\n" + s;
-            return __Usual._NIL;
         }
     }
 
@@ -274,8 +263,6 @@ namespace VO
             return b;
         }
         public override __Usual Value { get => Native.Text; set => TextValue = U.Str(value); }
-        /// <summary>Presses the button as a person would.</summary>
-        public void Click() => Owner?.DispatchButton(this);
     }
 
     public class CheckBox : TextControl
@@ -325,7 +312,6 @@ namespace VO
         internal __Usual GroupValue;
         WF.RadioButton Box => (WF.RadioButton)Native;
         public bool Pressed { get => Box.Checked; set { Programmatic = true; Box.Checked = value; Programmatic = false; } }
-        public bool Checked { get => Pressed; set => Pressed = value; }
         public override __Usual Value { get => Box.Checked; set => Pressed = U.Bool(value); }
         public override string TextValue { get => Box.Checked ? "T" : "F"; set => Pressed = U.Bool(value); }
     }
@@ -430,7 +416,6 @@ namespace VO
             if (n >= 1 && n <= Items.Count) Items.RemoveAt(n - 1);
             return __Usual._NIL;
         }
-        public virtual __Usual SelectItem(params __Usual[] a) { int n = U.Int(U.Arg(a, 0)); SelIndex = n >= 1 && n <= Items.Count ? n - 1 : -1; return __Usual._NIL; }
         public virtual __Usual GetItem(params __Usual[] a) { int n = U.Int(U.Arg(a, 0)); return n >= 1 && n <= Items.Count ? ((ListEntry)Items[n - 1]).Text : ""; }
         public int ItemCount => Items.Count;
         public override __Usual Value
@@ -502,7 +487,6 @@ namespace VO
             get => Bar.Value;
             set { Bar.Value = Math.Max(Bar.Minimum, Math.Min(Bar.Maximum, U.Int(value))); Bar.Update(); WF.Application.DoEvents(); }
         }
-        public __Usual Advance(params __Usual[] a) { int n = a == null || a.Length == 0 ? 1 : U.Int(a[0]); Position = Bar.Value + n; return __Usual._NIL; }
         public override __Usual Value { get => Bar.Value; set => Position = value; }
     }
 
@@ -579,13 +563,5 @@ namespace VO
             if (p != null) Tabs.TabPages.Remove(p);
             return p != null;
         }
-        public virtual __Usual SelectTab(params __Usual[] a)
-        {
-            var name = U.Name(U.Arg(a, 0)).ToUpperInvariant();
-            var p = Tabs.TabPages.Cast<WF.TabPage>().FirstOrDefault(x => x.Name == name);
-            if (p != null) Tabs.SelectedTab = p;
-            return p != null;
-        }
-        public __Usual CurrentTab => Tabs.SelectedTab == null ? __Usual._NIL : new __Usual(new __Symbol(Tabs.SelectedTab.Name));
     }
 }

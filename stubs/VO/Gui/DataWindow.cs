@@ -306,7 +306,6 @@ namespace VO
             if (string.IsNullOrEmpty(Caption)) Caption = _name;
         }
         public string Name { get => _name.ToUpperInvariant(); set => _name = value ?? ""; }
-        public __Symbol NameSym { get => new __Symbol(Name); set => _name = value.Name; }
         HyperLabel _hl;
         public HyperLabel HyperLabel { get => _hl; set { _hl = value; if (value != null) { _name = value.Name; if (!string.IsNullOrEmpty(value.Caption)) Caption = value.Caption; } } }
         public FieldSpec FieldSpec { get; set; }

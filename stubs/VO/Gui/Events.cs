@@ -17,7 +17,6 @@ namespace VO
         public Control Control { get; }
         public ControlEvent(Control c) : base(c?.Owner) { Control = c; }
         public string Name => Control?.Name?.ToUpperInvariant() ?? "";
-        public __Symbol NameSym => new __Symbol(Name);
         public __Usual Value => Control != null ? Control.Value : __Usual._NIL;
     }
 
@@ -43,7 +42,6 @@ namespace VO
         internal MenuItemDef Item;
         internal MenuCommandEvent(Window w, MenuItemDef item) : base(w) { Item = item; }
         public string Name => Item?.Name?.ToUpperInvariant() ?? "";
-        public __Symbol NameSym => new __Symbol(Name);
         public Menu Menu => Item?.Menu;
     }
 

@@ -55,11 +55,6 @@ namespace VO
             else Native = SD.Color.FromArgb(Clamp(U.Int(a[0])), Clamp(U.Int(U.Arg(a, 1))), Clamp(U.Int(U.Arg(a, 2))));
         }
         static int Clamp(int v) => Math.Max(0, Math.Min(255, v));
-        public int Red => Native.R;
-        public int Green => Native.G;
-        public int Blue => Native.B;
-        /// <summary>The Windows COLORREF value (0x00BBGGRR).</summary>
-        public int ColorRef => Native.R | (Native.G << 8) | (Native.B << 16);
 
         internal static SD.Color? From(object o)
         {
@@ -136,7 +131,6 @@ namespace VO
     public class HyperLabel : VObject
     {
         public string Name { get; set; }
-        public __Symbol NameSym => new __Symbol(Name.ToUpperInvariant());
         public string Caption { get; set; }
         public string Description { get; set; }
         public string HelpContext { get; set; }
@@ -192,7 +186,6 @@ namespace VO
             if (t.Length > 0) Try(() => System.Windows.Forms.Clipboard.SetText(t));
             return true;
         }
-        public __Usual RetrieveString(params __Usual[] a) => _text;
         static void Try(Action f) { try { f(); } catch { } }
     }
 }

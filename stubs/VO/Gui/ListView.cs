@@ -17,7 +17,6 @@ namespace VO
         public string ValType { get; set; } = "C";
         public Font Font { get; set; }
         public __Usual Background { get; set; }
-        public FieldSpec FieldSpec { get; set; }
         public __Usual ColorCondition { get; set; }
         public ListViewColumn() { }
         public ListViewColumn(params __Usual[] a)
@@ -81,7 +80,6 @@ namespace VO
         }
         internal string Shown(string col) => Texts.TryGetValue(col, out var t) ? t : Values.TryGetValue(col, out var v) ? Control.Format(v, null) : "";
         public int ItemIndex => Owner == null || Native == null ? 0 : Native.Index + 1;
-        public bool Selected { get => Native?.Selected ?? false; set { if (Native != null) Native.Selected = value; } }
     }
 
     /// <summary>A list view (report view): AddColumn(oColumn), AddItem(oItem), DeleteAll(), DeleteItem(n), SelectItem(n),

@@ -63,8 +63,6 @@ namespace VO
         }
         public virtual __Usual DisableItem(params __Usual[] a) { var i = Item(a); if (i != null) { i.Enabled = false; i.Sync(); } return __Usual._NIL; }
         public virtual __Usual EnableItem(params __Usual[] a) { var i = Item(a); if (i != null) { i.Enabled = true; i.Sync(); } return __Usual._NIL; }
-        public virtual __Usual CheckItem(params __Usual[] a) { var i = Item(a); if (i != null) { i.Checked = true; i.Sync(); } return __Usual._NIL; }
-        public virtual __Usual UncheckItem(params __Usual[] a) { var i = Item(a); if (i != null) { i.Checked = false; i.Sync(); } return __Usual._NIL; }
         public bool IsItemEnabled(int id) => Items.FirstOrDefault(i => i.Id == id)?.Enabled ?? false;
 
         internal WF.MenuStrip Build(Window w)

@@ -37,8 +37,6 @@ namespace VO
         public string ResourceName { get; protected set; } = "";
         /// <summary>The Form itself (for tests and for the few places that need WinForms).</summary>
         public WF.Form NativeForm => Form;
-        /// <summary>Free slot VO windows carry for their callers.</summary>
-        public __Usual Cargo { get; set; }
 
         public Window(params __Usual[] args)
         {
@@ -83,13 +81,8 @@ namespace VO
             get => _pointer;
             set { _pointer = value; Form.Cursor = (U.Obj(value) as Pointer)?.ToCursor() ?? WF.Cursors.Default; }
         }
-        public __Usual Icon { get; set; }
         public virtual __Usual EnableMinBox(params __Usual[] a) { Form.MinimizeBox = a == null || a.Length == 0 || U.Bool(a[0]); return __Usual._NIL; }
         public virtual __Usual EnableSystemMenu(params __Usual[] a) { Form.ControlBox = a == null || a.Length == 0 || U.Bool(a[0]); return __Usual._NIL; }
-        public bool IsVisible() => Form.Visible;
-        public bool IsEnabled() => Form.Enabled;
-        public __Usual Enable(params __Usual[] a) { Form.Enabled = true; return this; }
-        public __Usual Disable(params __Usual[] a) { Form.Enabled = false; return this; }
 
         /// <summary>The menu of the window (a VO.Menu); choosing an item calls the window's method named like the item,
         /// otherwise MenuCommand(oMenuCommandEvent).</summary>
@@ -173,7 +166,6 @@ namespace VO
         }
         public bool IsDestroyed => _destroyed;
         public virtual __Usual SetFocus(params __Usual[] args) { Form.Activate(); return __Usual._NIL; }
-        public virtual __Usual Center(params __Usual[] args) { Form.StartPosition = WF.FormStartPosition.CenterScreen; return __Usual._NIL; }
         public virtual __Usual Update(params __Usual[] args) { Form.Refresh(); return __Usual._NIL; }
 
         // ---- events the program overrides (the defaults do what VO's do: nothing, or the name dispatch) ----
@@ -235,8 +227,6 @@ namespace VO
         internal virtual void OnControlAdded(Control c) { }
         /// <summary>Where controls go: the form (a DataWindow: its form-view panel).</summary>
         internal virtual WF.Control ControlHost => Form;
-        /// <summary>The controls of the window, in creation order.</summary>
-        public IReadOnlyList<Control> Controls => ControlList;
         /// <summary>The control with that name (case-insensitive), or null.</summary>
         public Control GetControl(string name) => ControlList.FirstOrDefault(c => U.Same(c.Name, name));
 
@@ -380,7 +370,6 @@ namespace VO
             RunModal();
             return Result;
         }
-        public virtual __Usual ShowModal(params __Usual[] args) { RunModal(); return Result; }
         public virtual __Usual EndDialog(params __Usual[] args)
         {
             if (args != null && args.Length > 0) Result = args[0];
@@ -402,12 +391,6 @@ namespace VO
             if (OutLog.AutoReply() != null) { WF.Application.DoEvents(); return __Usual._NIL; }
             if (Shell != null && !Shell.IsDestroyed) WF.Application.Run(Shell.Form);
             else if (Window.OpenWindows.Count > 0) WF.Application.Run(Window.OpenWindows[0].Form);
-            return __Usual._NIL;
-        }
-        public virtual __Usual Quit(params __Usual[] args)
-        {
-            foreach (var w in Window.OpenWindows.ToList()) w.Destroy();
-            WF.Application.Exit();
             return __Usual._NIL;
         }
         public virtual __Usual Run(params __Usual[] args)

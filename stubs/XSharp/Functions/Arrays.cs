@@ -19,14 +19,9 @@ namespace XSharp.RT
 
         /// <summary>AScan(a, value|block [, start [, count]]): with a value VO's "=" (SetExact), with a block the first element it returns TRUE for.</summary>
         public static uint AScan(__Array a, __Usual search) => ScanCore(a, search, 1, -1, false);
-        public static uint AScan(__Array a, object search) => ScanCore(a, __Usual.op_Implicit(search), 1, -1, false);
-        public static uint AScan(__Array a, __Usual search, __Usual start) => ScanCore(a, search, start.IsNil ? 1 : start.ToInt64(), -1, false);
-        public static uint AScan(__Array a, __Usual search, __Usual start, __Usual count) => ScanCore(a, search, start.IsNil ? 1 : start.ToInt64(), count.IsNil ? -1 : count.ToInt64(), false);
         /// <summary>AScanExact: as AScan with "==".</summary>
         public static uint AScanExact(__Array a, __Usual search) => ScanCore(a, search, 1, -1, true);
         public static uint AScanExact(__Array a, object search) => ScanCore(a, __Usual.op_Implicit(search), 1, -1, true);
-        public static uint AScanExact(__Array a, __Usual search, __Usual start) => ScanCore(a, search, start.IsNil ? 1 : start.ToInt64(), -1, true);
-        public static uint AScanExact(__Array a, __Usual search, __Usual start, __Usual count) => ScanCore(a, search, start.IsNil ? 1 : start.ToInt64(), count.IsNil ? -1 : count.ToInt64(), true);
 
         static uint ScanCore(__Array a, __Usual search, long start, long count, bool exact)
         {

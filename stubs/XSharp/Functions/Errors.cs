@@ -84,7 +84,6 @@ namespace XSharp.RT
             _errorBlock = block;
             return old == null ? __Usual._NIL : __Usual.op_Implicit(old);
         }
-        public static __Usual ErrorBlock() => _errorBlock == null ? __Usual._NIL : __Usual.op_Implicit(_errorBlock);
 
         /// <summary>A runtime error as VO raises it: the installed error block gets it (and usually BREAKs); without one it is thrown.</summary>
         internal static __Usual RaiseError(Exception e)

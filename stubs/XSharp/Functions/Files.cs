@@ -168,7 +168,6 @@ namespace XSharp.RT
     public static partial class Functions
     {
         /// <summary>Directory(cMask [, cAttr]): {name, size, date, time, attributes} per entry; "D" in cAttr adds folders.</summary>
-        public static __Array Directory() => Directory("*.*", __Usual._NIL);
         public static __Array Directory(__Usual mask) => Directory(mask, __Usual._NIL);
         public static __Array Directory(__Usual mask, __Usual attributes)
         {

@@ -18,7 +18,6 @@ namespace XSharp.RT
         public static __Usual __InternalSend(__Usual o, string method, params __Usual[] args) => LateBind.Call(o.ToObject(), method, args);
         public static __Usual __InternalSend(object o, string method, params object[] args) => LateBind.Call(LateBind.Unwrap(o), method, LateBind.Usuals(args));
         public static __Usual CSend(__Usual o, string method, params __Usual[] args) => LateBind.Call(o.ToObject(), method, args);
-        public static __Usual CSend(object o, string method, params object[] args) => LateBind.Call(LateBind.Unwrap(o), method, LateBind.Usuals(args));
 
         // ---------------- ivars ----------------
         public static __Usual IVarGet(object o, string ivar) => LateBind.Get(LateBind.Unwrap(o), ivar);

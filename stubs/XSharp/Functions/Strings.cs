@@ -130,22 +130,12 @@ namespace XSharp.RT
         public static string SubStr(__Usual c, __Usual start, __Usual count) => SubStrCore(c.IsNil ? "" : (string)c, start.IsNil ? 1 : start.ToInt64(), count.IsNil ? (long?)null : Math.Max(0, count.ToInt64()));
 
         // StrTran: every mix of string and USUAL, so that a call always finds one exact fit
-        public static string StrTran(__Usual c, __Usual search) => StrTranCore((string)c, (string)search, "", 1, -1);
         public static string StrTran(__Usual c, __Usual search, __Usual replace) => StrTranCore((string)c, (string)search, (string)replace, 1, -1);
         public static string StrTran(string c, string search, string replace) => StrTranCore(c, search, replace, 1, -1);
         public static string StrTran(__Usual c, string search, string replace) => StrTranCore((string)c, search, replace, 1, -1);
-        public static string StrTran(string c, __Usual search, string replace) => StrTranCore(c, (string)search, replace, 1, -1);
-        public static string StrTran(string c, string search, __Usual replace) => StrTranCore(c, search, (string)replace, 1, -1);
-        public static string StrTran(__Usual c, __Usual search, string replace) => StrTranCore((string)c, (string)search, replace, 1, -1);
-        public static string StrTran(__Usual c, string search, __Usual replace) => StrTranCore((string)c, search, (string)replace, 1, -1);
-        public static string StrTran(string c, __Usual search, __Usual replace) => StrTranCore(c, (string)search, (string)replace, 1, -1);
         /// <summary>StrTran called with its arguments in an array (the Clipper convention).</summary>
         public static string StrTran(params __Usual[] a) => StrTranCore((string)Arg(a, 0), (string)Arg(a, 1), (string)Arg(a, 2),
             Arg(a, 3).IsNil ? 1 : Arg(a, 3).ToInt64(), Arg(a, 4).IsNil ? -1 : Arg(a, 4).ToInt64());
-        public static string StrTran(__Usual c, __Usual search, __Usual replace, __Usual start) =>
-            StrTranCore((string)c, (string)search, (string)replace, start.IsNil ? 1 : start.ToInt64(), -1);
-        public static string StrTran(__Usual c, __Usual search, __Usual replace, __Usual start, __Usual count) =>
-            StrTranCore((string)c, (string)search, (string)replace, start.IsNil ? 1 : start.ToInt64(), count.IsNil ? -1 : count.ToInt64());
 
         /// <summary>Len(): characters of a string, elements of an array, 0 for NIL.</summary>
         public static uint Len(__Usual u)

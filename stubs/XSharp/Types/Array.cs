@@ -62,7 +62,6 @@ namespace XSharp
 
         public int Length => _items.Count;
         public int Count => _items.Count;
-        public bool IsEmpty => _items.Count == 0;
 
         public void Add(__Usual value) => _items.Add(value);
         /// <summary>Inserts at a 0-based position (AIns shifts the last element out; this grows).</summary>

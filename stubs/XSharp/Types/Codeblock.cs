@@ -10,7 +10,6 @@ namespace XSharp
     public interface ICodeblock
     {
         __Usual EvalBlock(params __Usual[] args);
-        int PCount();
     }
 
     [Serializable]

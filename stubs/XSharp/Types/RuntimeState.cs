@@ -15,9 +15,11 @@ namespace XSharp
         /// <summary>SetDecimal() / SetDigit(): defaults for floats made without explicit decimals and for Str() without width.</summary>
         public static int Decimals = 2;
         public static int Digits = 10;
-        /// <summary>SetDecimalSep() / SetThousandSep() as characters (VO keeps them as ASCII codes).</summary>
-        public static char DecimalSep = '.';
-        public static char ThousandSep = ',';
+        /// <summary>SetDecimalSep() / SetThousandSep() as characters (VO keeps them as ASCII codes). The Windows settings of the
+        /// office (Slovak: decimal comma, blank between thousands): the code compares Str(n,12,2) with "0,00" and turns the
+        /// comma into a point (StrTran(Str(x,12,2), ",", ".")) wherever it writes a number into SQL.</summary>
+        public static char DecimalSep = ',';
+        public static char ThousandSep = ' ';
 
         /// <summary>Formats a date with the DateFormat picture (DD, MM, YY, YYYY), as DToC does. An empty date gives the picture with blanks.</summary>
         public static string FormatDate(__Date d)

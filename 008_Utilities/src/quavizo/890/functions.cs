@@ -334,7 +334,7 @@ namespace Utilities
 				Konzola.WriteLine("UTILDZN.FileOpen()", "Path: " + filePath, null);
 				try
 				{
-					Process.Start(filePath);
+					ZapisPreHost("run", "FileOpen.txt", filePath + " -> " + NaDisk(filePath));  // opening in another program: a host not rebuilt here
 					return true;
 				}
 				catch (Exception ex)
