@@ -34,3 +34,6 @@ ALTER TABLE doklady ADD COLUMN IF NOT EXISTS datstorno varchar(10) DEFAULT '';
 -- the texts the breakdown report (ROZPIS) groups by: pokuty.popis, penale.pozn
 ALTER TABLE pokuty ADD COLUMN IF NOT EXISTS popis varchar(254) DEFAULT '';
 ALTER TABLE penale ADD COLUMN IF NOT EXISTS pozn varchar(254) DEFAULT '';
+-- ciszmlbyt: the contract types the balances report (ZOSTATKY3060) offers in its dialog (column popis)
+CREATE TABLE IF NOT EXISTS ciszmlbyt (tmst varchar(24), popis varchar(100), a_rok varchar(5));
+INSERT INTO ciszmlbyt (tmst, popis, a_rok) VALUES ('01.01.2026 08:00:00:101', 'nájom bytu', '2026');

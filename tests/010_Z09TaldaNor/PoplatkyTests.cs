@@ -432,8 +432,9 @@ namespace Tests.Z09TaldaNor
         [Fact]
         public void Celkovy_prepocet_prepocita_a_zapise()
         {
-            bool lPrepocet = G.PAR_CPREPOCET;
+            bool lPrepocet = G.PAR_CPREPOCET, lPrivileg = G.G_PRIVILEG;
             G.PAR_CPREPOCET = true;
+            G.G_PRIVILEG = true;        // no list of the differences (ZobrazCezWrite), only "Bez závad"
             using (var p = new Poplatok("SPRAVPOPL8", "08"))
             {
                 Prikaz("delete from " + p.Tab + " where abs(rodcis)=" + VS);
@@ -451,6 +452,7 @@ namespace Tests.Z09TaldaNor
                 Prikaz("delete from " + p.Tab + " where abs(rodcis)=" + VS);
             }
             G.PAR_CPREPOCET = lPrepocet;
+            G.G_PRIVILEG = lPrivileg;
         }
 
         // errors: a format no window has; the dispatcher's actions on a window

@@ -397,7 +397,8 @@ namespace VO
         {
             var cmd = U.Str(U.Arg(args, 0));
             System.IO.File.AppendAllText(System.IO.Path.Combine(OutLog.Dir("run"), "commands.log"), DateTime.Now.ToString("s") + " " + cmd + Environment.NewLine);
-            if (OutLog.AutoReply() != null) return true;
+            // the result is WinExec's, as the callers test it: above 32 started, 1..32 an error (2 = file not found)
+            if (OutLog.AutoReply() != null) return 33;
             try
             {
                 var parts = cmd.Trim();
@@ -405,9 +406,9 @@ namespace VO
                 if (parts.StartsWith("\"")) { int q = parts.IndexOf('"', 1); if (q > 0) { file = parts.Substring(1, q - 1); rest = parts.Substring(q + 1).Trim(); } }
                 else { int sp = parts.IndexOf(' '); if (sp > 0) { file = parts.Substring(0, sp); rest = parts.Substring(sp + 1); } }
                 System.Diagnostics.Process.Start(file, rest);
-                return true;
+                return 33;
             }
-            catch { return false; }
+            catch { return 2; }
         }
         public static explicit operator App(__Usual u) => (App)__Usual.ToObject(u);
     }

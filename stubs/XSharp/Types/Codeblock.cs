@@ -6,7 +6,7 @@ using System.Reflection;
 
 namespace XSharp
 {
-    /// <summary>What every codeblock offers: evaluation and its parameter count.</summary>
+    /// <summary>What every codeblock offers: its evaluation.</summary>
     public interface ICodeblock
     {
         __Usual EvalBlock(params __Usual[] args);
