@@ -6,4 +6,5 @@ bash scripts/setup.sh
 dotnet build tests/Tests.csproj -c Release -nologo -v q
 runner=$(ls ~/.nuget/packages/xunit.runner.console/2.9.3/tools/net472/xunit.console.exe)
 export DAP_ROOT="$PWD"
-xvfb-run -a mono "$runner" tests/bin/Release/net48/Tests.dll -parallel none -noshadow
+# the shared lock keeps setup.sh from rebuilding the demo database under a running test
+flock -s /tmp/dap-db.lock timeout 2400 xvfb-run -a mono "$runner" tests/bin/Release/net48/Tests.dll -parallel none -noshadow

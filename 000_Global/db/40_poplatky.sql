@@ -23,7 +23,7 @@ BEGIN
     poplatok numeric(15,2) DEFAULT 0, ulavaperc numeric(15,2) DEFAULT 0, ulava numeric(15,2) DEFAULT 0, p_dan numeric(15,2) DEFAULT 0,
     uhrp_dan numeric(15,2) DEFAULT 0, zvysp_dan numeric(15,2) DEFAULT 0, pokuty numeric(15,2) DEFAULT 0, uhrpok numeric(15,2) DEFAULT 0,
     zvyspok numeric(15,2) DEFAULT 0, spolu numeric(15,2) DEFAULT 0, pozn varchar(254) DEFAULT '''', sadzba numeric(15,3) DEFAULT 0,
-    pocet numeric(15,2) DEFAULT 0, cspisu varchar(30) DEFAULT '''', datumod varchar(10) DEFAULT '''', datumdo varchar(10) DEFAULT '''',
+    pocet numeric(10,0) DEFAULT 0, cspisu varchar(30) DEFAULT '''', datumod varchar(10) DEFAULT '''', datumdo varchar(10) DEFAULT '''',
     pocetdni integer DEFAULT 0, pocetvozidiel integer DEFAULT 0, czaznamu varchar(30) DEFAULT '''', evidcislo varchar(30) DEFAULT '''',
     ulica varchar(60) DEFAULT '''', chkpausal varchar(3) DEFAULT ''.F.'', karta numeric(15,2) DEFAULT 0, chkpracdni varchar(3) DEFAULT ''.F.'',
     chkzapisdni varchar(3) DEFAULT ''.F.'', chkspis varchar(3) DEFAULT ''.F.'', chkpondelok varchar(3) DEFAULT ''.F.'',
@@ -51,9 +51,9 @@ BEGIN
     ziadost varchar(10) DEFAULT '''', splatnost varchar(10) DEFAULT '''', zrusenie varchar(3) DEFAULT ''.F.'', vymera numeric(15,2) DEFAULT 0,
     datumod varchar(10) DEFAULT '''', datumdo varchar(10) DEFAULT '''', dni integer DEFAULT 0, sadzba numeric(15,3) DEFAULT 0,
     ma_dat numeric(15,2) DEFAULT 0, ulava numeric(15,2) DEFAULT 0, ulica varchar(60) DEFAULT '''', evc_zaznam_d varchar(30) DEFAULT '''',
-    pocmiest integer DEFAULT 0, dlzka numeric(15,2) DEFAULT 0, sirka numeric(15,2) DEFAULT 0, rozmer_ext1 varchar(254) DEFAULT '''',
+    pocmiest numeric(10,0) DEFAULT 0, dlzka numeric(15,2) DEFAULT 0, sirka numeric(15,2) DEFAULT 0, rozmer_ext1 varchar(254) DEFAULT '''',
     spz varchar(20) DEFAULT '''', pokuta numeric(15,2) DEFAULT 0, pokuta10 numeric(15,2) DEFAULT 0, popis varchar(254) DEFAULT '''',
-    pozn varchar(254) DEFAULT '''', dodavatel varchar(100) DEFAULT '''', ulica_dod varchar(60) DEFAULT '''', cis_ul_dod varchar(20) DEFAULT '''',
+    pozn varchar(254) DEFAULT '''', dodavatel varchar(100) DEFAULT '''', ulica_dod varchar(60) DEFAULT '''', cis_ul_dod numeric(10,0) DEFAULT 0,
     mesto_dod varchar(60) DEFAULT '''', psc_dod varchar(10) DEFAULT '''', zodp_ziad varchar(100) DEFAULT '''', zodp_dod varchar(100) DEFAULT '''',
     %s, %s)', r, peniaze, upvs);
   EXECUTE format('CREATE TABLE parkovanie%s (LIKE terasy%s INCLUDING DEFAULTS)', r, r);
@@ -66,19 +66,22 @@ BEGIN
     evc1 varchar(30) DEFAULT '''', pov_ucel varchar(254) DEFAULT '''', predmet varchar(254) DEFAULT '''', parccislo varchar(60) DEFAULT '''',
     supisne numeric(15,2) DEFAULT 0, platnod varchar(10) DEFAULT '''', platndo varchar(10) DEFAULT '''', aktod varchar(10) DEFAULT '''',
     aktdo varchar(10) DEFAULT '''', vymera numeric(15,2) DEFAULT 0, sadzba numeric(15,3) DEFAULT 0, poplatok numeric(15,2) DEFAULT 0,
-    nazov varchar(254) DEFAULT '''', kataster varchar(254) DEFAULT '''', pocet_rok numeric(15,2) DEFAULT 0, ulava numeric(15,2) DEFAULT 0,
+    nazov varchar(254) DEFAULT '''', kataster varchar(254) DEFAULT '''', pocet_rok numeric(10,0) DEFAULT 0, ulava numeric(15,2) DEFAULT 0,
     ulava_perc numeric(15,2) DEFAULT 0, korekcia varchar(3) DEFAULT ''.F.'', chk_neurcito varchar(3) DEFAULT ''.F.'',
     vs varchar(20) DEFAULT '''', ucel varchar(254) DEFAULT '''', popis varchar(254) DEFAULT '''', pozn varchar(254) DEFAULT '''',
     %s, %s)', r, peniaze, upvs);
   EXECUTE format('CREATE TABLE zmluvybp%s (LIKE zmluvy%s INCLUDING DEFAULTS)', r, r);
   EXECUTE format('CREATE TABLE kp4528%s (LIKE zmluvy%s INCLUDING DEFAULTS)', r, r);
   EXECUTE format('CREATE TABLE odtah%s (LIKE zmluvy%s INCLUDING DEFAULTS)', r, r);
+  -- the rent contracts of flats and garages (KS 43/46) the register counts when it deletes a taxpayer (003 EvidOkno)
+  EXECUTE format('CREATE TABLE zmluvynajb%s (LIKE zmluvy%s INCLUDING DEFAULTS)', r, r);
+  EXECUTE format('CREATE TABLE zmluvygo%s (LIKE zmluvy%s INCLUDING DEFAULTS)', r, r);
 
   -- SPRAVPOPL8: administrative fees (W_SpravPopl8); its copies go to spravpopl8<rok>_kopia (KopiaZaznamu: select * into)
   EXECUTE format('CREATE TABLE spravpopl8%s (tmst varchar(24), rodcis integer, rodcis1 integer DEFAULT 0, priezvisko varchar(100) DEFAULT '''',
     ks varchar(5) DEFAULT '''', prav varchar(3) DEFAULT ''.F.'', combopopis varchar(254) DEFAULT '''', datum varchar(10) DEFAULT '''',
     datsplat varchar(10) DEFAULT '''', poplatok numeric(15,2) DEFAULT 0, ulavaperc numeric(15,2) DEFAULT 0, ulava numeric(15,2) DEFAULT 0,
-    sadzba numeric(15,3) DEFAULT 0, pocet numeric(15,2) DEFAULT 0, cspisu varchar(30) DEFAULT '''', varsym varchar(20) DEFAULT '''',
+    sadzba numeric(15,3) DEFAULT 0, pocet numeric(10,0) DEFAULT 0, cspisu varchar(30) DEFAULT '''', varsym varchar(20) DEFAULT '''',
     pozn varchar(254) DEFAULT '''', rodcis_dodv integer DEFAULT 0, %s, %s)', r, peniaze, upvs);
 
   -- PRIESTUPKY: offences (W_Priestupky)
@@ -120,6 +123,13 @@ SELECT dap_poplatky_tables('2026');
 -- catalogues without a year: contract types, decision numbers
 CREATE TABLE ciszml (popis varchar(254));
 CREATE TABLE cisr_z (r_z varchar(30));
+-- code lists of the contracts (008 NaplnG_Zmluvy, DIALOGPredmet): places, subjects; ciszmlbyt (30_talmelor.sql) gets the kind
+ALTER TABLE ciszmlbyt ADD COLUMN IF NOT EXISTS druh varchar(30) DEFAULT '';
+CREATE TABLE cismiesto (popis varchar(254));
+CREATE TABLE cispredmet (popis varchar(254));
+INSERT INTO ciszmlbyt (tmst, popis, a_rok, druh) VALUES ('01.01.2026 08:00:00:102', 'Nebytový priestor', '2026', 'NP');
+INSERT INTO cismiesto (popis) VALUES ('Radničná'), ('Panská');
+INSERT INTO cispredmet (popis) VALUES ('Nájom pozemku'), ('Nájom nebytového priestoru');
 INSERT INTO ciszml (popis) VALUES ('Nájomná zmluva'), ('Zmluva o výpožičke');
 
 -- a little demo catalogue for 2026 (the entry permits KS 35 and the administrative fees KS 08)

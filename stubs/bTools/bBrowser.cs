@@ -270,7 +270,7 @@ namespace bTools.bBrowser
                     var gc = new WF.DataGridViewTextBoxColumn { HeaderText = BSrv.S(c.Caption), Width = Math.Max(5, w), Visible = c.Visible && w > 0 };
                     var bg = ColorOf(c.Background); if (bg.HasValue) gc.DefaultCellStyle.BackColor = bg.Value;
                     var fg = ColorOf(c.Foreground); if (fg.HasValue) gc.DefaultCellStyle.ForeColor = fg.Value;
-                    if (c.Font != null) try { gc.DefaultCellStyle.Font = new System.Drawing.Font(c.Font.FaceName, c.Font.PointSize); } catch { }
+                    if (c.Font != null) gc.DefaultCellStyle.Font = c.Font.ToDrawing();
                     if (c is bDataColumn dc && (dc.ValType == "N")) gc.DefaultCellStyle.Alignment = WF.DataGridViewContentAlignment.MiddleRight;
                     g.Columns.Add(gc);
                 }

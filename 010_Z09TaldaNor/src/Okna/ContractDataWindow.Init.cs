@@ -21,7 +21,7 @@ public partial class ContractDataWindow : VO.DataWindow
         oDCsadzba.FieldSpec = new FieldSpec(new HyperLabel("sadzba"), "N", 15, 3);
         oDCchk_neurcito = new CheckBox(this, "chk_neurcito", new Point(255, 36), new Dimension(235, 22), "chk_neurcito");
         oDCpocet_rok = new SingleLineEdit(this, "pocet_rok", new Point(500, 36), new Dimension(235, 22));
-        oDCpocet_rok.FieldSpec = new FieldSpec(new HyperLabel("pocet_rok"), "N", 15, 2);
+        oDCpocet_rok.FieldSpec = new FieldSpec(new HyperLabel("pocet_rok"), "N", 10, 0);
         oDCEVC = new SingleLineEdit(this, "EVC", new Point(745, 36), new Dimension(235, 22));
         oDCkataster = new MultiLineEdit(this, "kataster", new Point(10, 62), new Dimension(235, 22));
         oDCPARCCISLO = new SingleLineEdit(this, "PARCCISLO", new Point(255, 62), new Dimension(235, 22));

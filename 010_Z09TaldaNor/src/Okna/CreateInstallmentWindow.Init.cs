@@ -78,7 +78,7 @@ public partial class CreateInstallmentWindow : DataWindow
         oDCp_dan = new SingleLineEdit(this, "p_dan", new Point(500, 114), new Dimension(235, 22));
         oDCp_dan.FieldSpec = new FieldSpec(new HyperLabel("p_dan"), "N", 15, 2);
         oDCpocet_rok = new SingleLineEdit(this, "pocet_rok", new Point(745, 114), new Dimension(235, 22));
-        oDCpocet_rok.FieldSpec = new FieldSpec(new HyperLabel("pocet_rok"), "N", 15, 2);
+        oDCpocet_rok.FieldSpec = new FieldSpec(new HyperLabel("pocet_rok"), "N", 10, 0);
         oDCpokuty = new SingleLineEdit(this, "pokuty", new Point(10, 140), new Dimension(235, 22));
         oDCpokuty.FieldSpec = new FieldSpec(new HyperLabel("pokuty"), "N", 15, 2);
         oDCpopis = new SingleLineEdit(this, "popis", new Point(255, 140), new Dimension(235, 22));

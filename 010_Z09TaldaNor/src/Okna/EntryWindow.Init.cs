@@ -123,7 +123,7 @@ public partial class EntryWindow : VO.DataWindow
         oDCFormaVystupu = new SingleLineEdit(this, "FormaVystupu", new Point(255, 140), new Dimension(235, 22));
         oDCGroupUpvs = new GroupBox(this, "GroupUpvs", new Point(500, 140), new Dimension(235, 22), "GroupUpvs");
         oDCPocet = new SingleLineEdit(this, "Pocet", new Point(745, 140), new Dimension(235, 22));
-        oDCPocet.FieldSpec = new FieldSpec(new HyperLabel("Pocet"), "N", 15, 2);
+        oDCPocet.FieldSpec = new FieldSpec(new HyperLabel("Pocet"), "N", 10, 0);
         oDCPocetPriloh = new SingleLineEdit(this, "PocetPriloh", new Point(10, 166), new Dimension(235, 22));
         oDCPocetVozidiel = new SingleLineEdit(this, "PocetVozidiel", new Point(255, 166), new Dimension(235, 22));
         oDCPocetVozidiel.FieldSpec = new FieldSpec(new HyperLabel("PocetVozidiel"), "N", 10, 0);

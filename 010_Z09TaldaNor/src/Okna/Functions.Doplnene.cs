@@ -97,9 +97,9 @@ namespace Z09_TaldaNor
             if (Len(cTmst) == 0)
                 return "";
             if (IsNil(nRodcis1))
-                nRodcis1 = Val(AsString(Utilities.Functions.SelectValueNumeric(cTab, "max(rodcis1)", "rodcis=" + AllTrim(Str(G_RODCIS))))) + 1;
+                nRodcis1 = (int)Val(AsString(Utilities.Functions.SelectValueNumeric(cTab, "max(rodcis1)", "rodcis=" + AllTrim(Str(G_RODCIS))))) + 1;
             string cSql = "insert into " + cTab + " (tmst,rodcis,rodcis1,priezvisko,prav,ks) values ('" + cTmst + "',"
-                + AllTrim(Str(G_RODCIS)) + "," + AllTrim(Str(nRodcis1)) + ",'" + AllTrim(G_PRIEZV).Replace("'", "''") + "','"
+                + AllTrim(Str(G_RODCIS)) + "," + AllTrim(StrTran(Str(nRodcis1), ",", ".")) + ",'" + AllTrim(G_PRIEZV).Replace("'", "''") + "','"
                 + AllTrim(G_PRAV).Replace("'", "''") + "','" + AllTrim(G_KSYMBOL).Replace("'", "''") + "')";
             if (!(bool)Send(new __Usual((object)oShellOkno), "StmtExec", cSql))
                 return "";

@@ -90,7 +90,7 @@ public partial class Odtah : DataWindow
         oDCp_dan = new SingleLineEdit(this, "p_dan", new Point(500, 140), new Dimension(235, 22));
         oDCp_dan.FieldSpec = new FieldSpec(new HyperLabel("p_dan"), "N", 15, 2);
         oDCpocet_rok = new SingleLineEdit(this, "pocet_rok", new Point(745, 140), new Dimension(235, 22));
-        oDCpocet_rok.FieldSpec = new FieldSpec(new HyperLabel("pocet_rok"), "N", 15, 2);
+        oDCpocet_rok.FieldSpec = new FieldSpec(new HyperLabel("pocet_rok"), "N", 10, 0);
         oDCpokuty = new SingleLineEdit(this, "pokuty", new Point(10, 166), new Dimension(235, 22));
         oDCpokuty.FieldSpec = new FieldSpec(new HyperLabel("pokuty"), "N", 15, 2);
         oDCpopis = new SingleLineEdit(this, "popis", new Point(255, 166), new Dimension(235, 22));

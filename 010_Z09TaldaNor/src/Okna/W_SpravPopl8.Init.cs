@@ -43,7 +43,7 @@ public partial class W_SpravPopl8 : VO.DataWindow
         oDCSadzba.FieldSpec = new FieldSpec(new HyperLabel("Sadzba"), "N", 15, 3);
         oDCFixedText13 = new FixedText(this, "FixedText13", new Point(10, 166), new Dimension(235, 22), "FixedText13");
         oDCPocet = new SingleLineEdit(this, "Pocet", new Point(255, 166), new Dimension(235, 22));
-        oDCPocet.FieldSpec = new FieldSpec(new HyperLabel("Pocet"), "N", 15, 2);
+        oDCPocet.FieldSpec = new FieldSpec(new HyperLabel("Pocet"), "N", 10, 0);
         oDCFixedText14 = new FixedText(this, "FixedText14", new Point(500, 166), new Dimension(235, 22), "FixedText14");
         oDCFixedText15 = new FixedText(this, "FixedText15", new Point(745, 166), new Dimension(235, 22), "FixedText15");
         oDCPoplatok = new SingleLineEdit(this, "Poplatok", new Point(10, 192), new Dimension(235, 22));

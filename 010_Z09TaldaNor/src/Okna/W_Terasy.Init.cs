@@ -26,6 +26,7 @@ public partial class W_Terasy : DataWindow
         oDCevc_zaznam_D = new SingleLineEdit(this, "evc_zaznam_D", new Point(255, 62), new Dimension(235, 22));
         oDCciskon = new SingleLineEdit(this, "ciskon", new Point(500, 62), new Dimension(235, 22));
         oDCcis_ul_dod = new SingleLineEdit(this, "cis_ul_dod", new Point(745, 62), new Dimension(235, 22));
+        oDCcis_ul_dod.FieldSpec = new FieldSpec(new HyperLabel("cis_ul_dod"), "N", 10, 0);
         oDCdodavatel = new ComboBox(this, "dodavatel", new Point(10, 88), new Dimension(235, 22));
         oDCulica_dod = new ComboBox(this, "ulica_dod", new Point(255, 88), new Dimension(235, 22));
         oDCmesto_dod = new ComboBox(this, "mesto_dod", new Point(500, 88), new Dimension(235, 22));

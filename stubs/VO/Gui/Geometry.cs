@@ -95,13 +95,25 @@ namespace VO
             var face = U.ArgObj(a, 2);
             if (face != null) FaceName = U.Str(face);
         }
+        // one drawing font per face/size/style, kept for the life of the program: mono's libgdiplus is not thread-safe, and a
+        // font left to the finalizer thread is freed while the window thread draws (a native crash, seen under the tests)
+        static readonly System.Collections.Generic.Dictionary<string, SD.Font> Made = new System.Collections.Generic.Dictionary<string, SD.Font>();
         internal SD.Font ToDrawing()
         {
             var st = SD.FontStyle.Regular;
             if (Bold) st |= SD.FontStyle.Bold;
             if (Italic) st |= SD.FontStyle.Italic;
             if (Underline) st |= SD.FontStyle.Underline;
-            try { return new SD.Font(FaceName, PointSize, st); } catch { return new SD.Font(SD.FontFamily.GenericSansSerif, PointSize, st); }
+            string key = FaceName + "|" + PointSize + "|" + st;
+            lock (Made)
+            {
+                if (!Made.TryGetValue(key, out var f))
+                {
+                    try { f = new SD.Font(FaceName, PointSize, st); } catch { f = new SD.Font(SD.FontFamily.GenericSansSerif, PointSize, st); }
+                    Made[key] = f;
+                }
+                return f;
+            }
         }
     }
 
