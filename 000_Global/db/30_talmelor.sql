@@ -37,3 +37,8 @@ ALTER TABLE penale ADD COLUMN IF NOT EXISTS pozn varchar(254) DEFAULT '';
 -- ciszmlbyt: the contract types the balances report (ZOSTATKY3060) offers in its dialog (column popis)
 CREATE TABLE IF NOT EXISTS ciszmlbyt (tmst varchar(24), popis varchar(100), a_rok varchar(5));
 INSERT INTO ciszmlbyt (tmst, popis, a_rok) VALUES ('01.01.2026 08:00:00:101', 'nájom bytu', '2026');
+-- DMS_METADATA: the document store's list (SQL_UCTZDROJ.dbo.DMS_METADATA; the SQL dialect maps db.dbo.x to dbo.x);
+-- doklady.kodobalka holds a document's ID here
+CREATE TABLE IF NOT EXISTS dms_metadata (id serial, evc varchar(30) DEFAULT '', popis varchar(254) DEFAULT '',
+  zar_datum varchar(10) DEFAULT '', suma numeric(15,2) DEFAULT 0, id_ext_app varchar(40) DEFAULT '', druh varchar(20) DEFAULT '',
+  cesta_fs varchar(254) DEFAULT '', subor_fs varchar(254) DEFAULT '');

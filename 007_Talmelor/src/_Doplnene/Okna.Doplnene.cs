@@ -163,7 +163,8 @@ public partial class TalmelorOkno
 	}
 
 	/// <summary>The "Zobraz" button: shows the documents of the taxpayer that are already in DMS.</summary>
-	public virtual __Usual btnZobraz(params __Usual[] x) => ZobrazDokumentZPosty();
+	public virtual __Usual btnZobraz(params __Usual[] x) =>
+		ZobrazDokumentZPosty(IVarGet(__Usual.ToObject(oSFSub_Form3.Server), "T_VZOR"), "rodcis=" + AllTrim(Str(G_RODCIS)) + " and len(datstorno)=0", false);
 
 	/// <summary>One part of a .ria print (Z = customer header, D = document, K = card file): the template file's {fields}
 	/// are filled by SpracujBuf/DOPLN and appended to the print file C_TalmelorTmpSubor.</summary>
