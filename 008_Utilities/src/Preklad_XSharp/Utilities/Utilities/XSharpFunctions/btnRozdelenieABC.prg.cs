@@ -284,6 +284,17 @@ namespace Utilities
 		{
 			string cSelect = "";
 
+			// called with the structure of the report table (004 DlgZmeny btnTalmelorZmien*, 007 ROZPIS, PES statistics...):
+			// the table GENRPT.DBF in the text output folder, made empty with that structure and handed back open (NIL when it can't)
+			if (x != null && x.Length > 0 && x[0].IsArray)
+			{
+				if (!XRT.DbCreate(G_TEMP_TXT + "\\GENRPT", (__Array)x[0], "DBFNTX"))
+				{
+					return __Usual._NIL;
+				}
+				return new VO.DbServer(G_TEMP_TXT + "\\GENRPT");
+			}
+
 			cSelect = "drop table " + SQL_DATABAZA + ".dbo.Genrpt_" + SQL_KOD_LOGIN;
 
 			XRT.Send(oShellOkno, "StmtExec", cSelect, false);
