@@ -73,7 +73,13 @@ namespace Tests.Z09TaldaNor
                 Assert.True((bool)RT.Send(G.oEvidOkno, "HladajRodcis", nVS));
                 var pred = Window.OpenWindows.ToList();
                 G.oEvidOknoBr.OtvorButtonOkno("UNI");
-                okno = Window.OpenWindows.OfType<T>().Where(w => !pred.Contains(w)).LastOrDefault();
+                var nove = Window.OpenWindows.OfType<T>().Where(w => !pred.Contains(w)).ToList();
+                okno = nove.LastOrDefault(w => w.Caption.Contains("oprava"));
+                if (okno == null && nove.Count > 0)
+                {   // the browse of the fee opened on the new row: its edit window as the menu's "Oprava" opens it
+                    nove[0].ChooseMenuItem("Rôzne_Oprava");
+                    okno = Window.OpenWindows.OfType<T>().LastOrDefault(w => w.Caption.Contains("oprava"));
+                }
             });
             Assert.NotNull(okno);
             return okno;
