@@ -6,5 +6,23 @@ bash scripts/setup.sh
 dotnet build tests/Tests.csproj -c Release -nologo -v q
 runner=$(ls ~/.nuget/packages/xunit.runner.console/2.9.3/tools/net472/xunit.console.exe)
 export DAP_ROOT="$PWD"
-# the shared lock keeps setup.sh from rebuilding the demo database under a running test
-flock -s /tmp/dap-db.lock timeout 2400 xvfb-run -a mono "$runner" tests/bin/Release/net48/Tests.dll -parallel none -noshadow
+xml=tests/bin/Release/net48/TestResults.xml
+run() {
+  rm -f "$xml"
+  # the shared lock keeps setup.sh from rebuilding the demo database under a running test
+  flock -s /tmp/dap-db.lock timeout 1200 xvfb-run -a mono "$runner" tests/bin/Release/net48/Tests.dll -parallel none -noshadow -xml "$xml"
+}
+rc=0; run || rc=$?
+# mono's native graphics code has been seen to crash or hang the runner itself (a signal or the time-out, not a
+# failed test), also after the last test: then the results the runner wrote count; without them the run is made once
+# more. A failed test (exit 1) is never run again.
+if [ "$rc" -eq 124 ] || [ "$rc" -gt 128 ]; then
+  if [ -f "$xml" ] && grep -q '<assembly ' "$xml" && grep -q ' failed="0"' "$xml" && grep -q ' errors="0"' "$xml"; then
+    echo "test.sh: the runner died (exit $rc) after writing its results: $(grep -o 'total="[0-9]*" passed="[0-9]*" failed="[0-9]*" skipped="[0-9]*"' "$xml" | head -n 1)"
+    rc=0
+  else
+    echo "test.sh: the test runner died (exit $rc); running the tests once more"
+    rc=0; run || rc=$?
+  fi
+fi
+exit "$rc"

@@ -14,7 +14,7 @@ using U = global::Utilities.Functions;
 namespace Tests.Z09TaldaNor
 {
     [Collection("DaP")]
-    public class PoplatkyJobs
+    public partial class PoplatkyJobs
     {
         const int VS = 2;           // the demo taxpayer Horváth Peter
 

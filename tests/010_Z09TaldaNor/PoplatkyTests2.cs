@@ -1,0 +1,264 @@
+// Tests of parts 009/010 (issue 13), second file: change of owner, entry-permit termination, W_Verej1 instalments,
+// print and the column tools (fill, sum, search) of a fee window, each reached as the register's fee button
+// reaches the fee window (helpers in PoplatkyTests.cs).
+using System;
+using System.Linq;
+using Xunit;
+using XSharp;
+using VO;
+using Tests.Common;
+using G = Global.Functions;
+using RT = XSharp.RT.Functions;
+
+namespace Tests.Z09TaldaNor
+{
+    public partial class PoplatkyJobs
+    {
+        const int VS2 = 3;          // the demo taxpayer a fee row moves to
+
+        static void VlozSpravPopl(string cTab, string cTmst, int nVS, int nDan)
+        {
+            Prikaz("insert into " + cTab + " (tmst,rodcis,rodcis1,priezvisko,ks,prav,combopopis,sadzba,pocet,p_dan) values ('"
+                + cTmst + "'," + nVS + ",1,'Horváth Peter','08','.F.','Výpis z registra',5,2," + nDan + ")");
+        }
+
+        // the fee button on taxpayer nVS with rows of the fee: the browse of the fee window
+        static W_SpravPopl8 PrehladSpravPopl(int nVS)
+        {
+            TlacidloPoplatku<W_SpravPopl8>(nVS);
+            W_SpravPopl8 b = null;
+            DapSession.Run(() => b = Window.OpenWindows.OfType<W_SpravPopl8>().First(x => !x.Caption.Contains("oprava")));
+            return b;
+        }
+
+        static void SModalom(Action<Window> hook, Action a)
+        {
+            DapSession.Run(() =>
+            {
+                Window.OnShowModal = hook;
+                try { a(); }
+                finally { Window.OnShowModal = null; }
+            });
+        }
+
+        // change of owner (Užívateľ 7 -> PoplZmenaVlastnika): the row moves to the taxpayer typed in 008's Dialog
+        [Fact]
+        public void Zmena_vlastnika_riadku_poplatku()
+        {
+            using (var p = new Poplatok("SPRAVPOPL8", "08"))
+            {
+                int nRodcis = G.G_RODCIS;
+                Prikaz("delete from " + p.Tab + " where abs(rodcis) in (" + VS + "," + VS2 + ")");
+                VlozSpravPopl(p.Tab, "T010-ZV", VS, 10);
+                try
+                {
+                    var b = PrehladSpravPopl(VS);
+                    SModalom(d => { if (d.GetType().Name == "Dialog") { d.GetControl("ReadingEdit").TextValue = VS2.ToString(); d.PressButton("OnOkClicked"); } },
+                        () => b.ChooseMenuItem("Užívateľ__7"));
+                    Assert.Equal(1, Pocet(p.Tab, "tmst='T010-ZV' and rodcis=" + VS2));
+                    Assert.Equal(0, Pocet(p.Tab, "rodcis=" + VS));
+                }
+                finally
+                {
+                    G.G_RODCIS = nRodcis;
+                    Prikaz("delete from " + p.Tab + " where abs(rodcis) in (" + VS + "," + VS2 + ")");
+                }
+            }
+        }
+
+        // column tools in the form view of a fee window: fill (VyplnOkno: the column set to an expression for the
+        // selection) and sum (SumaDlg shows the total of the selection)
+        [Fact]
+        public void Stlpec_vyplnit_a_sucet()
+        {
+            using (var p = new Poplatok("SPRAVPOPL8", "08"))
+            {
+                string cFokus = G.pFokusMenoDBFPrem;
+                Prikaz("delete from " + p.Tab + " where abs(rodcis)=" + VS);
+                VlozSpravPopl(p.Tab, "T010-S1", VS, 10);
+                VlozSpravPopl(p.Tab, "T010-S2", VS, 20);
+                try
+                {
+                    var b = PrehladSpravPopl(VS);
+                    string cSuma = null;
+                    SModalom(d => { if (d is SumaDlg) cSuma = d.GetControl("Suma").TextValue; },
+                        () => { b.ViewForm(); G.pFokusMenoDBFPrem = "P_DAN"; b.ChooseMenuItem("_Suma"); });
+                    Assert.NotNull(cSuma);
+                    Assert.Equal(30.0, double.Parse(cSuma.Trim().Replace(",", "."), System.Globalization.CultureInfo.InvariantCulture));
+                    SModalom(d => { if (d is VyplnOkno) { d.GetControl("vyraz").TextValue = "7"; d.PressButton("btnVypln"); } },
+                        () => { G.pFokusMenoDBFPrem = "SADZBA"; b.ChooseMenuItem("Rôzne_Vyplň"); });
+                    Assert.Equal(2, Pocet(p.Tab, "rodcis=" + VS + " and sadzba=7"));
+                }
+                finally
+                {
+                    G.pFokusMenoDBFPrem = cFokus;
+                    Prikaz("delete from " + p.Tab + " where abs(rodcis)=" + VS);
+                }
+            }
+        }
+
+        // print from a fee window (_Tlač -> the report engine's window TalmelorOkno)
+        [Fact]
+        public void Tlac_z_okna_poplatku()
+        {
+            using (var p = new Poplatok("SPRAVPOPL8", "08"))
+            {
+                Prikaz("delete from " + p.Tab + " where abs(rodcis)=" + VS);
+                VlozSpravPopl(p.Tab, "T010-TL", VS, 10);
+                try
+                {
+                    var b = PrehladSpravPopl(VS);
+                    DapSession.Run(() =>
+                    {
+                        var pred = Window.OpenWindows.ToList();
+                        b.ChooseMenuItem("_Tlač");
+                        var nove = Window.OpenWindows.Where(w => !pred.Contains(w)).ToList();
+                        Assert.Contains(nove, w => w.GetType().Name == "TalmelorOkno");
+                        foreach (var w in nove) w.EndWindow();
+                    });
+                }
+                finally
+                {
+                    Prikaz("delete from " + p.Tab + " where abs(rodcis)=" + VS);
+                }
+            }
+        }
+
+        // entry permit termination (chkZanik -> DialogOdDo "VjazdZanik" -> ZanikDokladu): the end moves to the
+        // termination date, the old end is kept; a date after the permit's end is refused; cancelling (ZrusZanikDokladu)
+        // puts the old end back
+        [Fact]
+        public void Vjazd_zanik_a_zrusenie_zaniku()
+        {
+            using (var p = new Poplatok("VJAZD", "35"))
+            {
+                __Date dOd = G.G_DATUMOD, dDo = G.G_DATUMDO;
+                Prikaz("delete from " + p.Tab + " where abs(rodcis)=" + VS);
+                try
+                {
+                    var w = TlacidloPoplatku<EntryWindow>(VS);
+                    string cOznam = "15.06.2026", cZanik = "30.06.2026";
+                    Action<Window> dialog = d =>
+                    {
+                        if (d is DialogOdDo)
+                        {
+                            d.GetControl("datumod").Value = RT.CToD(cOznam);
+                            d.GetControl("datumdo").Value = RT.CToD(cZanik);
+                            d.PressButton("btnOK");
+                        }
+                    };
+                    SModalom(dialog, () =>
+                    {
+                        Pis(w, "datumOd", "01.03.2026");
+                        Pis(w, "datumDo", "31.12.2026");
+                        var chk = w.GetControl("chkZanik");
+                        chk.Value = true;
+                        w.ButtonClick(new ControlEvent(chk));
+                        Assert.True((bool)chk.Value);
+                        Assert.Equal("30.06.2026", RT.DToC((__Date)w.GetControl("datumDo").Value));
+                        Assert.Equal("31.12.2026", RT.DToC((__Date)w.GetControl("datumDoPredZanikom").Value));
+                        chk.Value = false;
+                        w.ButtonClick(new ControlEvent(chk));
+                        Assert.Equal("31.12.2026", RT.DToC((__Date)w.GetControl("datumDo").Value));
+                        cZanik = "31.01.2027";                  // after the permit's end: refused
+                        chk.Value = true;
+                        w.ButtonClick(new ControlEvent(chk));
+                        Assert.False((bool)chk.Value);
+                        Assert.Equal("31.12.2026", RT.DToC((__Date)w.GetControl("datumDo").Value));
+                    });
+                }
+                finally
+                {
+                    G.G_DATUMOD = dOd;
+                    G.G_DATUMDO = dDo;
+                    Prikaz("delete from " + p.Tab + " where abs(rodcis)=" + VS);
+                }
+            }
+        }
+
+        // W_Verej1 (parking) instalments (btnVytvorSplatkuVerej1): a start in the second quarter splits the tax into
+        // two thirds and the rest due 15.10. (the code updates every instalment row of the taxpayer in the year, so the
+        // demo taxpayer's other rows are set aside meanwhile)
+        [Fact]
+        public void Verej1_splatky_podla_zaciatku()
+        {
+            using (var p = new Poplatok("PARKOVANIE", "38"))
+            {
+                Prikaz("delete from " + p.Tab + " where abs(rodcis)=" + VS);
+                Prikaz("update splatky set rodcis=-9602 where rodcis=" + VS);
+                try
+                {
+                    var w = TlacidloPoplatku<W_Verej1>(VS);
+                    DapSession.Run(() =>
+                    {
+                        w.GetControl("DATUMOD").Value = "15.05.2026";
+                        w.GetControl("P_DAN").Value = 90.0;
+                        w.PressButton("btnVytvorSplatkuVerej1");
+                    });
+                    Assert.Equal("2", Text("splatky", "pocet", "rodcis=" + VS));
+                    Assert.Equal(60m, (decimal)Cislo(Hodnota("splatky", "spl1", "rodcis=" + VS)));
+                    Assert.Equal(30m, (decimal)Cislo(Hodnota("splatky", "spl2", "rodcis=" + VS)));
+                    Assert.Equal("15.10." + G.G_ROK, Text("splatky", "datspl2", "rodcis=" + VS));
+                }
+                finally
+                {
+                    Prikaz("delete from splatky where rodcis=" + VS);
+                    Prikaz("update splatky set rodcis=" + VS + " where rodcis=-9602");
+                    Prikaz("delete from " + p.Tab + " where abs(rodcis)=" + VS);
+                }
+            }
+        }
+
+        // the browse's current column is the one named cMeno (as a click into its cell makes it)
+        static void StlpecPrehladu(DataWindow b, string cMeno)
+        {
+            object oBrowser = __Usual.ToObject(RT.IVarGet(b, "Browser"));
+            var g = (System.Windows.Forms.DataGridView)((Control)oBrowser).Native;
+            for (int i = 0; i < g.ColumnCount; i++)
+            {
+                g.CurrentCell = g.Rows[0].Cells[i];
+                if (string.Equals(RT.AsString(RT.IVarGet(RT.IVarGet(oBrowser, "CurrentColumn"), "Name")).Trim(), cMeno, StringComparison.OrdinalIgnoreCase))
+                    return;
+            }
+            Assert.Fail("no column " + cMeno);
+        }
+
+        // search in a fee window (_Hľadaj -> HladajOkno on the current column): the cursor goes to the first row with the value
+        [Fact]
+        public void Hladaj_v_okne_poplatku()
+        {
+            using (var p = new Poplatok("SPRAVPOPL8", "08"))
+            {
+                Prikaz("delete from " + p.Tab + " where abs(rodcis)=" + VS);
+                VlozSpravPopl(p.Tab, "T010-H1", VS, 10);
+                VlozSpravPopl(p.Tab, "T010-H2", VS, 25);
+                try
+                {
+                    var b = PrehladSpravPopl(VS);
+                    bool lOkno = false;
+                    SModalom(d =>
+                    {
+                        if (d is HladajOkno)
+                        {
+                            lOkno = true;
+                            ((ComboBox)d.GetControl("theComboBox1")).TextValue = "=";
+                            d.GetControl("theSingleLineEdit1").TextValue = "25";
+                            d.PressButton("btnHladaj");
+                        }
+                    }, () =>
+                    {
+                        b.ViewTable();
+                        StlpecPrehladu(b, "P_DAN");
+                        b.ChooseMenuItem("_Hľadaj");
+                        Assert.True(lOkno);
+                        Assert.Equal("T010-H2", RT.AsString(RT.IVarGet(__Usual.ToObject(b.Server), "tmst")).Trim());
+                    });
+                }
+                finally
+                {
+                    Prikaz("delete from " + p.Tab + " where abs(rodcis)=" + VS);
+                }
+            }
+        }
+    }
+}
