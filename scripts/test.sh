@@ -17,8 +17,9 @@ rc=0; run || rc=$?
 # failed test), also after the last test: then the results the runner wrote count; without them the run is made once
 # more. A failed test (exit 1) is never run again.
 if [ "$rc" -eq 124 ] || [ "$rc" -gt 128 ]; then
-  if [ -f "$xml" ] && grep -q '<assembly ' "$xml" && grep -q ' failed="0"' "$xml" && grep -q ' errors="0"' "$xml"; then
-    echo "test.sh: the runner died (exit $rc) after writing its results: $(grep -o 'total="[0-9]*" passed="[0-9]*" failed="[0-9]*" skipped="[0-9]*"' "$xml" | head -n 1)"
+  asm=$(grep -o '<assembly [^>]*>' "$xml" 2>/dev/null | head -n 1 || true)
+  if [ -n "$asm" ] && [[ "$asm" == *' failed="0"'* ]] && [[ "$asm" == *' errors="0"'* ]]; then
+    echo "test.sh: the runner died (exit $rc) after writing its results: $(grep -o 'total="[0-9]*" passed="[0-9]*" failed="[0-9]*" skipped="[0-9]*"' <<< "$asm")"
     rc=0
   else
     echo "test.sh: the test runner died (exit $rc); running the tests once more"
