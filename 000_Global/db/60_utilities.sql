@@ -25,3 +25,14 @@ CREATE TABLE IF NOT EXISTS adresar (id varchar(30), ico varchar(12), dico varcha
   t_z varchar(5), pozn varchar(80), dat_po varchar(10), b_ucet varchar(40), b_sidlo varchar(40), b_kod varchar(5),
   skupina varchar(10), rabat varchar(10), dat_od varchar(10), km numeric(10,2), typ varchar(5), du varchar(10),
   danico varchar(14), vyber varchar(5));
+-- a ReportPro template of the print library (t_riad rpt): its "Oprava vzoru" (TalmelorOkno.btneditvzor) sends the
+-- shell OpenReport, which opens the report in the ReportPro editor
+INSERT INTO tlaclib (tmst, t_popis, t_popis1, t_vzor, t_hrm, t_riad, t_format, t_tmpsub, t_program, t_typ, t_doklad, t_ibadms,
+  t_ks, t_kod, druhdokl, druhpredpisu, t_ginis, t_pidginis, t_obalkaginis, t_kodobalka, t_rok, t_pocetkopii, t_formular) VALUES
+ ('01.01.2026 08:00:00:081', 'Denný sumár úhrad', '', 'c:\vzory\dennysumar.rpt', '', 'rpt', 'Evid. poplatníkov', '', '', '', '.F.', '.F.',
+  '', '', 'DENNY-SUMAR', '', '', '', '', 0, '', 1, '');
+-- the central address list (G_CA) as 005's taxpayer card reads it by name (HladajCentralAdress, NasielCentralAdress,
+-- ZoznamPopl "central"); after zapisADRESY's 25 columns so that its insert by position still fills the same ones
+ALTER TABLE adresar ADD id_adr integer, ADD rodcis varchar(11), ADD meno varchar(30), ADD titul_pred varchar(20),
+  ADD titul_za varchar(20), ADD ulica_bc varchar(40), ADD cislo_or varchar(10), ADD psc varchar(6), ADD mesto varchar(40),
+  ADD ulica_bc1 varchar(40), ADD cislo_or1 varchar(10), ADD psc1 varchar(6), ADD mesto1 varchar(40), ADD ico_org varchar(12);

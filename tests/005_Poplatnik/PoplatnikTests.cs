@@ -265,6 +265,64 @@ namespace Tests.KartaPoplatnika
 			}));
 		}
 
+		// with the central address list on (G_CA), a new taxpayer typed on the card is looked up in the accounting
+		// database's ADRESAR: the one picked fills the card, and the saved taxpayer keeps its id_adr (evidpopl.idca)
+		[Fact]
+		public void Job7_VyberZCentralnehoAdresara()
+		{
+			DapSession.Run(() => SPoplatnikmi(() =>
+			{
+				Prikaz("delete from " + G.SQL_UCTZDROJ + ".dbo.adresar where id_adr in (95701, 95702)");
+				Prikaz("insert into " + G.SQL_UCTZDROJ + ".dbo.adresar (id_adr, druh, nazfir1, priezvisko, meno, titul_pred, titul_za, rodcis, ulica_bc, cislo_or, psc, mesto, "
+					+ "ulica_bc1, cislo_or1, psc1, mesto1, ico_org) values "
+					+ "(95701, 'F', 'Centrálna Oľga', 'Centrálna', 'Oľga', '', '', '905701/0006', 'Panská', '3', '811 01', 'Bratislava', '', '', '', '', ''), "
+					+ "(95702, 'F', 'Centrálna Irena', 'Centrálna', 'Irena', 'Ing.', '', '905702/0005', 'Obchodná', '8', '811 06', 'Bratislava', '', '', '', '', '')");
+				bool lCA = G.G_CA;
+				var stary = VO.Window.OnShowModal;
+				string cOdkial = null;
+				int nIdAdr = 0, nVs = 0;
+				try
+				{
+					G.G_CA = true;
+					var w = NovaKarta();
+					// the user picks the second person of that name from the central list, then accepts the offered VS
+					VO.Window.OnShowModal = o =>
+					{
+						if (o is Dialog d) { d.PressButton("OnOkClicked"); return; }
+						if (!(o is ZoznamPopl z)) return;
+						cOdkial = z.odkial;
+						var lv = (VO.ListView)z.GetControl("PoplView");
+						lv.SelectItem(2);
+						nIdAdr = Convert.ToInt32(__Usual.ToObject(((VO.ListViewItem)__Usual.ToObject(lv.GetSelectedItem())).GetValue(new __Symbol("ID_ADR"))));
+						z.PressButton("btnVyber");
+					};
+					w.GetControl("priezvisko").TextValue = "Centrálna";
+					G.pFokusMenoDBFPrem = "PRIEZVISKO";
+					w.PreValidate();
+					Assert.Equal("central", cOdkial);
+					string cMeno = Text("select meno from adresar where id_adr=" + nIdAdr);
+					Assert.Equal(cMeno, w.GetControl("meno").TextValue.Trim());
+					Assert.Equal(nIdAdr.ToString(), w.GetControl("IDCA").TextValue.Trim());
+					Assert.Equal(Text("select replace(rodcis, '/', '') from adresar where id_adr=" + nIdAdr), w.GetControl("rc").TextValue.Trim());
+					w.PressButton("btnOK");
+					nVs = G.G_RODCIS;
+					Assert.Equal(nIdAdr.ToString(), Text("select idca from evidpopl where rodcis=" + nVs + " and priezvisko='Centrálna'"));
+					Assert.Equal(cMeno, Text("select meno from evidpopl where rodcis=" + nVs));
+					Assert.Equal("2", Text("select count(*) from adresar where priezvisko='Centrálna'"));
+				}
+				finally
+				{
+					G.G_CA = lCA;
+					VO.Window.OnShowModal = stary;
+					Prikaz("delete from " + G.G_DBESKRATKA + " where rodcis in (select rodcis from evidpopl where priezvisko='Centrálna')");
+					Prikaz("delete from email where tmst in (select tmst from evidpopl where priezvisko='Centrálna')");
+					Prikaz("delete from zastupca where tmstevidpopl in (select tmst from evidpopl where priezvisko='Centrálna')");
+					Prikaz("delete from evidpopl where priezvisko='Centrálna'");
+					Prikaz("delete from " + G.SQL_UCTZDROJ + ".dbo.adresar where id_adr in (95701, 95702)");
+				}
+			}));
+		}
+
 		[Fact]
 		public void Job5_NovyPoplatnik_UlozenieSoZastupcomAPrechodnymBydliskom()
 		{

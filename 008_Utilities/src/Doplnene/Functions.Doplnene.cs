@@ -358,6 +358,7 @@ namespace Utilities
 				return false;
 			if (PodmTried == "_Zrus_index")
 				PodmTried = "";
+			SQL_BYORDER = PodmTried;
 			return true;
 		}
 

@@ -188,6 +188,20 @@ public partial class ShellOkno
 		return AktualizujPoplatokBezPokuty(GetArg(x, 0));
 	}
 
+	// "edit template" of a ReportPro template of the print library (TalmelorOkno.btneditvzor, t_riad rpt; the library's
+	// window is owned by the shell): the report opens in the ReportPro editor over the program's ODBC source, the way
+	// btneditvzor opens its ret templates
+	[ClipperCallingConvention(new string[] { "cVzor" })]
+	public virtual __Usual OpenReport(params __Usual[] x)
+	{
+		ReportQueue oReport = new ReportQueue(this);
+		oReport.ConnectToDB(SQL_ODBC_ZDROJ, "t", "t");
+		oReport.Open(RT.AsString(GetArg(x, 0)));
+		oReport.Edit();
+		oReport.Show(1);
+		return this;
+	}
+
 	// the e_skratka<rok> row (rodcis, ks, rozdel) of a new taxpayer; lCommit: commit at once
 	[ClipperCallingConvention(new string[] { "p_rodcis", "pKS", "pRozdel", "lCommit" })]
 	public virtual __Usual InsertE_SKRATKA(params __Usual[] x)

@@ -40,8 +40,8 @@ public partial class DialogOdDo : DialogWindow
 	protected ComboBox oDCstredisko;
 
 
-	public bool OnlyDay;
-	public bool Updated;
+	public bool E_IbaDan;
+	public bool E_Aktualny;
 	public bool E_CheckSpl1;
 	public bool E_CheckSpl2;
 	public bool E_CheckSpl3;
@@ -97,8 +97,8 @@ public partial class DialogOdDo : DialogWindow
 		E_CheckSpl2  = Installment2Box.Value;
 		E_CheckSpl3  = Installment3Box.Value;
 		E_CheckSpl4  = Installment4Box.Value;
-		OnlyDay      = OnlyDayBox.Value;
-		Updated      = oDCAktualizovany.Value;
+		E_IbaDan     = OnlyDayBox.Value;
+		E_Aktualny   = oDCAktualizovany.Value;
 		EndDialog();
 		return new __Usual(this);
 	}
