@@ -144,3 +144,16 @@ INSERT INTO spravpop_cisel2026 (tmst, ks, popis, poplatok, cspisu, popis1) VALUE
 -- TERASY 37, PARKOVANIE 38, ZMLUVY 40, KP4528 41, ODTAH 42, SPRAVPOPL8 08, PRIESTUPKY 45)
 INSERT INTO e_skratka2026 (rodcis, ks, rozdel, prav)
 SELECT r, k, 0, '.F.' FROM unnest(ARRAY[1, 2, 3]) r, unnest(ARRAY['33', '35', '36', '37', '38', '40', '41', '42', '08', '45']) k;
+
+-- TELVEREL (customer Velrifen: 003's menu Telverel -> "Evidpopl iba VS", the owner change of an ODPADY row): the exchange
+-- tables with their state (stav 'Z' changed) and the links of containers/properties to taxpayer and odpady<rok> row.
+-- odpady<rok>: the waste-fee register (also read by 008's KontrolaIdUlicaOdpady: tmst, rodcis, ulica, id_ulica).
+CREATE TABLE IF NOT EXISTS odpady2025 (tmst varchar(24), rodcis integer, ulica varchar(60), id_ulica integer DEFAULT 0,
+  lozkokap integer DEFAULT 0);
+CREATE TABLE IF NOT EXISTS odpady2026 (tmst varchar(24), rodcis integer, ulica varchar(60), id_ulica integer DEFAULT 0,
+  lozkokap integer DEFAULT 0);
+CREATE TABLE telverel_evidpopl (rodcis integer, stav varchar(1) DEFAULT '');
+CREATE TABLE telverel_nadoby (idodpadovanadoba integer, stav varchar(1) DEFAULT '');
+CREATE TABLE telverel_nehnutelnosti (idnehnutelnost integer, stav varchar(1) DEFAULT '');
+CREATE TABLE telverel_nadoby1 (idodpadovanadoba integer, idsubjekterp integer, tmstodpady varchar(24));
+CREATE TABLE telverel_nehnutelnosti1 (idnehnutelnost integer, idsubjekterp integer, tmstodpady varchar(24));

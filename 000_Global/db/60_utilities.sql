@@ -1,8 +1,5 @@
 -- Part 008 (Utilities) jobs 9 and 10: the tables their SQL names, plainest form, columns as the code uses them.
--- odpady<rok>: the waste-fee register whose street ids KontrolaIdUlicaOdpady checks against eo_ulica
--- (reads tmst, rodcis, ulica, id_ulica; sets id_ulica by tmst).
-CREATE TABLE IF NOT EXISTS odpady2025 (tmst varchar(24), rodcis integer, ulica varchar(60), id_ulica integer DEFAULT 0);
-CREATE TABLE IF NOT EXISTS odpady2026 (tmst varchar(24), rodcis integer, ulica varchar(60), id_ulica integer DEFAULT 0);
+-- odpady<rok>, the waste-fee register whose street ids KontrolaIdUlicaOdpady checks against eo_ulica, is in 40_poplatky.sql.
 -- the accounting database (SQL_UCTZDROJ.dbo.x; the SQL dialect maps db.dbo.x to dbo.x), inserted by position:
 -- TRANS_HL<first 4 characters of the period> (zapTRANS_HL)
 CREATE TABLE IF NOT EXISTS trans_hl2026 (id varchar(30), dd varchar(10), okruh varchar(10), evc varchar(30), suma numeric(15,2),

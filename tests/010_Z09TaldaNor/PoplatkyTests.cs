@@ -391,50 +391,56 @@ namespace Tests.Z09TaldaNor
             Prikaz("delete from SplatkovyKalendar where popis='" + cPopis + "'");
         }
 
-        // 10. the fee catalogue (CiselnikPnl, opened by a fee window's btnEdit; CiselnikDlg adds and edits an item; delete)
+        // 10. the fee catalogue (CiselnikPnl, opened by the fee window's btnEdit; CiselnikDlg adds and edits an item; delete)
         [Fact]
         public void Ciselnik_pridat_upravit_vymazat()
         {
             string cTab = "SpravPop_cisel" + G.G_ROK;
             Prikaz("delete from " + cTab + " where popis like 'test p010%'");
-            DapSession.Run(() =>
+            using (var p = new Poplatok("SPRAVPOPL8", "08"))
             {
-                var pnl = new CiselnikPnl(G.oShellOkno, __Usual._NIL, __Usual._NIL, "08[Pokuty - číselník správnych poplatkov]");
-                G.oMainWindow = pnl;
-                pnl.Show();
-                Window.OnShowModal = null;
-                var pred = Window.OpenWindows.ToList();
-                pnl.PressButton("btnPridat");
-                var dlg = Window.OpenWindows.OfType<CiselnikDlg>().Where(x => !pred.Contains(x)).Last();
-                dlg.GetControl("popis").TextValue = "test p010 položka";
-                Pis(dlg, "poplatok", "7.5");
-                Pis(dlg, "cspisu", "99");
-                dlg.PressButton("btnOK");
-            });
-            Assert.Equal(7.5m, (decimal)Cislo(Hodnota(cTab, "poplatok", "popis='test p010 položka'")));
-            Assert.Equal("08", Text(cTab, "ks", "popis='test p010 položka'"));
-            DapSession.Run(() =>
-            {
-                var pnl = (CiselnikPnl)G.oMainWindow;
-                var pred = Window.OpenWindows.ToList();
-                pnl.PressButton("btnUpravit");
-                var dlg = Window.OpenWindows.OfType<CiselnikDlg>().Where(x => !pred.Contains(x)).Last();
-                Assert.Equal("test p010 položka", dlg.GetControl("popis").TextValue.Trim());
-                Pis(dlg, "poplatok", "9");
-                dlg.PressButton("btnOK");
-            });
-            Assert.Equal(9m, (decimal)Cislo(Hodnota(cTab, "poplatok", "popis='test p010 položka'")));
-            DapSession.Run(() =>
-            {
-                var pnl = (CiselnikPnl)G.oMainWindow;
-                pnl.PressButton("btnVymazat");
-                pnl.EndWindow();
-            });
-            Assert.Equal(0, Pocet(cTab, "popis='test p010 položka'"));
+                Prikaz("delete from " + p.Tab + " where abs(rodcis)=" + VS);
+                VlozSpravPopl(p.Tab, "T010-C1", VS, 10);
+                var b = PrehladSpravPopl(VS);
+                DapSession.Run(() =>
+                {
+                    b.PressButton("btnEdit");
+                    var pnl = Assert.IsType<CiselnikPnl>(G.oMainWindow);
+                    Window.OnShowModal = null;
+                    var pred = Window.OpenWindows.ToList();
+                    pnl.PressButton("btnPridat");
+                    var dlg = Window.OpenWindows.OfType<CiselnikDlg>().Where(x => !pred.Contains(x)).Last();
+                    dlg.GetControl("popis").TextValue = "test p010 položka";
+                    Pis(dlg, "poplatok", "7.5");
+                    Pis(dlg, "cspisu", "99");
+                    dlg.PressButton("btnOK");
+                });
+                Assert.Equal(7.5m, (decimal)Cislo(Hodnota(cTab, "poplatok", "popis='test p010 položka'")));
+                Assert.Equal("08", Text(cTab, "ks", "popis='test p010 položka'"));
+                DapSession.Run(() =>
+                {
+                    var pnl = (CiselnikPnl)G.oMainWindow;
+                    var pred = Window.OpenWindows.ToList();
+                    pnl.PressButton("btnUpravit");
+                    var dlg = Window.OpenWindows.OfType<CiselnikDlg>().Where(x => !pred.Contains(x)).Last();
+                    Assert.Equal("test p010 položka", dlg.GetControl("popis").TextValue.Trim());
+                    Pis(dlg, "poplatok", "9");
+                    dlg.PressButton("btnOK");
+                });
+                Assert.Equal(9m, (decimal)Cislo(Hodnota(cTab, "poplatok", "popis='test p010 položka'")));
+                DapSession.Run(() =>
+                {
+                    var pnl = (CiselnikPnl)G.oMainWindow;
+                    pnl.PressButton("btnVymazat");
+                    pnl.EndWindow();
+                });
+                Assert.Equal(0, Pocet(cTab, "popis='test p010 položka'"));
+                Prikaz("delete from " + p.Tab + " where abs(rodcis)=" + VS);
+            }
         }
 
         // 11. the batch recalculation of the whole selection (Užívateľ 1 -> CelkPrepocet): every row of the fee gets its
-        // tax computed anew by the fee window and saved (check-only mode: nothing written)
+        // tax computed anew by the fee window and saved (Užívateľ 2, check only: PoplatkyTests3.cs)
         [Fact]
         public void Celkovy_prepocet_prepocita_a_zapise()
         {

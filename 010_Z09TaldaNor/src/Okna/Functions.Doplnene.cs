@@ -234,10 +234,16 @@ namespace Z09_TaldaNor
             return true;
         }
 
-        // TELVEREL (Velrifen's register of waste containers and properties, tables TELVEREL_*): after 003 marked the
-        // rows of a taxpayer as changed (stav='Z'), these bring them in line: the changed rows are listed (test: only
-        // listed), then marked as taken over (stav='A'); TRUE when it went through
-        static __Usual TelverelAktualizuj(string cTab, string cWhere, __Usual fTest)
+        // TELVEREL (Velrifen's register of waste containers and properties; 003's menu Telverel -> "Evidpopl iba VS"). Its
+        // exchange tables as the program writes them: telverel_evidpopl (rodcis), TELVEREL_NADOBY (IdOdpadovaNadoba =
+        // odpady<rok>.lozkokap), TELVEREL_NEHNUTELNOSTI (IdNehnutelnost = odpady<rok>.id_ulica), each with stav, and the
+        // links TELVEREL_NADOBY1/_NEHNUTELNOSTI1 (the id, IDSubjektERP = VS, tmstOdpady = the odpady<rok> row). 003 marks
+        // the rows of a step changed (stav='Z') before it; a change of owner of an ODPADY row (PoplZmenaVlastnika) marks the
+        // container and property changed and moves their links off the row (tmstOdpady = the row's tmst, other last 3
+        // characters). A step takes the marked rows over (stav 'Z' -> 'A'); the container and property steps first join
+        // their links moved off a row to that row again (tmstOdpady = its tmst, IDSubjektERP = its VS, now the owner's).
+        // fTest: only says what would be done. TRUE when it went through.
+        static __Usual TelverelPrevezmi(string cTab, string cWhere, __Usual fTest)
         {
             if (G_VERSION != "Velrifen")
                 return true;
@@ -252,20 +258,53 @@ namespace Z09_TaldaNor
             return Utilities.Functions.UpdateTable(cTab, "stav='A'", cWhere + " and stav='Z'", true);
         }
 
+        // the links of container/property cId (column cIdStlpec of cLink, cOdpStlpec of odpady<rok>) moved off their row
+        static __Usual TelverelSpoj(string cLink, string cIdStlpec, string cOdpStlpec, string cId, __Usual fTest)
+        {
+            if (G_VERSION != "Velrifen")
+                return true;
+            string cOdpady = "odpady" + G_ROK;
+            string cRiadok = " from " + cOdpady + " o where o." + cOdpStlpec + "=" + cId + " and left(o.tmst,21)=left(" + cLink + ".tmstOdpady,21))";
+            string cWhere = cIdStlpec + "=" + cId + " and not exists (select 1 from " + cOdpady + " o where o.tmst=" + cLink + ".tmstOdpady)"
+                + " and exists (select 1" + cRiadok;
+            int nOdpojene = (int)Utilities.Functions.SelectPocet(cLink, cWhere);
+            if (!IsNil(fTest) && (bool)fTest)
+            {
+                Utilities.Functions.OZT("TELVEREL test " + cLink, "Odpojených väzieb: " + AllTrim(Str(nOdpojene)) + " (" + cIdStlpec + "=" + cId + ")");
+                return true;
+            }
+            if (nOdpojene == 0)
+                return true;
+            return Utilities.Functions.UpdateTable(cLink, "IDSubjektERP=(select max(o.rodcis)" + cRiadok + ",tmstOdpady=(select max(o.tmst)" + cRiadok, cWhere, true);
+        }
+
         [XSharp.Internal.ClipperCallingConvention(new string[] { "fTest", "cRodCis", "fTestAll" })]
         public static __Usual TELVEREL_Aktualizuj_Evidpopl(params __Usual[] x)
-            => TelverelAktualizuj("TELVEREL_SUBJEKTY", "rodcis=" + AllTrim(AsString(x[1])), x[0]);
+            => TelverelPrevezmi("telverel_evidpopl", "rodcis=" + AllTrim(AsString(x[1])), x[0]);
 
         [XSharp.Internal.ClipperCallingConvention(new string[] { "fTest", "cId", "fTestAll" })]
         public static __Usual TELVEREL_Aktualizuj_Nehnutelnosti(params __Usual[] x)
-            => TelverelAktualizuj("TELVEREL_NEHNUTELNOSTI", "IdNehnutelnost=" + AllTrim(AsString(x[1])), x[0]);
+            => (bool)TelverelSpoj("TELVEREL_NEHNUTELNOSTI1", "IDnehnutelnost", "id_ulica", AllTrim(AsString(x[1])), x[0])
+                && (bool)TelverelPrevezmi("telverel_nehnutelnosti", "IdNehnutelnost=" + AllTrim(AsString(x[1])), x[0]);
 
         [XSharp.Internal.ClipperCallingConvention(new string[] { "fTest", "cId", "fTestAll" })]
         public static __Usual TELVEREL_Aktualizuj_Nadoby(params __Usual[] x)
-            => TelverelAktualizuj("TELVEREL_NADOBY", "IdOdpadovaNadoba=" + AllTrim(AsString(x[1])), x[0]);
+            => (bool)TelverelSpoj("TELVEREL_NADOBY1", "IDOdpadovaNadoba", "lozkokap", AllTrim(AsString(x[1])), x[0])
+                && (bool)TelverelPrevezmi("telverel_nadoby", "IdOdpadovaNadoba=" + AllTrim(AsString(x[1])), x[0]);
 
+        // the decisions of taxpayer cRodCis are its odpady<rok> rows; the program names no TELVEREL table of decisions
+        // and 003 marks none, so there is nothing to take over: the test mode says how many of them a link joins
         [XSharp.Internal.ClipperCallingConvention(new string[] { "fTest", "cRodCis", "fTestAll" })]
         public static __Usual TELVEREL_Aktualizuj_Rozhodnutia(params __Usual[] x)
-            => TelverelAktualizuj("TELVEREL_ROZHODNUTIA", "rodcis=" + AllTrim(AsString(x[1])), x[0]);
+        {
+            if (G_VERSION != "Velrifen" || IsNil(x[0]) || !(bool)x[0])
+                return true;
+            string cOdpady = "odpady" + G_ROK, cRodCis = AllTrim(AsString(x[1]));
+            int nRozh = (int)Utilities.Functions.SelectPocet(cOdpady, "rodcis=" + cRodCis);
+            int nSpojene = (int)Utilities.Functions.SelectPocet(cOdpady, "rodcis=" + cRodCis + " and (tmst in (select tmstOdpady from TELVEREL_NADOBY1)"
+                + " or tmst in (select tmstOdpady from TELVEREL_NEHNUTELNOSTI1))");
+            Utilities.Functions.OZT("TELVEREL test rozhodnutia", "Rozhodnutí VS " + cRodCis + ": " + AllTrim(Str(nRozh)) + ", s väzbou: " + AllTrim(Str(nSpojene)));
+            return true;
+        }
     }
 }

@@ -1,0 +1,213 @@
+// Tests of parts 009/010 (issue 13), third file: the column tools of the fee windows that have their own copy of them,
+// the check-only recalculation (Užívateľ 2) and the TELVEREL update of one taxpayer (customer Velrifen) from the
+// register's menu (helpers in PoplatkyTests.cs, PoplatkyTests2.cs).
+using System;
+using System.Linq;
+using Xunit;
+using XSharp;
+using VO;
+using Tests.Common;
+using G = Global.Functions;
+using RT = XSharp.RT.Functions;
+
+namespace Tests.Z09TaldaNor
+{
+    public partial class PoplatkyJobs
+    {
+        // 11c. sum, fill and search in the fee windows with their own copy of the column tools (W_SpravPopl8's in
+        // PoplatkyTests2.cs): the browse the register's fee button opens; sum of P_DAN in the form view (SumaDlg), SADZBA
+        // filled with 7 for the selection (VyplnOkno), the row with P_DAN = 20 found (HladajOkno)
+        [Theory]
+        [InlineData("VJAZD", "35", typeof(EntryWindow))]
+        [InlineData("PARKKARTY", "36", typeof(W_ParkKarty))]
+        [InlineData("ZMLUVY", "40", typeof(ContractDataWindow))]
+        [InlineData("KP4528", "41", typeof(CreateInstallmentWindow))]
+        public void Stlpec_sucet_vyplnit_hladaj(string cFormat, string cKS, Type tOkno)
+        {
+            using (var p = new Poplatok(cFormat, cKS))
+            {
+                string cFokus = G.pFokusMenoDBFPrem;
+                Prikaz("delete from " + p.Tab + " where abs(rodcis)=" + VS);
+                foreach (var r in new[] { ("T010-N1", 10), ("T010-N2", 20) })
+                    Prikaz("insert into " + p.Tab + " (tmst,rodcis,rodcis1,priezvisko,ks,prav,sadzba,p_dan) values ('" + r.Item1 + "',"
+                        + VS + ",1,'Horváth Peter','" + cKS + "','.F.',1," + r.Item2 + ")");
+                try
+                {
+                    DataWindow b = null;
+                    DapSession.Run(() =>
+                    {
+                        EVIDPOPL.Functions.OpenEvidOkno();
+                        Assert.True((bool)RT.Send(G.oEvidOkno, "HladajRodcis", VS));
+                        var pred = Window.OpenWindows.ToList();
+                        G.oEvidOknoBr.OtvorButtonOkno("UNI");
+                        b = Window.OpenWindows.OfType<DataWindow>().FirstOrDefault(w => !pred.Contains(w) && tOkno.IsInstanceOfType(w));
+                    });
+                    Assert.NotNull(b);
+                    string cSuma = null;
+                    SModalom(d => { if (d is SumaDlg) cSuma = d.GetControl("Suma").TextValue; },
+                        () => { b.ViewForm(); G.pFokusMenoDBFPrem = "P_DAN"; b.ChooseMenuItem("_Suma"); });
+                    Assert.NotNull(cSuma);
+                    Assert.Equal(30.0, double.Parse(cSuma.Trim().Replace(",", "."), System.Globalization.CultureInfo.InvariantCulture));
+                    SModalom(d =>
+                    {
+                        if (d is HladajOkno)
+                        {
+                            ((ComboBox)d.GetControl("theComboBox1")).TextValue = "=";
+                            d.GetControl("theSingleLineEdit1").TextValue = "20";
+                            d.PressButton("btnHladaj");
+                        }
+                    }, () =>
+                    {
+                        b.ViewTable();
+                        StlpecPrehladu(b, "P_DAN");
+                        b.ChooseMenuItem("_Hľadaj");
+                        Assert.Equal("T010-N2", RT.AsString(RT.IVarGet(__Usual.ToObject(b.Server), "tmst")).Trim());
+                    });
+                    SModalom(d => { if (d is VyplnOkno) { d.GetControl("vyraz").TextValue = "7"; d.PressButton("btnVypln"); } },
+                        () => { b.ViewForm(); G.pFokusMenoDBFPrem = "SADZBA"; b.ChooseMenuItem("Rôzne_Vyplň"); });
+                    Assert.Equal(2, Pocet(p.Tab, "rodcis=" + VS + " and sadzba=7"));
+                }
+                finally
+                {
+                    G.pFokusMenoDBFPrem = cFokus;
+                    Prikaz("delete from " + p.Tab + " where abs(rodcis)=" + VS);
+                }
+            }
+        }
+
+        // 11b. the check-only recalculation (Užívateľ 2 -> CelkPrepocet with IbaKontrola): the rows whose tax differs
+        // are listed (ZobrazCezWrite: G_TEMP_TXT\notepad.txt), nothing is written
+        [Fact]
+        public void Celkovy_prepocet_iba_kontrola()
+        {
+            bool lPrivileg = G.G_PRIVILEG;
+            G.G_PRIVILEG = false;
+            using (var p = new Poplatok("SPRAVPOPL8", "08"))
+            {
+                Prikaz("delete from " + p.Tab + " where abs(rodcis)=" + VS);
+                VlozSpravPopl(p.Tab, "T010-K1", VS, 1);
+                string cZoznam = G.G_TEMP_TXT + "\\notepad.txt";
+                try
+                {
+                    XSharp.Core.Functions.MemoWrit(cZoznam, "");
+                    var b = PrehladSpravPopl(VS);
+                    SModalom(d => { if (d is DialogPrepocet) d.PressButton("btnOK"); }, () => b.ChooseMenuItem("Užívateľ__2"));
+                    Assert.Equal(1m, (decimal)Cislo(Hodnota(p.Tab, "p_dan", "tmst='T010-K1'")));
+                    string cText = XSharp.Core.Functions.MemoRead(cZoznam);
+                    Assert.Matches(@"\s" + VS + @"\s+1[.,]00\s+10[.,]00\s+-9[.,]00", cText);
+                }
+                finally
+                {
+                    G.G_PRIVILEG = lPrivileg;
+                    Prikaz("delete from " + p.Tab + " where abs(rodcis)=" + VS);
+                }
+            }
+        }
+
+        // TELVEREL (customer Velrifen): the register's context menu Telverel -> "Evidpopl iba VS" (003's
+        // Telverel_Evidpopl_iba_VS -> TELVEREL_Aktualizuj_*). The container and property of the taxpayer's waste-fee row,
+        // whose links a change of owner (3 -> 2) moved off the row, are joined to the row and its owner again; the rows
+        // the register marked changed are taken over
+        [Fact]
+        public void Telverel_evidpopl_iba_VS()
+        {
+            string cOdpady = "odpady" + G.G_ROK, cTmst = "T010-TELVEREL-2026-001X", cOdpojene = cTmst.Substring(0, 21) + "111";
+            const int nNadoba = 901001, nNehnutelnost = 901002;
+            Action uprac = () =>
+            {
+                Prikaz("delete from " + cOdpady + " where tmst='" + cTmst + "'");
+                Prikaz("delete from telverel_evidpopl where rodcis=" + VS);
+                Prikaz("delete from telverel_nadoby where idodpadovanadoba=" + nNadoba);
+                Prikaz("delete from telverel_nehnutelnosti where idnehnutelnost=" + nNehnutelnost);
+                Prikaz("delete from telverel_nadoby1 where idodpadovanadoba=" + nNadoba);
+                Prikaz("delete from telverel_nehnutelnosti1 where idnehnutelnost=" + nNehnutelnost);
+            };
+            uprac();
+            Prikaz("insert into " + cOdpady + " (tmst,rodcis,ulica,id_ulica,lozkokap) values ('" + cTmst + "'," + VS + ",'Panská',"
+                + nNehnutelnost + "," + nNadoba + ")");
+            Prikaz("insert into telverel_evidpopl (rodcis,stav) values (" + VS + ",'')");
+            Prikaz("insert into telverel_nadoby (idodpadovanadoba,stav) values (" + nNadoba + ",'')");
+            Prikaz("insert into telverel_nehnutelnosti (idnehnutelnost,stav) values (" + nNehnutelnost + ",'')");
+            Prikaz("insert into telverel_nadoby1 (idodpadovanadoba,idsubjekterp,tmstodpady) values (" + nNadoba + "," + VS2 + ",'" + cOdpojene + "')");
+            Prikaz("insert into telverel_nehnutelnosti1 (idnehnutelnost,idsubjekterp,tmstodpady) values (" + nNehnutelnost + "," + VS2 + ",'" + cOdpojene + "')");
+            string cVerzia = G.G_VERSION;
+            try
+            {
+                G.G_VERSION = "Velrifen";
+                var boxy = DapSession.BoxesOf(() =>
+                {
+                    EVIDPOPL.Functions.OpenEvidOkno();
+                    Assert.True((bool)RT.Send(G.oEvidOkno, "HladajRodcis", VS));
+                    G.oEvidOkno.ChooseMenuItem("Telverel_Evidpopl_iba_VS");
+                });
+                Assert.Contains(boxy, x => x.Contains("Koniec aktualizácie VS:" + VS));
+                Assert.DoesNotContain(boxy, x => x.Contains("Chyba"));
+                Assert.Equal(1, Pocet("telverel_evidpopl", "rodcis=" + VS + " and stav='A'"));
+                Assert.Equal(1, Pocet("telverel_nadoby", "idodpadovanadoba=" + nNadoba + " and stav='A'"));
+                Assert.Equal(1, Pocet("telverel_nehnutelnosti", "idnehnutelnost=" + nNehnutelnost + " and stav='A'"));
+                Assert.Equal(1, Pocet("telverel_nadoby1", "idodpadovanadoba=" + nNadoba + " and idsubjekterp=" + VS + " and tmstodpady='" + cTmst + "'"));
+                Assert.Equal(1, Pocet("telverel_nehnutelnosti1", "idnehnutelnost=" + nNehnutelnost + " and idsubjekterp=" + VS + " and tmstodpady='" + cTmst + "'"));
+                // the former owner now has neither a waste-fee row nor a link: nothing to do
+                boxy = DapSession.BoxesOf(() =>
+                {
+                    Assert.True((bool)RT.Send(G.oEvidOkno, "HladajRodcis", VS2));
+                    G.oEvidOkno.ChooseMenuItem("Telverel_Evidpopl_iba_VS");
+                });
+                Assert.Contains(boxy, x => x.Contains("Koniec aktualizácie VS:" + VS2));
+                Assert.DoesNotContain(boxy, x => x.Contains("Chyba"));
+            }
+            finally
+            {
+                G.G_VERSION = cVerzia;
+                uprac();
+            }
+        }
+
+        // DialogTelverel where 003's Telverel menu names it (Telverel_Nadoba, Telverel_tri_kontroly_bez_porovnania): it
+        // opens on the register's VS with the kind's boxes ticked; OK -> the item answers TRUE, Návrat -> FALSE
+        [Fact]
+        public void Telverel_dialog_z_menu()
+        {
+            string cVerzia = G.G_VERSION;
+            try
+            {
+                G.G_VERSION = "Velrifen";
+                DapSession.Run(() =>
+                {
+                    EVIDPOPL.Functions.OpenEvidOkno();
+                    Assert.True((bool)RT.Send(G.oEvidOkno, "HladajRodcis", VS));
+                    string cVS = null;
+                    bool lNadoba = false, lPorovnaj = true;
+                    Window.OnShowModal = d =>
+                    {
+                        if (d is DialogTelverel)
+                        {
+                            cVS = d.GetControl("Rodcis").TextValue.Trim();
+                            lNadoba = (bool)d.GetControl("chkNadoba").Value;
+                            lPorovnaj = (bool)d.GetControl("chkPorovnaj").Value;
+                            d.PressButton(lNadoba ? "btnOK" : "btnNavrat");
+                        }
+                    };
+                    try
+                    {
+                        Assert.True((bool)G.oEvidOkno.Telverel_Nadoba());
+                        Assert.Equal(VS.ToString(), cVS);
+                        Assert.True(lNadoba);
+                        Assert.True(lPorovnaj);
+                        Assert.True((bool)G.oEvidOkno.Telverel_tri_kontroly_bez_porovnania());
+                        Assert.False(lPorovnaj);
+                        Assert.False((bool)G.oEvidOkno.Telverel_Subjekt());
+                    }
+                    finally
+                    {
+                        Window.OnShowModal = null;
+                    }
+                });
+            }
+            finally
+            {
+                G.G_VERSION = cVerzia;
+            }
+        }
+    }
+}
