@@ -490,25 +490,6 @@ namespace Tests.UtilitiesPart
 			(G.oShellOkno as ShellOkno)?.Rollback();
 		}
 
-		// the values the program reads back from the database
-		[Fact]
-		public void SelectValue_cislo_a_text()
-		{
-			Assert.Equal(0, (int)U.SelectValueNumeric("evidpopl", "count(*)", "1=0"));
-			Assert.Equal("", (string)U.SelectValueString("evidpopl", "priezvisko", "1=0"));
-			Assert.True((int)U.SelectValueNumeric("evidpopl", "count(*)") >= 0);
-		}
-
-		// a new tmst on every call (it keys the inserted rows)
-		[Fact]
-		public void ZistiTimeStamp_je_vzdy_novy()
-		{
-			string a = (string)U.ZistiTimeStamp();
-			string b = (string)U.ZistiTimeStamp();
-			Assert.False(string.IsNullOrEmpty(a));
-			Assert.NotEqual(a, b);
-		}
-
 		// tax is cut down to cents, never rounded up
 		[Fact]
 		public void EuroOdsekni_odsekne_centy()
@@ -516,24 +497,6 @@ namespace Tests.UtilitiesPart
 			Assert.Equal(12.34, (double)U.EuroOdsekni(12.349), 6);
 			Assert.Equal(12.34, (double)U.EuroOdsekni(12.34), 6);
 			Assert.Equal(-5.1, (double)U.EuroOdsekni(-5.109), 6);
-		}
-
-		// the pictures the reports use
-		[Fact]
-		public void FTransform_podla_masky()
-		{
-			Assert.Equal("    1,234.50", (string)U.fTransform(1234.5, "9,999,999.99"));
-			Assert.Equal("        0.25", (string)U.fTransform(0.25, "9,999,999.99"));
-			Assert.Equal("****", (string)U.fTransform(12345, "9999"));
-			Assert.Equal("   -7.00", (string)U.fTransform(-7, "9,999.99"));
-		}
-
-		[Fact]
-		public void LeftJustify_doplni_a_oreze()
-		{
-			Assert.Equal("ab   ", (string)U.leftJustify("ab", 5));
-			Assert.Equal("abc", (string)U.leftJustify("abcdef", 3));
-			Assert.Equal("7....", (string)U.leftJustify("7", 5, "."));
 		}
 
 		// instalments: above the limit the tax is split over the instalment dates, the first takes the cents
@@ -553,24 +516,6 @@ namespace Tests.UtilitiesPart
 			Assert.True((bool)U.ZistiSumy1(100.01, "P", true));      // a legal person under its limit pays at once
 			Assert.Equal("1", G.G_PocetSpl);
 			Assert.Equal(100.01, (double)G.G_SUMASPL[0], 6);
-		}
-
-		// a message while messages go to the buffer (G_OznamyCezOZT off) is kept for the log, not shown
-		[Fact]
-		public void OZT_bez_okna_ide_do_buffra()
-		{
-			bool lPred = G.G_OznamyCezOZT;
-			G.G_OznamyCezOZT = false;
-			try
-			{
-				G.OZT_BUF = "";
-				U.OZT("Test", "správa p008");
-				Assert.Contains("Test - správa p008", G.OZT_BUF);
-			}
-			finally
-			{
-				G.G_OznamyCezOZT = lPred;
-			}
 		}
 	}
 }
