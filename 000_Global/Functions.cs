@@ -124,7 +124,7 @@ namespace Global
         public static string G_StmtUhrDan = "1=1";   // SQL condition on the payment rows; no assignment in the parts: every row
         public static string G_T_FORMULAR = "";
         public static string G_T_Ginis = "";
-        public static string G_Talmelor_cez_sql_File = "";
+        public static string G_Talmelor_cez_sql_File = "talmelor_cez_sql";   // the table the SQL print (Talmelor_cez_sql) fills; no assignment in the parts
         public static string G_TALMELOR_CISDOKL = "";
         public static string G_TALMELOR_DRUHDOKL = "";
         public static string G_TALMELOR_MIESTO = "";
@@ -206,7 +206,7 @@ namespace Global
         public static string PodmSuma = "";
         public static string PodmTried = "";
         public static string PodmVypln = "";
-        public static string ReportYear = "";
+        public static string ReportYear => G_ROK;   // the year of the report's tables (StrTran(G_FORMAT[0], ReportYear, "")): G_ROK under the reports' name
         public static string SG_TYPE = "";
         public static string SpecPole = "";
         public static string SQL_BYORDER = "";

@@ -42,3 +42,94 @@ INSERT INTO ciszmlbyt (tmst, popis, a_rok) VALUES ('01.01.2026 08:00:00:101', 'n
 CREATE TABLE IF NOT EXISTS dms_metadata (id serial, evc varchar(30) DEFAULT '', popis varchar(254) DEFAULT '',
   zar_datum varchar(10) DEFAULT '', suma numeric(15,2) DEFAULT 0, id_ext_app varchar(40) DEFAULT '', druh varchar(20) DEFAULT '',
   cesta_fs varchar(254) DEFAULT '', subor_fs varchar(254) DEFAULT '');
+-- ---- job 4 (ZOSTATKY3060) and job 7 (ZMLUVY-ZOSTAVA): rent contracts of flats, G_DBNAJOM = NAJOM<rok> (KS 43) ----------
+-- read as the fee table G_FORMAT[0] of a rent user: select * ... where rodcis=.. [and pov_ucel=..] order by rodcis1
+-- (ZostatkyZostava3060), and evc, spos_uhrady, p_dan, platnod, platndo (ZmluvyZostava), vs, predmet, ucel, spolu (the
+-- rest to pay: ZmluvyBP2Zostava); 001 also reads cisbyt, poschodie
+CREATE TABLE IF NOT EXISTS najom2026 (tmst varchar(24), rodcis integer, rodcis1 integer DEFAULT 0, priezvisko varchar(100) DEFAULT '',
+  ks varchar(5) DEFAULT '', prav varchar(3) DEFAULT '.F.', evc varchar(30) DEFAULT '', pov_ucel varchar(254) DEFAULT '',
+  cisbyt varchar(20) DEFAULT '', poschodie varchar(10) DEFAULT '', platnod varchar(10) DEFAULT '', platndo varchar(10) DEFAULT '',
+  spos_uhrady varchar(60) DEFAULT '', p_dan numeric(15,2) DEFAULT 0, uhrp_dan numeric(15,2) DEFAULT 0, zvysp_dan numeric(15,2) DEFAULT 0,
+  a_rok varchar(5) DEFAULT '', vs varchar(20) DEFAULT '', predmet varchar(254) DEFAULT '', ucel varchar(254) DEFAULT '',
+  spolu numeric(15,2) DEFAULT 0);
+INSERT INTO najom2026 (tmst, rodcis, rodcis1, priezvisko, ks, evc, pov_ucel, cisbyt, poschodie, platnod, platndo, spos_uhrady, p_dan, a_rok,
+  vs, predmet, ucel, spolu) VALUES
+ ('05.01.2026  10:00:00:301', 1, 1, 'Nováková Jana', '43', 'N-2026/01', 'nájom bytu', '4', '1', '01.01.2026', '31.12.2026', 'prevodom', 90.00, '2026',
+  '4300101', 'byt č. 4, Panská 12', 'bývanie', 90.00),
+ ('05.01.2026  10:00:00:302', 1, 2, 'Nováková Jana', '43', 'N-2026/02', 'Nebytový priestor', '', '0', '01.01.2026', '31.12.2026', 'prevodom', 200.00, '2026',
+  '4300102', 'pivnica, Panská 12', 'sklad', 200.00),
+ ('05.01.2026  10:00:00:303', 3, 1, 'Stavby Staré Mesto s.r.o.', '43', 'N-2026/03', 'nájom bytu', '12', '3', '01.01.2026', '', 'poštou', 80.00, '2026',
+  '4300301', 'byt č. 12, Radničná 3', 'služobný byt', 80.00);
+-- the contracts' instalments (one splatky row per contract: pov_rodcis = the contract's rodcis1)
+INSERT INTO splatky (tmst, rodcis, ks, prav, priezvisko, suma, splzvysok, pocet, spl1, spl2, spl3, spl4, splzvys1, splzvys2, splzvys3, splzvys4,
+  datspl1, datspl2, datspl3, datspl4, a_rok, p_dan, pov_rodcis) VALUES
+ ('05.01.2026  10:00:00:311', 1, '43', '.F.', 'Nováková Jana', 90.00, 90.00, '2', 30.00, 60.00, 0, 0, 30.00, 60.00, 0, 0,
+  '31.03.2026', '30.09.2026', ' ', ' ', '2026', 90.00, 1),
+ ('05.01.2026  10:00:00:312', 1, '43', '.F.', 'Nováková Jana', 200.00, 200.00, '1', 200.00, 0, 0, 0, 200.00, 0, 0, 0,
+  '15.06.2026', ' ', ' ', ' ', '2026', 200.00, 2),
+ ('05.01.2026  10:00:00:313', 3, '43', '.T.', 'Stavby Staré Mesto s.r.o.', 80.00, 80.00, '4', 20.00, 20.00, 20.00, 20.00, 20.00, 20.00, 20.00, 20.00,
+  '31.03.2026', '31.05.2026', '31.08.2026', '30.11.2026', '2026', 80.00, 1);
+-- zmluvyzost: the contracts report (ZmluvyZostava truncates it and inserts 17 values by position: row, taxpayer, kind,
+-- name, contract (evc), way of payment, charge, payment, its document, rest, arrear's number, arrear, its payment and
+-- document, its rest, the balance as text and as a number; sum(saldo1) is read back)
+CREATE TABLE IF NOT EXISTS zmluvyzost (por_cis integer, rodcis integer, druh varchar(10), meno varchar(150), evc varchar(60),
+  spos_uhrady varchar(60), predpis numeric(14,2), uhrada numeric(14,2), doklad varchar(60), zvysok numeric(14,2),
+  rodcis1 varchar(20), nedopl numeric(14,2), nedopluhr numeric(14,2), nedopldoklad varchar(60), nedoplzvysok numeric(14,2),
+  saldo varchar(20), saldo1 numeric(14,2));
+
+-- ---- job 6 (PES-STATISTIKA): the dogs, sub_<G_DBPES> = sub_pes<rok>, one row a dog and change (id), the current rows
+-- aktualny='A'; read by VytvorPesZverejnenieId_statistika (id, rodcis, znamka, porcis, typ_majit, datumodhl) and
+-- PesStatistika2013 (+ priezvisko, predpis, predpis1, ulava), 008 (evc, farba, id_upvs, tmst, rodcis1), 002 (datumdo)
+CREATE TABLE IF NOT EXISTS sub_pes2026 (tmst varchar(24), rodcis integer, rodcis1 integer DEFAULT 0, porcis integer DEFAULT 0,
+  priezvisko varchar(100) DEFAULT '', evc varchar(30) DEFAULT '', znamka varchar(20) DEFAULT '', typ_majit varchar(60) DEFAULT '',
+  plemeno varchar(60) DEFAULT '', farba varchar(30) DEFAULT '', datumod varchar(10) DEFAULT '', datumdo varchar(10) DEFAULT '',
+  datumodhl varchar(10) DEFAULT '', aktualny varchar(3) DEFAULT 'A', sadzba numeric(15,2) DEFAULT 0, predpis numeric(15,2) DEFAULT 0,
+  predpis1 numeric(15,2) DEFAULT 0, ulava numeric(15,2) DEFAULT 0, typ_ws varchar(30) DEFAULT '', id_upvs varchar(60) DEFAULT '',
+  a_rok varchar(5) DEFAULT '', id integer GENERATED BY DEFAULT AS IDENTITY);
+INSERT INTO sub_pes2026 (tmst, rodcis, rodcis1, porcis, priezvisko, evc, znamka, typ_majit, plemeno, datumod, datumodhl, aktualny, sadzba, predpis, a_rok) VALUES
+ ('10.01.2026  10:00:00:401', 1, 1, 1, 'Nováková Jana', '1', 'BA-0001', 'pes v bytovom dome', 'labrador', '01.01.2026', '', 'A', 50.00, 50.00, '2026'),
+ ('10.01.2026  10:00:00:402', 1, 2, 2, 'Nováková Jana', '2', 'BA-0002', 'pes v bytovom dome', 'kríženec', '01.07.2026', '', 'A', 50.00, 25.00, '2026'),
+ ('10.01.2026  10:00:00:403', 2, 1, 1, 'Horváth Peter', '1', 'BA-0003', 'pes v rodinnom dome', 'kríženec', '01.01.2026', '', 'N', 20.00, 20.00, '2026'),
+ ('10.01.2026  10:00:00:404', 2, 1, 1, 'Horváth Peter', '1', 'BA-0003', 'pes v rodinnom dome', 'kríženec', '01.01.2026', '', 'A', 20.00, 20.00, '2026'),
+ ('10.01.2026  10:00:00:405', 2, 2, 2, 'Horváth Peter', '2', 'BA-0004', 'pes v rodinnom dome', 'labrador', '01.01.2026', '30.04.2026', 'A', 20.00, 7.00, '2026');
+-- the kinds of the dog fee (koef, skratka PES: popis is the kind, pzakl the rate)
+INSERT INTO koef (tmst, skratka, druh, popis, pzakl, a_rok) VALUES
+ ('01.01.2026  08:00:00:201', 'PES', '1', 'pes v rodinnom dome', 20.00, '2026'),
+ ('01.01.2026  08:00:00:202', 'PES', '2', 'pes v bytovom dome', 50.00, '2026'),
+ ('01.01.2026  08:00:00:203', 'PES', '3', 'pes dôchodcu', 10.00, '2026');
+-- the templates of these reports (keywords in druhdokl, see TalmelorOkno.TalmelorEXE)
+INSERT INTO tlaclib (tmst, t_popis, t_popis1, t_vzor, t_hrm, t_riad, t_format, t_tmpsub, t_program, t_typ, t_doklad, t_ibadms,
+  t_ks, t_kod, druhdokl, druhpredpisu, t_ginis, t_pidginis, t_obalkaginis, t_kodobalka, t_rok, t_pocetkopii, t_formular) VALUES
+ ('01.01.2026 08:00:00:007', 'Štatistika psov', '', 'c:\vzory\RP3zost2_sql.rpt', '', 'exe', 'Evid. poplatníkov', '', '', '', '.F.', '.F.',
+  '', '', 'PES-STATISTIKA', '', '', '', '', 0, '', 1, ''),
+ ('01.01.2026 08:00:00:008', 'Zostava zmlúv', '', 'c:\vzory\zmluvyzost.rpt', '', 'exe', 'Evid. poplatníkov', '', '', '', '.F.', '.F.',
+  '', '', 'ZMLUVY-ZOSTAVA', '', '', '', '', 0, '', 1, ''),
+ ('01.01.2026 08:00:00:009', 'Zostava nájomných zmlúv s úhradami', '', 'c:\vzory\zmluvybp2.rpt', '', 'exe', 'Evid. poplatníkov', '', '', '', '.F.', '.F.',
+  '', '', 'ZMLUVYBP2-ZOSTAVA', '', '', '', '', 0, '', 1, '');
+-- ---- job 8 (CreateExcel): excelcip, the waste collection points the office loads for the waste firm's database;
+-- CreateExcel exports it to Excel under the column titles the firm wants (the SQL dialect writes [x] as lower case)
+CREATE TABLE IF NOT EXISTS excelcip ("číslo zberného miesta/wcp" varchar(20), priezvisko varchar(100), pocetosob integer DEFAULT 0,
+  psč varchar(6), obec varchar(60), ulica varchar(60), cisor varchar(10), "druh odpadu" varchar(60), "typ nádoby" varchar(60));
+INSERT INTO excelcip VALUES ('ZM-0001', 'Nováková Jana', 3, '81101', 'Bratislava', 'Panská', '12', 'zmesový komunálny odpad', '120 l');
+INSERT INTO tlaclib (tmst, t_popis, t_popis1, t_vzor, t_hrm, t_riad, t_format, t_tmpsub, t_program, t_typ, t_doklad, t_ibadms,
+  t_ks, t_kod, druhdokl, druhpredpisu, t_ginis, t_pidginis, t_obalkaginis, t_kodobalka, t_rok, t_pocetkopii, t_formular) VALUES
+ ('01.01.2026 08:00:00:010', 'Zberné miesta pre databázu odpadov', '', 'c:\vzory\excelcip.rpt', '', 'exe', 'Evid. poplatníkov', '', '', '', '.F.', '.F.',
+  '', '', 'CreateExcel', '', '', '', '', 0, '', 1, '');
+-- ---- job 6 (POPLATKY-ZOSTAVA): pescelkzost, the fee report per taxpayer (TalmelorOkno.PoplatkyZostava truncates it
+-- and inserts 14 values by position: row, taxpayer, name, street, charge, relief, kind, payment, its date and kind,
+-- arrear, additional assessment, the balance as text and as a number)
+CREATE TABLE IF NOT EXISTS pescelkzost (por_cis integer, rodcis integer, meno varchar(150), ulica varchar(100), dan numeric(14,2),
+  ulava numeric(14,2), typ_majit varchar(60), uhrada numeric(14,2), datuhr varchar(10), druh varchar(5), nedopl numeric(14,2),
+  dovpredpis numeric(14,2), saldo varchar(20), saldo1 numeric(14,2));
+INSERT INTO tlaclib (tmst, t_popis, t_popis1, t_vzor, t_hrm, t_riad, t_format, t_tmpsub, t_program, t_typ, t_doklad, t_ibadms,
+  t_ks, t_kod, druhdokl, druhpredpisu, t_ginis, t_pidginis, t_obalkaginis, t_kodobalka, t_rok, t_pocetkopii, t_formular) VALUES
+ ('01.01.2026 08:00:00:011', 'Poplatky - celková zostava', '', 'c:\vzory\pescelkzost.rpt', '', 'exe', 'Evid. poplatníkov', '', '', '', '.F.', '.F.',
+  '', '', 'POPLATKY-ZOSTAVA', '', '', '', '', 0, '', 1, '');
+INSERT INTO tlaclib (tmst, t_popis, t_popis1, t_vzor, t_hrm, t_riad, t_format, t_tmpsub, t_program, t_typ, t_doklad, t_ibadms,
+  t_ks, t_kod, druhdokl, druhpredpisu, t_ginis, t_pidginis, t_obalkaginis, t_kodobalka, t_rok, t_pocetkopii, t_formular) VALUES
+ ('01.01.2026 08:00:00:012', 'Výpis nájomných zmlúv', '', 'c:\vzory\zmluvyzostbp.rpt', '', 'exe', 'Evid. poplatníkov', '', '', '', '.F.', '.F.',
+  '', '', 'ZMLUVYBP-ZOSTAVA', '', '', '', '', 0, '', 1, '');
+INSERT INTO tlaclib (tmst, t_popis, t_popis1, t_vzor, t_hrm, t_riad, t_format, t_tmpsub, t_program, t_typ, t_doklad, t_ibadms,
+  t_ks, t_kod, druhdokl, druhpredpisu, t_ginis, t_pidginis, t_obalkaginis, t_kodobalka, t_rok, t_pocetkopii, t_formular) VALUES
+ ('01.01.2026 08:00:00:013', 'Pohľadávky podľa splatnosti', '', 'c:\vzory\pohladavky.rpt', '', 'exe', 'Evid. poplatníkov', '', '', '', '.F.', '.F.',
+  '', '', 'POHLADAVKY-VRAKUNA', '', '', '', '', 0, '', 1, '');

@@ -309,6 +309,10 @@ namespace TALMELOR
 						}
 					}
 				}
+				else
+				{ 
+					cStmt = cStmt + ",' ',0,' ',0";
+				}
 				oRPqa.Close();
 				//platengie
 				cSql = "select rodcis,suma,datuhr from " + Global.Functions.G_DBUHRADY;

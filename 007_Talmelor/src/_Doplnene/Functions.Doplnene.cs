@@ -95,13 +95,22 @@ namespace TALMELOR
 
 		/// <summary>One row of the status report: (pIbaNenulove, psumarna, nPocet, cPopis, cDatum, cDruh, rodcis, rodcis1,
 		/// zostatok, zostatok nesplatny, zostatok splatny, predpis, predpis nesplatny, predpis splatny, uhrady, uhrady
-		/// nesplatne, uhrady splatne, cOdkial) into stavovazostava. An empty balance is left out when pIbaNenulove.</summary>
+		/// nesplatne, uhrady splatne, cOdkial) into stavovazostava, or for the summary report (psumarna) into the
+		/// taxpayer's sums. An empty balance is left out when pIbaNenulove.</summary>
 		public static __Usual StavovaZostavaNaplnZostatky(params __Usual[] x)
 		{
 			__Float N(int i) => IsNumeric(Arg(x, i)) ? (__Float)Arg(x, i) : (__Float)0;
 			if (Arg(x, 0).IsLogic && (bool)Arg(x, 0) && N(8) == 0)
 				return false;
 			__Usual rodcis = Arg(x, 6), rodcis1 = IsNil(Arg(x, 7)) ? (__Usual)0 : Arg(x, 7);
+			if (Arg(x, 1).IsLogic && (bool)Arg(x, 1))
+			{   // the summary report: the taxpayer's sums in aZostatky (column nPocet; the payments in 11), as StavovaZostavaNedoplatok
+				bool lIbaNenulove = Arg(x, 0).IsLogic && (bool)Arg(x, 0);
+				Napln_aZostatky(rodcis, Arg(x, 2), lIbaNenulove ? N(8) : N(11));
+				if (!lIbaNenulove)
+					Napln_aZostatky(rodcis, 11, N(14));
+				return true;
+			}
 			string cWhere = "rodcis=" + AllTrim(Str(rodcis));
 			if (aExistRodcis == null)
 				aExistRodcis = new __Array();
@@ -256,36 +265,16 @@ namespace TALMELOR
 			return (int)Util.SelectValueNumeric(cDms, "max(ID)", "EVC='" + StrTran(cTmst, "'", "''") + "'");
 		}
 
-		/// <summary>The claims table of the Vrakuňa form of the status report (like PohladavkyQualario).</summary>
+		/// <summary>The claims table of the Vrakuňa form of the status report: the same report as PohladavkyQualario (its
+		/// callers pass the 21 values of PohladavkyQualarioInsert, and StavovaZostava3478 & co. insert there directly).</summary>
 		public static bool PohladavkyVrakunaCreate()
 		{
-			Send(oShellOkno, "StmtExec", "drop table pohladavkyvrakuna", false);
-			string cSql = "create table dbo.pohladavkyvrakuna ([por_cis] [int] identity,[rodcis] [int] not null,[rodcis1] [int] not null," +
-				"[rcico] [char](20) not null,[nazov] [char](100) not null,[ulica] [char](60) not null,[format] [char](20) not null," +
-				"[popis] [char](100) not null,[datum] [char](10) not null,[suma] [numeric](14,2) not null,[uhrady] [numeric](14,2) not null,[saldo] [numeric](14,2) not null)";
-			if (!(bool)Send(oShellOkno, "StmtExec", cSql))
-			{
-				Send(oShellOkno, "Rollback");
-				return false;
-			}
-			Send(oShellOkno, "Commit");
-			return true;
+			return (bool)PohladavkyQualarioCreate();
 		}
 
 		public static __Usual PohladavkyVrakunaInsert(params __Usual[] x)
 		{
-			string S(int i) => "'" + StrTran(AllTrim(AsString(Arg(x, i))), "'", "''") + "'";
-			string N(int i) => IsNumeric(Arg(x, i)) ? StrTran(AllTrim(Str(Arg(x, i), 14, 2)), ",", ".") : "0";
-			string cSql = "insert into pohladavkyvrakuna (rodcis,rodcis1,rcico,nazov,ulica,format,popis,datum,suma,uhrady,saldo) values (" +
-				AllTrim(Str(Arg(x, 0))) + "," + AllTrim(Str(IsNil(Arg(x, 1)) ? (__Usual)0 : Arg(x, 1))) + "," + S(2) + "," + S(3) + "," + S(4) + "," +
-				S(5) + "," + S(6) + "," + S(7) + "," + N(8) + "," + N(9) + "," + N(10) + ")";
-			if (!(bool)Send(oShellOkno, "StmtExec", cSql))
-			{
-				Send(oShellOkno, "Rollback");
-				return false;
-			}
-			Send(oShellOkno, "Commit");
-			return true;
+			return PohladavkyQualarioInsert(x);
 		}
 
 		/// <summary>Check of the status report: its balance total against assessments minus payments.</summary>

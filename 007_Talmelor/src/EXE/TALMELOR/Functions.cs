@@ -96,9 +96,9 @@ namespace TALMELOR
                 {
                     cWhere = cWhere + " and convert(datetime,datprep,103)<=convert(datetime,'" + XSharp.RT.Functions.DToC((__Date)pdatumdo) + "',103)";
                 }
-                if (!XSharp.RT.Functions.Empty(ppohladavkyzostava))
+                if (!XSharp.RT.Functions.Empty(ppredmet))
                 {
-                    cWhere = (string)(cWhere + (" and rtrim(ltrim(str(rodcis)))+rtrim(ltrim(str(pov_rodcis))) in (select rtrim(ltrim(str(rodcis)))+rtrim(ltrim(str(rodcis1))) from " + Global.Functions.G_FORMAT[0] +  " where " + ppohladavkyzostava + ")"));
+                    cWhere = (string)(cWhere + (" and rtrim(ltrim(str(rodcis)))+rtrim(ltrim(str(pov_rodcis))) in (select rtrim(ltrim(str(rodcis)))+rtrim(ltrim(str(rodcis1))) from " + Global.Functions.G_FORMAT[0] +  " where " + ppredmet + ")"));
                 }
                 cWhere = cWhere + " order by priezvisko,rodcis";
                 oSel = new SQLSelect(cWhere, Global.Functions.oSpojenie1);
@@ -217,9 +217,9 @@ namespace TALMELOR
                 {
                     cWhere = cWhere + " and convert(datetime,datprep,103)<=convert(datetime,'" + XSharp.RT.Functions.DToC((__Date)pdatumdo) + "',103)";
                 }
-                if (!XSharp.RT.Functions.Empty(ppohladavkyzostava))
+                if (!XSharp.RT.Functions.Empty(ppredmet))
                 {
-                    cWhere = (string)(cWhere + (" and rtrim(ltrim(str(rodcis)))+rtrim(ltrim(str(pov_rodcis))) in (select rtrim(ltrim(str(rodcis)))+rtrim(ltrim(str(rodcis1))) from " + Global.Functions.G_FORMAT[0] +  " where " + ppohladavkyzostava + ")"));
+                    cWhere = (string)(cWhere + (" and rtrim(ltrim(str(rodcis)))+rtrim(ltrim(str(pov_rodcis))) in (select rtrim(ltrim(str(rodcis)))+rtrim(ltrim(str(rodcis1))) from " + Global.Functions.G_FORMAT[0] +  " where " + ppredmet + ")"));
                 }
                 cWhere = cWhere + " order by priezvisko,rodcis";
                 oSel = new SQLSelect(cWhere, Global.Functions.oSpojenie1);

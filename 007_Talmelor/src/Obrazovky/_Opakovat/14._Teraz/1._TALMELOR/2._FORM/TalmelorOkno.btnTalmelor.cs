@@ -585,7 +585,7 @@ public partial class TalmelorOkno : VO.DataWindow
 							if (nPocetDokladov == 0)
 							{
 								Global.Functions.G_TALMELOR_MIESTO = "btntlac-Pohľad";
-								if (!TALMELOR.Functions.INSERT_R_ZAZNAM(cIns, Global.Functions.G_PRIEZV, (XSharp.__Usual)OwnerWindow, XSharp.__Usual._NIL, "ZenmeNex-UPVS/bez UPVS"))
+								if (!TALMELOR.Functions.INSERT_R_ZAZNAM(cIns, Global.Functions.G_PRIEZV, new XSharp.__Usual(OwnerWindow), XSharp.__Usual._NIL, "ZenmeNex-UPVS/bez UPVS"))
 								{
 									UtilityFunctions.Functions.OZT(new XSharp.__Usual[] { "Chyba", "Chyba pri zápise do pošty" });
 									return XSharp.__Usual._NIL;
@@ -598,7 +598,7 @@ public partial class TalmelorOkno : VO.DataWindow
 							if (Global.Functions.G_Talmelor_cez_SQL)
 							{
 								Global.Functions.G_TALMELOR_MIESTO = "btntlac-P1 Pošta Opak.tlač cez SQL";
-								TALMELOR.Functions.HrmPohladTalmelor_ZapisDoPostySQL(lNep, cSetProc, cProgram, (XSharp.__Usual)Global.Functions.ZostavaPointer, Check_OpakTalmelor, false, (XSharp.__Usual)this, cIns, cDruhDokl, cTyp, cDruhPredpisu, XSharp.__Usual._NIL, XSharp.__Usual._NIL, (XSharp.__Usual)OwnerWindow, cVystup, cHeslo, cTmst);
+								TALMELOR.Functions.HrmPohladTalmelor_ZapisDoPostySQL(lNep, cSetProc, cProgram, (XSharp.__Usual)Global.Functions.ZostavaPointer, Check_OpakTalmelor, false, (XSharp.__Usual)this, cIns, cDruhDokl, cTyp, cDruhPredpisu, XSharp.__Usual._NIL, XSharp.__Usual._NIL, new XSharp.__Usual(OwnerWindow), cVystup, cHeslo, cTmst);
 							}
 							else
 								Global.Functions.G_TALMELOR_MIESTO = "btntlac-P2 Pošta Opak.tlač cez DBF";
@@ -608,7 +608,7 @@ public partial class TalmelorOkno : VO.DataWindow
 							if (Global.Functions.G_Talmelor_cez_SQL)
 							{
 								Global.Functions.G_TALMELOR_MIESTO = "btntlac-P3 DMS Opak.tlač cez SQL";
-								TALMELOR.Functions.HrmPohladTalmelor_ZapisDoPostySQL(lNep, cSetProc, cProgram, (XSharp.__Usual)Global.Functions.ZostavaPointer, Check_OpakTalmelor, false, (XSharp.__Usual)this, cIns, cDruhDokl, cTyp, cDruhPredpisu, XSharp.__Usual._NIL, XSharp.__Usual._NIL, (XSharp.__Usual)OwnerWindow, cVystup, cHeslo, cTmst);
+								TALMELOR.Functions.HrmPohladTalmelor_ZapisDoPostySQL(lNep, cSetProc, cProgram, (XSharp.__Usual)Global.Functions.ZostavaPointer, Check_OpakTalmelor, false, (XSharp.__Usual)this, cIns, cDruhDokl, cTyp, cDruhPredpisu, XSharp.__Usual._NIL, XSharp.__Usual._NIL, new XSharp.__Usual(OwnerWindow), cVystup, cHeslo, cTmst);
 							}
 							else
 								Global.Functions.G_TALMELOR_MIESTO = "btntlac-P4 DMS Opak.tlač cez DBF";
@@ -616,14 +616,14 @@ public partial class TalmelorOkno : VO.DataWindow
 						else
 						{
 							Global.Functions.G_TALMELOR_MIESTO = "btntlac-P5 Otherwise";
-							TALMELOR.Functions.HrmPohladTalmelor(lNep, cSetProc, cProgram, (XSharp.__Usual)Global.Functions.ZostavaPointer, Check_OpakTalmelor, false, (XSharp.__Usual)this, cIns, cDruhDokl, cTyp, cDruhPredpisu, XSharp.__Usual._NIL, XSharp.__Usual._NIL, (XSharp.__Usual)OwnerWindow, cVystup, cHeslo, cTmst);
+							TALMELOR.Functions.HrmPohladTalmelor(lNep, cSetProc, cProgram, (XSharp.__Usual)Global.Functions.ZostavaPointer, Check_OpakTalmelor, false, (XSharp.__Usual)this, cIns, cDruhDokl, cTyp, cDruhPredpisu, XSharp.__Usual._NIL, XSharp.__Usual._NIL, new XSharp.__Usual(OwnerWindow), cVystup, cHeslo, cTmst);
 						}
 
 						if (XSharp.RT.Functions.__StringEquals(Global.Functions.G_VERSION, "ElmeTia") && !(bool)Check_OpakTalmelor)
 						{
 							XSharp.RT.Functions.__InternalSend((XSharp.__Usual)Global.Functions.oShellOkno, "AktualizujDoklady");
 							if (PotrebneNaplnitDoklady(true))
-								XSharp.RT.Functions.__InternalSend((XSharp.__Usual)OwnerWindow, "NaplnDokladyView", VlastnikPole("rodcis"), VlastnikPole("rodcis1"));
+								XSharp.RT.Functions.__InternalSend(new XSharp.__Usual(OwnerWindow), "NaplnDokladyView", VlastnikPole("rodcis"), VlastnikPole("rodcis1"));
 						}
 					}
 					else
@@ -680,7 +680,7 @@ public partial class TalmelorOkno : VO.DataWindow
 							if (nPocetDokladov == 0)
 							{
 								Global.Functions.G_TALMELOR_MIESTO = "btntlac-" + (!(bool)Check_OpakTalmelor ? "jedn.tlač" : "Opak.tlač");
-								if (!TALMELOR.Functions.INSERT_R_ZAZNAM(cIns, Global.Functions.G_PRIEZV, (XSharp.__Usual)OwnerWindow, XSharp.__Usual._NIL, "ZENMENEX-UPVS/bez UPVS"))
+								if (!TALMELOR.Functions.INSERT_R_ZAZNAM(cIns, Global.Functions.G_PRIEZV, new XSharp.__Usual(OwnerWindow), XSharp.__Usual._NIL, "ZENMENEX-UPVS/bez UPVS"))
 								{
 									UtilityFunctions.Functions.OZT(new XSharp.__Usual[] { "Chyba", "Chyba pri zápise do pošty" });
 									return XSharp.__Usual._NIL;
@@ -693,14 +693,14 @@ public partial class TalmelorOkno : VO.DataWindow
 							if ((XSharp.RT.Functions.__StringEquals(Global.Functions.G_VERSION, "Velrifen") || XSharp.RT.Functions.__StringEquals(Global.Functions.G_VERSION, "EvdeLia")) && (bool)Global.Functions.aTalmelorOknoUpvs[0] && Global.Functions.G_POSTA && (bool)Check_OpakTalmelor)
 							{
 								Global.Functions.G_TALMELOR_MIESTO = "btntlac-T1 Velrifen Pošta Opak.tlač cez SQL";
-								TALMELOR.Functions.HrmPohladTalmelor_ZapisDoPostySQL(lNep, cSetProc, cProgram, (XSharp.__Usual)Global.Functions.ZostavaPointer, Check_OpakTalmelor, true, (XSharp.__Usual)this, cIns, cDruhDokl, cTyp, cDruhPredpisu, pEmail, nCount, (XSharp.__Usual)OwnerWindow, cVystup, cHeslo, cTmst);
+								TALMELOR.Functions.HrmPohladTalmelor_ZapisDoPostySQL(lNep, cSetProc, cProgram, (XSharp.__Usual)Global.Functions.ZostavaPointer, Check_OpakTalmelor, true, (XSharp.__Usual)this, cIns, cDruhDokl, cTyp, cDruhPredpisu, pEmail, nCount, new XSharp.__Usual(OwnerWindow), cVystup, cHeslo, cTmst);
 							}
 							else if ((XSharp.RT.Functions.__StringEquals(Global.Functions.G_VERSION, "ElmeTia") || !XSharp.RT.Functions.Empty(Global.Functions.GPriamyZapisDoPosty)) && Global.Functions.G_POSTA && (bool)Check_OpakTalmelor)
 							{
 								if (Global.Functions.G_Talmelor_cez_SQL)
 								{
 									Global.Functions.G_TALMELOR_MIESTO = "btntlac-T1 Pošta Opak.tlač cez SQL";
-									TALMELOR.Functions.HrmPohladTalmelor_ZapisDoPostySQL(lNep, cSetProc, cProgram, (XSharp.__Usual)Global.Functions.ZostavaPointer, Check_OpakTalmelor, true, (XSharp.__Usual)this, cIns, cDruhDokl, cTyp, cDruhPredpisu, pEmail, nCount, (XSharp.__Usual)OwnerWindow, cVystup, cHeslo, cTmst);
+									TALMELOR.Functions.HrmPohladTalmelor_ZapisDoPostySQL(lNep, cSetProc, cProgram, (XSharp.__Usual)Global.Functions.ZostavaPointer, Check_OpakTalmelor, true, (XSharp.__Usual)this, cIns, cDruhDokl, cTyp, cDruhPredpisu, pEmail, nCount, new XSharp.__Usual(OwnerWindow), cVystup, cHeslo, cTmst);
 								}
 								else
 									Global.Functions.G_TALMELOR_MIESTO = "btntlac-T2 Pošta Opak.tlač cez DBF";
@@ -710,7 +710,7 @@ public partial class TalmelorOkno : VO.DataWindow
 								if (Global.Functions.G_Talmelor_cez_SQL)
 								{
 									Global.Functions.G_TALMELOR_MIESTO = "btntlac-T3 DMS Opak.tlač cez SQL";
-									TALMELOR.Functions.HrmPohladTalmelor_ZapisDoPostySQL(lNep, cSetProc, cProgram, (XSharp.__Usual)Global.Functions.ZostavaPointer, Check_OpakTalmelor, true, (XSharp.__Usual)this, cIns, cDruhDokl, cTyp, cDruhPredpisu, XSharp.__Usual._NIL, nCount, (XSharp.__Usual)OwnerWindow, cVystup, cHeslo, cTmst);
+									TALMELOR.Functions.HrmPohladTalmelor_ZapisDoPostySQL(lNep, cSetProc, cProgram, (XSharp.__Usual)Global.Functions.ZostavaPointer, Check_OpakTalmelor, true, (XSharp.__Usual)this, cIns, cDruhDokl, cTyp, cDruhPredpisu, XSharp.__Usual._NIL, nCount, new XSharp.__Usual(OwnerWindow), cVystup, cHeslo, cTmst);
 								}
 								else
 									Global.Functions.G_TALMELOR_MIESTO = "btntlac-T4 DMS Opak.tlač cez DBF";
@@ -718,7 +718,7 @@ public partial class TalmelorOkno : VO.DataWindow
 							else
 							{
 								Global.Functions.G_TALMELOR_MIESTO = "btntlac-T5 Otherwise jedn.tlač";
-								TALMELOR.Functions.HrmPohladTalmelor(lNep, cSetProc, cProgram, (XSharp.__Usual)Global.Functions.ZostavaPointer, Check_OpakTalmelor, true, (XSharp.__Usual)this, cIns, cDruhDokl, cTyp, cDruhPredpisu, pEmail, nCount, (XSharp.__Usual)OwnerWindow, cVystup, cHeslo, cTmst);
+								TALMELOR.Functions.HrmPohladTalmelor(lNep, cSetProc, cProgram, (XSharp.__Usual)Global.Functions.ZostavaPointer, Check_OpakTalmelor, true, (XSharp.__Usual)this, cIns, cDruhDokl, cTyp, cDruhPredpisu, pEmail, nCount, new XSharp.__Usual(OwnerWindow), cVystup, cHeslo, cTmst);
 								if (!TALMELOR.Functions.Delete_R_ZAZNAM_Po_chybe())
 									return false;
 							}
@@ -727,7 +727,7 @@ public partial class TalmelorOkno : VO.DataWindow
 							{
 								XSharp.RT.Functions.__InternalSend((XSharp.__Usual)Global.Functions.oShellOkno, "AktualizujDoklady");
 								if (PotrebneNaplnitDoklady(false))
-									XSharp.RT.Functions.__InternalSend((XSharp.__Usual)OwnerWindow, "NaplnDokladyView", VlastnikPole("rodcis"), VlastnikPole("rodcis1"));
+									XSharp.RT.Functions.__InternalSend(new XSharp.__Usual(OwnerWindow), "NaplnDokladyView", VlastnikPole("rodcis"), VlastnikPole("rodcis1"));
 							}
 						}
 						else
