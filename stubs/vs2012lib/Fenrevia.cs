@@ -1,7 +1,8 @@
 // Stands in for vs2012lib (the maker's .NET helper library, not to be had here): the Fenrevia web-service clients —
 // IRSP (the e-government submission system), the DMS document store and the registry — and the ÚPVS general-agenda
 // form. None of those services is here: each request is written to $DAP_DRIVES/out/<service>/ and answered as an
-// unreachable service answers (see Root.cs). The form serializes itself for real.
+// unreachable service answers (see Root.cs), except the registry when the office's ISSAMO registry database is on this
+// machine's server (PARAMSAMO 'posta'): then its request is taken. The form serializes itself for real.
 using System;
 using System.Security;
 using System.Text;
@@ -42,8 +43,29 @@ namespace vs2012lib.Fenrevia.Registratura
     public class Registratura
     {
         public string Uzivatel { get; set; } = "";
+
+        /// <summary>Attaches the form (XML) with its metadata to the registry record: the office's ISSAMO registry is on
+        /// this machine's database server, so the request is taken (written to out/registratura/, its file is the
+        /// Result); with no such registry the service is not reachable.</summary>
         public Response PripojPrilohu_EXT_XML(object metadata, object metadataExt, string xml)
-            => Service.Unreachable("registratura", "PripojPrilohu_EXT_XML", Uzivatel, metadata, metadataExt, xml);
+        {
+            if (!Nastavenie.JeIssamo(Nastavenie.Databaza()))
+                return Service.Unreachable("registratura", "PripojPrilohu_EXT_XML", Uzivatel, metadata, metadataExt, xml);
+            return Response.Ok(Service.Record("registratura", "PripojPrilohu_EXT_XML", Uzivatel, metadata, metadataExt, xml));
+        }
+    }
+
+    /// <summary>The office's registry as this machine has it: the registry database the program's PARAMSAMO names
+    /// (kod 'posta', of the latest year that sets it), on the program's own database server.</summary>
+    internal static class Nastavenie
+    {
+        internal static string Databaza() =>
+            Convert.ToString(Db.Scalar("select trim(hodnota) from paramsamo where lower(trim(kod)) = 'posta' and trim(coalesce(hodnota, '')) <> '' order by a_rok desc limit 1")) ?? "";
+
+        /// <summary>ISSAMO's registry database: its day book table CISDENNIK is there (as the program's VyberPristup checks).</summary>
+        internal static bool JeIssamo(string db) =>
+            System.Text.RegularExpressions.Regex.IsMatch(db, @"^\w+$") && db.ToUpperInvariant() != "DATALAN" &&
+            Convert.ToInt32(Db.Scalar(VO.SqlDialect.ToPostgres("select count(*) from " + db + ".dbo.sysobjects where name='cisdennik'"))) > 0;
     }
 }
 

@@ -112,17 +112,25 @@ namespace vs2012lib
         }
     }
 
-    /// <summary>A web service that is not here: the request is written out and the answer is the unreachable one.</summary>
+    /// <summary>A web service that is not here: the request is written out (Record) and the answer is the unreachable
+    /// one, or, for a service this machine serves (the registry, see Registratura), the request is taken as given.</summary>
     internal static class Service
     {
         internal static Response Unreachable(string service, string method, params object[] args)
+        {
+            Record(service, method, args);
+            return new Response { ErrorCode = -1, ErrorMessage = "Služba " + service.ToUpperInvariant() + " nie je dostupná (" + method + ")." };
+        }
+
+        /// <summary>Writes the request to $DAP_DRIVES/out/&lt;service&gt;/&lt;time&gt;_&lt;method&gt;.txt; returns the file.</summary>
+        internal static string Record(string service, string method, params object[] args)
         {
             var sb = new StringBuilder();
             sb.Append(method).Append("\r\n");
             for (int i = 0; i < args.Length; i++) Describe(sb, "arg" + (i + 1), args[i] is __Usual u ? u.ToObject() : args[i]);
             var f = Path.Combine(VO.OutLog.Dir(service), DateTime.Now.ToString("yyyyMMdd_HHmmss_fff") + "_" + method + ".txt");
             File.WriteAllText(f, sb.ToString(), Encoding.UTF8);
-            return new Response { ErrorCode = -1, ErrorMessage = "Služba " + service.ToUpperInvariant() + " nie je dostupná (" + method + ")." };
+            return f;
         }
 
         static void Describe(StringBuilder sb, string name, object o)

@@ -100,8 +100,17 @@ namespace vs2012lib.Trimel.DaP
             }
         }
 
-        /// <summary>The registry type is asked of the registry service, which is not here.</summary>
-        public Response CAVO_VratTypRegistratury() => Service.Unreachable("registratura", "CAVO_VratTypRegistratury");
+        /// <summary>The type of the office's registry (see Fenrevia.Registratura.Nastavenie): "ISSAMO" for ISSAMO's registry
+        /// database, "DATALAN" for that product's; an error when no registry is set or its database is not there.</summary>
+        public Response CAVO_VratTypRegistratury()
+        {
+            Service.Record("registratura", "CAVO_VratTypRegistratury");
+            var db = Fenrevia.Registratura.Nastavenie.Databaza();
+            if (db.Length == 0) return new Response { ErrorCode = -1, ErrorMessage = "Registratúra nie je nastavená." };
+            if (db.ToUpperInvariant() == "DATALAN") return Response.Ok("DATALAN");
+            if (!Fenrevia.Registratura.Nastavenie.JeIssamo(db)) return new Response { ErrorCode = -1, ErrorMessage = "Databáza registratúry " + db + " neexistuje." };
+            return Response.Ok("ISSAMO");
+        }
 
         public Response CAVO_Registratura_VyberSpis(string kodLogin, __Usual rok, string ks, __Usual rozdel)
             => Service.Unreachable("registratura", "CAVO_Registratura_VyberSpis", kodLogin, rok, ks, rozdel);

@@ -566,6 +566,77 @@ namespace Tests.ParametrePart
 
 		// ---- 11. registry settings: the registry product (not rebuilt here) is asked which registry the office has ----
 
+		// the office's registry database in PARAMSAMO (kod 'posta'; null: none), read again as after a PARAMSAMO change;
+		// a removed code keeps its value until the next start (InitGlobalSamo), so none puts the start's values back
+		static void Registratura(string databaza)
+		{
+			DapSession.Run(() =>
+			{
+				Prikaz("delete from paramsamo where kod='posta' and a_rok='" + G.G_ROK + "'");
+				if (databaza != null)
+					Assert.True(Prikaz("insert into paramsamo (kod, hodnota, popis, a_rok) values ('posta', '" + databaza + "', 'registratúra', '" + G.G_ROK + "')"));
+				else
+				{
+					G.G_POSTA = false;
+					G.G_POSTA_DATABAZA = "";
+				}
+				Parametre.Functions.ReadPARAMSAMO();
+			});
+		}
+
+		// the office has ISSAMO's registry (PARAMSAMO posta): DialogPosta sets the file (spis) of the fee, the mail preset
+		// and the filing-plan mark; a file the registry does not have is refused
+		[Fact]
+		public void NastavenieRegistratury_ISSAMO()
+		{
+			string kde = "a_rok='" + G.G_ROK + "' and format='" + RT.AsString(G.G_FORMAT_BEZ_ROK[0]) + "'";
+			string kdePristup = "kod='" + G.SQL_KOD + "' and program='POPLATKY' and pristup='" + RT.AsString(G.G_PRISTUP[0]) + "'";
+			int spis = (int)Suma("select spis from cispristup where " + kde), planId = (int)Suma("select reg_plan_id from cispristup where " + kde);
+			int spisPouzivatel = (int)Suma("select spis from pristup where " + kdePristup);
+			int gSpis = G.G_SPIS, gSpisCis = G.G_SPIS_CISPRISTUP, gSpisPr = G.G_SPIS_PRISTUP;
+			Func<string, List<string>> nastav = cisloSpisu => VOkne(p => p.PressButton("btnDialogPosta"), w =>
+			{
+				Assert.IsType<DialogPosta>(w);
+				C(w, "TypZasielky").TextValue = "Doporučene";
+				C(w, "Postovne").TextValue = "1.50";
+				C(w, "DruhMedia").TextValue = "listinná";
+				C(w, "REG_ZNACKA").TextValue = "DAN-01";
+				C(w, "spis_cispristup").TextValue = cisloSpisu;
+				w.PressButton("btnOK");
+			});
+			try
+			{
+				Registratura("posta");
+				Assert.True(G.G_POSTA);
+				var boxy = nastav("99");
+				Assert.Contains(boxy, b => b.Contains("Zadané číslo spisu v CISPRISTUP 99 neexistuje v Registratúre"));
+				Assert.Equal(spis, (int)Suma("select spis from cispristup where " + kde));
+				Assert.Equal(0, Pocet("preddef_posta"));
+
+				boxy = nastav("12");
+				Assert.DoesNotContain(boxy, b => b.StartsWith("Chyba"));
+				Assert.Equal(12, (int)Suma("select spis from cispristup where " + kde));
+				Assert.Equal(3, (int)Suma("select reg_plan_id from cispristup where " + kde));
+				Assert.Equal(0, (int)Suma("select spis from pristup where " + kdePristup));
+				Assert.Equal(1, Pocet("preddef_posta"));
+				Assert.Equal("Doporučene|1.50|listinná", Text("select typzasielky || '|' || postovne || '|' || druhmedia from preddef_posta"));
+				Assert.Equal(12, G.G_SPIS);
+				Assert.Equal(12, G.G_SPIS_CISPRISTUP);
+			}
+			finally
+			{
+				Registratura(null);
+				DapSession.Run(() =>
+				{
+					Prikaz("update cispristup set spis=" + spis + ", reg_plan_id=" + planId + " where " + kde);
+					Prikaz("update pristup set spis=" + spisPouzivatel + " where " + kdePristup);
+					Prikaz("delete from preddef_posta");
+				});
+				G.G_SPIS = gSpis; G.G_SPIS_CISPRISTUP = gSpisCis; G.G_SPIS_PRISTUP = gSpisPr;
+			}
+		}
+
+		// no registry set: the registry product's own file choice is called
 		[Fact]
 		public void NastavenieRegistratury()
 		{

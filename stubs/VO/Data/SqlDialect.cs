@@ -2,8 +2,8 @@
 // turned into PostgreSQL's where a function can't do it (the functions and operators are in
 // stubs/sqlserver/compat.sql): [names], TOP n, alias = expr, convert(type, x[, style]), datepart(part, x),
 // #temp and ##temp tables, db.dbo.table, COLLATE, USE db, index names (per table), IDENTITY(1,1), ON [PRIMARY], FILLFACTOR,
-// @@IDENTITY, @@SERVERNAME, AS 'alias', DELETE table, ALTER COLUMN c type, DECLARE @variable batches (a DO block), the identity
-// column left out of a positional insert.
+// @@IDENTITY, @@SERVERNAME, AS 'alias', DELETE table, ALTER COLUMN c type, DECLARE @variable batches and IF EXISTS ... ELSE
+// statements (a DO block), UPDATE t ... FROM (..., t), the identity column left out of a positional insert.
 // String literals are left alone.
 using System;
 using System.Collections.Generic;
@@ -69,6 +69,7 @@ namespace VO
             s = Regex.Replace(s, @"\balter\s+column\s+(\w+)\s+(?!type\b|set\b|drop\b)([^,;]+?)\s+not\s+null\b",
                               "alter column $1 type $2, alter column $1 set not null", I);
             s = Regex.Replace(s, @"\balter\s+column\s+(\w+)\s+(?!type\b|set\b|drop\b)", "alter column $1 type ", I);
+            s = UpdateFrom(s);
             // 3. functions whose first argument is a type or a date part
             s = Regex.Replace(s, @"\bconvert\s*\(\s*(\w+)\s*(?:\(\s*(\d+)\s*(?:,\s*\d+\s*)?\))?\s*,",
                               m => "dbo.convert_" + m.Groups[1].Value.ToLowerInvariant() + "(" + (m.Groups[2].Success ? m.Groups[2].Value : "0") + ",", I);
@@ -76,8 +77,10 @@ namespace VO
             // 4. select lists: TOP n, alias = expr
             s = RewriteSelects(s);
 
-            // 5. a T-SQL batch with DECLARE @variables (... DECLARE @P as int = SCOPE_IDENTITY() ...) becomes a DO block
+            // 5. a T-SQL batch with DECLARE @variables (... DECLARE @P as int = SCOPE_IDENTITY() ...) becomes a DO block,
+            //    IF [NOT] EXISTS (select) statement ELSE statement one with IF ... THEN ... ELSE ... END IF
             if (Regex.IsMatch(s, @"\bdeclare\s+@\w+", I)) s = DeclareBatch(s, insertColumns);
+            else if (Regex.IsMatch(s, @"^\s*if\s+(not\s+)?exists\s*\(", I)) s = IfExists(s, insertColumns);
 
             // 6. a positional insert into a table with an identity column names the other columns, as many as it gives
             else s = InsertList(s, insertColumns);
@@ -173,6 +176,61 @@ namespace VO
             }
             string block = "do $vo$ declare " + decl + "begin " + body + "end $vo$";
             return Regex.Replace(block, @"@(\w+)", "v_$1");
+        }
+
+        /// <summary>"UPDATE t SET t.c = x FROM a, b, t LEFT JOIN ... WHERE w" (t joined with other tables): PostgreSQL names
+        /// the target once, so the target gets an alias and is matched to the FROM's t row by row (ctid).</summary>
+        private static string UpdateFrom(string s)
+        {
+            Match m = Regex.Match(s, @"^\s*update\s+(?:dbo\.)?(\w+)\s+set\s", I);
+            if (!m.Success) return s;
+            int f = TopLevel(s, "from", m.Length), w = f < 0 ? -1 : TopLevel(s, "where", f);
+            if (f < 0) return s;
+            string t = m.Groups[1].Value, from = w < 0 ? s.Substring(f + 4) : s.Substring(f + 4, w - f - 4);
+            if (!Regex.IsMatch(from, @"(^|[\s,])(?:dbo\.)?" + Regex.Escape(t) + @"\b(?!\.)", I)) return s;
+            string set = Regex.Replace(s.Substring(m.Length, f - m.Length), @"(^|,)(\s*)" + Regex.Escape(t) + @"\.(\w+)(\s*=)", "$1$2$3$4", I);
+            string where = w < 0 ? "true" : "(" + s.Substring(w + 5) + ")";
+            return "update " + t + " as upd_" + t + " set " + set + " from " + from + " where upd_" + t + ".ctid = " + t + ".ctid and " + where;
+        }
+
+        /// <summary>Where the word stands from position p on outside parentheses (-1: nowhere).</summary>
+        private static int TopLevel(string s, string word, int p)
+        {
+            for (int i = p, depth = 0; i < s.Length; i++)
+            {
+                if (s[i] == '(') depth++;
+                else if (s[i] == ')') depth--;
+                else if (depth == 0 && (i == 0 || !IsWord(s[i - 1])) && string.Compare(s, i, word, 0, word.Length, StringComparison.OrdinalIgnoreCase) == 0 &&
+                         (i + word.Length >= s.Length || !IsWord(s[i + word.Length])))
+                    return i;
+            }
+            return -1;
+        }
+
+        /// <summary>"IF [NOT] EXISTS (select) statement [ELSE statement]" → DO $vo$ BEGIN IF ... THEN ...; ELSE ...; END IF; END $vo$</summary>
+        private static string IfExists(string s, Func<string, string[]> insertColumns)
+        {
+            Match m = Regex.Match(s, @"^\s*if\s+((?:not\s+)?exists\s*)\(", I);
+            int depth = 0, i = m.Length - 1;
+            for (; i < s.Length; i++)
+            {
+                if (s[i] == '(') depth++;
+                else if (s[i] == ')' && --depth == 0) break;
+            }
+            if (i >= s.Length) return s;
+            string cond = s.Substring(m.Groups[1].Index, i + 1 - m.Groups[1].Index), rest = s.Substring(i + 1), other = null;
+            depth = 0;
+            for (int k = 0; k < rest.Length; k++)
+            {
+                if (rest[k] == '(') depth++;
+                else if (rest[k] == ')') depth--;
+                else if (depth == 0 && (k == 0 || !IsWord(rest[k - 1])) && Regex.IsMatch(rest.Substring(k), @"^else\b", I))
+                {
+                    other = rest.Substring(k + 4); rest = rest.Substring(0, k); break;
+                }
+            }
+            return "do $vo$ begin if " + cond + " then " + InsertList(rest.Trim().TrimEnd(';'), insertColumns) + "; " +
+                   (other != null ? "else " + InsertList(other.Trim().TrimEnd(';'), insertColumns) + "; " : "") + "end if; end $vo$";
         }
 
         private static string InsertList(string s, Func<string, string[]> insertColumns)

@@ -1,0 +1,204 @@
+// Tests of part 007: the send of a document to ÚPVS through the office's registry (issue 12 job 9, issue 15): from the
+// register's _Tlač, a template of the print library, the ÚPVS button (btnGeneruj1) and its dialog DialogPohladTalmelor.
+// The office's settings are those of an office with ISSAMO's registry (PARAMSAMO posta, priamyzapisdoposty, zenmenex),
+// set for the test and put back after it.
+using System;
+using System.IO;
+using System.Linq;
+using Xunit;
+using XSharp;
+using Tests.Common;
+using G = Global.Functions;
+using RT = XSharp.RT.Functions;
+
+namespace Tests.Talmelor
+{
+	[Collection("DaP")]
+	public class UpvsTests
+	{
+		static object Hodnota(string sql)
+		{
+			var s = new VO.SQLSelect(sql, G.oSpojenie1);
+			s.Execute();
+			object v = s.EoF ? null : __Usual.ToObject(s.FIELDGET(1));
+			s.Close();
+			return v is __Float f ? (double)f : v;
+		}
+
+		static string Text(string sql) => (Hodnota(sql) ?? "").ToString().Trim();
+
+		static bool Prikaz(string sql)
+		{
+			bool ok = (bool)RT.Send(G.oShellOkno, "StmtExec", sql);
+			RT.Send(G.oShellOkno, ok ? "Commit" : "Rollback");
+			return ok;
+		}
+
+		static readonly System.Text.Encoding Ansi = System.Text.Encoding.GetEncoding(1250);
+
+		static string Disk(string winPath) =>
+			Path.Combine(Environment.GetEnvironmentVariable("DAP_DRIVES"), char.ToLowerInvariant(winPath[0]) + winPath.Substring(2).Replace('\\', '/'));
+
+		// the office's PARAMSAMO settings of the year, read again as after a change in the PARAMSAMO list; without any,
+		// the values of the start (InitGlobalSamo: a removed code keeps its value until the next start)
+		static void Nastavenia(params string[] kodHodnota)
+		{
+			Prikaz("delete from paramsamo where kod in ('posta','priamyzapisdoposty','zenmenex') and a_rok='" + G.G_ROK + "'");
+			if (kodHodnota.Length == 0)
+			{
+				G.G_POSTA = false;
+				G.G_POSTA_DATABAZA = "";
+				G.GPriamyZapisDoPosty = "";
+				G.G_ZENMENEX = false;
+			}
+			for (int i = 0; i < kodHodnota.Length; i += 2)
+				Assert.True(Prikaz("insert into paramsamo (kod, hodnota, popis, a_rok) values ('" + kodHodnota[i] + "', '" + kodHodnota[i + 1] + "', '', '" + G.G_ROK + "')"));
+			Parametre.Functions.ReadPARAMSAMO();
+		}
+
+		// ---- 9. send a decision to ÚPVS: the registry record is written, the ÚPVS form with its metadata goes to the registry ----
+		[Fact]
+		public void Decision_is_sent_to_UPVS_through_the_registry()
+		{
+			string popis = "Rozhodnutie p002 ÚPVS";
+			string kdeFee = "a_rok='" + G.G_ROK + "' and format='" + RT.AsString(G.G_FORMAT_BEZ_ROK[0]) + "'";
+			string registratura = VO.OutLog.Dir("registratura");
+			var pred = Directory.GetFiles(registratura).ToList();
+			DapSession.Run(() =>
+			{
+				G.oEvidOkno.GoTop();
+				int rodcis = G.G_RODCIS;
+				string schranka = Text("select datum_podania from evidpopl where rodcis=" + rodcis), faxp = Text("select faxp from evidpopl where rodcis=" + rodcis);
+				string kodPosta = Text("select kod_posta from kody where kod='" + DapSession.Kod + "'");
+				int spis = Convert.ToInt32(Hodnota("select spis from cispristup where " + kdeFee));
+				string zaznam = null;
+				TalmelorOkno w = null;
+				var predDialog = VO.Window.OnShowModal;
+				try
+				{
+					// the template (a Word document with its HRM field file) and its row in the print library
+					Directory.CreateDirectory(Disk(@"c:\vzory"));
+					File.WriteAllText(Disk(@"c:\vzory\rozhodnutie_upvs.doc"), "Rozhodnutie pre «PRIEZVISKO»", Ansi);
+					File.WriteAllText(Disk(@"c:\vzory\rozhodnutie_upvs.hrm"), "{PRIEZVISKO,C,40}=priezvisko;\r\n", Ansi);
+					Assert.True(Prikaz("insert into tlaclib (tmst, t_popis, t_popis1, t_vzor, t_hrm, t_riad, t_format, t_tmpsub, t_program, t_typ, t_doklad, t_ibadms, t_ks, t_kod, druhdokl, druhpredpisu, t_ginis, t_pidginis, t_obalkaginis, t_rok, t_pocetkopii, t_formular)"
+						+ " values ('01.01.2026 09:00:02:002', '" + popis + "', '', 'c:\\vzory\\rozhodnutie_upvs.doc', '', 'hrm', 'Evid. poplatníkov', '', '', '', '.T.', '.F.', '', '', 'ROZH', '', '', '', '', '', 1, '')"));
+					// the office: ISSAMO's registry, prints written to it directly, ÚPVS through it; the fee's file in the registry
+					// and the user's registry code, as the start reads them (VyberPristup)
+					Nastavenia("posta", "posta", "priamyzapisdoposty", "A", "zenmenex", "A");
+					Assert.True(Prikaz("update cispristup set spis=12 where " + kdeFee));
+					Assert.True(Prikaz("update kody set kod_posta='demo' where kod='" + DapSession.Kod + "'"));
+					Assert.True(DapSession.Relogin());
+					// the taxpayer's electronic box, active for delivery
+					Assert.True(Prikaz("update evidpopl set datum_podania='rc://sk/8311237190_horvath_peter', faxp='ANO' where rodcis=" + rodcis));
+
+					File.Delete(Disk(G.G_TEMP_TALMELOR + "\\_talmelor.doc"));
+					var okna = VO.Window.OpenWindows.ToArray();
+					RT.Send(G.oEvidOkno, "_Tlač");
+					w = VO.Window.OpenWindows.OfType<TalmelorOkno>().First(o => !okna.Contains(o));
+					bool dialog = false;
+					VO.Window.OnShowModal = d =>
+					{
+						if (d is TALMELOR.DialogPohladTalmelor)
+						{
+							dialog = true;
+							d.PressButton("btnTalmelor");
+						}
+						else predDialog?.Invoke(d);
+					};
+
+					var boxy = DapSession.BoxesOf(() =>
+					{
+						object server = __Usual.ToObject(RT.IVarGet(__Usual.ToObject(RT.IVarGet(w, "oSFSub_Form3")), "Server"));
+						RT.Send(server, "GoTop");
+						while (!(bool)RT.IVarGet(server, "EOF") && ((string)RT.IVarGet(server, "tmst")).Trim() != "01.01.2026 09:00:02:002")
+							RT.Send(server, "Skip");
+						w.PressButton("btnGeneruj1");
+					});
+					Assert.True(dialog, string.Join(" / ", boxy));
+					// the registry record of the outgoing decision: to the taxpayer's electronic box, in the fee's file (spis),
+					// numbered by the registry, with its number made from the registry's pattern
+					zaznam = Text("select id_zaznam from r_zaznam where vec='" + popis + "'");
+					Assert.True(zaznam != "", string.Join(" / ", boxy));
+					Assert.Equal("O|Elektronická schránka|100|rc://sk/8311237190_horvath_peter|demo",
+						Text("select smer_posty || '|' || typ_zasielky || '|' || druh_posty || '|' || id_govis || '|' || vybavuje_kto from r_zaznam where id_zaznam='" + zaznam + "'"));
+					string cislo = Text("select cislo_konania from r_zaznam where id_zaznam='" + zaznam + "'");
+					Assert.Matches(@"^FO/DAN/\d+-\d+/" + G.G_ROK + "/DR$", cislo);
+					// the ÚPVS form (general agenda) with its metadata went to the registry: the request written by the host
+					string poziadavka = Directory.GetFiles(registratura).Except(pred).Single(f => f.EndsWith("_PripojPrilohu_EXT_XML.txt"));
+					string obsah = File.ReadAllText(poziadavka);
+					Assert.Contains("arg1: demo", obsah);
+					Assert.Contains("ID_EXT_APP: " + zaznam, obsah);
+					Assert.Contains("NAZOV: " + popis, obsah);
+					Assert.Contains("POPIS: " + cislo, obsah);
+					Assert.Contains("TYP: Odoslaná", obsah);
+					Assert.Contains("TypFormulara: App.GeneralAgenda", obsah);
+					Assert.Contains("<subject>" + popis + "</subject>", obsah);
+					// the registry took it: the record's message type is kept
+					Assert.Equal("App.GeneralAgenda|1.9", Text("select messagetype || '|' || messageversion from r_zaznam_ext where id_zaznam='" + zaznam + "'"));
+					// and the decision itself was made from the template for printing
+					Assert.StartsWith("[c:\\vzory\\rozhodnutie_upvs.doc]", File.ReadAllText(Disk(G.G_TEMP_TALMELOR + "\\_talmelor.doc"), Ansi));
+				}
+				finally
+				{
+					VO.Window.OnShowModal = predDialog;
+					if (w != null && VO.Window.OpenWindows.Contains(w)) w.EndWindow();
+					Assert.True(Prikaz("delete from tlaclib where tmst='01.01.2026 09:00:02:002'"));
+					Prikaz("delete from r_zaznam_ext where id_zaznam in (select id_zaznam from r_zaznam where vec='" + popis + "')");
+					Prikaz("delete from r_spis_index where id_spis in (select id_spis from r_spis where vec='" + popis + "')");
+					Prikaz("delete from r_spis where vec='" + popis + "'");
+					Prikaz("delete from r_zaznam where vec='" + popis + "'");
+					Nastavenia();
+					Prikaz("update cispristup set spis=" + spis + " where " + kdeFee);
+					Prikaz("update kody set kod_posta='" + kodPosta + "' where kod='" + DapSession.Kod + "'");
+					Prikaz("update evidpopl set datum_podania='" + schranka + "', faxp='" + faxp + "' where rodcis=" + rodcis);
+					DapSession.Relogin();
+				}
+			});
+		}
+
+		// a template not allowed to write documents (T_DOKLAD .F.) is not sent: no dialog, no registry record, nothing to the registry
+		[Fact]
+		public void Template_without_documents_is_not_sent_to_UPVS()
+		{
+			string popis = "Oznámenie p002 bez dokladu";
+			string registratura = VO.OutLog.Dir("registratura");
+			var pred = Directory.GetFiles(registratura).ToList();
+			DapSession.Run(() =>
+			{
+				G.oEvidOkno.GoTop();
+				TalmelorOkno w = null;
+				var predDialog = VO.Window.OnShowModal;
+				bool dialog = false;
+				try
+				{
+					Assert.True(Prikaz("insert into tlaclib (tmst, t_popis, t_popis1, t_vzor, t_hrm, t_riad, t_format, t_tmpsub, t_program, t_typ, t_doklad, t_ibadms, t_ks, t_kod, druhdokl, druhpredpisu, t_ginis, t_pidginis, t_obalkaginis, t_rok, t_pocetkopii, t_formular)"
+						+ " values ('01.01.2026 09:00:02:003', '" + popis + "', '', 'c:\\vzory\\rozhodnutie_upvs.doc', '', 'hrm', 'Evid. poplatníkov', '', '', '', '.F.', '.F.', '', '', 'OZN', '', '', '', '', '', 1, '')"));
+					Nastavenia("posta", "posta", "priamyzapisdoposty", "A", "zenmenex", "A");
+					var okna = VO.Window.OpenWindows.ToArray();
+					RT.Send(G.oEvidOkno, "_Tlač");
+					w = VO.Window.OpenWindows.OfType<TalmelorOkno>().First(o => !okna.Contains(o));
+					VO.Window.OnShowModal = d => { if (d is TALMELOR.DialogPohladTalmelor) dialog = true; else predDialog?.Invoke(d); };
+					var boxy = DapSession.BoxesOf(() =>
+					{
+						object server = __Usual.ToObject(RT.IVarGet(__Usual.ToObject(RT.IVarGet(w, "oSFSub_Form3")), "Server"));
+						RT.Send(server, "GoTop");
+						while (!(bool)RT.IVarGet(server, "EOF") && ((string)RT.IVarGet(server, "tmst")).Trim() != "01.01.2026 09:00:02:003")
+							RT.Send(server, "Skip");
+						w.PressButton("btnGeneruj1");
+					});
+					Assert.Contains(boxy, b => b.Contains("Dokument nemá povolenie na zápis do dokladov, zaslanie do Úpvs je blokované"));
+					Assert.False(dialog);
+					Assert.Equal("0", Text("select count(*) from r_zaznam where vec='" + popis + "'"));
+					Assert.Empty(Directory.GetFiles(registratura).Except(pred).Where(f => f.EndsWith("_PripojPrilohu_EXT_XML.txt")));
+				}
+				finally
+				{
+					VO.Window.OnShowModal = predDialog;
+					if (w != null && VO.Window.OpenWindows.Contains(w)) w.EndWindow();
+					Assert.True(Prikaz("delete from tlaclib where tmst='01.01.2026 09:00:02:003'"));
+					Nastavenia();
+				}
+			});
+		}
+	}
+}
