@@ -21,12 +21,15 @@ namespace EVIDPOPL
 			return true;
 		}
 
-		// the C_VYMER build now lives on the shell (ShellOkno_external_class.xxxAktCitajVymer, same parameter)
+		// the C_VYMER build now lives on the shell (ShellOkno_external_class.xxxAktCitajVymer, same parameter); committed here
 		[ClipperCallingConvention(new string[] { "paktualny" })]
 		public static __Usual AktCitajVymer(params __Usual[] x)
 		{
 			__Usual paktualny = (x == null || x.Length < 1) ? __Usual._NIL : x[0];
-			return RT.Send(new __Usual(Global.Functions.oShellOkno), "xxxAktCitajVymer", paktualny);
+			__Usual lOk = RT.Send(new __Usual(Global.Functions.oShellOkno), "xxxAktCitajVymer", paktualny);
+			if ((bool)lOk)
+				RT.Send(new __Usual(Global.Functions.oShellOkno), "Commit");      // the build's last statement (saldo): its callers show C_VYMER right after
+			return lOk;
 		}
 
 		// the shell caption as the start sets it, plus what the totals window (WinVymer) shows

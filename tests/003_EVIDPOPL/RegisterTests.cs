@@ -363,17 +363,35 @@ namespace Tests.EVIDPOPL003
 			});
 		}
 
+		// the address journal of the taxpayer (E_ZURNAL rows with his tmst): without rows it says so, with rows it shows them
 		[Fact]
-		public void The_address_journal_opens_or_says_it_is_empty()
+		public void The_address_journal_shows_the_taxpayers_rows_or_says_there_are_none()
 		{
-			var pred = DapSession.Run(() => Okna());
-			var boxes = DapSession.BoxesOf(() => G.oEvidOkno.ChooseMenuItem("Rôzne_Žurnál_adries"));
-			DapSession.Run(() =>
+			string tmst = DapSession.Run(() => { Evidencia(); NaZaciatok(); return RT.AsString(RT.IVarGet(Server, "tmst")); });
+			Prikaz("delete from e_zurnal where kod='p003'");
+			int n = Pocet("e_zurnal where tmst='" + tmst + "'");
+			try
 			{
-				var okno = Nove<ZurnalOkno>(pred);
-				Assert.True(okno != null || boxes.Any(), "neither the address journal nor a message");
-				okno?.EndWindow();
-			});
+				if (n == 0)
+				{
+					var boxes = DapSession.BoxesOf(() => G.oEvidOkno.ChooseMenuItem("Rôzne_Žurnál_adries"));
+					Assert.Contains(boxes, b => b.Contains("Poplatník nemá záznam v žurnáli adries"));
+				}
+				Assert.True(Prikaz("insert into e_zurnal (tmst,rodcis,priezvisko,datum,cas,kod) values ('" + tmst + "'," + DapSession.Run(() => Rodcis) + ",'Stará adresa','01.02.2026','10:00','p003')"));
+				DapSession.Run(() =>
+				{
+					var pred = Okna();
+					G.oEvidOkno.ChooseMenuItem("Rôzne_Žurnál_adries");
+					var okno = Nove<ZurnalOkno>(pred);
+					Assert.NotNull(okno);
+					Assert.Equal(n + 1, Convert.ToInt32(__Usual.ToObject(RT.IVarGet(__Usual.ToObject(okno.Server), "RecCount"))));
+					okno.EndWindow();
+				});
+			}
+			finally
+			{
+				Prikaz("delete from e_zurnal where kod='p003'");
+			}
 		}
 
 		// ---- 8. population-register changes (VyberOkno): while the dialog runs, its list shows the unsettled ones ----

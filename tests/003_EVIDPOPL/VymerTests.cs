@@ -1,0 +1,184 @@
+// Tests of the totals window WinVymer (issue 9, job 6): its button "Aktualizuj" (btnAktual) asks DialogOdDo for the
+// period, recomputes the total assessment C_VYMER (G_VYMERC) through AktualizujVymer, opens the window anew on it and
+// sets the shell caption (NastavShellCaption); on an own demo taxpayer the test creates and deletes.
+using System;
+using System.Linq;
+using Xunit;
+using XSharp;
+using Tests.Common;
+using G = Global.Functions;
+using RT = XSharp.RT.Functions;
+
+namespace Tests.EVIDPOPL003
+{
+	[Collection("DaP")]
+	public class VymerTests
+	{
+		const int Vs = 9131;
+		const string Tmst = "01.01.2026  00:00:09:13";
+
+		static object Hodnota(string sql)
+		{
+			var s = new VO.SQLSelect(sql, G.oSpojenie1);
+			s.Execute();
+			object v = s.EoF ? null : __Usual.ToObject(s.FIELDGET(1));
+			s.Close();
+			return v is __Float f ? (double)f : v;
+		}
+
+		static double Cislo(object o) => o == null ? 0 : Convert.ToDouble(o);
+
+		static bool Prikaz(string sql)
+		{
+			bool ok = (bool)RT.Send(G.oShellOkno, "StmtExec", sql);
+			RT.Send(G.oShellOkno, ok ? "Commit" : "Rollback");
+			return ok;
+		}
+
+		static void Zmaz()
+		{
+			Prikaz("delete from evidpopl where rodcis=" + Vs);
+			Prikaz("delete from e_skratka" + G.G_ROK + " where rodcis=" + Vs);
+			Prikaz("delete from splatky where rodcis=" + Vs);
+			Prikaz("delete from " + G.G_DBUHRADY + " where rodcis=" + Vs);
+		}
+
+		// the totals window as the register opens it: check box "Celkový pohľad", button "Výmer"
+		static WinVymer Otvor()
+		{
+			G.EvidFilter = "";
+			G.VymercFilter = "";
+			G.SQL_EVIDORDER = "";
+			G.SQL_VYMERORDER = "";
+			G.G_IbaJeden = false;
+			EVIDPOPL.Functions.OpenEvidOkno(__Usual._NIL, __Usual._NIL, __Usual._NIL, false);
+			RT.IVarPut(G.oEvidOkno, "CheckBox2", true);
+			G.oEvidOkno.PressButton("btnVymer");
+			return (WinVymer)G.oVymerOkno;
+		}
+
+		// "Aktualizuj" with the period's end left empty: the total assessment of the whole register anew; plain: the tax
+		// from the instalment rows of KS 02 and the payments of KS 02, saldo = tax - payments; "Aktualizovaný" ticked:
+		// what is left to pay (the instalments' remainder), no payments
+		[Theory]
+		[InlineData(false, 120.5, 100.0)]
+		[InlineData(true, 20.5, 0.0)]
+		public void Recompute_of_the_totals_builds_the_assessment_anew(bool aktualizovany, double dan, double uhradene)
+		{
+			string rok = G.G_ROK;
+			Zmaz();
+			Assert.True(Prikaz("insert into evidpopl (tmst,rodcis,priezvisko,priezv,a_rok) values ('" + Tmst + "1'," + Vs + ",'Vymerová','VYMEROVA','" + rok + "')"));
+			Assert.True(Prikaz("insert into e_skratka" + rok + " (rodcis,ks) values (" + Vs + ",'02')"));
+			Assert.True(Prikaz("insert into splatky (tmst,rodcis,ks,suma,splzvysok,pov_rodcis,a_rok) values ('" + Tmst + "2'," + Vs + ",'02',120.5,20.5,1,'" + rok + "')"));
+			Assert.True(Prikaz("insert into " + G.G_DBUHRADY + " (tmst,rodcis,kspopl,druh,suma,datuhr,a_rok) values ('" + Tmst + "3'," + Vs + ",'02','1',100,'01.03." + rok + "','" + rok + "')"));
+			bool dialog = false;
+			var before = VO.Window.OnShowModal;
+			VO.Window.OnShowModal = w =>
+			{
+				if (w is DialogOdDo)
+				{
+					dialog = true;
+					Assert.Equal("01.01." + rok, w.GetControl("datumod").TextValue.Trim());
+					w.GetControl("datumdo").TextValue = "";            // no "as of" date: the plain recompute
+					if (aktualizovany)
+					{
+						w.PressButton("Aktualizovany");
+					}
+					w.PressButton("btnOK");
+				}
+				else
+				{
+					before?.Invoke(w);
+				}
+			};
+			try
+			{
+				DapSession.Run(() =>
+				{
+					var stare = Otvor();
+					Assert.True(Prikaz("update " + G.G_VYMERC + " set dan=0,saldo=0 where rodcis=" + Vs));
+					stare.PressButton("btnAktual");
+					Assert.True(dialog);
+					var vymer = G.oVymerOkno as WinVymer;
+					Assert.NotNull(vymer);
+					Assert.NotSame(stare, vymer);
+					Assert.True(stare.IsDestroyed);
+
+					// C_VYMER: one row per taxpayer of the register, the own taxpayer's sums
+					Assert.Equal(Cislo(Hodnota("select count(*) from evidpopl")), Cislo(Hodnota("select count(*) from " + G.G_VYMERC)));
+					Assert.Equal(dan, Cislo(Hodnota("select dan from " + G.G_VYMERC + " where rodcis=" + Vs)), 2);
+					Assert.Equal(uhradene, Cislo(Hodnota("select uhradene from " + G.G_VYMERC + " where rodcis=" + Vs)), 2);
+					Assert.Equal(20.5, Cislo(Hodnota("select saldo from " + G.G_VYMERC + " where rodcis=" + Vs)), 2);
+
+					// the window: its totals are the sums of C_VYMER, its caption the row counter; the shell caption
+					Assert.Equal(Cislo(Hodnota("select sum(dan) from " + G.G_VYMERC)), Cislo(__Usual.ToObject(RT.IVarGet(vymer, "dan"))), 2);
+					int n = Convert.ToInt32(Hodnota("select count(*) from " + G.G_VYMERC));
+					Assert.StartsWith("[Celkový výmer]  Veta:1/" + n, vymer.Caption);
+					Assert.StartsWith("[ " + rok + "]", G.oShellOkno.Caption);
+					Assert.DoesNotContain("Výmer k dátumu", G.oShellOkno.Caption);
+					Assert.Equal(aktualizovany, G.oShellOkno.Caption.Contains("Aktualizovaný výmer"));
+					Assert.Equal(aktualizovany, (bool)RT.IVarGet(vymer, "chkAktualizovanyVymer"));
+
+					vymer.ChooseMenuItem("_Návrat");
+					Assert.Null(G.oVymerOkno);
+					RT.IVarPut(G.oEvidOkno, "CheckBox2", false);
+				});
+			}
+			finally
+			{
+				VO.Window.OnShowModal = before;
+				DapSession.Run(() =>
+				{
+					(G.oVymerOkno as VO.Window)?.EndWindow();
+					G.oVymerOkno = null;
+					Zmaz();
+				});
+			}
+		}
+
+		// "Návrat" in the period dialog: nothing is recomputed, the totals window stays as it was
+		[Fact]
+		public void Recompute_cancelled_in_the_dialog_leaves_the_totals()
+		{
+			var before = VO.Window.OnShowModal;
+			VO.Window.OnShowModal = w =>
+			{
+				if (w is DialogOdDo)
+				{
+					w.PressButton("btnNavrat");
+				}
+				else
+				{
+					before?.Invoke(w);
+				}
+			};
+			try
+			{
+				DapSession.Run(() =>
+				{
+					var vymer = Otvor();
+					int vs = Convert.ToInt32(Hodnota("select min(rodcis) from " + G.G_VYMERC));
+					double dan = Cislo(Hodnota("select dan from " + G.G_VYMERC + " where rodcis=" + vs));
+					Assert.True(Prikaz("update " + G.G_VYMERC + " set dan=777 where rodcis=" + vs));
+					vymer.PressButton("btnAktual");
+					Assert.Same(vymer, G.oVymerOkno);
+					Assert.False(vymer.IsDestroyed);
+					Assert.Equal(777.0, Cislo(Hodnota("select dan from " + G.G_VYMERC + " where rodcis=" + vs)), 2);
+					Prikaz("update " + G.G_VYMERC + " set dan=" + dan.ToString(System.Globalization.CultureInfo.InvariantCulture) + " where rodcis=" + vs);
+					Assert.Equal(__Date.NullDate(), G.G_DATUMDO);
+					vymer.ChooseMenuItem("_Návrat");
+					RT.IVarPut(G.oEvidOkno, "CheckBox2", false);
+				});
+			}
+			finally
+			{
+				VO.Window.OnShowModal = before;
+				DapSession.Run(() =>
+				{
+					(G.oVymerOkno as VO.Window)?.EndWindow();
+					G.oVymerOkno = null;
+				});
+			}
+		}
+	}
+}
