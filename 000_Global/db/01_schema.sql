@@ -48,12 +48,13 @@ CREATE TABLE ctkrajina (krajina_id varchar(3), krajina_popis varchar(60));
 CREATE TABLE koef (tmst varchar(24), skratka varchar(20), druh varchar(20), popis varchar(100), p75 numeric(11,4) DEFAULT 0,
   pzakl numeric(16,5) DEFAULT 0, ppodn numeric(11,4) DEFAULT 0, pobyv numeric(11,4) DEFAULT 0, pperc numeric(11,4) DEFAULT 0,
   param1 numeric(16,5) DEFAULT 0, param2 numeric(16,4) DEFAULT 0, kataster varchar(60) DEFAULT '', a_rok varchar(4));
+-- in the order of 007 InsTalmelorOkno's insert by position (the library's Nová veta)
 CREATE TABLE tlaclib (
-  tmst varchar(24), t_popis varchar(100), t_popis1 varchar(100), t_vzor varchar(254), t_hrm varchar(254), t_riad varchar(254),
-  t_format varchar(20), t_tmpsub varchar(254), t_program varchar(20), t_typ varchar(10), t_doklad varchar(3) DEFAULT '.F.',
-  t_ibadms varchar(3) DEFAULT '.F.', t_ks varchar(5), t_kod varchar(20), druhdokl varchar(5), druhpredpisu varchar(5),
-  t_ginis varchar(20), t_pidginis varchar(20), t_obalkaginis varchar(20), t_kodobalka varchar(20), t_rok varchar(4),
-  t_pocetkopii integer DEFAULT 1, t_formular varchar(60));
+  tmst varchar(24), t_popis varchar(100), t_vzor varchar(254), t_riad varchar(254), t_format varchar(20), t_tmpsub varchar(254),
+  t_program varchar(20), t_typ varchar(10), t_doklad varchar(3) DEFAULT '.F.', t_ks varchar(5), druhdokl varchar(5),
+  t_kod varchar(20), druhpredpisu varchar(5), t_ginis varchar(20), t_pidginis varchar(20), t_obalkaginis varchar(20),
+  t_kodobalka varchar(20), t_popis1 varchar(100), t_rok varchar(4), t_hrm varchar(254), t_pocetkopii varchar(3) DEFAULT '1',
+  t_formular varchar(60), t_ibadms varchar(3) DEFAULT '.F.');
 CREATE TABLE tlaclib1 (LIKE tlaclib);
 CREATE TABLE sqfilter (tmst varchar(24), okno varchar(40), ks varchar(5), popis varchar(100), filter1 text, filter2 text);
 
@@ -254,3 +255,13 @@ CREATE TABLE eo_ulica (ulica varchar(60), obec varchar(60), psc varchar(6), id_u
 CREATE TABLE evobyvzmeny (tmst varchar(24), stav varchar(1), typzmeny varchar(3), rc varchar(20), meno varchar(100), ulica varchar(60),
   mesto varchar(60), psc varchar(6), pozn varchar(254) DEFAULT '', datumzmeny varchar(10));
 CREATE TABLE evobyvciszmien (typzmeny varchar(3), popis varchar(100));
+
+-- the property objects' columns the exports for the waste firm's ErasDataPro read (007 DznErasDataPro: cadastral area,
+-- relief in percent, owner or administrator; the floor area of a flat r17a)
+DO $$ DECLARE t text; BEGIN
+  FOREACH t IN ARRAY ARRAY['byt2025', 'stavby2025', 'pozemky2025', 'byt2026', 'stavby2026', 'pozemky2026'] LOOP
+    EXECUTE format('ALTER TABLE %s ADD COLUMN IF NOT EXISTS cisku varchar(20) DEFAULT '''', ADD COLUMN IF NOT EXISTS perc_znizenie integer DEFAULT 0,
+      ADD COLUMN IF NOT EXISTS vlastnik varchar(3) DEFAULT ''.F.'', ADD COLUMN IF NOT EXISTS spravca varchar(3) DEFAULT ''.F.'',
+      ADD COLUMN IF NOT EXISTS r17a numeric(15,2) DEFAULT 0', t);
+  END LOOP;
+END $$;

@@ -133,3 +133,48 @@ INSERT INTO tlaclib (tmst, t_popis, t_popis1, t_vzor, t_hrm, t_riad, t_format, t
   t_ks, t_kod, druhdokl, druhpredpisu, t_ginis, t_pidginis, t_obalkaginis, t_kodobalka, t_rok, t_pocetkopii, t_formular) VALUES
  ('01.01.2026 08:00:00:013', 'Pohľadávky podľa splatnosti', '', 'c:\vzory\pohladavky.rpt', '', 'exe', 'Evid. poplatníkov', '', '', '', '.F.', '.F.',
   '', '', 'POHLADAVKY-VRAKUNA', '', '', '', '', 0, '', 1, '');
+-- ---- jobs 5, 6 and 8 (p007b): the payments reports (UHRADY-OBDOBIE, MESACNEUHRADY2013, DZN2013-SUMAR: the Word mail
+-- merge over the table G_Talmelor_cez_sql_File; ANALÝZA ÚHRAD: the payments against the instalments), the entry permits
+-- statistics (VJAZD-STATISTIKA) and the exports to Excel for the waste firm's ErasDataPro and the TKO lists
+INSERT INTO tlaclib (tmst, t_popis, t_popis1, t_vzor, t_hrm, t_riad, t_format, t_tmpsub, t_program, t_typ, t_doklad, t_ibadms,
+  t_ks, t_kod, druhdokl, druhpredpisu, t_ginis, t_pidginis, t_obalkaginis, t_kodobalka, t_rok, t_pocetkopii, t_formular) VALUES
+ ('01.01.2026 08:00:00:014', 'Úhrady za obdobie', '', 'c:\vzory\uhrobd.doc', '', 'exe', 'Evid. poplatníkov', '', '', '', '.F.', '.F.',
+  '', '', 'UHRADY-OBDOBIE', '', '', '', '', 0, '', 1, ''),
+ ('01.01.2026 08:00:00:015', 'Mesačné úhrady', '', 'c:\vzory\mesuhr.doc', '', 'exe', 'Evid. poplatníkov', '', '', '', '.F.', '.F.',
+  '', '', 'MESACNEUHRADY2013', '', '', '', '', 0, '', 1, ''),
+ ('01.01.2026 08:00:00:016', 'Sumár dane z nehnuteľností', '', 'c:\vzory\sumar.doc', '', 'exe', 'Evid. poplatníkov', '', '', '', '.F.', '.F.',
+  '', '', 'DZN2013-SUMAR', '', '', '', '', 0, '', 1, ''),
+ ('01.01.2026 08:00:00:017', 'Analýza úhrad', '', 'c:\vzory\analyza.rpt', '', 'exe', 'Evid. poplatníkov', '', '', '', '.F.', '.F.',
+  '', '', 'ANALÝZA ÚHRAD', '', '', '', '', 0, '', 1, ''),
+ ('01.01.2026 08:00:00:018', 'Štatistika vjazdov', '', 'c:\vzory\RP3zost2_sql.rpt', '', 'exe', 'Evid. poplatníkov', '', '', '', '.F.', '.F.',
+  '', '', 'VJAZD-STATISTIKA', '', '', '', '', 0, '', 1, ''),
+ ('01.01.2026 08:00:00:019', 'Daň z nehnuteľností pre ErasDataPro', '', 'c:\vzory\export.rpt', '', 'exe', 'Evid. poplatníkov', '', '', '', '.F.', '.F.',
+  '', '', 'DZN-ERASDATAPRO', '', '', '', '', 0, '', 1, ''),
+ ('01.01.2026 08:00:00:020', 'Psy pre ErasDataPro', '', 'c:\vzory\export.rpt', '', 'exe', 'Evid. poplatníkov', '', '', '', '.F.', '.F.',
+  '', '', 'PES-ERASDATAPRO', '', '', '', '', 0, '', 1, ''),
+ ('01.01.2026 08:00:00:021', 'Odpad pre ErasDataPro', '', 'c:\vzory\export.rpt', '', 'exe', 'Evid. poplatníkov', '', '', '', '.F.', '.F.',
+  '', '', 'TKO-ERASDATAPRO', '', '', '', '', 0, '', 1, ''),
+ ('01.01.2026 08:00:00:022', 'Adresy pre ErasDataPro', '', 'c:\vzory\export.rpt', '', 'exe', 'Evid. poplatníkov', '', '', '', '.F.', '.F.',
+  '', '', 'ADRESY-ERASDATAPRO', '', '', '', '', 0, '', 1, ''),
+ ('01.01.2026 08:00:00:023', 'Ulice pre ErasDataPro', '', 'c:\vzory\export.rpt', '', 'exe', 'Evid. poplatníkov', '', '', '', '.F.', '.F.',
+  '', '', 'ULICE-ERASDATAPRO', '', '', '', '', 0, '', 1, ''),
+ ('01.01.2026 08:00:00:024', 'Odpad fyzických osôb do Excelu', '', 'c:\vzory\export.rpt', '', 'exe', 'Evid. poplatníkov', '', '', '', '.F.', '.F.',
+  '', '', 'TKO-FO', '', '', '', '', 0, '', 1, ''),
+ ('01.01.2026 08:00:00:025', 'Odpad - zoznam pre zberovú firmu', '', 'c:\vzory\export.rpt', '', 'exe', 'Evid. poplatníkov', '', '', '', '.F.', '.F.',
+  '', '', 'TKO-ZALMEZO', '', '', '', '', 0, '', 1, '');
+-- the demo property objects' cadastral area, owner and floor area (DZN-ERASDATAPRO; columns in 01_schema.sql)
+UPDATE byt2026 SET cisku = 'Staré Mesto', vlastnik = '.T.', r17a = vymera;
+UPDATE stavby2026 SET cisku = 'Staré Mesto', spravca = '.T.', perc_znizenie = 10;
+UPDATE pozemky2026 SET cisku = 'Staré Mesto', vlastnik = '.T.';
+-- PES-ERASDATAPRO: the dogs' kind (druh), where they are kept (chovpr) and relief in percent on sub_pes<rok>; the dog
+-- fee table of a dog user PES<rok> (G_FORMAT of KS 31): per taxpayer the number of dogs, owner or keeper
+ALTER TABLE sub_pes2026 ADD COLUMN IF NOT EXISTS druh varchar(30) DEFAULT '', ADD COLUMN IF NOT EXISTS chovpr varchar(60) DEFAULT '',
+  ADD COLUMN IF NOT EXISTS ulavaperc integer DEFAULT 0;
+UPDATE sub_pes2026 SET druh = plemeno, chovpr = CASE WHEN rodcis = 1 THEN 'Panská 12' ELSE 'Obchodná 5' END;
+CREATE TABLE IF NOT EXISTS pes2026 (tmst varchar(24), rodcis integer, rodcis1 integer DEFAULT 0, priezvisko varchar(100) DEFAULT '',
+  ks varchar(5) DEFAULT '', prav varchar(3) DEFAULT '.F.', pocet integer DEFAULT 0, chkvlastnik varchar(3) DEFAULT '.F.',
+  chkdrzitel varchar(3) DEFAULT '.F.', typ_majit varchar(60) DEFAULT '', ulava numeric(15,2) DEFAULT 0, p_dan numeric(15,2) DEFAULT 0,
+  uhrp_dan numeric(15,2) DEFAULT 0, zvysp_dan numeric(15,2) DEFAULT 0, spolu numeric(15,2) DEFAULT 0, a_rok varchar(5) DEFAULT '');
+INSERT INTO pes2026 (tmst, rodcis, priezvisko, ks, prav, pocet, chkvlastnik, chkdrzitel, typ_majit, p_dan, a_rok) VALUES
+ ('10.01.2026  10:00:00:411', 1, 'Nováková Jana', '31', '.F.', 2, '.T.', '.F.', 'pes v bytovom dome', 75.00, '2026'),
+ ('10.01.2026  10:00:00:412', 2, 'Horváth Peter', '31', '.F.', 1, '.F.', '.T.', 'pes v rodinnom dome', 27.00, '2026');

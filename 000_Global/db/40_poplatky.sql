@@ -157,3 +157,17 @@ CREATE TABLE telverel_nadoby (idodpadovanadoba integer, stav varchar(1) DEFAULT 
 CREATE TABLE telverel_nehnutelnosti (idnehnutelnost integer, stav varchar(1) DEFAULT '');
 CREATE TABLE telverel_nadoby1 (idodpadovanadoba integer, idsubjekterp integer, tmstodpady varchar(24));
 CREATE TABLE telverel_nehnutelnosti1 (idnehnutelnost integer, idsubjekterp integer, tmstodpady varchar(24));
+-- odpady<rok>: the columns the waste exports read (007 TKOErasDataPro, ExportTkoToExcel, TKOZalmezo): the row's number,
+-- the taxpayer's name, charge and payment, the kind of waste fee (typ_odpad), containers (pocet, druhnadoby), stolicky
+ALTER TABLE odpady2025 ADD COLUMN IF NOT EXISTS rodcis1 integer DEFAULT 0, ADD COLUMN IF NOT EXISTS priezvisko varchar(100) DEFAULT '',
+  ADD COLUMN IF NOT EXISTS p_dan numeric(15,2) DEFAULT 0, ADD COLUMN IF NOT EXISTS uhrp_dan numeric(15,2) DEFAULT 0,
+  ADD COLUMN IF NOT EXISTS typ_odpad varchar(60) DEFAULT '', ADD COLUMN IF NOT EXISTS stolicky integer DEFAULT 0,
+  ADD COLUMN IF NOT EXISTS pocet integer DEFAULT 0, ADD COLUMN IF NOT EXISTS druhnadoby varchar(30) DEFAULT '';
+ALTER TABLE odpady2026 ADD COLUMN IF NOT EXISTS rodcis1 integer DEFAULT 0, ADD COLUMN IF NOT EXISTS priezvisko varchar(100) DEFAULT '',
+  ADD COLUMN IF NOT EXISTS p_dan numeric(15,2) DEFAULT 0, ADD COLUMN IF NOT EXISTS uhrp_dan numeric(15,2) DEFAULT 0,
+  ADD COLUMN IF NOT EXISTS typ_odpad varchar(60) DEFAULT '', ADD COLUMN IF NOT EXISTS stolicky integer DEFAULT 0,
+  ADD COLUMN IF NOT EXISTS pocet integer DEFAULT 0, ADD COLUMN IF NOT EXISTS druhnadoby varchar(30) DEFAULT '';
+-- demo: the household of taxpayer 1 and the company's container (ids of the streets as in cisulic)
+INSERT INTO odpady2026 (tmst, rodcis, rodcis1, priezvisko, ulica, id_ulica, p_dan, uhrp_dan, typ_odpad, stolicky, pocet, druhnadoby) VALUES
+ ('05.01.2026  10:00:00:501', 1, 1, 'Nováková Jana', 'Panská 12', 2, 54.00, 20.00, 'fyz.osoby', 0, 3, '110 l'),
+ ('05.01.2026  10:00:00:502', 3, 1, 'Stavby Staré Mesto s.r.o.', 'Radničná 3', 1, 480.00, 480.00, '1100 l, 52 vývozov, vlastná nádoba', 2, 1, '1100 l');
