@@ -1,6 +1,7 @@
 // Tests of the totals window WinVymer (issue 9, job 6): its button "Aktualizuj" (btnAktual) asks DialogOdDo for the
 // period, recomputes the total assessment C_VYMER (G_VYMERC) through AktualizujVymer, opens the window anew on it and
-// sets the shell caption (NastavShellCaption); on an own demo taxpayer the test creates and deletes.
+// sets the shell caption (NastavShellCaption); with the "do" date filled it makes C_VYMER empty (CreateVymer(true)) and
+// TALMELOR.StavovaZostava(…"celkový výmer"…) fills it as of that date; on own demo taxpayers the tests create and delete.
 using System;
 using System.Linq;
 using Xunit;
@@ -16,6 +17,8 @@ namespace Tests.EVIDPOPL003
 	{
 		const int Vs = 9131;
 		const string Tmst = "01.01.2026  00:00:09:13";
+		const int VsDatum = 9141;          // the "as of a date" test's own taxpayer
+		const string TmstDatum = "01.01.2026  00:00:09:14";
 
 		static object Hodnota(string sql)
 		{
@@ -35,12 +38,13 @@ namespace Tests.EVIDPOPL003
 			return ok;
 		}
 
-		static void Zmaz()
+		static void Zmaz(int vs = Vs)
 		{
-			Prikaz("delete from evidpopl where rodcis=" + Vs);
-			Prikaz("delete from e_skratka" + G.G_ROK + " where rodcis=" + Vs);
-			Prikaz("delete from splatky where rodcis=" + Vs);
-			Prikaz("delete from " + G.G_DBUHRADY + " where rodcis=" + Vs);
+			Prikaz("delete from evidpopl where rodcis=" + vs);
+			Prikaz("delete from e_skratka" + G.G_ROK + " where rodcis=" + vs);
+			Prikaz("delete from splatky where rodcis=" + vs);
+			Prikaz("delete from doklady where rodcis=" + vs);
+			Prikaz("delete from " + G.G_DBUHRADY + " where rodcis=" + vs);
 		}
 
 		// the totals window as the register opens it: check box "Celkový pohľad", button "Výmer"
@@ -177,6 +181,83 @@ namespace Tests.EVIDPOPL003
 				{
 					(G.oVymerOkno as VO.Window)?.EndWindow();
 					G.oVymerOkno = null;
+				});
+			}
+		}
+
+		// "Aktualizuj" with the "do" date 30.04.: the instalment (120.50, assessed in January, due 31.03.) and the payment
+		// of 01.03. count, the payment of 01.06. (after the date) does not; saldo = instalment - payments up to the date
+		[Fact]
+		public void Recompute_as_of_a_date_counts_only_what_was_there_by_the_date()
+		{
+			string rok = G.G_ROK;
+			Zmaz(VsDatum);
+			Assert.True(Prikaz("insert into evidpopl (tmst,rodcis,priezvisko,priezv,a_rok) values ('" + TmstDatum + "1'," + VsDatum + ",'Dátumová','DATUMOVA','" + rok + "')"));
+			Assert.True(Prikaz("insert into e_skratka" + rok + " (rodcis,ks) values (" + VsDatum + ",'02')"));
+			Assert.True(Prikaz("insert into splatky (tmst,rodcis,ks,suma,splzvysok,pocet,spl1,datspl1,pov_rodcis,a_rok) values ('" + TmstDatum + "2'," + VsDatum
+				+ ",'02',120.5,120.5,'1',120.5,'31.03." + rok + "',0,'" + rok + "')"));
+			Assert.True(Prikaz("insert into doklady (tmst,rodcis,rodcis2,a_rok,ks,druhdokl,druhpredpisu,sumadokl,datum,datprav1) values ('" + TmstDatum + "3'," + VsDatum
+				+ ",0,'" + rok + "','02','6','6',120.5,'15.01." + rok + "','15.02." + rok + "')"));
+			Assert.True(Prikaz("insert into " + G.G_DBUHRADY + " (tmst,rodcis,kspopl,druh,suma,datuhr,datprev,a_rok) values ('" + TmstDatum + "4'," + VsDatum
+				+ ",'02',' ',100,'01.03." + rok + "','01.03." + rok + "','" + rok + "')"));
+			Assert.True(Prikaz("insert into " + G.G_DBUHRADY + " (tmst,rodcis,kspopl,druh,suma,datuhr,datprev,a_rok) values ('" + TmstDatum + "5'," + VsDatum
+				+ ",'02',' ',20,'01.06." + rok + "','01.06." + rok + "','" + rok + "')"));
+			bool dialog = false;
+			var before = VO.Window.OnShowModal;
+			VO.Window.OnShowModal = w =>
+			{
+				if (w is DialogOdDo)
+				{
+					dialog = true;
+					w.GetControl("datumdo").TextValue = "30.04." + rok;
+					w.PressButton("btnOK");
+				}
+				else
+				{
+					before?.Invoke(w);
+				}
+			};
+			int boxy = DapSession.Boxes.Count;
+			try
+			{
+				DapSession.Run(() =>
+				{
+					var stare = Otvor();
+					stare.PressButton("btnAktual");
+					Assert.True(dialog);
+					var vymer = G.oVymerOkno as WinVymer;
+					Assert.NotNull(vymer);
+					Assert.NotSame(stare, vymer);
+					// every row inserted (no SQL error box, no saldo warning of StavovaZostavaInsert)
+					foreach (string box in DapSession.Boxes.GetRange(boxy, DapSession.Boxes.Count - boxy))
+					{
+						Assert.DoesNotContain("StmtExec", box);
+						Assert.DoesNotContain("StavovaZostava", box);
+					}
+
+					// C_VYMER as of 30.04.: the own taxpayer's row with its name and the register's tmst
+					Assert.Equal(1.0, Cislo(Hodnota("select count(*) from " + G.G_VYMERC + " where rodcis=" + VsDatum)));
+					Assert.Equal("Dátumová", Hodnota("select rtrim(priezvisko) from " + G.G_VYMERC + " where rodcis=" + VsDatum));
+					Assert.Equal(TmstDatum + "1", Hodnota("select tmst from " + G.G_VYMERC + " where rodcis=" + VsDatum));
+					Assert.Equal(120.5, Cislo(Hodnota("select dan from " + G.G_VYMERC + " where rodcis=" + VsDatum)), 2);
+					Assert.Equal(100.0, Cislo(Hodnota("select uhradene from " + G.G_VYMERC + " where rodcis=" + VsDatum)), 2);
+					Assert.Equal(20.5, Cislo(Hodnota("select saldo from " + G.G_VYMERC + " where rodcis=" + VsDatum)), 2);
+					Assert.Equal(__Date.NullDate(), G.G_DATUMDO);
+					Assert.Equal(Cislo(Hodnota("select sum(uhradene) from " + G.G_VYMERC)), Cislo(__Usual.ToObject(RT.IVarGet(vymer, "uhradene"))), 2);
+
+					vymer.ChooseMenuItem("_Návrat");
+					RT.IVarPut(G.oEvidOkno, "CheckBox2", false);
+				});
+			}
+			finally
+			{
+				VO.Window.OnShowModal = before;
+				DapSession.Run(() =>
+				{
+					(G.oVymerOkno as VO.Window)?.EndWindow();
+					G.oVymerOkno = null;
+					Zmaz(VsDatum);
+					Utilities.Functions.AktualizujVymer(false);   // C_VYMER of the whole register again, as the other tests find it
 				});
 			}
 		}
