@@ -8,8 +8,8 @@
 set -euo pipefail
 cd "$(dirname "$0")/.."
 ROOT=$PWD
-DB=dap            # SQL_DATABAZA in 000_Global/DaP.ini
-DSN=DaP           # SQL_ODBC_ZDROJ in 000_Global/DaP.ini
+DB=${DAP_DB:-dap}     # SQL_DATABAZA in 000_Global/DaP.ini (DAP_DB/DAP_DSN: a second copy side by side, DaP.ini changed to match)
+DSN=${DAP_DSN:-DaP}   # SQL_ODBC_ZDROJ in 000_Global/DaP.ini
 OWNER=dap         # owns the database and its tables
 USERS=dap_users   # group of the program's users (one login role per KODY.kod), trusted from 127.0.0.1
 RESET=0
@@ -39,7 +39,7 @@ if [ -z "${VER:-}" ]; then
   read -r VER CLUSTER PORT STATUS _ < <(pg_lsclusters -h | head -n 1)
 fi
 HBA=/etc/postgresql/$VER/$CLUSTER/pg_hba.conf
-MARK="# DaP (scripts/setup.sh)"
+MARK="# DaP (scripts/setup.sh) $DB"
 if ! $SUDO grep -qF "$MARK" "$HBA"; then
   tmp=$(mktemp)
   { echo "$MARK: the program's users log in from this machine with an empty ODBC password;"
@@ -70,8 +70,8 @@ FILES=(stubs/sqlserver/compat.sql 000_Global/db/*.sql)
 HASH=$(cat scripts/setup.sh "${FILES[@]}" | sha256sum | cut -c1-16)
 have=$(psql_su -d postgres -tAc "SELECT shobj_description(oid, 'pg_database') FROM pg_database WHERE datname = '$DB'")
 if [ "$RESET" = 1 ] || [ "$have" != "dap-schema $HASH" ]; then
-  # a test run holds /tmp/dap-db.lock shared (flock -s) while it uses the database: the rebuild waits for it
-  exec 9>/tmp/dap-db.lock; flock -x 9
+  # a test run holds /tmp/$DB-db.lock shared (flock -s) while it uses the database: the rebuild waits for it
+  exec 9>/tmp/$DB-db.lock; flock -x 9
   psql_su -d postgres -c "DROP DATABASE IF EXISTS $DB WITH (FORCE)"
   psql_su -d postgres -c "CREATE DATABASE $DB OWNER $OWNER ENCODING 'UTF8' LC_COLLATE 'C' LC_CTYPE 'C' TEMPLATE template0"
   psql_su -d "$DB" <<SQL

@@ -10,7 +10,7 @@ xml=tests/bin/Release/net48/TestResults.xml
 run() {
   rm -f "$xml"
   # the shared lock keeps setup.sh from rebuilding the demo database under a running test
-  flock -s /tmp/dap-db.lock timeout 1200 xvfb-run -a mono "$runner" tests/bin/Release/net48/Tests.dll -parallel none -noshadow -appdomains denied -xml "$xml"
+  flock -s "/tmp/${DAP_DB:-dap}-db.lock" timeout 1200 xvfb-run -a mono "$runner" tests/bin/Release/net48/Tests.dll -parallel none -noshadow -appdomains denied -xml "$xml"
 }
 rc=0; run || rc=$?
 # mono's native graphics code has been seen to crash or hang the runner itself (a signal or the time-out, not a
