@@ -111,7 +111,7 @@ namespace Tests.EVIDPOPL003
 		[Fact]
 		public void Register_navigates_and_finds_a_taxpayer()
 		{
-			DapSession.Run(() =>
+			var boxes = DapSession.BoxesOf(() =>
 			{
 				Evidencia();
 				int[] p = Poradie();
@@ -134,6 +134,7 @@ namespace Tests.EVIDPOPL003
 				Assert.True((bool)RT.Send(G.oEvidOkno, "HladajPriezv", p[1], priezv));
 				Assert.Equal(p[1], G.G_RODCIS);
 			});
+			Assert.DoesNotContain(boxes, b => b.StartsWith("SkipNext |"));   // "Dopredu" moved: no "SkipNext / Chyba"
 		}
 
 		[Fact]

@@ -183,6 +183,7 @@ namespace VO
         public override bool Skip(params __Usual[] args)
         {
             EnsureExecuted();
+            _status = null;                             // a move reports its own outcome, not an earlier call's
             int n = args != null && args.Length > 0 && !args[0].IsNil ? (int)args[0] : 1;
             int to = _pos + n;
             _bof = false;
@@ -195,6 +196,7 @@ namespace VO
         public override bool GoTop(params __Usual[] args)
         {
             EnsureExecuted();
+            _status = null;
             _pos = 0; _bof = _rows.Count == 0;
             Notify(NotifyRecordChange);
             return _status == null;
@@ -203,6 +205,7 @@ namespace VO
         public override bool GoBottom(params __Usual[] args)
         {
             EnsureExecuted();
+            _status = null;
             _pos = Math.Max(_rows.Count - 1, 0); _bof = _rows.Count == 0;
             Notify(NotifyRecordChange);
             return _status == null;
