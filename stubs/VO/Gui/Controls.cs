@@ -81,8 +81,10 @@ namespace VO
         public virtual __Usual Picture { get; set; }
 
         // ---- state ----
-        public virtual __Usual Show(params __Usual[] a) { Native.Visible = true; return __Usual._NIL; }
-        public virtual __Usual Hide(params __Usual[] a) { Native.Visible = false; return __Usual._NIL; }
+        public virtual __Usual Show(params __Usual[] a) { Native.Visible = true; Hidden = false; return __Usual._NIL; }
+        public virtual __Usual Hide(params __Usual[] a) { Native.Visible = false; Hidden = true; return __Usual._NIL; }
+        /// <summary>Hidden by the code (Native.Visible is also false while the window is not shown yet).</summary>
+        internal bool Hidden;
         public virtual __Usual Enable(params __Usual[] a) { Native.Enabled = true; return __Usual._NIL; }
         public virtual __Usual Disable(params __Usual[] a) { Native.Enabled = false; return __Usual._NIL; }
         public virtual __Usual SetFocus(params __Usual[] a) { Native.Focus(); return __Usual._NIL; }

@@ -60,7 +60,9 @@ namespace VO
                 Form.TopLevel = false;
                 Form.FormBorderStyle = WF.FormBorderStyle.None;
                 var host = ow.ControlHost;
-                int top = host.Controls.Cast<WF.Control>().Where(c => !(c is WF.MenuStrip) && c.Visible).Select(c => c.Bottom).DefaultIfEmpty(0).Max() + 4;
+                int top = ow.ControlList.Where(c => !c.Hidden).Select(c => c.Native.Bottom)
+                    .Concat(OpenWindows.OfType<DataWindow>().Where(w => w != this && w.IsSubWindow && w.OwnerWindow == ow).Select(w => w.Form.Bottom))
+                    .DefaultIfEmpty(0).Max() + 4;
                 Form.Location = new SD.Point(0, top);
                 Form.Size = new SD.Size(Math.Max(200, host.ClientSize.Width), Math.Max(150, host.ClientSize.Height - top));
                 Form.Anchor = WF.AnchorStyles.Left | WF.AnchorStyles.Top | WF.AnchorStyles.Right | WF.AnchorStyles.Bottom;
@@ -72,6 +74,10 @@ namespace VO
         }
 
         internal override WF.Control ControlHost => _formPanel;
+
+        /// <summary>A sub-window given a place or a size keeps it (it no longer follows its owner's size).</summary>
+        public override __Usual Origin { get => base.Origin; set { base.Origin = value; if (IsSubWindow) Form.Anchor = WF.AnchorStyles.Left | WF.AnchorStyles.Top; } }
+        public override __Usual Size { get => base.Size; set { base.Size = value; if (IsSubWindow) Form.Anchor = WF.AnchorStyles.Left | WF.AnchorStyles.Top; } }
 
         // ---- server ----
         public __Usual Server { get; protected set; }
@@ -141,12 +147,13 @@ namespace VO
             c.Modified = false;
         }
 
-        /// <summary>The value of a field: the bound control's value when there is one, else the server's field.</summary>
+        /// <summary>The value of a field: the bound control's value when there is one, else the server's field; a control
+        /// that is no field of the server gives its own value (the server is not asked for it).</summary>
         public virtual __Usual FIELDGET(params __Usual[] args)
         {
             var f = U.Name(U.Arg(args, 0));
             var c = GetControl(f);
-            if (c != null && (c.Bound || ServerObj == null)) return c.Value;
+            if (c != null && (c.Bound || !_fields.Any(x => U.Same(x, f)))) return c.Value;
             var s = ServerObj;
             if (s == null) return c != null ? c.Value : __Usual._NIL;
             var a = U.Obj(U.Arg(args, 0));
