@@ -379,8 +379,7 @@ namespace VO
     }
 
     /// <summary>App: Start() is the program's (XApp overrides it); Exec() runs the message loop until the shell window closes;
-    /// Run(cCommand) starts another program: the command line is written to $DAP_DRIVES/out/run/commands.log and, outside
-    /// tests (no DAP_AUTOREPLY), started.</summary>
+    /// Run(cCommand) starts another program: the command line is written to $DAP_DRIVES/out/run/commands.log (not run).</summary>
     public class App : VObject
     {
         public static ShellWindow Shell { get; internal set; }
@@ -397,18 +396,9 @@ namespace VO
         {
             var cmd = U.Str(U.Arg(args, 0));
             System.IO.File.AppendAllText(System.IO.Path.Combine(OutLog.Dir("run"), "commands.log"), DateTime.Now.ToString("s") + " " + cmd + Environment.NewLine);
-            // the result is WinExec's, as the callers test it: above 32 started, 1..32 an error (2 = file not found)
-            if (OutLog.AutoReply() != null) return 33;
-            try
-            {
-                var parts = cmd.Trim();
-                string file = parts, rest = "";
-                if (parts.StartsWith("\"")) { int q = parts.IndexOf('"', 1); if (q > 0) { file = parts.Substring(1, q - 1); rest = parts.Substring(q + 1).Trim(); } }
-                else { int sp = parts.IndexOf(' '); if (sp > 0) { file = parts.Substring(0, sp); rest = parts.Substring(sp + 1); } }
-                System.Diagnostics.Process.Start(file, rest);
-                return 33;
-            }
-            catch { return 2; }
+            // the programs it starts (notepad, Word...) are Windows hosts, not rebuilt here: the command is recorded, not
+            // run, and the answer is WinExec's for a started program (above 32), as the callers test it
+            return 33;
         }
         public static explicit operator App(__Usual u) => (App)__Usual.ToObject(u);
     }
