@@ -7,12 +7,13 @@ using WF = System.Windows.Forms;
 
 namespace VO
 {
-    /// <summary>A column: NameSym names it (items set their text per column name), Caption, Width (pixels), Alignment.</summary>
+    /// <summary>A column: NameSym names it (items set their text per column name), Caption, Width (in characters, as VO's),
+    /// Alignment.</summary>
     public class ListViewColumn : VObject
     {
         public __Symbol NameSym { get; set; }
         public string Caption { get; set; } = "";
-        public int Width { get; set; } = 80;
+        public int Width { get; set; } = 10;
         public int Alignment { get; set; }
         public string ValType { get; set; } = "C";
         public Font Font { get; set; }
@@ -106,12 +107,14 @@ namespace VO
             return l;
         }
         WF.ListView LV => (WF.ListView)Native;
+        /// <summary>Pixels of an average character of the list's font (a column's width is given in characters).</summary>
+        int CharWidth => Math.Max(1, WF.TextRenderer.MeasureText("0123456789abcdefghijABCDEFGHIJ", LV.Font).Width / 30);
 
         public virtual __Usual AddColumn(params __Usual[] a)
         {
             if (!(U.ArgObj(a, 0) is ListViewColumn c)) return false;
             _cols.Add(c);
-            var h = LV.Columns.Add(c.NameSym.Name, c.Caption, c.Width);
+            var h = LV.Columns.Add(c.NameSym.Name, c.Caption, c.Width * CharWidth);
             if (c.Alignment == 1 || c.Alignment == 2) h.TextAlign = c.Alignment == 1 ? WF.HorizontalAlignment.Right : WF.HorizontalAlignment.Center;
             foreach (var it in _items) RefreshItem(it);
             return true;
