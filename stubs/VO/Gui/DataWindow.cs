@@ -60,9 +60,7 @@ namespace VO
                 Form.TopLevel = false;
                 Form.FormBorderStyle = WF.FormBorderStyle.None;
                 var host = ow.ControlHost;
-                int top = ow.ControlList.Where(c => !c.Hidden).Select(c => c.Native.Bottom)
-                    .Concat(OpenWindows.OfType<DataWindow>().Where(w => w != this && w.IsSubWindow && w.OwnerWindow == ow).Select(w => w.Form.Bottom))
-                    .DefaultIfEmpty(0).Max() + 4;
+                int top = ow.ControlList.Where(c => !c.Hidden).Select(c => c.Native.Bottom).DefaultIfEmpty(0).Max() + 4;
                 Form.Location = new SD.Point(0, top);
                 Form.Size = new SD.Size(Math.Max(200, host.ClientSize.Width), Math.Max(150, host.ClientSize.Height - top));
                 Form.Anchor = WF.AnchorStyles.Left | WF.AnchorStyles.Top | WF.AnchorStyles.Right | WF.AnchorStyles.Bottom;
