@@ -83,32 +83,80 @@ namespace Tests.DANZNEH
             });
         }
 
-        // ParamOkno.btnZrusCitanie sets G_QueryClose and ends the shell: the program starts again (login, a new shell),
-        // counting the starts in G_PocetStartov
+        // "Povolenie aktívnej práce" (ParamOkno.btnZrusCitanie, read-only work blocked by PARAMSAMO) sets G_QueryClose
+        // and ends the shell from inside the modal ParamOkno: the message loop (App.Exec) returns and the program starts
+        // again (login, a new shell), counting the starts in G_PocetStartov. The first loop runs as on the screen (a
+        // real modal loop, no DAP_AUTOREPLY): the register's menu Parametre opens ParamOkno, the person presses the
+        // button; a loop that did not return is ended after 60 s and the test fails.
         class XAppPoZrusCitanie : XApp
         {
             public object PrvyShell;
+            public bool Stlacene, Zaseknute;
             int behov;
 
             public override __Usual Exec(params __Usual[] args)
             {
-                if (behov++ == 0)
+                if (behov++ > 0)
                 {
-                    PrvyShell = G.oShellOkno;
-                    G.G_QueryClose = true;              // what btnZrusCitanie does before ShellSend("EndWindow")
-                    G.oShellOkno.EndWindow();
+                    return base.Exec(args);
                 }
-                return base.Exec(args);
+                PrvyShell = G.oShellOkno;
+                G.G_IbaCitanie = true;                  // read-only work, blocked through PARAMSAMO blokuj_aktivnu_pracu
+                G.G_IbaCitanieCezHviezdicku = "";
+                G.G_BLOKUJ_AKTIVNU_PRACU = true;
+                string odpoved = Environment.GetEnvironmentVariable("DAP_AUTOREPLY");
+                var hook = VO.Window.OnShowModal;
+                Environment.SetEnvironmentVariable("DAP_AUTOREPLY", null);
+                VO.Window.OnShowModal = null;
+                var otvor = new System.Windows.Forms.Timer { Interval = 200 };
+                var stlac = new System.Windows.Forms.Timer { Interval = 300 };
+                var poistka = new System.Windows.Forms.Timer { Interval = 60000 };
+                otvor.Tick += (o, e) => { otvor.Stop(); G.oEvidOkno.ChooseMenuItem("Rôzne_Parametre"); };
+                stlac.Tick += (o, e) =>
+                {
+                    var p = VO.Window.OpenWindows.OfType<ParamOkno>().FirstOrDefault(w => w.NativeForm.Visible && w.NativeForm.Modal);
+                    if (p == null || !p.GetControl("btnZrusCitanie").IsEnabled())
+                    {
+                        return;
+                    }
+                    stlac.Stop();
+                    Environment.SetEnvironmentVariable("DAP_AUTOREPLY", odpoved);   // the new start answers as the other tests
+                    VO.Window.OnShowModal = hook;
+                    Stlacene = true;
+                    p.PressButton("btnZrusCitanie");
+                };
+                poistka.Tick += (o, e) => { poistka.Stop(); Zaseknute = true; System.Windows.Forms.Application.ExitThread(); };
+                otvor.Start(); stlac.Start(); poistka.Start();
+                try
+                {
+                    return base.Exec(args);
+                }
+                finally
+                {
+                    otvor.Dispose(); stlac.Dispose(); poistka.Dispose();
+                    Environment.SetEnvironmentVariable("DAP_AUTOREPLY", odpoved);
+                    VO.Window.OnShowModal = hook;
+                }
             }
         }
 
         [Fact]
         public void XAppStart_StartsAgainAfterZrusCitanie()
         {
+            bool blokuj = G.G_BLOKUJ_AKTIVNU_PRACU;
             DapSession.Run(() =>
             {
                 var app = new XAppPoZrusCitanie();
-                DapSession.Login(DapSession.Kod, DapSession.Heslo, () => app.Start());
+                try
+                {
+                    DapSession.Login(DapSession.Kod, DapSession.Heslo, () => app.Start());
+                }
+                finally
+                {
+                    G.G_BLOKUJ_AKTIVNU_PRACU = blokuj;
+                }
+                Assert.True(app.Stlacene);
+                Assert.False(app.Zaseknute, "App.Exec did not return after the shell ended");
                 Assert.Equal(2, G.G_PocetStartov);
                 Assert.False(G.G_QueryClose);
                 Assert.NotNull(app.PrvyShell);

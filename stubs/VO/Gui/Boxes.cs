@@ -38,7 +38,7 @@ namespace VO
             if (auto != null) reply = AutoAnswer(buttons, auto);
             else
             {
-                WF.Form owner = Window.TopForm(U.Obj(Owner) as Window);
+                WF.Form owner = Window.BoxOwner(U.Obj(Owner) as Window);
                 var r = owner != null && owner.Visible
                     ? WF.MessageBox.Show(owner, Message ?? "", Caption ?? "", (WF.MessageBoxButtons)buttons, Icon())
                     : WF.MessageBox.Show(Message ?? "", Caption ?? "", (WF.MessageBoxButtons)buttons, Icon());

@@ -298,6 +298,14 @@ namespace VO
             return f;
         }
 
+        /// <summary>The form a message box belongs to: the active window, i.e. the innermost modal window open now (a box
+        /// the code gives the shell shows over the dialog that is running), else the top form of its owner.</summary>
+        internal static WF.Form BoxOwner(Window w)
+        {
+            var modal = OpenWindows.LastOrDefault(x => !x._destroyed && !x.Form.IsDisposed && x.Form.Modal && x.Form.Visible);
+            return modal != null ? modal.Form : TopForm(w);
+        }
+
         public static explicit operator Window(__Usual u) => (Window)__Usual.ToObject(u);
         public override string ToString() => GetType().Name;
 
@@ -315,9 +323,21 @@ namespace VO
                 return;
             }
             WF.Form ow = TopForm(OwnerWindow);
-            Form.StartPosition = WF.FormStartPosition.CenterParent;
+            if (ow != null && ow.Visible && (Form.Width > ow.Width || Form.Height > ow.Height))
+            {   // centred over its owner, but on the screen (a dialog larger than its owner starts at the screen's edge)
+                Form.StartPosition = WF.FormStartPosition.Manual;
+                Form.Location = new SD.Point(Math.Max(0, ow.Left + (ow.Width - Form.Width) / 2), Math.Max(0, ow.Top + (ow.Height - Form.Height) / 2));
+            }
+            else Form.StartPosition = WF.FormStartPosition.CenterParent;
             if (ow != null && ow.Visible) Form.ShowDialog(ow); else Form.ShowDialog();
             if (!_destroyed) Forget();
+            // the shell whose message loop App.Exec runs was ended from inside this dialog: its end was taken by this
+            // dialog's loop, so it is told to the outer loop again (App.Exec returns, as VO's does)
+            if (App.Running != null && App.Running.IsDestroyed)
+            {
+                if (!App.Running.Form.IsDisposed) App.Running.Form.Dispose();
+                WF.Application.ExitThread();
+            }
         }
     }
 
@@ -383,12 +403,16 @@ namespace VO
     public class App : VObject
     {
         public static ShellWindow Shell { get; internal set; }
+        /// <summary>The shell whose message loop Exec runs now.</summary>
+        internal static ShellWindow Running;
         public App(params __Usual[] args) { }
         public virtual __Usual Start(params __Usual[] args) => __Usual._NIL;
         public virtual __Usual Exec(params __Usual[] args)
         {
             if (OutLog.AutoReply() != null) { WF.Application.DoEvents(); return __Usual._NIL; }
-            if (Shell != null && !Shell.IsDestroyed) WF.Application.Run(Shell.Form);
+            // the loop of this app's shell (the shell window made with the app as its owner), else of the first shell
+            var shell = Window.OpenWindows.OfType<ShellWindow>().LastOrDefault(w => ReferenceEquals(U.Obj(w.Owner), this)) ?? Shell;
+            if (shell != null && !shell.IsDestroyed) { Running = shell; try { WF.Application.Run(shell.Form); } finally { Running = null; } }
             else if (Window.OpenWindows.Count > 0) WF.Application.Run(Window.OpenWindows[0].Form);
             return __Usual._NIL;
         }
