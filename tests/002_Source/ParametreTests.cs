@@ -564,6 +564,43 @@ namespace Tests.ParametrePart
 			}
 		}
 
+		// ---- 10. administrator's checks that name tables of other databases: Podrobná kontrola compares the totals of the
+		// two years (db.schema.table, the user's schema), Prečísluj psov reads the dog register as .dbo.table ----
+
+		[Fact]
+		public void Spravca_PodrobnaKontrolaAPrecislujPsov()
+		{
+			string stary = G.SQL_DATABAZA + "." + G.G_VYMERC.Replace(G.G_ROK, G.G_ROK_OLD), psy = "sub_" + G.G_DBPES;
+			var poradie = new Dictionary<int, int>();                  // the dogs' order numbers, put back afterwards
+			DapSession.Run(() =>
+			{
+				var s = new VO.SQLSelect("select id, porcis from " + psy, Spojenie);
+				for (s.Execute(); !s.EoF; s.Skip())
+					poradie[(int)s.FIELDGET(1)] = (int)s.FIELDGET(2);
+				s.Close();
+			});
+			try
+			{
+				var boxy = VOkne(p =>
+				{
+					p.PressButton("btnEnable");
+					p.PressButton("BTN_PodrobnaKontrola");
+					p.PressButton("btnPrecislujPes");
+				}, w =>
+				{
+					Assert.IsType<DIALOG2>(w);
+					Assert.Equal(stary, ((string)C(w, "FirstEdit").TextValue).Trim());
+					w.PressButton("btnOK");
+				});
+				Assert.Contains(boxy, b => b.StartsWith("Podrobná kontrola prenosu nedoplatkov | Žiadna rozdielna položka"));
+				Assert.Contains(boxy, b => b.StartsWith("Prečíslovanie | koniec") || b.StartsWith("Prečíslovanie | Pre zadanú tabuľku=" + psy + " neexistuje double porcis"));
+			}
+			finally
+			{
+				DapSession.Run(() => { foreach (var r in poradie) Prikaz("update " + psy + " set porcis=" + r.Value + " where id=" + r.Key); });
+			}
+		}
+
 		// ---- 11. registry settings: the registry product (not rebuilt here) is asked which registry the office has ----
 
 		// the office's registry database in PARAMSAMO (kod 'posta'; null: none), read again as after a PARAMSAMO change;

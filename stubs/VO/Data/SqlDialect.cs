@@ -1,7 +1,7 @@
 // Stands in for the VO class library (SQL/DBF classes): the SQL Server dialect of the program's statements,
 // turned into PostgreSQL's where a function can't do it (the functions and operators are in
 // stubs/sqlserver/compat.sql): [names], TOP n, alias = expr, convert(type, x[, style]), datepart(part, x),
-// #temp and ##temp tables, db.dbo.table, COLLATE, USE db, index names (per table), IDENTITY(1,1), ON [PRIMARY], FILLFACTOR,
+// #temp and ##temp tables, db.schema.table and .schema.table, COLLATE, USE db, index names (per table), IDENTITY(1,1), ON [PRIMARY], FILLFACTOR,
 // @@IDENTITY, @@SERVERNAME, AS 'alias', DELETE table, ALTER COLUMN c type, DECLARE @variable batches and IF EXISTS ... ELSE
 // statements (a DO block), UPDATE t ... FROM (..., t), the identity column left out of a positional insert.
 // String literals are left alone.
@@ -50,7 +50,8 @@ namespace VO
             s = Regex.Replace(s, @"^\s*use\s+\w+\s*;?\s*$", "select 1", I);
             s = Regex.Replace(s, @"\s+collate\s+\w+", "", I);
             s = Regex.Replace(s, @"\b\w+\.\.(?=\w)", "dbo.", I);
-            s = Regex.Replace(s, @"\b\w+\.dbo\.(?=[\w#])", "dbo.", I);
+            // the database part of a three-part name (db.schema.table, .schema.table): the other databases are schemas of this one
+            s = Regex.Replace(s, @"(?<![\w.@$""])\w*\.(?=\w+\.[\w#])", "", I);
             s = Regex.Replace(s, @"\bcreate\s+table\s+(dbo\.)?#(?!#)", "create temp table #", I);
             s = Regex.Replace(s, @"(?<!\binsert\s+)\binto\s+(dbo\.)?#(?!#)", "into temp table #", I);
             s = Regex.Replace(s, @"(dbo\.)?##?(?=\w)", "", I);
