@@ -56,7 +56,8 @@ CREATE TABLE tlaclib (
   t_kodobalka varchar(20), t_popis1 varchar(100), t_rok varchar(4), t_hrm varchar(254), t_pocetkopii varchar(3) DEFAULT '1',
   t_formular varchar(60), t_ibadms varchar(3) DEFAULT '.F.');
 CREATE TABLE tlaclib1 (LIKE tlaclib);
-CREATE TABLE sqfilter (tmst varchar(24), okno varchar(40), ks varchar(5), popis varchar(100), filter1 text, filter2 text);
+-- okno char: its '=' ignores trailing spaces as SQL Server's does (FilterOkno picks by '[Evid. poplatníkov] ')
+CREATE TABLE sqfilter (tmst varchar(24), okno char(40), ks varchar(5), popis varchar(100), filter1 text, filter2 text);
 
 -- ---- taxpayers ----------------------------------------------------------------------------------------------------
 -- evidpopl: the column order of 005's "insert into evidpopl values (...)"

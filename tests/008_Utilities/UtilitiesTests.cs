@@ -62,43 +62,51 @@ namespace Tests.UtilitiesPart
 			Assert.Equal(nPred + 1, Pocet(cZurnal, "cinnost='K' and skupina='K'"));
 		}
 
-		// 2. filter of the register: the current filter stored under a name (FilterOkno "Ulož filter" -> sqfilter),
-		// picked again ("Vyber filter" -> PodmFilter) and deleted
+		// 2. filter of the register: the current filter stored under a name (the register's menu Filter -> FilterOkno
+		// "Ulož filter" -> sqfilter), picked again ("Vyber filter": the saved filters of the register's window, whose
+		// caption part "[Evid. poplatníkov] " ends in a space the stored name lacks) and deleted
+		static void FilterRegistra(string tlacidlo)
+		{
+			KedSaUkaze<FilterOkno>(w => w.PressButton(tlacidlo));
+			try
+			{
+				G.oEvidOknoBr.ViewAs(new __Symbol("FORMVIEW"));
+				G.pFokusMenoDBFPrem = "PRIEZVISKO";
+				G.oEvidOkno.ChooseMenuItem("_Filter");
+			}
+			finally
+			{
+				Window.OnShowModal = null;
+			}
+		}
+
 		[Fact]
 		public void Filter_ulozit_vybrat_vymazat()
 		{
 			string cPopis = "test p008 " + DateTime.Now.Ticks;
 			G.EvidFilter = "priezvisko like 'N%'";
-			KedSaUkaze<FilterOkno>(w => w.PressButton("OnSave"));
 			try
 			{
-				new FilterOkno(G.oShellOkno, "[EVIDPOPL]").Show();
+				FilterRegistra("OnSave");
 			}
 			finally
 			{
-				Window.OnShowModal = null;
+				G.EvidFilter = "";
 			}
 			var uloz = Window.OpenWindows.OfType<sqfilter>().Last();
 			uloz.GetControl("popis").TextValue = cPopis;
 			uloz.ChooseMenuItem("OK");
 			Assert.Equal("priezvisko like #N%#", (string)U.SelectValueString("sqfilter", "filter1", "rtrim(popis)='" + cPopis + "'"));
-			Assert.Equal("[EVIDPOPL]", (string)U.SelectValueString("sqfilter", "okno", "rtrim(popis)='" + cPopis + "'"));
+			Assert.Equal("[Evid. poplatníkov]", ((string)U.SelectValueString("sqfilter", "okno", "rtrim(popis)='" + cPopis + "'")).TrimEnd());
 
-			KedSaUkaze<FilterOkno>(w => w.PressButton("OnSelect"));
-			try
-			{
-				new FilterOkno(G.oShellOkno, "[EVIDPOPL]").Show();
-			}
-			finally
-			{
-				Window.OnShowModal = null;
-			}
+			FilterRegistra("OnSelect");
 			var vyber = Window.OpenWindows.OfType<sqfilter>().Last();
+			Assert.NotSame(uloz, vyber);
 			var server = vyber.Server;
 			RT.Send(server, "GoTop");
 			while (!(bool)RT.IVarGet(server, "EoF") && ((string)RT.IVarGet(server, "popis")).Trim() != cPopis)
 				RT.Send(server, "Skip");
-			Assert.False((bool)RT.IVarGet(server, "EoF"));
+			Assert.False((bool)RT.IVarGet(server, "EoF"), "the pick list lacks the saved filter");
 			G.PodmFilter = "";
 			vyber.ChooseMenuItem("OK");
 			Assert.Equal("priezvisko like 'N%'", G.PodmFilter);
