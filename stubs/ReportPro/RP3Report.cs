@@ -1,7 +1,9 @@
 // Stands in for ReportPro 3's runtime (rp3runtimelibrary), a report engine that is not rebuilt here. The report file
 // (.rpt) can't be read without the engine: Preview/Print write what the report was given to
 // $DAP_DRIVES/out/reportpro/<report>.txt — its file name, title, filter and order, the variables the code set, the
-// tables it was pointed at and the rows of those tables (read over the program's ODBC connection) — and let the code go on.
+// tables it was pointed at and the rows of those tables (read over the program's ODBC connection), and the rows of
+// the DBF tables the program filled for it since the last report (the report table GENRPT.DBF, whose place and name
+// are in the .rpt) — and let the code go on.
 using System;
 using System.Collections.Generic;
 using System.Data.Odbc;
@@ -44,6 +46,8 @@ namespace rp3runtimelibrary
                 sb.Append("table ").Append(t.Key).Append(": ").Append(t.Value).Append("\r\n");
                 if (t.Key.EndsWith("/3000")) AppendRows(sb, t.Value);
             }
+            foreach (var dbf in VO.DbServer.Filled) AppendDbfRows(sb, dbf);
+            VO.DbServer.Filled.Clear();
             var name = Path.GetFileNameWithoutExtension(_file.Replace('\\', '/'));
             File.WriteAllText(Path.Combine(VO.OutLog.Dir("reportpro"), (name.Length == 0 ? "report" : name) + ".txt"), sb.ToString(), Encoding.UTF8);
         }
@@ -72,6 +76,22 @@ namespace rp3runtimelibrary
                 }
             }
             catch (Exception e) { sb.Append("  (rows not read: ").Append(e.Message).Append(")\r\n"); }
+        }
+
+        static void AppendDbfRows(StringBuilder sb, string path)
+        {
+            sb.Append("table ").Append(Path.GetFileName(path)).Append("\r\n");
+            var t = new VO.DbServer(path, true, true);
+            try
+            {
+                for (t.GoTop(); !t.EoF; t.Skip())
+                {
+                    var cells = new string[t.FCount];
+                    for (int i = 0; i < cells.Length; i++) cells[i] = XSharp.RT.Functions.AsString(t.FIELDGET(i + 1)).TrimEnd();
+                    sb.Append("  ").Append(string.Join(" | ", cells)).Append("\r\n");
+                }
+            }
+            finally { t.Close(); }
         }
     }
 

@@ -2,6 +2,7 @@
 // program's own code as the register's menu item Rôzne_Kataster_Zmeny reaches it, then rules of the same code.
 using System;
 using System.IO;
+using System.Linq;
 using Xunit;
 using XSharp;
 using Tests.Common;
@@ -158,16 +159,20 @@ namespace Tests.Kataster
 				VDialogu(d => d.PressButton("btnOldTabulky"));
 				NovyKataster("Kováčová Petra");
 				VDialogu(d => { d.PressButton("btnOznacZmeny"); d.PressButton("btnTalmelorZmienVLOLD"); });
-				// what the report engine was given: the template ZmenyVL.rpt with the title and the count
+				// what the report engine was given: the template ZmenyVL.rpt with the title and the count, and the rows of
+				// its table GENRPT.DBF (a line per changed owner)
 				string cZostava = Path.Combine(Environment.GetEnvironmentVariable("DAP_DRIVES"), "out", "reportpro", "ZmenyVL.txt");
 				string cText = File.ReadAllText(cZostava);
 				Assert.Contains("ZmenyVL.rpt", cText);
 				Assert.Contains("Zmeny v starej databáze vlastníkov (VLOLD)", cText);
 				Assert.Contains("Počet zmien:    2", cText);
+				Assert.Contains("table GENRPT", cText);
+				Assert.Equal(2, cText.Split('\n').Count(r => r.Contains("zmena IČO/VLA") && r.TrimEnd().EndsWith("Kováč Peter")));
 				VDialogu(d => d.PressButton("btnTalmelorZmienVL"));
 				cText = File.ReadAllText(cZostava);
 				Assert.Contains("Zmeny v novej databáze vlastníkov (VL)", cText);
 				Assert.Contains("Počet zmien:    2", cText);
+				Assert.Equal(2, cText.Split('\n').Count(r => r.Contains("zmena IČO/VLA") && r.TrimEnd().EndsWith("Kováčová Petra")));
 			});
 		}
 

@@ -286,10 +286,15 @@ namespace VO
         }
 
         // ---- writing ----------------------------------------------------------------------------------------------
+        /// <summary>The tables rows were appended to since the report engine last ran (the program fills a report's DBF
+        /// table, GENRPT, just before it starts the report: the ReportPro stand-in writes their rows).</summary>
+        internal static readonly List<string> Filled = new List<string>();
+
         /// <summary>Append(): a blank record at the end, which becomes the current one.</summary>
         public override bool Append(params __Usual[] args)
         {
             if (_fs == null || _readOnly) return false;
+            if (!Filled.Contains(_path)) Filled.Add(_path);
             _recCount++;
             _recNo = _recCount;
             _eof = _bof = false;
