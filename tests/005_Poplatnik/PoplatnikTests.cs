@@ -210,9 +210,7 @@ namespace Tests.KartaPoplatnika
 						cVybrany = RT.AsString(((VO.ListViewItem)__Usual.ToObject(lv.GetSelectedItem())).GetValue(new __Symbol("VS"))).Trim();
 						z.PressButton("btnVyber");
 					};
-					w.GetControl("priezvisko").TextValue = "Duplicitná";
-					G.pFokusMenoDBFPrem = "PRIEZVISKO";
-					w.PreValidate();
+					w.GetControl("priezvisko").TypeText("Duplicitná");
 					Assert.Equal("evidpopl", cOdkial);
 					Assert.Equal(2, nRiadkov);
 					Assert.Equal("1", Text("select count(*) from " + G.G_DBESKRATKA + " where rodcis=" + cVybrany + " and ks='" + RT.AsString(G.G_INDKS[0]) + "'"));
@@ -249,9 +247,7 @@ namespace Tests.KartaPoplatnika
 						cVybrane = RT.AsString(((VO.ListViewItem)__Usual.ToObject(lv.GetSelectedItem())).GetValue(new __Symbol("RC")));
 						z.PressButton("btnVyber");
 					};
-					w.GetControl("priezvisko").TextValue = "Obyvateľová";
-					G.pFokusMenoDBFPrem = "PRIEZVISKO";
-					w.PreValidate();
+					w.GetControl("priezvisko").TypeText("Obyvateľová");
 					Assert.Equal("evidobyv", cOdkial);
 					string cMeno = Text("select meno from evidobyv where rodcis='" + cVybrane + "'");
 					Assert.Equal(cMeno, w.GetControl("meno").TextValue.Trim());
@@ -296,9 +292,7 @@ namespace Tests.KartaPoplatnika
 						nIdAdr = Convert.ToInt32(__Usual.ToObject(((VO.ListViewItem)__Usual.ToObject(lv.GetSelectedItem())).GetValue(new __Symbol("ID_ADR"))));
 						z.PressButton("btnVyber");
 					};
-					w.GetControl("priezvisko").TextValue = "Centrálna";
-					G.pFokusMenoDBFPrem = "PRIEZVISKO";
-					w.PreValidate();
+					w.GetControl("priezvisko").TypeText("Centrálna");
 					Assert.Equal("central", cOdkial);
 					string cMeno = Text("select meno from adresar where id_adr=" + nIdAdr);
 					Assert.Equal(cMeno, w.GetControl("meno").TextValue.Trim());

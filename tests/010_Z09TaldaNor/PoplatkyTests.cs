@@ -142,6 +142,7 @@ namespace Tests.Z09TaldaNor
                     Pis(w, "DATUMOD", "01.03.2026");
                     Pis(w, "DATUMDO", "31.03.2026");
                     Pis(w, "DNI", "10");
+                    Pis(w, "SADZBA", "0.5");
                     w.ChooseMenuItem("OK");
                 });
                 Assert.Equal(1, Pocet(p.Tab, "rodcis=" + VS + " and dni=10 and ma_dat=60 and datumod='01.03.2026'"));

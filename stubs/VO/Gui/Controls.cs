@@ -98,21 +98,21 @@ namespace VO
         public __Usual TextColor { get => _fg; set { _fg = value; var c = Color.From(value); if (c.HasValue) Native.ForeColor = c.Value; } }
         public Font Font { get => _font; set { _font = value; if (value != null) Native.Font = value.ToDrawing(); } }
 
-        /// <summary>Tests and scripts: types the text as a person would and leaves the control (EditChange, then the bound
-        /// field of the server gets the value, then EditFocusChange).</summary>
+        /// <summary>Tests and scripts: as a person does: enters the control, types the text (EditChange) and leaves it
+        /// (the focus change: the owner validates the modified control, then EditFocusChange).</summary>
         public void TypeText(string text)
         {
+            FocusChange(true);
             Native.Text = text ?? "";
             Modified = true;
-            Owner?.ControlValueChanged(this);
-            if (this is TextControl) Owner?.EditFocusChange(U.Of(new EditFocusChangeEvent(this, false)));
+            FocusChange(false);
         }
 
         // ---- events to the owner ----
         void FocusChange(bool got)
         {
             if (Owner == null) return;
-            if (!got && Modified) { Owner.ControlValueChanged(this); }
+            if (!got && Modified) { Owner.ControlValueChanged(this); }   // a modified control that loses the focus is validated
             if (this is TextControl && !(this is FixedText) && !(this is PushButton) && !(this is GroupBox))
                 Owner.EditFocusChange(U.Of(new EditFocusChangeEvent(this, got)));
         }

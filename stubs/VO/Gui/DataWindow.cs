@@ -132,13 +132,16 @@ namespace VO
             if (_browse && _browser != null) _browser.Reload();
             return __Usual._NIL;
         }
+        /// <summary>A modified control is validated (it left the focus, a box was ticked, an item chosen): PreValidate first,
+        /// then a bound control's value goes to the server's field.</summary>
         internal override void ControlValueChanged(Control c)
         {
+            c.Modified = false;
+            PreValidate();
             var s = ServerObj;
             if (s == null || !c.Bound) return;
             _writing = true;
             try { Srv.FieldPut(s, c.Name, c.Value); } finally { _writing = false; }
-            c.Modified = false;
         }
 
         /// <summary>The value of a field: the bound control's value when there is one, else the server's field.</summary>
