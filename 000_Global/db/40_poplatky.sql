@@ -141,9 +141,9 @@ INSERT INTO spravpop_cisel2026 (tmst, ks, popis, poplatok, cspisu, popis1) VALUE
  ('01.01.2026  08:00:00:105', '08', 'Overenie podpisu', 2.00, 82, 'správny poplatok');
 
 -- the demo taxpayers 1..3 may carry these fees (the register's e_skratka rows by KS: VEREJ 33, VJAZD 35, PARKKARTY 36,
--- TERASY 37, PARKOVANIE 38, ZMLUVY 40, KP4528 41, ODTAH 42, SPRAVPOPL8 08, PRIESTUPKY 45)
+-- TERASY 37, PARKOVANIE 38, ZMLUVY 40, KP4528 41, ODTAH 42, NAJOM 43, SPRAVPOPL8 08, PRIESTUPKY 45)
 INSERT INTO e_skratka2026 (rodcis, ks, rozdel, prav)
-SELECT r, k, 0, '.F.' FROM unnest(ARRAY[1, 2, 3]) r, unnest(ARRAY['33', '35', '36', '37', '38', '40', '41', '42', '08', '45']) k;
+SELECT r, k, 0, '.F.' FROM unnest(ARRAY[1, 2, 3]) r, unnest(ARRAY['33', '35', '36', '37', '38', '40', '41', '42', '43', '08', '45']) k;
 
 -- TELVEREL (customer Velrifen: 003's menu Telverel -> "Evidpopl iba VS", the owner change of an ODPADY row): the exchange
 -- tables with their state (stav 'Z' changed) and the links of containers/properties to taxpayer and odpady<rok> row.
