@@ -83,40 +83,71 @@ namespace Tests.DANZNEH
             });
         }
 
-        // ParamOkno.btnZrusCitanie sets G_QueryClose and ends the shell: the program starts again (login, a new shell),
-        // counting the starts in G_PocetStartov
-        class XAppPoZrusCitanie : XApp
+        // XApp whose first message loop runs what a person does in it (no person at the screen: the loop returns at once)
+        class XAppSAkciou : XApp
         {
             public object PrvyShell;
+            readonly Action akcia;
             int behov;
+
+            public XAppSAkciou(Action akcia) { this.akcia = akcia; }
 
             public override __Usual Exec(params __Usual[] args)
             {
                 if (behov++ == 0)
                 {
                     PrvyShell = G.oShellOkno;
-                    G.G_QueryClose = true;              // what btnZrusCitanie does before ShellSend("EndWindow")
-                    G.oShellOkno.EndWindow();
+                    akcia();
                 }
                 return base.Exec(args);
             }
         }
 
+        // the end and the restart of XApp's loop: the register's Návrat answered yes ends the program (one start, no
+        // login again); with active work blocked by PARAMSAMO blokuj_aktivnu_pracu, ParamOkno's "Povolenie aktívnej
+        // práce" (btnZrusCitanie) ends the shell and the program starts again (login, a new shell) without the blocking
         [Fact]
-        public void XAppStart_StartsAgainAfterZrusCitanie()
+        public void XAppStart_NavratEnds_ZrusCitanieStartsAgain()
         {
             DapSession.Run(() =>
             {
-                var app = new XAppPoZrusCitanie();
-                DapSession.Login(DapSession.Kod, DapSession.Heslo, () => app.Start());
-                Assert.Equal(2, G.G_PocetStartov);
-                Assert.False(G.G_QueryClose);
-                Assert.NotNull(app.PrvyShell);
-                Assert.NotSame(app.PrvyShell, G.oShellOkno);
-                Assert.DoesNotContain(VO.Window.OpenWindows, w => ReferenceEquals(w, app.PrvyShell));
-                Assert.Contains(VO.Window.OpenWindows, w => ReferenceEquals(w, G.oShellOkno));
-                Assert.Contains(VO.Window.OpenWindows, w => ReferenceEquals(w, G.oEvidOkno));
-                Assert.Equal(DapSession.Kod, G.CCODE);
+                bool iba = false;
+                Assert.True(Prikaz("insert into paramsamo (kod, hodnota, popis, a_rok) values ('blokuj_aktivnu_pracu', 'A', 'p001', '" + Rok + "')"));
+                try
+                {
+                    var koniec = new XAppSAkciou(() => G.oEvidOkno.ChooseMenuItem("_Návrat"));
+                    DapSession.Login(DapSession.Kod, DapSession.Heslo, () => koniec.Start());
+                    Assert.Equal(1, G.G_PocetStartov);
+                    Assert.Equal("", G.SQL_KOD);
+                    Assert.DoesNotContain(VO.Window.OpenWindows, w => ReferenceEquals(w, koniec.PrvyShell));
+
+                    var app = new XAppSAkciou(() =>
+                    {
+                        iba = G.G_IbaCitanie;
+                        var pred = VO.Window.OnShowModal;
+                        VO.Window.OnShowModal = w => { if (w is ParamOkno p) p.PressButton("btnZrusCitanie"); else pred?.Invoke(w); };
+                        try { G.oEvidOkno.ChooseMenuItem("Rôzne_Parametre"); }
+                        finally { VO.Window.OnShowModal = pred; }
+                    });
+                    DapSession.Login(DapSession.Kod, DapSession.Heslo, () => app.Start());
+                    Assert.True(iba);
+                    Assert.Equal(2, G.G_PocetStartov);
+                    Assert.False(G.G_QueryClose);
+                    Assert.False(G.G_IbaCitanie);
+                    Assert.False(G.G_BLOKUJ_BLOKUJ_AKTIVNU_PRACU);
+                    Assert.NotNull(app.PrvyShell);
+                    Assert.NotSame(app.PrvyShell, G.oShellOkno);
+                    Assert.DoesNotContain(VO.Window.OpenWindows, w => ReferenceEquals(w, app.PrvyShell));
+                    Assert.Contains(VO.Window.OpenWindows, w => ReferenceEquals(w, G.oShellOkno));
+                    Assert.Contains(VO.Window.OpenWindows, w => ReferenceEquals(w, G.oEvidOkno));
+                    Assert.Equal(DapSession.Kod, G.CCODE);
+                }
+                finally
+                {
+                    Prikaz("delete from paramsamo where kod='blokuj_aktivnu_pracu' and popis='p001'");
+                    if (!VO.Window.OpenWindows.Contains(G.oShellOkno))
+                        DapSession.Login(DapSession.Kod, DapSession.Heslo, () => new XApp().Start());
+                }
             });
         }
 

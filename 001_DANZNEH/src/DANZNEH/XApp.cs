@@ -51,7 +51,8 @@ public class XApp : App
         G.G_PocetStartov = 0;
         do
         {
-            // btnZrusCitanie (ParamOkno) sets G_QueryClose and closes the shell: the program starts again
+            // btnZrusCitanie (ParamOkno) lifts PARAMSAMO's blocking (G_BLOKUJ_BLOKUJ_AKTIVNU_PRACU, which the next
+            // ReadPARAMSAMO reads) and closes the shell: the program starts again; G_QueryClose alone ends it
             G.G_PocetStartov++;
             if (!Spusti())
             {
@@ -59,7 +60,7 @@ public class XApp : App
             }
             Exec();
         }
-        while (G.G_QueryClose);
+        while (G.G_QueryClose && G.G_BLOKUJ_BLOKUJ_AKTIVNU_PRACU);
         return __Usual._NIL;
     }
 
