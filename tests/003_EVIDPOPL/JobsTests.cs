@@ -175,7 +175,8 @@ namespace Tests.EVIDPOPL003
 			}
 		}
 
-		// ---- 10. Prepočet splátok: the instalment row's payments and remainder from the payments of its KS ----
+		// ---- 10. Prepočet splátok: the instalment row's payments and remainder from the tax payments of its KS (no kind;
+		// an arrear payment, kind 9, and a penalty payment, kind 7, stay off the instalments) ----
 		[Fact]
 		public void Instalment_recalculation_takes_off_the_payments()
 		{
@@ -185,7 +186,8 @@ namespace Tests.EVIDPOPL003
 			try
 			{
 				Assert.True(Prikaz("insert into splatky (tmst,rodcis,ks,suma,uhrady,preplatok,splzvysok,pocet,spl1,a_rok) values ('01.01.2026  00:00:09:136'," + vs + ",'" + ks + "',100,0,0,100,'1',100,'" + G.G_ROK + "')"));
-				Assert.True(Prikaz("insert into " + G.G_DBUHRADY + " (tmst,rodcis,kspopl,druh,suma,datuhr,a_rok) values ('01.01.2026  00:00:09:137'," + vs + ",'" + ks + "','1',30,'01.03." + G.G_ROK + "','" + G.G_ROK + "')"));
+				foreach (var (druh, suma) in new[] { ("", 30), ("9", 15), ("7", 5) })
+					Assert.True(Prikaz("insert into " + G.G_DBUHRADY + " (tmst,rodcis,kspopl,druh,suma,datuhr,a_rok) values ('01.01.2026  00:00:09:137'," + vs + ",'" + ks + "','" + druh + "'," + suma + ",'01.03." + G.G_ROK + "','" + G.G_ROK + "')"));
 				DapSession.Run(() => G.oEvidOkno.ChooseMenuItem(EVIDPOPL.Functions.IDM_MENUEVID_Rôzne_Prepočet_splátok_ID.ToString()));
 				Assert.Equal(30.0, Convert.ToDouble(Hodnota("select uhrady from splatky where tmst='01.01.2026  00:00:09:136'")), 2);
 				Assert.Equal(70.0, Convert.ToDouble(Hodnota("select splzvysok from splatky where tmst='01.01.2026  00:00:09:136'")), 2);
