@@ -93,14 +93,16 @@ namespace Tests.ParametrePart
 			return "trim" + n.ToString("00");
 		}
 
-		// ---- 1. open the parameters window, save the PAR flags ----
+		// ---- 1. open the parameters window, save the PAR flags (WriteParamMem: into the user's KODY row, read back at
+		// the next start by VyberPristup; the user's list of fee codes G_INDKS stays as it was) ----
 
 		[Fact]
 		public void OtvorenieAUlozenieParametrov()
 		{
 			bool genrpt = G.G_PAR_GENRPT, euro = G.GEuro;
-			var indks = new __Array();
-			for (int i = 1; i <= (int)RT.ALen(G.G_INDKS); i++) RT.AAdd(indks, G.G_INDKS[i - 1]);
+			string indks = string.Join(",", Enumerable.Range(0, (int)RT.ALen(G.G_INDKS)).Select(i => RT.AsString(G.G_INDKS[i])));
+			string stlpce = "genrpt,euro,priamy_zapis,typvymeru,prenosnedopl", kde = " from kody where " + G.G_CCODE_podmienka;
+			string kody = Text("select " + stlpce.Replace(",", "||','||") + kde);
 			string caption = null;
 			bool zatvorene = false;
 			try
@@ -119,14 +121,20 @@ namespace Tests.ParametrePart
 				Assert.True(zatvorene);
 				Assert.Equal(!genrpt, G.G_PAR_GENRPT);
 				Assert.Equal(!euro, G.GEuro);
-				Assert.Equal(!genrpt, (bool)G.G_INDKS[G.PAR_GENRPT - 1]);     // WriteParamMem: the report flags in INDKS
-				Assert.Equal(!euro, (bool)G.G_INDKS[G.PAR_EURODUAL - 1]);
+				Assert.Equal(indks, string.Join(",", Enumerable.Range(0, (int)RT.ALen(G.G_INDKS)).Select(i => RT.AsString(G.G_INDKS[i]))));
+				Assert.Equal(genrpt ? ".F." : ".T.", Text("select genrpt" + kde));
+				Assert.Equal(euro ? ".F." : ".T.", Text("select euro" + kde));
+				G.G_PAR_GENRPT = genrpt;
+				G.GEuro = euro;
+				Assert.True(DapSession.Relogin());
+				Assert.Equal(!genrpt, G.G_PAR_GENRPT);
+				Assert.Equal(!euro, G.GEuro);
 			}
 			finally
 			{
-				G.G_PAR_GENRPT = genrpt;
-				G.GEuro = euro;
-				G.G_INDKS = indks;
+				var h = kody.Split(',');
+				DapSession.Run(() => Prikaz("update kody set " + string.Join(",", stlpce.Split(',').Select((c, i) => c + "='" + h[i] + "'")) + " where " + G.G_CCODE_podmienka));
+				DapSession.Relogin();
 			}
 		}
 

@@ -256,14 +256,15 @@ namespace Utilities
 			return RT.AsString(uCas);
 		}
 
-		// report parameters live in G_INDKS at index PAR_x
+		// report parameter PAR_x into the user's KODY row, whose column VyberPristup reads at the next start
 		[ClipperCallingConvention(new string[] { "pIndex", "pHodnota" })]
 		public static __Usual WriteParamMem(params __Usual[] x)
 		{
 			int nIndex = (int)x[0];
-			while ((int)RT.ALen(G_INDKS) < nIndex)
-				RT.AAdd(G_INDKS, __Usual._NIL);
-			G_INDKS[nIndex - 1] = x[1];
+			string cStlpec = nIndex == PAR_PRIAMY ? "priamy_zapis" : nIndex == PAR_GENRPT ? "genrpt" : nIndex == PAR_EURODUAL ? "euro"
+				: nIndex == PAR_TYPVYMER ? "typvymeru" : nIndex == PAR_KONTROLA_PRENOSU ? "prenosnedopl" : "";
+			if (cStlpec.Length > 0 && (bool)RT.Send(oShellOkno, "StmtExec", "update kody set " + cStlpec + "='" + ((bool)x[1] ? ".T." : ".F.") + "' where " + G_CCODE_podmienka))
+				RT.Send(oShellOkno, "Commit");
 			return __Usual._NIL;
 		}
 
