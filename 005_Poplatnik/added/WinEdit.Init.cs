@@ -3,7 +3,7 @@
 // Zastupca, ZoznamPopl and TaxpayerListDialog; and the WinEdit members its code calls and nobody defines:
 // ZmenaPoplatnika (btnOK saves an existing taxpayer), NulujCRC (ZapisKatasterIco unlinks the cadastre) and the string
 // form of RozdelUlicu (PostInit splits a stored street into street and number).
-// Plainest working layout; the control names are the field names the code reads them by.
+// The controls stand in the order of the card; VO.Layout.Arrange places them (each label beside its field, the shown ones only).
 using XSharp;
 using XSharp.Internal;
 using VO;
@@ -19,111 +19,114 @@ public partial class WinEdit : DataWindow
 	public WinEdit(params __Usual[] args) : base(args.Length > 0 ? args[0] : __Usual._NIL, "WinEdit")
 	{
 		Caption = "Poplatník";
-		oDCRodcis = new SingleLineEdit(this, "Rodcis", new Point(8, 8), new Dimension(240, 22));
-		oDCtheFixedText1 = new FixedText(this, "theFixedText1", new Point(258, 8), new Dimension(240, 22), "Var. symbol");
-		RcCaptionLabel = new FixedText(this, "RCtxt", new Point(508, 8), new Dimension(240, 22), "Rodné číslo");
-		BirthNumberEdit = new SingleLineEdit(this, "rc", new Point(758, 8), new Dimension(240, 22));
-		oDCFOico = new SingleLineEdit(this, "FOico", new Point(8, 34), new Dimension(240, 22));
-		oDCICO = new SingleLineEdit(this, "ICO", new Point(258, 34), new Dimension(240, 22));
-		oDCrcmanzel = new SingleLineEdit(this, "rcmanzel", new Point(508, 34), new Dimension(240, 22));
-		oDCrodinnyStav = new SingleLineEdit(this, "rodinnyStav", new Point(758, 34), new Dimension(240, 22));
-		oDCdatum_podania = new SingleLineEdit(this, "datum_podania", new Point(8, 60), new Dimension(240, 22));
-		oDCDIC = new SingleLineEdit(this, "DIC", new Point(258, 60), new Dimension(240, 22));
-		oDCIco_dph = new SingleLineEdit(this, "Ico_dph", new Point(508, 60), new Dimension(240, 22));
-		oDCtheFixedText5 = new FixedText(this, "theFixedText5", new Point(758, 60), new Dimension(240, 22), "Meno");
-		oDCPriezvisko = new SingleLineEdit(this, "Priezvisko", new Point(8, 86), new Dimension(240, 22));
-		oDCMeno = new SingleLineEdit(this, "Meno", new Point(258, 86), new Dimension(240, 22));
-		oDCtitul = new ComboBox(this, "titul", new Point(508, 86), new Dimension(240, 22));
-		oDCFOfirma = new SingleLineEdit(this, "FOfirma", new Point(758, 86), new Dimension(240, 22));
-		oDCtheFixedText4 = new FixedText(this, "theFixedText4", new Point(8, 112), new Dimension(240, 22), "Titul");
-		oDCtheFixedText3 = new FixedText(this, "theFixedText3", new Point(258, 112), new Dimension(240, 22), "Priezvisko");
-		oDCtheGroupBox1 = new GroupBox(this, "theGroupBox1", new Point(508, 112), new Dimension(240, 22), "Trvalé bydlisko");
-		oDCpov_rodcis = new SingleLineEdit(this, "pov_rodcis", new Point(758, 112), new Dimension(240, 22));
-		oDCulica = new ComboBox(this, "ulica", new Point(8, 138), new Dimension(240, 22));
-		oDCcisul = new SingleLineEdit(this, "cisul", new Point(258, 138), new Dimension(240, 22));
-		oDCObec = new SingleLineEdit(this, "Obec", new Point(508, 138), new Dimension(240, 22));
-		PostalCodeEdit = new SingleLineEdit(this, "Psc", new Point(758, 138), new Dimension(240, 22));
-		CityEdit = new SingleLineEdit(this, "Nazov", new Point(8, 164), new Dimension(240, 22));
-		oDCstatt = new ComboBox(this, "statt", new Point(258, 164), new Dimension(240, 22));
-		oDCTelefon = new SingleLineEdit(this, "Telefon", new Point(508, 164), new Dimension(240, 22));
-		oDCFax = new SingleLineEdit(this, "Fax", new Point(758, 164), new Dimension(240, 22));
-		oDCemail = new SingleLineEdit(this, "email", new Point(8, 190), new Dimension(240, 22));
-		oDCtheFixedText6 = new FixedText(this, "theFixedText6", new Point(258, 190), new Dimension(240, 22), "Text 6");
-		oDCtxtObec = new FixedText(this, "txtObec", new Point(508, 190), new Dimension(240, 22), "Obec");
-		oDCtheFixedText8 = new FixedText(this, "theFixedText8", new Point(758, 190), new Dimension(240, 22), "Text 8");
-		oDCtheFixedText9 = new FixedText(this, "theFixedText9", new Point(8, 216), new Dimension(240, 22), "Text 9");
-		oDCtheFixedText10 = new FixedText(this, "theFixedText10", new Point(258, 216), new Dimension(240, 22), "Text 10");
-		oDCtheFixedText16 = new FixedText(this, "theFixedText16", new Point(508, 216), new Dimension(240, 22), "Text 16");
-		oDCPen_ust = new SingleLineEdit(this, "Pen_ust", new Point(758, 216), new Dimension(240, 22));
-		oDCNSKB = new SingleLineEdit(this, "NSKB", new Point(8, 242), new Dimension(240, 22));
-		oDCUcet = new SingleLineEdit(this, "Ucet", new Point(258, 242), new Dimension(240, 22));
-		oDCtheGroupBox4 = new GroupBox(this, "theGroupBox4", new Point(508, 242), new Dimension(240, 22), "Ostatné");
-		OkButton = new PushButton(this, "btnOK", new Point(758, 242), new Dimension(240, 22), "OK");
-		oCCbtnOpustit = new PushButton(this, "btnOpustit", new Point(8, 268), new Dimension(240, 22), "Opustiť");
-		oDCtheFixedText18 = new FixedText(this, "theFixedText18", new Point(258, 268), new Dimension(240, 22), "Text 18");
-		oDCtheFixedText17 = new FixedText(this, "theFixedText17", new Point(508, 268), new Dimension(240, 22), "Text 17");
-		oDCprav = new CheckBox(this, "prav", new Point(758, 268), new Dimension(240, 22), "Právnická osoba");
-		oDCpozntxt = new FixedText(this, "pozntxt", new Point(8, 294), new Dimension(240, 22), "pozn");
-		SecondaryEdit = new SingleLineEdit(this, "rozdel", new Point(258, 294), new Dimension(240, 22));
-		oDCFixedText19 = new FixedText(this, "FixedText19", new Point(508, 294), new Dimension(240, 22), "FixedText19");
-		oCCbtnkopia = new PushButton(this, "btnkopia", new Point(758, 294), new Dimension(240, 22), "Kópia");
-		oDCGroupBox5 = new GroupBox(this, "GroupBox5", new Point(8, 320), new Dimension(240, 22), "Fakturačná adresa");
-		oDCf_meno = new SingleLineEdit(this, "f_meno", new Point(258, 320), new Dimension(240, 22));
-		oDCf_ulica = new ComboBox(this, "f_ulica", new Point(508, 320), new Dimension(240, 22));
-		oDCf_cisul = new SingleLineEdit(this, "f_cisul", new Point(758, 320), new Dimension(240, 22));
-		PostalCodeEdit2 = new SingleLineEdit(this, "f_psc", new Point(8, 346), new Dimension(240, 22));
-		oDCf_mesto = new SingleLineEdit(this, "f_mesto", new Point(258, 346), new Dimension(240, 22));
-		oDCtxt_fpriezvisko = new FixedText(this, "txt_fpriezvisko", new Point(508, 346), new Dimension(240, 22), "_fpriezvisko");
-		oDCtxt_fulica = new FixedText(this, "txt_fulica", new Point(758, 346), new Dimension(240, 22), "_fulica");
-		oDCtxt_fpsc = new FixedText(this, "txt_fpsc", new Point(8, 372), new Dimension(240, 22), "_fpsc");
-		oDCtxt_fmesto = new FixedText(this, "txt_fmesto", new Point(258, 372), new Dimension(240, 22), "_fmesto");
-		oCCbtnEditUlice = new PushButton(this, "btnEditUlice", new Point(508, 372), new Dimension(240, 22), "Ulice");
-		oDCtxtICO = new FixedText(this, "txtICO", new Point(758, 372), new Dimension(240, 22), "ICO");
-		oDCchkDP = new CheckBox(this, "chkDP", new Point(8, 398), new Dimension(240, 22), "Daňové priznanie");
-		oDCGroupBox6 = new GroupBox(this, "GroupBox6", new Point(258, 398), new Dimension(240, 22), "Doklady");
-		oDCtxtFOico = new FixedText(this, "txtFOico", new Point(508, 398), new Dimension(240, 22), "FOico");
-		oDCtxtFOfirma = new FixedText(this, "txtFOfirma", new Point(758, 398), new Dimension(240, 22), "FOfirma");
-		oDCpravna_forma = new ComboBox(this, "pravna_forma", new Point(8, 424), new Dimension(240, 22));
-		oDCtheFixedText12 = new FixedText(this, "theFixedText12", new Point(258, 424), new Dimension(240, 22), "Text 12");
-		oDCpozn = new MultiLineEdit(this, "pozn", new Point(508, 424), new Dimension(240, 22));
-		oDCID_MCASTI = new SingleLineEdit(this, "ID_MCASTI", new Point(758, 424), new Dimension(240, 22));
-		oDCtxtID_MCASTI = new FixedText(this, "txtID_MCASTI", new Point(8, 450), new Dimension(240, 22), "ID_MCASTI");
-		oDCchkDP2006 = new CheckBox(this, "chkDP2006", new Point(258, 450), new Dimension(240, 22), "e-mail");
-		oDCtxtrodinnyStav = new FixedText(this, "txtrodinnyStav", new Point(508, 450), new Dimension(240, 22), "rodinnyStav");
-		oCCbtnInterneRC = new PushButton(this, "btnInterneRC", new Point(758, 450), new Dimension(240, 22), "Interné RČ");
-		oCCbtnEditDorRajon = new PushButton(this, "btnEditDorRajon", new Point(8, 476), new Dimension(240, 22), "Rajóny");
-		oDCf_stat = new ComboBox(this, "f_stat", new Point(258, 476), new Dimension(240, 22));
-		oDCtheFixedText13 = new FixedText(this, "theFixedText13", new Point(508, 476), new Dimension(240, 22), "Text 13");
-		oDCtxtDic = new FixedText(this, "txtDic", new Point(758, 476), new Dimension(240, 22), "Dic");
-		oCCbtnEmail = new PushButton(this, "btnEmail", new Point(8, 502), new Dimension(240, 22), "E-mail");
-		oDCtxtPov_rodcis = new FixedText(this, "txtPov_rodcis", new Point(258, 502), new Dimension(240, 22), "Pov_rodcis");
-		oDCtxtIco_Dph = new FixedText(this, "txtIco_Dph", new Point(508, 502), new Dimension(240, 22), "Ico_Dph");
-		oDCtxtPov_rodcis1 = new FixedText(this, "txtPov_rodcis1", new Point(758, 502), new Dimension(240, 22), "Pov_rodcis1");
-		oDCtxtFax = new FixedText(this, "txtFax", new Point(8, 528), new Dimension(240, 22), "Fax");
-		oCCbtnIDCA = new PushButton(this, "btnIDCA", new Point(258, 528), new Dimension(240, 22), "ID CA");
-		oDCIDCA = new SingleLineEdit(this, "IDCA", new Point(508, 528), new Dimension(240, 22));
-		oDCIDGovis = new SingleLineEdit(this, "IDGovis", new Point(758, 528), new Dimension(240, 22));
-		oDCtxtIDGovis = new FixedText(this, "txtIDGovis", new Point(8, 554), new Dimension(240, 22), "IDGovis");
-		oDCtxtCA = new FixedText(this, "txtCA", new Point(258, 554), new Dimension(240, 22), "CA");
-		oDCtxtRCmanzel = new FixedText(this, "txtRCmanzel", new Point(508, 554), new Dimension(240, 22), "RCmanzel");
-		oDCchkZtp = new CheckBox(this, "chkZtp", new Point(758, 554), new Dimension(240, 22), "ZŤP");
-		oDCdatplatztp = new SingleLineEdit(this, "datplatztp", new Point(8, 580), new Dimension(240, 22));
-		oDCtxtZtp = new FixedText(this, "txtZtp", new Point(258, 580), new Dimension(240, 22), "Ztp");
-		oDCcisloOP = new SingleLineEdit(this, "cisloOP", new Point(508, 580), new Dimension(240, 22));
-		oDCplatnostOP = new SingleLineEdit(this, "platnostOP", new Point(758, 580), new Dimension(240, 22));
-		oDCrodnePriezvisko = new SingleLineEdit(this, "rodnePriezvisko", new Point(8, 606), new Dimension(240, 22));
-		oDCmiestoNarodenia = new SingleLineEdit(this, "miestoNarodenia", new Point(258, 606), new Dimension(240, 22));
-		oDCtxtrodnePriezvisko = new FixedText(this, "txtrodnePriezvisko", new Point(508, 606), new Dimension(240, 22), "rodnePriezvisko");
-		oDCtxtmiestoNarodenia = new FixedText(this, "txtmiestoNarodenia", new Point(758, 606), new Dimension(240, 22), "miestoNarodenia");
-		oDCtxtplatnostOP = new FixedText(this, "txtplatnostOP", new Point(8, 632), new Dimension(240, 22), "platnostOP");
-		oDCtxtcisloOP = new FixedText(this, "txtcisloOP", new Point(258, 632), new Dimension(240, 22), "cisloOP");
-		oDCstatnaPrislusnost = new SingleLineEdit(this, "statnaPrislusnost", new Point(508, 632), new Dimension(240, 22));
-		oDCtxtstatnaPrislusnost = new FixedText(this, "txtstatnaPrislusnost", new Point(758, 632), new Dimension(240, 22), "statnaPrislusnost");
-		oDCpom_ind = new SingleLineEdit(this, "pom_ind", new Point(8, 658), new Dimension(240, 22));
-		oCCbtnKontrolaEO = new PushButton(this, "btnKontrolaEO", new Point(258, 658), new Dimension(240, 22), "Kontrola EO");
-		// shown by PostInit/ButtonClick only where the version, the options or a legal person need them
-		foreach (Control oSkryte in new Control[] { oDCpom_ind, oDCrodinnyStav, oDCIDGovis, oDCtxtIDGovis, oDCIDCA, oDCtxtCA, oCCbtnIDCA,
-			oDCdatum_podania, oDCtxtPov_rodcis, oCCbtnEditDorRajon, oDCtheFixedText12, oDCpravna_forma, oDCtxtICO, oDCICO })
+		// the controls in the order they stand on the card; VO.Layout.Arrange places them, each label beside its field
+		oDCtheFixedText1 = new FixedText(this, "theFixedText1", null, null, "Var. symbol");
+		oDCRodcis = new SingleLineEdit(this, "Rodcis");
+		RcCaptionLabel = new FixedText(this, "RCtxt", null, null, "Rodné číslo");
+		BirthNumberEdit = new SingleLineEdit(this, "rc");
+		oDCprav = new CheckBox(this, "prav", null, null, "Právnická osoba");
+		oDCtheFixedText3 = new FixedText(this, "theFixedText3", null, null, "Priezvisko");
+		oDCPriezvisko = new SingleLineEdit(this, "Priezvisko");
+		oDCtheFixedText5 = new FixedText(this, "theFixedText5", null, null, "Meno");
+		oDCMeno = new SingleLineEdit(this, "Meno");
+		oDCtheFixedText4 = new FixedText(this, "theFixedText4", null, null, "Titul");
+		oDCtitul = new ComboBox(this, "titul");
+		oDCtheFixedText12 = new FixedText(this, "theFixedText12", null, null, "Právna forma");
+		oDCpravna_forma = new ComboBox(this, "pravna_forma");
+		oDCtxtFOfirma = new FixedText(this, "txtFOfirma", null, null, "Obch. meno FO");
+		oDCFOfirma = new SingleLineEdit(this, "FOfirma");
+		oDCtxtFOico = new FixedText(this, "txtFOico", null, null, "IČO FO");
+		oDCFOico = new SingleLineEdit(this, "FOico");
+		oDCtxtDic = new FixedText(this, "txtDic", null, null, "DIČ");
+		oDCDIC = new SingleLineEdit(this, "DIC");
+		oDCtxtIco_Dph = new FixedText(this, "txtIco_Dph", null, null, "IČ DPH");
+		oDCIco_dph = new SingleLineEdit(this, "Ico_dph");
+		oDCtxtICO = new FixedText(this, "txtICO", null, null, "IČO");
+		oDCICO = new SingleLineEdit(this, "ICO");
+		oDCtxtrodnePriezvisko = new FixedText(this, "txtrodnePriezvisko", null, null, "Rodné priezvisko");
+		oDCrodnePriezvisko = new SingleLineEdit(this, "rodnePriezvisko");
+		oDCtxtmiestoNarodenia = new FixedText(this, "txtmiestoNarodenia", null, null, "Miesto narodenia");
+		oDCmiestoNarodenia = new SingleLineEdit(this, "miestoNarodenia");
+		oDCtxtcisloOP = new FixedText(this, "txtcisloOP", null, null, "Číslo OP");
+		oDCcisloOP = new SingleLineEdit(this, "cisloOP");
+		oDCtxtplatnostOP = new FixedText(this, "txtplatnostOP", null, null, "Platnosť OP");
+		oDCplatnostOP = new SingleLineEdit(this, "platnostOP");
+		oDCtxtstatnaPrislusnost = new FixedText(this, "txtstatnaPrislusnost", null, null, "Štátna príslušnosť");
+		oDCstatnaPrislusnost = new SingleLineEdit(this, "statnaPrislusnost");
+		oDCtxtrodinnyStav = new FixedText(this, "txtrodinnyStav", null, null, "Rodinný stav");
+		oDCrodinnyStav = new SingleLineEdit(this, "rodinnyStav");
+		oDCtxtRCmanzel = new FixedText(this, "txtRCmanzel", null, null, "RČ manžela");
+		oDCrcmanzel = new SingleLineEdit(this, "rcmanzel");
+		oDCFixedText19 = new FixedText(this, "FixedText19", null, null, "Rozdelenie");
+		SecondaryEdit = new SingleLineEdit(this, "rozdel");
+		oDCGroupBox6 = new GroupBox(this, "GroupBox6", null, null, "Doklady");   // the identity card's fields stand with the name: no own section
+		oDCGroupBox6.Hide();
+		oDCtheGroupBox1 = new GroupBox(this, "theGroupBox1", null, null, "Trvalé bydlisko");
+		oDCtheFixedText6 = new FixedText(this, "theFixedText6", null, null, "Ulica");
+		oDCulica = new ComboBox(this, "ulica");
+		oDCcisul = new SingleLineEdit(this, "cisul");
+		oDCtxtObec = new FixedText(this, "txtObec", null, null, "Obec");
+		oDCObec = new SingleLineEdit(this, "Obec");
+		oDCtheFixedText8 = new FixedText(this, "theFixedText8", null, null, "PSČ");
+		PostalCodeEdit = new SingleLineEdit(this, "Psc");
+		oDCtheFixedText9 = new FixedText(this, "theFixedText9", null, null, "Pošta");
+		CityEdit = new SingleLineEdit(this, "Nazov");
+		oDCtheFixedText10 = new FixedText(this, "theFixedText10", null, null, "Štát");
+		oDCstatt = new ComboBox(this, "statt");
+		oDCtheFixedText16 = new FixedText(this, "theFixedText16", null, null, "Telefón");
+		oDCTelefon = new SingleLineEdit(this, "Telefon");
+		oDCtxtFax = new FixedText(this, "txtFax", null, null, "Fax");
+		oDCFax = new SingleLineEdit(this, "Fax");
+		oDCtheFixedText17 = new FixedText(this, "theFixedText17", null, null, "E-mail");
+		oDCemail = new SingleLineEdit(this, "email");
+		oDCtheGroupBox4 = new GroupBox(this, "theGroupBox4", null, null, "Ostatné");
+		oDCtheFixedText18 = new FixedText(this, "theFixedText18", null, null, "Peňažný ústav");
+		oDCPen_ust = new SingleLineEdit(this, "Pen_ust");
+		oDCUcet = new SingleLineEdit(this, "Ucet");
+		oDCNSKB = new SingleLineEdit(this, "NSKB");
+		oDCtxtPov_rodcis1 = new FixedText(this, "txtPov_rodcis1", null, null, "Pôvodný VS");
+		oDCpov_rodcis = new SingleLineEdit(this, "pov_rodcis");
+		oDCtxtID_MCASTI = new FixedText(this, "txtID_MCASTI", null, null, "Mestská časť");
+		oDCID_MCASTI = new SingleLineEdit(this, "ID_MCASTI");
+		oDCchkDP = new CheckBox(this, "chkDP", null, null, "Daňové priznanie");
+		oDCchkDP2006 = new CheckBox(this, "chkDP2006", null, null, "e-mail");
+		oDCchkZtp = new CheckBox(this, "chkZtp", null, null, "ZŤP");
+		oDCtxtZtp = new FixedText(this, "txtZtp", null, null, "Platnosť ZŤP");
+		oDCdatplatztp = new SingleLineEdit(this, "datplatztp");
+		oDCtxtPov_rodcis = new FixedText(this, "txtPov_rodcis", null, null, "Dátum podania");
+		oDCdatum_podania = new SingleLineEdit(this, "datum_podania");
+		oDCtxtIDGovis = new FixedText(this, "txtIDGovis", null, null, "ID Govis");
+		oDCIDGovis = new SingleLineEdit(this, "IDGovis");
+		oDCtxtCA = new FixedText(this, "txtCA", null, null, "ID CA");
+		oDCIDCA = new SingleLineEdit(this, "IDCA");
+		oDCpom_ind = new SingleLineEdit(this, "pom_ind");
+		oDCpozntxt = new FixedText(this, "pozntxt", null, null, "Poznámka");
+		oDCpozn = new MultiLineEdit(this, "pozn", null, new Dimension(100, 40));
+		oDCGroupBox5 = new GroupBox(this, "GroupBox5", null, null, "Fakturačná adresa");
+		oDCtxt_fpriezvisko = new FixedText(this, "txt_fpriezvisko", null, null, "Meno");
+		oDCf_meno = new SingleLineEdit(this, "f_meno");
+		oDCtxt_fulica = new FixedText(this, "txt_fulica", null, null, "Ulica");
+		oDCf_ulica = new ComboBox(this, "f_ulica");
+		oDCf_cisul = new SingleLineEdit(this, "f_cisul");
+		oDCtxt_fpsc = new FixedText(this, "txt_fpsc", null, null, "PSČ");
+		PostalCodeEdit2 = new SingleLineEdit(this, "f_psc");
+		oDCtxt_fmesto = new FixedText(this, "txt_fmesto", null, null, "Mesto");
+		oDCf_mesto = new SingleLineEdit(this, "f_mesto");
+		oDCtheFixedText13 = new FixedText(this, "theFixedText13", null, null, "Štát");
+		oDCf_stat = new ComboBox(this, "f_stat");
+		OkButton = new PushButton(this, "btnOK", null, null, "OK");
+		oCCbtnOpustit = new PushButton(this, "btnOpustit", null, null, "Opustiť");
+		oCCbtnkopia = new PushButton(this, "btnkopia", null, null, "Kópia");
+		oCCbtnEditUlice = new PushButton(this, "btnEditUlice", null, null, "Ulice");
+		oCCbtnInterneRC = new PushButton(this, "btnInterneRC", null, null, "Interné RČ");
+		oCCbtnEditDorRajon = new PushButton(this, "btnEditDorRajon", null, null, "Rajóny");
+		oCCbtnEmail = new PushButton(this, "btnEmail", null, null, "E-mail");
+		oCCbtnIDCA = new PushButton(this, "btnIDCA", null, null, "ID CA");
+		oCCbtnKontrolaEO = new PushButton(this, "btnKontrolaEO", null, null, "Kontrola EO");
+		// shown by PostInit/ButtonClick only where the version, the options or a legal person need them (a label is
+		// on the screen only with its field)
+		foreach (Control oSkryte in new Control[] { oDCpom_ind, oDCrodinnyStav, oDCIDGovis, oDCIDCA, oCCbtnIDCA,
+			oDCdatum_podania, oCCbtnEditDorRajon, oDCpravna_forma, oDCICO })
 		{
 			oSkryte.Hide();
 		}
@@ -134,12 +137,17 @@ public partial class WinEdit : DataWindow
 			oCislo.FieldSpec = new FieldSpec(new HyperLabel(oCislo.NameSym), "N", 12, 0);
 			oCislo.Value = 0;
 		}
-		oDCZalozka1 = new TabControl(this, "Zalozka1", new Point(8, 690), new Dimension(990, 200));
+		oDCZalozka1 = new TabControl(this, "Zalozka1", null, new Dimension(100, 136));
 		oTPPRECHBYDLISKO = new Prechbydlisko(this, 0);
 		oDCZalozka1.AppendTab(FormSymbols._prechbydlisko, "Prechodné bydlisko", oTPPRECHBYDLISKO, 0);
 		oTPZASTUPCA = new Zastupca(this, 0);
 		oDCZalozka1.AppendTab(new __Symbol("ZASTUPCA"), "Zákonný zástupca", oTPZASTUPCA, 0);
-		NativeForm.ClientSize = new System.Drawing.Size(1006, 900);
+		Layout.Arrange(this, 3, "Rodcis", "theFixedText1", "rc", "RCtxt", "Priezvisko", "theFixedText3", "Meno", "theFixedText5",
+			"titul", "theFixedText4", "pravna_forma", "theFixedText12", "rozdel", "FixedText19", "datum_podania", "txtPov_rodcis",
+			"pov_rodcis", "txtPov_rodcis1", "ulica", "theFixedText6", "cisul", "Číslo", "Psc", "theFixedText8", "Nazov", "theFixedText9",
+			"statt", "theFixedText10", "Telefon", "theFixedText16", "email", "theFixedText17", "Pen_ust", "theFixedText18",
+			"Ucet", "Číslo účtu", "NSKB", "Kód banky", "datplatztp", "txtZtp", "IDCA", "txtCA", "pozn", "pozntxt",
+			"f_meno", "txt_fpriezvisko", "f_ulica", "txt_fulica", "f_cisul", "Číslo", "f_psc", "txt_fpsc", "f_mesto", "txt_fmesto", "f_stat", "theFixedText13");
 		__Usual oServer = args.Length > 2 ? args[2] : __Usual._NIL;
 		if (!oServer.IsNil)
 		{
@@ -339,32 +347,35 @@ public partial class Prechbydlisko : DataWindow
 	[ClipperCallingConvention(new string[] { "oWindow", "iCtlID", "oServer", "uExtra" })]
 	public Prechbydlisko(params __Usual[] args) : base(args.Length > 0 ? args[0] : __Usual._NIL, "Prechbydlisko")
 	{
-		oDCtheFixedText20 = new FixedText(this, "theFixedText20", new Point(8, 8), new Dimension(110, 20), "Oprávnená osoba:");
-		SurnameEdit = new SingleLineEdit(this, "priezv", new Point(120, 6), new Dimension(160, 22));
-		oDCtheFixedText21 = new FixedText(this, "theFixedText21", new Point(290, 8), new Dimension(50, 20), "Meno:");
-		oDCsz_meno = new SingleLineEdit(this, "sz_meno", new Point(340, 6), new Dimension(120, 22));
-		oDCFixedText21 = new FixedText(this, "FixedText21", new Point(470, 8), new Dimension(40, 20), "Titul:");
-		oDCsz_titul = new SingleLineEdit(this, "sz_titul", new Point(510, 6), new Dimension(80, 22));
-		oDCFixedText22 = new FixedText(this, "FixedText22", new Point(600, 8), new Dimension(100, 20), "Postavenie k PO:");
-		oDCpostav_k_PO = new SingleLineEdit(this, "postav_k_PO", new Point(700, 6), new Dimension(160, 22));
-		oDCtheFixedText11 = new FixedText(this, "theFixedText11", new Point(8, 36), new Dimension(110, 20), "Ulica, číslo:");
-		oDCulicap = new ComboBox(this, "ulicap", new Point(120, 34), new Dimension(220, 22));
-		oDCcisulp = new SingleLineEdit(this, "cisulp", new Point(350, 34), new Dimension(80, 22));
-		oDCtheFixedText12 = new FixedText(this, "theFixedText12", new Point(8, 64), new Dimension(110, 20), "Obec, PSČ:");
-		MunicipalityEdit = new SingleLineEdit(this, "obecp", new Point(120, 62), new Dimension(80, 22));
-		PostalCodeEdit = new SingleLineEdit(this, "pscp", new Point(210, 62), new Dimension(80, 22));
-		oDCtheFixedText13 = new FixedText(this, "theFixedText13", new Point(300, 64), new Dimension(50, 20), "Pošta:");
-		PostOfficeNameEdit = new SingleLineEdit(this, "nazovp", new Point(350, 62), new Dimension(200, 22));
+		oDCtheFixedText20 = new FixedText(this, "theFixedText20", null, null, "Oprávnená osoba");
+		SurnameEdit = new SingleLineEdit(this, "priezv");
+		oDCtheFixedText21 = new FixedText(this, "theFixedText21", null, null, "Meno");
+		oDCsz_meno = new SingleLineEdit(this, "sz_meno");
+		oDCFixedText21 = new FixedText(this, "FixedText21", null, null, "Titul");
+		oDCsz_titul = new SingleLineEdit(this, "sz_titul");
+		oDCFixedText22 = new FixedText(this, "FixedText22", null, null, "Postavenie k PO");
+		oDCpostav_k_PO = new SingleLineEdit(this, "postav_k_PO");
+		oDCtheFixedText11 = new FixedText(this, "theFixedText11", null, null, "Ulica");
+		oDCulicap = new ComboBox(this, "ulicap");
+		oDCcisulp = new SingleLineEdit(this, "cisulp");
+		oDCtheFixedText12 = new FixedText(this, "theFixedText12", null, null, "Obec");
+		MunicipalityEdit = new SingleLineEdit(this, "obecp");
+		PostalCodeEdit = new SingleLineEdit(this, "pscp");
+		oDCtheFixedText13 = new FixedText(this, "theFixedText13", null, null, "Pošta");
+		PostOfficeNameEdit = new SingleLineEdit(this, "nazovp");
 		foreach (SingleLineEdit oCislo in new SingleLineEdit[] { MunicipalityEdit, PostalCodeEdit })
 		{
 			oCislo.FieldSpec = new FieldSpec(new HyperLabel(oCislo.NameSym), "N", 6, 0);
 			oCislo.Value = 0;
 		}
-		oDCtheFixedText14 = new FixedText(this, "theFixedText14", new Point(8, 92), new Dimension(110, 20), "Štát:");
-		oDCStatp = new SingleLineEdit(this, "Statp", new Point(120, 90), new Dimension(160, 22));
-		oDCtheFixedText15 = new FixedText(this, "theFixedText15", new Point(290, 92), new Dimension(60, 20), "Telefón:");
-		oDCTelefp = new SingleLineEdit(this, "Telefp", new Point(350, 90), new Dimension(120, 22));
-		oDCFaxp = new SingleLineEdit(this, "Faxp", new Point(480, 90), new Dimension(120, 22));
+		oDCtheFixedText14 = new FixedText(this, "theFixedText14", null, null, "Štát");
+		oDCStatp = new SingleLineEdit(this, "Statp");
+		oDCtheFixedText15 = new FixedText(this, "theFixedText15", null, null, "Telefón");
+		oDCTelefp = new SingleLineEdit(this, "Telefp");
+		oDCFaxp = new SingleLineEdit(this, "Faxp");
+		Layout.Arrange(this, 3, "priezv", "theFixedText20", "sz_meno", "theFixedText21", "sz_titul", "FixedText21", "postav_k_PO", "FixedText22",
+			"ulicap", "theFixedText11", "cisulp", "Číslo", "obecp", "theFixedText12", "pscp", "PSČ", "nazovp", "theFixedText13",
+			"Statp", "theFixedText14", "Telefp", "theFixedText15", "Faxp", "Fax");
 		PostInit(args);
 	}
 }
@@ -375,32 +386,35 @@ public partial class Zastupca : DataWindow
 	[ClipperCallingConvention(new string[] { "oWindow", "iCtlID", "oServer", "uExtra" })]
 	public Zastupca(params __Usual[] args) : base(args.Length > 0 ? args[0] : __Usual._NIL, "Zastupca")
 	{
-		oDCtheFixedText20 = new FixedText(this, "theFixedText20", new Point(8, 8), new Dimension(110, 20), "Zástupca:");
-		oDCpriezv = new SingleLineEdit(this, "priezv", new Point(120, 6), new Dimension(160, 22));
-		oDCtheFixedText21 = new FixedText(this, "theFixedText21", new Point(290, 8), new Dimension(50, 20), "Meno:");
-		oDCsz_meno = new SingleLineEdit(this, "sz_meno", new Point(340, 6), new Dimension(120, 22));
-		oDCFixedText21 = new FixedText(this, "FixedText21", new Point(470, 8), new Dimension(40, 20), "Titul:");
-		oDCsz_titul = new SingleLineEdit(this, "sz_titul", new Point(510, 6), new Dimension(80, 22));
-		oDCFixedText22 = new FixedText(this, "FixedText22", new Point(600, 8), new Dimension(40, 20), "RČ:");
-		oDCrc = new SingleLineEdit(this, "rc", new Point(640, 6), new Dimension(120, 22));
-		oDCtheFixedText11 = new FixedText(this, "theFixedText11", new Point(8, 36), new Dimension(110, 20), "Ulica, číslo:");
-		oDCulicap = new ComboBox(this, "ulicap", new Point(120, 34), new Dimension(220, 22));
-		oDCcisulp = new SingleLineEdit(this, "cisulp", new Point(350, 34), new Dimension(80, 22));
-		oDCtheFixedText12 = new FixedText(this, "theFixedText12", new Point(8, 64), new Dimension(110, 20), "Obec, PSČ:");
-		oDCObecp = new SingleLineEdit(this, "Obecp", new Point(120, 62), new Dimension(80, 22));
-		oDCPscp = new SingleLineEdit(this, "Pscp", new Point(210, 62), new Dimension(80, 22));
-		oDCtheFixedText13 = new FixedText(this, "theFixedText13", new Point(300, 64), new Dimension(50, 20), "Pošta:");
-		oDCNazovp = new SingleLineEdit(this, "Nazovp", new Point(350, 62), new Dimension(200, 22));
+		oDCtheFixedText20 = new FixedText(this, "theFixedText20", null, null, "Zástupca");
+		oDCpriezv = new SingleLineEdit(this, "priezv");
+		oDCtheFixedText21 = new FixedText(this, "theFixedText21", null, null, "Meno");
+		oDCsz_meno = new SingleLineEdit(this, "sz_meno");
+		oDCFixedText21 = new FixedText(this, "FixedText21", null, null, "Titul");
+		oDCsz_titul = new SingleLineEdit(this, "sz_titul");
+		oDCFixedText22 = new FixedText(this, "FixedText22", null, null, "RČ");
+		oDCrc = new SingleLineEdit(this, "rc");
+		oDCtheFixedText11 = new FixedText(this, "theFixedText11", null, null, "Ulica");
+		oDCulicap = new ComboBox(this, "ulicap");
+		oDCcisulp = new SingleLineEdit(this, "cisulp");
+		oDCtheFixedText12 = new FixedText(this, "theFixedText12", null, null, "Obec");
+		oDCObecp = new SingleLineEdit(this, "Obecp");
+		oDCPscp = new SingleLineEdit(this, "Pscp");
+		oDCtheFixedText13 = new FixedText(this, "theFixedText13", null, null, "Pošta");
+		oDCNazovp = new SingleLineEdit(this, "Nazovp");
 		foreach (SingleLineEdit oCislo in new SingleLineEdit[] { oDCObecp, oDCPscp })
 		{
 			oCislo.FieldSpec = new FieldSpec(new HyperLabel(oCislo.NameSym), "N", 6, 0);
 			oCislo.Value = 0;
 		}
-		oDCtheFixedText14 = new FixedText(this, "theFixedText14", new Point(8, 92), new Dimension(110, 20), "Štát:");
-		oDCStatp = new SingleLineEdit(this, "Statp", new Point(120, 90), new Dimension(160, 22));
-		oDCtheFixedText15 = new FixedText(this, "theFixedText15", new Point(290, 92), new Dimension(60, 20), "Telefón:");
-		oDCTelefp = new SingleLineEdit(this, "Telefp", new Point(350, 90), new Dimension(120, 22));
-		oDCFaxp = new SingleLineEdit(this, "Faxp", new Point(480, 90), new Dimension(120, 22));
+		oDCtheFixedText14 = new FixedText(this, "theFixedText14", null, null, "Štát");
+		oDCStatp = new SingleLineEdit(this, "Statp");
+		oDCtheFixedText15 = new FixedText(this, "theFixedText15", null, null, "Telefón");
+		oDCTelefp = new SingleLineEdit(this, "Telefp");
+		oDCFaxp = new SingleLineEdit(this, "Faxp");
+		Layout.Arrange(this, 3, "priezv", "theFixedText20", "sz_meno", "theFixedText21", "sz_titul", "FixedText21", "rc", "FixedText22",
+			"ulicap", "theFixedText11", "cisulp", "Číslo", "Obecp", "theFixedText12", "Pscp", "PSČ", "Nazovp", "theFixedText13",
+			"Statp", "theFixedText14", "Telefp", "theFixedText15", "Faxp", "Fax");
 		PostInit(args);
 	}
 }

@@ -1,0 +1,156 @@
+// Stands in for the placement of controls that the VO window editor keeps in a window's resource: the window
+// constructors written for the port (the parts' *.Init.cs, 008's Okna.Konstruktory.cs) create their controls and leave
+// where they stand to Layout.Arrange; Layout.Password gives an edit VO's password style (ES_PASSWORD).
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using System.Runtime.CompilerServices;
+using System.Text;
+using WF = System.Windows.Forms;
+using SD = System.Drawing;
+
+namespace VO
+{
+    public static class Layout
+    {
+        const int Margin = 10, Row = 24, FieldWidth = 180, LabelGap = 6, ColumnGap = 16;
+
+        /// <summary>Arrange(oWindow, nColumns, cField, cLabel, ...): places the window's controls made so far, in the order
+        /// made, those that are shown: each field (one-line edit, combo box) with its label at its left, the fields in
+        /// nColumns columns; a check box, radio button or a text that labels nothing takes one place; a group box starts a
+        /// section under its caption; a list, grid, tab control or multi-line edit takes a row of the full width; the push
+        /// buttons a row at the bottom. A field's label is the FixedText given after its name (or named txt+name /
+        /// txt_+name), else the text given after its name, else its HyperLabel's caption, else its name in words
+        /// ("datum_podania": "Datum podania"); a caption that is the control's own name is worded so too ("txtDatumOd": "Datum
+        /// od", "chkSobota": "Sobota"). When the code shows or hides one of them, the rest move up or make room.
+        /// Until the window is shown its inner size fits it all.</summary>
+        public static void Arrange(Window w, int columns, params string[] labels)
+        {
+            var all = w.ControlList.ToList();
+            var label = new Dictionary<Control, object>();          // a FixedText or the text of a drawn label
+            for (int i = 0; i + 1 < labels.Length; i += 2)
+            {
+                var f = w.GetControl(labels[i]);
+                if (f != null) label[f] = (object)(w.GetControl(labels[i + 1]) as FixedText) ?? labels[i + 1];
+            }
+            foreach (var f in all.Where(c => Labelled(c) && !label.ContainsKey(c)))
+            {
+                var t = all.OfType<FixedText>().FirstOrDefault(x => x.Name == "TXT" + f.Name || x.Name == "TXT_" + f.Name);
+                if (t != null && !label.Values.Contains(t)) label[f] = t;
+            }
+            foreach (var f in all.Where(c => Labelled(c) && !label.ContainsKey(c)))
+                label[f] = !string.IsNullOrEmpty(f.HyperLabel?.Caption) ? f.HyperLabel.Caption : Words(f.Name);
+            foreach (var c in all.OfType<TextControl>().Where(c => string.Equals(c.Caption, c.Name, StringComparison.OrdinalIgnoreCase)))
+                c.Caption = Words(System.Text.RegularExpressions.Regex.Replace(c.Caption, "^(txt_?|chk|btn|SC_|Group)", "", System.Text.RegularExpressions.RegexOptions.IgnoreCase));
+            var host = w.ControlHost;
+            int labelWidth = Math.Min(170, label.Values.Select(v => Measure(v is FixedText t ? t.Caption : (string)v, host.Font)).DefaultIfEmpty(60).Max());
+            foreach (var p in label.Where(p => p.Value is string)) Draw(host, p.Key.Native, (string)p.Value, labelWidth);
+            if (host == w.Form) w.Form.AutoScroll = true;
+            string shown = null;
+            void Place()
+            {
+                var now = all.Where(Shown).ToList();
+                var sig = string.Join(",", now.Select(c => c.GetHashCode()));
+                if (sig == shown) return;
+                shown = sig;
+                int cell = labelWidth + LabelGap + FieldWidth, width = columns * cell + (columns - 1) * ColumnGap;
+                int y = Margin, col = 0, right = Margin + width;
+                void NewRow() { if (col > 0) { y += Row; col = 0; } }
+                foreach (var p in label.Where(p => p.Value is FixedText t && !Shown(p.Key) && Shown(t))) ((FixedText)p.Value).Native.Bounds = SD.Rectangle.Empty;
+                foreach (var c in now.Where(c => !(c is PushButton) && !label.Values.Contains(c)))
+                {
+                    var n = c.Native;
+                    if (c is GroupBox)
+                    {
+                        NewRow();
+                        bool titled = c.Caption.Length > 0;
+                        n.Bounds = titled ? new SD.Rectangle(Margin, y + 1, width, 19) : SD.Rectangle.Empty;
+                        y += titled ? 22 : 6;
+                    }
+                    else if (IsField(c) || !(c is TextControl) || c is MultiLineEdit || c is ListBox)
+                    {
+                        bool wide = !IsField(c);
+                        if (wide) NewRow();
+                        int x = Margin + col * (cell + ColumnGap), lw = label.ContainsKey(c) ? labelWidth + LabelGap : 0;
+                        int h = wide ? Math.Max(c is MultiLineEdit ? 40 : 60, n.Height) : 22;
+                        int pages = c is TabControl ? 2 * Margin + 12 : 0;   // a page holds a window laid out as this one
+                        n.Bounds = new SD.Rectangle(x + lw, y, wide ? Math.Max(width - lw + pages, n.Width) : FieldWidth, h);
+                        if (label.TryGetValue(c, out var l) && l is FixedText ft) ft.Native.Bounds = new SD.Rectangle(x, y + 3, labelWidth, 19);
+                        right = Math.Max(right, n.Right);
+                        if (wide) y += h + 6; else if (++col == columns) NewRow();
+                    }
+                    else
+                    {
+                        n.Bounds = new SD.Rectangle(Margin + col * (cell + ColumnGap), y, cell, 22);
+                        if (++col == columns) NewRow();
+                    }
+                }
+                NewRow();
+                int bx = Margin;
+                y += 6;
+                foreach (var b in now.OfType<PushButton>())
+                {
+                    int bw = Math.Max(90, Measure(b.Caption, host.Font) + 16);
+                    if (bx > Margin && bx + bw > right) { bx = Margin; y += 32; }
+                    b.Native.Bounds = new SD.Rectangle(bx, y, bw, 26);
+                    bx += bw + 6;
+                }
+                if (bx > Margin) y += 32;
+                if (!w.Form.Visible) w.Form.ClientSize = new SD.Size(right + Margin, y + 4 + (w.MenuBar?.Height ?? 0));
+                host.Invalidate();
+            }
+            foreach (var c in all) { c.Native.VisibleChanged += (o, e) => Place(); c.Native.ParentChanged += (o, e) => Place(); }
+            Place();
+        }
+
+        /// <summary>Password(oEdit, ...): the edits show a mark for each letter typed, not the letters.</summary>
+        public static void Password(params SingleLineEdit[] edits)
+        {
+            foreach (var e in edits) ((WF.TextBox)e.Native).PasswordChar = '*';
+        }
+
+        static bool IsField(Control c) => (c is SingleLineEdit && !(c is MultiLineEdit)) || c is ComboBox;
+        static bool Labelled(Control c) => c is SingleLineEdit || c is ComboBox;
+
+        // shown by the code (its own Show/Hide, whether or not the window is on the screen yet), not destroyed
+        static readonly FieldInfo ownVisible = typeof(WF.Control).GetField("is_visible", BindingFlags.Instance | BindingFlags.NonPublic);
+        static bool Shown(Control c) => !c.Native.IsDisposed && c.Native.Parent != null && (ownVisible != null ? (bool)ownVisible.GetValue(c.Native) : c.Native.Visible);
+
+        static int Measure(string s, SD.Font f) => WF.TextRenderer.MeasureText(s ?? "", f).Width + 4;
+
+        /// <summary>"datum_podania", "DatumPodania", "DATUM_PODANIA": "Datum podania".</summary>
+        static string Words(string name)
+        {
+            var sb = new StringBuilder();
+            string n = name.ToUpperInvariant() == name ? name.ToLowerInvariant() : name;
+            for (int i = 0; i < n.Length; i++)
+            {
+                char ch = n[i];
+                if (ch == '_') { if (sb.Length > 0 && sb[sb.Length - 1] != ' ') sb.Append(' '); continue; }
+                if (char.IsUpper(ch) && i > 0 && char.IsLower(n[i - 1]) && sb.Length > 0) sb.Append(' ');
+                sb.Append(sb.Length == 0 ? char.ToUpperInvariant(ch) : char.ToLowerInvariant(ch));
+            }
+            return sb.ToString().Trim();
+        }
+
+        // the labels drawn on a window's surface at the left of their fields, while the field is on the screen
+        sealed class Drawn { public WF.Control Field; public string Text; public int Width; }
+        static readonly ConditionalWeakTable<WF.Control, List<Drawn>> drawn = new ConditionalWeakTable<WF.Control, List<Drawn>>();
+
+        static void Draw(WF.Control host, WF.Control field, string text, int width)
+        {
+            if (!drawn.TryGetValue(host, out var list))
+            {
+                drawn.Add(host, list = new List<Drawn>());
+                host.Paint += (o, e) =>
+                {
+                    foreach (var d in list.Where(d => !d.Field.IsDisposed && d.Field.Parent == host && d.Field.Visible))
+                        WF.TextRenderer.DrawText(e.Graphics, d.Text, host.Font, new SD.Rectangle(d.Field.Left - d.Width - LabelGap, d.Field.Top, d.Width, 22),
+                            host.ForeColor, WF.TextFormatFlags.VerticalCenter | WF.TextFormatFlags.EndEllipsis);
+                };
+            }
+            list.Add(new Drawn { Field = field, Text = text, Width = width });
+        }
+    }
+}
