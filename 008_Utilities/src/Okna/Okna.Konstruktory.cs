@@ -1,5 +1,6 @@
 // Part 008 (Utilities): the window constructors the VO window editor made (not in the first commit): the controls each
-// window's code uses (plainest layout: one column, the buttons in a row below), its sub-window and menu, then PostInit as VO.
+// window's code uses (one column, the buttons in a row below; where VO.Layout.Arrange is called it places them), its
+// sub-window and menu, then PostInit as VO.
 using XSharp;
 using VO;
 
@@ -81,29 +82,29 @@ public partial class CisUlicOkno
 {
 	public CisUlicOkno(params __Usual[] args) : base(VoArgs.Arg(args, 0), "CisUlicOkno")
 	{
-		oDCPoleHladaj = new SingleLineEdit(this, "PoleHladaj", new Point(10, 10), new Dimension(220, 22));
-		oDCUlica = new SingleLineEdit(this, "Ulica", new Point(10, 38), new Dimension(220, 22));
-		oDCorient = new SingleLineEdit(this, "orient", new Point(10, 66), new Dimension(220, 22));
-		oDCpsc = new SingleLineEdit(this, "psc", new Point(10, 94), new Dimension(220, 22));
-		oDCMesto = new SingleLineEdit(this, "Mesto", new Point(10, 122), new Dimension(220, 22));
-		oDCPopis = new SingleLineEdit(this, "Popis", new Point(10, 150), new Dimension(220, 22));
-		oDCFixedText1 = new FixedText(this, "FixedText1", new Point(10, 178), new Dimension(300, 20), "");
-		oDCFixedText2 = new FixedText(this, "FixedText2", new Point(10, 204), new Dimension(300, 20), "");
-		oDCFixedText3 = new FixedText(this, "FixedText3", new Point(10, 230), new Dimension(300, 20), "");
-		oDCFixedText4 = new FixedText(this, "FixedText4", new Point(10, 256), new Dimension(300, 20), "");
-		oDCGroupBox1 = new GroupBox(this, "GroupBox1", new Point(10, 282), new Dimension(420, 20), "");
-		oDCid_ulica = new SingleLineEdit(this, "id_ulica", new Point(10, 308), new Dimension(220, 22));
-		oDCtxtId_Ulica = new FixedText(this, "txtId_Ulica", new Point(10, 336), new Dimension(300, 20), "Id Ulica");
-		oDCId = new SingleLineEdit(this, "Id", new Point(10, 362), new Dimension(220, 22));
+		oDCFixedText1 = new FixedText(this, "FixedText1", null, null, "Ulica");
+		oDCUlica = new SingleLineEdit(this, "Ulica");
+		oDCFixedText2 = new FixedText(this, "FixedText2", null, null, "Orient. čísla");
+		oDCorient = new SingleLineEdit(this, "orient");
+		oDCFixedText3 = new FixedText(this, "FixedText3", null, null, "PSČ");
+		oDCpsc = new SingleLineEdit(this, "psc");
+		oDCFixedText4 = new FixedText(this, "FixedText4", null, null, "Pošta");
+		oDCMesto = new SingleLineEdit(this, "Mesto");
+		oDCPopis = new SingleLineEdit(this, "Popis");
+		oDCId = new SingleLineEdit(this, "Id");
+		oDCtxtId_Ulica = new FixedText(this, "txtId_Ulica", null, null, "Id ulice");
+		oDCid_ulica = new SingleLineEdit(this, "id_ulica");
+		oDCGroupBox1 = new GroupBox(this, "GroupBox1", null, null, "Hľadanie");
+		oDCPoleHladaj = new SingleLineEdit(this, "PoleHladaj");
 		oSFCisUlicList = new CisUlicList(this, "CisUlicList");
-		oCCBtnHladat = new PushButton(this, "BtnHladat", new Point(10, 398), new Dimension(110, 26), "Hľadaj");
-		oCCBtnHladatDalej = new PushButton(this, "BtnHladatDalej", new Point(128, 398), new Dimension(110, 26), "Hľadaj ďalej");
-		oCCbtnOk = new PushButton(this, "btnOk", new Point(246, 398), new Dimension(110, 26), "OK");
-		oCCbtnNavrat = new PushButton(this, "btnNavrat", new Point(364, 398), new Dimension(110, 26), "Návrat");
-		oCCbtnPridat = new PushButton(this, "btnPridat", new Point(482, 398), new Dimension(110, 26), "Pridať");
-		oCCbtnUpravit = new PushButton(this, "btnUpravit", new Point(10, 430), new Dimension(110, 26), "Upraviť");
-		oCCbtnVymazat = new PushButton(this, "btnVymazat", new Point(128, 430), new Dimension(110, 26), "Vymazať");
-		oCCbtnZoznam = new PushButton(this, "btnZoznam", new Point(246, 430), new Dimension(110, 26), "Zoznam");
+		oCCBtnHladat = new PushButton(this, "BtnHladat", null, null, "Hľadaj");
+		oCCBtnHladatDalej = new PushButton(this, "BtnHladatDalej", null, null, "Hľadaj ďalej");
+		oCCbtnOk = new PushButton(this, "btnOk", null, null, "OK");
+		oCCbtnNavrat = new PushButton(this, "btnNavrat", null, null, "Návrat");
+		oCCbtnPridat = new PushButton(this, "btnPridat", null, null, "Pridať");
+		oCCbtnUpravit = new PushButton(this, "btnUpravit", null, null, "Upraviť");
+		oCCbtnVymazat = new PushButton(this, "btnVymazat", null, null, "Vymazať");
+		oCCbtnZoznam = new PushButton(this, "btnZoznam", null, null, "Zoznam");
 		oDBULICA = new DataColumn(12, "ULICA");
 		this.Browser.AddColumn(oDBULICA);
 		oDBORIENT = new DataColumn(12, "ORIENT");
@@ -126,7 +127,7 @@ public partial class CisUlicOkno
 		Caption = "Číselník ulíc";
 		oCCbtnOk.Hide();
 		ReadOnly("ANO");
-		VoArgs.Plocha(this, 602, 470);
+		Layout.Arrange(this, 2, "Ulica", "FixedText1", "orient", "FixedText2", "psc", "FixedText3", "Mesto", "FixedText4", "PoleHladaj", "Hľadaný text");
 		if (!VoArgs.Arg(args, 2).IsNil)
 			Use(VoArgs.Arg(args, 2));
 		PostInit(VoArgs.Arg(args, 0), VoArgs.Arg(args, 1), VoArgs.Arg(args, 2), VoArgs.Arg(args, 3));

@@ -87,6 +87,12 @@ namespace VO
                     }
                 }
                 NewRow();
+                var subs = new List<(WF.Control, SD.Rectangle)>();    // a sub-window (a list of the window's rows) under the fields
+                foreach (var f in host.Controls.OfType<VOForm>().Where(f => f.Window is DataWindow d && d.IsSubWindow && Own(f)).ToList())
+                {
+                    subs.Add((f, new SD.Rectangle(Margin, y, width, Math.Max(150, Math.Min(f.Height, 300)))));
+                    y += subs.Last().Item2.Height + 6;
+                }
                 int bx = Margin;
                 y += 6;
                 foreach (var b in now.OfType<PushButton>())
@@ -97,7 +103,9 @@ namespace VO
                     bx += bw + 6;
                 }
                 if (bx > Margin) y += 32;
-                if (!w.Form.Visible) w.Form.ClientSize = new SD.Size(right + Margin, y + 4 + (w.MenuBar?.Height ?? 0));
+                if (!w.Form.Visible)    // (a window inside the shell has a taller title bar than the size counts with)
+                    w.Form.ClientSize = new SD.Size(right + Margin + 4, y + (w.Form.IsMdiChild ? 14 : 4) + (w.MenuBar?.Height ?? 0));
+                foreach (var (f, r) in subs) f.Bounds = r;
                 host.Invalidate();
             }
             foreach (var c in all) { c.Native.VisibleChanged += (o, e) => Place(); c.Native.ParentChanged += (o, e) => Place(); }
@@ -115,7 +123,8 @@ namespace VO
 
         // shown by the code (its own Show/Hide, whether or not the window is on the screen yet), not destroyed
         static readonly FieldInfo ownVisible = typeof(WF.Control).GetField("is_visible", BindingFlags.Instance | BindingFlags.NonPublic);
-        static bool Shown(Control c) => !c.Native.IsDisposed && c.Native.Parent != null && (ownVisible != null ? (bool)ownVisible.GetValue(c.Native) : c.Native.Visible);
+        static bool Shown(Control c) => !c.Native.IsDisposed && c.Native.Parent != null && Own(c.Native);
+        static bool Own(WF.Control n) => ownVisible != null ? (bool)ownVisible.GetValue(n) : n.Visible;
 
         static int Measure(string s, SD.Font f) => WF.TextRenderer.MeasureText(s ?? "", f).Width + 4;
 
