@@ -162,7 +162,7 @@ namespace Global
         public static string G_VYMERC = "";
         public static string G_XML_PRILOHA = "";
         public static string GCISPRISTUP = "";
-        public static string GCryptZdroj = "";
+        public static string GCryptZdroj = "master";   // the database of the function [..].[dbo].[Crypt], called beside every year's database; no assignment in the parts
         public static string GdprOptions = "";
         public static string GEmail = "";
         public static string GEmailFrom = "";

@@ -247,3 +247,22 @@ CREATE FUNCTION convert_varchar(n integer, b bytea, style integer DEFAULT 0) RET
 SELECT sized(CASE style WHEN 1 THEN '0x' || upper(encode(b, 'hex')) WHEN 2 THEN upper(encode(b, 'hex')) ELSE convert_from(b, 'WIN1250') END, n, false) $$;
 CREATE FUNCTION convert_char(n integer, b bytea, style integer DEFAULT 0) RETURNS text LANGUAGE sql IMMUTABLE STRICT AS $$
 SELECT sized(convert_varchar(n, b, style), n, true) $$;
+
+-- [GCryptZdroj].[dbo].[Crypt](text, 31): the GDPR cipher of names and birth numbers, what the program's own Crypt
+-- (stubs/XSharp/Functions/Misc.cs, XSharp.VO.Functions.Crypt) computes with the key as text, so a second pass restores
+CREATE FUNCTION crypt(s text, k text) RETURNS text LANGUAGE plpgsql IMMUTABLE STRICT AS $$
+DECLARE
+  a text := ' !#$%&()*+,-./0123456789:;<=>?@ABCDEFGHIJKLMNOPQRSTUVWXYZ[]^_`abcdefghijklmnopqrstuvwxyz{|}~'
+            || 'áäčďéíĺľňóôŕšťúýžÁÄČĎÉÍĹĽŇÓÔŔŠŤÚÝŽ';
+  n bigint := length(a); st bigint := 2166136261; r text := ''; i integer; p integer;
+BEGIN
+  IF s = '' OR k = '' THEN RETURN s; END IF;
+  FOR i IN 1..length(k) LOOP st := ((st # ascii(substr(k, i, 1))) * 16777619) % 4294967296; END LOOP;
+  FOR i IN 1..length(s) LOOP
+    st := (st * 1103515245 + 12345 + ascii(substr(k, (i - 1) % length(k) + 1, 1))) % 4294967296;
+    p := strpos(a, substr(s, i, 1));
+    r := r || CASE WHEN p = 0 THEN substr(s, i, 1) ELSE substr(a, (((st >> 8) % n + n - (p - 1)) % n + 1)::integer, 1) END;
+  END LOOP;
+  RETURN r;
+END $$;
+CREATE FUNCTION crypt(s text, k integer) RETURNS text LANGUAGE sql IMMUTABLE STRICT AS $$ SELECT crypt(s, k::text) $$;

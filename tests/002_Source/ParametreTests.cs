@@ -556,19 +556,64 @@ namespace Tests.ParametrePart
 				{
 					Assert.True(C(p, "btnGDPRZabudnutie").IsVisible());
 					p.PressButton("btnGDPRZabudnutie");
-				}, w =>
-				{
-					Assert.IsType<DIALOG2>(w);
-					Assert.Equal(G.G_ROK, ((string)C(w, "FirstEdit").TextValue).Trim());
-					C(w, "SecondEdit").TextValue = "zle-heslo";
-					w.PressButton("btnOK");
-				});
+				}, RokAHeslo("zle-heslo"));
 				Assert.Contains(boxy, b => b.Contains("Neoprávnený prístup"));
 				Assert.Equal(gdpr, Pocet("gdpr"));
 			}
 			finally
 			{
 				G.G_SYSTEM = system;
+			}
+		}
+
+		// DIALOG2 of btnGDPRZabudnutie: this year offered, the password typed, OK
+		static Action<VO.Window> RokAHeslo(string heslo) => w =>
+		{
+			Assert.IsType<DIALOG2>(w);
+			Assert.Equal(G.G_ROK, ((string)C(w, "FirstEdit").TextValue).Trim());
+			C(w, "SecondEdit").TextValue = heslo;
+			w.PressButton("btnOK");
+		};
+
+		// the right password: the person's name and address are ciphered ([GCryptZdroj].[dbo].[Crypt]) in the register and
+		// the tables of the years down from the one given, and he is noted in GDPR; restoring (the developer's button)
+		// ciphers them back and removes the note
+		[Fact(Skip = "needs the year tables autpred/autnevyh/pes<year> with sub_ (demo schema) and the stand-in SQL running a batch of two updates (issue 20 item 4)")]
+		public void GDPRZabudnutie_ObnovenieVratiMeno()
+		{
+			bool system = G.G_SYSTEM;
+			int rodcis = G.G_RODCIS;
+			string ccode = G.CCODE;
+			const string osoba = "select priezvisko||'|'||meno||'|'||ulica||'|'||nazov||'|'||rc from evidpopl where rodcis=2";
+			const string byt = "select priezvisko from byt2026 where rodcis=2";
+			string povodna = Text(osoba), povodnyByt = Text(byt);
+			int gdpr = Pocet("gdpr");
+			try
+			{
+				G.G_SYSTEM = true;
+				G.G_RODCIS = 2;
+				var boxy = VOkne(p => p.PressButton("btnGDPRZabudnutie"), RokAHeslo(G.SQL_HESLO));
+				Assert.True(gdpr + 1 == Pocet("gdpr where rodcis=2 and rok='" + G.G_ROK + "'"), string.Join("\n", boxy));
+				Assert.NotEqual(povodna, Text(osoba));
+				Assert.DoesNotContain("Horváth", Text(osoba));
+				Assert.NotEqual(povodnyByt, Text(byt));
+
+				G.CCODE = "welnozo";
+				boxy = VOkne(p =>
+				{
+					Assert.True(C(p, "btnGDPRZabudnutieObnovenie").IsVisible());
+					p.PressButton("btnGDPRZabudnutieObnovenie");
+				});
+				Assert.Contains(boxy, b => b.Contains("Chceš naozaj obnoviť poplatníka Horváth Peter"));
+				Assert.Equal(povodna, Text(osoba));
+				Assert.Equal(povodnyByt, Text(byt));
+				Assert.Equal(gdpr, Pocet("gdpr"));
+			}
+			finally
+			{
+				G.G_SYSTEM = system;
+				G.G_RODCIS = rodcis;
+				G.CCODE = ccode;
 			}
 		}
 
