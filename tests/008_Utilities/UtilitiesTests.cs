@@ -63,7 +63,7 @@ namespace Tests.UtilitiesPart
 		}
 
 		// 2. filter of the register: the current filter stored under a name (FilterOkno "Ulož filter" -> sqfilter),
-		// picked again ("Vyber filter" -> PodmFilter) and deleted
+		// picked again ("Vyber filter" -> PodmFilter) and deleted ("Vymaž filter": the row and OK)
 		[Fact]
 		public void Filter_ulozit_vybrat_vymazat()
 		{
@@ -104,11 +104,22 @@ namespace Tests.UtilitiesPart
 			Assert.Equal("priezvisko like 'N%'", G.PodmFilter);
 			Assert.Equal(cPopis, G.GNazovFiltra);
 
-			var vymaz = new sqfilter(G.oShellOkno, __Usual._NIL, __Usual._NIL, "vymaž");
-			vymaz.ReopenSQFilter(U.SelectValueString("sqfilter", "tmst", "rtrim(popis)='" + cPopis + "'"));
-			vymaz.Rôzne_Vymaž_vetu();                             // the reply "yes" confirms (DAP_AUTOREPLY)
-			vymaz.EndWindow();
+			KedSaUkaze<FilterOkno>(w => w.PressButton("OnDelete"));
+			try
+			{
+				new FilterOkno(G.oShellOkno, "[EVIDPOPL]").Show();
+			}
+			finally
+			{
+				Window.OnShowModal = null;
+			}
+			var vymaz = Window.OpenWindows.OfType<sqfilter>().Last();
+			server = vymaz.Server;
+			while (!(bool)RT.IVarGet(server, "EoF") && ((string)RT.IVarGet(server, "popis")).Trim() != cPopis)
+				RT.Send(server, "Skip");
+			vymaz.ChooseMenuItem("OK");                           // "Skutocne chceš vymazať ?" answered yes (DAP_AUTOREPLY)
 			Assert.Equal(0, (int)U.SelectPocet("sqfilter", "rtrim(popis)='" + cPopis + "'"));
+			Assert.DoesNotContain(vymaz, Window.OpenWindows);
 		}
 
 		// 3. search: HladajOkno turns "=" and the value into the search condition of the current column

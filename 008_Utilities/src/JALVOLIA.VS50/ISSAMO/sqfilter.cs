@@ -240,6 +240,10 @@ public partial class sqfilter : DataDialog
 
 			FilterBUTTON = "";
 		}
+		else if (RT.__StringEquals(mode, "vymaž"))
+		{
+			this.Rôzne_Vymaž_vetu();
+		}
 		else
 		{
 			Utilities.Functions.OZT("self:mode", "Neznámy druh činnosti");
