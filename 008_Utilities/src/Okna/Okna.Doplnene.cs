@@ -232,7 +232,7 @@ public partial class ZAPMENU : Menu
 {
 	public ZAPMENU(params __Usual[] args) : base(args)
 	{
-		AddItem(303, "OK", "&OK");
+		AddItem(303, "_OK", "&OK");
 		AddItem(6087, "_Návrat", "&Návrat");
 	}
 }
