@@ -46,7 +46,7 @@ BEGIN
   -- TERASY, PARKOVANIE, VEREJ1, VEREJ2: terraces and the public-space variants (W_Terasy, W_Verej1)
   EXECUTE format('CREATE TABLE terasy%s (tmst varchar(24), rodcis integer, rodcis1 integer DEFAULT 0, priezvisko varchar(100) DEFAULT '''',
     ks varchar(5) DEFAULT '''', prav varchar(3) DEFAULT ''.F.'', r_z varchar(30) DEFAULT '''', r_z1 varchar(30) DEFAULT '''',
-    r_z2 varchar(30) DEFAULT '''', dat_roz varchar(10) DEFAULT '''', vyuzitie varchar(100) DEFAULT '''', umiestnenie varchar(100) DEFAULT '''',
+    r_z2 numeric(10,0) DEFAULT 0, dat_roz varchar(10) DEFAULT '''', vyuzitie varchar(100) DEFAULT '''', umiestnenie varchar(100) DEFAULT '''',
     rozhodnutie varchar(100) DEFAULT '''', ciskon varchar(30) DEFAULT '''', ztp varchar(3) DEFAULT ''.F.'', korekcia varchar(3) DEFAULT ''.F.'',
     ziadost varchar(10) DEFAULT '''', splatnost varchar(10) DEFAULT '''', zrusenie varchar(3) DEFAULT ''.F.'', vymera numeric(15,2) DEFAULT 0,
     datumod varchar(10) DEFAULT '''', datumdo varchar(10) DEFAULT '''', dni integer DEFAULT 0, sadzba numeric(15,3) DEFAULT 0,
@@ -139,6 +139,13 @@ INSERT INTO spravpop_cisel2026 (tmst, ks, popis, poplatok, cspisu, popis1) VALUE
  ('01.01.2026  08:00:00:103', '35', '§7-h/FO, PO odvoz- dovoz, opravy  pre FO s TP - 5 vjazdov', 5.00, 353, '5 vjazdov'),
  ('01.01.2026  08:00:00:104', '08', 'Výpis z registra', 5.00, 81, 'správny poplatok'),
  ('01.01.2026  08:00:00:105', '08', 'Overenie podpisu', 2.00, 82, 'správny poplatok');
+
+-- the public-space rates (W_Verej's combo "popis" from 008 NaplnKoef): KOEF rows of the public-space fee's access code,
+-- the skratka CisKoefPnl keeps a fee's coefficients under (G_SKRATKA); param1 = EUR a m2 a day
+INSERT INTO koef (tmst, skratka, druh, popis, param1, a_rok)
+SELECT '01.01.' || c.a_rok || '  08:00:00:2' || k.n, c.pristup, k.n, k.p, k.s, c.a_rok
+FROM cispristup c, (VALUES ('1', 'predajný stánok', 0.50), ('2', 'letná terasa', 0.20), ('3', 'stavebné zariadenie', 0.30)) AS k(n, p, s)
+WHERE c.format = 'VEREJ';
 
 -- the demo taxpayers 1..3 may carry these fees (the register's e_skratka rows by KS: VEREJ 33, VJAZD 35, PARKKARTY 36,
 -- TERASY 37, PARKOVANIE 38, ZMLUVY 40, KP4528 41, ODTAH 42, SPRAVPOPL8 08, PRIESTUPKY 45)

@@ -34,17 +34,22 @@ namespace Tests.Z09TaldaNor
         sealed class Poplatok : IDisposable
         {
             readonly __Usual[] povodne;
+            readonly string cKSPodm;
             public readonly string Tab;
             public Poplatok(string cFormat, string cKS)
             {
                 povodne = new[] { G.G_FORMAT[0], G.G_FORMAT_BEZ_ROK[0], G.G_KS[0], G.G_INDKS[0], G.G_PRISTUP[0] };
+                cKSPodm = G.G_KSPodmienka;
                 Tab = cFormat + G.G_ROK;
+                string cPristup = Pocet("cispristup", "format='" + cFormat + "' and a_rok='" + G.G_ROK + "'") > 0
+                    ? Text("cispristup", "pristup", "format='" + cFormat + "' and a_rok='" + G.G_ROK + "'") : "PO1";
                 G.G_FORMAT[0] = Tab;
                 G.G_FORMAT_BEZ_ROK[0] = cFormat;
                 G.G_KS[0] = cKS;
                 G.G_INDKS[0] = cKS;
-                G.G_PRISTUP[0] = "PO1";
+                G.G_PRISTUP[0] = cPristup;
                 G.G_KSYMBOL = cKS;
+                G.G_KSPodmienka = "rtrim(ks)='" + cKS + "'";
             }
             public void Dispose()
             {
@@ -58,6 +63,7 @@ namespace Tests.Z09TaldaNor
                 G.G_KS[0] = povodne[2];
                 G.G_INDKS[0] = povodne[3];
                 G.G_PRISTUP[0] = povodne[4];
+                G.G_KSPodmienka = cKSPodm;
                 G.FORMATNAME = "EVIDPOPL";
             }
         }
@@ -106,10 +112,24 @@ namespace Tests.Z09TaldaNor
             return Math.Round(d, 3);
         }
 
+        // a person types into the control and leaves it (the focus change: PreValidate, the field of the server)
         static void Pis(Window w, string cMeno, string cText) => w.GetControl(cMeno).TypeText(cText);
 
-        // 1. public space (W_Verej): a new row from the fee button, a usage period with days and rate, saved; the days of
-        // a period from the calendar, working days (without weekends and holidays) and chosen weekdays; delete
+        // a person picks the item of that text in the combo box (its value validated, then ListBoxSelect)
+        static void Vyber(Window w, string cMeno, string cText)
+        {
+            var box = (System.Windows.Forms.ComboBox)w.GetControl(cMeno).Native;
+            int i = box.Items.Cast<object>().Select(o => o.ToString().Trim()).ToList().IndexOf(cText);
+            Assert.True(i >= 0, cMeno + ": no item " + cText);
+            box.SelectedIndex = i;
+        }
+
+        static double Hodnota(Window w, string cMeno) => Cislo(w.GetControl(cMeno).Value);
+
+        // 1. public space (W_Verej): a new row from the fee button; the kind of use picked sets the rate (KOEF of the fee),
+        // the period typed gives the days, the area the tax (days x m2 x rate), each recomputed as a field is left;
+        // working days only (without weekends and holidays); typed days and rate (ztp); a wrong date is refused at OK;
+        // saved; delete
         [Fact]
         public void Verej_nova_veta_obdobie_dan_zapis_a_vymazanie()
         {
@@ -118,34 +138,32 @@ namespace Tests.Z09TaldaNor
                 Prikaz("delete from " + p.Tab + " where abs(rodcis)=" + VS);
                 var w = TlacidloPoplatku<W_Verej>(VS);
                 Assert.True(Pocet(p.Tab, "rodcis=" + VS) >= 1);
-                DapSession.Run(() =>
+                var boxy = DapSession.BoxesOf(() =>
                 {
                     Assert.Contains("oprava", w.Caption);
-                    w.GetControl("ztp").Value = true;              // tax by typed days and rate
+                    Vyber(w, "popis", "predajný stánok");          // 0.50 EUR a m2 a day
                     Pis(w, "DATUMOD", "01.03.2026");
-                    Pis(w, "DATUMDO", "31.03.2026");
-                    Pis(w, "DNI", "10");
+                    Pis(w, "DATUMDO", "10.03.2026");
                     Pis(w, "VYMERA", "12");
-                    Pis(w, "SADZBA", "0.5");
-                    Assert.Equal(60.0, Cislo(w.PrepocetDane0(0.5)));
-                    w.GetControl("ztp").Value = false;
-                    w.GetControl("chkPracDni").Value = true;       // May 2026: 21 weekdays, 1.5. and 8.5. holidays
-                    Pis(w, "DATUMOD", "01.05.2026");
-                    Pis(w, "DATUMDO", "31.05.2026");
-                    Assert.Equal(19, (int)w.VypocetPoctuDni(0));
-                    w.GetControl("chkPracDni").Value = false;
-                    w.GetControl("chkPondelok").Value = true;      // the Mondays of May 2026
-                    Assert.Equal(4, (int)w.VypocetPoctuDni(0));
-                    w.GetControl("chkPondelok").Value = false;
-                    Assert.Equal(31, (int)w.VypocetPoctuDni(0));
-                    w.GetControl("ztp").Value = true;
-                    Pis(w, "DATUMOD", "01.03.2026");
-                    Pis(w, "DATUMDO", "31.03.2026");
+                    Assert.Equal(10.0, Hodnota(w, "DNI"));
+                    Assert.Equal(60.0, Hodnota(w, "MA_DAT"));
+                    Assert.Equal(60.0, Hodnota(w, "P_DAN"));
+                    w.PressButton("chkPracDni");                    // 2.-6. and 9.-10.3.2026
+                    Assert.Equal(7.0, Hodnota(w, "DNI"));
+                    Assert.Equal(42.0, Hodnota(w, "P_DAN"));
+                    w.PressButton("ztp");                           // days and rate typed
                     Pis(w, "DNI", "10");
-                    Pis(w, "SADZBA", "0.5");
+                    Pis(w, "SADZBA", "0.4");
+                    Assert.Equal(48.0, Hodnota(w, "P_DAN"));
+                    Pis(w, "DATUMDO", "01.01.1800");
+                    w.ChooseMenuItem("OK");
+                    Assert.Contains(w, Window.OpenWindows);
+                    Pis(w, "DATUMDO", "10.03.2026");
                     w.ChooseMenuItem("OK");
                 });
-                Assert.Equal(1, Pocet(p.Tab, "rodcis=" + VS + " and dni=10 and ma_dat=60 and datumod='01.03.2026'"));
+                Assert.Contains(boxy, x => x.Contains("Nesprávny dátum"));
+                Assert.Equal(1, Pocet(p.Tab, "rodcis=" + VS + " and dni=10 and sadzba=0.4 and ma_dat=48 and p_dan=48 and datumdo='10.03.2026'"
+                    + " and popis='predajný stánok' and chkpracdni='.T.' and ztp='.T.'"));
                 DapSession.Run(() =>
                 {
                     var browse = Window.OpenWindows.OfType<W_Verej>().First(x => !x.Caption.Contains("oprava"));
@@ -170,17 +188,13 @@ namespace Tests.Z09TaldaNor
                     var w = TlacidloPoplatku<EntryWindow>(VS);
                     DapSession.Run(() =>
                     {
-                        var combo = (ComboBox)w.GetControl("ComboPopis");
-                        combo.Value = "§7-h/FO, PO odvoz- dovoz, opravy  pre FO s TP - 5 vjazdov";
-                        w.ListBoxSelect(new ControlEvent(combo));
+                        Vyber(w, "ComboPopis", "§7-h/FO, PO odvoz- dovoz, opravy  pre FO s TP - 5 vjazdov");
                         Pis(w, "PocetVozidiel", "1");
                         Pis(w, "datumOd", "02.03.2026");
                         Pis(w, "datumDo", "05.03.2026");
-                        w.PrepocetDane();
                         Assert.Equal(4, (int)w.GetControl("PocetDni").Value);
                         Assert.Equal(0.0, Cislo(w.GetControl("sadzba").Value));     // 4 entries: free
                         Pis(w, "datumDo", "09.03.2026");
-                        w.PrepocetDane();
                         Assert.Equal(8, (int)w.GetControl("PocetDni").Value);
                         Assert.Equal(5.0, Cislo(w.GetControl("sadzba").Value));     // 8 entries: 3 above five
                         Assert.Equal(3, (int)w.GetControl("Pocet").Value);
@@ -188,6 +202,7 @@ namespace Tests.Z09TaldaNor
                     });
                     Assert.Equal(8, (int)Hodnota(p.Tab, "pocetdni", "rodcis=" + VS));
                     Assert.Equal(5m, (decimal)Cislo(Hodnota(p.Tab, "sadzba", "rodcis=" + VS)));
+                    Assert.Equal(15m, (decimal)Cislo(Hodnota(p.Tab, "p_dan", "rodcis=" + VS)));
                 }
                 finally
                 {
@@ -207,14 +222,11 @@ namespace Tests.Z09TaldaNor
                 var w = TlacidloPoplatku<W_ParkKarty>(VS);
                 DapSession.Run(() =>
                 {
-                    var combo = (ComboBox)w.GetControl("ComboPopis");
-                    combo.Value = "a1/ vjazd osobné motorové vozidlo";
-                    w.ListBoxSelect(new ControlEvent(combo));
+                    Vyber(w, "ComboPopis", "a1/ vjazd osobné motorové vozidlo");
                     Assert.Equal(100.0, Cislo(w.GetControl("Sadzba").Value));
                     Pis(w, "datplatod", "01.01.2026");
                     Pis(w, "datplatdo", "31.12.2026");
                     Pis(w, "spz", "BA123XY");
-                    w.PrepocetDane();
                     w.ChooseMenuItem("OK");
                 });
                 Assert.Equal("BA123XY", Text(p.Tab, "spz", "rodcis=" + VS));
@@ -224,59 +236,94 @@ namespace Tests.Z09TaldaNor
             }
         }
 
-        // 4. terraces (W_Terasy) and their instalments: a start in the second quarter splits the tax into two thirds
-        // due 15.10. and the rest (btnVytvorSplatkuTerasy -> btnVytvorSplatku: the splatky row of the fee)
+        // 4. terraces (W_Terasy): the decision (kind, year among the window's years, number), the period typed gives the
+        // days, width x length the area, the tax typed; its instalments: a start in the second quarter splits the tax into
+        // two thirds due 15.10. and the rest (btnVytvorSplatkuTerasy -> btnVytvorSplatku: the splatky row of the fee),
+        // the taxpayer's instalments of another fee stay as they are; saved
         [Fact]
-        public void Terasy_splatky_podla_zaciatku()
+        public void Terasy_zapis_a_splatky_podla_zaciatku()
         {
             using (var p = new Poplatok("TERASY", "37"))
             {
+                string cSplatky = "rodcis=" + VS + " and ks='37'", cDzN = "rodcis=" + VS + " and ks='02'";
                 Prikaz("delete from " + p.Tab + " where abs(rodcis)=" + VS);
-                Prikaz("delete from splatky where rodcis=" + VS + " and ks='37'");
+                Prikaz("delete from splatky where " + cSplatky);
+                decimal nDzN = (decimal)Cislo(Hodnota("splatky", "spl1", cDzN));
                 var w = TlacidloPoplatku<W_Terasy>(VS);
-                DapSession.Run(() =>
+                try
                 {
-                    w.GetControl("DATUMOD").Value = "15.05.2026";
-                    w.GetControl("P_DAN").Value = 90.0;
-                    w.PressButton("btnVytvorSplatkuTerasy");
-                });
-                Assert.Equal("2", Text("splatky", "pocet", "rodcis=" + VS + " and ks='37'"));
-                Assert.Equal(60m, (decimal)Cislo(Hodnota("splatky", "spl1", "rodcis=" + VS + " and ks='37'")));
-                Assert.Equal(30m, (decimal)Cislo(Hodnota("splatky", "spl2", "rodcis=" + VS + " and ks='37'")));
-                Assert.Equal("15.10." + G.G_ROK, Text("splatky", "datspl2", "rodcis=" + VS + " and ks='37'"));
-                Prikaz("delete from splatky where rodcis=" + VS + " and ks='37'");
-                Prikaz("delete from " + p.Tab + " where abs(rodcis)=" + VS);
+                    DapSession.Run(() =>
+                    {
+                        Pis(w, "R_Z", "OD");
+                        Pis(w, "R_Z1", "2024");
+                        Pis(w, "R_Z2", "5");
+                        Pis(w, "DATUMOD", "15.05.2026");
+                        Pis(w, "DATUMDO", "14.06.2026");
+                        Pis(w, "sirka", "3");
+                        Pis(w, "dlzka", "4");
+                        Pis(w, "P_DAN", "90");
+                        Assert.Equal(31.0, Hodnota(w, "DNI"));
+                        Assert.Equal(12.0, Hodnota(w, "VYMERA"));
+                        w.PressButton("btnVytvorSplatkuTerasy");
+                        w.ChooseMenuItem("OK");
+                    });
+                    Assert.Equal(1, Pocet(p.Tab, "rodcis=" + VS + " and dni=31 and vymera=12 and p_dan=90 and r_z2=5 and r_z1='2024' and datumod='15.05.2026'"));
+                    Assert.Equal("2", Text("splatky", "pocet", cSplatky));
+                    Assert.Equal(60m, (decimal)Cislo(Hodnota("splatky", "spl1", cSplatky)));
+                    Assert.Equal(30m, (decimal)Cislo(Hodnota("splatky", "spl2", cSplatky)));
+                    Assert.Equal("15.10." + G.G_ROK, Text("splatky", "datspl2", cSplatky));
+                    Assert.Equal(nDzN, (decimal)Cislo(Hodnota("splatky", "spl1", cDzN)));
+                }
+                finally
+                {
+                    Prikaz("delete from splatky where " + cSplatky);
+                    Prikaz("delete from " + p.Tab + " where abs(rodcis)=" + VS);
+                }
             }
         }
 
-        // 5. KP4528 (CreateInstallmentWindow): the contract's validity is clipped to the year into AKTOD/AKTDO; the
-        // reduction in percent; saved
+        // 5. KP4528 (CreateInstallmentWindow): the item of the catalogue sets the fee, the contract's validity is clipped
+        // to the year into AKTOD/AKTDO, the reduction in percent; its instalment (btnVytvorSplatku1) due at the start;
+        // saved
         [Fact]
         public void KP4528_platnost_orezana_na_rok()
         {
             using (var p = new Poplatok("KP4528", "41"))
             {
+                string cSplatky = "rodcis=" + VS + " and ks='41'";
                 Prikaz("delete from " + p.Tab + " where abs(rodcis)=" + VS);
+                Prikaz("delete from splatky where " + cSplatky);
                 var w = TlacidloPoplatku<CreateInstallmentWindow>(VS);
-                DapSession.Run(() =>
+                try
                 {
-                    Pis(w, "PLATNOD", "01.06.2025");
-                    Pis(w, "PLATNDO", "30.06.2028");
-                    Pis(w, "poplatok", "200");
-                    Pis(w, "ulava_perc", "10");
-                    w.PrepocetDane();
-                    Assert.Equal("01.01." + G.G_ROK, RT.DToC((__Date)w.GetControl("AKTOD").Value));
-                    Assert.Equal("31.12." + G.G_ROK, RT.DToC((__Date)w.GetControl("AKTDO").Value));
-                    Assert.Equal(20.0, Cislo(w.GetControl("ulava").Value));
-                    w.ChooseMenuItem("OK");
-                });
-                Assert.Equal("01.01." + G.G_ROK, Text(p.Tab, "aktod", "rodcis=" + VS));
-                Assert.Equal("31.12." + G.G_ROK, Text(p.Tab, "aktdo", "rodcis=" + VS));
-                Prikaz("delete from " + p.Tab + " where abs(rodcis)=" + VS);
+                    DapSession.Run(() =>
+                    {
+                        Vyber(w, "pov_ucel", "Záber priestranstva");     // 200 EUR
+                        Pis(w, "PLATNOD", "01.06.2025");
+                        Pis(w, "PLATNDO", "30.06.2028");
+                        Pis(w, "ulava_perc", "10");
+                        Assert.Equal("01.01." + G.G_ROK, RT.DToC((__Date)w.GetControl("AKTOD").Value));
+                        Assert.Equal("31.12." + G.G_ROK, RT.DToC((__Date)w.GetControl("AKTDO").Value));
+                        Assert.Equal(20.0, Hodnota(w, "ulava"));
+                        Assert.Equal(180.0, Hodnota(w, "p_dan"));
+                        w.PressButton("btnVytvorSplatku1");
+                        w.ChooseMenuItem("OK");
+                    });
+                    Assert.Equal(1, Pocet(p.Tab, "rodcis=" + VS + " and aktod='01.01." + G.G_ROK + "' and aktdo='31.12." + G.G_ROK + "' and poplatok=200"
+                        + " and ulava=20 and p_dan=180 and pov_ucel='Záber priestranstva'"));
+                    Assert.Equal(180m, (decimal)Cislo(Hodnota("splatky", "spl1", cSplatky)));
+                    Assert.Equal("01.01." + G.G_ROK, Text("splatky", "datspl1", cSplatky));
+                }
+                finally
+                {
+                    Prikaz("delete from splatky where " + cSplatky);
+                    Prikaz("delete from " + p.Tab + " where abs(rodcis)=" + VS);
+                }
             }
         }
 
-        // 5b. contracts (ContractDataWindow): a contract valid from the middle of the year keeps its own start
+        // 5b. contracts (ContractDataWindow): the item of the catalogue sets the fee; a contract valid from the middle of
+        // the year keeps its own start; saved
         [Fact]
         public void Zmluva_platnost_v_roku()
         {
@@ -288,17 +335,19 @@ namespace Tests.Z09TaldaNor
                 {
                     Pis(w, "PLATNOD", "01.07." + G.G_ROK);
                     Pis(w, "PLATNDO", "31.12.2030");
-                    w.PrepocetDane();
+                    Vyber(w, "pov_ucel", "Nájom pozemku");           // 120 EUR
                     Assert.Equal("01.07." + G.G_ROK, RT.DToC((__Date)w.GetControl("AKTOD").Value));
                     Assert.Equal("31.12." + G.G_ROK, RT.DToC((__Date)w.GetControl("AKTDO").Value));
                     w.ChooseMenuItem("OK");
                 });
-                Assert.Equal("01.07." + G.G_ROK, Text(p.Tab, "aktod", "rodcis=" + VS));
+                Assert.Equal(1, Pocet(p.Tab, "rodcis=" + VS + " and aktod='01.07." + G.G_ROK + "' and aktdo='31.12." + G.G_ROK + "' and p_dan=120"
+                    + " and pov_ucel='Nájom pozemku'"));
                 Prikaz("delete from " + p.Tab + " where abs(rodcis)=" + VS);
             }
         }
 
-        // 6. towing (Odtah): a new row, its fee saved
+        // 6. towing (Odtah): a new row offers the first item of the catalogue; the date of the towing gives the due date
+        // (15 days), the reduction in percent the tax; saved
         [Fact]
         public void Odtah_novy_a_zapis()
         {
@@ -308,18 +357,21 @@ namespace Tests.Z09TaldaNor
                 var w = TlacidloPoplatku<Odtah>(VS);
                 DapSession.Run(() =>
                 {
-                    Pis(w, "EVC", "BA555AA");
-                    Pis(w, "poplatok", "80");
-                    w.PrepocetDane();
+                    Assert.Equal("Odťah osobného vozidla", w.GetControl("pov_ucel").CurrentText.Trim());
+                    Pis(w, "EVC", "10.03.2026");
+                    Pis(w, "ulava_perc", "25");
+                    Assert.Equal("25.03.2026", RT.DToC((__Date)w.GetControl("AKTDO").Value));
+                    Assert.Equal(60.0, Hodnota(w, "p_dan"));
                     w.ChooseMenuItem("OK");
                 });
-                Assert.Equal("BA555AA", Text(p.Tab, "evc", "rodcis=" + VS));
-                Assert.Equal(80m, (decimal)Cislo(Hodnota(p.Tab, "poplatok", "rodcis=" + VS)));
+                Assert.Equal(1, Pocet(p.Tab, "rodcis=" + VS + " and evc='10.03.2026' and aktdo='25.03.2026' and poplatok=80 and ulava=20 and p_dan=60"
+                    + " and pov_ucel='Odťah osobného vozidla'"));
                 Prikaz("delete from " + p.Tab + " where abs(rodcis)=" + VS);
             }
         }
 
-        // 7. administrative fees (W_SpravPopl8): the item's rate times the count, saved; a copy of the row
+        // 7. administrative fees (W_SpravPopl8): the item's rate times the count, saved; a copy of the row (Rôzne ->
+        // Kópia záznamu)
         [Fact]
         public void Spravny_poplatok_zapis_a_kopia()
         {
@@ -329,26 +381,24 @@ namespace Tests.Z09TaldaNor
                 var w = TlacidloPoplatku<W_SpravPopl8>(VS);
                 DapSession.Run(() =>
                 {
-                    var combo = (ComboBox)w.GetControl("ComboPopis");
-                    combo.Value = "Výpis z registra";
-                    w.ListBoxSelect(new ControlEvent(combo));
+                    Vyber(w, "ComboPopis", "Výpis z registra");
                     Pis(w, "Pocet", "3");
-                    Assert.Equal(15.0, Cislo(w.PrepocetDane()));
+                    Assert.Equal(15.0, Hodnota(w, "P_DAN"));
                     w.ChooseMenuItem("OK");
                 });
                 Assert.Equal(15m, (decimal)Cislo(Hodnota(p.Tab, "p_dan", "rodcis=" + VS)));
                 DapSession.Run(() =>
                 {
                     var browse = Window.OpenWindows.OfType<W_SpravPopl8>().First(x => !x.Caption.Contains("oprava"));
-                    browse.KopiaZaznamu();
+                    browse.ChooseMenuItem("Rôzne_Kópia_záznamu");
                 });
-                Assert.Equal(2, Pocet(p.Tab, "rodcis=" + VS));
+                Assert.Equal(2, Pocet(p.Tab, "rodcis=" + VS + " and p_dan=15"));
                 Prikaz("drop table if exists dbo." + p.Tab + "_kopia");
                 Prikaz("delete from " + p.Tab + " where abs(rodcis)=" + VS);
             }
         }
 
-        // 8. offences (W_Priestupky): a new row, its fee saved
+        // 8. offences (W_Priestupky): the rate less the relief in percent; saved
         [Fact]
         public void Priestupok_novy_a_zapis()
         {
@@ -359,10 +409,12 @@ namespace Tests.Z09TaldaNor
                 DapSession.Run(() =>
                 {
                     Pis(w, "zariadenie", "Hotel Dunaj");
-                    Pis(w, "SADZBA", "33");
+                    Pis(w, "SADZBA", "50");
+                    Pis(w, "ulava", "20");
+                    Assert.Equal(40.0, Hodnota(w, "P_DAN"));
                     w.ChooseMenuItem("OK");
                 });
-                Assert.Equal("Hotel Dunaj", Text(p.Tab, "zariadenie", "rodcis=" + VS));
+                Assert.Equal(1, Pocet(p.Tab, "rodcis=" + VS + " and zariadenie='Hotel Dunaj' and sadzba=50 and ulava=20 and p_dan=40"));
                 Prikaz("delete from " + p.Tab + " where abs(rodcis)=" + VS);
             }
         }
@@ -441,49 +493,74 @@ namespace Tests.Z09TaldaNor
         }
 
         // 11. the batch recalculation of the whole selection (Užívateľ 1 -> CelkPrepocet): every row of the fee gets its
-        // tax computed anew by the fee window and saved (Užívateľ 2, check only: PoplatkyTests3.cs)
-        [Fact]
-        public void Celkovy_prepocet_prepocita_a_zapise()
+        // tax computed anew by the fee window and saved: W_SpravPopl8's own method, the shared one of the windows that
+        // have none (W_Priestupky; Užívateľ 2, check only: PoplatkyTests3.cs)
+        [Theory]
+        [InlineData("SPRAVPOPL8", "08", "combopopis,sadzba,pocet", "'Výpis z registra',5,2", 10)]
+        [InlineData("PRIESTUPKY", "45", "sadzba,ulava", "50,20", 40)]
+        public void Celkovy_prepocet_prepocita_a_zapise(string cFormat, string cKS, string cStlpce, string cHodnoty, int nDan)
         {
             bool lPrepocet = G.PAR_CPREPOCET, lPrivileg = G.G_PRIVILEG;
             G.PAR_CPREPOCET = true;
             G.G_PRIVILEG = true;        // no list of the differences (ZobrazCezWrite), only "Bez závad"
-            using (var p = new Poplatok("SPRAVPOPL8", "08"))
+            using (var p = new Poplatok(cFormat, cKS))
             {
                 Prikaz("delete from " + p.Tab + " where abs(rodcis)=" + VS);
-                Prikaz("insert into " + p.Tab + " (tmst,rodcis,rodcis1,priezvisko,ks,prav,combopopis,sadzba,pocet,p_dan) values "
-                    + "('T010-1'," + VS + ",1,'Horváth Peter','08','.F.','Výpis z registra',5,2,1)");
-                var w = TlacidloPoplatku<W_SpravPopl8>(VS);
+                Prikaz("insert into " + p.Tab + " (tmst,rodcis,rodcis1,priezvisko,ks,prav," + cStlpce + ",p_dan) values "
+                    + "('T010-1'," + VS + ",1,'Horváth Peter','" + cKS + "','.F.'," + cHodnoty + ",1)");
                 DapSession.Run(() =>
                 {
-                    var browse = Window.OpenWindows.OfType<W_SpravPopl8>().First(x => !x.Caption.Contains("oprava"));
+                    EVIDPOPL.Functions.OpenEvidOkno();
+                    Assert.True((bool)RT.Send(G.oEvidOkno, "HladajRodcis", VS));
+                    var pred = Window.OpenWindows.ToList();
+                    G.oEvidOknoBr.OtvorButtonOkno("UNI");
+                    var browse = Window.OpenWindows.OfType<DataWindow>().First(x => !pred.Contains(x));
                     Window.OnShowModal = d => { if (d is DialogPrepocet) { d.PressButton("RadioVsetky"); d.PressButton("btnOK"); } };
                     try { browse.ChooseMenuItem("Užívateľ__1"); }
                     finally { Window.OnShowModal = null; }
                 });
-                Assert.Equal(10m, (decimal)Cislo(Hodnota(p.Tab, "p_dan", "tmst='T010-1'")));
+                Assert.Equal((decimal)nDan, (decimal)Cislo(Hodnota(p.Tab, "p_dan", "tmst='T010-1'")));
                 Prikaz("delete from " + p.Tab + " where abs(rodcis)=" + VS);
             }
             G.PAR_CPREPOCET = lPrepocet;
             G.G_PRIVILEG = lPrivileg;
         }
 
-        // errors: a format no window has; the dispatcher's actions on a window
+        // the dispatcher: a format no window has; the register's button of the user's second fee makes the new row in
+        // that fee's table (F2_CaseFormat "insert" with the format it is given), not in the first fee's
         [Fact]
-        public void F2_CaseFormat_neznamy_format_a_napln()
+        public void F2_CaseFormat_neznamy_format_a_novy_riadok_druheho_poplatku()
         {
             var boxy = DapSession.BoxesOf(() => Assert.True(Z09_TaldaNor.Functions.F2_CaseFormat("NEEXISTUJE2026", "init").IsNil));
             Assert.Contains(boxy, b => b.Contains("neexistujúci formát"));
-            using (var p = new Poplatok("ODTAH", "42"))
+            using (var p = new Poplatok("SPRAVPOPL8", "08"))
             {
-                DapSession.Run(() =>
+                string cVerej = "VEREJ" + G.G_ROK;
+                int nPoplatkov = (int)RT.ALen(G.G_FORMAT);
+                Prikaz("delete from " + p.Tab + " where abs(rodcis)=" + VS);
+                Prikaz("delete from " + cVerej + " where abs(rodcis)=" + VS);
+                RT.AAdd(G.G_FORMAT, cVerej);
+                RT.AAdd(G.G_FORMAT_BEZ_ROK, "VEREJ");
+                RT.AAdd(G.G_KS, "33");
+                RT.AAdd(G.G_PRISTUP, "PO99");
+                RT.AAdd(G.G_NAME, "Verejné");
+                try
                 {
-                    var w = (Odtah)__Usual.ToObject(Z09_TaldaNor.Functions.F2_CaseFormat(p.Tab, "init"));
-                    Assert.NotNull(w);
-                    var sel = new SQLSelect("select * from " + p.Tab + " where 1=0", G.oSpojenie1);
-                    sel.Execute();
-                    w.EndWindow();
-                });
+                    DapSession.Run(() =>
+                    {
+                        EVIDPOPL.Functions.OpenEvidOkno();
+                        Assert.True((bool)RT.Send(G.oEvidOkno, "HladajRodcis", VS));
+                        G.oEvidOknoBr.OtvorButtonOkno(G.G_DANZNEHN ? "PO99" : (nPoplatkov + 1).ToString());
+                    });
+                    Assert.Equal(1, Pocet(cVerej, "rodcis=" + VS));
+                    Assert.Equal(0, Pocet(p.Tab, "abs(rodcis)=" + VS));
+                }
+                finally
+                {
+                    foreach (var a in new[] { G.G_FORMAT, G.G_FORMAT_BEZ_ROK, G.G_KS, G.G_PRISTUP, G.G_NAME })
+                        RT.ASize(a, (uint)nPoplatkov);
+                    Prikaz("delete from " + cVerej + " where abs(rodcis)=" + VS);
+                }
             }
         }
     }

@@ -41,18 +41,29 @@ namespace Tests.Z09TaldaNor
             });
         }
 
-        // change of owner (Užívateľ 7 -> PoplZmenaVlastnika): the row moves to the taxpayer typed in 008's Dialog
-        [Fact]
-        public void Zmena_vlastnika_riadku_poplatku()
+        // change of owner (Užívateľ 7 -> PoplZmenaVlastnika: 010's shared one, W_Verej's own): the row moves to the
+        // taxpayer typed in 008's Dialog
+        [Theory]
+        [InlineData("SPRAVPOPL8", "08")]
+        [InlineData("VEREJ", "33")]
+        public void Zmena_vlastnika_riadku_poplatku(string cFormat, string cKS)
         {
-            using (var p = new Poplatok("SPRAVPOPL8", "08"))
+            using (var p = new Poplatok(cFormat, cKS))
             {
                 int nRodcis = G.G_RODCIS;
                 Prikaz("delete from " + p.Tab + " where abs(rodcis) in (" + VS + "," + VS2 + ")");
-                VlozSpravPopl(p.Tab, "T010-ZV", VS, 10);
+                Prikaz("insert into " + p.Tab + " (tmst,rodcis,rodcis1,priezvisko,ks,prav) values ('T010-ZV'," + VS + ",1,'Horváth Peter','" + cKS + "','.F.')");
                 try
                 {
-                    var b = PrehladSpravPopl(VS);
+                    DataWindow b = null;
+                    DapSession.Run(() =>
+                    {
+                        EVIDPOPL.Functions.OpenEvidOkno();
+                        Assert.True((bool)RT.Send(G.oEvidOkno, "HladajRodcis", VS));
+                        var pred = Window.OpenWindows.ToList();
+                        G.oEvidOknoBr.OtvorButtonOkno("UNI");
+                        b = Window.OpenWindows.OfType<DataWindow>().First(w => !pred.Contains(w));
+                    });
                     SModalom(d => { if (d.GetType().Name == "Dialog") { d.GetControl("ReadingEdit").TextValue = VS2.ToString(); d.PressButton("OnOkClicked"); } },
                         () => b.ChooseMenuItem("Užívateľ__7"));
                     Assert.Equal(1, Pocet(p.Tab, "tmst='T010-ZV' and rodcis=" + VS2));
@@ -176,34 +187,46 @@ namespace Tests.Z09TaldaNor
             }
         }
 
-        // W_Verej1 (parking) instalments (btnVytvorSplatkuVerej1): a start in the second quarter splits the tax into
-        // two thirds and the rest due 15.10. (the code updates every instalment row of the taxpayer in the year, so the
-        // demo taxpayer's other rows are set aside meanwhile)
+        // W_Verej1 (parking): the decision, the period typed gives the days, width x length the area, the tax typed; its
+        // instalments (btnVytvorSplatkuVerej1): a start in the second quarter splits the tax into two thirds and the rest
+        // due 15.10., the taxpayer's instalments of another fee stay as they are; saved
         [Fact]
-        public void Verej1_splatky_podla_zaciatku()
+        public void Verej1_zapis_a_splatky_podla_zaciatku()
         {
             using (var p = new Poplatok("PARKOVANIE", "38"))
             {
+                string cSplatky = "rodcis=" + VS + " and ks='38'", cDzN = "rodcis=" + VS + " and ks='02'";
                 Prikaz("delete from " + p.Tab + " where abs(rodcis)=" + VS);
-                Prikaz("update splatky set rodcis=-9602 where rodcis=" + VS);
+                Prikaz("delete from splatky where " + cSplatky);
+                decimal nDzN = (decimal)Cislo(Hodnota("splatky", "spl1", cDzN));
                 try
                 {
                     var w = TlacidloPoplatku<W_Verej1>(VS);
                     DapSession.Run(() =>
                     {
-                        w.GetControl("DATUMOD").Value = "15.05.2026";
-                        w.GetControl("P_DAN").Value = 90.0;
+                        Pis(w, "R_Z", "PA");
+                        Pis(w, "R_Z1", "2025");
+                        Pis(w, "R_Z2", "7");
+                        Pis(w, "DATUMOD", "15.05.2026");
+                        Pis(w, "DATUMDO", "31.12.2026");
+                        Pis(w, "sirka", "2.5");
+                        Pis(w, "dlzka", "5");
+                        Pis(w, "P_DAN", "90");
+                        Assert.Equal(231.0, Cislo(w.GetControl("DNI").Value));
+                        Assert.Equal(12.5, Cislo(w.GetControl("VYMERA").Value));
                         w.PressButton("btnVytvorSplatkuVerej1");
+                        w.ChooseMenuItem("OK");
                     });
-                    Assert.Equal("2", Text("splatky", "pocet", "rodcis=" + VS));
-                    Assert.Equal(60m, (decimal)Cislo(Hodnota("splatky", "spl1", "rodcis=" + VS)));
-                    Assert.Equal(30m, (decimal)Cislo(Hodnota("splatky", "spl2", "rodcis=" + VS)));
-                    Assert.Equal("15.10." + G.G_ROK, Text("splatky", "datspl2", "rodcis=" + VS));
+                    Assert.Equal(1, Pocet(p.Tab, "rodcis=" + VS + " and dni=231 and vymera=12.5 and p_dan=90 and r_z2=7 and datumdo='31.12.2026'"));
+                    Assert.Equal("2", Text("splatky", "pocet", cSplatky));
+                    Assert.Equal(60m, (decimal)Cislo(Hodnota("splatky", "spl1", cSplatky)));
+                    Assert.Equal(30m, (decimal)Cislo(Hodnota("splatky", "spl2", cSplatky)));
+                    Assert.Equal("15.10." + G.G_ROK, Text("splatky", "datspl2", cSplatky));
+                    Assert.Equal(nDzN, (decimal)Cislo(Hodnota("splatky", "spl1", cDzN)));
                 }
                 finally
                 {
-                    Prikaz("delete from splatky where rodcis=" + VS);
-                    Prikaz("update splatky set rodcis=" + VS + " where rodcis=-9602");
+                    Prikaz("delete from splatky where " + cSplatky);
                     Prikaz("delete from " + p.Tab + " where abs(rodcis)=" + VS);
                 }
             }

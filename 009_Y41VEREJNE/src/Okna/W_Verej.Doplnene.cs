@@ -28,6 +28,9 @@ public partial class W_Verej
 
     public virtual __Usual StavRiadok(params __Usual[] x) => Z09_TaldaNor.Functions.StavRiadok(this, x != null && x.Length > 0 ? x[0] : __Usual._NIL);
 
+    // Užívateľ 7: the row's change of owner, as the fee windows of 010 join their menu item to it
+    public virtual __Usual Užívateľ__7(params __Usual[] x) => PoplZmenaVlastnika(oDCRODCIS.Value);
+
     // Užívateľ 9: the object becomes non-taxable (as EntryWindow's)
     public virtual __Usual ZmenaObjektuNaNedanovyPopl(params __Usual[] x) => W_Poplatok.NaNedanovy(this, "FORMATNAME");
 }

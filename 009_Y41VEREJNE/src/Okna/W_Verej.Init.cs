@@ -413,6 +413,9 @@ public partial class W_Verej : DataWindow
         Browser.AddColumn(oDBspolu);
         oDBUmiestnenie = new DataColumn(12, "Umiestnenie");
         Browser.AddColumn(oDBUmiestnenie);
+        // the rates of the combo "popis" (PrepocetDane: G_A_POPIS/G_A_PARAM1): the fee's KOEF rows (access code G_SKRATKA)
+        XSharp.RT.Functions.Send(Global.Functions.oShellOkno, "NaplnKoef", Global.Functions.G_SKRATKA);
+        oDCpopis.FillUsing(Global.Functions.G_A_POPIS);
         if (!oServer.IsNil) Use(oServer);
         PostInit(args);
     }

@@ -141,6 +141,7 @@ public partial class ContractDataWindow : VO.DataWindow
         Browser.AddColumn(oDBPARCCISLO);
         oDBkataster = new DataColumn(12, "kataster");
         Browser.AddColumn(oDBkataster);
+        Z09_TaldaNor.Functions.NaplnComboPopis(oDCpov_ucel, false);
         if (!oServer.IsNil) Use(oServer);
         PostInit(args);
     }

@@ -7,6 +7,7 @@ using bTools.bBrowser;
 public partial class CreateInstallmentWindow : DataWindow
 {
     protected bool BolaZmena;
+    protected PushButton oCCbtnVytvorSplatku1;
     protected object oAktBrowser;
     protected SingleLineEdit oDCAKTDO;
     protected SingleLineEdit oDCAKTOD;
@@ -107,6 +108,8 @@ public partial class CreateInstallmentWindow : DataWindow
         oDCzvysp_dan.FieldSpec = new FieldSpec(new HyperLabel("zvysp_dan"), "N", 15, 2);
         oDCzvyspok = new SingleLineEdit(this, "zvyspok", new Point(10, 244), new Dimension(235, 22));
         oDCzvyspok.FieldSpec = new FieldSpec(new HyperLabel("zvyspok"), "N", 15, 2);
+        oCCbtnVytvorSplatku1 = new PushButton(this, "btnVytvorSplatku1", new Point(255, 244), new Dimension(235, 22), "VytvorSplatku1");
+        Z09_TaldaNor.Functions.NaplnComboPopis(oDCpov_ucel, false);
         if (!oServer.IsNil) Use(oServer);
         PostInit(args);
     }

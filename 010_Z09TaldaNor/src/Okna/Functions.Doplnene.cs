@@ -59,7 +59,7 @@ namespace Z09_TaldaNor
             __Usual oServer = x != null && x.Length > 3 ? x[3] : __Usual._NIL;
             int n = NajdiFormat(AsString(cFormat));
             if (cAkcia == "insert")
-                return InsPoplatok(__Usual._NIL);
+                return InsPoplatok(__Usual._NIL, cFormat);
             if (n < 0)
             {
                 Utilities.Functions.OZT((__Usual)"F2_CaseFormat Formát:" + cFormat, "neexistujúci formát");
@@ -86,13 +86,13 @@ namespace Z09_TaldaNor
             return EVIDPOPL.Functions.Fevid_OpenPoplatokOkno(x);
         }
 
-        // a new row of the fee table G_FORMAT[0] for the taxpayer the shell found (ZistiIdentUdaje: G_RODCIS, G_PRIEZV,
-        // G_PRAV, G_KSYMBOL) with the row number nRodcis1 (NIL: the next one); returns its tmst, "" when it failed
-        [XSharp.Internal.ClipperCallingConvention(new string[] { "nRodcis1" })]
+        // a new row of the fee table cTab (NIL: G_FORMAT[0]) for the taxpayer the shell found (ZistiIdentUdaje: G_RODCIS,
+        // G_PRIEZV, G_PRAV, G_KSYMBOL) with the row number nRodcis1 (NIL: the next one); returns its tmst, "" when it failed
+        [XSharp.Internal.ClipperCallingConvention(new string[] { "nRodcis1", "cTab" })]
         public static __Usual InsPoplatok(params __Usual[] x)
         {
             __Usual nRodcis1 = x != null && x.Length > 0 ? x[0] : __Usual._NIL;
-            string cTab = AsString(G_FORMAT[0]);
+            string cTab = x != null && x.Length > 1 && !IsNil(x[1]) ? AsString(x[1]) : AsString(G_FORMAT[0]);
             string cTmst = AsString(Utilities.Functions.ZistiTimeStamp());
             if (Len(cTmst) == 0)
                 return "";
@@ -183,6 +183,72 @@ namespace Z09_TaldaNor
                 oOkno.EndWindow();
             else
                 Utilities.Functions.SP4_ReOpenPoplatokOkno(__Usual._NIL, __Usual._NIL, __Usual._NIL, __Usual._NIL, __Usual._NIL, new __Usual((object)oOkno));
+            return __Usual._NIL;
+        }
+
+        // the batch recalculation (menu Užívateľ 1/2 -> CelkPrepocet(pstring, IbaKontrola, BezDialogu)) of the windows that
+        // send it without a method of their own (W_Terasy, W_Verej1, W_Priestupky, Odtah), as the fee windows that have
+        // one do it: each row of the selection pstring is filled into a window of the format, its tax computed anew
+        // (PrepocetDane) and, unless only checked, saved (update); the rows whose tax differs are listed
+        public static __Usual CelkPrepocet(DataWindow oOkno, __Usual[] x)
+        {
+            __Usual pstring = x != null && x.Length > 0 ? x[0] : __Usual._NIL;
+            bool lIbaKontrola = x != null && x.Length > 1 && !IsNil(x[1]) && (bool)x[1];
+            bool lBezDialogu = x != null && x.Length > 2 && !IsNil(x[2]) && (bool)x[2];
+            __Usual cFormat = G_FORMAT[0];
+            string cZapis = "Vsetky", cNadpis = AsString(cFormat) + "- celkový prepočet";
+            string cZoznam = "   " + DToC(Today()) + "   " + Time() + "\r\n\r\n"
+                + "   VS          Pôv.daň         Nová daň          Rozdiel Dátum oslob. Osl.suma\r\n\r\n";
+            __Usual oPrepocet = F2_CaseFormat(cFormat, "init");
+            if (!lBezDialogu)
+            {
+                DialogPrepocet oDialog = new DialogPrepocet(oOkno, cFormat);
+                if (lIbaKontrola)
+                    Send(oDialog, "IbaKontrola");
+                Send(oDialog, "show");
+                cZapis = AsString(IVarGet(oDialog, "eDialogprepocet"));
+                if (cZapis == "Navrat")
+                    return __Usual._NIL;
+            }
+            SQLSelect oSel = new SQLSelect(pstring, new __Usual((object)oSpojenie1));
+            oSel.Execute();
+            if (!(bool)Utilities.Functions.ShowSelError_xide(false, false, new __Usual(oSel)))
+                return __Usual._NIL;
+            int nX = 0, nChyb = 0, nPocet = (int)oSel.RecCount;
+            TestOznam oOznam = new TestOznam(oShellOkno);
+            Send(oOznam, "Info", Str(nX, 6) + "/" + Str(nPocet, 6), cNadpis);
+            Send(oOznam, "show");
+            while (!(bool)oSel.EoF)
+            {
+                nX++;
+                __Usual nRodcis = oSel.FIELDGET(new __Symbol("RODCIS"));
+                F2_CaseFormat(cFormat, "napln", oPrepocet, oSel);
+                __Usual nPovDan = oSel.FIELDGET(new __Symbol("P_DAN"));
+                __Usual nNovaDan = Send(oPrepocet, "PrepocetDane", lIbaKontrola);
+                if (nX % 20 == 0)
+                    Send(oOznam, "Info", Str(nX, 6) + "/" + Str(nPocet, 6), cNadpis);
+                if (Str(nPovDan, 15, 2) != Str(nNovaDan, 15, 2) || cZapis == "Vsetky")
+                {
+                    if (!lIbaKontrola)
+                    {
+                        F2_CaseFormat(cFormat, "update", oPrepocet, oSel);
+                        Send(oOkno.Owner, "P_Zurnal", oSel.FIELDGET(new __Symbol("TMST")), CCODE, nRodcis, "U", "M", cFormat, nNovaDan, __Usual._NIL, nPovDan);
+                        Send(new __Usual((object)oShellOkno), "commit");
+                    }
+                    if (!G_PRIVILEG)
+                    {
+                        nChyb++;
+                        cZoznam += Str(nRodcis, 7) + "  " + Str(nPovDan, 15, 2) + "  " + Str(nNovaDan, 15, 2) + "  " + Str(nPovDan - nNovaDan, 15, 2) + "\r\n";
+                    }
+                }
+                oSel.Skip();
+            }
+            oSel.Close();
+            Send(oOznam, "EndWindow", true);
+            if (nChyb == 0)
+                Utilities.Functions.OZT("Kontrola", "Bez závad");
+            else if (!lBezDialogu)
+                Utilities.Functions.ZobrazCezWrite(cZoznam);
             return __Usual._NIL;
         }
 

@@ -62,6 +62,7 @@ public partial class Odtah : DataWindow
         oDCAKTOD.FieldSpec = new DATUM();
         oDCDruh = new SingleLineEdit(this, "Druh", new Point(745, 10), new Dimension(235, 22));
         oDCEVC = new SingleLineEdit(this, "EVC", new Point(10, 36), new Dimension(235, 22));
+        oDCEVC.FieldSpec = new DATUM();   // the date of the towing: PrepocetDane pays 15 days after it (AKTDO)
         oDCEVC1 = new SingleLineEdit(this, "EVC1", new Point(255, 36), new Dimension(235, 22));
         oDCKorekcia = new CheckBox(this, "Korekcia", new Point(500, 36), new Dimension(235, 22), "Korekcia");
         oDCKs = new SingleLineEdit(this, "Ks", new Point(745, 36), new Dimension(235, 22));
@@ -120,6 +121,7 @@ public partial class Odtah : DataWindow
         oDCzvysp_dan.FieldSpec = new FieldSpec(new HyperLabel("zvysp_dan"), "N", 15, 2);
         oDCzvyspok = new SingleLineEdit(this, "zvyspok", new Point(255, 270), new Dimension(235, 22));
         oDCzvyspok.FieldSpec = new FieldSpec(new HyperLabel("zvyspok"), "N", 15, 2);
+        Z09_TaldaNor.Functions.NaplnComboPopis(oDCpov_ucel, false);
         if (!oServer.IsNil) Use(oServer);
         PostInit(args);
     }

@@ -121,6 +121,14 @@ public partial class W_ParkKarty
         return new __Usual((object)this);
     }
 
+    // the catalogue button of the window (W_PARKKARTY_BTNEDIT): the fee catalogue of the card's KS, as EntryWindow's btnEdit
+    public virtual __Usual btnEdit(params __Usual[] x)
+    {
+        G.oMainWindow = new CiselnikPnl(this, __Usual._NIL, __Usual._NIL, G.G_KSYMBOL + "[Parkovacie karty - číselník]");
+        Send(G.oMainWindow, "show", 3);
+        return __Usual._NIL;
+    }
+
     // saves the edited parking card into its row of G_FORMAT[0] (the fields Naplnparkkarty shows) and notes it in the journal
     public virtual __Usual Updparkkarty(params __Usual[] x)
     {
@@ -177,6 +185,7 @@ public partial class CreateInstallmentWindow
 
 public partial class Odtah
 {
+    public virtual __Usual CelkPrepocet(params __Usual[] x) => F.CelkPrepocet(this, x);
     public virtual __Usual StavRiadok(params __Usual[] x) => F.StavRiadok(this, x != null && x.Length > 0 ? x[0] : __Usual._NIL);
     public virtual __Usual PoplZmenaVlastnika(params __Usual[] x) => F.PoplZmenaVlastnika(this);
 }
@@ -194,6 +203,8 @@ public partial class ContractDataWindow
 
 public partial class W_Terasy
 {
+    public virtual __Usual CelkPrepocet(params __Usual[] x) => F.CelkPrepocet(this, x);
+
     // the instalment row of the terrace fee (then split by btnVytvorSplatkuTerasy by the start date)
     public virtual __Usual btnVytvorSplatku(params __Usual[] x)
     {
@@ -204,6 +215,8 @@ public partial class W_Terasy
 
 public partial class W_Verej1
 {
+    public virtual __Usual CelkPrepocet(params __Usual[] x) => F.CelkPrepocet(this, x);
+
     public virtual __Usual btnVytvorSplatku(params __Usual[] x)
     {
         string cSplatnost = Empty(oDCsplatnost.Value) ? "31.05." + G.G_ROK : AsString(oDCsplatnost.Value.IsDate ? DToC((__Date)oDCsplatnost.Value) : oDCsplatnost.Value);
@@ -299,6 +312,17 @@ public partial class DialogTelverel
         EndDialog(0);
         return __Usual._NIL;
     }
+}
+
+public partial class W_Priestupky
+{
+    public virtual __Usual CelkPrepocet(params __Usual[] x) => F.CelkPrepocet(this, x);
+}
+
+public partial class W_SpravPopl8
+{
+    // the menu item "Kópia záznamu" (UPDMENU 13436) copies the current row
+    public virtual __Usual Rôzne_Kópia_záznamu(params __Usual[] x) => KopiaZaznamu(x);
 }
 
 public partial class W_SplatkovyKalendar

@@ -168,7 +168,7 @@ public partial class W_Verej1 : VO.DataWindow
             cSql += ",spl3=" + Rt.StrTran(Core.AllTrim(Rt.Str(nCena3, 13, 2)), ",", ".") + ",datspl3='" + cDat3 + "'";
             cSql += ",spl4=0, datspl4=''";
             cSql += " where " + Globals.G_RokPodmienka;
-            cSql += " and rodcis=" + Core.AllTrim(Rt.Str(oDCRODCIS.Value));
+            cSql += " and rodcis=" + Core.AllTrim(Rt.Str(oDCRODCIS.Value)) + " and " + Globals.G_KSPodmienka;
 
             if (!(bool)Rt.Send(Globals.oShellOkno, "StmtExec", cSql))
             {

@@ -267,7 +267,7 @@ public partial class W_Terasy : DataWindow
             cCmd = cCmd + ",spl2="+XSharp.RT.Functions.StrTran(XSharp.Core.Functions.AllTrim(XSharp.RT.Functions.Str(nRata3,13,2)), ",", ".")+",datspl2='"+cDatum2+"'";
             cCmd = cCmd + ",spl3="+XSharp.RT.Functions.StrTran(XSharp.Core.Functions.AllTrim(XSharp.RT.Functions.Str(nRata4,13,2)), ",", ".")+",datspl3='"+cDatum3+"'";
             cCmd = cCmd + ",spl4=0, datspl4=''";
-            cCmd = cCmd + " where "+Global.Functions.G_RokPodmienka+" and rodcis="+XSharp.Core.Functions.AllTrim(XSharp.RT.Functions.Str(((Control)this.oDCRODCIS).Value));
+            cCmd = cCmd + " where "+Global.Functions.G_RokPodmienka+" and rodcis="+XSharp.Core.Functions.AllTrim(XSharp.RT.Functions.Str(((Control)this.oDCRODCIS).Value))+" and "+Global.Functions.G_KSPodmienka;
             if ((bool)!XSharp.RT.Functions.__InternalSend(XSharp.__Usual.op_Implicit(Global.Functions.oShellOkno), @"StmtExec", new XSharp.__Usual[] {
                         cCmd
                     })) {
