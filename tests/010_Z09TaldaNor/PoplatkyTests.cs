@@ -174,7 +174,7 @@ namespace Tests.Z09TaldaNor
         }
 
         // 2. entry permits (EntryWindow): the fee item of the catalogue sets the rate; the "5 entries" item is free up to
-        // five entries of the taxpayer in the year and 5 EUR an entry above; termination keeps the fee before it
+        // five entries of the taxpayer in the year and 5 EUR an entry above; saved; "Nová veta" copies the row with its item
         [Fact]
         public void Vjazd_pat_vjazdov_zadarmo_a_zanik()
         {
@@ -203,6 +203,9 @@ namespace Tests.Z09TaldaNor
                     Assert.Equal(8, (int)Hodnota(p.Tab, "pocetdni", "rodcis=" + VS));
                     Assert.Equal(5m, (decimal)Cislo(Hodnota(p.Tab, "sadzba", "rodcis=" + VS)));
                     Assert.Equal(15m, (decimal)Cislo(Hodnota(p.Tab, "p_dan", "rodcis=" + VS)));
+                    DapSession.Run(() =>                                            // a new row copies the current one
+                        Window.OpenWindows.OfType<EntryWindow>().First(x => !x.Caption.Contains("oprava")).ChooseMenuItem("Rôzne_Nová_veta"));
+                    Assert.Equal(2, Pocet(p.Tab, "rodcis=" + VS + " and combopopis='§7-h/FO, PO odvoz- dovoz, opravy  pre FO s TP - 5 vjazdov'"));
                 }
                 finally
                 {

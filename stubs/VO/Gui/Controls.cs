@@ -384,6 +384,7 @@ namespace VO
         protected void Selected()
         {
             if (Programmatic) return;
+            _kept = -1;
             Modified = true;
             Owner?.ControlValueChanged(this);
             Owner?.ListBoxSelect(U.Of(new ListBoxSelectEvent(this)));
@@ -418,15 +419,20 @@ namespace VO
         }
         public virtual __Usual GetItem(params __Usual[] a) { int n = U.Int(U.Arg(a, 0)); return n >= 1 && n <= Items.Count ? ((ListEntry)Items[n - 1]).Text : ""; }
         public int ItemCount => Items.Count;
+        // a value assigned that is no item's value but an item's text (a bound field's text): the item shows, and the
+        // control's Value stays the value assigned until a person picks an item, as VO keeps an assigned value
+        int _kept = -1;
+        __Usual _keptValue;
         public override __Usual Value
         {
-            get => SelIndex >= 0 ? ((ListEntry)Items[SelIndex]).Value : (__Usual)Native.Text;
+            get => _kept >= 0 && _kept == SelIndex ? _keptValue : SelIndex >= 0 ? ((ListEntry)Items[SelIndex]).Value : (__Usual)Native.Text;
             set
             {
+                _kept = -1;
                 for (int i = 0; i < Items.Count; i++)
                     if (__Usual.__InexactEquals(((ListEntry)Items[i]).Value, value) && __Usual.__InexactEquals(value, ((ListEntry)Items[i]).Value)) { SelIndex = i; return; }
                 for (int i = 0; i < Items.Count; i++)
-                    if (string.Equals(((ListEntry)Items[i]).Text.TrimEnd(), U.Str(value).TrimEnd(), StringComparison.OrdinalIgnoreCase)) { SelIndex = i; return; }
+                    if (string.Equals(((ListEntry)Items[i]).Text.TrimEnd(), U.Str(value).TrimEnd(), StringComparison.OrdinalIgnoreCase)) { SelIndex = i; _kept = i; _keptValue = value; return; }
                 SelIndex = -1;
                 if (Native is WF.ComboBox c && c.DropDownStyle != WF.ComboBoxStyle.DropDownList) { Programmatic = true; c.Text = U.Str(value); Programmatic = false; }
             }
