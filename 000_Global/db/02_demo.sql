@@ -27,6 +27,9 @@ INSERT INTO paramsam (kod, hodnota, popis) VALUES
 -- the demo user: code "demo" (the PostgreSQL login role of the same name is created by scripts/setup.sh)
 INSERT INTO kody (kod, heslo, priezvisko, telefon, email, komentar, rozne, tmst)
 VALUES ('demo', '', 'Demo Referent', '02/12345678', 'demo@example.sk', 'demo používateľ', '', '01.01.2025  08:00:00:001');
+-- the part (oddiel) of the property tax the user works in: 2 (the summary DZN2013-SUMAR, the checks and the register of
+-- inhabitants' update select by it; the taxpayers' e_skratka rows of KS 02 carry the same part)
+UPDATE kody SET rozdel = 2 WHERE kod = 'demo';
 INSERT INTO pristup (kod, program, pristup, spis) VALUES ('demo', 'POPLATKY', 'BYT', 0);
 INSERT INTO cispristup (a_rok, program, pristup, ksymbol, format, meno, popis, spis)
 SELECT r, 'POPLATKY', 'BYT', '02', 'BYT', 'Daň z nehnuteľností', 'Daň z nehnuteľností', 0 FROM unnest(ARRAY['2025', '2026']) r;
@@ -66,17 +69,25 @@ INSERT INTO evidpopl (tmst, rodcis, priezv, meno, titul, ulica, obec, psc, nazov
   pravna_forma, postav_k_po, pov_rodcis, id_mcasti, datum_podania, pom_ind, chkdp2006)
 VALUES
  ('05.01.2025  09:00:00:001', 1, 'Nováková', 'Jana', 'Ing.', 'Panská 12', 0, 81101, 'Bratislava', 'Slovensko', '0900111222', '',
-  '', 0, 0, '', '', '', '', '', 'SK3111000000001234567890', '', '', '655512/1234', '.F.', '02', 'Nováková Jana', 0, 'Novakova Jana',
+  '', 0, 0, '', '', '', '', '', 'SK3111000000001234567890', '', '', '655512/1234', '.F.', '02', 'Nováková Jana', 0, 'novakova jana',
   '.T.', 0, '', '101', '', 0, 0, '31.01.2025', 2, '.F.'),
  ('05.01.2025  09:00:00:002', 2, 'Horváth', 'Peter', '', 'Obchodná 5', 0, 81106, 'Bratislava', 'Slovensko', '', '',
-  '', 0, 0, '', '', '', '', '', '', '', '', '701010/1111', '.F.', '02', 'Horváth Peter', 0, 'Horvath Peter',
+  '', 0, 0, '', '', '', '', '', '', '', '', '701010/1111', '.F.', '02', 'Horváth Peter', 0, 'horvath peter',
   '.T.', 0, '', '101', '', 0, 0, '30.01.2025', 1, '.F.'),
  ('05.01.2025  09:00:00:003', 3, 'Stavby Staré Mesto s.r.o.', '', '', 'Radničná 3', 0, 81101, 'Bratislava', 'Slovensko', '', '',
-  '', 0, 0, '', '', '', '', '', '', '', '', '', '.T.', '02', 'Stavby Staré Mesto s.r.o.', 35123456, 'Stavby Stare Mesto s.r.o.',
+  '', 0, 0, '', '', '', '', '', '', '', '', '', '.T.', '02', 'Stavby Staré Mesto s.r.o.', 35123456, 'stavby stare mesto s.r.o.',
   '.T.', 0, '', '112', '', 0, 0, '28.01.2025', 3, '.F.');
 
-INSERT INTO e_skratka2025 (rodcis, ks, rozdel, prav) VALUES (1, '02', 0, '.F.'), (2, '02', 0, '.F.'), (3, '02', 0, '.T.');
-INSERT INTO e_skratka2026 (rodcis, ks, rozdel, prav) VALUES (1, '02', 0, '.F.'), (2, '02', 0, '.F.'), (3, '02', 0, '.T.');
+-- the taxpayers' e-mail addresses (EMAIL.tmst = EVIDPOPL.tmst: the register's e-mail box, GEmail), and the office's
+-- addresses of its own mail (PARAMSAMO emailfrom/emailto: the print library sends a report to emailto)
+INSERT INTO email (tmst, email) VALUES ('05.01.2025  09:00:00:001', 'jana.novakova@example.sk'),
+ ('05.01.2025  09:00:00:003', 'podatelna@stavby-sm.example.sk');
+INSERT INTO paramsamo (kod, hodnota, popis, a_rok)
+SELECT k, h, p, r FROM unnest(ARRAY['2025', '2026']) r, (VALUES ('emailfrom', 'dane@staremesto.example.sk', 'e-mail odosielateľa'),
+  ('emailto', 'podatelna@staremesto.example.sk', 'e-mail adresáta')) AS e(k, h, p);
+
+INSERT INTO e_skratka2025 (rodcis, ks, rozdel, prav) VALUES (1, '02', 2, '.F.'), (2, '02', 2, '.F.'), (3, '02', 2, '.T.');
+INSERT INTO e_skratka2026 (rodcis, ks, rozdel, prav) VALUES (1, '02', 2, '.F.'), (2, '02', 2, '.F.'), (3, '02', 2, '.T.');
 
 -- objects and the tax on them
 INSERT INTO byt2026 (tmst, rodcis, rodcis1, ks, prav, priezvisko, ulica, supis, cisbytu, parcela, lv, kataster, druh, popis, vymera,
@@ -101,22 +112,24 @@ INSERT INTO pozemky2025 SELECT * FROM pozemky2026;
 UPDATE pozemky2025 SET tmst = replace(tmst, '2026', '2025');
 
 -- the assessments (doklady), instalments (splatky), payments (uhrady2026) and arrears (nedopl)
+-- of the property tax: its documents are the tax's assessment (druhpredpisu '6', the kind the status report takes) of
+-- the instalments with pov_rodcis 1 (rodcis2), and the payments of the tax name the same (rodcis1 1)
 INSERT INTO doklady (tmst, rodcis, rodcis1, rodcis2, a_rok, ks, priezv, priezvisko, druhdokl, druhpredpisu, popis, sumadokl, sumauhr,
   sumazost, datum, datdor, datprav, datprav1)
-VALUES ('20.02.2026  11:00:00:001', 1, 1, 0, '2026', '02', 'Nováková', 'Nováková Jana', '1', '1', 'Rozhodnutie - daň z nehnuteľností 2026',
+VALUES ('20.02.2026  11:00:00:001', 1, 1, 1, '2026', '02', 'Nováková', 'Nováková Jana', '1', '6', 'Rozhodnutie - daň z nehnuteľností 2026',
         109.00, 50.00, 59.00, '20.02.2026', '25.02.2026', '13.03.2026', '13.03.2026'),
-       ('20.02.2026  11:00:00:002', 2, 1, 0, '2026', '02', 'Horváth', 'Horváth Peter', '1', '1', 'Rozhodnutie - daň z nehnuteľností 2026',
+       ('20.02.2026  11:00:00:002', 2, 1, 1, '2026', '02', 'Horváth', 'Horváth Peter', '1', '6', 'Rozhodnutie - daň z nehnuteľností 2026',
         41.25, 0, 41.25, '20.02.2026', '  .  .    ', '  .  .    ', '  .  .    '),
-       ('20.02.2026  11:00:00:003', 3, 1, 0, '2026', '02', 'Stavby Staré Mesto s.r.o.', 'Stavby Staré Mesto s.r.o.', '1', '1',
+       ('20.02.2026  11:00:00:003', 3, 1, 1, '2026', '02', 'Stavby Staré Mesto s.r.o.', 'Stavby Staré Mesto s.r.o.', '1', '6',
         'Rozhodnutie - daň z nehnuteľností 2026', 252.00, 252.00, 0, '20.02.2026', '23.02.2026', '10.03.2026', '10.03.2026');
 INSERT INTO splatky (tmst, rodcis, ks, prav, priezvisko, suma, splzvysok, pocet, spl1, spl2, splzvys1, splzvys2, datspl1, datspl2,
   a_rok, uhrady, p_dan, pov_rodcis, sumabyty, sumapozemky, sumastavby)
 VALUES ('20.02.2026  11:00:00:101', 1, '02', '.F.', 'Nováková Jana', 109.00, 59.00, '2', 54.50, 54.50, 4.50, 54.50, '13.03.2026', '31.05.2026',
-        '2026', 50.00, 109.00, 0, 34.00, 75.00, 0),
+        '2026', 50.00, 109.00, 1, 34.00, 75.00, 0),
        ('20.02.2026  11:00:00:102', 2, '02', '.F.', 'Horváth Peter', 41.25, 41.25, '1', 41.25, 0, 41.25, 0, '31.03.2026', ' ',
-        '2026', 0, 41.25, 0, 41.25, 0, 0),
+        '2026', 0, 41.25, 1, 41.25, 0, 0),
        ('20.02.2026  11:00:00:103', 3, '02', '.T.', 'Stavby Staré Mesto s.r.o.', 252.00, 0, '1', 252.00, 0, 0, 0, '10.03.2026', ' ',
-        '2026', 252.00, 252.00, 0, 0, 0, 252.00);
+        '2026', 252.00, 252.00, 1, 0, 0, 252.00);
 INSERT INTO uhrady2026 (tmst, rodcis, rodcis1, kspopl, druh, podnik, priezvisko, datuhr, datprev, suma, uhradene, vs, popis, a_rok)
 VALUES ('12.03.2026  08:30:00:001', 1, 1, '02', ' ', 'Nováková Jana', 'Nováková Jana', '12.03.2026', '12.03.2026', 50.00, 50.00, '1', 'úhrada dane', '2026'),
        ('09.03.2026  08:30:00:002', 3, 1, '02', ' ', 'Stavby Staré Mesto s.r.o.', 'Stavby Staré Mesto s.r.o.', '09.03.2026', '09.03.2026',
@@ -145,12 +158,13 @@ CREATE TABLE demo.demo_vc_2026 (rodcis integer, tmst varchar(24), priezvisko var
 INSERT INTO demo.demo_vc_2026 (rodcis, tmst, priezvisko) SELECT rodcis, tmst, priezvisko FROM evidpopl;
 CREATE TABLE demo.demo_vc_2025 (LIKE demo.demo_vc_2026 INCLUDING DEFAULTS);
 
--- the register of inhabitants (paramsamo evidobyv = 'evidobyv': the same database)
+-- the register of inhabitants (paramsamo evidobyv = 'evidobyv': the same database); its PSČ as '811 01' (005 reads
+-- the first three and the last two characters)
 INSERT INTO paramsamo (kod, hodnota, popis, a_rok) VALUES ('evidobyv', 'evidobyv', 'evidencia obyvateľstva', '2025'),
   ('evidobyv', 'evidobyv', 'evidencia obyvateľstva', '2026');
 INSERT INTO evidobyv (rodcis, pobyt, priezvisko, meno, titul_pred, trv_ulica, trv_cislo_or, trv_psc, trv_mesto, statprisl, dat_prihlasenia)
-VALUES ('655512/1234', 'P', 'Nováková', 'Jana', 'Ing.', 'Panská', '12', '81101', 'Bratislava', 'SK', '2001-05-04'),
-       ('701010/1111', 'P', 'Horváth', 'Peter', '', 'Obchodná', '5', '81106', 'Bratislava', 'SK', '1995-03-01');
+VALUES ('655512/1234', 'P', 'Nováková', 'Jana', 'Ing.', 'Panská', '12', '811 01', 'Bratislava', 'SK', '2001-05-04'),
+       ('701010/1111', 'P', 'Horváth', 'Peter', '', 'Obchodná', '5', '811 06', 'Bratislava', 'SK', '1995-03-01');
 INSERT INTO eo_ulica (ulica, obec, psc, id_ulica, or_cislo, sup_cislo) VALUES
  ('Radničná', 'Bratislava', '81101', 1, 1, 100), ('Panská', 'Bratislava', '81101', 2, 12, 120), ('Obchodná', 'Bratislava', '81106', 3, 5, 55);
 INSERT INTO evobyvciszmien (typzmeny, popis) VALUES ('ADR', 'zmena adresy'), ('MEN', 'zmena mena'), ('UMR', 'úmrtie');

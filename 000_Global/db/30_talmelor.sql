@@ -1,8 +1,10 @@
 -- Part 007 (TALMELOR, the print library): the demo rows of TLACLIB the print jobs start from (issue 12).
 -- TalmelorOkno lists the rows whose t_format is the bracketed part of the calling window's caption
 -- ("[Evid. poplatníkov]") or 'Automatická zostava'; t_riad picks the way (txt: a text template filled field by field,
--- exe: a report started by the keyword in druhdokl, see TalmelorOkno.TalmelorEXE). The keywords are longer than the
--- five characters the first schema gave druhdokl, so the column is widened here (as on the office's SQL Server).
+-- exe: a report started by the keyword in druhdokl, see TalmelorOkno.TalmelorEXE). A report file named RP3zost2...
+-- reads the user's table genrpt_<user> (007 PrintReport): only the reports that write that table name it. The
+-- keywords are longer than the five characters the first schema gave druhdokl, so the column is widened here (as on
+-- the office's SQL Server).
 ALTER TABLE tlaclib ALTER COLUMN druhdokl TYPE varchar(40);
 ALTER TABLE tlaclib1 ALTER COLUMN druhdokl TYPE varchar(40);
 
@@ -10,15 +12,15 @@ INSERT INTO tlaclib (tmst, t_popis, t_popis1, t_vzor, t_hrm, t_riad, t_format, t
   t_ks, t_kod, druhdokl, druhpredpisu, t_ginis, t_pidginis, t_obalkaginis, t_kodobalka, t_rok, t_pocetkopii, t_formular) VALUES
  ('01.01.2026 08:00:00:001', 'Oznámenie poplatníkovi', '', 'c:\vzory\oznamenie.txt', '', 'txt', 'Evid. poplatníkov', 'c:\talmelor\', 'notepad', '', '.F.', '.F.',
   '', '', 'OZN', '', '', '', '', '0', '', 1, ''),
- ('01.01.2026 08:00:00:002', 'Stavová zostava', '', 'c:\vzory\RP3zost2_sql.rpt', '', 'exe', 'Evid. poplatníkov', '', '', '', '.F.', '.F.',
+ ('01.01.2026 08:00:00:002', 'Stavová zostava', '', 'c:\vzory\stavzost.rpt', '', 'exe', 'Evid. poplatníkov', '', '', '', '.F.', '.F.',
   '', '', 'STAVOVA-ZOSTAVA', '', '', '', '', '0', '', 1, ''),
- ('01.01.2026 08:00:00:003', 'Zostatky 30/60', '', 'c:\vzory\RP3zost2_sql.rpt', '', 'exe', 'Evid. poplatníkov', '', '', '', '.F.', '.F.',
+ ('01.01.2026 08:00:00:003', 'Zostatky 30/60', '', 'c:\vzory\zostatky3060.rpt', '', 'exe', 'Evid. poplatníkov', '', '', '', '.F.', '.F.',
   '', '', 'ZOSTATKY3060', '', '', '', '', '0', '', 1, ''),
  ('01.01.2026 08:00:00:004', 'Rozpis úhrad', '', 'c:\vzory\rozpis.rpt', '', 'exe', 'Evid. poplatníkov', '', '', '', '.F.', '.F.',
   '', '', 'ROZPIS', '', '', '', '', '0', '', 1, ''),
  ('01.01.2026 08:00:00:005', 'Export poplatníkov do Excelu', '', 'c:\vzory\export.rpt', '', 'exe', 'Evid. poplatníkov', '', '', '', '.F.', '.F.',
   '', '', 'EXPORT_POPLATNIKOV', '', '', '', '', '0', '', 1, ''),
- ('01.01.2026 08:00:00:006', 'Zostava ÚPVS', '', 'c:\vzory\RP3zost2_sql.rpt', '', 'exe', 'Automatická zostava', '', '', '', '.F.', '.F.',
+ ('01.01.2026 08:00:00:006', 'Zostava ÚPVS', '', 'c:\vzory\zostavaupvs.rpt', '', 'exe', 'Automatická zostava', '', '', '', '.F.', '.F.',
   '', '', 'ZOSTAVA ÚPVS', '', '', '', '', '0', '', 1, '');
 -- t_kodobalka counts the uses of a template (btntlac: t_kodobalka=t_kodobalka+1): a number
 ALTER TABLE tlaclib ALTER COLUMN t_kodobalka TYPE integer USING coalesce(nullif(trim(t_kodobalka), ''), '0')::integer;

@@ -29,3 +29,12 @@ ALTER TABLE pa ALTER COLUMN pkk TYPE numeric(10) USING nullif(trim(pkk), '')::nu
 ALTER TABLE paold ALTER COLUMN pkk TYPE numeric(10) USING nullif(trim(pkk), '')::numeric;
 ALTER TABLE cs ALTER COLUMN pkk TYPE numeric(10) USING nullif(trim(pkk), '')::numeric;
 ALTER TABLE csold ALTER COLUMN pkk TYPE numeric(10) USING nullif(trim(pkk), '')::numeric;
+-- VL.ID numbers the owners' rows (004 VyberRodcis links the chosen one: "where crc=0 and id=<id>"); the import inserts
+-- them by position with id 0 (ImportKatasterDBF), so the database numbers each new row, as the registry numbers its files
+CREATE SEQUENCE vl_id;
+CREATE FUNCTION vl_id() RETURNS trigger LANGUAGE plpgsql AS $$
+BEGIN
+  IF coalesce(NEW.id, 0) = 0 THEN NEW.id := nextval('vl_id'); END IF;
+  RETURN NEW;
+END $$;
+CREATE TRIGGER vl_id BEFORE INSERT ON vl FOR EACH ROW EXECUTE FUNCTION vl_id();

@@ -108,7 +108,7 @@ namespace Tests.EVIDPOPL003
 				{
 					Assert.True(Prikaz("insert into evidpopl (tmst,rodcis,priezvisko,priezv,meno,a_rok) values ('01.01.2026  00:00:09:" + (180 + i) + "',"
 						+ Vs[i] + ",'" + priezviska[i] + "','" + priezviska[i].ToUpperInvariant() + "','" + mena[i] + "','" + rok + "')"));
-					Assert.True(Prikaz("insert into e_skratka" + rok + " (rodcis,ks) values (" + Vs[i] + ",'" + ks + "')"));
+					Assert.True(Prikaz("insert into e_skratka" + rok + " (rodcis,ks,rozdel) values (" + Vs[i] + ",'" + ks + "'," + G.G_ROZDEL + ")"));
 				}
 				DapSession.Run(() =>
 				{

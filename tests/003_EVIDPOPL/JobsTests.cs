@@ -39,7 +39,7 @@ namespace Tests.EVIDPOPL003
 		{
 			Zmaz(vs);
 			Assert.True(Prikaz("insert into evidpopl (tmst,rodcis,priezvisko,priezv,a_rok) values ('" + tmst + "'," + vs + ",'Skúšobný','SKUSOBNY','" + G.G_ROK + "')"));
-			Assert.True(Prikaz("insert into e_skratka" + G.G_ROK + " (rodcis,ks) values (" + vs + ",'" + ks + "')"));
+			Assert.True(Prikaz("insert into e_skratka" + G.G_ROK + " (rodcis,ks,rozdel) values (" + vs + ",'" + ks + "'," + G.G_ROZDEL + ")"));
 			DapSession.Run(() =>
 			{
 				G.EvidFilter = "";

@@ -236,8 +236,8 @@ namespace Tests.EVIDPOPL003
 			string rok = G.G_ROK;
 			Assert.True(Prikaz("delete from evidpopl where rodcis=9101"));
 			Assert.True(Prikaz("insert into evidpopl (tmst,rodcis,priezvisko,priezv,meno,a_rok) values ('01.01.2026  00:00:09:101',9101,'Zmazaný','ZMAZANY','Test','" + rok + "')"));
-			Assert.True(Prikaz("insert into e_skratka" + rok + " (rodcis,ks) values (9101,'43')"));
-			Assert.True(Prikaz("insert into e_skratka" + rok + " (rodcis,ks) values (9101,'" + Ks + "')"));
+			Assert.True(Prikaz("insert into e_skratka" + rok + " (rodcis,ks,rozdel) values (9101,'43'," + G.G_ROZDEL + ")"));
+			Assert.True(Prikaz("insert into e_skratka" + rok + " (rodcis,ks,rozdel) values (9101,'" + Ks + "'," + G.G_ROZDEL + ")"));
 			int zurnal = Pocet("p_zurnal" + rok + " where rodcis=9101");
 			DapSession.Run(() =>
 			{
@@ -532,7 +532,7 @@ namespace Tests.EVIDPOPL003
 			int vs = (int)RT.Val(G.G_NEZNAMY_0) + 1;
 			Prikaz("delete from evidpopl where rodcis=" + vs);
 			Assert.True(Prikaz("insert into evidpopl (tmst,rodcis,priezvisko,priezv,a_rok) values ('01.01.2026  00:00:09:991'," + vs + ",'Neznámy','NEZNAMY','" + G.G_ROK + "')"));
-			Assert.True(Prikaz("insert into e_skratka" + G.G_ROK + " (rodcis,ks) values (" + vs + ",'" + Ks + "')"));
+			Assert.True(Prikaz("insert into e_skratka" + G.G_ROK + " (rodcis,ks,rozdel) values (" + vs + ",'" + Ks + "'," + G.G_ROZDEL + ")"));
 			try
 			{
 				var boxes = DapSession.BoxesOf(() =>
@@ -670,10 +670,13 @@ namespace Tests.EVIDPOPL003
 		[Fact]
 		public void Assessment_check_reports_a_fee_without_documents()
 		{
+			// the test's own taxpayer with a fee of 7.00 and no assessment (the demo taxpayers have theirs)
 			string tab = ((string)(__Usual)G.G_FORMAT[0]).Trim();
-			int vs = DapSession.Run(() => { Evidencia(); return Rodcis; });
+			int vs = 9102;
+			Prikaz("delete from evidpopl where rodcis=" + vs);
+			Assert.True(Prikaz("insert into evidpopl (tmst,rodcis,priezvisko,priezv,a_rok) values ('01.01.2026  00:00:09:602'," + vs + ",'Bezvýmerová','BEZVYMEROVA','" + G.G_ROK + "')"));
+			Assert.True(Prikaz("insert into e_skratka" + G.G_ROK + " (rodcis,ks,rozdel) values (" + vs + ",'" + Ks + "'," + G.G_ROZDEL + ")"));
 			Assert.True(Prikaz("insert into " + tab + " (tmst,rodcis,rodcis1,ks,p_dan) values ('01.01.2026  00:00:09:601'," + vs + ",98,'" + Ks + "',7)"));
-			Prikaz("delete from doklady where rodcis=" + vs + " and tmst='01.01.2026  00:00:09:602'");
 			try
 			{
 				DapSession.Run(() => G.oEvidOkno.ChooseMenuItem("Rôzne_Kontroly_výmerov_Existencia_výmeru_pre_nenulovú_daň"));
@@ -684,6 +687,8 @@ namespace Tests.EVIDPOPL003
 			finally
 			{
 				Prikaz("delete from " + tab + " where tmst='01.01.2026  00:00:09:601'");
+				Prikaz("delete from evidpopl where tmst='01.01.2026  00:00:09:602'");
+				Prikaz("delete from e_skratka" + G.G_ROK + " where rodcis=" + vs);
 			}
 		}
 	}

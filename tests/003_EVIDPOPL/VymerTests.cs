@@ -72,7 +72,7 @@ namespace Tests.EVIDPOPL003
 			string rok = G.G_ROK;
 			Zmaz();
 			Assert.True(Prikaz("insert into evidpopl (tmst,rodcis,priezvisko,priezv,a_rok) values ('" + Tmst + "1'," + Vs + ",'Vymerová','VYMEROVA','" + rok + "')"));
-			Assert.True(Prikaz("insert into e_skratka" + rok + " (rodcis,ks) values (" + Vs + ",'02')"));
+			Assert.True(Prikaz("insert into e_skratka" + rok + " (rodcis,ks,rozdel) values (" + Vs + ",'02'," + G.G_ROZDEL + ")"));
 			Assert.True(Prikaz("insert into splatky (tmst,rodcis,ks,suma,splzvysok,pov_rodcis,a_rok) values ('" + Tmst + "2'," + Vs + ",'02',120.5,20.5,1,'" + rok + "')"));
 			Assert.True(Prikaz("insert into " + G.G_DBUHRADY + " (tmst,rodcis,kspopl,druh,suma,datuhr,a_rok) values ('" + Tmst + "3'," + Vs + ",'02','1',100,'01.03." + rok + "','" + rok + "')"));
 			bool dialog = false;
@@ -193,7 +193,7 @@ namespace Tests.EVIDPOPL003
 			string rok = G.G_ROK;
 			Zmaz(VsDatum);
 			Assert.True(Prikaz("insert into evidpopl (tmst,rodcis,priezvisko,priezv,a_rok) values ('" + TmstDatum + "1'," + VsDatum + ",'Dátumová','DATUMOVA','" + rok + "')"));
-			Assert.True(Prikaz("insert into e_skratka" + rok + " (rodcis,ks) values (" + VsDatum + ",'02')"));
+			Assert.True(Prikaz("insert into e_skratka" + rok + " (rodcis,ks,rozdel) values (" + VsDatum + ",'02'," + G.G_ROZDEL + ")"));
 			Assert.True(Prikaz("insert into splatky (tmst,rodcis,ks,suma,splzvysok,pocet,spl1,datspl1,pov_rodcis,a_rok) values ('" + TmstDatum + "2'," + VsDatum
 				+ ",'02',120.5,120.5,'1',120.5,'31.03." + rok + "',0,'" + rok + "')"));
 			Assert.True(Prikaz("insert into doklady (tmst,rodcis,rodcis2,a_rok,ks,druhdokl,druhpredpisu,sumadokl,datum,datprav1) values ('" + TmstDatum + "3'," + VsDatum

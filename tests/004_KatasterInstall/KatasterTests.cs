@@ -177,14 +177,13 @@ namespace Tests.Kataster
 			DapSession.Run(() =>
 			{
 				NovyKataster("Kováč Peter");
-				Prikaz("update vl set id=clv*10+kataster%10");
 				// the test's own taxpayer of the property tax: a natural person whose IČO key is the owner's
 				string cKs = G.G_DBESKRATKA;
 				Prikaz("delete from " + cKs + " where rodcis=9521");
 				Prikaz("delete from evidpopl where rodcis=9521");
 				Prikaz("insert into evidpopl (tmst, rodcis, priezv, meno, ulica, rc, prav, priezvisko, priezv_bez_abc, ico, obecp) "
 					+ "values ('01.12.2026  10:00:00:521', 9521, ' ', 'Peter', 'Hlavná 1', '', '.F.', 'Kováč Peter', 'Kovac Peter', 800101, 0)");
-				Prikaz("insert into " + cKs + " (rodcis, ks, rozdel, prav) values (9521, '02', 0, '.F.')");
+				Prikaz("insert into " + cKs + " (rodcis, ks, rozdel, prav) values (9521, '02', " + G.G_ROZDEL + ", '.F.')");
 				Prikaz("delete from kataster_ico where rodcis in (9521, 9523)");
 				Prikaz("insert into kataster_ico values ('01.12.2026  10:00:03:523',9523,'02',31234567,31234567,0,0)");
 				var stary = VO.Window.OnShowModal;

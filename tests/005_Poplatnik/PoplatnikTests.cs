@@ -43,7 +43,7 @@ namespace Tests.KartaPoplatnika
 				+ "'', '.F.', '" + KS + "', 'Testová Jana', 0, 'Testova Jana', '.F.', 0, '', '', '', 0, 0, '', 0, '.F.'), "
 				+ "('01.12.2026  10:00:00:503', 9503, 'Konateľ', 'Peter', '', 'Obchodná 5', 0, 81106, 'Bratislava', 'Slovensko', '', '', '', 0, 0, '', '', '', '', '', '', '', '', "
 				+ "'31234567', '.T.', '" + KS + "', 'Testfirma s.r.o.', 0, 'Testfirma s.r.o.', '.F.', 0, '', '112', 'konateľ', 0, 0, '', 0, '.F.')");
-			Prikaz("insert into " + G.G_DBESKRATKA + " (rodcis, ks, rozdel, prav) values (9501, '" + KS + "', 0, '.F.'), (9503, '" + KS + "', 0, '.T.')");
+			Prikaz("insert into " + G.G_DBESKRATKA + " (rodcis, ks, rozdel, prav) values (9501, '" + KS + "', " + G.G_ROZDEL + ", '.F.'), (9503, '" + KS + "', " + G.G_ROZDEL + ", '.T.')");
 			Prikaz("insert into doklady (tmst, rodcis, a_rok, ks, priezvisko) values ('01.12.2026  10:00:01:501', 9501, '2026', '" + KS + "', 'Testová Jana')");
 			Prikaz("insert into byt2026 (tmst, rodcis, ks, priezvisko) values ('01.12.2026  10:00:02:501', 9501, '" + KS + "', 'Testová Jana')");
 			RT.Send(G.oShellOkno, "ReOpenEvidOkno");
