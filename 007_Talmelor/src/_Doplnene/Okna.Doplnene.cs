@@ -38,7 +38,8 @@ namespace TALMELOR
 						bool lTlacidlo = typeof(PushButton).IsAssignableFrom(f.FieldType);
 						var oPoz = new Point(nX + nStlpec * 330, nY);
 						var oVel = new Dimension(lTlacidlo ? 150 : 300, 22);
-						oCtl = Activator.CreateInstance(f.FieldType, new object[] { new __Usual[] { oOkno, cMeno, oPoz, oVel, cText } });
+						bool lPole = typeof(SingleLineEdit).IsAssignableFrom(f.FieldType) || typeof(BaseListBox).IsAssignableFrom(f.FieldType);
+						oCtl = Activator.CreateInstance(f.FieldType, new object[] { new __Usual[] { oOkno, cMeno, oPoz, oVel, lPole ? "" : cText } });
 						nStlpec = 1 - nStlpec;
 						if (nStlpec == 0) nY += 26;
 					}
@@ -143,10 +144,16 @@ public partial class TalmelorOkno
 			"HelpButton", "btnHelp", "Pomoc", "SaveCopiesCheck", "CHKULOZPOCKOPII", "Uložiť počet kópií", "oDCCheck_OpakTalmelor", "CHECK_OPAKTLAC", "Opakovaná tlač",
 			"oDCzapdodokl", "zapdodokl", "Zápis do dokladov", "oDCchkZapisBezTlace", "chkZapisBezTlace", "Zápis bez tlače",
 			"oCCbtntlacExcel", "btnTlacExcel", "Excel", "oCCbtntlacAutzostava", "btnTlacAutzostava", "Automatická zostava",
-			"oCCbtnZaslanieEmailom", "btnZaslanieEmailom", "E-mail", "oCCbtnGeneruj1", "btnGeneruj1", "ÚPVS");
+			"oCCbtnZaslanieEmailom", "btnZaslanieEmailom", "E-mail", "oCCbtnGeneruj1", "btnGeneruj1", "ÚPVS",
+			"oCCbtnEditKon", "btnEditKon", "Oprava konca", "oCCbtnEditZac", "btnEditZac", "Oprava začiatku", "oCCbtneditriad", "btneditriad", "Oprava riadku",
+			"oCCbtnZobraz", "btnZobraz", "Zobraz doklady", "oCCbtnGeneruj", "btnGeneruj", "Generuj", "oCCbtnOk_Protokol", "btnOk_Protokol", "Protokol OK",
+			"oCCbtnError_Protokol", "btnError_Protokol", "Protokol chýb", "oCCbtnOpakPoslednejTlace", "btnOpakPoslednejTlace", "Posledná tlač",
+			"oCCbtnOpakPoslednejZostavy", "btnOpakPoslednejZostavy", "Posledná zostava", "oCChladatButton", "hladatButton", "Hľadaj",
+			"oDCFixedText2", "FixedText2", "Tlač po VS", "oDCFixedText3", "FixedText3", "Počet viet", "oDCFixedText4", "FixedText4", "Počet kópií",
+			"oDCGroupBox1", "GroupBox1", "", "oDCGroupBox3", "GroupBox3", "");
 		oSFSub_Form3 = new Sub_Form3(this, __Usual._NIL, args.Length > 2 ? args[2] : __Usual._NIL);
-		oSFSub_Form3.Origin = new Point(0, 470);
-		oSFSub_Form3.Size = new Dimension(880, 300);
+		oSFSub_Form3.Size = new Dimension(760, 240);
+		Layout.Arrange(this, 2, "tlacpo", "FixedText2", "tlacpocet", "FixedText3", "kopii", "FixedText4", "hladatInput", "Hľadaný text");
 		if (args.Length > 2 && !args[2].IsNil) Use(args[2]);
 		PostInit(args);
 		// the template fields (DOPLN) read the record of the window the print was started from

@@ -90,7 +90,8 @@ namespace VO
                 var subs = new List<(WF.Control, SD.Rectangle)>();    // a sub-window (a list of the window's rows) under the fields
                 foreach (var f in host.Controls.OfType<VOForm>().Where(f => f.Window is DataWindow d && d.IsSubWindow && Own(f)).ToList())
                 {
-                    subs.Add((f, new SD.Rectangle(Margin, y, width, Math.Max(150, Math.Min(f.Height, 300)))));
+                    subs.Add((f, new SD.Rectangle(Margin, y, Math.Max(width, f.Width), Math.Max(150, Math.Min(f.Height, 300)))));
+                    right = Math.Max(right, Margin + subs.Last().Item2.Width);
                     y += subs.Last().Item2.Height + 6;
                 }
                 int bx = Margin;
@@ -108,6 +109,9 @@ namespace VO
                 foreach (var (f, r) in subs) f.Bounds = r;
                 host.Invalidate();
             }
+            // a menu given later (PostInit) takes its height from the window, not from the controls
+            w.Form.ControlAdded += (o, e) => { if (e.Control is WF.MenuStrip m && !w.Form.Visible) w.Form.ClientSize += new SD.Size(0, m.Height); };
+            w.Form.ControlRemoved += (o, e) => { if (e.Control is WF.MenuStrip m && !w.Form.Visible) w.Form.ClientSize -= new SD.Size(0, m.Height); };
             foreach (var c in all) { c.Native.VisibleChanged += (o, e) => Place(); c.Native.ParentChanged += (o, e) => Place(); }
             Place();
         }
