@@ -1,6 +1,6 @@
 // The constructor of the login dialog SQL_LOGIN, which the VO window editor made and the first commit lacks:
-// its 9 controls (the buttons carry the names of their handlers btnOK and btnaut, so that VO dispatch reaches them),
-// then PostInit as VO calls it.
+// its 10 controls (the buttons carry the names of their handlers btnOK and btnaut, so that VO dispatch reaches them;
+// the password shows marks), then PostInit as VO calls it.
 using XSharp;
 using VO;
 
@@ -16,6 +16,8 @@ public partial class SQL_LOGIN : DialogWindow
         oDCkod = new SingleLineEdit(this, "kod", new Point(110, 60), new Dimension(200, 22));
         oDCFixedText2 = new FixedText(this, "FixedText2", new Point(25, 92), new Dimension(80, 20), "Heslo:");
         oDCheslo = new SingleLineEdit(this, "heslo", new Point(110, 90), new Dimension(200, 22));
+        Layout.Password(oDCheslo);
+        new FixedText(this, "txtRok", new Point(25, 122), new Dimension(80, 20), "Rok:");
         YearComboBox = new ComboBox(this, "YearComboBox", new Point(110, 120), new Dimension(100, 160));
         OkButton = new PushButton(this, "btnOK", new Point(20, 180), new Dimension(100, 28), "OK");
         AutoLoginButton = new PushButton(this, "btnaut", new Point(130, 180), new Dimension(120, 28), "Aut. prihlásenie");

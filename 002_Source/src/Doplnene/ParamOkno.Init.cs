@@ -57,24 +57,24 @@ public partial class ParamOkno : VO.DialogWindow
 		oDCtmst_kody = new SingleLineEdit(this, "tmst_kody", new Point(344, 326), new Dimension(156, 22));
 		oCCbtnZmenaKody = new PushButton(this, "btnZmenaKody", new Point(344, 354), new Dimension(156, 24), "Zmena údajov");
 
-		// column 3: registry and post
-		oDCGroupBox10 = new GroupBox(this, "GroupBox10", new Point(520, 4), new Dimension(230, 214), "Registratúra");
-		oDCtxtSpis = new FixedText(this, "txtSpis", new Point(530, 26), new Dimension(90, 20), "Spis");
-		oDCspis = new SingleLineEdit(this, "spis", new Point(624, 24), new Dimension(116, 22));
-		oDCtxtSpis1 = new FixedText(this, "txtSpis1", new Point(530, 52), new Dimension(90, 20), "Reg. plán ID");
-		oDCreg_plan_id = new SingleLineEdit(this, "reg_plan_id", new Point(624, 50), new Dimension(116, 22));
-		oDCtxtSpis2 = new FixedText(this, "txtSpis2", new Point(530, 78), new Dimension(90, 20), "Reg. značka");
-		oDCreg_znacka = new SingleLineEdit(this, "reg_znacka", new Point(624, 76), new Dimension(116, 22));
-		oDCtxtTypDokumentu = new FixedText(this, "txtTypDokumentu", new Point(530, 104), new Dimension(90, 20), "Typ zásielky");
-		oDCTypZasielky = new SingleLineEdit(this, "TypZasielky", new Point(624, 102), new Dimension(116, 22));
-		oDCtxtTypDokumentu1 = new FixedText(this, "txtTypDokumentu1", new Point(530, 130), new Dimension(90, 20), "Druh média");
-		oDCDruhMedia = new SingleLineEdit(this, "DruhMedia", new Point(624, 128), new Dimension(116, 22));
-		oDCtxtPostovne = new FixedText(this, "txtPostovne", new Point(530, 156), new Dimension(90, 20), "Poštovné");
-		oDCpostovne = new SingleLineEdit(this, "postovne", new Point(624, 154), new Dimension(116, 22));
-		oCCbtnDialogPosta = new PushButton(this, "btnDialogPosta", new Point(530, 184), new Dimension(210, 24), "Nastavenie registratúry");
-		oDCMultiLinePrikaz = new MultiLineEdit(this, "MultiLinePrikaz", new Point(10, 400), new Dimension(740, 150));
+		// under column 2: registry and post; under column 1: the SQL command (shown to the administrator)
+		oDCGroupBox10 = new GroupBox(this, "GroupBox10", new Point(250, 396), new Dimension(230, 214), "Registratúra");
+		oDCtxtSpis = new FixedText(this, "txtSpis", new Point(260, 418), new Dimension(90, 20), "Spis");
+		oDCspis = new SingleLineEdit(this, "spis", new Point(354, 416), new Dimension(116, 22));
+		oDCtxtSpis1 = new FixedText(this, "txtSpis1", new Point(260, 444), new Dimension(90, 20), "Reg. plán ID");
+		oDCreg_plan_id = new SingleLineEdit(this, "reg_plan_id", new Point(354, 442), new Dimension(116, 22));
+		oDCtxtSpis2 = new FixedText(this, "txtSpis2", new Point(260, 470), new Dimension(90, 20), "Reg. značka");
+		oDCreg_znacka = new SingleLineEdit(this, "reg_znacka", new Point(354, 468), new Dimension(116, 22));
+		oDCtxtTypDokumentu = new FixedText(this, "txtTypDokumentu", new Point(260, 496), new Dimension(90, 20), "Typ zásielky");
+		oDCTypZasielky = new SingleLineEdit(this, "TypZasielky", new Point(354, 494), new Dimension(116, 22));
+		oDCtxtTypDokumentu1 = new FixedText(this, "txtTypDokumentu1", new Point(260, 522), new Dimension(90, 20), "Druh média");
+		oDCDruhMedia = new SingleLineEdit(this, "DruhMedia", new Point(354, 520), new Dimension(116, 22));
+		oDCtxtPostovne = new FixedText(this, "txtPostovne", new Point(260, 548), new Dimension(90, 20), "Poštovné");
+		oDCpostovne = new SingleLineEdit(this, "postovne", new Point(354, 546), new Dimension(116, 22));
+		oCCbtnDialogPosta = new PushButton(this, "btnDialogPosta", new Point(260, 576), new Dimension(210, 24), "Nastavenie registratúry");
+		oDCMultiLinePrikaz = new MultiLineEdit(this, "MultiLinePrikaz", new Point(10, 400), new Dimension(230, 290));
 
-		// columns 4 and 5: the buttons
+		// columns 3 and 4: the buttons (the dialog fits the shell's 1000 points)
 		oCCbtnOK = Tlacidlo("btnOK", "OK");
 		oCCbtnNavrat = Tlacidlo("btnNavrat", "Návrat");
 		oCCbtnEnable = Tlacidlo("btnEnable", "Správca");
@@ -133,12 +133,13 @@ public partial class ParamOkno : VO.DialogWindow
 		{
 			c.Hide();
 		}
+		Layout.Password(oDCOldHeslo, oDCNewHeslo);
 		oDCOldHeslo.Disable();
 		oDCNewHeslo.Disable();
 		oDCtmst_kody.Hide();
 		oDCtmst_kody.Value = Global.Functions.G_KODY_TMST;
 
-		Size = new Dimension(1160, 700);
+		Size = new Dimension(920, 700);
 		PostInit(args);
 	}
 
@@ -147,7 +148,7 @@ public partial class ParamOkno : VO.DialogWindow
 	// the buttons in two columns at the right, in the order made
 	PushButton Tlacidlo(string cName, string cCaption)
 	{
-		int nX = nTlacidlo < 26 ? 760 : 955;
+		int nX = nTlacidlo < 26 ? 520 : 715;
 		int nY = 8 + (nTlacidlo % 26) * 24;
 		nTlacidlo++;
 		return new PushButton(this, cName, new Point(nX, nY), new Dimension(190, 22), cCaption);
