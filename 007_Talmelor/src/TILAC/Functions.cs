@@ -222,6 +222,7 @@ namespace TALMELOR
 		public static XSharp.__Usual PrezeranieZostavyTyp(string sMenoZostavy_P, string SQLFilterWhere_P, string SQLOrder_P, string Nadpis_P, string TypSuboru)
 		{
 			PrintReport(oSpojenie1, sMenoZostavy_P, SQLFilterWhere_P, SQLOrder_P, (VO.ShellWindow)(object)oShellOkno, false, TypSuboru);
+			GPoslednaZostava = sMenoZostavy_P;   // the last report (TalmelorOkno btnOpakPoslednejZostavy)
 			return XSharp.__Usual._NIL;
 		}
 		public static rp3runtimelibrary.RP3Report PrintReport(System.Object oSpojenieM, System.String sMenoZostavy_P, System.String SQLFilterWhere_P, System.String SQLOrder_P, VO.ShellWindow oOknoVlastnik, System.Boolean MODAL, System.String TypSuboru)

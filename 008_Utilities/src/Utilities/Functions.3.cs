@@ -181,6 +181,7 @@ namespace Utilities
 
 			// ulozenie stringu do suboru
 			Core.MemoWrit((string)(psubor + ".csv"), cStr);
+			Global.Functions.GPoslednaZostava = (string)(psubor + ".csv");
 			ShellExecute(IntPtr.Zero, "open", (string)(psubor + ".csv"), null, null, 1);
 
 			return __Usual._NIL;
@@ -336,6 +337,7 @@ namespace Utilities
 			{
 				RT.Send(oExcel, "sqlExport", DocPath, cSelect, oserver0, databaza, cUser, cHeslo);
 			}
+			Global.Functions.GPoslednaZostava = DocPath + ".xls";   // the last report (TalmelorOkno btnOpakPoslednejZostavy)
 
 			if ((bool)pZobraz)
 			{
