@@ -323,22 +323,32 @@ namespace Tests.EVIDPOPL003
 			return Convert.ToDouble(o is __Float f ? (double)f : o);
 		}
 
-		// ---- 6. totals window WinVymer (check box "Celkový pohľad" + Výmer) ----
+		// ---- 6. the Výmer button: without "Celkový pohľad" the current taxpayer's assessment (ListVymer1, G_TYP 1),
+		// with it ticked the totals window WinVymer ----
 		[Fact]
 		public void The_totals_window_shows_the_total_assessment()
 		{
 			DapSession.Run(() =>
 			{
-				RT.IVarPut(G.oEvidOkno, "CheckBox2", true);
+				var pred = Okna();
 				G.oEvidOkno.PressButton("btnVymer");
-				var vymer = G.oVymerOkno as WinVymer;
-				Assert.NotNull(vymer);
-				Assert.StartsWith("[Celkový výmer]", vymer.Caption);
-				int n = Pocet(G.G_VYMERC);
-				Assert.Contains("/" + n, vymer.Caption);
-				vymer.ChooseMenuItem("_Návrat");
-				Assert.Null(G.oVymerOkno);
-				RT.IVarPut(G.oEvidOkno, "CheckBox2", false);
+				var list = VO.Window.OpenWindows.OfType<ListVymer>().Single(w => !pred.Contains(w));
+				Assert.StartsWith("[Výmer]  VS:" + G.G_RODCIS, list.Caption);
+				list.EndWindow();
+
+				G.oEvidOkno.PressButton("CheckBox2");
+				try
+				{
+					G.oEvidOkno.PressButton("btnVymer");
+					var vymer = G.oVymerOkno as WinVymer;
+					Assert.NotNull(vymer);
+					Assert.StartsWith("[Celkový výmer]", vymer.Caption);
+					int n = Pocet(G.G_VYMERC);
+					Assert.Contains("/" + n, vymer.Caption);
+					vymer.ChooseMenuItem("_Návrat");
+					Assert.Null(G.oVymerOkno);
+				}
+				finally { G.oEvidOkno.PressButton("CheckBox2"); }
 			});
 		}
 
