@@ -132,9 +132,11 @@ INSERT INTO cismiesto (popis) VALUES ('Radničná'), ('Panská');
 INSERT INTO cispredmet (popis) VALUES ('Nájom pozemku'), ('Nájom nebytového priestoru');
 INSERT INTO ciszml (popis) VALUES ('Nájomná zmluva'), ('Zmluva o výpožičke');
 
--- a little demo catalogue for 2026 (the entry permits KS 35, the administrative fees KS 08, the items of the contracts
--- KS 40, KP4528 KS 41 and towing KS 42 their windows' combo pov_ucel offers: a new towing row takes the first one)
+-- a little demo catalogue for 2026 (the entry permits KS 35, the parking cards KS 36, the administrative fees KS 08, the
+-- items of the contracts KS 40, KP4528 KS 41 and towing KS 42 their windows' combo pov_ucel offers: a new towing row
+-- takes the first one)
 INSERT INTO spravpop_cisel2026 (tmst, ks, popis, poplatok, cspisu, popis1) VALUES
+ ('01.01.2026  08:00:00:109', '36', 'Parkovacia karta rezidenta', 30.00, 361, 'ročná'),
  ('01.01.2026  08:00:00:106', '40', 'Nájom pozemku', 120.00, 401, 'ročný'),
  ('01.01.2026  08:00:00:107', '41', 'Záber priestranstva', 200.00, 411, 'ročný'),
  ('01.01.2026  08:00:00:108', '42', 'Odťah osobného vozidla', 80.00, 421, 'odťah'),

@@ -219,22 +219,22 @@ namespace Tests.Z09TaldaNor
         [Fact]
         public void Parkovacia_karta_nova_a_zapis()
         {
-            using (var p = new Poplatok("PARKKARTY", "35"))
+            using (var p = new Poplatok("PARKKARTY", "36"))
             {
                 Prikaz("delete from " + p.Tab + " where abs(rodcis)=" + VS);
                 var w = TlacidloPoplatku<W_ParkKarty>(VS);
                 DapSession.Run(() =>
                 {
-                    Vyber(w, "ComboPopis", "a1/ vjazd osobné motorové vozidlo");
-                    Assert.Equal(100.0, Cislo(w.GetControl("Sadzba").Value));
+                    Vyber(w, "ComboPopis", "Parkovacia karta rezidenta");
+                    Assert.Equal(30.0, Cislo(w.GetControl("Sadzba").Value));
                     Pis(w, "datplatod", "01.01.2026");
                     Pis(w, "datplatdo", "31.12.2026");
                     Pis(w, "spz", "BA123XY");
                     w.ChooseMenuItem("OK");
                 });
                 Assert.Equal("BA123XY", Text(p.Tab, "spz", "rodcis=" + VS));
-                Assert.Equal(100m, (decimal)Cislo(Hodnota(p.Tab, "p_dan", "rodcis=" + VS)));
-                Assert.Equal("a1/ vjazd osobné motorové vozidlo", Text(p.Tab, "combopopis", "rodcis=" + VS));
+                Assert.Equal(30m, (decimal)Cislo(Hodnota(p.Tab, "p_dan", "rodcis=" + VS)));
+                Assert.Equal("Parkovacia karta rezidenta", Text(p.Tab, "combopopis", "rodcis=" + VS));
                 Prikaz("delete from " + p.Tab + " where abs(rodcis)=" + VS);
             }
         }
