@@ -2,7 +2,8 @@
 # Setup for DaP (idempotent, run as root or with sudo): installs what is missing (mono, Xvfb, PostgreSQL, ODBC),
 # starts PostgreSQL, creates the roles and the demo database "dap" from stubs/sqlserver/compat.sql and
 # 000_Global/db/*.sql, lets the program's users in from 127.0.0.1 (the program checks their passwords itself,
-# against KODY), and writes the ODBC DSN "DaP" into /etc/odbc.ini.
+# against KODY), writes the ODBC DSN "DaP" into /etc/odbc.ini and lays the demo files (000_Global/drives) into the
+# data folder.
 #   bash scripts/setup.sh           create what is missing; the database is rebuilt only when its SQL files changed
 #   bash scripts/setup.sh --reset   drop the demo database and build it again from the SQL files
 set -euo pipefail
@@ -122,6 +123,9 @@ INI
 } > "$tmp"
 $SUDO cp "$tmp" "$ODBCINI"; $SUDO chmod 644 "$ODBCINI"; rm -f "$tmp"
 # the data folder of scripts/start.sh's run: the start lists the folders of c:\ (001 OverDirTalmelor) and DaP.ini's
-# TalmelorVzor is c:\talmelor ($DAP_DRIVES, default the folder "drives" beside the exe)
-mkdir -p "${DAP_DRIVES:-$ROOT/bin/Release/net48/drives}/c/talmelor"
+# TalmelorVzor is c:\talmelor ($DAP_DRIVES, default the folder "drives" beside the exe); the demo's print templates
+# (000_Global/drives: c:\vzory\..., where the print library's rows point) are laid into it, a changed one again
+DRIVES=${DAP_DRIVES:-$ROOT/bin/Release/net48/drives}
+mkdir -p "$DRIVES/c/talmelor"
+cp -R -u 000_Global/drives/. "$DRIVES/"
 echo "setup: PostgreSQL $VER/$CLUSTER on port $PORT, database $DB, ODBC DSN $DSN"

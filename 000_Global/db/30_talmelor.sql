@@ -180,3 +180,13 @@ CREATE TABLE IF NOT EXISTS pes2026 (tmst varchar(24), rodcis integer, rodcis1 in
 INSERT INTO pes2026 (tmst, rodcis, priezvisko, ks, prav, pocet, chkvlastnik, chkdrzitel, typ_majit, p_dan, a_rok) VALUES
  ('10.01.2026  10:00:00:411', 1, 'Nováková Jana', '31', '.F.', 2, '.T.', '.F.', 'pes v bytovom dome', 75.00, '2026'),
  ('10.01.2026  10:00:00:412', 2, 'Horváth Peter', '31', '.F.', 1, '.F.', '.T.', 'pes v rodinnom dome', 27.00, '2026');
+-- the administrative fees' print (W_SpravPopl8 opens the library for its caption "[Správne poplatky]": the receipt from
+-- the fee row) and the decision sent to the taxpayer through the registry and ÚPVS (btnGeneruj1: a template that may
+-- write documents, t_doklad .T.; a Word document with its HRM field list beside it). The templates themselves are
+-- shipped in 000_Global/drives/c/vzory (laid into $DAP_DRIVES/c/vzory by scripts/setup.sh and the tests).
+INSERT INTO tlaclib (tmst, t_popis, t_popis1, t_vzor, t_hrm, t_riad, t_format, t_tmpsub, t_program, t_typ, t_doklad, t_ibadms,
+  t_ks, t_kod, druhdokl, druhpredpisu, t_ginis, t_pidginis, t_obalkaginis, t_kodobalka, t_rok, t_pocetkopii, t_formular) VALUES
+ ('01.01.2026 08:00:00:026', 'Potvrdenie o zaplatení správneho poplatku', '', 'c:\vzory\spravpopl.txt', '', 'txt', 'Správne poplatky',
+  'c:\talmelor\', 'notepad', '', '.F.', '.F.', '', '', 'SPRPOPL', '', '', '', '', 0, '', 1, ''),
+ ('01.01.2026 08:00:00:027', 'Rozhodnutie - daň z nehnuteľností (ÚPVS)', '', 'c:\vzory\rozhodnutie.doc', '', 'hrm', 'Evid. poplatníkov',
+  '', '', '', '.T.', '.F.', '', '', 'ROZH', '', '', '', '', 0, '', 1, '');

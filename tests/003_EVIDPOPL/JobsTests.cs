@@ -142,6 +142,12 @@ namespace Tests.EVIDPOPL003
 				string txt = Obsah("kontrtlaclib.txt");
 				Assert.Contains("c:\\vzory\\p003chyba.txt", txt);
 				Assert.Contains("p003bezlib.txt", txt);
+				// the demo's own rows have their templates on disk (000_Global/drives, laid in by the setup)
+				var demo = new VO.SQLSelect("select t_vzor from tlaclib where tmst<>'" + tmst + "'", G.oSpojenie1);
+				demo.Execute();
+				for (; !(bool)demo.EoF; demo.Skip())
+					Assert.DoesNotContain(((string)demo.FIELDGET(1)).Trim() + "\n", txt);
+				demo.Close();
 				Assert.Equal(1, Convert.ToInt32(Hodnota("select count(*) from tlaclib where tmst='" + tmst + "'")));
 			}
 			finally

@@ -60,7 +60,7 @@ namespace Tests.Talmelor
 		[Fact]
 		public void Decision_is_sent_to_UPVS_through_the_registry()
 		{
-			string popis = "Rozhodnutie p002 ÚPVS";
+			string popis = "Rozhodnutie - daň z nehnuteľností (ÚPVS)", tmstVzoru = "01.01.2026 08:00:00:027";
 			string kdeFee = "a_rok='" + G.G_ROK + "' and format='" + RT.AsString(G.G_FORMAT_BEZ_ROK[0]) + "'";
 			string registratura = VO.OutLog.Dir("registratura");
 			var pred = Directory.GetFiles(registratura).ToList();
@@ -76,12 +76,7 @@ namespace Tests.Talmelor
 				var predDialog = VO.Window.OnShowModal;
 				try
 				{
-					// the template (a Word document with its HRM field file) and its row in the print library
-					Directory.CreateDirectory(Disk(@"c:\vzory"));
-					File.WriteAllText(Disk(@"c:\vzory\rozhodnutie_upvs.doc"), "Rozhodnutie pre «PRIEZVISKO»", Ansi);
-					File.WriteAllText(Disk(@"c:\vzory\rozhodnutie_upvs.hrm"), "{PRIEZVISKO,C,40}=priezvisko;\r\n", Ansi);
-					Assert.True(Prikaz("insert into tlaclib (tmst, t_popis, t_popis1, t_vzor, t_hrm, t_riad, t_format, t_tmpsub, t_program, t_typ, t_doklad, t_ibadms, t_ks, t_kod, druhdokl, druhpredpisu, t_ginis, t_pidginis, t_obalkaginis, t_rok, t_pocetkopii, t_formular)"
-						+ " values ('01.01.2026 09:00:02:002', '" + popis + "', '', 'c:\\vzory\\rozhodnutie_upvs.doc', '', 'hrm', 'Evid. poplatníkov', '', '', '', '.T.', '.F.', '', '', 'ROZH', '', '', '', '', '', 1, '')"));
+					// the template: the demo's decision (a Word document with its HRM field file, 000_Global/drives/c/vzory)
 					// the office: ISSAMO's registry, prints written to it directly, ÚPVS through it; the fee's file in the registry
 					// and the user's registry code, as the start reads them (VyberPristup)
 					Nastavenia("posta", "posta", "priamyzapisdoposty", "A", "zenmenex", "A");
@@ -110,7 +105,7 @@ namespace Tests.Talmelor
 					{
 						object server = __Usual.ToObject(RT.IVarGet(__Usual.ToObject(RT.IVarGet(w, "oSFSub_Form3")), "Server"));
 						RT.Send(server, "GoTop");
-						while (!(bool)RT.IVarGet(server, "EOF") && ((string)RT.IVarGet(server, "tmst")).Trim() != "01.01.2026 09:00:02:002")
+						while (!(bool)RT.IVarGet(server, "EOF") && ((string)RT.IVarGet(server, "tmst")).Trim() != tmstVzoru)
 							RT.Send(server, "Skip");
 						w.PressButton("btnGeneruj1");
 					});
@@ -136,13 +131,12 @@ namespace Tests.Talmelor
 					// the registry took it: the record's message type is kept
 					Assert.Equal("App.GeneralAgenda|1.9", Text("select messagetype || '|' || messageversion from r_zaznam_ext where id_zaznam='" + zaznam + "'"));
 					// and the decision itself was made from the template for printing
-					Assert.StartsWith("[c:\\vzory\\rozhodnutie_upvs.doc]", File.ReadAllText(Disk(G.G_TEMP_TALMELOR + "\\_talmelor.doc"), Ansi));
+					Assert.StartsWith("[c:\\vzory\\rozhodnutie.doc]", File.ReadAllText(Disk(G.G_TEMP_TALMELOR + "\\_talmelor.doc"), Ansi));
 				}
 				finally
 				{
 					VO.Window.OnShowModal = predDialog;
 					if (w != null && VO.Window.OpenWindows.Contains(w)) w.EndWindow();
-					Assert.True(Prikaz("delete from tlaclib where tmst='01.01.2026 09:00:02:002'"));
 					Prikaz("delete from r_zaznam_ext where id_zaznam in (select id_zaznam from r_zaznam where vec='" + popis + "')");
 					Prikaz("delete from r_spis_index where id_spis in (select id_spis from r_spis where vec='" + popis + "')");
 					Prikaz("delete from r_spis where vec='" + popis + "'");
@@ -160,7 +154,7 @@ namespace Tests.Talmelor
 		[Fact]
 		public void Template_without_documents_is_not_sent_to_UPVS()
 		{
-			string popis = "Oznámenie p002 bez dokladu";
+			string popis = "Oznámenie poplatníkovi";   // the demo's notice (OZN): T_DOKLAD .F.
 			string registratura = VO.OutLog.Dir("registratura");
 			var pred = Directory.GetFiles(registratura).ToList();
 			DapSession.Run(() =>
@@ -171,8 +165,6 @@ namespace Tests.Talmelor
 				bool dialog = false;
 				try
 				{
-					Assert.True(Prikaz("insert into tlaclib (tmst, t_popis, t_popis1, t_vzor, t_hrm, t_riad, t_format, t_tmpsub, t_program, t_typ, t_doklad, t_ibadms, t_ks, t_kod, druhdokl, druhpredpisu, t_ginis, t_pidginis, t_obalkaginis, t_rok, t_pocetkopii, t_formular)"
-						+ " values ('01.01.2026 09:00:02:003', '" + popis + "', '', 'c:\\vzory\\rozhodnutie_upvs.doc', '', 'hrm', 'Evid. poplatníkov', '', '', '', '.F.', '.F.', '', '', 'OZN', '', '', '', '', '', 1, '')"));
 					Nastavenia("posta", "posta", "priamyzapisdoposty", "A", "zenmenex", "A");
 					var okna = VO.Window.OpenWindows.ToArray();
 					RT.Send(G.oEvidOkno, "_Tlač");
@@ -182,7 +174,7 @@ namespace Tests.Talmelor
 					{
 						object server = __Usual.ToObject(RT.IVarGet(__Usual.ToObject(RT.IVarGet(w, "oSFSub_Form3")), "Server"));
 						RT.Send(server, "GoTop");
-						while (!(bool)RT.IVarGet(server, "EOF") && ((string)RT.IVarGet(server, "tmst")).Trim() != "01.01.2026 09:00:02:003")
+						while (!(bool)RT.IVarGet(server, "EOF") && ((string)RT.IVarGet(server, "tmst")).Trim() != "01.01.2026 08:00:00:001")
 							RT.Send(server, "Skip");
 						w.PressButton("btnGeneruj1");
 					});
@@ -195,7 +187,6 @@ namespace Tests.Talmelor
 				{
 					VO.Window.OnShowModal = predDialog;
 					if (w != null && VO.Window.OpenWindows.Contains(w)) w.EndWindow();
-					Assert.True(Prikaz("delete from tlaclib where tmst='01.01.2026 09:00:02:003'"));
 					Nastavenia();
 				}
 			});

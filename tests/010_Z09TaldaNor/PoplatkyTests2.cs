@@ -97,7 +97,7 @@ namespace Tests.Z09TaldaNor
             }
         }
 
-        // print from a fee window (_Tlač -> the report engine's window TalmelorOkno)
+        // print from a fee window (_Tlač -> the print library TalmelorOkno with the fee's templates -> Tlač)
         [Fact]
         public void Tlac_z_okna_poplatku()
         {
@@ -113,8 +113,16 @@ namespace Tests.Z09TaldaNor
                         var pred = Window.OpenWindows.ToList();
                         b.ChooseMenuItem("_Tlač");
                         var nove = Window.OpenWindows.Where(w => !pred.Contains(w)).ToList();
-                        Assert.Contains(nove, w => w.GetType().Name == "TalmelorOkno");
-                        foreach (var w in nove) w.EndWindow();
+                        var kniznica = nove.OfType<TalmelorOkno>().Single();
+                        // the library of "[Správne poplatky]": the demo's receipt, filled from the fee row and printed
+                        object s = __Usual.ToObject(RT.IVarGet(__Usual.ToObject(RT.IVarGet(kniznica, "oSFSub_Form3")), "Server"));
+                        Assert.Equal("SPRPOPL", ((string)RT.IVarGet(s, "druhdokl")).Trim());
+                        kniznica.PressButton("btntlac");
+                        string cSubor = System.IO.Path.Combine(Environment.GetEnvironmentVariable("DAP_DRIVES"), "c", "talmelor", "_talmelor.txt");
+                        string cText = System.IO.File.ReadAllText(cSubor, System.Text.Encoding.GetEncoding(1250));
+                        Assert.Contains("POTVRDENIE O ZAPLATENÍ SPRÁVNEHO POPLATKU", cText);
+                        Assert.Contains("Úkon:              Výpis z registra", cText);
+                        foreach (var w in Window.OpenWindows.Where(w => !pred.Contains(w)).ToList()) w.EndWindow();
                     });
                 }
                 finally

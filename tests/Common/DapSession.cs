@@ -120,7 +120,8 @@ namespace Tests.Common
         }
 
         // the test environment: no person at the screen (every box answers "yes" and is logged), the data folder
-        // beside the tests, the current directory where DaP.ini is (as scripts/start.sh runs the program)
+        // beside the tests with the shipped demo files, the current directory where DaP.ini is (as scripts/start.sh runs
+        // the program)
         public static void Prepare()
         {
             if (prepared)
@@ -140,6 +141,17 @@ namespace Tests.Common
             Directory.CreateDirectory(Path.Combine(Environment.GetEnvironmentVariable("DAP_DRIVES"), "c", "talmelor"));
             string ini = Path.Combine(bin, "DaP.ini");
             string root = Environment.GetEnvironmentVariable("DAP_ROOT");
+            // the demo files shipped with the program (print templates in c:\vzory), as scripts/setup.sh lays them
+            string demo = Path.Combine(string.IsNullOrEmpty(root) ? Path.Combine(bin, "..", "..", "..", "..") : root, "000_Global", "drives");
+            if (Directory.Exists(demo))
+            {
+                foreach (string f in Directory.GetFiles(demo, "*", SearchOption.AllDirectories))
+                {
+                    string ciel = Path.Combine(Environment.GetEnvironmentVariable("DAP_DRIVES"), f.Substring(demo.Length + 1));
+                    Directory.CreateDirectory(Path.GetDirectoryName(ciel));
+                    File.Copy(f, ciel, true);
+                }
+            }
             if (!File.Exists(ini) && !string.IsNullOrEmpty(root))
             {
                 ini = Path.Combine(root, "000_Global", "DaP.ini");
