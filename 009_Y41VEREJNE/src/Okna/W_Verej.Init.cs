@@ -1,5 +1,6 @@
 // The window layout of W_Verej that the VO window editor made (no copy of it came with the code): the controls its
-// code declares and uses, plainest layout (a grid of rows), and the VO Init order: controls, server, PostInit.
+// code declares and uses, placed by VO.Layout.Arrange (each label beside its field), and the VO Init order:
+// controls, server, PostInit.
 using VO;
 using XSharp;
 using bTools.bBrowser;
@@ -125,7 +126,7 @@ public partial class W_Verej : DataWindow
         oDCKs = new SingleLineEdit(this, "Ks", new Point(255, 426), new Dimension(235, 22));
         KsFixedText = new FixedText(this, "SC_KS", new Point(500, 426), new Dimension(235, 22), "SC_KS");
         oDCGroupBox7 = new GroupBox(this, "GroupBox7", new Point(745, 426), new Dimension(235, 22), "GroupBox7");
-        oDCprav = new CheckBox(this, "prav", new Point(10, 452), new Dimension(235, 22), "prav");
+        oDCprav = new CheckBox(this, "prav", new Point(10, 452), new Dimension(235, 22), "Právnická osoba");
         oDCFixedText24 = new FixedText(this, "FixedText24", new Point(255, 452), new Dimension(235, 22), "FixedText24");
         oDCuhrp_dan = new SingleLineEdit(this, "uhrp_dan", new Point(500, 452), new Dimension(235, 22));
         oDCuhrp_dan.FieldSpec = new FieldSpec(new HyperLabel("uhrp_dan"), "N", 15, 2);
@@ -334,7 +335,7 @@ public partial class W_Verej : DataWindow
         oDCMA_DAT12.FieldSpec = new FieldSpec(new HyperLabel("MA_DAT12"), "N", 15, 2);
         oDCchkUtorok12 = new CheckBox(this, "chkUtorok12", new Point(500, 1466), new Dimension(235, 22), "chkUtorok12");
         oDCSC_R_Z1 = new FixedText(this, "SC_R_Z1", new Point(745, 1466), new Dimension(235, 22), "SC_R_Z1");
-        oCCbtnVytvorSplatku1 = new PushButton(this, "btnVytvorSplatku1", new Point(10, 1492), new Dimension(235, 22), "VytvorSplatku1");
+        oCCbtnVytvorSplatku1 = new PushButton(this, "btnVytvorSplatku1", new Point(10, 1492), new Dimension(235, 22), "Vytvor splátku");
         oDCtxtrodcis_dodv = new FixedText(this, "txtrodcis_dodv", new Point(255, 1492), new Dimension(235, 22), "txtrodcis_dodv");
         oDCspz = new SingleLineEdit(this, "spz", new Point(500, 1492), new Dimension(235, 22));
         oDCsplview = new bTools.bBrowser.bBrowser(this, "splview", new Point(10, 1518), new Dimension(960, 180));
@@ -363,7 +364,7 @@ public partial class W_Verej : DataWindow
         oDCDatumPrevzatia = new SingleLineEdit(this, "DatumPrevzatia", new Point(10, 2038), new Dimension(235, 22));
         oDCDatumPrevzatia.FieldSpec = new DATUM();
         oDCtxtDatumPrevzatia = new FixedText(this, "txtDatumPrevzatia", new Point(255, 2038), new Dimension(235, 22), "txtDatumPrevzatia");
-        oCCbtnZobrazPrilohy = new PushButton(this, "btnZobrazPrilohy", new Point(500, 2038), new Dimension(235, 22), "ZobrazPrilohy");
+        oCCbtnZobrazPrilohy = new PushButton(this, "btnZobrazPrilohy", new Point(500, 2038), new Dimension(235, 22), "Zobraz prílohy");
         oDCtxttyp_ws = new FixedText(this, "txttyp_ws", new Point(745, 2038), new Dimension(235, 22), "txttyp_ws");
         oDCperc1 = new SingleLineEdit(this, "perc1", new Point(10, 2064), new Dimension(235, 22));
         oDCperc1.FieldSpec = new FieldSpec(new HyperLabel("perc1"), "N", 15, 2);
@@ -413,6 +414,7 @@ public partial class W_Verej : DataWindow
         Browser.AddColumn(oDBspolu);
         oDBUmiestnenie = new DataColumn(12, "Umiestnenie");
         Browser.AddColumn(oDBUmiestnenie);
+        Layout.Arrange(this, 4);
         if (!oServer.IsNil) Use(oServer);
         PostInit(args);
     }

@@ -1,5 +1,6 @@
 // The window layout of ContractDataWindow that the VO window editor made (no copy of it came with the code): the controls its
-// code declares and uses, plainest layout (a grid of rows), and the VO Init order: controls, server, PostInit.
+// code declares and uses, placed by VO.Layout.Arrange (each label beside its field), and the VO Init order:
+// controls, server, PostInit.
 using VO;
 using XSharp;
 using bTools.bBrowser;
@@ -53,7 +54,7 @@ public partial class ContractDataWindow : VO.DataWindow
         oDCpozn = new SingleLineEdit(this, "pozn", new Point(255, 166), new Dimension(235, 22));
         oDCPRIEZVISKO = new SingleLineEdit(this, "PRIEZVISKO", new Point(500, 166), new Dimension(235, 22));
         oDCKs = new SingleLineEdit(this, "Ks", new Point(745, 166), new Dimension(235, 22));
-        oDCprav = new CheckBox(this, "prav", new Point(10, 192), new Dimension(235, 22), "prav");
+        oDCprav = new CheckBox(this, "prav", new Point(10, 192), new Dimension(235, 22), "Právnická osoba");
         oDCzvysp_dan = new SingleLineEdit(this, "zvysp_dan", new Point(255, 192), new Dimension(235, 22));
         oDCzvysp_dan.FieldSpec = new FieldSpec(new HyperLabel("zvysp_dan"), "N", 15, 2);
         oDCpokuty = new SingleLineEdit(this, "pokuty", new Point(500, 192), new Dimension(235, 22));
@@ -102,12 +103,12 @@ public partial class ContractDataWindow : VO.DataWindow
         oDCGroupBox18 = new GroupBox(this, "GroupBox18", new Point(500, 426), new Dimension(235, 22), "GroupBox18");
         oDCGroupBox19 = new GroupBox(this, "GroupBox19", new Point(745, 426), new Dimension(235, 22), "GroupBox19");
         oDCSC_NAZOV2 = new FixedText(this, "SC_NAZOV2", new Point(10, 452), new Dimension(235, 22), "SC_NAZOV2");
-        oCCbtnVytvorSplatku1 = new PushButton(this, "btnVytvorSplatku1", new Point(255, 452), new Dimension(235, 22), "VytvorSplatku1");
+        oCCbtnVytvorSplatku1 = new PushButton(this, "btnVytvorSplatku1", new Point(255, 452), new Dimension(235, 22), "Vytvor splátku");
         oDCFixedText40 = new FixedText(this, "FixedText40", new Point(500, 452), new Dimension(235, 22), "FixedText40");
         oDCFixedText41 = new FixedText(this, "FixedText41", new Point(745, 452), new Dimension(235, 22), "FixedText41");
         oDCSC_NAZOV3 = new FixedText(this, "SC_NAZOV3", new Point(10, 478), new Dimension(235, 22), "SC_NAZOV3");
-        oCCbtnEdit1 = new PushButton(this, "btnEdit1", new Point(255, 478), new Dimension(235, 22), "Edit1");
-        oCCbtnEdit = new PushButton(this, "btnEdit", new Point(500, 478), new Dimension(235, 22), "Edit");
+        oCCbtnEdit1 = new PushButton(this, "btnEdit1", new Point(255, 478), new Dimension(235, 22), "Číselník majetku");
+        oCCbtnEdit = new PushButton(this, "btnEdit", new Point(500, 478), new Dimension(235, 22), "Číselník");
         oDCSC_NAZOV4 = new FixedText(this, "SC_NAZOV4", new Point(745, 478), new Dimension(235, 22), "SC_NAZOV4");
         oDBRODCIS = new DataColumn(12, "RODCIS");
         Browser.AddColumn(oDBRODCIS);
@@ -141,6 +142,7 @@ public partial class ContractDataWindow : VO.DataWindow
         Browser.AddColumn(oDBPARCCISLO);
         oDBkataster = new DataColumn(12, "kataster");
         Browser.AddColumn(oDBkataster);
+        Layout.Arrange(this, 3);
         if (!oServer.IsNil) Use(oServer);
         PostInit(args);
     }

@@ -1,5 +1,6 @@
 // The window layout of CreateInstallmentWindow that the VO window editor made (no copy of it came with the code): the controls its
-// code declares and uses, plainest layout (a grid of rows), and the VO Init order: controls, server, PostInit.
+// code declares and uses, placed by VO.Layout.Arrange (each label beside its field), and the VO Init order:
+// controls, server, PostInit.
 using VO;
 using XSharp;
 using bTools.bBrowser;
@@ -86,7 +87,7 @@ public partial class CreateInstallmentWindow : DataWindow
         oDCpoplatok.FieldSpec = new FieldSpec(new HyperLabel("poplatok"), "N", 15, 2);
         oDCpov_ucel = new ComboBox(this, "pov_ucel", new Point(745, 140), new Dimension(235, 22));
         oDCpozn = new SingleLineEdit(this, "pozn", new Point(10, 166), new Dimension(235, 22));
-        oDCprav = new CheckBox(this, "prav", new Point(255, 166), new Dimension(235, 22), "prav");
+        oDCprav = new CheckBox(this, "prav", new Point(255, 166), new Dimension(235, 22), "Právnická osoba");
         oDCpredmet = new ComboBox(this, "predmet", new Point(500, 166), new Dimension(235, 22));
         oDCsadzba = new SingleLineEdit(this, "sadzba", new Point(745, 166), new Dimension(235, 22));
         oDCsadzba.FieldSpec = new FieldSpec(new HyperLabel("sadzba"), "N", 15, 3);
@@ -107,6 +108,7 @@ public partial class CreateInstallmentWindow : DataWindow
         oDCzvysp_dan.FieldSpec = new FieldSpec(new HyperLabel("zvysp_dan"), "N", 15, 2);
         oDCzvyspok = new SingleLineEdit(this, "zvyspok", new Point(10, 244), new Dimension(235, 22));
         oDCzvyspok.FieldSpec = new FieldSpec(new HyperLabel("zvyspok"), "N", 15, 2);
+        Layout.Arrange(this, 3);
         if (!oServer.IsNil) Use(oServer);
         PostInit(args);
     }

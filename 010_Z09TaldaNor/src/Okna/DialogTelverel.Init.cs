@@ -1,5 +1,6 @@
 // The window layout of DialogTelverel that the VO window editor made (no copy of it came with the code): the controls its
-// code declares and uses, plainest layout (a grid of rows), and the VO Init order: controls, server, PostInit.
+// code declares and uses, placed by VO.Layout.Arrange (each label beside its field), and the VO Init order:
+// controls, server, PostInit.
 using VO;
 using XSharp;
 using bTools.bBrowser;
@@ -17,7 +18,7 @@ public partial class DialogTelverel : DialogWindow
         oDCDatumDo.FieldSpec = new DATUM();
         contractTypeComboBox = new ComboBox(this, "cmbTypZmluvy", new Point(745, 10), new Dimension(235, 22));
         fromText = new FixedText(this, "txtOd", new Point(10, 36), new Dimension(235, 22), "txtOd");
-        oCCbtnNavrat = new PushButton(this, "btnNavrat", new Point(255, 36), new Dimension(235, 22), "Navrat");
+        oCCbtnNavrat = new PushButton(this, "btnNavrat", new Point(255, 36), new Dimension(235, 22), "Návrat");
         oDCchkNadoba = new CheckBox(this, "chkNadoba", new Point(500, 36), new Dimension(235, 22), "chkNadoba");
         subjectCheckBox = new CheckBox(this, "chkSubjekt", new Point(745, 36), new Dimension(235, 22), "chkSubjekt");
         oDCchkSubjektNehnutelnost = new CheckBox(this, "chkSubjektNehnutelnost", new Point(10, 62), new Dimension(235, 22), "chkSubjektNehnutelnost");
@@ -31,6 +32,7 @@ public partial class DialogTelverel : DialogWindow
         oDCchkBlokujPokutu = new CheckBox(this, "chkBlokujPokutu", new Point(10, 114), new Dimension(235, 22), "chkBlokujPokutu");
         oDCchkNehnutelnost = new CheckBox(this, "chkNehnutelnost", new Point(255, 114), new Dimension(235, 22), "chkNehnutelnost");
         oDCchkRozhodnutie = new CheckBox(this, "chkRozhodnutie", new Point(500, 114), new Dimension(235, 22), "chkRozhodnutie");
+        Layout.Arrange(this, 2);
         PostInit(args);
     }
 }

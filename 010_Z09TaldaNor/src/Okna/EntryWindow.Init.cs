@@ -1,5 +1,6 @@
 // The window layout of EntryWindow that the VO window editor made (no copy of it came with the code): the controls its
-// code declares and uses, plainest layout (a grid of rows), and the VO Init order: controls, server, PostInit.
+// code declares and uses, placed by VO.Layout.Arrange (each label beside its field), and the VO Init order:
+// controls, server, PostInit.
 using VO;
 using XSharp;
 using bTools.bBrowser;
@@ -94,7 +95,6 @@ public partial class EntryWindow : VO.DataWindow
         ExcessPenaltiesEdit.FieldSpec = new FieldSpec(new HyperLabel("zvyspok"), "N", 15, 2);
         ExcessTaxEdit = new SingleLineEdit(this, "zvysp_dan", new Point(500, 10), new Dimension(235, 22));
         ExcessTaxEdit.FieldSpec = new FieldSpec(new HyperLabel("zvysp_dan"), "N", 15, 2);
-        IdUpvsEdit = new SingleLineEdit(this, "id_upvs", new Point(745, 10), new Dimension(235, 22));
         NoteEdit = new SingleLineEdit(this, "pozn", new Point(10, 36), new Dimension(235, 22));
         PDanEdit = new SingleLineEdit(this, "p_dan", new Point(255, 36), new Dimension(235, 22));
         PDanEdit.FieldSpec = new FieldSpec(new HyperLabel("p_dan"), "N", 15, 2);
@@ -108,23 +108,13 @@ public partial class EntryWindow : VO.DataWindow
         RecordNumberEdit = new SingleLineEdit(this, "czaznamu", new Point(500, 62), new Dimension(235, 22));
         SurnameEdit = new SingleLineEdit(this, "priezvisko", new Point(745, 62), new Dimension(235, 22));
         SymbolEdit = new SingleLineEdit(this, "ks", new Point(10, 88), new Dimension(235, 22));
-        oCCbtnEdit = new PushButton(this, "btnEdit", new Point(255, 88), new Dimension(235, 22), "Edit");
-        oCCbtnZobrazPrilohy = new PushButton(this, "btnZobrazPrilohy", new Point(500, 88), new Dimension(235, 22), "ZobrazPrilohy");
-        oDCCasPodania = new SingleLineEdit(this, "CasPodania", new Point(745, 88), new Dimension(235, 22));
+        oCCbtnEdit = new PushButton(this, "btnEdit", new Point(255, 88), new Dimension(235, 22), "Číselník");
+        oCCbtnZobrazPrilohy = new PushButton(this, "btnZobrazPrilohy", new Point(500, 88), new Dimension(235, 22), "Zobraz prílohy");
         oDCCisloZaznamuOznamenia = new SingleLineEdit(this, "CisloZaznamuOznamenia", new Point(10, 114), new Dimension(235, 22));
         oDCCisloZaznamuOznamenia.FieldSpec = new FieldSpec(new HyperLabel("CisloZaznamuOznamenia"), "N", 10, 0);
         oDCComboPopis = new ComboBox(this, "ComboPopis", new Point(255, 114), new Dimension(235, 22));
-        oDCDatumNotifikacie = new SingleLineEdit(this, "DatumNotifikacie", new Point(500, 114), new Dimension(235, 22));
-        oDCDatumNotifikacie.FieldSpec = new DATUM();
-        oDCDatumPodania = new SingleLineEdit(this, "DatumPodania", new Point(745, 114), new Dimension(235, 22));
-        oDCDatumPodania.FieldSpec = new DATUM();
-        oDCDatumPrevzatia = new SingleLineEdit(this, "DatumPrevzatia", new Point(10, 140), new Dimension(235, 22));
-        oDCDatumPrevzatia.FieldSpec = new DATUM();
-        oDCFormaVystupu = new SingleLineEdit(this, "FormaVystupu", new Point(255, 140), new Dimension(235, 22));
-        oDCGroupUpvs = new GroupBox(this, "GroupUpvs", new Point(500, 140), new Dimension(235, 22), "GroupUpvs");
         oDCPocet = new SingleLineEdit(this, "Pocet", new Point(745, 140), new Dimension(235, 22));
         oDCPocet.FieldSpec = new FieldSpec(new HyperLabel("Pocet"), "N", 10, 0);
-        oDCPocetPriloh = new SingleLineEdit(this, "PocetPriloh", new Point(10, 166), new Dimension(235, 22));
         oDCPocetVozidiel = new SingleLineEdit(this, "PocetVozidiel", new Point(255, 166), new Dimension(235, 22));
         oDCPocetVozidiel.FieldSpec = new FieldSpec(new HyperLabel("PocetVozidiel"), "N", 10, 0);
         oDCPokuty = new SingleLineEdit(this, "Pokuty", new Point(500, 166), new Dimension(235, 22));
@@ -166,33 +156,46 @@ public partial class EntryWindow : VO.DataWindow
         oDCkarta = new SingleLineEdit(this, "karta", new Point(745, 322), new Dimension(235, 22));
         oDCkarta.FieldSpec = new FieldSpec(new HyperLabel("karta"), "N", 15, 2);
         oDCparkovanie = new SingleLineEdit(this, "parkovanie", new Point(10, 348), new Dimension(235, 22));
-        oDCpopis_ws = new SingleLineEdit(this, "popis_ws", new Point(255, 348), new Dimension(235, 22));
-        oDCprav = new CheckBox(this, "prav", new Point(500, 348), new Dimension(235, 22), "prav");
+        oDCprav = new CheckBox(this, "prav", new Point(500, 348), new Dimension(235, 22), "Právnická osoba");
         oDCrodcis1 = new SingleLineEdit(this, "rodcis1", new Point(745, 348), new Dimension(235, 22));
         oDCrodcis1.FieldSpec = new FieldSpec(new HyperLabel("rodcis1"), "N", 10, 0);
         oDCspolu = new SingleLineEdit(this, "spolu", new Point(10, 374), new Dimension(235, 22));
         oDCspolu.FieldSpec = new FieldSpec(new HyperLabel("spolu"), "N", 15, 2);
-        oDCtxtCasPodania = new FixedText(this, "txtCasPodania", new Point(255, 374), new Dimension(235, 22), "txtCasPodania");
         oDCtxtDatumDoPredZanikom = new FixedText(this, "txtDatumDoPredZanikom", new Point(500, 374), new Dimension(235, 22), "txtDatumDoPredZanikom");
-        oDCtxtDatumNotifikacie = new FixedText(this, "txtDatumNotifikacie", new Point(745, 374), new Dimension(235, 22), "txtDatumNotifikacie");
         oDCtxtDatumOznameniaZaniku = new FixedText(this, "txtDatumOznameniaZaniku", new Point(10, 400), new Dimension(235, 22), "txtDatumOznameniaZaniku");
-        oDCtxtDatumPodania = new FixedText(this, "txtDatumPodania", new Point(255, 400), new Dimension(235, 22), "txtDatumPodania");
-        oDCtxtDatumPrevzatia = new FixedText(this, "txtDatumPrevzatia", new Point(500, 400), new Dimension(235, 22), "txtDatumPrevzatia");
-        oDCtxtFormaVystupu = new FixedText(this, "txtFormaVystupu", new Point(745, 400), new Dimension(235, 22), "txtFormaVystupu");
         oDCtxtPocDni5 = new FixedText(this, "txtPocDni5", new Point(10, 426), new Dimension(235, 22), "txtPocDni5");
         oDCtxtPocDni6 = new FixedText(this, "txtPocDni6", new Point(255, 426), new Dimension(235, 22), "txtPocDni6");
         oDCtxtPocDni7 = new FixedText(this, "txtPocDni7", new Point(500, 426), new Dimension(235, 22), "txtPocDni7");
-        oDCtxtPocetPriloh = new FixedText(this, "txtPocetPriloh", new Point(745, 426), new Dimension(235, 22), "txtPocetPriloh");
         oDCtxtPoplatokPredZanikom = new FixedText(this, "txtPoplatokPredZanikom", new Point(10, 452), new Dimension(235, 22), "txtPoplatokPredZanikom");
-        oDCtxtid_upvs = new FixedText(this, "txtid_upvs", new Point(255, 452), new Dimension(235, 22), "txtid_upvs");
-        oDCtxttyp_ws = new FixedText(this, "txttyp_ws", new Point(500, 452), new Dimension(235, 22), "txttyp_ws");
-        oDCtyp_ws = new SingleLineEdit(this, "typ_ws", new Point(745, 452), new Dimension(235, 22));
         oDCulava = new SingleLineEdit(this, "ulava", new Point(10, 478), new Dimension(235, 22));
         oDCulava.FieldSpec = new FieldSpec(new HyperLabel("ulava"), "N", 15, 2);
         oDCulavaperc = new SingleLineEdit(this, "ulavaperc", new Point(255, 478), new Dimension(235, 22));
         oDCulavaperc.FieldSpec = new FieldSpec(new HyperLabel("ulavaperc"), "N", 15, 2);
         oDCulica = new SingleLineEdit(this, "ulica", new Point(500, 478), new Dimension(235, 22));
+        // the ÚPVS submission (shown by ShellOkno.ShowUpvs) under its heading
+        oDCGroupUpvs = new GroupBox(this, "GroupUpvs", new Point(500, 140), new Dimension(235, 22), "ÚPVS");
+        IdUpvsEdit = new SingleLineEdit(this, "id_upvs", new Point(745, 10), new Dimension(235, 22));
+        oDCtxtid_upvs = new FixedText(this, "txtid_upvs", new Point(255, 452), new Dimension(235, 22), "txtid_upvs");
+        oDCtyp_ws = new SingleLineEdit(this, "typ_ws", new Point(745, 452), new Dimension(235, 22));
+        oDCtxttyp_ws = new FixedText(this, "txttyp_ws", new Point(500, 452), new Dimension(235, 22), "txttyp_ws");
+        oDCpopis_ws = new SingleLineEdit(this, "popis_ws", new Point(255, 348), new Dimension(235, 22));
+        oDCDatumPodania = new SingleLineEdit(this, "DatumPodania", new Point(745, 114), new Dimension(235, 22));
+        oDCDatumPodania.FieldSpec = new DATUM();
+        oDCtxtDatumPodania = new FixedText(this, "txtDatumPodania", new Point(255, 400), new Dimension(235, 22), "txtDatumPodania");
+        oDCCasPodania = new SingleLineEdit(this, "CasPodania", new Point(745, 88), new Dimension(235, 22));
+        oDCtxtCasPodania = new FixedText(this, "txtCasPodania", new Point(255, 374), new Dimension(235, 22), "txtCasPodania");
+        oDCFormaVystupu = new SingleLineEdit(this, "FormaVystupu", new Point(255, 140), new Dimension(235, 22));
+        oDCtxtFormaVystupu = new FixedText(this, "txtFormaVystupu", new Point(745, 400), new Dimension(235, 22), "txtFormaVystupu");
+        oDCDatumPrevzatia = new SingleLineEdit(this, "DatumPrevzatia", new Point(10, 140), new Dimension(235, 22));
+        oDCDatumPrevzatia.FieldSpec = new DATUM();
+        oDCtxtDatumPrevzatia = new FixedText(this, "txtDatumPrevzatia", new Point(500, 400), new Dimension(235, 22), "txtDatumPrevzatia");
+        oDCDatumNotifikacie = new SingleLineEdit(this, "DatumNotifikacie", new Point(500, 114), new Dimension(235, 22));
+        oDCDatumNotifikacie.FieldSpec = new DATUM();
+        oDCtxtDatumNotifikacie = new FixedText(this, "txtDatumNotifikacie", new Point(745, 374), new Dimension(235, 22), "txtDatumNotifikacie");
+        oDCPocetPriloh = new SingleLineEdit(this, "PocetPriloh", new Point(10, 166), new Dimension(235, 22));
+        oDCtxtPocetPriloh = new FixedText(this, "txtPocetPriloh", new Point(745, 426), new Dimension(235, 22), "txtPocetPriloh");
         Z09_TaldaNor.Functions.NaplnComboPopis(oDCComboPopis, true);
+        Layout.Arrange(this, 3, "ComboPopis", "Popis poplatku");
         if (!oServer.IsNil) Use(oServer);
         PostInit(args);
     }

@@ -1,5 +1,6 @@
 // The window layout of Odtah that the VO window editor made (no copy of it came with the code): the controls its
-// code declares and uses, plainest layout (a grid of rows), and the VO Init order: controls, server, PostInit.
+// code declares and uses, placed by VO.Layout.Arrange (each label beside its field), and the VO Init order:
+// controls, server, PostInit.
 using VO;
 using XSharp;
 using bTools.bBrowser;
@@ -55,7 +56,7 @@ public partial class Odtah : DataWindow
     {
         var oServer = args.Length > 2 ? args[2] : __Usual._NIL;
         Caption = "[Odtah]";
-        oCCbtnVytvorSplatku1 = new PushButton(this, "btnVytvorSplatku1", new Point(10, 10), new Dimension(235, 22), "VytvorSplatku1");
+        oCCbtnVytvorSplatku1 = new PushButton(this, "btnVytvorSplatku1", new Point(10, 10), new Dimension(235, 22), "Vytvor splátku");
         oDCAKTDO = new SingleLineEdit(this, "AKTDO", new Point(255, 10), new Dimension(235, 22));
         oDCAKTDO.FieldSpec = new DATUM();
         oDCAKTOD = new SingleLineEdit(this, "AKTOD", new Point(500, 10), new Dimension(235, 22));
@@ -98,7 +99,7 @@ public partial class Odtah : DataWindow
         oDCpoplatok.FieldSpec = new FieldSpec(new HyperLabel("poplatok"), "N", 15, 2);
         oDCpov_ucel = new ComboBox(this, "pov_ucel", new Point(745, 166), new Dimension(235, 22));
         oDCpozn = new SingleLineEdit(this, "pozn", new Point(10, 192), new Dimension(235, 22));
-        oDCprav = new CheckBox(this, "prav", new Point(255, 192), new Dimension(235, 22), "prav");
+        oDCprav = new CheckBox(this, "prav", new Point(255, 192), new Dimension(235, 22), "Právnická osoba");
         oDCpredmet = new ComboBox(this, "predmet", new Point(500, 192), new Dimension(235, 22));
         oDCsadzba = new SingleLineEdit(this, "sadzba", new Point(745, 192), new Dimension(235, 22));
         oDCsadzba.FieldSpec = new FieldSpec(new HyperLabel("sadzba"), "N", 15, 3);
@@ -120,6 +121,7 @@ public partial class Odtah : DataWindow
         oDCzvysp_dan.FieldSpec = new FieldSpec(new HyperLabel("zvysp_dan"), "N", 15, 2);
         oDCzvyspok = new SingleLineEdit(this, "zvyspok", new Point(255, 270), new Dimension(235, 22));
         oDCzvyspok.FieldSpec = new FieldSpec(new HyperLabel("zvyspok"), "N", 15, 2);
+        Layout.Arrange(this, 3);
         if (!oServer.IsNil) Use(oServer);
         PostInit(args);
     }

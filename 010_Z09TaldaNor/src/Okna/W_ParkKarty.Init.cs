@@ -1,5 +1,6 @@
 // The window layout of W_ParkKarty that the VO window editor made (no copy of it came with the code): the controls its
-// code declares and uses, plainest layout (a grid of rows), and the VO Init order: controls, server, PostInit.
+// code declares and uses, placed by VO.Layout.Arrange (each label beside its field), and the VO Init order:
+// controls, server, PostInit.
 using VO;
 using XSharp;
 using bTools.bBrowser;
@@ -67,25 +68,15 @@ public partial class W_ParkKarty : DataWindow
     {
         var oServer = args.Length > 2 ? args[2] : __Usual._NIL;
         Caption = "[Parkovacie karty]";
-        oCCbtnEdit = new PushButton(this, "btnEdit", new Point(10, 10), new Dimension(235, 22), "Edit");
-        oCCbtnZobrazPrilohy = new PushButton(this, "btnZobrazPrilohy", new Point(255, 10), new Dimension(235, 22), "ZobrazPrilohy");
-        oDCCasPodania = new SingleLineEdit(this, "CasPodania", new Point(500, 10), new Dimension(235, 22));
+        oCCbtnEdit = new PushButton(this, "btnEdit", new Point(10, 10), new Dimension(235, 22), "Číselník");
+        oCCbtnZobrazPrilohy = new PushButton(this, "btnZobrazPrilohy", new Point(255, 10), new Dimension(235, 22), "Zobraz prílohy");
         oDCComboPopis = new ComboBox(this, "ComboPopis", new Point(745, 10), new Dimension(235, 22));
-        oDCDatumNotifikacie = new SingleLineEdit(this, "DatumNotifikacie", new Point(10, 36), new Dimension(235, 22));
-        oDCDatumNotifikacie.FieldSpec = new DATUM();
-        oDCDatumPodania = new SingleLineEdit(this, "DatumPodania", new Point(255, 36), new Dimension(235, 22));
-        oDCDatumPodania.FieldSpec = new DATUM();
-        oDCDatumPrevzatia = new SingleLineEdit(this, "DatumPrevzatia", new Point(500, 36), new Dimension(235, 22));
-        oDCDatumPrevzatia.FieldSpec = new DATUM();
-        oDCFormaVystupu = new SingleLineEdit(this, "FormaVystupu", new Point(745, 36), new Dimension(235, 22));
-        oDCGroupUpvs = new GroupBox(this, "GroupUpvs", new Point(10, 62), new Dimension(235, 22), "GroupUpvs");
         oDCKS = new SingleLineEdit(this, "KS", new Point(255, 62), new Dimension(235, 22));
         oDCPOZN = new SingleLineEdit(this, "POZN", new Point(500, 62), new Dimension(235, 22));
         oDCPOZN1 = new SingleLineEdit(this, "POZN1", new Point(745, 62), new Dimension(235, 22));
         oDCPRIEZVISKO = new SingleLineEdit(this, "PRIEZVISKO", new Point(10, 88), new Dimension(235, 22));
         oDCP_DAN = new SingleLineEdit(this, "P_DAN", new Point(255, 88), new Dimension(235, 22));
         oDCP_DAN.FieldSpec = new FieldSpec(new HyperLabel("P_DAN"), "N", 15, 2);
-        oDCPocetPriloh = new SingleLineEdit(this, "PocetPriloh", new Point(500, 88), new Dimension(235, 22));
         oDCPokuty = new SingleLineEdit(this, "Pokuty", new Point(745, 88), new Dimension(235, 22));
         oDCPokuty.FieldSpec = new FieldSpec(new HyperLabel("Pokuty"), "N", 15, 2);
         oDCPoplatok = new SingleLineEdit(this, "Poplatok", new Point(10, 114), new Dimension(235, 22));
@@ -110,26 +101,15 @@ public partial class W_ParkKarty : DataWindow
         oDCdatum_konca_neplatnosti.FieldSpec = new DATUM();
         oDCdatum_zac_neplatnosti = new SingleLineEdit(this, "datum_zac_neplatnosti", new Point(745, 166), new Dimension(235, 22));
         oDCdatum_zac_neplatnosti.FieldSpec = new DATUM();
-        oDCid_upvs = new SingleLineEdit(this, "id_upvs", new Point(10, 192), new Dimension(235, 22));
-        oDCpopis_ws = new SingleLineEdit(this, "popis_ws", new Point(255, 192), new Dimension(235, 22));
         oDCporcis = new SingleLineEdit(this, "porcis", new Point(500, 192), new Dimension(235, 22));
         oDCporcis.FieldSpec = new FieldSpec(new HyperLabel("porcis"), "N", 10, 0);
-        oDCprav = new CheckBox(this, "prav", new Point(745, 192), new Dimension(235, 22), "prav");
+        oDCprav = new CheckBox(this, "prav", new Point(745, 192), new Dimension(235, 22), "Právnická osoba");
         oDCrodcis1 = new SingleLineEdit(this, "rodcis1", new Point(10, 218), new Dimension(235, 22));
         oDCrodcis1.FieldSpec = new FieldSpec(new HyperLabel("rodcis1"), "N", 10, 0);
         oDCrok = new SingleLineEdit(this, "rok", new Point(255, 218), new Dimension(235, 22));
         oDCspolu = new SingleLineEdit(this, "spolu", new Point(500, 218), new Dimension(235, 22));
         oDCspolu.FieldSpec = new FieldSpec(new HyperLabel("spolu"), "N", 15, 2);
         oDCspz = new SingleLineEdit(this, "spz", new Point(745, 218), new Dimension(235, 22));
-        oDCtxtCasPodania = new FixedText(this, "txtCasPodania", new Point(10, 244), new Dimension(235, 22), "txtCasPodania");
-        oDCtxtDatumNotifikacie = new FixedText(this, "txtDatumNotifikacie", new Point(255, 244), new Dimension(235, 22), "txtDatumNotifikacie");
-        oDCtxtDatumPodania = new FixedText(this, "txtDatumPodania", new Point(500, 244), new Dimension(235, 22), "txtDatumPodania");
-        oDCtxtDatumPrevzatia = new FixedText(this, "txtDatumPrevzatia", new Point(745, 244), new Dimension(235, 22), "txtDatumPrevzatia");
-        oDCtxtFormaVystupu = new FixedText(this, "txtFormaVystupu", new Point(10, 270), new Dimension(235, 22), "txtFormaVystupu");
-        oDCtxtPocetPriloh = new FixedText(this, "txtPocetPriloh", new Point(255, 270), new Dimension(235, 22), "txtPocetPriloh");
-        oDCtxtid_upvs = new FixedText(this, "txtid_upvs", new Point(500, 270), new Dimension(235, 22), "txtid_upvs");
-        oDCtxttyp_ws = new FixedText(this, "txttyp_ws", new Point(745, 270), new Dimension(235, 22), "txttyp_ws");
-        oDCtyp_ws = new SingleLineEdit(this, "typ_ws", new Point(10, 296), new Dimension(235, 22));
         oDCuhrp_dan = new SingleLineEdit(this, "uhrp_dan", new Point(255, 296), new Dimension(235, 22));
         oDCuhrp_dan.FieldSpec = new FieldSpec(new HyperLabel("uhrp_dan"), "N", 15, 2);
         oDCuhrpok = new SingleLineEdit(this, "uhrpok", new Point(500, 296), new Dimension(235, 22));
@@ -145,7 +125,30 @@ public partial class W_ParkKarty : DataWindow
         oDCzvysp_dan.FieldSpec = new FieldSpec(new HyperLabel("zvysp_dan"), "N", 15, 2);
         oDCzvyspok = new SingleLineEdit(this, "zvyspok", new Point(255, 348), new Dimension(235, 22));
         oDCzvyspok.FieldSpec = new FieldSpec(new HyperLabel("zvyspok"), "N", 15, 2);
+        // the ÚPVS submission (shown by ShellOkno.ShowUpvs) under its heading
+        oDCGroupUpvs = new GroupBox(this, "GroupUpvs", new Point(10, 62), new Dimension(235, 22), "ÚPVS");
+        oDCid_upvs = new SingleLineEdit(this, "id_upvs", new Point(10, 192), new Dimension(235, 22));
+        oDCtxtid_upvs = new FixedText(this, "txtid_upvs", new Point(500, 270), new Dimension(235, 22), "txtid_upvs");
+        oDCtyp_ws = new SingleLineEdit(this, "typ_ws", new Point(10, 296), new Dimension(235, 22));
+        oDCtxttyp_ws = new FixedText(this, "txttyp_ws", new Point(745, 270), new Dimension(235, 22), "txttyp_ws");
+        oDCpopis_ws = new SingleLineEdit(this, "popis_ws", new Point(255, 192), new Dimension(235, 22));
+        oDCDatumPodania = new SingleLineEdit(this, "DatumPodania", new Point(255, 36), new Dimension(235, 22));
+        oDCDatumPodania.FieldSpec = new DATUM();
+        oDCtxtDatumPodania = new FixedText(this, "txtDatumPodania", new Point(500, 244), new Dimension(235, 22), "txtDatumPodania");
+        oDCCasPodania = new SingleLineEdit(this, "CasPodania", new Point(500, 10), new Dimension(235, 22));
+        oDCtxtCasPodania = new FixedText(this, "txtCasPodania", new Point(10, 244), new Dimension(235, 22), "txtCasPodania");
+        oDCFormaVystupu = new SingleLineEdit(this, "FormaVystupu", new Point(745, 36), new Dimension(235, 22));
+        oDCtxtFormaVystupu = new FixedText(this, "txtFormaVystupu", new Point(10, 270), new Dimension(235, 22), "txtFormaVystupu");
+        oDCDatumPrevzatia = new SingleLineEdit(this, "DatumPrevzatia", new Point(500, 36), new Dimension(235, 22));
+        oDCDatumPrevzatia.FieldSpec = new DATUM();
+        oDCtxtDatumPrevzatia = new FixedText(this, "txtDatumPrevzatia", new Point(745, 244), new Dimension(235, 22), "txtDatumPrevzatia");
+        oDCDatumNotifikacie = new SingleLineEdit(this, "DatumNotifikacie", new Point(10, 36), new Dimension(235, 22));
+        oDCDatumNotifikacie.FieldSpec = new DATUM();
+        oDCtxtDatumNotifikacie = new FixedText(this, "txtDatumNotifikacie", new Point(255, 244), new Dimension(235, 22), "txtDatumNotifikacie");
+        oDCPocetPriloh = new SingleLineEdit(this, "PocetPriloh", new Point(500, 88), new Dimension(235, 22));
+        oDCtxtPocetPriloh = new FixedText(this, "txtPocetPriloh", new Point(255, 270), new Dimension(235, 22), "txtPocetPriloh");
         Z09_TaldaNor.Functions.NaplnComboPopis(oDCComboPopis, false);
+        Layout.Arrange(this, 3, "ComboPopis", "Popis poplatku");
         if (!oServer.IsNil) Use(oServer);
         PostInit(args);
     }

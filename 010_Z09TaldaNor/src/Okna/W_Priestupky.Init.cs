@@ -1,5 +1,6 @@
 // The window layout of W_Priestupky that the VO window editor made (no copy of it came with the code): the controls its
-// code declares and uses, plainest layout (a grid of rows), and the VO Init order: controls, server, PostInit.
+// code declares and uses, placed by VO.Layout.Arrange (each label beside its field), and the VO Init order:
+// controls, server, PostInit.
 using VO;
 using XSharp;
 using bTools.bBrowser;
@@ -20,7 +21,7 @@ public partial class W_Priestupky : VO.DataWindow
         oDCrodcis1.FieldSpec = new FieldSpec(new HyperLabel("rodcis1"), "N", 10, 0);
         oDCPRIEZVISKO = new SingleLineEdit(this, "PRIEZVISKO", new Point(500, 36), new Dimension(235, 22));
         oDCKS = new SingleLineEdit(this, "KS", new Point(745, 36), new Dimension(235, 22));
-        oDCPrav = new CheckBox(this, "Prav", new Point(10, 62), new Dimension(235, 22), "Prav");
+        oDCPrav = new CheckBox(this, "Prav", new Point(10, 62), new Dimension(235, 22), "Právnická osoba");
         oDCciskon = new SingleLineEdit(this, "ciskon", new Point(255, 62), new Dimension(235, 22));
         oDCtyp = new SingleLineEdit(this, "typ", new Point(500, 62), new Dimension(235, 22));
         oDCzariadenie = new SingleLineEdit(this, "zariadenie", new Point(745, 62), new Dimension(235, 22));
@@ -93,6 +94,7 @@ public partial class W_Priestupky : VO.DataWindow
         Browser.AddColumn(oDBEUHRP_DAN);
         oDBESPOLU = new DataColumn(12, "ESPOLU");
         Browser.AddColumn(oDBESPOLU);
+        Layout.Arrange(this, 3);
         if (!oServer.IsNil) Use(oServer);
         PostInit(args);
     }

@@ -1,5 +1,6 @@
 // The window layout of W_SplatkovyKalendar that the VO window editor made (no copy of it came with the code): the controls its
-// code declares and uses, plainest layout (a grid of rows), and the VO Init order: controls, server, PostInit.
+// code declares and uses, placed by VO.Layout.Arrange (each label beside its field), and the VO Init order:
+// controls, server, PostInit.
 using VO;
 using XSharp;
 using bTools.bBrowser;
@@ -74,6 +75,7 @@ public partial class W_SplatkovyKalendar : DataWindow
         Browser.AddColumn(oDBDATSPL11);
         oDBDATSPL12 = new DataColumn(12, "DATSPL12");
         Browser.AddColumn(oDBDATSPL12);
+        Layout.Arrange(this, 3);
         if (!oServer.IsNil) Use(oServer);
         PostInit(args);
     }

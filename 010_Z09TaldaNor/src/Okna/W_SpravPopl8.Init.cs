@@ -1,5 +1,6 @@
 // The window layout of W_SpravPopl8 that the VO window editor made (no copy of it came with the code): the controls its
-// code declares and uses, plainest layout (a grid of rows), and the VO Init order: controls, server, PostInit.
+// code declares and uses, placed by VO.Layout.Arrange (each label beside its field), and the VO Init order:
+// controls, server, PostInit.
 using VO;
 using XSharp;
 using bTools.bBrowser;
@@ -26,7 +27,7 @@ public partial class W_SpravPopl8 : VO.DataWindow
         oDCKs = new SingleLineEdit(this, "Ks", new Point(745, 62), new Dimension(235, 22));
         oDCtxtKS = new FixedText(this, "txtKS", new Point(10, 88), new Dimension(235, 22), "txtKS");
         oDCGroupBox6 = new GroupBox(this, "GroupBox6", new Point(255, 88), new Dimension(235, 22), "GroupBox6");
-        oDCprav = new CheckBox(this, "prav", new Point(500, 88), new Dimension(235, 22), "prav");
+        oDCprav = new CheckBox(this, "prav", new Point(500, 88), new Dimension(235, 22), "Právnická osoba");
         oDCFixedText21 = new FixedText(this, "FixedText21", new Point(745, 88), new Dimension(235, 22), "FixedText21");
         oDCPokuty = new SingleLineEdit(this, "Pokuty", new Point(10, 114), new Dimension(235, 22));
         oDCPokuty.FieldSpec = new FieldSpec(new HyperLabel("Pokuty"), "N", 15, 2);
@@ -37,7 +38,7 @@ public partial class W_SpravPopl8 : VO.DataWindow
         oDCzvyspok.FieldSpec = new FieldSpec(new HyperLabel("zvyspok"), "N", 15, 2);
         oDCzvysp_dan = new SingleLineEdit(this, "zvysp_dan", new Point(10, 140), new Dimension(235, 22));
         oDCzvysp_dan.FieldSpec = new FieldSpec(new HyperLabel("zvysp_dan"), "N", 15, 2);
-        oCCbtnEdit = new PushButton(this, "btnEdit", new Point(255, 140), new Dimension(235, 22), "Edit");
+        oCCbtnEdit = new PushButton(this, "btnEdit", new Point(255, 140), new Dimension(235, 22), "Číselník");
         oDCFixedText12 = new FixedText(this, "FixedText12", new Point(500, 140), new Dimension(235, 22), "FixedText12");
         oDCSadzba = new SingleLineEdit(this, "Sadzba", new Point(745, 140), new Dimension(235, 22));
         oDCSadzba.FieldSpec = new FieldSpec(new HyperLabel("Sadzba"), "N", 15, 3);
@@ -97,6 +98,7 @@ public partial class W_SpravPopl8 : VO.DataWindow
         oDBdatum = new DataColumn(12, "datum");
         Browser.AddColumn(oDBdatum);
         Z09_TaldaNor.Functions.NaplnComboPopis(oDCComboPopis, false);
+        Layout.Arrange(this, 3, "ComboPopis", "Popis poplatku");
         if (!oServer.IsNil) Use(oServer);
         PostInit(args);
     }

@@ -1,5 +1,6 @@
 // The window layout of W_Terasy that the VO window editor made (no copy of it came with the code): the controls its
-// code declares and uses, plainest layout (a grid of rows), and the VO Init order: controls, server, PostInit.
+// code declares and uses, placed by VO.Layout.Arrange (each label beside its field), and the VO Init order:
+// controls, server, PostInit.
 using VO;
 using XSharp;
 using bTools.bBrowser;
@@ -87,7 +88,7 @@ public partial class W_Terasy : DataWindow
         oDCGroupBox1 = new GroupBox(this, "GroupBox1", new Point(255, 348), new Dimension(235, 22), "GroupBox1");
         oDCFixedText22 = new FixedText(this, "FixedText22", new Point(500, 348), new Dimension(235, 22), "FixedText22");
         oDCFixedText26 = new FixedText(this, "FixedText26", new Point(745, 348), new Dimension(235, 22), "FixedText26");
-        oDCprav = new CheckBox(this, "prav", new Point(10, 374), new Dimension(235, 22), "prav");
+        oDCprav = new CheckBox(this, "prav", new Point(10, 374), new Dimension(235, 22), "Právnická osoba");
         oDCFixedText24 = new FixedText(this, "FixedText24", new Point(255, 374), new Dimension(235, 22), "FixedText24");
         oDCFixedText25 = new FixedText(this, "FixedText25", new Point(500, 374), new Dimension(235, 22), "FixedText25");
         oDCuhrp_dan = new SingleLineEdit(this, "uhrp_dan", new Point(745, 374), new Dimension(235, 22));
@@ -98,7 +99,7 @@ public partial class W_Terasy : DataWindow
         oDCzvyspok.FieldSpec = new FieldSpec(new HyperLabel("zvyspok"), "N", 15, 2);
         oDCzvysp_dan = new SingleLineEdit(this, "zvysp_dan", new Point(500, 400), new Dimension(235, 22));
         oDCzvysp_dan.FieldSpec = new FieldSpec(new HyperLabel("zvysp_dan"), "N", 15, 2);
-        oCCbtnVytvorSplatkuTerasy = new PushButton(this, "btnVytvorSplatkuTerasy", new Point(745, 400), new Dimension(235, 22), "VytvorSplatkuTerasy");
+        oCCbtnVytvorSplatkuTerasy = new PushButton(this, "btnVytvorSplatkuTerasy", new Point(745, 400), new Dimension(235, 22), "Vytvor splátku");
         oDCSC_DNI1 = new FixedText(this, "SC_DNI1", new Point(10, 426), new Dimension(235, 22), "SC_DNI1");
         oDCFixedText27 = new FixedText(this, "FixedText27", new Point(255, 426), new Dimension(235, 22), "FixedText27");
         oDCFixedText28 = new FixedText(this, "FixedText28", new Point(500, 426), new Dimension(235, 22), "FixedText28");
@@ -106,8 +107,8 @@ public partial class W_Terasy : DataWindow
         oDCSC_DNI2 = new FixedText(this, "SC_DNI2", new Point(10, 452), new Dimension(235, 22), "SC_DNI2");
         oDCSC_DNI3 = new FixedText(this, "SC_DNI3", new Point(255, 452), new Dimension(235, 22), "SC_DNI3");
         oDCSC_DNI4 = new FixedText(this, "SC_DNI4", new Point(500, 452), new Dimension(235, 22), "SC_DNI4");
-        oCCbtnEdit = new PushButton(this, "btnEdit", new Point(745, 452), new Dimension(235, 22), "Edit");
-        oCCbtnEdit2 = new PushButton(this, "btnEdit2", new Point(10, 478), new Dimension(235, 22), "Edit2");
+        oCCbtnEdit = new PushButton(this, "btnEdit", new Point(745, 452), new Dimension(235, 22), "Číselník");
+        oCCbtnEdit2 = new PushButton(this, "btnEdit2", new Point(10, 478), new Dimension(235, 22), "Číselník - vydal");
         oDCFixedText20 = new FixedText(this, "FixedText20", new Point(255, 478), new Dimension(235, 22), "FixedText20");
         oDCFixedText29 = new FixedText(this, "FixedText29", new Point(500, 478), new Dimension(235, 22), "FixedText29");
         oDCFixedText30 = new FixedText(this, "FixedText30", new Point(745, 478), new Dimension(235, 22), "FixedText30");
@@ -126,31 +127,10 @@ public partial class W_Terasy : DataWindow
         oDCFixedText31 = new FixedText(this, "FixedText31", new Point(10, 582), new Dimension(235, 22), "FixedText31");
         oDCSC_KS = new FixedText(this, "SC_KS", new Point(255, 582), new Dimension(235, 22), "SC_KS");
         oDCKS = new SingleLineEdit(this, "KS", new Point(500, 582), new Dimension(235, 22));
-        oDCpopis_ws = new SingleLineEdit(this, "popis_ws", new Point(745, 582), new Dimension(235, 22));
-        oDCid_upvs = new SingleLineEdit(this, "id_upvs", new Point(10, 608), new Dimension(235, 22));
-        oDCtxtid_upvs = new FixedText(this, "txtid_upvs", new Point(255, 608), new Dimension(235, 22), "txtid_upvs");
-        oDCtyp_ws = new SingleLineEdit(this, "typ_ws", new Point(500, 608), new Dimension(235, 22));
-        oDCFormaVystupu = new SingleLineEdit(this, "FormaVystupu", new Point(745, 608), new Dimension(235, 22));
-        oDCCasPodania = new SingleLineEdit(this, "CasPodania", new Point(10, 634), new Dimension(235, 22));
-        oDCDatumPodania = new SingleLineEdit(this, "DatumPodania", new Point(255, 634), new Dimension(235, 22));
-        oDCDatumPodania.FieldSpec = new DATUM();
-        oDCGroupUpvs = new GroupBox(this, "GroupUpvs", new Point(500, 634), new Dimension(235, 22), "GroupUpvs");
-        oDCPocetPriloh = new SingleLineEdit(this, "PocetPriloh", new Point(745, 634), new Dimension(235, 22));
-        oDCDatumNotifikacie = new SingleLineEdit(this, "DatumNotifikacie", new Point(10, 660), new Dimension(235, 22));
-        oDCDatumNotifikacie.FieldSpec = new DATUM();
-        oDCDatumPrevzatia = new SingleLineEdit(this, "DatumPrevzatia", new Point(255, 660), new Dimension(235, 22));
-        oDCDatumPrevzatia.FieldSpec = new DATUM();
-        oCCbtnZobrazPrilohy = new PushButton(this, "btnZobrazPrilohy", new Point(500, 660), new Dimension(235, 22), "ZobrazPrilohy");
-        oDCtxttyp_ws = new FixedText(this, "txttyp_ws", new Point(745, 660), new Dimension(235, 22), "txttyp_ws");
+        oCCbtnZobrazPrilohy = new PushButton(this, "btnZobrazPrilohy", new Point(500, 660), new Dimension(235, 22), "Zobraz prílohy");
         oDCSC_DNI5 = new FixedText(this, "SC_DNI5", new Point(10, 686), new Dimension(235, 22), "SC_DNI5");
         oDCSC_DNI6 = new FixedText(this, "SC_DNI6", new Point(255, 686), new Dimension(235, 22), "SC_DNI6");
         oDCSC_DNI7 = new FixedText(this, "SC_DNI7", new Point(500, 686), new Dimension(235, 22), "SC_DNI7");
-        oDCtxtPocetPriloh = new FixedText(this, "txtPocetPriloh", new Point(745, 686), new Dimension(235, 22), "txtPocetPriloh");
-        oDCtxtFormaVystupu = new FixedText(this, "txtFormaVystupu", new Point(10, 712), new Dimension(235, 22), "txtFormaVystupu");
-        oDCtxtDatumNotifikacie = new FixedText(this, "txtDatumNotifikacie", new Point(255, 712), new Dimension(235, 22), "txtDatumNotifikacie");
-        oDCtxtDatumPrevzatia = new FixedText(this, "txtDatumPrevzatia", new Point(500, 712), new Dimension(235, 22), "txtDatumPrevzatia");
-        oDCtxtCasPodania = new FixedText(this, "txtCasPodania", new Point(745, 712), new Dimension(235, 22), "txtCasPodania");
-        oDCtxtDatumPodania = new FixedText(this, "txtDatumPodania", new Point(10, 738), new Dimension(235, 22), "txtDatumPodania");
         oDCSC_DNI9 = new FixedText(this, "SC_DNI9", new Point(255, 738), new Dimension(235, 22), "SC_DNI9");
         oDCSC_VYMERA1 = new FixedText(this, "SC_VYMERA1", new Point(500, 738), new Dimension(235, 22), "SC_VYMERA1");
         oDBRODCIS = new DataColumn(12, "RODCIS");
@@ -185,6 +165,29 @@ public partial class W_Terasy : DataWindow
         Browser.AddColumn(oDBVYMERA);
         oDBSADZBA = new DataColumn(12, "SADZBA");
         Browser.AddColumn(oDBSADZBA);
+        // the ÚPVS submission (shown by ShellOkno.ShowUpvs) under its heading
+        oDCGroupUpvs = new GroupBox(this, "GroupUpvs", new Point(500, 634), new Dimension(235, 22), "ÚPVS");
+        oDCid_upvs = new SingleLineEdit(this, "id_upvs", new Point(10, 608), new Dimension(235, 22));
+        oDCtxtid_upvs = new FixedText(this, "txtid_upvs", new Point(255, 608), new Dimension(235, 22), "txtid_upvs");
+        oDCtyp_ws = new SingleLineEdit(this, "typ_ws", new Point(500, 608), new Dimension(235, 22));
+        oDCtxttyp_ws = new FixedText(this, "txttyp_ws", new Point(745, 660), new Dimension(235, 22), "txttyp_ws");
+        oDCpopis_ws = new SingleLineEdit(this, "popis_ws", new Point(745, 582), new Dimension(235, 22));
+        oDCDatumPodania = new SingleLineEdit(this, "DatumPodania", new Point(255, 634), new Dimension(235, 22));
+        oDCDatumPodania.FieldSpec = new DATUM();
+        oDCtxtDatumPodania = new FixedText(this, "txtDatumPodania", new Point(10, 738), new Dimension(235, 22), "txtDatumPodania");
+        oDCCasPodania = new SingleLineEdit(this, "CasPodania", new Point(10, 634), new Dimension(235, 22));
+        oDCtxtCasPodania = new FixedText(this, "txtCasPodania", new Point(745, 712), new Dimension(235, 22), "txtCasPodania");
+        oDCFormaVystupu = new SingleLineEdit(this, "FormaVystupu", new Point(745, 608), new Dimension(235, 22));
+        oDCtxtFormaVystupu = new FixedText(this, "txtFormaVystupu", new Point(10, 712), new Dimension(235, 22), "txtFormaVystupu");
+        oDCDatumPrevzatia = new SingleLineEdit(this, "DatumPrevzatia", new Point(255, 660), new Dimension(235, 22));
+        oDCDatumPrevzatia.FieldSpec = new DATUM();
+        oDCtxtDatumPrevzatia = new FixedText(this, "txtDatumPrevzatia", new Point(500, 712), new Dimension(235, 22), "txtDatumPrevzatia");
+        oDCDatumNotifikacie = new SingleLineEdit(this, "DatumNotifikacie", new Point(10, 660), new Dimension(235, 22));
+        oDCDatumNotifikacie.FieldSpec = new DATUM();
+        oDCtxtDatumNotifikacie = new FixedText(this, "txtDatumNotifikacie", new Point(255, 712), new Dimension(235, 22), "txtDatumNotifikacie");
+        oDCPocetPriloh = new SingleLineEdit(this, "PocetPriloh", new Point(745, 634), new Dimension(235, 22));
+        oDCtxtPocetPriloh = new FixedText(this, "txtPocetPriloh", new Point(745, 686), new Dimension(235, 22), "txtPocetPriloh");
+        Layout.Arrange(this, 4);
         if (!oServer.IsNil) Use(oServer);
         PostInit(args);
     }

@@ -7,6 +7,7 @@ using System.Linq;
 using System.Reflection;
 using System.Runtime.CompilerServices;
 using System.Text;
+using System.Text.RegularExpressions;
 using WF = System.Windows.Forms;
 using SD = System.Drawing;
 
@@ -14,17 +15,19 @@ namespace VO
 {
     public static class Layout
     {
-        const int Margin = 10, Row = 24, FieldWidth = 180, LabelGap = 6, ColumnGap = 16;
+        const int Margin = 10, Row = 24, FieldWidth = 150, LabelGap = 6, ColumnGap = 16, Fits = 980, Tall = 640;   // the shell's inner size
 
         /// <summary>Arrange(oWindow, nColumns, cField, cLabel, ...): places the window's controls made so far, in the order
         /// made, those that are shown: each field (one-line edit, combo box) with its label at its left, the fields in
-        /// nColumns columns; a check box, radio button or a text that labels nothing takes one place; a group box starts a
-        /// section under its caption; a list, grid, tab control or multi-line edit takes a row of the full width; the push
-        /// buttons a row at the bottom. A field's label is the FixedText given after its name (or named txt+name /
-        /// txt_+name), else the text given after its name, else its HyperLabel's caption, else its name in words
-        /// ("datum_podania": "Datum podania"); a caption that is the control's own name is worded so too ("txtDatumOd": "Datum
-        /// od", "chkSobota": "Sobota"). When the code shows or hides one of them, the rest move up or make room.
-        /// Until the window is shown its inner size fits it all.</summary>
+        /// nColumns columns (narrower where they would not fit the shell); a text that labels nothing takes a field's place,
+        /// a check box or radio button half of one (if its caption fits); a group box starts a section under its caption;
+        /// a list, grid, tab control, sub-window or multi-line edit takes a row of the full width; the push buttons a row at
+        /// the bottom (at the top where the window is taller than the shell). A field's label is the FixedText given after
+        /// its name (or named txt+name, txt_+name, SC_+name), else the text given after its name, else its HyperLabel's
+        /// caption, else its name in words ("datum_podania": "Datum podania"); a caption that is the control's own name is
+        /// worded so too ("txtDatumOd": "Datum od", "chkSobota": "Sobota"), while such a text or group box that labels
+        /// nothing, or one without text, is left out. When the code shows or hides one of them, the rest move up or make
+        /// room. Until the window is shown its inner size fits it all.</summary>
         public static void Arrange(Window w, int columns, params string[] labels)
         {
             var all = w.ControlList.ToList();
@@ -36,15 +39,15 @@ namespace VO
             }
             foreach (var f in all.Where(c => Labelled(c) && !label.ContainsKey(c)))
             {
-                var t = all.OfType<FixedText>().FirstOrDefault(x => x.Name == "TXT" + f.Name || x.Name == "TXT_" + f.Name);
+                var t = all.OfType<FixedText>().FirstOrDefault(x => x.Name == "TXT" + f.Name || x.Name == "TXT_" + f.Name || x.Name == "SC_" + f.Name);
                 if (t != null && !label.Values.Contains(t)) label[f] = t;
             }
             foreach (var f in all.Where(c => Labelled(c) && !label.ContainsKey(c)))
-                label[f] = !string.IsNullOrEmpty(f.HyperLabel?.Caption) ? f.HyperLabel.Caption : Words(f.Name);
-            foreach (var c in all.OfType<TextControl>().Where(c => string.Equals(c.Caption, c.Name, StringComparison.OrdinalIgnoreCase)))
-                c.Caption = Words(System.Text.RegularExpressions.Regex.Replace(c.Caption, "^(txt_?|chk|btn|SC_|Group)", "", System.Text.RegularExpressions.RegexOptions.IgnoreCase));
+                label[f] = !string.IsNullOrEmpty(f.HyperLabel?.Caption) ? f.HyperLabel.Caption : Words(Given(f));
+            foreach (var c in all.OfType<TextControl>().Where(c => string.Equals(c.Caption, c.Name, StringComparison.OrdinalIgnoreCase) || Regex.IsMatch(c.Caption, "^(the)?(FixedText|GroupBox)[0-9]+$")))
+                c.Caption = (c is FixedText && !label.Values.Contains(c)) || c is GroupBox ? "" : Words(Regex.Replace(Given(c), "^(txt_?|chk|btn|SC_)", "", RegexOptions.IgnoreCase));
             var host = w.ControlHost;
-            int labelWidth = Math.Min(170, label.Values.Select(v => Measure(v is FixedText t ? t.Caption : (string)v, host.Font)).DefaultIfEmpty(60).Max());
+            int labelWidth = Math.Min(150, label.Values.Select(v => Measure(v is FixedText t ? t.Caption : (string)v, host.Font)).DefaultIfEmpty(60).Max());
             foreach (var p in label.Where(p => p.Value is string)) Draw(host, p.Key.Native, (string)p.Value, labelWidth);
             if (host == w.Form) w.Form.AutoScroll = true;
             string shown = null;
@@ -54,36 +57,51 @@ namespace VO
                 var sig = string.Join(",", now.Select(c => c.GetHashCode()));
                 if (sig == shown) return;
                 shown = sig;
-                int cell = labelWidth + LabelGap + FieldWidth, width = columns * cell + (columns - 1) * ColumnGap;
-                int y = Margin, col = 0, right = Margin + width;
-                void NewRow() { if (col > 0) { y += Row; col = 0; } }
+                int field = Math.Min(FieldWidth, (Fits - 2 * Margin - (columns - 1) * ColumnGap) / columns - labelWidth - LabelGap);
+                int cell = labelWidth + LabelGap + field, half = (cell - ColumnGap) / 2, width = columns * cell + (columns - 1) * ColumnGap;
+                int y = Margin, slot = 0, right = Margin + width;        // a field takes two slots of a row, a check box one
+                int X(int n) => Margin + n / 2 * (cell + ColumnGap) + n % 2 * (half + ColumnGap);
+                void NewRow() { if (slot > 0) { y += Row; slot = 0; } }
+                void Next(int n) { if ((slot += n) >= 2 * columns) NewRow(); }
+                var grid = new List<WF.Control>();
                 foreach (var p in label.Where(p => p.Value is FixedText t && !Shown(p.Key) && Shown(t))) ((FixedText)p.Value).Native.Bounds = SD.Rectangle.Empty;
                 foreach (var c in now.Where(c => !(c is PushButton) && !label.Values.Contains(c)))
                 {
                     var n = c.Native;
+                    if ((c is GroupBox || c is FixedText) && c.Caption.Length == 0)
+                    {
+                        n.Bounds = SD.Rectangle.Empty;                         // a label or frame of nothing known
+                        continue;
+                    }
+                    grid.Add(n);
                     if (c is GroupBox)
                     {
                         NewRow();
-                        bool titled = c.Caption.Length > 0;
-                        n.Bounds = titled ? new SD.Rectangle(Margin, y + 1, width, 19) : SD.Rectangle.Empty;
-                        y += titled ? 22 : 6;
+                        n.Bounds = new SD.Rectangle(Margin, y + 1, width, 19);
+                        y += 22;
                     }
                     else if (IsField(c) || !(c is TextControl) || c is MultiLineEdit || c is ListBox)
                     {
                         bool wide = !IsField(c);
-                        if (wide) NewRow();
-                        int x = Margin + col * (cell + ColumnGap), lw = label.ContainsKey(c) ? labelWidth + LabelGap : 0;
+                        if (wide) NewRow(); else if (slot % 2 == 1) Next(1);
+                        int x = X(slot), lw = label.ContainsKey(c) ? labelWidth + LabelGap : 0;
                         int h = wide ? Math.Max(c is MultiLineEdit ? 40 : 60, n.Height) : 22;
                         int pages = c is TabControl ? 2 * Margin + 12 : 0;   // a page holds a window laid out as this one
-                        n.Bounds = new SD.Rectangle(x + lw, y, wide ? Math.Max(width - lw + pages, n.Width) : FieldWidth, h);
-                        if (label.TryGetValue(c, out var l) && l is FixedText ft) ft.Native.Bounds = new SD.Rectangle(x, y + 3, labelWidth, 19);
+                        n.Bounds = new SD.Rectangle(x + lw, y, wide ? Math.Max(width - lw + pages, n.Width) : field, h);
+                        if (label.TryGetValue(c, out var l) && l is FixedText ft) { ft.Native.Bounds = new SD.Rectangle(x, y + 3, labelWidth, 19); grid.Add(ft.Native); }
                         right = Math.Max(right, n.Right);
-                        if (wide) y += h + 6; else if (++col == columns) NewRow();
+                        if (wide) y += h + 6; else Next(2);
+                    }
+                    else if ((c is CheckBox || c is RadioButton) && Measure(c.Caption, host.Font) + 18 <= half)
+                    {
+                        n.Bounds = new SD.Rectangle(X(slot), y, half, 22);
+                        Next(1);
                     }
                     else
                     {
-                        n.Bounds = new SD.Rectangle(Margin + col * (cell + ColumnGap), y, cell, 22);
-                        if (++col == columns) NewRow();
+                        if (slot % 2 == 1) Next(1);
+                        n.Bounds = new SD.Rectangle(X(slot), y, cell, 22);
+                        Next(2);
                     }
                 }
                 NewRow();
@@ -94,8 +112,7 @@ namespace VO
                     right = Math.Max(right, Margin + subs.Last().Item2.Width);
                     y += subs.Last().Item2.Height + 6;
                 }
-                int bx = Margin;
-                y += 6;
+                int bx = Margin, top = y += 6;
                 foreach (var b in now.OfType<PushButton>())
                 {
                     int bw = Math.Max(90, Measure(b.Caption, host.Font) + 16);
@@ -104,8 +121,14 @@ namespace VO
                     bx += bw + 6;
                 }
                 if (bx > Margin) y += 32;
+                if (y > Tall)
+                {   // taller than the shell: the buttons above the fields, where the window opens
+                    foreach (var b in now.OfType<PushButton>()) b.Native.Top -= top - Margin;
+                    foreach (var g in grid) g.Top += y - top;
+                    for (int i = 0; i < subs.Count; i++) subs[i] = (subs[i].Item1, new SD.Rectangle(subs[i].Item2.X, subs[i].Item2.Y + y - top, subs[i].Item2.Width, subs[i].Item2.Height));
+                }
                 if (!w.Form.Visible)    // (a window inside the shell has a taller title bar than the size counts with)
-                    w.Form.ClientSize = new SD.Size(right + Margin + 4, y + (w.Form.IsMdiChild ? 14 : 4) + (w.MenuBar?.Height ?? 0));
+                    w.Form.ClientSize = new SD.Size(right + Margin + 4 + (y > Tall ? 20 : 0), Math.Min(y, Tall) + (w.Form.IsMdiChild ? 14 : 4) + (w.MenuBar?.Height ?? 0));
                 foreach (var (f, r) in subs) f.Bounds = r;
                 host.Invalidate();
             }
@@ -129,6 +152,10 @@ namespace VO
         static readonly FieldInfo ownVisible = typeof(WF.Control).GetField("is_visible", BindingFlags.Instance | BindingFlags.NonPublic);
         static bool Shown(Control c) => !c.Native.IsDisposed && c.Native.Parent != null && Own(c.Native);
         static bool Own(WF.Control n) => ownVisible != null ? (bool)ownVisible.GetValue(n) : n.Visible;
+
+        // the name as the window's constructor gave it ("DatumPodania"; Name is in upper case)
+        static readonly FieldInfo givenName = typeof(Control).GetField("_name", BindingFlags.Instance | BindingFlags.NonPublic);
+        static string Given(Control c) => givenName?.GetValue(c) as string ?? c.Name;
 
         static int Measure(string s, SD.Font f) => WF.TextRenderer.MeasureText(s ?? "", f).Width + 4;
 
