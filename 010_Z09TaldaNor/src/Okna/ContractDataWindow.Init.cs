@@ -142,6 +142,7 @@ public partial class ContractDataWindow : VO.DataWindow
         Browser.AddColumn(oDBPARCCISLO);
         oDBkataster = new DataColumn(12, "kataster");
         Browser.AddColumn(oDBkataster);
+        Z09_TaldaNor.Functions.NaplnComboPopis(oDCpov_ucel, false);
         Layout.Arrange(this, 3);
         if (!oServer.IsNil) Use(oServer);
         PostInit(args);

@@ -8,6 +8,7 @@ using bTools.bBrowser;
 public partial class CreateInstallmentWindow : DataWindow
 {
     protected bool BolaZmena;
+    protected PushButton oCCbtnVytvorSplatku1;
     protected object oAktBrowser;
     protected SingleLineEdit oDCAKTDO;
     protected SingleLineEdit oDCAKTOD;
@@ -108,6 +109,8 @@ public partial class CreateInstallmentWindow : DataWindow
         oDCzvysp_dan.FieldSpec = new FieldSpec(new HyperLabel("zvysp_dan"), "N", 15, 2);
         oDCzvyspok = new SingleLineEdit(this, "zvyspok", new Point(10, 244), new Dimension(235, 22));
         oDCzvyspok.FieldSpec = new FieldSpec(new HyperLabel("zvyspok"), "N", 15, 2);
+        oCCbtnVytvorSplatku1 = new PushButton(this, "btnVytvorSplatku1", new Point(255, 244), new Dimension(235, 22), "Vytvor splátku");
+        Z09_TaldaNor.Functions.NaplnComboPopis(oDCpov_ucel, false);
         Layout.Arrange(this, 3);
         if (!oServer.IsNil) Use(oServer);
         PostInit(args);

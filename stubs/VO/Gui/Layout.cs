@@ -106,7 +106,7 @@ namespace VO
                 }
                 NewRow();
                 var subs = new List<(WF.Control, SD.Rectangle)>();    // a sub-window (a list of the window's rows) under the fields
-                foreach (var f in host.Controls.OfType<VOForm>().Where(f => f.Window is DataWindow d && d.IsSubWindow && Own(f)).ToList())
+                foreach (var f in host.Controls.OfType<VOForm>().Where(f => f.Window is DataWindow d && d.IsSubWindow && !d.IsDestroyed).ToList())
                 {
                     subs.Add((f, new SD.Rectangle(Margin, y, Math.Max(width, f.Width), Math.Max(150, Math.Min(f.Height, 300)))));
                     right = Math.Max(right, Margin + subs.Last().Item2.Width);
@@ -148,10 +148,10 @@ namespace VO
         static bool IsField(Control c) => (c is SingleLineEdit && !(c is MultiLineEdit)) || c is ComboBox;
         static bool Labelled(Control c) => c is SingleLineEdit || c is ComboBox;
 
-        // shown by the code (its own Show/Hide, whether or not the window is on the screen yet), not destroyed
+        // shown by the code (its own Show/Hide, whether or not the window is on the screen yet), not destroyed: Mono's own
+        // visibility of the control, already set when VisibleChanged comes (Hidden is set after it)
         static readonly FieldInfo ownVisible = typeof(WF.Control).GetField("is_visible", BindingFlags.Instance | BindingFlags.NonPublic);
-        static bool Shown(Control c) => !c.Native.IsDisposed && c.Native.Parent != null && Own(c.Native);
-        static bool Own(WF.Control n) => ownVisible != null ? (bool)ownVisible.GetValue(n) : n.Visible;
+        static bool Shown(Control c) => !c.Native.IsDisposed && c.Native.Parent != null && (ownVisible != null ? (bool)ownVisible.GetValue(c.Native) : !c.Hidden);
 
         // the name as the window's constructor gave it ("DatumPodania"; Name is in upper case)
         static readonly FieldInfo givenName = typeof(Control).GetField("_name", BindingFlags.Instance | BindingFlags.NonPublic);
