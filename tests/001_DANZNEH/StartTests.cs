@@ -83,16 +83,27 @@ namespace Tests.DANZNEH
             });
         }
 
-        // "Povolenie aktívnej práce" (ParamOkno.btnZrusCitanie, read-only work blocked by PARAMSAMO) sets G_QueryClose
-        // and ends the shell from inside the modal ParamOkno: the message loop (App.Exec) returns and the program starts
-        // again (login, a new shell), counting the starts in G_PocetStartov. The first loop runs as on the screen (a
-        // real modal loop, no DAP_AUTOREPLY): the register's menu Parametre opens ParamOkno, the person presses the
-        // button; a loop that did not return is ended after 60 s and the test fails.
-        class XAppPoZrusCitanie : XApp
+        // XApp whose first message loop runs what a person does in it. Without a real loop (no person at the screen) the loop
+        // returns at once; with one (slucka) the first loop runs as on the screen, a real message loop and modal dialogs
+        // without DAP_AUTOREPLY, the action inside it, and a loop that does not return is ended after 60 s (Zaseknute)
+        class XAppSAkciou : XApp
         {
             public object PrvyShell;
-            public bool Stlacene, Zaseknute;
+            public bool Zaseknute;
+            readonly Action akcia;
+            readonly bool slucka;
+            string odpoved;
+            Action<VO.Window> hook;
             int behov;
+
+            public XAppSAkciou(Action akcia, bool slucka = false) { this.akcia = akcia; this.slucka = slucka; }
+
+            // no person at the screen again: boxes and dialogs answered as in the other tests
+            public void BezOsoby()
+            {
+                Environment.SetEnvironmentVariable("DAP_AUTOREPLY", odpoved);
+                VO.Window.OnShowModal = hook;
+            }
 
             public override __Usual Exec(params __Usual[] args)
             {
@@ -101,70 +112,94 @@ namespace Tests.DANZNEH
                     return base.Exec(args);
                 }
                 PrvyShell = G.oShellOkno;
-                G.G_IbaCitanie = true;                  // read-only work, blocked through PARAMSAMO blokuj_aktivnu_pracu
-                G.G_IbaCitanieCezHviezdicku = "";
-                G.G_BLOKUJ_AKTIVNU_PRACU = true;
-                string odpoved = Environment.GetEnvironmentVariable("DAP_AUTOREPLY");
-                var hook = VO.Window.OnShowModal;
+                if (!slucka)
+                {
+                    akcia();
+                    return base.Exec(args);
+                }
+                odpoved = Environment.GetEnvironmentVariable("DAP_AUTOREPLY");
+                hook = VO.Window.OnShowModal;
                 Environment.SetEnvironmentVariable("DAP_AUTOREPLY", null);
                 VO.Window.OnShowModal = null;
-                var otvor = new System.Windows.Forms.Timer { Interval = 200 };
-                var stlac = new System.Windows.Forms.Timer { Interval = 300 };
+                var start = new System.Windows.Forms.Timer { Interval = 200 };
                 var poistka = new System.Windows.Forms.Timer { Interval = 60000 };
-                otvor.Tick += (o, e) => { otvor.Stop(); G.oEvidOkno.ChooseMenuItem("Rôzne_Parametre"); };
-                stlac.Tick += (o, e) =>
-                {
-                    var p = VO.Window.OpenWindows.OfType<ParamOkno>().FirstOrDefault(w => w.NativeForm.Visible && w.NativeForm.Modal);
-                    if (p == null || !p.GetControl("btnZrusCitanie").IsEnabled())
-                    {
-                        return;
-                    }
-                    stlac.Stop();
-                    Environment.SetEnvironmentVariable("DAP_AUTOREPLY", odpoved);   // the new start answers as the other tests
-                    VO.Window.OnShowModal = hook;
-                    Stlacene = true;
-                    p.PressButton("btnZrusCitanie");
-                };
+                start.Tick += (o, e) => { start.Stop(); akcia(); };
                 poistka.Tick += (o, e) => { poistka.Stop(); Zaseknute = true; System.Windows.Forms.Application.ExitThread(); };
-                otvor.Start(); stlac.Start(); poistka.Start();
+                start.Start();
+                poistka.Start();
                 try
                 {
                     return base.Exec(args);
                 }
                 finally
                 {
-                    otvor.Dispose(); stlac.Dispose(); poistka.Dispose();
-                    Environment.SetEnvironmentVariable("DAP_AUTOREPLY", odpoved);
-                    VO.Window.OnShowModal = hook;
+                    start.Dispose();
+                    poistka.Dispose();
+                    BezOsoby();
                 }
             }
         }
 
+        // the end and the restart of XApp's loop: the register's Návrat answered yes ends the program (one start, no
+        // login again); with active work blocked by PARAMSAMO blokuj_aktivnu_pracu, ParamOkno's "Povolenie aktívnej
+        // práce" (btnZrusCitanie) ends the shell and the program starts again (login, a new shell) without the blocking
         [Fact]
-        public void XAppStart_StartsAgainAfterZrusCitanie()
+        public void XAppStart_NavratEnds_ZrusCitanieStartsAgain()
         {
             bool blokuj = G.G_BLOKUJ_AKTIVNU_PRACU;
             DapSession.Run(() =>
             {
-                var app = new XAppPoZrusCitanie();
+                bool iba = false;
+                Assert.True(Prikaz("insert into paramsamo (kod, hodnota, popis, a_rok) values ('blokuj_aktivnu_pracu', 'A', 'p001', '" + Rok + "')"));
                 try
                 {
+                    var koniec = new XAppSAkciou(() => G.oEvidOkno.ChooseMenuItem("_Návrat"));
+                    DapSession.Login(DapSession.Kod, DapSession.Heslo, () => koniec.Start());
+                    Assert.Equal(1, G.G_PocetStartov);
+                    Assert.Equal("", G.SQL_KOD);
+                    Assert.DoesNotContain(VO.Window.OpenWindows, w => ReferenceEquals(w, koniec.PrvyShell));
+
+                    // in a real loop: ParamOkno runs its own modal loop, the button is pressed in it and ends the shell
+                    XAppSAkciou app = null;
+                    app = new XAppSAkciou(() =>
+                    {
+                        iba = G.G_IbaCitanie;
+                        var stlac = new System.Windows.Forms.Timer { Interval = 300 };
+                        stlac.Tick += (o, e) =>
+                        {
+                            var p = VO.Window.OpenWindows.OfType<ParamOkno>().FirstOrDefault(w => w.NativeForm.Visible && w.NativeForm.Modal);
+                            if (p == null)
+                            {
+                                return;
+                            }
+                            stlac.Stop();
+                            app.BezOsoby();                             // the new start answers as the other tests
+                            p.PressButton("btnZrusCitanie");
+                        };
+                        stlac.Start();
+                        try { G.oEvidOkno.ChooseMenuItem("Rôzne_Parametre"); }
+                        finally { stlac.Dispose(); }
+                    }, true);
                     DapSession.Login(DapSession.Kod, DapSession.Heslo, () => app.Start());
+                    Assert.True(iba);
+                    Assert.False(app.Zaseknute, "App.Exec did not return after the shell ended from ParamOkno");
+                    Assert.Equal(2, G.G_PocetStartov);
+                    Assert.False(G.G_QueryClose);
+                    Assert.False(G.G_IbaCitanie);
+                    Assert.False(G.G_BLOKUJ_BLOKUJ_AKTIVNU_PRACU);
+                    Assert.NotNull(app.PrvyShell);
+                    Assert.NotSame(app.PrvyShell, G.oShellOkno);
+                    Assert.DoesNotContain(VO.Window.OpenWindows, w => ReferenceEquals(w, app.PrvyShell));
+                    Assert.Contains(VO.Window.OpenWindows, w => ReferenceEquals(w, G.oShellOkno));
+                    Assert.Contains(VO.Window.OpenWindows, w => ReferenceEquals(w, G.oEvidOkno));
+                    Assert.Equal(DapSession.Kod, G.CCODE);
                 }
                 finally
                 {
-                    G.G_BLOKUJ_AKTIVNU_PRACU = blokuj;
+                    Prikaz("delete from paramsamo where kod='blokuj_aktivnu_pracu' and popis='p001'");
+                    if (!VO.Window.OpenWindows.Contains(G.oShellOkno))
+                        DapSession.Login(DapSession.Kod, DapSession.Heslo, () => new XApp().Start());
                 }
-                Assert.True(app.Stlacene);
-                Assert.False(app.Zaseknute, "App.Exec did not return after the shell ended");
-                Assert.Equal(2, G.G_PocetStartov);
-                Assert.False(G.G_QueryClose);
-                Assert.NotNull(app.PrvyShell);
-                Assert.NotSame(app.PrvyShell, G.oShellOkno);
-                Assert.DoesNotContain(VO.Window.OpenWindows, w => ReferenceEquals(w, app.PrvyShell));
-                Assert.Contains(VO.Window.OpenWindows, w => ReferenceEquals(w, G.oShellOkno));
-                Assert.Contains(VO.Window.OpenWindows, w => ReferenceEquals(w, G.oEvidOkno));
-                Assert.Equal(DapSession.Kod, G.CCODE);
             });
         }
 

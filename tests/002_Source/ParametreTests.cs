@@ -93,14 +93,16 @@ namespace Tests.ParametrePart
 			return "trim" + n.ToString("00");
 		}
 
-		// ---- 1. open the parameters window, save the PAR flags ----
+		// ---- 1. open the parameters window, save the PAR flags (WriteParamMem: into the user's KODY row, read back at
+		// the next start by VyberPristup; the user's list of fee codes G_INDKS stays as it was) ----
 
 		[Fact]
 		public void OtvorenieAUlozenieParametrov()
 		{
 			bool genrpt = G.G_PAR_GENRPT, euro = G.GEuro;
-			var indks = new __Array();
-			for (int i = 1; i <= (int)RT.ALen(G.G_INDKS); i++) RT.AAdd(indks, G.G_INDKS[i - 1]);
+			string indks = string.Join(",", Enumerable.Range(0, (int)RT.ALen(G.G_INDKS)).Select(i => RT.AsString(G.G_INDKS[i])));
+			string stlpce = "genrpt,euro,priamy_zapis,typvymeru,prenosnedopl", kde = " from kody where " + G.G_CCODE_podmienka;
+			string kody = Text("select " + stlpce.Replace(",", "||','||") + kde);
 			string caption = null;
 			bool zatvorene = false;
 			try
@@ -119,14 +121,20 @@ namespace Tests.ParametrePart
 				Assert.True(zatvorene);
 				Assert.Equal(!genrpt, G.G_PAR_GENRPT);
 				Assert.Equal(!euro, G.GEuro);
-				Assert.Equal(!genrpt, (bool)G.G_INDKS[G.PAR_GENRPT - 1]);     // WriteParamMem: the report flags in INDKS
-				Assert.Equal(!euro, (bool)G.G_INDKS[G.PAR_EURODUAL - 1]);
+				Assert.Equal(indks, string.Join(",", Enumerable.Range(0, (int)RT.ALen(G.G_INDKS)).Select(i => RT.AsString(G.G_INDKS[i]))));
+				Assert.Equal(genrpt ? ".F." : ".T.", Text("select genrpt" + kde));
+				Assert.Equal(euro ? ".F." : ".T.", Text("select euro" + kde));
+				G.G_PAR_GENRPT = genrpt;
+				G.GEuro = euro;
+				Assert.True(DapSession.Relogin());
+				Assert.Equal(!genrpt, G.G_PAR_GENRPT);
+				Assert.Equal(!euro, G.GEuro);
 			}
 			finally
 			{
-				G.G_PAR_GENRPT = genrpt;
-				G.GEuro = euro;
-				G.G_INDKS = indks;
+				var h = kody.Split(',');
+				DapSession.Run(() => Prikaz("update kody set " + string.Join(",", stlpce.Split(',').Select((c, i) => c + "='" + h[i] + "'")) + " where " + G.G_CCODE_podmienka));
+				DapSession.Relogin();
 			}
 		}
 
@@ -548,13 +556,7 @@ namespace Tests.ParametrePart
 				{
 					Assert.True(C(p, "btnGDPRZabudnutie").IsVisible());
 					p.PressButton("btnGDPRZabudnutie");
-				}, w =>
-				{
-					Assert.IsType<DIALOG2>(w);
-					Assert.Equal(G.G_ROK, ((string)C(w, "FirstEdit").TextValue).Trim());
-					C(w, "SecondEdit").TextValue = "zle-heslo";
-					w.PressButton("btnOK");
-				});
+				}, RokAHeslo("zle-heslo"));
 				Assert.Contains(boxy, b => b.Contains("Neoprávnený prístup"));
 				Assert.Equal(gdpr, Pocet("gdpr"));
 			}
@@ -598,6 +600,57 @@ namespace Tests.ParametrePart
 			finally
 			{
 				DapSession.Run(() => { foreach (var r in poradie) Prikaz("update " + psy + " set porcis=" + r.Value + " where id=" + r.Key); });
+			}
+		}
+
+		// DIALOG2 of btnGDPRZabudnutie: this year offered, the password typed, OK
+		static Action<VO.Window> RokAHeslo(string heslo) => w =>
+		{
+			Assert.IsType<DIALOG2>(w);
+			Assert.Equal(G.G_ROK, ((string)C(w, "FirstEdit").TextValue).Trim());
+			C(w, "SecondEdit").TextValue = heslo;
+			w.PressButton("btnOK");
+		};
+
+		// the right password: the person's name and address are ciphered ([GCryptZdroj].[dbo].[Crypt]) in the register and
+		// the tables of the years down from the one given, and he is noted in GDPR; restoring (the developer's button)
+		// ciphers them back and removes the note
+		[Fact(Skip = "needs the year tables autpred/autnevyh/pes<year> with sub_ (demo schema) and the stand-in SQL running a batch of two updates (issue 20 item 4)")]
+		public void GDPRZabudnutie_ObnovenieVratiMeno()
+		{
+			bool system = G.G_SYSTEM;
+			int rodcis = G.G_RODCIS;
+			string ccode = G.CCODE;
+			const string osoba = "select priezvisko||'|'||meno||'|'||ulica||'|'||nazov||'|'||rc from evidpopl where rodcis=2";
+			const string byt = "select priezvisko from byt2026 where rodcis=2";
+			string povodna = Text(osoba), povodnyByt = Text(byt);
+			int gdpr = Pocet("gdpr");
+			try
+			{
+				G.G_SYSTEM = true;
+				G.G_RODCIS = 2;
+				var boxy = VOkne(p => p.PressButton("btnGDPRZabudnutie"), RokAHeslo(G.SQL_HESLO));
+				Assert.True(gdpr + 1 == Pocet("gdpr where rodcis=2 and rok='" + G.G_ROK + "'"), string.Join("\n", boxy));
+				Assert.NotEqual(povodna, Text(osoba));
+				Assert.DoesNotContain("Horváth", Text(osoba));
+				Assert.NotEqual(povodnyByt, Text(byt));
+
+				G.CCODE = "welnozo";
+				boxy = VOkne(p =>
+				{
+					Assert.True(C(p, "btnGDPRZabudnutieObnovenie").IsVisible());
+					p.PressButton("btnGDPRZabudnutieObnovenie");
+				});
+				Assert.Contains(boxy, b => b.Contains("Chceš naozaj obnoviť poplatníka Horváth Peter"));
+				Assert.Equal(povodna, Text(osoba));
+				Assert.Equal(povodnyByt, Text(byt));
+				Assert.Equal(gdpr, Pocet("gdpr"));
+			}
+			finally
+			{
+				G.G_SYSTEM = system;
+				G.G_RODCIS = rodcis;
+				G.CCODE = ccode;
 			}
 		}
 

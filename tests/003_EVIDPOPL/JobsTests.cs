@@ -39,7 +39,7 @@ namespace Tests.EVIDPOPL003
 		{
 			Zmaz(vs);
 			Assert.True(Prikaz("insert into evidpopl (tmst,rodcis,priezvisko,priezv,a_rok) values ('" + tmst + "'," + vs + ",'Skúšobný','SKUSOBNY','" + G.G_ROK + "')"));
-			Assert.True(Prikaz("insert into e_skratka" + G.G_ROK + " (rodcis,ks) values (" + vs + ",'" + ks + "')"));
+			Assert.True(Prikaz("insert into e_skratka" + G.G_ROK + " (rodcis,ks,rozdel) values (" + vs + ",'" + ks + "'," + G.G_ROZDEL + ")"));
 			DapSession.Run(() =>
 			{
 				G.EvidFilter = "";
@@ -142,6 +142,12 @@ namespace Tests.EVIDPOPL003
 				string txt = Obsah("kontrtlaclib.txt");
 				Assert.Contains("c:\\vzory\\p003chyba.txt", txt);
 				Assert.Contains("p003bezlib.txt", txt);
+				// the demo's own rows have their templates on disk (000_Global/drives, laid in by the setup)
+				var demo = new VO.SQLSelect("select t_vzor from tlaclib where tmst<>'" + tmst + "'", G.oSpojenie1);
+				demo.Execute();
+				for (; !(bool)demo.EoF; demo.Skip())
+					Assert.DoesNotContain(((string)demo.FIELDGET(1)).Trim() + "\n", txt);
+				demo.Close();
 				Assert.Equal(1, Convert.ToInt32(Hodnota("select count(*) from tlaclib where tmst='" + tmst + "'")));
 			}
 			finally
@@ -175,7 +181,8 @@ namespace Tests.EVIDPOPL003
 			}
 		}
 
-		// ---- 10. Prepočet splátok: the instalment row's payments and remainder from the payments of its KS ----
+		// ---- 10. Prepočet splátok: the instalment row's payments and remainder from the tax payments of its KS (no kind;
+		// an arrear payment, kind 9, and a penalty payment, kind 7, stay off the instalments) ----
 		[Fact]
 		public void Instalment_recalculation_takes_off_the_payments()
 		{
@@ -185,7 +192,8 @@ namespace Tests.EVIDPOPL003
 			try
 			{
 				Assert.True(Prikaz("insert into splatky (tmst,rodcis,ks,suma,uhrady,preplatok,splzvysok,pocet,spl1,a_rok) values ('01.01.2026  00:00:09:136'," + vs + ",'" + ks + "',100,0,0,100,'1',100,'" + G.G_ROK + "')"));
-				Assert.True(Prikaz("insert into " + G.G_DBUHRADY + " (tmst,rodcis,kspopl,druh,suma,datuhr,a_rok) values ('01.01.2026  00:00:09:137'," + vs + ",'" + ks + "','1',30,'01.03." + G.G_ROK + "','" + G.G_ROK + "')"));
+				foreach (var (druh, suma) in new[] { ("", 30), ("9", 15), ("7", 5) })
+					Assert.True(Prikaz("insert into " + G.G_DBUHRADY + " (tmst,rodcis,kspopl,druh,suma,datuhr,a_rok) values ('01.01.2026  00:00:09:137'," + vs + ",'" + ks + "','" + druh + "'," + suma + ",'01.03." + G.G_ROK + "','" + G.G_ROK + "')"));
 				DapSession.Run(() => G.oEvidOkno.ChooseMenuItem(EVIDPOPL.Functions.IDM_MENUEVID_Rôzne_Prepočet_splátok_ID.ToString()));
 				Assert.Equal(30.0, Convert.ToDouble(Hodnota("select uhrady from splatky where tmst='01.01.2026  00:00:09:136'")), 2);
 				Assert.Equal(70.0, Convert.ToDouble(Hodnota("select splzvysok from splatky where tmst='01.01.2026  00:00:09:136'")), 2);

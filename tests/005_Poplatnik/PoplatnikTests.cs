@@ -43,7 +43,7 @@ namespace Tests.KartaPoplatnika
 				+ "'', '.F.', '" + KS + "', 'Testová Jana', 0, 'Testova Jana', '.F.', 0, '', '', '', 0, 0, '', 0, '.F.'), "
 				+ "('01.12.2026  10:00:00:503', 9503, 'Konateľ', 'Peter', '', 'Obchodná 5', 0, 81106, 'Bratislava', 'Slovensko', '', '', '', 0, 0, '', '', '', '', '', '', '', '', "
 				+ "'31234567', '.T.', '" + KS + "', 'Testfirma s.r.o.', 0, 'Testfirma s.r.o.', '.F.', 0, '', '112', 'konateľ', 0, 0, '', 0, '.F.')");
-			Prikaz("insert into " + G.G_DBESKRATKA + " (rodcis, ks, rozdel, prav) values (9501, '" + KS + "', 0, '.F.'), (9503, '" + KS + "', 0, '.T.')");
+			Prikaz("insert into " + G.G_DBESKRATKA + " (rodcis, ks, rozdel, prav) values (9501, '" + KS + "', " + G.G_ROZDEL + ", '.F.'), (9503, '" + KS + "', " + G.G_ROZDEL + ", '.T.')");
 			Prikaz("insert into doklady (tmst, rodcis, a_rok, ks, priezvisko) values ('01.12.2026  10:00:01:501', 9501, '2026', '" + KS + "', 'Testová Jana')");
 			Prikaz("insert into byt2026 (tmst, rodcis, ks, priezvisko) values ('01.12.2026  10:00:02:501', 9501, '" + KS + "', 'Testová Jana')");
 			RT.Send(G.oShellOkno, "ReOpenEvidOkno");
@@ -210,9 +210,7 @@ namespace Tests.KartaPoplatnika
 						cVybrany = RT.AsString(((VO.ListViewItem)__Usual.ToObject(lv.GetSelectedItem())).GetValue(new __Symbol("VS"))).Trim();
 						z.PressButton("btnVyber");
 					};
-					w.GetControl("priezvisko").TextValue = "Duplicitná";
-					G.pFokusMenoDBFPrem = "PRIEZVISKO";
-					w.PreValidate();
+					w.GetControl("priezvisko").TypeText("Duplicitná");
 					Assert.Equal("evidpopl", cOdkial);
 					Assert.Equal(2, nRiadkov);
 					Assert.Equal("1", Text("select count(*) from " + G.G_DBESKRATKA + " where rodcis=" + cVybrany + " and ks='" + RT.AsString(G.G_INDKS[0]) + "'"));
@@ -249,9 +247,7 @@ namespace Tests.KartaPoplatnika
 						cVybrane = RT.AsString(((VO.ListViewItem)__Usual.ToObject(lv.GetSelectedItem())).GetValue(new __Symbol("RC")));
 						z.PressButton("btnVyber");
 					};
-					w.GetControl("priezvisko").TextValue = "Obyvateľová";
-					G.pFokusMenoDBFPrem = "PRIEZVISKO";
-					w.PreValidate();
+					w.GetControl("priezvisko").TypeText("Obyvateľová");
 					Assert.Equal("evidobyv", cOdkial);
 					string cMeno = Text("select meno from evidobyv where rodcis='" + cVybrane + "'");
 					Assert.Equal(cMeno, w.GetControl("meno").TextValue.Trim());
@@ -296,9 +292,7 @@ namespace Tests.KartaPoplatnika
 						nIdAdr = Convert.ToInt32(__Usual.ToObject(((VO.ListViewItem)__Usual.ToObject(lv.GetSelectedItem())).GetValue(new __Symbol("ID_ADR"))));
 						z.PressButton("btnVyber");
 					};
-					w.GetControl("priezvisko").TextValue = "Centrálna";
-					G.pFokusMenoDBFPrem = "PRIEZVISKO";
-					w.PreValidate();
+					w.GetControl("priezvisko").TypeText("Centrálna");
 					Assert.Equal("central", cOdkial);
 					string cMeno = Text("select meno from adresar where id_adr=" + nIdAdr);
 					Assert.Equal(cMeno, w.GetControl("meno").TextValue.Trim());

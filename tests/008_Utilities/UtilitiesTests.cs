@@ -64,7 +64,7 @@ namespace Tests.UtilitiesPart
 
 		// 2. filter of the register: the current filter stored under a name (the register's menu Filter -> FilterOkno
 		// "Ulož filter" -> sqfilter), picked again ("Vyber filter": the saved filters of the register's window, whose
-		// caption part "[Evid. poplatníkov] " ends in a space the stored name lacks) and deleted
+		// caption part "[Evid. poplatníkov] " ends in a space the stored name lacks) and deleted ("Vymaž filter": the row and OK)
 		static void FilterRegistra(string tlacidlo)
 		{
 			KedSaUkaze<FilterOkno>(w => w.PressButton(tlacidlo));
@@ -112,11 +112,14 @@ namespace Tests.UtilitiesPart
 			Assert.Equal("priezvisko like 'N%'", G.PodmFilter);
 			Assert.Equal(cPopis, G.GNazovFiltra);
 
-			var vymaz = new sqfilter(G.oShellOkno, __Usual._NIL, __Usual._NIL, "vymaž");
-			vymaz.ReopenSQFilter(U.SelectValueString("sqfilter", "tmst", "rtrim(popis)='" + cPopis + "'"));
-			vymaz.Rôzne_Vymaž_vetu();                             // the reply "yes" confirms (DAP_AUTOREPLY)
-			vymaz.EndWindow();
+			FilterRegistra("OnDelete");
+			var vymaz = Window.OpenWindows.OfType<sqfilter>().Last();
+			server = vymaz.Server;
+			while (!(bool)RT.IVarGet(server, "EoF") && ((string)RT.IVarGet(server, "popis")).Trim() != cPopis)
+				RT.Send(server, "Skip");
+			vymaz.ChooseMenuItem("OK");                           // "Skutocne chceš vymazať ?" answered yes (DAP_AUTOREPLY)
 			Assert.Equal(0, (int)U.SelectPocet("sqfilter", "rtrim(popis)='" + cPopis + "'"));
+			Assert.DoesNotContain(vymaz, Window.OpenWindows);
 		}
 
 		// 3. search: HladajOkno turns "=" and the value into the search condition of the current column

@@ -100,21 +100,21 @@ namespace VO
         public __Usual TextColor { get => _fg; set { _fg = value; var c = Color.From(value); if (c.HasValue) Native.ForeColor = c.Value; } }
         public Font Font { get => _font; set { _font = value; if (value != null) Native.Font = value.ToDrawing(); } }
 
-        /// <summary>Tests and scripts: types the text as a person would and leaves the control (EditChange, then the bound
-        /// field of the server gets the value, then EditFocusChange).</summary>
+        /// <summary>Tests and scripts: as a person does: enters the control, types the text (EditChange) and leaves it
+        /// (the focus change: the owner validates the modified control, then EditFocusChange).</summary>
         public void TypeText(string text)
         {
+            FocusChange(true);
             Native.Text = text ?? "";
             Modified = true;
-            Owner?.ControlValueChanged(this);
-            if (this is TextControl) Owner?.EditFocusChange(U.Of(new EditFocusChangeEvent(this, false)));
+            FocusChange(false);
         }
 
         // ---- events to the owner ----
         void FocusChange(bool got)
         {
             if (Owner == null) return;
-            if (!got && Modified) { Owner.ControlValueChanged(this); }
+            if (!got && Modified) { Owner.ControlValueChanged(this); }   // a modified control that loses the focus is validated
             if (this is TextControl && !(this is FixedText) && !(this is PushButton) && !(this is GroupBox))
                 Owner.EditFocusChange(U.Of(new EditFocusChangeEvent(this, got)));
         }
@@ -386,6 +386,7 @@ namespace VO
         protected void Selected()
         {
             if (Programmatic) return;
+            _kept = -1;
             Modified = true;
             Owner?.ControlValueChanged(this);
             Owner?.ListBoxSelect(U.Of(new ListBoxSelectEvent(this)));
@@ -420,15 +421,20 @@ namespace VO
         }
         public virtual __Usual GetItem(params __Usual[] a) { int n = U.Int(U.Arg(a, 0)); return n >= 1 && n <= Items.Count ? ((ListEntry)Items[n - 1]).Text : ""; }
         public int ItemCount => Items.Count;
+        // a value assigned that is no item's value but an item's text (a bound field's text): the item shows, and the
+        // control's Value stays the value assigned until a person picks an item, as VO keeps an assigned value
+        int _kept = -1;
+        __Usual _keptValue;
         public override __Usual Value
         {
-            get => SelIndex >= 0 ? ((ListEntry)Items[SelIndex]).Value : (__Usual)Native.Text;
+            get => _kept >= 0 && _kept == SelIndex ? _keptValue : SelIndex >= 0 ? ((ListEntry)Items[SelIndex]).Value : (__Usual)Native.Text;
             set
             {
+                _kept = -1;
                 for (int i = 0; i < Items.Count; i++)
                     if (__Usual.__InexactEquals(((ListEntry)Items[i]).Value, value) && __Usual.__InexactEquals(value, ((ListEntry)Items[i]).Value)) { SelIndex = i; return; }
                 for (int i = 0; i < Items.Count; i++)
-                    if (string.Equals(((ListEntry)Items[i]).Text.TrimEnd(), U.Str(value).TrimEnd(), StringComparison.OrdinalIgnoreCase)) { SelIndex = i; return; }
+                    if (string.Equals(((ListEntry)Items[i]).Text.TrimEnd(), U.Str(value).TrimEnd(), StringComparison.OrdinalIgnoreCase)) { SelIndex = i; _kept = i; _keptValue = value; return; }
                 SelIndex = -1;
                 if (Native is WF.ComboBox c && c.DropDownStyle != WF.ComboBoxStyle.DropDownList) { Programmatic = true; c.Text = U.Str(value); Programmatic = false; }
             }
