@@ -1,9 +1,9 @@
 // Stands in for ReportPro 3's runtime (rp3runtimelibrary), a report engine that is not rebuilt here. The report file
 // (.rpt) can't be read without the engine: Preview/Print write what the report was given to
 // $DAP_DRIVES/out/reportpro/<report>.txt — its file name, title, filter and order, the variables the code set, the
-// tables it was pointed at and the rows of those tables (read over the program's ODBC connection), and the rows of
-// the DBF tables the program filled for it since the last report (the report table GENRPT.DBF, whose place and name
-// are in the .rpt) — and let the code go on.
+// tables it was pointed at and the rows of those tables (read over the program's ODBC connection), the rows of the
+// SQL table a readable report file names ("table: name", as the demo's report files name theirs), and the rows of
+// the DBF tables the program filled for it since the last report (the report table GENRPT.DBF) — and let the code go on.
 using System;
 using System.Collections.Generic;
 using System.Data.Odbc;
@@ -46,6 +46,13 @@ namespace rp3runtimelibrary
                 sb.Append("table ").Append(t.Key).Append(": ").Append(t.Value).Append("\r\n");
                 if (t.Key.EndsWith("/3000")) AppendRows(sb, t.Value);
             }
+            var rpt = VO.OutLog.MapPath(_file);
+            if (File.Exists(rpt))
+                foreach (var line in File.ReadAllLines(rpt, Encoding.GetEncoding(1250)))
+                {
+                    var m = System.Text.RegularExpressions.Regex.Match(line, @"^table:\s*([\w.]+)\s*$");
+                    if (m.Success) { sb.Append("table ").Append(m.Groups[1].Value).Append("\r\n"); AppendRows(sb, m.Groups[1].Value); }
+                }
             foreach (var dbf in VO.DbServer.Filled) AppendDbfRows(sb, dbf);
             VO.DbServer.Filled.Clear();
             var name = Path.GetFileNameWithoutExtension(_file.Replace('\\', '/'));
