@@ -592,6 +592,7 @@ namespace Tests.ParametrePart
 				{
 					Assert.IsType<DIALOG2>(w);
 					Assert.Equal(stary, ((string)C(w, "FirstEdit").TextValue).Trim());
+					C(w, "FirstEdit").TextValue = "archiv." + G.G_VYMERC.Replace(G.G_ROK, G.G_ROK_OLD);   // a table named in another database
 					w.PressButton("btnOK");
 				});
 				Assert.Contains(boxy, b => b.StartsWith("Podrobná kontrola prenosu nedoplatkov | Žiadna rozdielna položka"));
