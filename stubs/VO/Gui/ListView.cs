@@ -107,14 +107,14 @@ namespace VO
             return l;
         }
         WF.ListView LV => (WF.ListView)Native;
-        /// <summary>Pixels of an average character of the list's font (a column's width is given in characters).</summary>
-        int CharWidth => Math.Max(1, WF.TextRenderer.MeasureText("0123456789abcdefghijABCDEFGHIJ", LV.Font).Width / 30);
+        /// <summary>Pixels of a character (a digit) of the list's font: a column's width is given in characters.</summary>
+        int CharWidth => Math.Max(1, WF.TextRenderer.MeasureText("0000000000", LV.Font).Width / 10);
 
         public virtual __Usual AddColumn(params __Usual[] a)
         {
             if (!(U.ArgObj(a, 0) is ListViewColumn c)) return false;
             _cols.Add(c);
-            var h = LV.Columns.Add(c.NameSym.Name, c.Caption, c.Width * CharWidth);
+            var h = LV.Columns.Add(c.NameSym.Name, c.Caption, c.Width > 0 ? c.Width * CharWidth + 8 : 0);   // + the cell's margins
             if (c.Alignment == 1 || c.Alignment == 2) h.TextAlign = c.Alignment == 1 ? WF.HorizontalAlignment.Right : WF.HorizontalAlignment.Center;
             foreach (var it in _items) RefreshItem(it);
             return true;
