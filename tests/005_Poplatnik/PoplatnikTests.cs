@@ -231,8 +231,8 @@ namespace Tests.KartaPoplatnika
 			{
 				// two inhabitants of that name in the population register, nobody of that name among the taxpayers
 				Prikaz("insert into evidobyv (rodcis, pobyt, priezvisko, meno, titul_pred, titul_za, trv_ulica, trv_cislo_or, trv_psc, trv_mesto, statprisl) values "
-					+ "('905101/1111', 'P', 'Obyvateľová', 'Mária', '', '', 'Panská', '7', '81101', 'Bratislava', 'SK'), "
-					+ "('905102/2222', 'P', 'Obyvateľová', 'Zuzana', '', '', 'Obchodná', '9', '81106', 'Bratislava', 'SK')");
+					+ "('905101/1111', 'P', 'Obyvateľová', 'Mária', '', '', 'Panská', '7', '811 01', 'Bratislava', 'SK'), "
+					+ "('905102/2222', 'P', 'Obyvateľová', 'Zuzana', '', '', 'Obchodná', '9', '811 06', 'Bratislava', 'SK')");
 				var stary = VO.Window.OnShowModal;
 				string cOdkial = null, cVybrane = null;
 				try
@@ -251,6 +251,9 @@ namespace Tests.KartaPoplatnika
 					Assert.Equal("evidobyv", cOdkial);
 					string cMeno = Text("select meno from evidobyv where rodcis='" + cVybrane + "'");
 					Assert.Equal(cMeno, w.GetControl("meno").TextValue.Trim());
+					// the register's PSČ '811 0x' becomes the card's number
+					string cPsc = Text("select trv_psc from evidobyv where rodcis='" + cVybrane + "'").Replace(" ", "");
+					Assert.Equal(cPsc, w.GetControl("Psc").TextValue.Trim());
 					w.EndWindow();
 				}
 				finally

@@ -205,6 +205,20 @@ namespace Tests.Common
             });
         }
 
+        // runs a piece of the program as another demo user (its access rights as the login's VyberPristup reads them:
+        // e.g. "vjazd", "najom" of 02_demo.sql), then puts the demo user's back
+        public static void AkoPouzivatel(string kod, Action a)
+        {
+            Run(() =>
+            {
+                G.SQL_KOD = G.SQL_KOD_LOGIN = G.CCODE = kod;
+                if (!(bool)PropertyTax.Exe.Functions.VyberPristup())
+                    throw new InvalidOperationException("no access rights of " + kod);
+            });
+            try { Run(a); }
+            finally { Relogin(); }
+        }
+
         // the message boxes shown while running a piece of the program
         public static List<string> BoxesOf(Action run)
         {
