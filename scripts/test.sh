@@ -12,18 +12,23 @@ run() {
   # the shared lock keeps setup.sh from rebuilding the demo database under a running test
   flock -s "/tmp/${DAP_DB:-dap}-db.lock" timeout 1200 xvfb-run -a mono "$runner" tests/bin/Release/net48/Tests.dll -parallel none -noshadow -appdomains denied -xml "$xml"
 }
-rc=0; run || rc=$?
-# mono's native graphics code has been seen to crash or hang the runner itself (a signal or the time-out, not a
-# failed test), also after the last test: then the results the runner wrote count; without them the run is made once
-# more. A failed test (exit 1) is never run again.
-if [ "$rc" -eq 124 ] || [ "$rc" -gt 128 ]; then
+# the runner's own totals: all passed, none failed
+passed() {
   asm=$(grep -o '<assembly [^>]*>' "$xml" 2>/dev/null | head -n 1 || true)
-  if [ -n "$asm" ] && [[ "$asm" == *' failed="0"'* ]] && [[ "$asm" == *' errors="0"'* ]]; then
+  [ -n "$asm" ] && [[ "$asm" == *' failed="0"'* ]] && [[ "$asm" == *' errors="0"'* ]]
+}
+rc=0; run || rc=$?
+# mono's native graphics code has been seen to crash or hang the runner itself (a signal, the time-out, or an exit 0
+# with no results written), also after the last test: then the results the runner wrote count; without them the run is
+# made once more. A failed test (exit 1) is never run again.
+if [ "$rc" -eq 124 ] || [ "$rc" -gt 128 ] || { [ "$rc" -eq 0 ] && ! passed; }; then
+  if passed; then
     echo "test.sh: the runner died (exit $rc) after writing its results: $(grep -o 'total="[0-9]*" passed="[0-9]*" failed="[0-9]*" skipped="[0-9]*"' <<< "$asm")"
     rc=0
   else
-    echo "test.sh: the test runner died (exit $rc); running the tests once more"
+    echo "test.sh: the test runner died (exit $rc) without its results; running the tests once more"
     rc=0; run || rc=$?
+    [ "$rc" -eq 0 ] && ! passed && rc=1
   fi
 fi
 exit "$rc"

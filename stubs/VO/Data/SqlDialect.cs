@@ -83,8 +83,9 @@ namespace VO
             if (Regex.IsMatch(s, @"\bdeclare\s+@\w+", I)) s = DeclareBatch(s, insertColumns);
             else if (Regex.IsMatch(s, @"^\s*if\s+(not\s+)?exists\s*\(", I)) s = IfExists(s, insertColumns);
 
-            // 6. a positional insert into a table with an identity column names the other columns, as many as it gives
-            else s = InsertList(s, insertColumns);
+            // 6. a positional insert into a table with an identity column names the other columns, as many as it gives;
+            //    statements of a batch that a line break alone separates (update ...\r\nupdate ...) get their ';'
+            else s = InsertList(Regex.Replace(s, @"(?<=[^\s;(,])[ \t]*\r?\n(?=\s*(update|insert|delete)\b)", ";\n", I), insertColumns);
 
             // 7. literals back
             return Regex.Replace(s, "\u0001(\\d+)\u0002", m => lits[int.Parse(m.Groups[1].Value)]);
