@@ -202,6 +202,12 @@ BEGIN
   EXECUTE format('CREATE TABLE pozemky%s (LIKE byt%s INCLUDING DEFAULTS)', r, r);
   -- building permits without a decision (ExternEvid's ROZVOJ list)
   EXECUTE format('CREATE TABLE rozvoj%s (tmst varchar(24), rodcis integer, priezvisko varchar(100), stavpovolenie varchar(60) DEFAULT '''')', r);
+  -- the gaming machines (autpred, autnevyh) and their items (sub_): GDPR forgetting (002) ciphers their priezvisko
+  -- beside the property tax's of every year the taxpayer has KS 02 in e_skratka<year>
+  EXECUTE format('CREATE TABLE autpred%s (rodcis integer, priezvisko varchar(100))', r);
+  EXECUTE format('CREATE TABLE sub_autpred%s (rodcis integer, priezvisko varchar(100))', r);
+  EXECUTE format('CREATE TABLE autnevyh%s (rodcis integer, priezvisko varchar(100))', r);
+  EXECUTE format('CREATE TABLE sub_autnevyh%s (rodcis integer, priezvisko varchar(100))', r);
 END $$;
 SELECT dap_year_tables('2025');
 SELECT dap_year_tables('2026');

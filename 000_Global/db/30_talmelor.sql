@@ -180,6 +180,9 @@ CREATE TABLE IF NOT EXISTS pes2026 (tmst varchar(24), rodcis integer, rodcis1 in
 INSERT INTO pes2026 (tmst, rodcis, priezvisko, ks, prav, pocet, chkvlastnik, chkdrzitel, typ_majit, p_dan, a_rok) VALUES
  ('10.01.2026  10:00:00:411', 1, 'Nováková Jana', '31', '.F.', 2, '.T.', '.F.', 'pes v bytovom dome', 75.00, '2026'),
  ('10.01.2026  10:00:00:412', 2, 'Horváth Peter', '31', '.F.', 1, '.F.', '.T.', 'pes v rodinnom dome', 27.00, '2026');
+-- the dog tables of 2025 (GDPR forgetting goes down through the years of e_skratka<year>), empty
+CREATE TABLE pes2025 (LIKE pes2026 INCLUDING DEFAULTS);
+CREATE TABLE sub_pes2025 (LIKE sub_pes2026 INCLUDING DEFAULTS);
 -- the administrative fees' print (W_SpravPopl8 opens the library for its caption "[Správne poplatky]": the receipt from
 -- the fee row) and the decision sent to the taxpayer through the registry and ÚPVS (btnGeneruj1: a template that may
 -- write documents, t_doklad .T.; a Word document with its HRM field list beside it). The templates themselves are

@@ -613,28 +613,34 @@ namespace Tests.ParametrePart
 			w.PressButton("btnOK");
 		};
 
-		// the right password: the person's name and address are ciphered ([GCryptZdroj].[dbo].[Crypt]) in the register and
-		// the tables of the years down from the one given, and he is noted in GDPR; restoring (the developer's button)
-		// ciphers them back and removes the note
-		[Fact(Skip = "needs the year tables autpred/autnevyh/pes<year> with sub_ (demo schema) and the stand-in SQL running a batch of two updates (issue 20 item 4)")]
+		// the right password: the taxpayer found in the register by his VS, the administrator's rights turned on (Správca,
+		// Privileg) and the window opened again: the person's name and address are ciphered ([GCryptZdroj].[dbo].[Crypt]) in
+		// the register and the tables of the years down from the one given (2026, 2025: property, dogs, gaming machines),
+		// and he is noted in GDPR; restoring (the developer's button, user welnozo) ciphers them back and removes the note
+		[Fact]
 		public void GDPRZabudnutie_ObnovenieVratiMeno()
 		{
-			bool system = G.G_SYSTEM;
-			int rodcis = G.G_RODCIS;
+			bool system = G.G_SYSTEM, privileg = G.G_PRIVILEG;
 			string ccode = G.CCODE;
 			const string osoba = "select priezvisko||'|'||meno||'|'||ulica||'|'||nazov||'|'||rc from evidpopl where rodcis=2";
-			const string byt = "select priezvisko from byt2026 where rodcis=2";
-			string povodna = Text(osoba), povodnyByt = Text(byt);
+			const string objekty = "select string_agg(priezvisko, '|') from (select priezvisko from byt2025 where rodcis=2 union all select "
+				+ "priezvisko from pes2026 where rodcis=2 union all select priezvisko from sub_pes2026 where rodcis=2) o";
+			string povodna = Text(osoba), povodneObjekty = Text(objekty);
 			int gdpr = Pocet("gdpr");
 			try
 			{
-				G.G_SYSTEM = true;
-				G.G_RODCIS = 2;
+				DapSession.Run(() => G.oEvidOkno.GetControl("RodcisHladaj").TypeText("2"));
+				Assert.Equal(2, G.G_RODCIS);
+				VOkne(p =>
+				{
+					Assert.False(C(p, "btnGDPRZabudnutie").IsVisible());
+					p.PressButton("btnEnable");
+					p.PressButton("btnPrivileg");
+				});
 				var boxy = VOkne(p => p.PressButton("btnGDPRZabudnutie"), RokAHeslo(G.SQL_HESLO));
 				Assert.True(gdpr + 1 == Pocet("gdpr where rodcis=2 and rok='" + G.G_ROK + "'"), string.Join("\n", boxy));
-				Assert.NotEqual(povodna, Text(osoba));
 				Assert.DoesNotContain("Horváth", Text(osoba));
-				Assert.NotEqual(povodnyByt, Text(byt));
+				Assert.DoesNotContain("Horváth", Text(objekty));
 
 				G.CCODE = "welnozo";
 				boxy = VOkne(p =>
@@ -644,13 +650,13 @@ namespace Tests.ParametrePart
 				});
 				Assert.Contains(boxy, b => b.Contains("Chceš naozaj obnoviť poplatníka Horváth Peter"));
 				Assert.Equal(povodna, Text(osoba));
-				Assert.Equal(povodnyByt, Text(byt));
+				Assert.Equal(povodneObjekty, Text(objekty));
 				Assert.Equal(gdpr, Pocet("gdpr"));
 			}
 			finally
 			{
 				G.G_SYSTEM = system;
-				G.G_RODCIS = rodcis;
+				G.G_PRIVILEG = privileg;
 				G.CCODE = ccode;
 			}
 		}
