@@ -141,9 +141,10 @@ VALUES ('02.01.2026  07:00:00:001', 2, 'Horváth', '02', '.F.', 12.00, '2025', '
 INSERT INTO poznamka (tmst, rodcis, ks, pozn, pov_rodcis, id_mcasti, a_rok)
 VALUES ('05.01.2026  09:00:00:001', 2, '02', 'Upomienka odoslaná', 2, 2026, '2026');
 
--- saved filters, instalment calendar, delivery districts
+-- saved filters (as 008 FilterOkno/sqfilter stores them: okno the window's caption part '[Evid. poplatníkov]', quotes
+-- of the condition as '#'), instalment calendar, delivery districts
 INSERT INTO sqfilter (tmst, okno, ks, popis, filter1, filter2)
-VALUES ('05.01.2026  09:10:00:001', 'EvidOkno', '02', 'Právnické osoby', 'prav=''.T.''', '');
+VALUES ('05.01.2026  09:10:00:001', '[Evid. poplatníkov]', '02', 'Právnické osoby', 'prav=#.T.#', '');
 INSERT INTO splatkovykalendar (tmst, ks, odkial, popis, datspl1, datspl2, datspl3, datspl4)
 VALUES ('05.01.2026  09:20:00:001', '02', 'demo', 'Štyri splátky', '31.03.2026', '31.05.2026', '31.08.2026', '30.11.2026');
 INSERT INTO doruc_rajon (rajon, ulica, cislo) VALUES ('1', 'Panská', '1-20'), ('2', 'Obchodná', '1-60');

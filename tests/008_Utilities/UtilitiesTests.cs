@@ -63,8 +63,9 @@ namespace Tests.UtilitiesPart
 		}
 
 		// 2. filter of the register: the current filter stored under a name (the register's menu Filter -> FilterOkno
-		// "Ulož filter" -> sqfilter), picked again ("Vyber filter": the saved filters of the register's window, whose
-		// caption part "[Evid. poplatníkov] " ends in a space the stored name lacks) and deleted ("Vymaž filter": the row and OK)
+		// "Ulož filter" -> sqfilter), listed with the demo's "Právnické osoby", which is picked ("Vyber filter": the saved
+		// filters of the register's window, whose caption part "[Evid. poplatníkov] " ends in a space the stored name lacks),
+		// and deleted ("Vymaž filter": the row and OK)
 		static void FilterRegistra(string tlacidlo)
 		{
 			KedSaUkaze<FilterOkno>(w => w.PressButton(tlacidlo));
@@ -78,6 +79,15 @@ namespace Tests.UtilitiesPart
 			{
 				Window.OnShowModal = null;
 			}
+		}
+
+		// the pick list's row of that name, from the top
+		static bool NaFiltri(__Usual server, string cPopis)
+		{
+			RT.Send(server, "GoTop");
+			while (!(bool)RT.IVarGet(server, "EoF") && ((string)RT.IVarGet(server, "popis")).Trim() != cPopis)
+				RT.Send(server, "Skip");
+			return !(bool)RT.IVarGet(server, "EoF");
 		}
 
 		[Fact]
@@ -103,14 +113,12 @@ namespace Tests.UtilitiesPart
 			var vyber = Window.OpenWindows.OfType<sqfilter>().Last();
 			Assert.NotSame(uloz, vyber);
 			var server = vyber.Server;
-			RT.Send(server, "GoTop");
-			while (!(bool)RT.IVarGet(server, "EoF") && ((string)RT.IVarGet(server, "popis")).Trim() != cPopis)
-				RT.Send(server, "Skip");
-			Assert.False((bool)RT.IVarGet(server, "EoF"), "the pick list lacks the saved filter");
+			Assert.True(NaFiltri(server, cPopis), "the pick list lacks the saved filter");
+			Assert.True(NaFiltri(server, "Právnické osoby"), "the pick list lacks the demo's filter");
 			G.PodmFilter = "";
 			vyber.ChooseMenuItem("OK");
-			Assert.Equal("priezvisko like 'N%'", G.PodmFilter);
-			Assert.Equal(cPopis, G.GNazovFiltra);
+			Assert.Equal("prav='.T.'", G.PodmFilter);
+			Assert.Equal("Právnické osoby", G.GNazovFiltra);
 
 			FilterRegistra("OnDelete");
 			var vymaz = Window.OpenWindows.OfType<sqfilter>().Last();
