@@ -2,7 +2,8 @@
 // (constructor with the controls its code declares, the sub-window EvidOknoBr, the menus MENUEVID and ContMenuEvid),
 // and the EvidOkno members its callers use and nobody defines (HladajRodcis, HladajPriezv, EnabDisEvidOkno,
 // Rôzne_Obraz, the menu items without a method of their own, the buttons of the taxpayer's sub-tables ...).
-// Plainest working layout; written from the code that uses the controls.
+// Laid out by VO.Layout.Arrange (the search fields and switches, the sub-window, the buttons below); written from the
+// code that uses the controls.
 using XSharp;
 using XSharp.Internal;
 using static EVIDPOPL.Functions;
@@ -15,53 +16,56 @@ public partial class EvidOkno : VO.DataWindow
 	public EvidOkno(params __Usual[] args) : base(args.Length > 0 ? args[0] : __Usual._NIL, "EvidOkno")
 	{
 		Caption = "[Evid. poplatníkov]";
-		Size = new VO.Dimension(1100, 760);
-		oDCFixedText1 = new VO.FixedText(this, "FixedText1", new VO.Point(8, 10), new VO.Dimension(40, 20), "VS:");
-		oDCRodcisHladaj = new VO.SingleLineEdit(this, "RodcisHladaj", new VO.Point(50, 8), new VO.Dimension(80, 22));
-		oDCFixedText2 = new VO.FixedText(this, "FixedText2", new VO.Point(138, 10), new VO.Dimension(70, 20), "Priezvisko:");
-		SurnameSearchEdit = new VO.SingleLineEdit(this, "PriezvHladaj", new VO.Point(210, 8), new VO.Dimension(130, 22));
-		oDCFixedText3 = new VO.FixedText(this, "FixedText3", new VO.Point(348, 10), new VO.Dimension(40, 20), "RČ:");
-		BirthNumberSearchEdit = new VO.SingleLineEdit(this, "RcHladaj", new VO.Point(390, 8), new VO.Dimension(100, 22));
-		oDCFixedText4 = new VO.FixedText(this, "FixedText4", new VO.Point(498, 10), new VO.Dimension(50, 20), "Zoznam:");
-		ItemList = new VO.SingleLineEdit(this, "Zoznam", new VO.Point(550, 8), new VO.Dimension(130, 22));
-		oCCradRodcis = new VO.RadioButton(this, "radRodcis", new VO.Point(690, 8), new VO.Dimension(70, 22), "VS");
-		oCCradPriezvisko = new VO.RadioButton(this, "radPriezvisko", new VO.Point(762, 8), new VO.Dimension(90, 22), "Priezvisko");
-		AccessComboBox = new VO.ComboBox(this, "cmbZmena", new VO.Point(860, 8), new VO.Dimension(110, 22));
+		// the controls in the order they stand; VO.Layout.Arrange places them (each label beside its field, the shown ones
+		// only) and the sub-window with the taxpayer below them, the buttons at the bottom
+		oDCFixedText1 = new VO.FixedText(this, "FixedText1", null, null, "VS:");
+		oDCRodcisHladaj = new VO.SingleLineEdit(this, "RodcisHladaj");
+		oDCFixedText2 = new VO.FixedText(this, "FixedText2", null, null, "Priezvisko:");
+		SurnameSearchEdit = new VO.SingleLineEdit(this, "PriezvHladaj");
+		oDCFixedText3 = new VO.FixedText(this, "FixedText3", null, null, "RČ:");
+		BirthNumberSearchEdit = new VO.SingleLineEdit(this, "RcHladaj");
+		oDCFixedText4 = new VO.FixedText(this, "FixedText4", null, null, "Zoznam:");
+		ItemList = new VO.SingleLineEdit(this, "Zoznam");
+		AccessComboBox = new VO.ComboBox(this, "cmbZmena");
 		AccessComboBox.Hide();
-		YearCombo = new VO.ComboBox(this, "cmbRok", new VO.Point(978, 8), new VO.Dimension(80, 22));
+		YearCombo = new VO.ComboBox(this, "cmbRok");
 		YearCombo.Hide();
+		oCCradRodcis = new VO.RadioButton(this, "radRodcis", null, null, "Podľa VS");
+		oCCradPriezvisko = new VO.RadioButton(this, "radPriezvisko", null, null, "Podľa priezviska");
 
-		oDCCheckBox2 = new VO.CheckBox(this, "CheckBox2", new VO.Point(8, 36), new VO.Dimension(120, 20), "Celkový pohľad");
-		oDCCheckBoxPrav = new VO.CheckBox(this, "CheckBoxPrav", new VO.Point(132, 36), new VO.Dimension(90, 20), "Právnické");
-		oDCCheckBoxFyz = new VO.CheckBox(this, "CheckBoxFyz", new VO.Point(226, 36), new VO.Dimension(80, 20), "Fyzické");
-		OnlyTaxCheck = new VO.CheckBox(this, "chk_Iba_Dan", new VO.Point(310, 36), new VO.Dimension(70, 20), "Iba daň");
+		oDCCheckBox2 = new VO.CheckBox(this, "CheckBox2", null, null, "Celkový pohľad");
+		oDCCheckBoxPrav = new VO.CheckBox(this, "CheckBoxPrav", null, null, "Právnické");
+		oDCCheckBoxFyz = new VO.CheckBox(this, "CheckBoxFyz", null, null, "Fyzické");
+		OnlyTaxCheck = new VO.CheckBox(this, "chk_Iba_Dan", null, null, "Iba daň");
 		OnlyTaxCheck.Hide();
-		oDCIbaJeden = new VO.CheckBox(this, "IbaJeden", new VO.Point(384, 36), new VO.Dimension(80, 20), "Iba jeden");
-		oDCCheckBoxFA = new VO.CheckBox(this, "CheckBoxFA", new VO.Point(468, 36), new VO.Dimension(90, 20), "Fakt. adresa");
-		oDCCheckBoxBezFA = new VO.CheckBox(this, "CheckBoxBezFA", new VO.Point(562, 36), new VO.Dimension(110, 20), "Bez fakt. adresy");
-		oDCCheckBoxVymer = new VO.CheckBox(this, "CheckBoxVymer", new VO.Point(676, 36), new VO.Dimension(80, 20), "S výmerom");
-		oDCCheckBoxBezVymeru = new VO.CheckBox(this, "CheckBoxBezVymeru", new VO.Point(760, 36), new VO.Dimension(90, 20), "Bez výmeru");
-		OnlyUpvsCheck = new VO.CheckBox(this, "chkIbaUpvs", new VO.Point(854, 36), new VO.Dimension(70, 20), "Iba ÚPVS");
-		oDCchk_eDesk_Nie = new VO.CheckBox(this, "chk_eDesk_Nie", new VO.Point(928, 36), new VO.Dimension(80, 20), "eDesk nie");
+		oDCIbaJeden = new VO.CheckBox(this, "IbaJeden", null, null, "Iba jeden");
+		oDCCheckBoxFA = new VO.CheckBox(this, "CheckBoxFA", null, null, "Fakt. adresa");
+		oDCCheckBoxBezFA = new VO.CheckBox(this, "CheckBoxBezFA", null, null, "Bez fakt. adresy");
+		oDCCheckBoxVymer = new VO.CheckBox(this, "CheckBoxVymer", null, null, "S výmerom");
+		oDCCheckBoxBezVymeru = new VO.CheckBox(this, "CheckBoxBezVymeru", null, null, "Bez výmeru");
+		OnlyUpvsCheck = new VO.CheckBox(this, "chkIbaUpvs", null, null, "Iba ÚPVS");
+		oDCchk_eDesk_Nie = new VO.CheckBox(this, "chk_eDesk_Nie", null, null, "eDesk nie");
 		oDCchk_eDesk_Nie.Hide();
-		oDCchk_eDesk_Ano = new VO.CheckBox(this, "chk_eDesk_Ano", new VO.Point(1010, 36), new VO.Dimension(80, 20), "eDesk áno");
+		oDCchk_eDesk_Ano = new VO.CheckBox(this, "chk_eDesk_Ano", null, null, "eDesk áno");
 		oDCchk_eDesk_Ano.Hide();
 
-		oCCbtnPopl = new VO.PushButton(this, "btnPopl", new VO.Point(8, 62), new VO.Dimension(80, 35), "Poplatník");
-		oCCbtnVymer = new VO.PushButton(this, "btnVymer", new VO.Point(92, 62), new VO.Dimension(80, 35), "Výmer");
-		PaymentsButton = new VO.PushButton(this, "btnUhrady", new VO.Point(176, 62), new VO.Dimension(80, 35), "Úhrady");
-		oCCbtnSplatky = new VO.PushButton(this, "btnSplatky", new VO.Point(260, 62), new VO.Dimension(80, 35), "Splátky");
-		oCCbtnNedopl = new VO.PushButton(this, "btnNedopl", new VO.Point(344, 62), new VO.Dimension(80, 35), "Nedoplatky");
-		oCCbtnNedopl_nv = new VO.PushButton(this, "btnNedopl_nv", new VO.Point(428, 62), new VO.Dimension(80, 35), "Nedopl. nv");
+		oCCbtnPopl = new VO.PushButton(this, "btnPopl", null, null, "Poplatník");
+		oCCbtnVymer = new VO.PushButton(this, "btnVymer", null, null, "Výmer");
+		PaymentsButton = new VO.PushButton(this, "btnUhrady", null, null, "Úhrady");
+		oCCbtnSplatky = new VO.PushButton(this, "btnSplatky", null, null, "Splátky");
+		oCCbtnNedopl = new VO.PushButton(this, "btnNedopl", null, null, "Nedoplatky");
+		oCCbtnNedopl_nv = new VO.PushButton(this, "btnNedopl_nv", null, null, "Nedopl. nv");
 		oCCbtnNedopl_nv.Hide();
-		oCCbtnDovpredpis = new VO.PushButton(this, "btnDovpredpis", new VO.Point(512, 62), new VO.Dimension(80, 35), "Dov. predpis");
-		oCCbtnPenale = new VO.PushButton(this, "btnPenale", new VO.Point(596, 62), new VO.Dimension(80, 35), "Sankč. úrok");
-		oCCbtnPokuty = new VO.PushButton(this, "btnPokuty", new VO.Point(680, 62), new VO.Dimension(80, 35), "Pokuty");
-		YearButton = new VO.PushButton(this, "btnUrok", new VO.Point(764, 62), new VO.Dimension(80, 35), "Úrok");
-		oCCbtnDoklady = new VO.PushButton(this, "btnDoklady", new VO.Point(848, 62), new VO.Dimension(80, 35), "Doklady");
-		oCCbtnInfoDoklady = new VO.PushButton(this, "btnInfoDoklady", new VO.Point(932, 62), new VO.Dimension(80, 35), "Info doklady");
+		oCCbtnDovpredpis = new VO.PushButton(this, "btnDovpredpis", null, null, "Dov. predpis");
+		oCCbtnPenale = new VO.PushButton(this, "btnPenale", null, null, "Sankč. úrok");
+		oCCbtnPokuty = new VO.PushButton(this, "btnPokuty", null, null, "Pokuty");
+		YearButton = new VO.PushButton(this, "btnUrok", null, null, "Úrok");
+		oCCbtnDoklady = new VO.PushButton(this, "btnDoklady", null, null, "Doklady");
+		oCCbtnInfoDoklady = new VO.PushButton(this, "btnInfoDoklady", null, null, "Info doklady");
 
 		oSFEvidOknoBr = new EvidOknoBr(this);
+		VO.Layout.Arrange(this, 5, "RodcisHladaj", "FixedText1", "PriezvHladaj", "FixedText2", "RcHladaj", "FixedText3", "Zoznam", "FixedText4",
+			"cmbZmena", "Prístup", "cmbRok", "Rok");
 		Menu = new MENUEVID();
 		ContextMenu = new ContMenuEvid();
 		PostInit(args);

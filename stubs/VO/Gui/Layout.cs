@@ -21,13 +21,16 @@ namespace VO
         /// made, those that are shown: each field (one-line edit, combo box) with its label at its left, the fields in
         /// nColumns columns (narrower where they would not fit the shell); a text that labels nothing takes a field's place,
         /// a check box or radio button half of one (if its caption fits); a group box starts a section under its caption;
-        /// a list, grid, tab control, sub-window or multi-line edit takes a row of the full width; the push buttons a row at
-        /// the bottom (at the top where the window is taller than the shell). A field's label is the FixedText given after
-        /// its name (or named txt+name, txt_+name, SC_+name), else the text given after its name, else its HyperLabel's
+        /// a list, grid, tab control or multi-line edit takes a row of the full width, a sub-window one under the fields (the
+        /// room the shell leaves when Arrange lays it out too, else up to 300 high); the push buttons a row at the bottom (90
+        /// wide, narrower where that keeps them on one row; at the top where the window is taller than the shell). A field's
+        /// label is the FixedText or push button given after its name (or named txt+name, txt_+name, SC_+name), else the
+        /// text given after its name, else its HyperLabel's
         /// caption, else its name in words ("datum_podania": "Datum podania"); a caption that is the control's own name is
         /// worded so too ("txtDatumOd": "Datum od", "chkSobota": "Sobota"), while such a text or group box that labels
-        /// nothing, or one without text, is left out. When the code shows or hides one of them, the rest move up or make
-        /// room. Until the window is shown its inner size fits it all.</summary>
+        /// nothing, or one without text, is left out (until the code gives it a text); a FixedText given with a label stands
+        /// as a field. When the code shows or hides one of them, the rest move up or make room. Until the window is shown
+        /// its inner size fits it all.</summary>
         public static void Arrange(Window w, int columns, params string[] labels)
         {
             var all = w.ControlList.ToList();
@@ -35,7 +38,8 @@ namespace VO
             for (int i = 0; i + 1 < labels.Length; i += 2)
             {
                 var f = w.GetControl(labels[i]);
-                if (f != null) label[f] = (object)(w.GetControl(labels[i + 1]) as FixedText) ?? labels[i + 1];
+                var l = w.GetControl(labels[i + 1]);
+                if (f != null) label[f] = l is FixedText || l is PushButton ? l : (object)labels[i + 1];
             }
             foreach (var f in all.Where(c => Labelled(c) && !label.ContainsKey(c)))
             {
@@ -47,28 +51,33 @@ namespace VO
             foreach (var c in all.OfType<TextControl>().Where(c => string.Equals(c.Caption, c.Name, StringComparison.OrdinalIgnoreCase) || Regex.IsMatch(c.Caption, "^(the)?(FixedText|GroupBox)[0-9]+$")))
                 c.Caption = (c is FixedText && !label.Values.Contains(c)) || c is GroupBox ? "" : Words(Regex.Replace(Given(c), "^(txt_?|chk|btn|SC_)", "", RegexOptions.IgnoreCase));
             var host = w.ControlHost;
-            int labelWidth = Math.Min(150, label.Values.Select(v => Measure(v is FixedText t ? t.Caption : (string)v, host.Font)).DefaultIfEmpty(60).Max());
+            int labelWidth = Math.Min(150, label.Values.Where(v => !(v is PushButton)).Select(v => Measure(v is FixedText t ? t.Caption : (string)v, host.Font)).DefaultIfEmpty(60).Max());
             foreach (var p in label.Where(p => p.Value is string)) Draw(host, p.Key.Native, (string)p.Value, labelWidth);
             if (host == w.Form) w.Form.AutoScroll = true;
+            int fits = Fits;
+            var inOwner = w is DataWindow dw && dw.IsSubWindow ? arranged.GetValue(w.Form, _ => new StrongBox<int>()) : null;
+            if (inOwner != null) { fits -= 2 * Margin + 4; w.Form.Anchor = WF.AnchorStyles.Left | WF.AnchorStyles.Top; }    // inside its owner's margins, as wide as its fields
+            bool Field(Control c) => IsField(c) || (c is FixedText && label.ContainsKey(c));    // a text the code fills, with its label
             string shown = null;
             void Place()
             {
+                if (w.IsDestroyed || w.Form.IsDisposed) return;     // (the code hides a control of a window it has closed)
                 var now = all.Where(Shown).ToList();
-                var sig = string.Join(",", now.Select(c => c.GetHashCode()));
+                var sig = string.Join(",", now.Select(c => c.GetHashCode() + (c is FixedText && c.Caption.Length == 0 ? "-" : "")));
                 if (sig == shown) return;
                 shown = sig;
-                int field = Math.Min(FieldWidth, (Fits - 2 * Margin - (columns - 1) * ColumnGap) / columns - labelWidth - LabelGap);
+                int field = Math.Min(FieldWidth, (fits - 2 * Margin - (columns - 1) * ColumnGap) / columns - labelWidth - LabelGap);
                 int cell = labelWidth + LabelGap + field, half = (cell - ColumnGap) / 2, width = columns * cell + (columns - 1) * ColumnGap;
                 int y = Margin, slot = 0, right = Margin + width;        // a field takes two slots of a row, a check box one
                 int X(int n) => Margin + n / 2 * (cell + ColumnGap) + n % 2 * (half + ColumnGap);
                 void NewRow() { if (slot > 0) { y += Row; slot = 0; } }
                 void Next(int n) { if ((slot += n) >= 2 * columns) NewRow(); }
                 var grid = new List<WF.Control>();
-                foreach (var p in label.Where(p => p.Value is FixedText t && !Shown(p.Key) && Shown(t))) ((FixedText)p.Value).Native.Bounds = SD.Rectangle.Empty;
+                foreach (var p in label.Where(p => p.Value is Control t && !Shown(p.Key) && Shown(t))) ((Control)p.Value).Native.Bounds = SD.Rectangle.Empty;
                 foreach (var c in now.Where(c => !(c is PushButton) && !label.Values.Contains(c)))
                 {
                     var n = c.Native;
-                    if ((c is GroupBox || c is FixedText) && c.Caption.Length == 0)
+                    if ((c is GroupBox || c is FixedText) && c.Caption.Length == 0 && !label.ContainsKey(c))
                     {
                         n.Bounds = SD.Rectangle.Empty;                         // a label or frame of nothing known
                         continue;
@@ -80,15 +89,19 @@ namespace VO
                         n.Bounds = new SD.Rectangle(Margin, y + 1, width, 19);
                         y += 22;
                     }
-                    else if (IsField(c) || !(c is TextControl) || c is MultiLineEdit || c is ListBox)
+                    else if (Field(c) || !(c is TextControl) || c is MultiLineEdit || c is ListBox)
                     {
-                        bool wide = !IsField(c);
+                        bool wide = !Field(c);
                         if (wide) NewRow(); else if (slot % 2 == 1) Next(1);
                         int x = X(slot), lw = label.ContainsKey(c) ? labelWidth + LabelGap : 0;
                         int h = wide ? Math.Max(c is MultiLineEdit ? 40 : 60, n.Height) : 22;
                         int pages = c is TabControl ? 2 * Margin + 12 : 0;   // a page holds a window laid out as this one
                         n.Bounds = new SD.Rectangle(x + lw, y, wide ? Math.Max(width - lw + pages, n.Width) : field, h);
-                        if (label.TryGetValue(c, out var l) && l is FixedText ft) { ft.Native.Bounds = new SD.Rectangle(x, y + 3, labelWidth, 19); grid.Add(ft.Native); }
+                        if (label.TryGetValue(c, out var l) && l is Control lc)
+                        {
+                            lc.Native.Bounds = lc is PushButton ? new SD.Rectangle(x, y - 1, labelWidth, 24) : new SD.Rectangle(x, y + 3, labelWidth, 19);
+                            grid.Add(lc.Native);
+                        }
                         right = Math.Max(right, n.Right);
                         if (wide) y += h + 6; else Next(2);
                     }
@@ -106,28 +119,43 @@ namespace VO
                 }
                 NewRow();
                 var subs = new List<(WF.Control, SD.Rectangle)>();    // a sub-window (a list of the window's rows) under the fields
-                foreach (var f in host.Controls.OfType<VOForm>().Where(f => f.Window is DataWindow d && d.IsSubWindow && !d.IsDestroyed).ToList())
+                var inner = host.Controls.OfType<VOForm>().Where(f => f.Window is DataWindow d && d.IsSubWindow && !d.IsDestroyed).ToList();
+                int Wide(WF.Control f) => Math.Max(width, arranged.TryGetValue(f, out var sw) ? sw.Value : f.Width);
+                foreach (var f in inner) right = Math.Max(right, Margin + Wide(f));
+                var buttons = now.OfType<PushButton>().Where(b => !label.Values.Contains(b)).ToList();
+                int least = 90;     // a button is 90 wide, narrower (to its caption) where that keeps the buttons on one row
+                int Row1(int m) => buttons.Sum(b => Math.Max(m, Measure(b.Caption, host.Font) + 16) + 6) - 6;
+                while (least > 60 && Row1(least) > right - Margin) least -= 10;
+                if (Row1(least) > right - Margin) least = 90;
+                int Buttons(int by, bool place)
                 {
-                    subs.Add((f, new SD.Rectangle(Margin, y, Math.Max(width, f.Width), Math.Max(150, Math.Min(f.Height, 300)))));
-                    right = Math.Max(right, Margin + subs.Last().Item2.Width);
+                    int bx = Margin;
+                    foreach (var b in buttons)
+                    {
+                        int bw = Math.Max(least, Measure(b.Caption, host.Font) + 16);
+                        if (bx > Margin && bx + bw > right) { bx = Margin; by += 32; }
+                        if (place) b.Native.Bounds = new SD.Rectangle(bx, by, bw, 26);
+                        bx += bw + 6;
+                    }
+                    return bx > Margin ? by + 32 : by;
+                }
+                int room = Tall - y - 6 * inner.Count - 6 - Buttons(0, false);  // what the shell leaves a sub-window
+                foreach (var f in inner)
+                {   // one laid out by Arrange (a form of the row) fills the room, else a list up to 300 high
+                    bool own = arranged.TryGetValue(f, out _);
+                    subs.Add((f, new SD.Rectangle(Margin, y, Wide(f), Math.Max(150, own ? room : Math.Min(f.Height, 300)))));
                     y += subs.Last().Item2.Height + 6;
                 }
-                int bx = Margin, top = y += 6;
-                foreach (var b in now.OfType<PushButton>())
-                {
-                    int bw = Math.Max(90, Measure(b.Caption, host.Font) + 16);
-                    if (bx > Margin && bx + bw > right) { bx = Margin; y += 32; }
-                    b.Native.Bounds = new SD.Rectangle(bx, y, bw, 26);
-                    bx += bw + 6;
-                }
-                if (bx > Margin) y += 32;
+                int top = y += 6;
+                y = Buttons(y, true);
                 if (y > Tall)
                 {   // taller than the shell: the buttons above the fields, where the window opens
-                    foreach (var b in now.OfType<PushButton>()) b.Native.Top -= top - Margin;
+                    foreach (var b in buttons) b.Native.Top -= top - Margin;
                     foreach (var g in grid) g.Top += y - top;
                     for (int i = 0; i < subs.Count; i++) subs[i] = (subs[i].Item1, new SD.Rectangle(subs[i].Item2.X, subs[i].Item2.Y + y - top, subs[i].Item2.Width, subs[i].Item2.Height));
                 }
-                if (!w.Form.Visible)    // (a window inside the shell has a taller title bar than the size counts with)
+                if (inOwner != null) inOwner.Value = right + Margin + 4;    // (its owner gives it its height)
+                else if (!w.Form.Visible)    // (a window inside the shell has a taller title bar than the size counts with)
                     w.Form.ClientSize = new SD.Size(right + Margin + 4 + (y > Tall ? 20 : 0), Math.Min(y, Tall) + (w.Form.IsMdiChild ? 14 : 4) + (w.MenuBar?.Height ?? 0));
                 foreach (var (f, r) in subs) f.Bounds = r;
                 host.Invalidate();
@@ -136,6 +164,7 @@ namespace VO
             w.Form.ControlAdded += (o, e) => { if (e.Control is WF.MenuStrip m && !w.Form.Visible) w.Form.ClientSize += new SD.Size(0, m.Height); };
             w.Form.ControlRemoved += (o, e) => { if (e.Control is WF.MenuStrip m && !w.Form.Visible) w.Form.ClientSize -= new SD.Size(0, m.Height); };
             foreach (var c in all) { c.Native.VisibleChanged += (o, e) => Place(); c.Native.ParentChanged += (o, e) => Place(); }
+            foreach (var c in all.OfType<FixedText>()) c.Native.TextChanged += (o, e) => Place();   // an empty one takes a place once filled
             Place();
         }
 
@@ -145,6 +174,7 @@ namespace VO
             foreach (var e in edits) ((WF.TextBox)e.Native).PasswordChar = '*';
         }
 
+        static readonly ConditionalWeakTable<WF.Control, StrongBox<int>> arranged = new ConditionalWeakTable<WF.Control, StrongBox<int>>();   // sub-windows laid out here: their width
         static bool IsField(Control c) => (c is SingleLineEdit && !(c is MultiLineEdit)) || c is ComboBox;
         static bool Labelled(Control c) => c is SingleLineEdit || c is ComboBox;
 
@@ -187,7 +217,7 @@ namespace VO
                 {
                     foreach (var d in list.Where(d => !d.Field.IsDisposed && d.Field.Parent == host && d.Field.Visible))
                         WF.TextRenderer.DrawText(e.Graphics, d.Text, host.Font, new SD.Rectangle(d.Field.Left - d.Width - LabelGap, d.Field.Top, d.Width, 22),
-                            host.ForeColor, WF.TextFormatFlags.VerticalCenter | WF.TextFormatFlags.EndEllipsis);
+                            d.Field.Enabled ? host.ForeColor : SD.SystemColors.GrayText, WF.TextFormatFlags.VerticalCenter | WF.TextFormatFlags.EndEllipsis);
                 };
             }
             list.Add(new Drawn { Field = field, Text = text, Width = width });

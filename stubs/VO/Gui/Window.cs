@@ -342,7 +342,8 @@ namespace VO
         public ShellWindow(params __Usual[] args) : base(args)
         {
             Form.IsMdiContainer = true;
-            Form.ClientSize = new SD.Size(1000, 700);
+            var screen = WF.Screen.PrimaryScreen.WorkingArea.Size;    // zoomed, as a VO shell opens: the windows in it have room
+            Form.ClientSize = new SD.Size(Math.Max(1000, screen.Width - 10), Math.Max(700, screen.Height - 40));
             Form.StartPosition = WF.FormStartPosition.CenterScreen;
             if (App.Shell == null) App.Shell = this;
         }
