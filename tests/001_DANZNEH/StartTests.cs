@@ -83,23 +83,60 @@ namespace Tests.DANZNEH
             });
         }
 
-        // XApp whose first message loop runs what a person does in it (no person at the screen: the loop returns at once)
+        // XApp whose first message loop runs what a person does in it. Without a real loop (no person at the screen) the loop
+        // returns at once; with one (slucka) the first loop runs as on the screen, a real message loop and modal dialogs
+        // without DAP_AUTOREPLY, the action inside it, and a loop that does not return is ended after 60 s (Zaseknute)
         class XAppSAkciou : XApp
         {
             public object PrvyShell;
+            public bool Zaseknute;
             readonly Action akcia;
+            readonly bool slucka;
+            string odpoved;
+            Action<VO.Window> hook;
             int behov;
 
-            public XAppSAkciou(Action akcia) { this.akcia = akcia; }
+            public XAppSAkciou(Action akcia, bool slucka = false) { this.akcia = akcia; this.slucka = slucka; }
+
+            // no person at the screen again: boxes and dialogs answered as in the other tests
+            public void BezOsoby()
+            {
+                Environment.SetEnvironmentVariable("DAP_AUTOREPLY", odpoved);
+                VO.Window.OnShowModal = hook;
+            }
 
             public override __Usual Exec(params __Usual[] args)
             {
-                if (behov++ == 0)
+                if (behov++ > 0)
                 {
-                    PrvyShell = G.oShellOkno;
-                    akcia();
+                    return base.Exec(args);
                 }
-                return base.Exec(args);
+                PrvyShell = G.oShellOkno;
+                if (!slucka)
+                {
+                    akcia();
+                    return base.Exec(args);
+                }
+                odpoved = Environment.GetEnvironmentVariable("DAP_AUTOREPLY");
+                hook = VO.Window.OnShowModal;
+                Environment.SetEnvironmentVariable("DAP_AUTOREPLY", null);
+                VO.Window.OnShowModal = null;
+                var start = new System.Windows.Forms.Timer { Interval = 200 };
+                var poistka = new System.Windows.Forms.Timer { Interval = 60000 };
+                start.Tick += (o, e) => { start.Stop(); akcia(); };
+                poistka.Tick += (o, e) => { poistka.Stop(); Zaseknute = true; System.Windows.Forms.Application.ExitThread(); };
+                start.Start();
+                poistka.Start();
+                try
+                {
+                    return base.Exec(args);
+                }
+                finally
+                {
+                    start.Dispose();
+                    poistka.Dispose();
+                    BezOsoby();
+                }
             }
         }
 
@@ -109,6 +146,7 @@ namespace Tests.DANZNEH
         [Fact]
         public void XAppStart_NavratEnds_ZrusCitanieStartsAgain()
         {
+            bool blokuj = G.G_BLOKUJ_AKTIVNU_PRACU;
             DapSession.Run(() =>
             {
                 bool iba = false;
@@ -121,16 +159,30 @@ namespace Tests.DANZNEH
                     Assert.Equal("", G.SQL_KOD);
                     Assert.DoesNotContain(VO.Window.OpenWindows, w => ReferenceEquals(w, koniec.PrvyShell));
 
-                    var app = new XAppSAkciou(() =>
+                    // in a real loop: ParamOkno runs its own modal loop, the button is pressed in it and ends the shell
+                    XAppSAkciou app = null;
+                    app = new XAppSAkciou(() =>
                     {
                         iba = G.G_IbaCitanie;
-                        var pred = VO.Window.OnShowModal;
-                        VO.Window.OnShowModal = w => { if (w is ParamOkno p) p.PressButton("btnZrusCitanie"); else pred?.Invoke(w); };
+                        var stlac = new System.Windows.Forms.Timer { Interval = 300 };
+                        stlac.Tick += (o, e) =>
+                        {
+                            var p = VO.Window.OpenWindows.OfType<ParamOkno>().FirstOrDefault(w => w.NativeForm.Visible && w.NativeForm.Modal);
+                            if (p == null)
+                            {
+                                return;
+                            }
+                            stlac.Stop();
+                            app.BezOsoby();                             // the new start answers as the other tests
+                            p.PressButton("btnZrusCitanie");
+                        };
+                        stlac.Start();
                         try { G.oEvidOkno.ChooseMenuItem("Rôzne_Parametre"); }
-                        finally { VO.Window.OnShowModal = pred; }
-                    });
+                        finally { stlac.Dispose(); }
+                    }, true);
                     DapSession.Login(DapSession.Kod, DapSession.Heslo, () => app.Start());
                     Assert.True(iba);
+                    Assert.False(app.Zaseknute, "App.Exec did not return after the shell ended from ParamOkno");
                     Assert.Equal(2, G.G_PocetStartov);
                     Assert.False(G.G_QueryClose);
                     Assert.False(G.G_IbaCitanie);
