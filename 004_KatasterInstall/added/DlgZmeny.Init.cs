@@ -33,7 +33,7 @@ public partial class DlgZmeny : DialogWindow
 		oCCbtnTalmelorZmienCSOLD = new PushButton(this, "btnTalmelorZmienCSOLD", new Point(196, 74), new Dimension(100, 22), "Zmeny CSOLD");
 		oCCbtnTalmelorZmienBPOLD = new PushButton(this, "btnTalmelorZmienBPOLD", new Point(196, 98), new Dimension(100, 22), "Zmeny BPOLD");
 		oCCbtnTalmelorZmienUZOLD = new PushButton(this, "btnTalmelorZmienUZOLD", new Point(196, 122), new Dimension(100, 22), "Zmeny UZOLD");
-		oDCFixedText1 = new FixedText(this, "FixedText1", new Point(20, 152), new Dimension(280, 20), "1. Prevod do OLD  2. Nový kataster  3. Označ zmeny");
+		oDCFixedText1 = new FixedText(this, "FixedText1", new Point(20, 152), new Dimension(280, 20), "Prevod do OLD, Nový kataster, Označ zmeny");
 		oDCFixedText2 = new FixedText(this, "FixedText2", new Point(20, 174), new Dimension(280, 20), "Tlač zmien: nové (VL...) a staré (VLOLD...) údaje");
 		oDCtxtRDD = new FixedText(this, "txtRDD", new Point(20, 200), new Dimension(40, 20), "RDD:");
 		oDCsRDD = new SingleLineEdit(this, "sRDD", new Point(64, 198), new Dimension(90, 22));

@@ -1,5 +1,6 @@
 // Part 007 (TALMELOR): the window layouts the VO window editor made (constructors), the menu KNIZNICAMENU, the dialog
-// DlgUpdTyp and the TalmelorOkno members its code calls but nobody defines (issue 12). Plainest working layout.
+// DlgUpdTyp and the TalmelorOkno members its code calls but nobody defines (issue 12). Plainest working layout; the
+// dialogs' controls placed by VO.Layout.Arrange, each label beside its field.
 using System;
 using System.Reflection;
 using XSharp;
@@ -32,7 +33,7 @@ namespace TALMELOR
 					cText = cText ?? cMeno;
 					object oCtl;
 					if (f.FieldType == typeof(DataColumn))
-						oCtl = new DataColumn(20, cMeno);
+						oCtl = new DataColumn(20, cMeno) { Caption = cText };
 					else
 					{
 						bool lTlacidlo = typeof(PushButton).IsAssignableFrom(f.FieldType);
@@ -77,6 +78,7 @@ namespace TALMELOR
 				"oCCbtnPohlad", "btnPohlad", "Pohľad", "oDCchkDoVlastnychRuk", "chkDoVlastnychRuk", "Do vlastných rúk",
 				"oDCchkSFikciouDorucenia", "chkSFikciouDorucenia", "S fikciou doručenia", "oDCchkPecat", "chkPecat", "Pečať",
 				"oDCchkOdoslanieDoUpvs", "chkOdoslanieDoUpvs", "Odoslanie do ÚPVS", "oDCchkdoSchvalovaciehoProcesu", "chkdoSchvalovaciehoProcesu", "Do schvaľovacieho procesu");
+			Layout.Arrange(this, 2, "cmbTypProcesu", "Typ procesu");
 			PostInit(args.Length > 0 ? args[0] : __Usual._NIL, args.Length > 1 ? args[1] : __Usual._NIL);
 		}
 	}
@@ -88,7 +90,10 @@ namespace TALMELOR
 			Caption = "Zápis do dokladov";
 			Size = new Dimension(700, 260);
 			Rozlozenie.Vytvor(this, 10, "oCCRadioPrepis", "RadioPrepis", "Prepísať existujúci doklad", "oCCRadioNovy", "RadioNovy", "Nový doklad",
-				"oCCRadioBezZapisu", "RadioBezZapisu", "Bez zápisu");
+				"oCCRadioBezZapisu", "RadioBezZapisu", "Bez zápisu", "oDCFixedText2", "FixedText2", "Suma existujúceho dokladu",
+				"oDCFixedText3", "FixedText3", "Suma nového dokladu", "oDCFixedText4", "FixedText4", "Dátum existujúceho dokladu",
+				"oDCFixedText5", "FixedText5", "Dátum nového dokladu");
+			Layout.Arrange(this, 1, "ExistSuma", "FixedText2", "NovaSuma", "FixedText3", "ExistDatum", "FixedText4", "NovyDatum", "FixedText5");
 		}
 	}
 }
@@ -115,7 +120,9 @@ public partial class Sub_Form3
 {
 	public Sub_Form3(params __Usual[] args) : base(args.Length > 0 ? args[0] : __Usual._NIL, "Sub_Form3")
 	{
-		Rozlozenie.Vytvor(this, 10, "oDBT_POPIS", "T_POPIS", "Popis", "oDBdruhdokl", "druhdokl", "Druh dokl.", "oDBT_FORMAT", "T_FORMAT", "Formát");
+		Rozlozenie.Vytvor(this, 10, "oDBT_POPIS", "T_POPIS", "Popis", "oDBdruhdokl", "druhdokl", "Druh dokl.", "oDBT_FORMAT", "T_FORMAT", "Formát",
+			"oDBT_ROK", "T_ROK", "Rok", "oDBT_RIAD", "T_RIAD", "Riadenie", "oDBt_doklad", "t_doklad", "Doklad", "oDBt_KodObalka", "t_KodObalka", "Kód obálky",
+			"oDBT_PocetKopii", "T_PocetKopii", "Počet kópií");
 		foreach (var oCol in new DataColumn[] { oDBT_POPIS, oDBdruhdokl, oDBT_FORMAT, oDBT_ROK, oDBT_RIAD, oDBt_doklad, oDBt_KodObalka, oDBT_PocetKopii })
 			__InternalSend(Browser, "AddColumn", new __Usual[] { oCol });
 		if (args.Length > 2 && !args[2].IsNil) Use(args[2]);
@@ -131,6 +138,7 @@ public partial class DMS_METADATA
 		Size = new Dimension(760, 460);
 		oDCbBrowserDMS = new bTools.bBrowser.bBrowser(this, "bBrowserDMS", new Point(10, 10), new Dimension(730, 330));
 		Rozlozenie.Vytvor(this, 350);
+		Layout.Arrange(this, 3);
 		PostInit(args);
 	}
 }

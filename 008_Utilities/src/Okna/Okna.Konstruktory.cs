@@ -8,9 +8,9 @@ public partial class HodinyOkno
 {
 	public HodinyOkno(params __Usual[] args) : base(VoArgs.Arg(args, 0), "HodinyOkno", false)
 	{
-		oDCFixedText1 = new FixedText(this, "FixedText1", new Point(10, 10), new Dimension(300, 20), "");
-		oDCFixedText2 = new FixedText(this, "FixedText2", new Point(10, 36), new Dimension(300, 20), "");
-		VoArgs.Plocha(this, 450, 78);
+		oDCFixedText1 = new FixedText(this, "FixedText1", null, null, "");
+		oDCFixedText2 = new FixedText(this, "FixedText2", null, null, "");
+		VO.Layout.Arrange(this, 1);
 		PostInit(VoArgs.Arg(args, 0), VoArgs.Arg(args, 1));
 	}
 }
@@ -19,32 +19,35 @@ public partial class SplatkovyKalendar
 {
 	public SplatkovyKalendar(params __Usual[] args) : base(VoArgs.Arg(args, 0), "SplatkovyKalendar")
 	{
-		oDCpopis = new SingleLineEdit(this, "popis", new Point(10, 10), new Dimension(220, 22));
-		oDCFixedText1 = new FixedText(this, "FixedText1", new Point(10, 38), new Dimension(300, 20), "");
-		oDCdatspl1 = new SingleLineEdit(this, "datspl1", new Point(10, 64), new Dimension(220, 22));
-		oDCdatspl2 = new SingleLineEdit(this, "datspl2", new Point(10, 92), new Dimension(220, 22));
-		oDCdatspl3 = new SingleLineEdit(this, "datspl3", new Point(10, 120), new Dimension(220, 22));
-		oDCdatspl4 = new SingleLineEdit(this, "datspl4", new Point(10, 148), new Dimension(220, 22));
-		oDCdatspl5 = new SingleLineEdit(this, "datspl5", new Point(10, 176), new Dimension(220, 22));
-		oDCdatspl6 = new SingleLineEdit(this, "datspl6", new Point(10, 204), new Dimension(220, 22));
-		oDCdatspl7 = new SingleLineEdit(this, "datspl7", new Point(10, 232), new Dimension(220, 22));
-		oDCdatspl8 = new SingleLineEdit(this, "datspl8", new Point(10, 260), new Dimension(220, 22));
-		oDCdatspl9 = new SingleLineEdit(this, "datspl9", new Point(10, 288), new Dimension(220, 22));
-		oDCdatspl10 = new SingleLineEdit(this, "datspl10", new Point(10, 316), new Dimension(220, 22));
-		oDCdatspl11 = new SingleLineEdit(this, "datspl11", new Point(10, 344), new Dimension(220, 22));
-		oDCdatspl12 = new SingleLineEdit(this, "datspl12", new Point(10, 372), new Dimension(220, 22));
-		oDCFixedText2 = new FixedText(this, "FixedText2", new Point(10, 400), new Dimension(300, 20), "");
-		oDCFixedText3 = new FixedText(this, "FixedText3", new Point(10, 426), new Dimension(300, 20), "");
-		oDCFixedText4 = new FixedText(this, "FixedText4", new Point(10, 452), new Dimension(300, 20), "");
-		oDCFixedText5 = new FixedText(this, "FixedText5", new Point(10, 478), new Dimension(300, 20), "");
-		oDCFixedText6 = new FixedText(this, "FixedText6", new Point(10, 504), new Dimension(300, 20), "");
-		oDCFixedText7 = new FixedText(this, "FixedText7", new Point(10, 530), new Dimension(300, 20), "");
-		oDCFixedText8 = new FixedText(this, "FixedText8", new Point(10, 556), new Dimension(300, 20), "");
-		oDCFixedText9 = new FixedText(this, "FixedText9", new Point(450, 10), new Dimension(300, 20), "");
-		oDCFixedText10 = new FixedText(this, "FixedText10", new Point(450, 36), new Dimension(300, 20), "");
-		oDCFixedText11 = new FixedText(this, "FixedText11", new Point(450, 62), new Dimension(300, 20), "");
-		oDCFixedText12 = new FixedText(this, "FixedText12", new Point(450, 88), new Dimension(300, 20), "");
-		oDCFixedText13 = new FixedText(this, "FixedText13", new Point(450, 114), new Dimension(300, 20), "");
+		oDCpopis = new SingleLineEdit(this, "popis");
+		oDCFixedText1 = new FixedText(this, "FixedText1", null, null, "");
+		oDCdatspl1 = new SingleLineEdit(this, "datspl1");
+		oDCdatspl2 = new SingleLineEdit(this, "datspl2");
+		oDCdatspl3 = new SingleLineEdit(this, "datspl3");
+		oDCdatspl4 = new SingleLineEdit(this, "datspl4");
+		oDCdatspl5 = new SingleLineEdit(this, "datspl5");
+		oDCdatspl6 = new SingleLineEdit(this, "datspl6");
+		oDCdatspl7 = new SingleLineEdit(this, "datspl7");
+		oDCdatspl8 = new SingleLineEdit(this, "datspl8");
+		oDCdatspl9 = new SingleLineEdit(this, "datspl9");
+		oDCdatspl10 = new SingleLineEdit(this, "datspl10");
+		oDCdatspl11 = new SingleLineEdit(this, "datspl11");
+		oDCdatspl12 = new SingleLineEdit(this, "datspl12");
+		oDCFixedText2 = new FixedText(this, "FixedText2", null, null, "");
+		oDCFixedText3 = new FixedText(this, "FixedText3", null, null, "");
+		oDCFixedText4 = new FixedText(this, "FixedText4", null, null, "");
+		oDCFixedText5 = new FixedText(this, "FixedText5", null, null, "");
+		oDCFixedText6 = new FixedText(this, "FixedText6", null, null, "");
+		oDCFixedText7 = new FixedText(this, "FixedText7", null, null, "");
+		oDCFixedText8 = new FixedText(this, "FixedText8", null, null, "");
+		oDCFixedText9 = new FixedText(this, "FixedText9", null, null, "");
+		oDCFixedText10 = new FixedText(this, "FixedText10", null, null, "");
+		oDCFixedText11 = new FixedText(this, "FixedText11", null, null, "");
+		oDCFixedText12 = new FixedText(this, "FixedText12", null, null, "");
+		oDCFixedText13 = new FixedText(this, "FixedText13", null, null, "");
+		VO.Layout.Arrange(this, 2, "popis", "Popis", "datspl1", "1. splátka", "datspl2", "2. splátka", "datspl3", "3. splátka",
+			"datspl4", "4. splátka", "datspl5", "5. splátka", "datspl6", "6. splátka", "datspl7", "7. splátka", "datspl8", "8. splátka",
+			"datspl9", "9. splátka", "datspl10", "10. splátka", "datspl11", "11. splátka", "datspl12", "12. splátka");
 		oDBPOPIS = new DataColumn(12, "POPIS");
 		this.Browser.AddColumn(oDBPOPIS);
 		oDBDATSPL1 = new DataColumn(12, "DATSPL1");
@@ -71,7 +74,6 @@ public partial class SplatkovyKalendar
 		this.Browser.AddColumn(oDBDATSPL11);
 		oDBDATSPL12 = new DataColumn(12, "DATSPL12");
 		this.Browser.AddColumn(oDBDATSPL12);
-		VoArgs.Plocha(this, 890, 598);
 		if (!VoArgs.Arg(args, 2).IsNil)
 			Use(VoArgs.Arg(args, 2));
 		PostInit(VoArgs.Arg(args, 0), VoArgs.Arg(args, 1), VoArgs.Arg(args, 2), VoArgs.Arg(args, 3));
@@ -138,14 +140,14 @@ public partial class DialogPrepocet
 {
 	public DialogPrepocet(params __Usual[] args) : base(VoArgs.Arg(args, 0), "DialogPrepocet", true)
 	{
-		oCCRadioIbaRozne = new RadioButton(this, "RadioIbaRozne", new Point(10, 10), new Dimension(220, 22), "Iba Rozne");
-		oCCRadioVsetky = new RadioButton(this, "RadioVsetky", new Point(10, 38), new Dimension(220, 22), "Vsetky");
-		oDCGroupBox1 = new GroupBox(this, "GroupBox1", new Point(10, 66), new Dimension(420, 20), "");
-		oDCtxtPoplatok = new FixedText(this, "txtPoplatok", new Point(10, 92), new Dimension(300, 20), "Poplatok");
-		oDCtxtPrepocet = new FixedText(this, "txtPrepocet", new Point(10, 118), new Dimension(300, 20), "Prepocet");
-		BtnOk = new PushButton(this, "btnOK", new Point(10, 152), new Dimension(110, 26), "OK");
-		oCCbtnNavrat = new PushButton(this, "btnNavrat", new Point(128, 152), new Dimension(110, 26), "Návrat");
-		VoArgs.Plocha(this, 450, 192);
+		oDCtxtPrepocet = new FixedText(this, "txtPrepocet", null, null, "Prepočet");
+		oDCtxtPoplatok = new FixedText(this, "txtPoplatok", null, null, "");
+		oDCGroupBox1 = new GroupBox(this, "GroupBox1", null, null, "");
+		oCCRadioIbaRozne = new RadioButton(this, "RadioIbaRozne", null, null, "Iba rozdielne");
+		oCCRadioVsetky = new RadioButton(this, "RadioVsetky", null, null, "Všetky");
+		BtnOk = new PushButton(this, "btnOK", null, null, "OK");
+		oCCbtnNavrat = new PushButton(this, "btnNavrat", null, null, "Návrat");
+		VO.Layout.Arrange(this, 2);
 		PostInit(VoArgs.Arg(args, 0), VoArgs.Arg(args, 1));
 	}
 }
@@ -154,11 +156,11 @@ public partial class Dialog1
 {
 	public Dialog1(params __Usual[] args) : base(VoArgs.Arg(args, 0), "Dialog1", true)
 	{
-		oDCtheSingleLineEdit1 = new SingleLineEdit(this, "theSingleLineEdit1", new Point(10, 10), new Dimension(220, 22));
-		oDCFixedText1 = new FixedText(this, "FixedText1", new Point(10, 38), new Dimension(300, 20), "");
-		oCCbtnNavrat = new PushButton(this, "btnNavrat", new Point(10, 72), new Dimension(110, 26), "Návrat");
-		OkButton = new PushButton(this, "btnOK", new Point(128, 72), new Dimension(110, 26), "OK");
-		VoArgs.Plocha(this, 450, 112);
+		oDCFixedText1 = new FixedText(this, "FixedText1", null, null, "");
+		oDCtheSingleLineEdit1 = new SingleLineEdit(this, "theSingleLineEdit1");
+		oCCbtnNavrat = new PushButton(this, "btnNavrat", null, null, "Návrat");
+		OkButton = new PushButton(this, "btnOK", null, null, "OK");
+		VO.Layout.Arrange(this, 2, "theSingleLineEdit1", "");
 		PostInit(VoArgs.Arg(args, 0), VoArgs.Arg(args, 1));
 	}
 }
@@ -167,13 +169,13 @@ public partial class DIALOG2
 {
 	public DIALOG2(params __Usual[] args) : base(VoArgs.Arg(args, 0), "DIALOG2", true)
 	{
-		FirstEdit = new SingleLineEdit(this, "FirstEdit", new Point(10, 10), new Dimension(220, 22));
-		SecondEdit = new SingleLineEdit(this, "SecondEdit", new Point(10, 38), new Dimension(220, 22));
-		oDCDialog2Txt1 = new FixedText(this, "Dialog2Txt1", new Point(10, 66), new Dimension(300, 20), "");
-		oDCDialog2Txt2 = new FixedText(this, "Dialog2Txt2", new Point(10, 92), new Dimension(300, 20), "");
-		oCCbtnNavrat = new PushButton(this, "btnNavrat", new Point(10, 126), new Dimension(110, 26), "Návrat");
-		OkButton = new PushButton(this, "btnOK", new Point(128, 126), new Dimension(110, 26), "OK");
-		VoArgs.Plocha(this, 450, 166);
+		oDCDialog2Txt1 = new FixedText(this, "Dialog2Txt1", null, null, "");
+		FirstEdit = new SingleLineEdit(this, "FirstEdit");
+		oDCDialog2Txt2 = new FixedText(this, "Dialog2Txt2", null, null, "");
+		SecondEdit = new SingleLineEdit(this, "SecondEdit");
+		oCCbtnNavrat = new PushButton(this, "btnNavrat", null, null, "Návrat");
+		OkButton = new PushButton(this, "btnOK", null, null, "OK");
+		VO.Layout.Arrange(this, 2, "FirstEdit", "", "SecondEdit", "");
 		PostInit(VoArgs.Arg(args, 0), VoArgs.Arg(args, 1));
 	}
 }
@@ -206,11 +208,11 @@ public partial class Dialog
 {
 	public Dialog(params __Usual[] args) : base(VoArgs.Arg(args, 0), "Dialog", true)
 	{
-		oDCFixedText1 = new FixedText(this, "FixedText1", new Point(10, 10), new Dimension(300, 20), "");
-		ReadingEdit = new SingleLineEdit(this, "ReadingEdit", new Point(10, 36), new Dimension(220, 22));
-		oCCdNavrat = new PushButton(this, "dNavrat", new Point(10, 72), new Dimension(110, 26), "Návrat");
-		OkButton = new PushButton(this, "OnOkClicked", new Point(128, 72), new Dimension(110, 26), "OK");
-		VoArgs.Plocha(this, 450, 112);
+		oDCFixedText1 = new FixedText(this, "FixedText1", null, null, "");
+		ReadingEdit = new SingleLineEdit(this, "ReadingEdit");
+		oCCdNavrat = new PushButton(this, "dNavrat", null, null, "Návrat");
+		OkButton = new PushButton(this, "OnOkClicked", null, null, "OK");
+		VO.Layout.Arrange(this, 2, "ReadingEdit", "");
 		PostInit(VoArgs.Arg(args, 0), VoArgs.Arg(args, 1));
 	}
 }
@@ -219,23 +221,23 @@ public partial class sqfilter
 {
 	public sqfilter(params __Usual[] args) : base(VoArgs.Arg(args, 0), "sqfilter")
 	{
-		oDCokno = new SingleLineEdit(this, "okno", new Point(10, 10), new Dimension(220, 22));
-		oDCFixedText1 = new FixedText(this, "FixedText1", new Point(10, 38), new Dimension(300, 20), "");
-		oDCpopis = new SingleLineEdit(this, "popis", new Point(10, 64), new Dimension(220, 22));
-		oDCFixedText2 = new FixedText(this, "FixedText2", new Point(10, 92), new Dimension(300, 20), "");
-		oDCFixedText3 = new FixedText(this, "FixedText3", new Point(10, 118), new Dimension(300, 20), "");
-		oDCFixedText4 = new FixedText(this, "FixedText4", new Point(10, 144), new Dimension(300, 20), "");
-		oDCfilter1 = new MultiLineEdit(this, "filter1", new Point(10, 170), new Dimension(420, 110));
-		oDCks = new SingleLineEdit(this, "ks", new Point(10, 286), new Dimension(220, 22));
-		oDCFixedText6 = new FixedText(this, "FixedText6", new Point(10, 314), new Dimension(300, 20), "");
-		oDCfilter2 = new MultiLineEdit(this, "filter2", new Point(10, 340), new Dimension(420, 110));
+		oDCokno = new SingleLineEdit(this, "okno");
+		oDCpopis = new SingleLineEdit(this, "popis");
+		oDCks = new SingleLineEdit(this, "ks");
+		oDCfilter1 = new MultiLineEdit(this, "filter1", null, new Dimension(420, 110));
+		oDCfilter2 = new MultiLineEdit(this, "filter2", null, new Dimension(420, 110));
+		oDCFixedText1 = new FixedText(this, "FixedText1", null, null, "");
+		oDCFixedText2 = new FixedText(this, "FixedText2", null, null, "");
+		oDCFixedText3 = new FixedText(this, "FixedText3", null, null, "");
+		oDCFixedText4 = new FixedText(this, "FixedText4", null, null, "");
+		oDCFixedText6 = new FixedText(this, "FixedText6", null, null, "");
+		VO.Layout.Arrange(this, 2, "okno", "Okno", "popis", "Popis", "ks", "KS", "filter1", "Filter", "filter2", "Filter 2");
 		oDBokno = new DataColumn(12, "OKNO");
 		this.Browser.AddColumn(oDBokno);
 		oDBks = new DataColumn(12, "KS");
 		this.Browser.AddColumn(oDBks);
 		oDBpopis = new DataColumn(12, "POPIS");
 		this.Browser.AddColumn(oDBpopis);
-		VoArgs.Plocha(this, 450, 472);
 		if (!VoArgs.Arg(args, 2).IsNil)
 			Use(VoArgs.Arg(args, 2));
 		PostInit(VoArgs.Arg(args, 0), VoArgs.Arg(args, 1), VoArgs.Arg(args, 2), VoArgs.Arg(args, 3));
@@ -246,10 +248,10 @@ public partial class AdresyOkno
 {
 	public AdresyOkno(params __Usual[] args) : base(VoArgs.Arg(args, 0), "AdresyOkno", true)
 	{
-		oDCListAdresy = new ListView(this, "ListAdresy", new Point(10, 10), new Dimension(620, 260));
-		oCCbtnVyber = new PushButton(this, "btnVyber", new Point(10, 284), new Dimension(110, 26), "Výber");
-		oCCbtnNavrat = new PushButton(this, "btnNavrat", new Point(128, 284), new Dimension(110, 26), "Návrat");
-		VoArgs.Plocha(this, 450, 324);
+		oDCListAdresy = new ListView(this, "ListAdresy", null, new Dimension(620, 260));
+		oCCbtnVyber = new PushButton(this, "btnVyber", null, null, "Výber");
+		oCCbtnNavrat = new PushButton(this, "btnNavrat", null, null, "Návrat");
+		VO.Layout.Arrange(this, 1);
 		PostInit(VoArgs.Arg(args, 0), VoArgs.Arg(args, 1));
 	}
 }
@@ -258,17 +260,17 @@ public partial class EmailOkno
 {
 	public EmailOkno(params __Usual[] args) : base(VoArgs.Arg(args, 0), "EmailOkno", true)
 	{
-		oDCEmailFrom = new SingleLineEdit(this, "EmailFrom", new Point(10, 10), new Dimension(220, 22));
-		oDCEmailTo = new SingleLineEdit(this, "EmailTo", new Point(10, 38), new Dimension(220, 22));
-		oDCEmailSubject = new SingleLineEdit(this, "EmailSubject", new Point(10, 66), new Dimension(220, 22));
-		oDCEmailText = new MultiLineEdit(this, "EmailText", new Point(10, 94), new Dimension(420, 110));
-		oDCFixedText1 = new FixedText(this, "FixedText1", new Point(10, 210), new Dimension(300, 20), "");
-		oDCFixedText2 = new FixedText(this, "FixedText2", new Point(10, 236), new Dimension(300, 20), "");
-		oDCFixedText3 = new FixedText(this, "FixedText3", new Point(10, 262), new Dimension(300, 20), "");
-		oDCEmailPrilohy = new MultiLineEdit(this, "EmailPrilohy", new Point(10, 288), new Dimension(420, 110));
-		oDCFixedText4 = new FixedText(this, "FixedText4", new Point(10, 404), new Dimension(300, 20), "");
-		oCCbtnSend = new PushButton(this, "btnSend", new Point(10, 438), new Dimension(110, 26), "Odoslať");
-		VoArgs.Plocha(this, 450, 478);
+		oDCEmailFrom = new SingleLineEdit(this, "EmailFrom");
+		oDCEmailTo = new SingleLineEdit(this, "EmailTo");
+		oDCEmailSubject = new SingleLineEdit(this, "EmailSubject");
+		oDCEmailText = new MultiLineEdit(this, "EmailText", null, new Dimension(420, 110));
+		oDCFixedText1 = new FixedText(this, "FixedText1", null, null, "");
+		oDCFixedText2 = new FixedText(this, "FixedText2", null, null, "");
+		oDCFixedText3 = new FixedText(this, "FixedText3", null, null, "");
+		oDCEmailPrilohy = new MultiLineEdit(this, "EmailPrilohy", null, new Dimension(420, 110));
+		oDCFixedText4 = new FixedText(this, "FixedText4", null, null, "");
+		oCCbtnSend = new PushButton(this, "btnSend", null, null, "Odoslať");
+		VO.Layout.Arrange(this, 2, "EmailFrom", "Od", "EmailTo", "Komu", "EmailSubject", "Predmet", "EmailText", "Text", "EmailPrilohy", "Prílohy");
 		PostInit(VoArgs.Arg(args, 0), VoArgs.Arg(args, 1));
 	}
 }
@@ -277,10 +279,10 @@ public partial class ZoznameDesk
 {
 	public ZoznameDesk(params __Usual[] args) : base(VoArgs.Arg(args, 0), "ZoznameDesk", true)
 	{
-		oDCZoznamViev = new ListView(this, "ZoznamViev", new Point(10, 10), new Dimension(620, 260));
-		oCCbtnNavrat = new PushButton(this, "btnNavrat", new Point(10, 284), new Dimension(110, 26), "Návrat");
-		oCCbtnVyber = new PushButton(this, "btnVyber", new Point(128, 284), new Dimension(110, 26), "Výber");
-		VoArgs.Plocha(this, 450, 324);
+		oDCZoznamViev = new ListView(this, "ZoznamViev", null, new Dimension(620, 260));
+		oCCbtnNavrat = new PushButton(this, "btnNavrat", null, null, "Návrat");
+		oCCbtnVyber = new PushButton(this, "btnVyber", null, null, "Výber");
+		VO.Layout.Arrange(this, 1);
 		PostInit(VoArgs.Arg(args, 0), VoArgs.Arg(args, 1));
 	}
 }
@@ -289,9 +291,9 @@ public partial class DialogPredmetPribevex
 {
 	public DialogPredmetPribevex(params __Usual[] args) : base(VoArgs.Arg(args, 0), "DialogPredmetPribevex", true)
 	{
-		oDCcmbDovod = new ComboBox(this, "cmbDovod", new Point(10, 10), new Dimension(220, 22));
-		oCCbtnOK = new PushButton(this, "btnOK", new Point(10, 46), new Dimension(110, 26), "OK");
-		VoArgs.Plocha(this, 450, 86);
+		oDCcmbDovod = new ComboBox(this, "cmbDovod");
+		oCCbtnOK = new PushButton(this, "btnOK", null, null, "OK");
+		VO.Layout.Arrange(this, 1, "cmbDovod", "Dôvod");
 		PostInit(VoArgs.Arg(args, 0), VoArgs.Arg(args, 1));
 	}
 }
@@ -300,14 +302,14 @@ public partial class IndexOkno
 {
 	public IndexOkno(params __Usual[] args) : base(VoArgs.Arg(args, 0), "IndexOkno", true)
 	{
-		oDCtheSingleLineEdit1 = new SingleLineEdit(this, "theSingleLineEdit1", new Point(10, 10), new Dimension(220, 22));
-		oDCtheFixedText1 = new FixedText(this, "theFixedText1", new Point(10, 38), new Dimension(300, 20), "");
-		oDCtxtTriedenie = new FixedText(this, "txtTriedenie", new Point(10, 64), new Dimension(300, 20), "Triedenie");
-		oDCtxtTriedenieTyp = new FixedText(this, "txtTriedenieTyp", new Point(10, 90), new Dimension(300, 20), "Triedenie Typ");
-		oCCbtnZrusIndex = new PushButton(this, "btnZrusIndex", new Point(10, 124), new Dimension(110, 26), "Zruš index");
-		oCCbtnPridajIndex = new PushButton(this, "btnPridajIndex", new Point(128, 124), new Dimension(110, 26), "Pridaj index");
-		oCCbtnIndex = new PushButton(this, "btnIndex", new Point(246, 124), new Dimension(110, 26), "Index");
-		VoArgs.Plocha(this, 450, 164);
+		oDCtxtTriedenie = new FixedText(this, "txtTriedenie", null, null, "Triedenie");
+		oDCtheSingleLineEdit1 = new SingleLineEdit(this, "theSingleLineEdit1");
+		oDCtheFixedText1 = new FixedText(this, "theFixedText1", null, null, "");
+		oDCtxtTriedenieTyp = new FixedText(this, "txtTriedenieTyp", null, null, "");
+		oCCbtnZrusIndex = new PushButton(this, "btnZrusIndex", null, null, "Zruš index");
+		oCCbtnPridajIndex = new PushButton(this, "btnPridajIndex", null, null, "Pridaj index");
+		oCCbtnIndex = new PushButton(this, "btnIndex", null, null, "Index");
+		VO.Layout.Arrange(this, 2, "theSingleLineEdit1", "txtTriedenie");
 		PostInit(VoArgs.Arg(args, 0), VoArgs.Arg(args, 1));
 	}
 }
@@ -316,13 +318,13 @@ public partial class HladajOkno
 {
 	public HladajOkno(params __Usual[] args) : base(VoArgs.Arg(args, 0), "HladajOkno", true)
 	{
-		oDCtheFixedText1 = new FixedText(this, "theFixedText1", new Point(10, 10), new Dimension(300, 20), "");
-		oDCtheComboBox1 = new ComboBox(this, "theComboBox1", new Point(10, 36), new Dimension(220, 22));
-		oDCtheSingleLineEdit1 = new SingleLineEdit(this, "theSingleLineEdit1", new Point(10, 64), new Dimension(220, 22));
-		oDCtheFixedText2 = new FixedText(this, "theFixedText2", new Point(10, 92), new Dimension(300, 20), "");
-		oDCtxtHladaj = new FixedText(this, "txtHladaj", new Point(10, 118), new Dimension(300, 20), "Hladaj");
-		oCCbtnHladaj = new PushButton(this, "btnHladaj", new Point(10, 152), new Dimension(110, 26), "Hľadaj");
-		VoArgs.Plocha(this, 450, 192);
+		oDCtheFixedText1 = new FixedText(this, "theFixedText1", null, null, "");
+		oDCtheComboBox1 = new ComboBox(this, "theComboBox1");
+		oDCtheSingleLineEdit1 = new SingleLineEdit(this, "theSingleLineEdit1");
+		oDCtheFixedText2 = new FixedText(this, "theFixedText2", null, null, "");
+		oDCtxtHladaj = new FixedText(this, "txtHladaj", null, null, "Hľadaj");
+		oCCbtnHladaj = new PushButton(this, "btnHladaj", null, null, "Hľadaj");
+		VO.Layout.Arrange(this, 2, "theFixedText1", "Položka", "theComboBox1", "Podmienka", "theSingleLineEdit1", "Hodnota");
 		PostInit(VoArgs.Arg(args, 0), VoArgs.Arg(args, 1));
 	}
 }
@@ -332,12 +334,12 @@ public partial class InfoPanel
 {
 	public InfoPanel(params __Usual[] args) : base(VoArgs.Arg(args, 0), "InfoPanel", false)
 	{
-		oDCMultiLineEdit1 = new MultiLineEdit(this, "MultiLineEdit1", new Point(10, 10), new Dimension(420, 110));
-		oCCbtnOK = new PushButton(this, "btnOK", new Point(10, 134), new Dimension(110, 26), "OK");
-		oCCbtnHelp = new PushButton(this, "btnHelp", new Point(128, 134), new Dimension(110, 26), "Help");
-		oCCbtnZobrazCezWrite = new PushButton(this, "btnZobrazCezWrite", new Point(246, 134), new Dimension(110, 26), "Zobraz cez Write");
-		oCCbtnNavrat = new PushButton(this, "btnNavrat", new Point(364, 134), new Dimension(110, 26), "Návrat");
-		VoArgs.Plocha(this, 484, 174);
+		oDCMultiLineEdit1 = new MultiLineEdit(this, "MultiLineEdit1", null, new Dimension(420, 110));
+		oCCbtnOK = new PushButton(this, "btnOK", null, null, "OK");
+		oCCbtnHelp = new PushButton(this, "btnHelp", null, null, "Help");
+		oCCbtnZobrazCezWrite = new PushButton(this, "btnZobrazCezWrite", null, null, "Zobraz cez Write");
+		oCCbtnNavrat = new PushButton(this, "btnNavrat", null, null, "Návrat");
+		VO.Layout.Arrange(this, 1);
 		PostInit(VoArgs.Arg(args, 0), VoArgs.Arg(args, 1));
 	}
 }
@@ -348,9 +350,9 @@ public partial class ProgressOkno
 {
 	public ProgressOkno(params __Usual[] args) : base(VoArgs.Arg(args, 0), "ProgressOkno", false)
 	{
-		oDCProgressBar1 = new ProgressBar(this, "ProgressBar1", new Point(10, 10), new Dimension(320, 20));
-		oCCPushButton1 = new PushButton(this, "PushButton1", new Point(10, 44), new Dimension(110, 26), "Prerušiť");
-		VoArgs.Plocha(this, 450, 84);
+		oDCProgressBar1 = new ProgressBar(this, "ProgressBar1");
+		oCCPushButton1 = new PushButton(this, "PushButton1", null, null, "Prerušiť");
+		VO.Layout.Arrange(this, 1);
 		PostInit(VoArgs.Arg(args, 0), VoArgs.Arg(args, 1));
 	}
 }
@@ -361,8 +363,8 @@ public partial class ProgresOkno
 {
 	public ProgresOkno(params __Usual[] args) : base(VoArgs.Arg(args, 0), "ProgresOkno")
 	{
-		oDCProgressBar1 = new ProgressBar(this, "ProgressBar1", new Point(10, 10), new Dimension(320, 20));
-		VoArgs.Plocha(this, 450, 52);
+		oDCProgressBar1 = new ProgressBar(this, "ProgressBar1");
+		VO.Layout.Arrange(this, 1);
 		if (!VoArgs.Arg(args, 2).IsNil)
 			Use(VoArgs.Arg(args, 2));
 		PostInit(VoArgs.Arg(args, 0), VoArgs.Arg(args, 1), VoArgs.Arg(args, 2), VoArgs.Arg(args, 3));
@@ -375,9 +377,9 @@ public partial class RtfHelp
 {
 	public RtfHelp(params __Usual[] args) : base(VoArgs.Arg(args, 0), "RtfHelp", false)
 	{
-		oDCrtfHelp = new RichEdit(this, "rtfHelp", new Point(10, 10), new Dimension(620, 380));
-		oCCbtnOK = new PushButton(this, "btnOK", new Point(10, 404), new Dimension(110, 26), "OK");
-		VoArgs.Plocha(this, 450, 444);
+		oDCrtfHelp = new RichEdit(this, "rtfHelp", null, new Dimension(620, 380));
+		oCCbtnOK = new PushButton(this, "btnOK", null, null, "OK");
+		VO.Layout.Arrange(this, 1);
 		PostInit(VoArgs.Arg(args, 0), VoArgs.Arg(args, 1));
 	}
 }
@@ -387,32 +389,32 @@ public partial class DialogPredmet
 {
 	public DialogPredmet(params __Usual[] args) : base(VoArgs.Arg(args, 0), "DialogPredmet", true)
 	{
-		oDCDatumOd = new SingleLineEdit(this, "DatumOd", new Point(10, 10), new Dimension(220, 22));
-		oDCDatumDo = new SingleLineEdit(this, "DatumDo", new Point(10, 38), new Dimension(220, 22));
-		oDCcmbTypZmluvy = new ComboBox(this, "cmbTypZmluvy", new Point(10, 66), new Dimension(220, 22));
-		oDCtxtDo = new FixedText(this, "txtDo", new Point(10, 94), new Dimension(300, 20), "Do");
-		oDCtxtOd = new FixedText(this, "txtOd", new Point(10, 120), new Dimension(300, 20), "Od");
-		oDCtxtNajom = new FixedText(this, "txtNajom", new Point(10, 146), new Dimension(300, 20), "Najom");
-		oDCchkNovaZostava = new CheckBox(this, "chkNovaZostava", new Point(10, 172), new Dimension(300, 22), "Nova Zostava");
-		oDCchkBezDatumu = new CheckBox(this, "chkBezDatumu", new Point(10, 200), new Dimension(300, 22), "Bez Datumu");
-		oDCGroupBox1 = new GroupBox(this, "GroupBox1", new Point(10, 228), new Dimension(420, 20), "");
-		oDCchkIbaNenulove = new CheckBox(this, "chkIbaNenulove", new Point(10, 254), new Dimension(300, 22), "Iba Nenulove");
-		oDCchkZohladnenieDokladov = new CheckBox(this, "chkZohladnenieDokladov", new Point(10, 282), new Dimension(300, 22), "Zohladnenie Dokladov");
-		oDCchkBlokujSU = new CheckBox(this, "chkBlokujSU", new Point(10, 310), new Dimension(300, 22), "Blokuj SU");
-		oDCchkBlokujUrok = new CheckBox(this, "chkBlokujUrok", new Point(10, 338), new Dimension(300, 22), "Blokuj Urok");
-		oDCchkBlokujPredpis = new CheckBox(this, "chkBlokujPredpis", new Point(10, 366), new Dimension(300, 22), "Blokuj Predpis");
-		oDCchkBlokujSplatky = new CheckBox(this, "chkBlokujSplatky", new Point(10, 394), new Dimension(300, 22), "Blokuj Splatky");
-		oDCchkBlokujNedopl = new CheckBox(this, "chkBlokujNedopl", new Point(10, 422), new Dimension(300, 22), "Blokuj Nedopl");
-		oDCchkBlokujDovPredpis = new CheckBox(this, "chkBlokujDovPredpis", new Point(10, 450), new Dimension(300, 22), "Blokuj Dov Predpis");
-		oDCchkBlokujPokutu = new CheckBox(this, "chkBlokujPokutu", new Point(10, 478), new Dimension(300, 22), "Blokuj Pokutu");
-		oDCchkSumar = new CheckBox(this, "chkSumar", new Point(10, 506), new Dimension(300, 22), "Sumar");
-		oDCchkExcel = new CheckBox(this, "chkExcel", new Point(10, 534), new Dimension(300, 22), "Excel");
-		oCCbtnOK = new PushButton(this, "btnOK", new Point(10, 570), new Dimension(110, 26), "OK");
-		oCCbtnNavrat = new PushButton(this, "btnNavrat", new Point(128, 570), new Dimension(110, 26), "Návrat");
-		oCCbtnHelp = new PushButton(this, "btnHelp", new Point(246, 570), new Dimension(110, 26), "Help");
+		oDCtxtNajom = new FixedText(this, "txtNajom", null, null, "Typ zmluvy");
+		oDCcmbTypZmluvy = new ComboBox(this, "cmbTypZmluvy");
+		oDCtxtOd = new FixedText(this, "txtOd", null, null, "Dátum od");
+		oDCDatumOd = new SingleLineEdit(this, "DatumOd");
+		oDCtxtDo = new FixedText(this, "txtDo", null, null, "Dátum do");
+		oDCDatumDo = new SingleLineEdit(this, "DatumDo");
+		oDCchkNovaZostava = new CheckBox(this, "chkNovaZostava", null, null, "Nová zostava");
+		oDCchkBezDatumu = new CheckBox(this, "chkBezDatumu", null, null, "Bez dátumu");
+		oDCGroupBox1 = new GroupBox(this, "GroupBox1", null, null, "");
+		oDCchkIbaNenulove = new CheckBox(this, "chkIbaNenulove", null, null, "Iba nenulové");
+		oDCchkZohladnenieDokladov = new CheckBox(this, "chkZohladnenieDokladov", null, null, "Zohľadnenie dokladov");
+		oDCchkBlokujSU = new CheckBox(this, "chkBlokujSU", null, null, "Blokuj sankčný úrok");
+		oDCchkBlokujUrok = new CheckBox(this, "chkBlokujUrok", null, null, "Blokuj úrok");
+		oDCchkBlokujPredpis = new CheckBox(this, "chkBlokujPredpis", null, null, "Blokuj predpis");
+		oDCchkBlokujSplatky = new CheckBox(this, "chkBlokujSplatky", null, null, "Blokuj splátky");
+		oDCchkBlokujNedopl = new CheckBox(this, "chkBlokujNedopl", null, null, "Blokuj nedoplatok");
+		oDCchkBlokujDovPredpis = new CheckBox(this, "chkBlokujDovPredpis", null, null, "Blokuj dov. predpis");
+		oDCchkBlokujPokutu = new CheckBox(this, "chkBlokujPokutu", null, null, "Blokuj pokutu");
+		oDCchkSumar = new CheckBox(this, "chkSumar", null, null, "Sumár");
+		oDCchkExcel = new CheckBox(this, "chkExcel", null, null, "Excel");
+		oCCbtnOK = new PushButton(this, "btnOK", null, null, "OK");
+		oCCbtnNavrat = new PushButton(this, "btnNavrat", null, null, "Návrat");
+		oCCbtnHelp = new PushButton(this, "btnHelp", null, null, "Help");
 		oCCbtnHelp.Hide();
+		VO.Layout.Arrange(this, 2, "cmbTypZmluvy", "txtNajom", "DatumOd", "txtOd", "DatumDo", "txtDo");
 		oDCchkExcel.Hide();
-		VoArgs.Plocha(this, 450, 610);
 		PostInit(VoArgs.Arg(args, 0), VoArgs.Arg(args, 1));
 	}
 }
@@ -421,30 +423,33 @@ public partial class CisKoefDlg
 {
 	public CisKoefDlg(params __Usual[] args) : base(VoArgs.Arg(args, 0), "CisKoefDlg")
 	{
-		AbbreviationEdit = new SingleLineEdit(this, "AbbreviationEdit", new Point(10, 10), new Dimension(220, 22));
-		KindEdit = new SingleLineEdit(this, "KindEdit", new Point(10, 38), new Dimension(220, 22));
-		oDCPopis = new SingleLineEdit(this, "Popis", new Point(10, 66), new Dimension(220, 22));
-		BaseRateEdit = new SingleLineEdit(this, "BaseRateEdit", new Point(10, 94), new Dimension(220, 22));
-		Percent75Edit = new SingleLineEdit(this, "Percent75Edit", new Point(10, 122), new Dimension(220, 22));
-		oDCpPodn = new SingleLineEdit(this, "pPodn", new Point(10, 150), new Dimension(220, 22));
-		ResidentRateEdit = new SingleLineEdit(this, "ResidentRateEdit", new Point(10, 178), new Dimension(220, 22));
-		oDCpPerc = new SingleLineEdit(this, "pPerc", new Point(10, 206), new Dimension(220, 22));
-		oDCparam1 = new SingleLineEdit(this, "param1", new Point(10, 234), new Dimension(220, 22));
-		oDCparam2 = new SingleLineEdit(this, "param2", new Point(10, 262), new Dimension(220, 22));
-		oDCFixedText1 = new FixedText(this, "FixedText1", new Point(10, 290), new Dimension(300, 20), "");
-		oDCFixedText2 = new FixedText(this, "FixedText2", new Point(10, 316), new Dimension(300, 20), "");
-		oDCFixedText3 = new FixedText(this, "FixedText3", new Point(10, 342), new Dimension(300, 20), "");
-		Percent75Label = new FixedText(this, "Percent75Label", new Point(10, 368), new Dimension(300, 20), "Percent 75Label");
-		BaseRateLabel = new FixedText(this, "BaseRateLabel", new Point(10, 394), new Dimension(300, 20), "Base Rate Label");
-		oDCSC_pPodn = new FixedText(this, "SC_pPodn", new Point(10, 420), new Dimension(300, 20), "SC p Podn");
-		ResidentRateLabel = new FixedText(this, "ResidentRateLabel", new Point(10, 446), new Dimension(300, 20), "Resident Rate Label");
-		oDCSC_pPerc = new FixedText(this, "SC_pPerc", new Point(10, 472), new Dimension(300, 20), "SC p Perc");
-		oDCFixedText8 = new FixedText(this, "FixedText8", new Point(10, 498), new Dimension(300, 20), "");
-		oDCFixedText9 = new FixedText(this, "FixedText9", new Point(10, 524), new Dimension(300, 20), "");
-		oDCkataster = new SingleLineEdit(this, "kataster", new Point(10, 550), new Dimension(220, 22));
-		oDCFixedText10 = new FixedText(this, "FixedText10", new Point(10, 578), new Dimension(300, 20), "");
-		OkButton = new PushButton(this, "btnOk", new Point(10, 612), new Dimension(110, 26), "OK");
-		oCCbtnOpustit = new PushButton(this, "btnOpustit", new Point(128, 612), new Dimension(110, 26), "Opustiť");
+		AbbreviationEdit = new SingleLineEdit(this, "AbbreviationEdit");
+		KindEdit = new SingleLineEdit(this, "KindEdit");
+		oDCPopis = new SingleLineEdit(this, "Popis");
+		BaseRateLabel = new FixedText(this, "BaseRateLabel", null, null, "Základ");
+		BaseRateEdit = new SingleLineEdit(this, "BaseRateEdit");
+		Percent75Label = new FixedText(this, "Percent75Label", null, null, "75 %");
+		Percent75Edit = new SingleLineEdit(this, "Percent75Edit");
+		oDCSC_pPodn = new FixedText(this, "SC_pPodn", null, null, "Podnikatelia");
+		oDCpPodn = new SingleLineEdit(this, "pPodn");
+		ResidentRateLabel = new FixedText(this, "ResidentRateLabel", null, null, "Obyvatelia");
+		ResidentRateEdit = new SingleLineEdit(this, "ResidentRateEdit");
+		oDCSC_pPerc = new FixedText(this, "SC_pPerc", null, null, "Percento");
+		oDCpPerc = new SingleLineEdit(this, "pPerc");
+		oDCparam1 = new SingleLineEdit(this, "param1");
+		oDCparam2 = new SingleLineEdit(this, "param2");
+		oDCFixedText1 = new FixedText(this, "FixedText1", null, null, "");
+		oDCFixedText2 = new FixedText(this, "FixedText2", null, null, "");
+		oDCFixedText3 = new FixedText(this, "FixedText3", null, null, "");
+		oDCFixedText8 = new FixedText(this, "FixedText8", null, null, "");
+		oDCFixedText9 = new FixedText(this, "FixedText9", null, null, "");
+		oDCkataster = new SingleLineEdit(this, "kataster");
+		oDCFixedText10 = new FixedText(this, "FixedText10", null, null, "");
+		OkButton = new PushButton(this, "btnOk", null, null, "OK");
+		oCCbtnOpustit = new PushButton(this, "btnOpustit", null, null, "Opustiť");
+		VO.Layout.Arrange(this, 2, "AbbreviationEdit", "Skratka", "KindEdit", "Druh", "Popis", "Popis", "BaseRateEdit", "BaseRateLabel",
+			"Percent75Edit", "Percent75Label", "pPodn", "SC_pPodn", "ResidentRateEdit", "ResidentRateLabel", "pPerc", "SC_pPerc",
+			"param1", "Parameter 1", "param2", "Parameter 2", "kataster", "Kataster");
 		oDBKATASTER = new DataColumn(12, "KATASTER");
 		this.Browser.AddColumn(oDBKATASTER);
 		oDBPARAM2 = new DataColumn(12, "PARAM2");
@@ -467,7 +472,6 @@ public partial class CisKoefDlg
 		this.Browser.AddColumn(ResidentRateColumn);
 		oDBPPERC = new DataColumn(12, "PPERC");
 		this.Browser.AddColumn(oDBPPERC);
-		VoArgs.Plocha(this, 450, 652);
 		if (!VoArgs.Arg(args, 2).IsNil)
 			Use(VoArgs.Arg(args, 2));
 		PostInit(VoArgs.Arg(args, 0), VoArgs.Arg(args, 1), VoArgs.Arg(args, 2), VoArgs.Arg(args, 3));
@@ -478,12 +482,12 @@ public partial class PaymentDialog
 {
 	public PaymentDialog(params __Usual[] args) : base(VoArgs.Arg(args, 0), "PaymentDialog", true)
 	{
-		MatchedPaymentsList = new ListView(this, "MatchedPaymentsList", new Point(10, 10), new Dimension(620, 260));
-		UnmatchedPaymentsList = new ListView(this, "UnmatchedPaymentsList", new Point(10, 276), new Dimension(620, 260));
-		oDCFixedText1 = new FixedText(this, "FixedText1", new Point(10, 542), new Dimension(300, 20), "");
-		oDCFixedText2 = new FixedText(this, "FixedText2", new Point(10, 568), new Dimension(300, 20), "");
-		BackButton = new PushButton(this, "OnBackClicked", new Point(10, 602), new Dimension(110, 26), "Návrat");
-		VoArgs.Plocha(this, 450, 642);
+		MatchedPaymentsList = new ListView(this, "MatchedPaymentsList", null, new Dimension(620, 260));
+		UnmatchedPaymentsList = new ListView(this, "UnmatchedPaymentsList", null, new Dimension(620, 260));
+		oDCFixedText1 = new FixedText(this, "FixedText1", null, null, "");
+		oDCFixedText2 = new FixedText(this, "FixedText2", null, null, "");
+		BackButton = new PushButton(this, "OnBackClicked", null, null, "Návrat");
+		VO.Layout.Arrange(this, 1);
 		PostInit(VoArgs.Arg(args, 0), VoArgs.Arg(args, 1));
 	}
 }
@@ -492,10 +496,10 @@ public partial class TypeDialog
 {
 	public TypeDialog(params __Usual[] args) : base(VoArgs.Arg(args, 0), "TypeDialog", true)
 	{
-		oDCTypObj = new ComboBox(this, "TypObj", new Point(10, 10), new Dimension(220, 22));
-		OkButton = new PushButton(this, "btnOK", new Point(10, 46), new Dimension(110, 26), "OK");
-		oCCbtnNavrat = new PushButton(this, "btnNavrat", new Point(128, 46), new Dimension(110, 26), "Návrat");
-		VoArgs.Plocha(this, 450, 86);
+		oDCTypObj = new ComboBox(this, "TypObj");
+		OkButton = new PushButton(this, "btnOK", null, null, "OK");
+		oCCbtnNavrat = new PushButton(this, "btnNavrat", null, null, "Návrat");
+		VO.Layout.Arrange(this, 1, "TypObj", "Typ objektu");
 		PostInit(VoArgs.Arg(args, 0), VoArgs.Arg(args, 1));
 	}
 }
@@ -505,14 +509,14 @@ public partial class CisKoefPnl
 {
 	public CisKoefPnl(params __Usual[] args) : base(VoArgs.Arg(args, 0), "CisKoefPnl")
 	{
-		oDCCisKoefList = new ListView(this, "CisKoefList", new Point(10, 10), new Dimension(620, 260));
-		oCCbtnUpravit = new PushButton(this, "btnUpravit", new Point(10, 284), new Dimension(110, 26), "Upraviť");
-		oCCbtnOpustit = new PushButton(this, "btnOpustit", new Point(128, 284), new Dimension(110, 26), "Opustiť");
-		oCCbtnVymazat = new PushButton(this, "btnVymazat", new Point(246, 284), new Dimension(110, 26), "Vymazať");
-		oCCbtnPridat = new PushButton(this, "btnPridat", new Point(364, 284), new Dimension(110, 26), "Pridať");
-		oCCbtnEnable = new PushButton(this, "btnEnable", new Point(482, 284), new Dimension(110, 26), "Povoliť úpravy");
+		oDCCisKoefList = new ListView(this, "CisKoefList", null, new Dimension(620, 260));
+		oCCbtnUpravit = new PushButton(this, "btnUpravit", null, null, "Upraviť");
+		oCCbtnOpustit = new PushButton(this, "btnOpustit", null, null, "Opustiť");
+		oCCbtnVymazat = new PushButton(this, "btnVymazat", null, null, "Vymazať");
+		oCCbtnPridat = new PushButton(this, "btnPridat", null, null, "Pridať");
+		oCCbtnEnable = new PushButton(this, "btnEnable", null, null, "Povoliť úpravy");
+		VO.Layout.Arrange(this, 1);
 		oCCbtnVymazat.Disable();
-		VoArgs.Plocha(this, 602, 324);
 		if (!VoArgs.Arg(args, 2).IsNil)
 			Use(VoArgs.Arg(args, 2));
 		PostInit(VoArgs.Arg(args, 0), VoArgs.Arg(args, 1), VoArgs.Arg(args, 2), VoArgs.Arg(args, 3));
@@ -524,10 +528,10 @@ public partial class SumaDlg
 {
 	public SumaDlg(params __Usual[] args) : base(VoArgs.Arg(args, 0), "SumaDlg", true)
 	{
-		oDCSuma = new SingleLineEdit(this, "Suma", new Point(10, 10), new Dimension(220, 22));
-		oDCtxtSuma = new FixedText(this, "txtSuma", new Point(10, 38), new Dimension(300, 20), "Suma");
-		oCCbtnSuma = new PushButton(this, "btnSuma", new Point(10, 72), new Dimension(110, 26), "OK");
-		VoArgs.Plocha(this, 450, 112);
+		oDCtxtSuma = new FixedText(this, "txtSuma", null, null, "Suma");
+		oDCSuma = new SingleLineEdit(this, "Suma");
+		oCCbtnSuma = new PushButton(this, "btnSuma", null, null, "OK");
+		VO.Layout.Arrange(this, 1, "Suma", "txtSuma");
 		PostInit(VoArgs.Arg(args, 0), VoArgs.Arg(args, 1));
 	}
 }
@@ -536,21 +540,22 @@ public partial class VyplnOkno
 {
 	public VyplnOkno(params __Usual[] args) : base(VoArgs.Arg(args, 0), "VyplnOkno", true)
 	{
-		oDCRadioButtonGroup1 = new RadioButtonGroup(this, "RadioButtonGroup1", new Point(10, 10), new Dimension(420, 20), "Button Group 1");
-		oCCRadioM = new RadioButton(this, "RadioM", new Point(10, 36), new Dimension(220, 22), "M");
-		oCCRadioD = new RadioButton(this, "RadioD", new Point(10, 64), new Dimension(220, 22), "D");
-		oCCRadioH = new RadioButton(this, "RadioH", new Point(10, 92), new Dimension(220, 22), "H");
-		oDCRadioButtonGroup2 = new RadioButtonGroup(this, "RadioButtonGroup2", new Point(10, 120), new Dimension(420, 20), "Button Group 2");
-		oCCRadio2 = new RadioButton(this, "Radio2", new Point(10, 146), new Dimension(220, 22), "2");
-		oCCRadio3 = new RadioButton(this, "Radio3", new Point(10, 174), new Dimension(220, 22), "3");
-		oCCRadio4 = new RadioButton(this, "Radio4", new Point(10, 202), new Dimension(220, 22), "4");
-		oDCtheFixedText1 = new FixedText(this, "theFixedText1", new Point(10, 230), new Dimension(300, 20), "");
-		oDCvyraz = new SingleLineEdit(this, "vyraz", new Point(10, 256), new Dimension(220, 22));
-		oDCtheFixedText4 = new FixedText(this, "theFixedText4", new Point(10, 284), new Dimension(300, 20), "");
-		oDCtheFixedText2 = new FixedText(this, "theFixedText2", new Point(10, 310), new Dimension(300, 20), "");
-		oDCtheFixedText5 = new FixedText(this, "theFixedText5", new Point(10, 336), new Dimension(300, 20), "");
-		oCCbtnPrepocetNaEuro = new PushButton(this, "btnPrepocetNaEuro", new Point(10, 370), new Dimension(110, 26), "Prepočet na euro");
-		oCCbtnVypln = new PushButton(this, "btnVypln", new Point(128, 370), new Dimension(110, 26), "Vyplň");
+		oDCtheFixedText1 = new FixedText(this, "theFixedText1", null, null, "");
+		oDCvyraz = new SingleLineEdit(this, "vyraz");
+		oDCRadioButtonGroup1 = new RadioButtonGroup(this, "RadioButtonGroup1", null, null, "Zaokrúhlenie");
+		oCCRadioM = new RadioButton(this, "RadioM", null, null, "Matematicky");
+		oCCRadioD = new RadioButton(this, "RadioD", null, null, "Nadol");
+		oCCRadioH = new RadioButton(this, "RadioH", null, null, "Nahor");
+		oDCRadioButtonGroup2 = new RadioButtonGroup(this, "RadioButtonGroup2", null, null, "Počet desatinných miest");
+		oCCRadio2 = new RadioButton(this, "Radio2", null, null, "2");
+		oCCRadio3 = new RadioButton(this, "Radio3", null, null, "3");
+		oCCRadio4 = new RadioButton(this, "Radio4", null, null, "4");
+		oDCtheFixedText4 = new FixedText(this, "theFixedText4", null, null, "");
+		oDCtheFixedText2 = new FixedText(this, "theFixedText2", null, null, "");
+		oDCtheFixedText5 = new FixedText(this, "theFixedText5", null, null, "");
+		oCCbtnPrepocetNaEuro = new PushButton(this, "btnPrepocetNaEuro", null, null, "Prepočet na euro");
+		oCCbtnVypln = new PushButton(this, "btnVypln", null, null, "Vyplň");
+		VO.Layout.Arrange(this, 2, "theFixedText1", "Položka", "vyraz", "Výraz");
 		oDCRadioButtonGroup1.FillUsing(new __Array(new __Usual[] { new __Array(new __Usual[] { oCCRadioM, "RadioM" }), new __Array(new __Usual[] { oCCRadioD, "RadioD" }), new __Array(new __Usual[] { oCCRadioH, "RadioH" }) }));
 		oDCRadioButtonGroup2.FillUsing(new __Array(new __Usual[] { new __Array(new __Usual[] { oCCRadio2, "Radio2" }), new __Array(new __Usual[] { oCCRadio3, "Radio3" }), new __Array(new __Usual[] { oCCRadio4, "Radio4" }) }));
 		oDCRadioButtonGroup1.Hide();
@@ -561,7 +566,6 @@ public partial class VyplnOkno
 		oCCRadio2.Hide();
 		oCCRadio3.Hide();
 		oCCRadio4.Hide();
-		VoArgs.Plocha(this, 450, 410);
 		PostInit(VoArgs.Arg(args, 0), VoArgs.Arg(args, 1));
 	}
 }
@@ -570,22 +574,22 @@ public partial class DialogOdDo
 {
 	public DialogOdDo(params __Usual[] args) : base(VoArgs.Arg(args, 0), "DialogOdDo", true)
 	{
-		Installment1Box = new CheckBox(this, "Installment1Box", new Point(10, 10), new Dimension(300, 22), "Installment 1Box");
-		OnlyDayBox = new CheckBox(this, "OnlyDayBox", new Point(10, 38), new Dimension(300, 22), "Only Day Box");
-		oDCAktualizovany = new CheckBox(this, "Aktualizovany", new Point(10, 66), new Dimension(300, 22), "Aktualizovany");
-		oDCGroupBox1 = new GroupBox(this, "GroupBox1", new Point(10, 94), new Dimension(420, 20), "");
-		Installment2Box = new CheckBox(this, "Installment2Box", new Point(10, 120), new Dimension(300, 22), "Installment 2Box");
-		Installment3Box = new CheckBox(this, "Installment3Box", new Point(10, 148), new Dimension(300, 22), "Installment 3Box");
-		Installment4Box = new CheckBox(this, "Installment4Box", new Point(10, 176), new Dimension(300, 22), "Installment 4Box");
-		oDCtxtStredisko = new FixedText(this, "txtStredisko", new Point(10, 204), new Dimension(300, 20), "Stredisko");
-		oDCdatumod = new SingleLineEdit(this, "datumod", new Point(10, 230), new Dimension(220, 22));
-		oDCtxtDatumod = new FixedText(this, "txtDatumod", new Point(10, 258), new Dimension(300, 20), "Datumod");
-		oDCdatumdo = new SingleLineEdit(this, "datumdo", new Point(10, 284), new Dimension(220, 22));
-		oDCtxtDatumdo = new FixedText(this, "txtDatumdo", new Point(10, 312), new Dimension(300, 20), "Datumdo");
-		oDCstredisko = new ComboBox(this, "stredisko", new Point(10, 338), new Dimension(220, 22));
-		OkButton = new PushButton(this, "btnOK", new Point(10, 374), new Dimension(110, 26), "OK");
-		oCCbtnNavrat = new PushButton(this, "btnNavrat", new Point(128, 374), new Dimension(110, 26), "Návrat");
-		VoArgs.Plocha(this, 450, 414);
+		oDCtxtDatumod = new FixedText(this, "txtDatumod", null, null, "Dátum od");
+		oDCdatumod = new SingleLineEdit(this, "datumod");
+		oDCtxtDatumdo = new FixedText(this, "txtDatumdo", null, null, "Dátum do");
+		oDCdatumdo = new SingleLineEdit(this, "datumdo");
+		oDCtxtStredisko = new FixedText(this, "txtStredisko", null, null, "Stredisko");
+		oDCstredisko = new ComboBox(this, "stredisko");
+		OnlyDayBox = new CheckBox(this, "OnlyDayBox", null, null, "Iba daň");
+		oDCAktualizovany = new CheckBox(this, "Aktualizovany", null, null, "Aktualizovaný");
+		oDCGroupBox1 = new GroupBox(this, "GroupBox1", null, null, "Splátky");
+		Installment1Box = new CheckBox(this, "Installment1Box", null, null, "1. splátka");
+		Installment2Box = new CheckBox(this, "Installment2Box", null, null, "2. splátka");
+		Installment3Box = new CheckBox(this, "Installment3Box", null, null, "3. splátka");
+		Installment4Box = new CheckBox(this, "Installment4Box", null, null, "4. splátka");
+		OkButton = new PushButton(this, "btnOK", null, null, "OK");
+		oCCbtnNavrat = new PushButton(this, "btnNavrat", null, null, "Návrat");
+		VO.Layout.Arrange(this, 2, "datumod", "txtDatumod", "datumdo", "txtDatumdo", "stredisko", "txtStredisko");
 		PostInit(VoArgs.Arg(args, 0), VoArgs.Arg(args, 1));
 	}
 }
@@ -594,22 +598,22 @@ public partial class FilterOkno
 {
 	public FilterOkno(params __Usual[] args) : base(VoArgs.Arg(args, 0), "FilterOkno", true)
 	{
-		oDCcolumname1 = new FixedText(this, "columname1", new Point(10, 10), new Dimension(300, 20), "Columname 1");
-		oDCComboBox1 = new ComboBox(this, "ComboBox1", new Point(10, 36), new Dimension(220, 22));
-		oDCSingleLineEdit1 = new SingleLineEdit(this, "SingleLineEdit1", new Point(10, 64), new Dimension(220, 22));
-		oDCGroupBox1 = new GroupBox(this, "GroupBox1", new Point(10, 92), new Dimension(420, 20), "");
-		oDCGroupBox2 = new GroupBox(this, "GroupBox2", new Point(10, 118), new Dimension(420, 20), "");
-		oDCtxtFilter = new FixedText(this, "txtFilter", new Point(10, 144), new Dimension(300, 20), "Filter");
-		CancelButton = new PushButton(this, "OnCancel", new Point(10, 178), new Dimension(110, 26), "Zruš filter");
-		oCCbtnfilter = new PushButton(this, "btnfilter", new Point(128, 178), new Dimension(110, 26), "Filter");
-		oCCbtnaddfilter = new PushButton(this, "btnaddfilter", new Point(246, 178), new Dimension(110, 26), "Pridaj podmienku");
-		SaveButton = new PushButton(this, "OnSave", new Point(364, 178), new Dimension(110, 26), "Ulož filter");
-		SelectButton = new PushButton(this, "OnSelect", new Point(482, 178), new Dimension(110, 26), "Vyber filter");
-		oCCbtnoprava = new PushButton(this, "btnoprava", new Point(10, 210), new Dimension(110, 26), "Oprava filtra");
-		BackButton = new PushButton(this, "OnBack", new Point(128, 210), new Dimension(110, 26), "Návrat");
-		oCCbtnTmstFilter = new PushButton(this, "btnTmstFilter", new Point(246, 210), new Dimension(110, 26), "Filter označených");
-		new PushButton(this, "OnDelete", new Point(364, 210), new Dimension(110, 26), "Vymaž filter");
-		VoArgs.Plocha(this, 602, 250);
+		oDCcolumname1 = new FixedText(this, "columname1", null, null, "");
+		oDCComboBox1 = new ComboBox(this, "ComboBox1");
+		oDCSingleLineEdit1 = new SingleLineEdit(this, "SingleLineEdit1");
+		oDCGroupBox1 = new GroupBox(this, "GroupBox1", null, null, "");
+		oDCGroupBox2 = new GroupBox(this, "GroupBox2", null, null, "");
+		oDCtxtFilter = new FixedText(this, "txtFilter", null, null, "Filter");
+		CancelButton = new PushButton(this, "OnCancel", null, null, "Zruš filter");
+		oCCbtnfilter = new PushButton(this, "btnfilter", null, null, "Filter");
+		oCCbtnaddfilter = new PushButton(this, "btnaddfilter", null, null, "Pridaj podmienku");
+		SaveButton = new PushButton(this, "OnSave", null, null, "Ulož filter");
+		SelectButton = new PushButton(this, "OnSelect", null, null, "Vyber filter");
+		oCCbtnoprava = new PushButton(this, "btnoprava", null, null, "Oprava filtra");
+		BackButton = new PushButton(this, "OnBack", null, null, "Návrat");
+		oCCbtnTmstFilter = new PushButton(this, "btnTmstFilter", null, null, "Filter označených");
+		new PushButton(this, "OnDelete", null, null, "Vymaž filter");
+		VO.Layout.Arrange(this, 2, "columname1", "Položka", "ComboBox1", "Podmienka", "SingleLineEdit1", "Hodnota");
 		PostInit(VoArgs.Arg(args, 0), VoArgs.Arg(args, 1));
 	}
 }
@@ -618,9 +622,9 @@ public partial class DialogDatum
 {
 	public DialogDatum(params __Usual[] args) : base(VoArgs.Arg(args, 0), "DialogDatum", true)
 	{
-		oDCMonthCalendar1 = new MonthCalendar(this, "MonthCalendar1", new Point(10, 10), new Dimension(240, 170));
-		oCCbtnOK = new PushButton(this, "btnOK", new Point(10, 194), new Dimension(110, 26), "OK");
-		VoArgs.Plocha(this, 450, 234);
+		oDCMonthCalendar1 = new MonthCalendar(this, "MonthCalendar1");
+		oCCbtnOK = new PushButton(this, "btnOK", null, null, "OK");
+		VO.Layout.Arrange(this, 1);
 		PostInit(VoArgs.Arg(args, 0), VoArgs.Arg(args, 1));
 	}
 }
@@ -629,28 +633,29 @@ public partial class DialogPenale
 {
 	public DialogPenale(params __Usual[] args) : base(VoArgs.Arg(args, 0), "DialogPenale", true)
 	{
-		oDCrokspl = new SingleLineEdit(this, "rokspl", new Point(10, 10), new Dimension(220, 22));
-		oDCdatum_od = new SingleLineEdit(this, "datum_od", new Point(10, 38), new Dimension(220, 22));
-		oDCchkdvoj_sadzba = new CheckBox(this, "chkdvoj_sadzba", new Point(10, 66), new Dimension(300, 22), "Dvoj sadzba");
-		oDCIbaUhradene = new CheckBox(this, "IbaUhradene", new Point(10, 94), new Dimension(300, 22), "Iba Uhradene");
-		oDCFixedText1 = new FixedText(this, "FixedText1", new Point(10, 122), new Dimension(300, 20), "");
-		oDCpozn = new ComboBox(this, "pozn", new Point(10, 148), new Dimension(220, 22));
-		oDCchkIbaZostava = new CheckBox(this, "chkIbaZostava", new Point(10, 176), new Dimension(300, 22), "Iba Zostava");
-		oDCPopisIbaUhradene = new MultiLineEdit(this, "PopisIbaUhradene", new Point(10, 204), new Dimension(420, 110));
-		oDCPopisIbaZostava = new MultiLineEdit(this, "PopisIbaZostava", new Point(10, 320), new Dimension(420, 110));
-		oDCFixedText2 = new FixedText(this, "FixedText2", new Point(10, 436), new Dimension(300, 20), "");
-		oDCchkIbaTalmelorZostavy = new CheckBox(this, "chkIbaTalmelorZostavy", new Point(10, 462), new Dimension(300, 22), "Iba Talmelor Zostavy");
-		oDCtheFixedText2 = new FixedText(this, "theFixedText2", new Point(10, 490), new Dimension(300, 20), "");
-		oDCtheFixedText1 = new FixedText(this, "theFixedText1", new Point(10, 516), new Dimension(300, 20), "");
-		oDCdatum = new SingleLineEdit(this, "datum", new Point(10, 542), new Dimension(220, 22));
-		oDCchkO = new CheckBox(this, "chkO", new Point(10, 570), new Dimension(300, 22), "O");
-		oDCchkd4 = new CheckBox(this, "chkd4", new Point(450, 10), new Dimension(300, 22), "D 4");
-		oDCchkd2 = new CheckBox(this, "chkd2", new Point(450, 38), new Dimension(300, 22), "D 2");
-		oDCtheFixedText3 = new FixedText(this, "theFixedText3", new Point(450, 66), new Dimension(300, 20), "");
-		oDCchkd3 = new CheckBox(this, "chkd3", new Point(450, 92), new Dimension(300, 22), "D 3");
-		oCCbtnNavrat = new PushButton(this, "btnNavrat", new Point(10, 606), new Dimension(110, 26), "Návrat");
-		oCCbtnOK = new PushButton(this, "btnOK", new Point(128, 606), new Dimension(110, 26), "OK");
-		VoArgs.Plocha(this, 890, 646);
+		oDCrokspl = new SingleLineEdit(this, "rokspl");
+		oDCdatum_od = new SingleLineEdit(this, "datum_od");
+		oDCdatum = new SingleLineEdit(this, "datum");
+		oDCpozn = new ComboBox(this, "pozn");
+		oDCchkdvoj_sadzba = new CheckBox(this, "chkdvoj_sadzba", null, null, "Dvojnásobná sadzba");
+		oDCIbaUhradene = new CheckBox(this, "IbaUhradene", null, null, "Iba uhradené");
+		oDCchkIbaZostava = new CheckBox(this, "chkIbaZostava", null, null, "Iba zostava");
+		oDCchkIbaTalmelorZostavy = new CheckBox(this, "chkIbaTalmelorZostavy", null, null, "Iba zostavy tlačovej knižnice");
+		oDCchkO = new CheckBox(this, "chkO", null, null, "O");
+		oDCchkd2 = new CheckBox(this, "chkd2", null, null, "D 2");
+		oDCchkd3 = new CheckBox(this, "chkd3", null, null, "D 3");
+		oDCchkd4 = new CheckBox(this, "chkd4", null, null, "D 4");
+		oDCPopisIbaUhradene = new MultiLineEdit(this, "PopisIbaUhradene", null, new Dimension(420, 110));
+		oDCPopisIbaZostava = new MultiLineEdit(this, "PopisIbaZostava", null, new Dimension(420, 110));
+		oDCFixedText1 = new FixedText(this, "FixedText1", null, null, "");
+		oDCFixedText2 = new FixedText(this, "FixedText2", null, null, "");
+		oDCtheFixedText2 = new FixedText(this, "theFixedText2", null, null, "");
+		oDCtheFixedText1 = new FixedText(this, "theFixedText1", null, null, "");
+		oDCtheFixedText3 = new FixedText(this, "theFixedText3", null, null, "");
+		oCCbtnNavrat = new PushButton(this, "btnNavrat", null, null, "Návrat");
+		oCCbtnOK = new PushButton(this, "btnOK", null, null, "OK");
+		VO.Layout.Arrange(this, 2, "rokspl", "Rok splátok", "datum_od", "Dátum od", "datum", "Dátum prepočtu", "pozn", "Poznámka",
+			"PopisIbaUhradene", "Popis (iba uhradené)", "PopisIbaZostava", "Popis (iba zostava)");
 		PostInit(VoArgs.Arg(args, 0), VoArgs.Arg(args, 1));
 	}
 }
@@ -659,15 +664,15 @@ public partial class DialogSuma
 {
 	public DialogSuma(params __Usual[] args) : base(VoArgs.Arg(args, 0), "DialogSuma", true)
 	{
-		oDCsuma = new SingleLineEdit(this, "suma", new Point(10, 10), new Dimension(220, 22));
-		oDCmesiac = new SingleLineEdit(this, "mesiac", new Point(10, 38), new Dimension(220, 22));
-		oDCtxtZadajMesiac = new FixedText(this, "txtZadajMesiac", new Point(10, 66), new Dimension(300, 20), "Zadaj Mesiac");
-		oDCtxtZadajMesiac1 = new FixedText(this, "txtZadajMesiac1", new Point(10, 92), new Dimension(300, 20), "Zadaj Mesiac 1");
-		oCCbtnOK = new PushButton(this, "btnOK", new Point(10, 126), new Dimension(110, 26), "OK");
-		oCCbtnNavrat = new PushButton(this, "btnNavrat", new Point(128, 126), new Dimension(110, 26), "Návrat");
+		oDCtxtZadajMesiac1 = new FixedText(this, "txtZadajMesiac1", null, null, "Suma");
+		oDCsuma = new SingleLineEdit(this, "suma");
+		oDCtxtZadajMesiac = new FixedText(this, "txtZadajMesiac", null, null, "Mesiac");
+		oDCmesiac = new SingleLineEdit(this, "mesiac");
+		oCCbtnOK = new PushButton(this, "btnOK", null, null, "OK");
+		oCCbtnNavrat = new PushButton(this, "btnNavrat", null, null, "Návrat");
+		VO.Layout.Arrange(this, 1, "suma", "txtZadajMesiac1", "mesiac", "txtZadajMesiac");
 		oDCmesiac.Hide();
 		oDCtxtZadajMesiac.Hide();
-		VoArgs.Plocha(this, 450, 166);
 		PostInit(VoArgs.Arg(args, 0), VoArgs.Arg(args, 1));
 	}
 }

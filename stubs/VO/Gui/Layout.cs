@@ -19,10 +19,10 @@ namespace VO
 
         /// <summary>Arrange(oWindow, nColumns, cField, cLabel, ...): places the window's controls made so far, in the order
         /// made, those that are shown: each field (one-line edit, combo box) with its label at its left, the fields in
-        /// nColumns columns (narrower where they would not fit the shell); a text that labels nothing takes a field's place,
+        /// nColumns columns (narrower where they would not fit the shell); a text that labels nothing takes a field's place (a row if longer),
         /// a check box or radio button half of one (if its caption fits); a group box starts a section under its caption;
-        /// a list, grid, tab control or multi-line edit takes a row of the full width, a sub-window one under the fields (the
-        /// room the shell leaves when Arrange lays it out too, else up to 300 high); the push buttons a row at the bottom (90
+        /// a list, grid, tab control or multi-line edit takes a row of the full width, the sub-windows the room the window
+        /// leaves under the fields (the shell's height until it is shown, then its own); the push buttons a row at the bottom (90
         /// wide, narrower where that keeps them on one row; at the top where the window is taller than the shell). A field's
         /// label is the FixedText or push button given after its name (or named txt+name, txt_+name, SC_+name), else the
         /// text given after its name, else its HyperLabel's
@@ -30,7 +30,7 @@ namespace VO
         /// worded so too ("txtDatumOd": "Datum od", "chkSobota": "Sobota"), while such a text or group box that labels
         /// nothing, or one without text, is left out (until the code gives it a text); a FixedText given with a label stands
         /// as a field. When the code shows or hides one of them, the rest move up or make room. Until the window is shown
-        /// its inner size fits it all.</summary>
+        /// its inner size fits it all; then it grows where what the code shows needs more room.</summary>
         public static void Arrange(Window w, int columns, params string[] labels)
         {
             var all = w.ControlList.ToList();
@@ -56,14 +56,15 @@ namespace VO
             if (host == w.Form) w.Form.AutoScroll = true;
             int fits = Fits;
             var inOwner = w is DataWindow dw && dw.IsSubWindow ? arranged.GetValue(w.Form, _ => new StrongBox<int>()) : null;
-            if (inOwner != null) { fits -= 2 * Margin + 4; w.Form.Anchor = WF.AnchorStyles.Left | WF.AnchorStyles.Top; }    // inside its owner's margins, as wide as its fields
+            if (inOwner != null) fits -= 2 * Margin + 4;    // inside its owner's margins, as wide as its fields
             bool Field(Control c) => IsField(c) || (c is FixedText && label.ContainsKey(c));    // a text the code fills, with its label
             string shown = null;
             void Place()
             {
                 if (w.IsDestroyed || w.Form.IsDisposed) return;     // (the code hides a control of a window it has closed)
                 var now = all.Where(Shown).ToList();
-                var sig = string.Join(",", now.Select(c => c.GetHashCode() + (c is FixedText && c.Caption.Length == 0 ? "-" : "")));
+                int avail = w.Form.Visible ? host.ClientSize.Height : Tall;     // the height the window has (its opening size: the shell's)
+                var sig = avail + ":" + string.Join(",", now.Select(c => c.GetHashCode() + (c is FixedText && c.Caption.Length == 0 ? "-" : "")));
                 if (sig == shown) return;
                 shown = sig;
                 int field = Math.Min(FieldWidth, (fits - 2 * Margin - (columns - 1) * ColumnGap) / columns - labelWidth - LabelGap);
@@ -110,6 +111,12 @@ namespace VO
                         n.Bounds = new SD.Rectangle(X(slot), y, half, 22);
                         Next(1);
                     }
+                    else if (c is FixedText && Measure(c.Caption, host.Font) > cell)
+                    {   // a longer text (a question the code puts) takes a row
+                        NewRow();
+                        n.Bounds = new SD.Rectangle(Margin, y, width, 22);
+                        y += Row;
+                    }
                     else
                     {
                         if (slot % 2 == 1) Next(1);
@@ -139,24 +146,28 @@ namespace VO
                     }
                     return bx > Margin ? by + 32 : by;
                 }
-                int room = Tall - y - 6 * inner.Count - 6 - Buttons(0, false);  // what the shell leaves a sub-window
+                int room = (avail - y - 6 - Buttons(0, false)) / Math.Max(1, inner.Count) - 6;  // what the window leaves its sub-windows
                 foreach (var f in inner)
-                {   // one laid out by Arrange (a form of the row) fills the room, else a list up to 300 high
-                    bool own = arranged.TryGetValue(f, out _);
-                    subs.Add((f, new SD.Rectangle(Margin, y, Wide(f), Math.Max(150, own ? room : Math.Min(f.Height, 300)))));
+                {
+                    subs.Add((f, new SD.Rectangle(Margin, y, Wide(f), Math.Max(150, room))));
+                    f.Anchor = WF.AnchorStyles.Left | WF.AnchorStyles.Top;    // (placed here again when the window's size changes)
                     y += subs.Last().Item2.Height + 6;
                 }
                 int top = y += 6;
                 y = Buttons(y, true);
-                if (y > Tall)
+                if (y > Math.Max(Tall, avail))
                 {   // taller than the shell: the buttons above the fields, where the window opens
                     foreach (var b in buttons) b.Native.Top -= top - Margin;
                     foreach (var g in grid) g.Top += y - top;
                     for (int i = 0; i < subs.Count; i++) subs[i] = (subs[i].Item1, new SD.Rectangle(subs[i].Item2.X, subs[i].Item2.Y + y - top, subs[i].Item2.Width, subs[i].Item2.Height));
                 }
+                // (a window inside the shell has a taller title bar than the size counts with)
+                var fit = new SD.Size(right + Margin + 4 + (y > Tall ? 20 : 0), Math.Min(y, Tall) + (w.Form.IsMdiChild ? 14 : 4) + (w.MenuBar?.Height ?? 0));
+                var has = w.Form.ClientSize;
                 if (inOwner != null) inOwner.Value = right + Margin + 4;    // (its owner gives it its height)
-                else if (!w.Form.Visible)    // (a window inside the shell has a taller title bar than the size counts with)
-                    w.Form.ClientSize = new SD.Size(right + Margin + 4 + (y > Tall ? 20 : 0), Math.Min(y, Tall) + (w.Form.IsMdiChild ? 14 : 4) + (w.MenuBar?.Height ?? 0));
+                else if (!w.Form.Visible) w.Form.ClientSize = fit;
+                else if (inner.Count == 0 && (fit.Width > has.Width || fit.Height > has.Height))    // shown: it grows for what the code shows
+                    w.Form.ClientSize = new SD.Size(Math.Max(fit.Width, has.Width), Math.Max(fit.Height, has.Height));
                 foreach (var (f, r) in subs) f.Bounds = r;
                 host.Invalidate();
             }
@@ -165,6 +176,7 @@ namespace VO
             w.Form.ControlRemoved += (o, e) => { if (e.Control is WF.MenuStrip m && !w.Form.Visible) w.Form.ClientSize -= new SD.Size(0, m.Height); };
             foreach (var c in all) { c.Native.VisibleChanged += (o, e) => Place(); c.Native.ParentChanged += (o, e) => Place(); }
             foreach (var c in all.OfType<FixedText>()) c.Native.TextChanged += (o, e) => Place();   // an empty one takes a place once filled
+            host.Resize += (o, e) => Place();      // (a window given another size: its sub-window takes the room)
             Place();
         }
 
