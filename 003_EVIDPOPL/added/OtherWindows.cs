@@ -46,6 +46,11 @@ public class ListVymer : VO.DataWindow
 	public ListVymer(params __Usual[] args) : base(args.Length > 0 ? args[0] : __Usual._NIL, "ListVymer")
 	{
 		Caption = "[Výmer]  VS:" + Core.AllTrim(RT.Str(Global.Functions.G_RODCIS)) + " " + Global.Functions.G_PRIEZV;
+		// the columns of PridajListBoxy's select, worded
+		foreach (string[] aStlpec in new[] { new[] { "poplatok", "Poplatok" }, new[] { "rodcis1", "Číslo" }, new[] { "p_dan", "Predpis" }, new[] { "zvysp_dan", "Zvyšok" } })
+		{
+			Browser.AddColumn(new VO.DataColumn(14, aStlpec[0]) { Caption = aStlpec[1] });
+		}
 		PostInit(args);
 	}
 

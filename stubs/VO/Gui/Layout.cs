@@ -112,10 +112,11 @@ namespace VO
                         Next(1);
                     }
                     else if (c is FixedText && Measure(c.Caption, host.Font) > cell)
-                    {   // a longer text (a question the code puts) takes a row
+                    {   // a longer text (a question the code puts) takes a row, or more lines where it is longer still
                         NewRow();
-                        n.Bounds = new SD.Rectangle(Margin, y, width, 22);
-                        y += Row;
+                        int lines = Math.Min(4, (Measure(c.Caption, host.Font) * 11 / 10 + width - 1) / width);
+                        n.Bounds = new SD.Rectangle(Margin, y, width, 22 + (lines - 1) * 16);
+                        y += Row + (lines - 1) * 16;
                     }
                     else
                     {
