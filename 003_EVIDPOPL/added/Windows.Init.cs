@@ -136,6 +136,7 @@ public partial class PZurnalOkno : VO.DataWindow
 		VO.Layout.Arrange(this, 3, "datum", "FixedText1", "cas", "FixedText2", "kod", "FixedText3", "rodcis", "FixedText4",
 			"cinnost", "FixedText5", "skupina", "FixedText6", "objekt", "FixedText7", "saldo_old", "FixedText8", "saldo_rozdiel", "Rozdiel salda",
 			"saldo", "Saldo po", "popiscin", "FixedText9", "popisskup", "FixedText10");
+		Size = new VO.Dimension(900, 560);     // it opens as the list of its rows
 		oDBdatum = new VO.DataColumn(12, "datum");
 		oDBdatum.Caption = "Dátum";
 		Browser.AddColumn(oDBdatum);
@@ -227,6 +228,7 @@ public partial class ZurnalOkno : VO.DataWindow
 		VO.Layout.Arrange(this, 3, "RODCIS", "SC_RODCIS", "datum", "SC_RC1", "cas", "SC_RC2", "kod", "SC_RC3", "PRIEZVISKO", "FixedText25",
 			"MENO", "FixedText26", "TITUL", "FixedText27", "RC", "SC_RC", "ULICA", "SC_ULICA", "PSC", "SC_PSC", "NAZOV", "Pošta", "OBEC", "SC_OBEC",
 			"STATT", "Štát", "TELEFON", "SC_TELEFON", "FAX", "Fax", "Pozn", "FixedText19");
+		Size = new VO.Dimension(900, 560);     // it opens as the list of its rows
 		oDBRODCIS = new VO.DataColumn(12, "RODCIS");
 		oDBRODCIS.Caption = "VS";
 		Browser.AddColumn(oDBRODCIS);
