@@ -1,6 +1,6 @@
 // Part 008 (Utilities): the window constructors the VO window editor made (not in the first commit): the controls each
-// window's code uses (one column, the buttons in a row below; where VO.Layout.Arrange is called it places them), its
-// sub-window and menu, then PostInit as VO.
+// window's code uses, in the order they stand (VO.Layout.Arrange places them: each label beside its field, worded from
+// the code's names where the code gives no caption; the buttons in a row below), its sub-window and menu, then PostInit.
 using XSharp;
 using VO;
 
@@ -184,22 +184,23 @@ public partial class DIALOG4
 {
 	public DIALOG4(params __Usual[] args) : base(VoArgs.Arg(args, 0), "DIALOG4", true)
 	{
-		ItemEdit1 = new SingleLineEdit(this, "ItemEdit1", new Point(10, 10), new Dimension(220, 22));
-		ItemEdit2 = new SingleLineEdit(this, "ItemEdit2", new Point(10, 38), new Dimension(220, 22));
-		ItemEdit3 = new SingleLineEdit(this, "ItemEdit3", new Point(10, 66), new Dimension(220, 22));
-		ItemEdit4 = new SingleLineEdit(this, "ItemEdit4", new Point(10, 94), new Dimension(220, 22));
-		oDCFixedText1 = new FixedText(this, "FixedText1", new Point(10, 122), new Dimension(300, 20), "");
-		oDCFixedText2 = new FixedText(this, "FixedText2", new Point(10, 148), new Dimension(300, 20), "");
-		oDCFixedText3 = new FixedText(this, "FixedText3", new Point(10, 174), new Dimension(300, 20), "");
-		oDCFixedText4 = new FixedText(this, "FixedText4", new Point(10, 200), new Dimension(300, 20), "");
-		MonthEdit = new SingleLineEdit(this, "MonthEdit", new Point(10, 226), new Dimension(220, 22));
-		WaterEdit = new SingleLineEdit(this, "WaterEdit", new Point(10, 254), new Dimension(220, 22));
-		SewerEdit = new SingleLineEdit(this, "SewerEdit", new Point(10, 282), new Dimension(220, 22));
-		ExtraFeeEdit = new SingleLineEdit(this, "ExtraFeeEdit", new Point(10, 310), new Dimension(220, 22));
-		oDCchkIbaZostava = new CheckBox(this, "chkIbaZostava", new Point(10, 338), new Dimension(300, 22), "Iba Zostava");
-		oCCbtnNavrat = new PushButton(this, "btnNavrat", new Point(10, 374), new Dimension(110, 26), "Návrat");
-		OkButton = new PushButton(this, "btnOK", new Point(128, 374), new Dimension(110, 26), "OK");
-		VoArgs.Plocha(this, 450, 414);
+		oDCFixedText1 = new FixedText(this, "FixedText1", null, null, "");
+		ItemEdit1 = new SingleLineEdit(this, "ItemEdit1");
+		oDCFixedText2 = new FixedText(this, "FixedText2", null, null, "");
+		ItemEdit2 = new SingleLineEdit(this, "ItemEdit2");
+		oDCFixedText3 = new FixedText(this, "FixedText3", null, null, "");
+		ItemEdit3 = new SingleLineEdit(this, "ItemEdit3");
+		oDCFixedText4 = new FixedText(this, "FixedText4", null, null, "");
+		ItemEdit4 = new SingleLineEdit(this, "ItemEdit4");
+		MonthEdit = new SingleLineEdit(this, "MonthEdit");
+		WaterEdit = new SingleLineEdit(this, "WaterEdit");
+		SewerEdit = new SingleLineEdit(this, "SewerEdit");
+		ExtraFeeEdit = new SingleLineEdit(this, "ExtraFeeEdit");
+		oDCchkIbaZostava = new CheckBox(this, "chkIbaZostava", null, null, "Iba zostava");
+		oCCbtnNavrat = new PushButton(this, "btnNavrat", null, null, "Návrat");
+		OkButton = new PushButton(this, "btnOK", null, null, "OK");
+		VO.Layout.Arrange(this, 2, "ItemEdit1", "", "ItemEdit2", "", "ItemEdit3", "", "ItemEdit4", "", "MonthEdit", "Mesiac", "WaterEdit", "Vodné",
+			"SewerEdit", "Stočné", "ExtraFeeEdit", "Iný poplatok");
 		PostInit(VoArgs.Arg(args, 0), VoArgs.Arg(args, 1));
 	}
 }
