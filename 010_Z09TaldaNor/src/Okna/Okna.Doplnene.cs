@@ -186,8 +186,19 @@ public partial class CreateInstallmentWindow
 public partial class Odtah
 {
     public virtual __Usual CelkPrepocet(params __Usual[] x) => F.CelkPrepocet(this, x);
+    public virtual __Usual _Návrat(params __Usual[] x) => Utilities.Functions.F_Návrat(x != null && x.Length > 0 ? x[0] : __Usual._NIL, new __Usual((object)this));
     public virtual __Usual StavRiadok(params __Usual[] x) => F.StavRiadok(this, x != null && x.Length > 0 ? x[0] : __Usual._NIL);
     public virtual __Usual PoplZmenaVlastnika(params __Usual[] x) => F.PoplZmenaVlastnika(this);
+
+    // "Vytvor splátku" of the browse (PostInit hides it in the edit window), as CreateInstallmentWindow's: the row under
+    // the cursor, its fee as one instalment due on its date AKTDO (15 days after the towing)
+    public virtual __Usual btnVytvorSplatku1(params __Usual[] x)
+    {
+        G.G_RODCIS = (int)oDCRODCIS.Value;
+        G.G_RODCIS1 = (int)oDCRODCIS1.Value;
+        string cSplatnost = Empty(oDCAKTDO.Value) ? "31.05." + G.G_ROK : AsString(oDCAKTDO.Value.IsDate ? DToC((__Date)oDCAKTDO.Value) : oDCAKTDO.Value);
+        return F.VytvorSplatku(this, oDCRODCIS.Value, oDCp_dan.Value, cSplatnost, AsString(G.G_FORMAT_BEZ_ROK[0]));
+    }
 }
 
 public partial class ContractDataWindow
@@ -204,6 +215,7 @@ public partial class ContractDataWindow
 public partial class W_Terasy
 {
     public virtual __Usual CelkPrepocet(params __Usual[] x) => F.CelkPrepocet(this, x);
+    public virtual __Usual _Návrat(params __Usual[] x) => Utilities.Functions.F_Návrat(x != null && x.Length > 0 ? x[0] : __Usual._NIL, new __Usual((object)this));
 
     // the instalment row of the terrace fee (then split by btnVytvorSplatkuTerasy by the start date)
     public virtual __Usual btnVytvorSplatku(params __Usual[] x)
@@ -216,6 +228,7 @@ public partial class W_Terasy
 public partial class W_Verej1
 {
     public virtual __Usual CelkPrepocet(params __Usual[] x) => F.CelkPrepocet(this, x);
+    public virtual __Usual _Návrat(params __Usual[] x) => Utilities.Functions.F_Návrat(x != null && x.Length > 0 ? x[0] : __Usual._NIL, new __Usual((object)this));
 
     public virtual __Usual btnVytvorSplatku(params __Usual[] x)
     {
@@ -317,6 +330,7 @@ public partial class DialogTelverel
 public partial class W_Priestupky
 {
     public virtual __Usual CelkPrepocet(params __Usual[] x) => F.CelkPrepocet(this, x);
+    public virtual __Usual _Návrat(params __Usual[] x) => Utilities.Functions.F_Návrat(x != null && x.Length > 0 ? x[0] : __Usual._NIL, new __Usual((object)this));
 }
 
 public partial class W_SpravPopl8

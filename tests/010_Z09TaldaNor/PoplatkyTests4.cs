@@ -1,0 +1,82 @@
+// Tests of parts 009/010, fourth file: the browse windows' own menu item Návrat and button "Vytvor splátku", as the
+// register's fee button opens the browse of a taxpayer who has a row (helpers in PoplatkyTests.cs).
+using System;
+using System.Linq;
+using Xunit;
+using XSharp;
+using VO;
+using Tests.Common;
+using G = Global.Functions;
+using RT = XSharp.RT.Functions;
+
+namespace Tests.Z09TaldaNor
+{
+    public partial class PoplatkyJobs
+    {
+        // the register's fee button on taxpayer VS, who has a row of the fee: its browse window
+        static DataWindow Prehlad(Type tOkno)
+        {
+            DataWindow b = null;
+            DapSession.Run(() =>
+            {
+                EVIDPOPL.Functions.OpenEvidOkno();
+                Assert.True((bool)RT.Send(G.oEvidOkno, "HladajRodcis", VS));
+                var pred = Window.OpenWindows.ToList();
+                G.oEvidOknoBr.OtvorButtonOkno("UNI");
+                b = Window.OpenWindows.OfType<DataWindow>().FirstOrDefault(w => !pred.Contains(w) && tOkno.IsInstanceOfType(w));
+            });
+            Assert.NotNull(b);
+            return b;
+        }
+
+        // the menu's Návrat closes the fee's browse window (UPDMENU 13456 -> _Návrat -> F_Návrat)
+        [Theory]
+        [InlineData("ODTAH", "42", typeof(Odtah))]
+        [InlineData("TERASY", "37", typeof(W_Terasy))]
+        [InlineData("PARKOVANIE", "38", typeof(W_Verej1))]
+        [InlineData("PRIESTUPKY", "45", typeof(W_Priestupky))]
+        public void Navrat_z_menu_zavrie_okno_poplatku(string cFormat, string cKS, Type tOkno)
+        {
+            using (var p = new Poplatok(cFormat, cKS))
+            {
+                Prikaz("delete from " + p.Tab + " where abs(rodcis)=" + VS);
+                Prikaz("insert into " + p.Tab + " (tmst,rodcis,rodcis1,priezvisko,ks,prav) values ('T010-NAV'," + VS + ",1,'Horváth Peter','" + cKS + "','.F.')");
+                try
+                {
+                    var b = Prehlad(tOkno);
+                    DapSession.Run(() => b.ChooseMenuItem("_Návrat"));
+                    Assert.DoesNotContain(b, DapSession.Run(() => Window.OpenWindows.ToList()));
+                }
+                finally { Prikaz("delete from " + p.Tab + " where abs(rodcis)=" + VS); }
+            }
+        }
+
+        // "Vytvor splátku" of the browse (W_Verej, Odtah: btnVytvorSplatku1): the row's tax as the taxpayer's instalment
+        // of the fee, due on the row's date
+        [Theory]
+        [InlineData("VEREJ", "33", typeof(W_Verej), "splatnost")]
+        [InlineData("ODTAH", "42", typeof(Odtah), "aktdo")]
+        public void Vytvor_splatku_z_prehladu(string cFormat, string cKS, Type tOkno, string cDatum)
+        {
+            using (var p = new Poplatok(cFormat, cKS))
+            {
+                string cPodm = "a_rok='" + G.G_ROK + "' and rodcis=" + VS + " and ks='" + cKS + "'";
+                Prikaz("delete from " + p.Tab + " where abs(rodcis)=" + VS);
+                Prikaz("delete from splatky where " + cPodm);
+                Prikaz("insert into " + p.Tab + " (tmst,rodcis,rodcis1,priezvisko,ks,prav,p_dan," + cDatum + ") values ('T010-SPL'," + VS
+                    + ",1,'Horváth Peter','" + cKS + "','.F.',60,'15.06.2026')");
+                try
+                {
+                    var b = Prehlad(tOkno);
+                    DapSession.Run(() => b.PressButton("btnVytvorSplatku1"));
+                    Assert.Equal(1, Pocet("splatky", cPodm + " and suma=60 and spl1=60 and datspl1='15.06.2026'"));
+                }
+                finally
+                {
+                    Prikaz("delete from splatky where " + cPodm);
+                    Prikaz("delete from " + p.Tab + " where abs(rodcis)=" + VS);
+                }
+            }
+        }
+    }
+}
