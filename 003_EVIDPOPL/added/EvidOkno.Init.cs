@@ -142,6 +142,7 @@ public partial class EvidOkno : VO.DataWindow
 		{
 			string cPriezv = Core.Upper(Core.AllTrim(SurnameSearchEdit.TextValue));
 			object oServer = __Usual.ToObject(oSFEvidOknoBr.Server);
+			__Usual nRecno = RT.IVarGet(oServer, "RECNO");
 			RT.Send(oServer, "GoTop");
 			while (!(bool)RT.IVarGet(oServer, "EOF") && !Core.Upper(Core.AllTrim((string)RT.Send(oServer, "FIELDGET", FieldSymbols._priezvisko))).StartsWith(cPriezv))
 			{
@@ -149,7 +150,7 @@ public partial class EvidOkno : VO.DataWindow
 			}
 			if ((bool)RT.IVarGet(oServer, "EOF"))
 			{
-				RT.Send(oServer, "GoTop");
+				RT.Send(oServer, "GoTo", nRecno);   // not found: the register stays on its taxpayer, as HladajRodcis does
 				AssessmentUtils.Functions.OZT("Evidencia poplatníkov", "Priezvisko: " + cPriezv + " sa nenašlo");
 			}
 			else

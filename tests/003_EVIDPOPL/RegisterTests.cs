@@ -146,8 +146,16 @@ namespace Tests.EVIDPOPL003
 				int pred = Rodcis;
 				Assert.False((bool)RT.Send(G.oEvidOkno, "HladajRodcis", 987654));
 				Assert.Equal(pred, Rodcis);
+				// a surname typed into the search box that nobody has: the register stays on its second taxpayer
+				G.oEvidOkno.ChooseMenuItem("SkipNext");
+				pred = Rodcis;
+				G.oEvidOkno.GetControl("PriezvHladaj").TypeText("Xyz");
+				Assert.Equal(pred, Rodcis);
+				Assert.Equal(pred, G.G_RODCIS);
+				Assert.Contains("Veta:2/", G.oEvidOkno.Caption);
 			});
 			Assert.Contains(boxes, b => b.Contains("987654") && b.Contains("sa nenašlo"));
+			Assert.Contains(boxes, b => b.Contains("XYZ sa nenašlo"));
 		}
 
 		// the search box VS: leaving it with a number finds the taxpayer and empties the box
