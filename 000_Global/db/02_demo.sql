@@ -69,10 +69,10 @@ INSERT INTO evidpopl (tmst, rodcis, priezv, meno, titul, ulica, obec, psc, nazov
   pravna_forma, postav_k_po, pov_rodcis, id_mcasti, datum_podania, pom_ind, chkdp2006)
 VALUES
  ('05.01.2025  09:00:00:001', 1, 'Nováková', 'Jana', 'Ing.', 'Panská 12', 0, 81101, 'Bratislava', 'Slovensko', '0900111222', '',
-  '', 0, 0, '', '', '', '', '', 'SK3111000000001234567890', '', '', '655512/1234', '.F.', '02', 'Nováková Jana', 0, 'novakova jana',
+  '', 0, 0, '', '', '', '', '', 'SK3111000000001234567890', '', '', '655512/1232', '.F.', '02', 'Nováková Jana', 0, 'novakova jana',
   '.T.', 0, '', '101', '', 0, 0, '31.01.2025', 2, '.F.'),
  ('05.01.2025  09:00:00:002', 2, 'Horváth', 'Peter', '', 'Obchodná 5', 0, 81106, 'Bratislava', 'Slovensko', '', '',
-  '', 0, 0, '', '', '', '', '', '', '', '', '701010/1111', '.F.', '02', 'Horváth Peter', 0, 'horvath peter',
+  '', 0, 0, '', '', '', '', '', '', '', '', '701010/1109', '.F.', '02', 'Horváth Peter', 0, 'horvath peter',
   '.T.', 0, '', '101', '', 0, 0, '30.01.2025', 1, '.F.'),
  ('05.01.2025  09:00:00:003', 3, 'Stavby Staré Mesto s.r.o.', '', '', 'Radničná 3', 0, 81101, 'Bratislava', 'Slovensko', '', '',
   '', 0, 0, '', '', '', '', '', '', '', '', '', '.T.', '02', 'Stavby Staré Mesto s.r.o.', 35123456, 'stavby stare mesto s.r.o.',
@@ -164,12 +164,12 @@ CREATE TABLE demo.demo_vc_2025 (LIKE demo.demo_vc_2026 INCLUDING DEFAULTS);
 INSERT INTO paramsamo (kod, hodnota, popis, a_rok) VALUES ('evidobyv', 'evidobyv', 'evidencia obyvateľstva', '2025'),
   ('evidobyv', 'evidobyv', 'evidencia obyvateľstva', '2026');
 INSERT INTO evidobyv (rodcis, pobyt, priezvisko, meno, titul_pred, trv_ulica, trv_cislo_or, trv_psc, trv_mesto, statprisl, dat_prihlasenia)
-VALUES ('655512/1234', 'P', 'Nováková', 'Jana', 'Ing.', 'Panská', '12', '811 01', 'Bratislava', 'SK', '2001-05-04'),
-       ('701010/1111', 'P', 'Horváth', 'Peter', '', 'Obchodná', '5', '811 06', 'Bratislava', 'SK', '1995-03-01');
+VALUES ('655512/1232', 'P', 'Nováková', 'Jana', 'Ing.', 'Panská', '12', '811 01', 'Bratislava', 'SK', '2001-05-04'),
+       ('701010/1109', 'P', 'Horváth', 'Peter', '', 'Obchodná', '5', '811 06', 'Bratislava', 'SK', '1995-03-01');
 INSERT INTO eo_ulica (ulica, obec, psc, id_ulica, or_cislo, sup_cislo) VALUES
  ('Radničná', 'Bratislava', '81101', 1, 1, 100), ('Panská', 'Bratislava', '81101', 2, 12, 120), ('Obchodná', 'Bratislava', '81106', 3, 5, 55);
 INSERT INTO evobyvciszmien (typzmeny, popis) VALUES ('ADR', 'zmena adresy'), ('MEN', 'zmena mena'), ('UMR', 'úmrtie');
 INSERT INTO evobyvzmeny (tmst, stav, typzmeny, rc, meno, ulica, mesto, psc, pozn, datumzmeny) VALUES
- ('02.03.2026  10:00:00:001', 'V', 'ADR', '655512/1234', 'Nováková Jana', 'Panská 12', 'Bratislava', '81101', '', '01.03.2026'),
- ('15.04.2026  10:00:00:002', 'N', 'ADR', '701010/1111', 'Horváth Peter', 'Obchodná 7', 'Bratislava', '81106', 'nové číslo domu', '14.04.2026'),
- ('20.05.2026  10:00:00:003', 'N', 'MEN', '655512/1234', 'Nováková-Malá Jana', 'Panská 12', 'Bratislava', '81101', '', '19.05.2026');
+ ('02.03.2026  10:00:00:001', 'V', 'ADR', '655512/1232', 'Nováková Jana', 'Panská 12', 'Bratislava', '81101', '', '01.03.2026'),
+ ('15.04.2026  10:00:00:002', 'N', 'ADR', '701010/1109', 'Horváth Peter', 'Obchodná 7', 'Bratislava', '81106', 'nové číslo domu', '14.04.2026'),
+ ('20.05.2026  10:00:00:003', 'N', 'MEN', '655512/1232', 'Nováková-Malá Jana', 'Panská 12', 'Bratislava', '81101', '', '19.05.2026');

@@ -64,6 +64,7 @@ public partial class WinEdit : DataWindow
 		oDCtheGroupBox1 = new GroupBox(this, "theGroupBox1", null, null, "Trvalé bydlisko");
 		oDCtheFixedText6 = new FixedText(this, "theFixedText6", null, null, "Ulica");
 		oDCulica = new ComboBox(this, "ulica");
+		oDCulica.FillUsing(A_CISULIC);   // the street list (ExternEvid: NaplnCisUlic) as the card's PreValidate looks the street up in it
 		oDCcisul = new SingleLineEdit(this, "cisul");
 		oDCtxtObec = new FixedText(this, "txtObec", null, null, "Obec");
 		oDCObec = new SingleLineEdit(this, "Obec");
@@ -107,6 +108,7 @@ public partial class WinEdit : DataWindow
 		oDCf_meno = new SingleLineEdit(this, "f_meno");
 		oDCtxt_fulica = new FixedText(this, "txt_fulica", null, null, "Ulica");
 		oDCf_ulica = new ComboBox(this, "f_ulica");
+		oDCf_ulica.FillUsing(A_CISULIC);
 		oDCf_cisul = new SingleLineEdit(this, "f_cisul");
 		oDCtxt_fpsc = new FixedText(this, "txt_fpsc", null, null, "PSČ");
 		PostalCodeEdit2 = new SingleLineEdit(this, "f_psc");
@@ -357,6 +359,7 @@ public partial class Prechbydlisko : DataWindow
 		oDCpostav_k_PO = new SingleLineEdit(this, "postav_k_PO");
 		oDCtheFixedText11 = new FixedText(this, "theFixedText11", null, null, "Ulica");
 		oDCulicap = new ComboBox(this, "ulicap");
+		oDCulicap.FillUsing(A_CISULIC);
 		oDCcisulp = new SingleLineEdit(this, "cisulp");
 		oDCtheFixedText12 = new FixedText(this, "theFixedText12", null, null, "Obec");
 		MunicipalityEdit = new SingleLineEdit(this, "obecp");
@@ -396,6 +399,7 @@ public partial class Zastupca : DataWindow
 		oDCrc = new SingleLineEdit(this, "rc");
 		oDCtheFixedText11 = new FixedText(this, "theFixedText11", null, null, "Ulica");
 		oDCulicap = new ComboBox(this, "ulicap");
+		oDCulicap.FillUsing(A_CISULIC);
 		oDCcisulp = new SingleLineEdit(this, "cisulp");
 		oDCtheFixedText12 = new FixedText(this, "theFixedText12", null, null, "Obec");
 		oDCObecp = new SingleLineEdit(this, "Obecp");

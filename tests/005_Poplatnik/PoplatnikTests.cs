@@ -1,6 +1,7 @@
 // Tests of part 005 (the taxpayer card WinEdit with its pages Prechbydlisko/Zastupca, the pick list ZoznamPopl):
 // the card as the register's button btnPopl and menu item Rôzne_Nová_veta open it, then rules of the same code.
 using System;
+using System.Linq;
 using Xunit;
 using XSharp;
 using Tests.Common;
@@ -363,6 +364,53 @@ namespace Tests.KartaPoplatnika
 					Prikaz("delete from zastupca where tmstevidpopl in (select tmst from evidpopl where priezvisko='Novotestová')");
 					Prikaz("delete from evidpopl where priezvisko='Novotestová'");
 				}
+			}));
+		}
+
+		// the demo taxpayers' cards are saved without the birth-number question (their RČ pass the check of 11)
+		[Fact]
+		public void Demo_poplatnik_ulozi_kartu_bez_otazky_na_RC()
+		{
+			foreach (int nVs in new[] { 1, 2 })
+			{
+				string cPriezv = null, cRc = null;
+				var boxes = DapSession.BoxesOf(() =>
+				{
+					cPriezv = Text("select priezv from evidpopl where rodcis=" + nVs);
+					cRc = Text("select rc from evidpopl where rodcis=" + nVs);
+					var w = Karta(nVs);
+					Assert.NotEqual("", w.GetControl("rc").TextValue.Trim());
+					w.PressButton("btnOK");
+				});
+				// the demo row as it was for the other tests (the card writes the RČ without its slash)
+				DapSession.Run(() => Prikaz("update evidpopl set priezv='" + cPriezv + "', rc='" + cRc + "' where rodcis=" + nVs));
+				Assert.DoesNotContain(boxes, b => b.Contains("RČ"));
+			}
+		}
+
+		// the card's street lists (the register of streets, ExternEvid: NaplnCisUlic): the street picked from the list of
+		// the permanent and of the invoice address fills its PSČ and post office
+		[Fact]
+		public void Ulica_zo_zoznamu_doplni_psc_a_postu()
+		{
+			DapSession.Run(() => SPoplatnikmi(() =>
+			{
+				var w = NovaKarta();
+				try
+				{
+					foreach (var p in new[] { ("ulica", "Psc", "Nazov"), ("f_ulica", "f_psc", "f_mesto") })
+					{
+						var c = w.GetControl(p.Item1);
+						w.EditFocusChange(new VO.EditFocusChangeEvent(c, true));     // the person clicks into the box
+						var box = (System.Windows.Forms.ComboBox)c.Native;
+						int i = box.Items.Cast<object>().Select(o => o.ToString()).ToList().IndexOf("Panská");
+						Assert.True(i >= 0, p.Item1 + ": no street Panská in the list");
+						box.SelectedIndex = i;
+						Assert.Equal("81101", w.GetControl(p.Item2).TextValue.Replace(" ", "").Trim());
+						Assert.Equal("Bratislava", w.GetControl(p.Item3).TextValue.Trim());
+					}
+				}
+				finally { w.EndWindow(); }
 			}));
 		}
 
