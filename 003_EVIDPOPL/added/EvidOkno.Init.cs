@@ -156,9 +156,9 @@ public partial class EvidOkno : VO.DataWindow
 			else
 			{
 				HladajRodcis(RT.Send(oServer, "FIELDGET", FieldSymbols._rodcis));
-				oSFEvidOknoBr.NastavPrav();
-				StavRiadok();
 			}
+			oSFEvidOknoBr.NastavPrav();   // found or not, the fields as a move shows them (the search went through the rows)
+			StavRiadok();
 			ClearSurnameSearch();
 		}
 		return __Usual._NIL;

@@ -153,6 +153,7 @@ namespace Tests.EVIDPOPL003
 				Assert.Equal(pred, Rodcis);
 				Assert.Equal(pred, G.G_RODCIS);
 				Assert.Contains("Veta:2/", G.oEvidOkno.Caption);
+				Assert.Equal(G.G_ROK, G.oEvidOknoBr.GetControl("A_ROK").TextValue.Trim());   // its fields as a move shows them
 			});
 			Assert.Contains(boxes, b => b.Contains("987654") && b.Contains("sa nenašlo"));
 			Assert.Contains(boxes, b => b.Contains("XYZ sa nenašlo"));
