@@ -52,7 +52,7 @@ namespace Tests.Z09TaldaNor
         }
 
         // "Vytvor splátku" of the browse (W_Verej, Odtah: btnVytvorSplatku1): the row's tax as the taxpayer's instalment
-        // of the fee, due on the row's date
+        // of the fee for that row (pov_rodcis = rodcis1, as W_Verej's storno and the payments look for it), due on its date
         [Theory]
         [InlineData("VEREJ", "33", typeof(W_Verej), "splatnost")]
         [InlineData("ODTAH", "42", typeof(Odtah), "aktdo")]
@@ -69,7 +69,7 @@ namespace Tests.Z09TaldaNor
                 {
                     var b = Prehlad(tOkno);
                     DapSession.Run(() => b.PressButton("btnVytvorSplatku1"));
-                    Assert.Equal(1, Pocet("splatky", cPodm + " and suma=60 and spl1=60 and datspl1='15.06.2026'"));
+                    Assert.Equal(1, Pocet("splatky", cPodm + " and pov_rodcis=1 and suma=60 and spl1=60 and datspl1='15.06.2026'"));
                 }
                 finally
                 {

@@ -273,7 +273,8 @@ namespace Z09_TaldaNor
         }
 
         // the instalment row (splatky) of the taxpayer's fee for the year: made anew with the whole fee as the first
-        // instalment due on dSplatnost; the windows then split it (btnVytvorSplatkuTerasy, ...Verej1)
+        // instalment due on dSplatnost, for the row G_RODCIS1 the callers set (the payments of that row, rodcis1, go to
+        // the instalment of pov_rodcis); the windows then split it (btnVytvorSplatkuTerasy, ...Verej1)
         public static bool VytvorSplatku(DataWindow oOkno, __Usual nRodcis, __Usual nSuma, string cSplatnost, string cDruh)
         {
             string cKS = AsString(G_INDKS[0]);
@@ -287,8 +288,8 @@ namespace Z09_TaldaNor
                 Send(new __Usual(oShell), "Rollback");
                 return false;
             }
-            cSql = "insert into splatky (tmst,rodcis,ks,prav,priezvisko,suma,pocet,spl1,datspl1,a_rok,dan,p_dan,predmet,kspopl) values ('"
-                + cTmst + "'," + AllTrim(Str(nRodcis)) + ",'" + AllTrim(cKS) + "','" + AllTrim(G_PRAV).Replace("'", "''") + "','"
+            cSql = "insert into splatky (tmst,rodcis,pov_rodcis,ks,prav,priezvisko,suma,pocet,spl1,datspl1,a_rok,dan,p_dan,predmet,kspopl) values ('"
+                + cTmst + "'," + AllTrim(Str(nRodcis)) + "," + AllTrim(Str(G_RODCIS1)) + ",'" + AllTrim(cKS) + "','" + AllTrim(G_PRAV).Replace("'", "''") + "','"
                 + AllTrim(G_PRIEZV).Replace("'", "''") + "'," + cSuma + ",'1'," + cSuma + ",'" + cSplatnost + "','" + G_ROK + "',"
                 + cSuma + "," + cSuma + ",'" + cDruh.Replace("'", "''") + "','" + AllTrim(cKS) + "')";
             if (!(bool)Send(new __Usual(oShell), "StmtExec", cSql))
