@@ -182,6 +182,8 @@ public partial class EvidOknoBr : VO.DataWindow
 				aZvyskyCtl[i].Hide();
 			}
 		}
+		if (argCount >= 3) x[2] = x[2] + nPredpis;          // the register's sum of all prescriptions and of all remainders, as NastavPravTabulka adds
+		if (argCount >= 7) x[6] = x[6] + nZvysok;
 		if (argCount >= 4) x[3] = nPredpis;
 		if (argCount >= 5) x[4] = nUhrady;
 		if (argCount >= 6) x[5] = nZvysok;

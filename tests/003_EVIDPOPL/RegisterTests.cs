@@ -135,6 +135,7 @@ namespace Tests.EVIDPOPL003
 				Assert.Equal(p[1], G.G_RODCIS);
 			});
 			Assert.DoesNotContain(boxes, b => b.StartsWith("SkipNext |"));   // "Dopredu" moved: no "SkipNext / Chyba"
+			Assert.DoesNotContain(boxes, b => b.Contains("sa nerovná sume zvyškov"));   // the tax's instalments count in the check
 		}
 
 		[Fact]

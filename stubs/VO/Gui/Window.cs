@@ -125,6 +125,10 @@ namespace VO
         {
             if (_destroyed) return __Usual._NIL;
             if (U.Int(U.Arg(args, 0)) == 3 && Form.TopLevel && !Form.IsMdiChild) Form.StartPosition = WF.FormStartPosition.CenterScreen;
+            var area = Form.IsMdiChild ? Form.MdiParent.Controls.OfType<WF.MdiClient>().FirstOrDefault()?.ClientRectangle : null;
+            if (area.HasValue && !area.Value.Contains(Form.Bounds))     // a window in the shell stays within it: no scroll bars in the shell
+                Form.Bounds = new SD.Rectangle(Math.Max(0, Math.Min(Form.Left, area.Value.Width - Form.Width)), Math.Max(0, Math.Min(Form.Top, area.Value.Height - Form.Height)),
+                                               Math.Min(Form.Width, area.Value.Width), Math.Min(Form.Height, area.Value.Height));
             Form.Show();
             return __Usual._NIL;
         }
@@ -362,8 +366,7 @@ namespace VO
         public ShellWindow(params __Usual[] args) : base(args)
         {
             Form.IsMdiContainer = true;
-            var screen = WF.Screen.PrimaryScreen.WorkingArea.Size;    // zoomed, as a VO shell opens: the windows in it have room
-            Form.ClientSize = new SD.Size(Math.Max(1000, screen.Width - 10), Math.Max(700, screen.Height - 40));
+            Form.ClientSize = new SD.Size(1000, 700);
             Form.StartPosition = WF.FormStartPosition.CenterScreen;
             if (App.Shell == null) App.Shell = this;
         }
