@@ -366,6 +366,7 @@ namespace VO
                 AutoGenerateColumns = false, EditMode = WF.DataGridViewEditMode.EditOnKeystrokeOrF2
             };
             g.CurrentCellChanged += (o, e) => RowChanged();
+            g.CellClick += (o, e) => RowChanged(true);   // a click on a row of a window that is not active gives the grid no focus
             g.CellEndEdit += (o, e) => CellEdited(e.RowIndex, e.ColumnIndex);
             // a double click: the browser's own CellDoubleClick when a subclass has one, else the window's MouseButtonDoubleClick
             g.CellDoubleClick += (o, e) =>
@@ -484,9 +485,9 @@ namespace VO
             try { Grid.CurrentCell = Grid.Rows[i].Cells[0]; } catch (InvalidOperationException) { } catch (ArgumentOutOfRangeException) { }   // mono, grid not laid out yet
             finally { _loading = false; }
         }
-        void RowChanged()
+        void RowChanged(bool lKlik = false)
         {
-            if (_loading || Grid.CurrentCell == null || !Grid.ContainsFocus) return;   // only a person's choice moves the server
+            if (_loading || Grid.CurrentCell == null || !(lKlik || Grid.ContainsFocus)) return;   // only a person's choice moves the server
             var s = U.Obj(_server);
             int r = Grid.CurrentCell.RowIndex;
             if (s == null || r < 0 || r >= _recnos.Count) return;
