@@ -243,11 +243,16 @@ namespace TALMELOR
 			finally { GBezZapisuDoPosty = lStare; }
 		}
 
-		/// <summary>Word path that is neither posta nor DMS: print the document for the number of copies.</summary>
+		/// <summary>Word path that is neither posta nor DMS: the template open in Word (G_oVzor) is merged with the rows
+		/// of the SQL table the report filled (G_Talmelor_cez_sql_File), and the merged document printed for the number of copies.</summary>
 		public static __Usual RunWordSQL_Otherwise(params __Usual[] x)
 		{
-			__Usual[] a = new __Usual[] { Arg(x, 0), Arg(x, 1), "print", true, Arg(x, 4) };
-			return RunWord(a);
+			Microsoft.Office.Interop.Word.Document oVzor = G_oVzor;
+			oVzor.MailMerge.OpenDataSource("", SQLStatement: "select * from " + G_Talmelor_cez_sql_File + " order by id_wordsql");
+			oVzor.MailMerge.Destination = Microsoft.Office.Interop.Word.WdMailMergeDestination.wdSendToNewDocument;
+			oVzor.MailMerge.Execute();
+			((Microsoft.Office.Interop.Word._Application)G_oApp).ActiveDocument.PrintOut(false, Copies: IsNumeric(Arg(x, 4)) ? (int)Arg(x, 4) : 1);
+			return true;
 		}
 
 		/// <summary>Writes the document's metadata into the DMS table (SQL_UCTZDROJ.dbo.DMS_METADATA); returns its ID.</summary>

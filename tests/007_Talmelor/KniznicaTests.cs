@@ -1,0 +1,64 @@
+// Tests of part 007's print library as a user drives it: the register's Tlač, a click on a template row, the
+// library's Tlač button; what the job gives (the stand-ins' output under the drives folder).
+using System;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using Xunit;
+using XSharp;
+using Tests.Common;
+using G = Global.Functions;
+using RT = XSharp.RT.Functions;
+using WF = System.Windows.Forms;
+
+namespace Tests.Talmelor
+{
+	[Collection("DaP")]
+	public class KniznicaTests
+	{
+		static string Out(string dir) => Path.Combine(Environment.GetEnvironmentVariable("DAP_DRIVES"), "out", dir);
+
+		// the library from the register's menu; a click on the row of druhdokl (as mono gives it: the current cell moves
+		// before the grid has the focus), then the library's Tlač
+		static void Vytlac(string druhdokl)
+		{
+			var pred = VO.Window.OpenWindows.ToArray();
+			G.oEvidOkno.ChooseMenuItem("_Tlač");
+			var w = VO.Window.OpenWindows.OfType<TalmelorOkno>().First(x => !pred.Contains(x));
+			try
+			{
+				var sub = (Sub_Form3)typeof(TalmelorOkno).GetField("oSFSub_Form3", BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(w);
+				var g = (WF.DataGridView)sub.Browser.Native;
+				var riadok = g.Rows.Cast<WF.DataGridViewRow>().First(r => Convert.ToString(r.Cells["druhdokl"].Value).Trim() == druhdokl);
+				g.CurrentCell = riadok.Cells[0];
+				typeof(WF.DataGridView).GetMethod("OnCellClick", BindingFlags.Instance | BindingFlags.NonPublic)
+					.Invoke(g, new object[] { new WF.DataGridViewCellEventArgs(0, riadok.Index) });
+				Assert.Equal(druhdokl, ((string)RT.IVarGet(__Usual.ToObject(sub.Server), "druhdokl")).Trim());
+				w.PressButton("btntlac");
+			}
+			finally
+			{
+				foreach (var x in VO.Window.OpenWindows.OfType<TalmelorOkno>().Where(x => !pred.Contains(x)).ToArray())
+					x.EndWindow();
+			}
+		}
+
+		// ---- a Word report over an SQL table (Mesačné úhrady): the template is merged with the table's rows and printed ----
+		[Fact]
+		public void Word_report_prints_the_template_merged_with_the_report_table()
+		{
+			DapSession.Run(() =>
+			{
+				var pred = Directory.Exists(Out("word")) ? Directory.GetFiles(Out("word")) : new string[0];
+				Vytlac("MESACNEUHRADY2013");
+				string tlac = Directory.GetFiles(Out("word"), "print_*_mesuhr.txt").Single(f => !pred.Contains(f));
+				var s = new VO.SQLSelect("select cemar from " + G.G_Talmelor_cez_sql_File, G.oSpojenie1);
+				s.Execute();
+				string cemar = ((string)RT.AsString(s.FIELDGET(1))).Trim();
+				s.Close();
+				Assert.NotEqual("0.00", cemar);
+				Assert.Matches(@"cemar:\s+" + System.Text.RegularExpressions.Regex.Escape(cemar), File.ReadAllText(tlac));
+			});
+		}
+	}
+}
