@@ -53,7 +53,10 @@ namespace rp3runtimelibrary
                     var m = System.Text.RegularExpressions.Regex.Match(line, @"^table:\s*([\w.]+)\s*$");
                     if (m.Success) { sb.Append("table ").Append(m.Groups[1].Value).Append("\r\n"); AppendRows(sb, m.Groups[1].Value); }
                 }
-            foreach (var dbf in VO.DbServer.Filled) AppendDbfRows(sb, dbf);
+            // a DBF table whose alias the code pointed at an SQL table (genrpt -> genrpt_<user>) is not this report's
+            foreach (var dbf in VO.DbServer.Filled)
+                if (!Report.Tables.Exists(t => t.Key.EndsWith("/3000") && string.Equals(t.Key.Substring(0, t.Key.Length - 5), Path.GetFileNameWithoutExtension(dbf), StringComparison.OrdinalIgnoreCase)))
+                    AppendDbfRows(sb, dbf);
             VO.DbServer.Filled.Clear();
             var name = Path.GetFileNameWithoutExtension(_file.Replace('\\', '/'));
             File.WriteAllText(Path.Combine(VO.OutLog.Dir("reportpro"), (name.Length == 0 ? "report" : name) + ".txt"), sb.ToString(), Encoding.UTF8);

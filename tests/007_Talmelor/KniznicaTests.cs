@@ -60,5 +60,20 @@ namespace Tests.Talmelor
 				Assert.Matches(@"cemar:\s+" + System.Text.RegularExpressions.Regex.Escape(cemar), File.ReadAllText(tlac));
 			});
 		}
+
+		// ---- a statistic after another (dogs to a text, then entry permits to ReportPro): the preview shows the
+		// report's own table (genrpt_<user>), not the dog statistic's GENRPT.DBF ----
+		[Fact]
+		public void Statistic_preview_shows_its_own_rows_only()
+		{
+			DapSession.Run(() =>
+			{
+				Vytlac("PES-STATISTIKA");
+				Vytlac("VJAZD-STATISTIKA");
+				string nahlad = File.ReadAllText(Path.Combine(Out("reportpro"), "RP3zost2_sql.txt"));
+				Assert.Contains("genrpt_" + G.SQL_KOD_LOGIN, nahlad);
+				Assert.DoesNotContain("pes v", nahlad);
+			});
+		}
 	}
 }
