@@ -75,5 +75,27 @@ namespace Tests.Talmelor
 				Assert.DoesNotContain("pes v", nahlad);
 			});
 		}
+			// ---- the daily summary of payments (DENNY-SUMAR, a ReportPro report over dennysumar<KS>): the office's payments;
+		// the library's protocols list the protocol table (empty until a protocol is written), no SQL error ----
+		[Fact]
+		public void Daily_summary_lists_the_payments_and_protocols_open()
+		{
+			DapSession.Run(() =>
+			{
+				Vytlac("DENNY-SUMAR");
+				string nahlad = File.ReadAllText(Path.Combine(Out("reportpro"), "dennysumar.txt"));
+				Assert.Contains("table dennysumar02", nahlad);
+				Assert.Contains("252.00", nahlad);
+				var pred = VO.Window.OpenWindows.ToArray();
+				RT.Send(G.oEvidOkno, "_Tlač");
+				var w = VO.Window.OpenWindows.OfType<TalmelorOkno>().First(x => !pred.Contains(x));
+				try { Assert.Empty(DapSession.BoxesOf(() => { w.PressButton("btnOk_Protokol"); w.PressButton("btnError_Protokol"); })); }
+				finally
+				{
+					foreach (var x in VO.Window.OpenWindows.Where(x => !pred.Contains(x)).ToArray())
+						x.EndWindow();
+				}
+			});
+		}
 	}
 }
