@@ -307,7 +307,7 @@ public partial class W_Priestupky : VO.DataWindow
 		RT.__InternalSend(new Usual((object)Global.Functions.oHodinyOkno), "hide", new Usual[0]);
 		BolaZmena = false;
 		this.EndWindow();
-		UtilityFunctions.Functions.SP4_ReOpenPoplatokOkno(lcTmst, Usual._NIL, oDCRODCIS.Value, oDCrodcis1.Value, oDCP_DAN.Value, new Usual((object)this));
+		UtilityFunctions.Functions.SP4_ReOpenPoplatokOkno(lcTmst, Usual._NIL, oDCRODCIS.Value, oDCrodcis1.Value, oDCP_DAN.Value, new Usual(oAktBrowser));
 		return default(Usual);
 	}
 
