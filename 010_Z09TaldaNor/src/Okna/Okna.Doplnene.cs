@@ -115,6 +115,14 @@ public partial class W_ParkKarty
 
     public virtual __Usual StavRiadok(params __Usual[] x) => F.StavRiadok(this, x != null && x.Length > 0 ? x[0] : __Usual._NIL);
 
+    // the menu's batch recalculation (Užívateľ 1) sends the selection to the card's own CelkPrepocet, as EntryWindow's
+    public virtual __Usual Užívateľ__1(params __Usual[] x)
+    {
+        W_ParkKarty oWin = new W_ParkKarty(Owner, __Usual._NIL, __Usual._NIL, new __Usual((object)this));
+        oWin.CelkPrepocet(IVarGet(__Usual.ToObject(Server), "SQLString"));
+        return Utilities.Functions.SP4_ReOpenPoplatokOkno(__Usual._NIL, __Usual._NIL, __Usual._NIL, __Usual._NIL, __Usual._NIL, new __Usual((object)this));
+    }
+
     public virtual __Usual _Návrat(params __Usual[] x)
     {
         Utilities.Functions.F_Návrat(x != null && x.Length > 0 ? x[0] : __Usual._NIL, new __Usual((object)this));
@@ -137,7 +145,7 @@ public partial class W_ParkKarty
             pServer = IVarGet(oAktBrowser, "server");
         object oServer = __Usual.ToObject(pServer);
         string N(__Usual v, int d) => StrTran(AllTrim(Str(IsNil(v) || Empty(v) ? (__Usual)0 : v, 13, d)), ",", ".");
-        string T(__Usual v) => AllTrim(IsNil(v) ? "" : (v.IsDate ? DToC((__Date)v) : AsString(v))).Replace("'", "''");
+        string T(__Usual v) => AllTrim(IsNil(v) || (v.IsDate && Empty(v)) ? "" : (v.IsDate ? DToC((__Date)v) : AsString(v))).Replace("'", "''");
         string c = "update " + AsString(G.G_FORMAT[0]) + " set priezvisko='" + T(oDCPRIEZVISKO.Value) + "',ks='" + T(oDCKS.Value)
             + "',prav='" + ((bool)oDCprav.Value ? ".T." : ".F.") + "',combopopis='" + T(oDCComboPopis.CurrentText)
             + "',datum='" + T(oDCdatum.Value) + "',poplatok=" + N(oDCPoplatok.Value, 2) + ",ulavaperc=" + N(oDCulavaperc.Value, 2)
