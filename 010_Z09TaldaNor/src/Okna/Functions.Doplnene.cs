@@ -252,6 +252,35 @@ namespace Z09_TaldaNor
             return __Usual._NIL;
         }
 
+        // the menu's "Vymaž vetu" of the fee browses that have no method of their own (W_Terasy, W_Verej1, W_Priestupky,
+        // Odtah), as W_Verej's: asks, deletes the row under the cursor, notes it in the journal, opens the browse on the
+        // next row (or closes it when none is left)
+        public static __Usual VymazVetu(DataWindow oOkno)
+        {
+            object oServer = __Usual.ToObject(oOkno.Server);
+            if (!(bool)Utilities.Functions.OznamOtazka("Vymazanie", "Skutočne chceš vymazať?"))
+                return __Usual._NIL;
+            __Usual nRec = IVarGet(oServer, "RECNO"), nRC = IVarGet(oServer, "RECCOUNT"), nRodcis = IVarGet(oServer, "RODCIS"), nDan = IVarGet(oServer, "P_DAN");
+            string cTmst = AsString(IVarGet(oServer, "TMST")), cTmstPo = "EOF";
+            if (nRec != nRC)
+            {
+                Send(oServer, "Skip");
+                cTmstPo = AsString(IVarGet(oServer, "TMST"));
+                Send(oServer, "Skip", -1);
+            }
+            if (!(bool)Send(oOkno.Owner, "StmtExec", "delete from " + AsString(G_FORMAT[0]) + " where tmst='" + cTmst.Replace("'", "''") + "'"))
+            {
+                Send(oOkno.Owner, "Rollback");
+                return __Usual._NIL;
+            }
+            Send(oOkno.Owner, "P_Zurnal", cTmst, CCODE, nRodcis, "V", "M", G_FORMAT[0], 0, __Usual._NIL, nDan);
+            Send(oOkno.Owner, "Commit");
+            if ((int)nRC <= 1)
+                return Send(new __Usual((object)oOkno), "_Návrat", -1);
+            Utilities.Functions.SP4_ReOpenPoplatokOkno(__Usual._NIL, cTmstPo, __Usual._NIL, __Usual._NIL, __Usual._NIL, new __Usual((object)oOkno));
+            return __Usual._NIL;
+        }
+
         // the caption of a fee window "[name]  Veta:n/m Filter:.. Index:.." from the browse window oBrowse
         public static __Usual StavRiadok(DataWindow oOkno, __Usual oBrowse)
         {

@@ -194,6 +194,7 @@ public partial class CreateInstallmentWindow
 public partial class Odtah
 {
     public virtual __Usual CelkPrepocet(params __Usual[] x) => F.CelkPrepocet(this, x);
+    public virtual __Usual Rôzne_Vymaž_vetu(params __Usual[] x) => F.VymazVetu(this);
     public virtual __Usual _Návrat(params __Usual[] x) => Utilities.Functions.F_Návrat(x != null && x.Length > 0 ? x[0] : __Usual._NIL, new __Usual((object)this));
     public virtual __Usual StavRiadok(params __Usual[] x) => F.StavRiadok(this, x != null && x.Length > 0 ? x[0] : __Usual._NIL);
     public virtual __Usual PoplZmenaVlastnika(params __Usual[] x) => F.PoplZmenaVlastnika(this);
@@ -223,6 +224,7 @@ public partial class ContractDataWindow
 public partial class W_Terasy
 {
     public virtual __Usual CelkPrepocet(params __Usual[] x) => F.CelkPrepocet(this, x);
+    public virtual __Usual Rôzne_Vymaž_vetu(params __Usual[] x) => F.VymazVetu(this);
     public virtual __Usual _Návrat(params __Usual[] x) => Utilities.Functions.F_Návrat(x != null && x.Length > 0 ? x[0] : __Usual._NIL, new __Usual((object)this));
 
     // the instalment row of the terrace fee (then split by btnVytvorSplatkuTerasy by the start date)
@@ -236,6 +238,7 @@ public partial class W_Terasy
 public partial class W_Verej1
 {
     public virtual __Usual CelkPrepocet(params __Usual[] x) => F.CelkPrepocet(this, x);
+    public virtual __Usual Rôzne_Vymaž_vetu(params __Usual[] x) => F.VymazVetu(this);
     public virtual __Usual _Návrat(params __Usual[] x) => Utilities.Functions.F_Návrat(x != null && x.Length > 0 ? x[0] : __Usual._NIL, new __Usual((object)this));
 
     public virtual __Usual btnVytvorSplatku(params __Usual[] x)
@@ -338,6 +341,7 @@ public partial class DialogTelverel
 public partial class W_Priestupky
 {
     public virtual __Usual CelkPrepocet(params __Usual[] x) => F.CelkPrepocet(this, x);
+    public virtual __Usual Rôzne_Vymaž_vetu(params __Usual[] x) => F.VymazVetu(this);
     public virtual __Usual _Návrat(params __Usual[] x) => Utilities.Functions.F_Návrat(x != null && x.Length > 0 ? x[0] : __Usual._NIL, new __Usual((object)this));
 }
 
