@@ -438,6 +438,7 @@ namespace VO
             _loading = true;
             try
             {
+                if (g.IsCurrentCellInEditMode) g.CancelEdit();   // a cell being typed into: mono's grid fails when its rows go
                 g.Rows.Clear(); g.Columns.Clear(); _recnos.Clear();
                 if (s == null) return;
                 var cols = Shown();
