@@ -89,3 +89,5 @@ INSERT INTO druhmedia (value) VALUES ('listinná'), ('Elektronická pošta');
 -- the office of the demo (Staré Mesto) keeps a taxpayer's ÚPVS box (rc://sk/..., ico://sk/...) in EVIDPOPL.DATUM_PODANIA,
 -- where btnGeneruj1 and INSERT_R_ZAZNAM read it for this customer: the column holds such an address
 ALTER TABLE evidpopl ALTER COLUMN datum_podania TYPE varchar(60);
+-- Horváth's box is active for delivery (faxp 'ANO'), so the decision (ÚPVS) of the print library can be sent to it
+UPDATE evidpopl SET datum_podania = 'rc://sk/7010101109_horvath_peter', faxp = 'ANO' WHERE rodcis = 2;

@@ -97,5 +97,35 @@ namespace Tests.Talmelor
 				}
 			});
 		}
+			// ---- the decision to ÚPVS (the library's "ÚPVS" on the demo's row ROZH, first taxpayer Horváth): his electronic
+		// box, shipped active for delivery, passes the check and the send dialog opens for it ----
+		[Fact]
+		public void Upvs_send_opens_for_the_taxpayers_electronic_box()
+		{
+			DapSession.Run(() =>
+			{
+				string dialog = null;
+				var pred = VO.Window.OpenWindows.ToArray();
+				var predHook = VO.Window.OnShowModal;
+				VO.Window.OnShowModal = d => { if (d is TALMELOR.DialogPohladTalmelor) dialog = d.Caption; else predHook?.Invoke(d); };
+				try
+				{
+					G.oEvidOkno.GoTop();
+					RT.Send(G.oEvidOkno, "_Tlač");
+					var w = VO.Window.OpenWindows.OfType<TalmelorOkno>().First(x => !pred.Contains(x));
+					object s = __Usual.ToObject(RT.IVarGet(__Usual.ToObject(RT.IVarGet(w, "oSFSub_Form3")), "Server"));
+					for (RT.Send(s, "GoTop"); ((string)RT.IVarGet(s, "druhdokl")).Trim() != "ROZH"; RT.Send(s, "Skip")) { }
+					var boxy = DapSession.BoxesOf(() => w.PressButton("btnGeneruj1"));
+					Assert.True(dialog != null, string.Join(" / ", boxy));
+					Assert.Contains("rc://sk/7010101109_horvath_peter", dialog);
+				}
+				finally
+				{
+					VO.Window.OnShowModal = predHook;
+					foreach (var x in VO.Window.OpenWindows.Where(x => !pred.Contains(x)).ToArray())
+						x.EndWindow();
+				}
+			});
+		}
 	}
 }
