@@ -51,32 +51,36 @@ namespace Tests.Z09TaldaNor
             }
         }
 
-        // "Vytvor splátku" of the browse (W_Verej, Odtah: btnVytvorSplatku1): the row's tax as the taxpayer's instalment
-        // of the fee for that row (pov_rodcis = rodcis1, as W_Verej's storno and the payments look for it), due on its date
+        // "Vytvor splátku" of the browse (W_Verej, Odtah, ContractDataWindow: btnVytvorSplatku1), as the fee's demo user
+        // presses it: the row's tax as the taxpayer's instalment of the fee, due on the row's date
         [Theory]
-        [InlineData("VEREJ", "33", typeof(W_Verej), "splatnost")]
-        [InlineData("ODTAH", "42", typeof(Odtah), "aktdo")]
-        public void Vytvor_splatku_z_prehladu(string cFormat, string cKS, Type tOkno, string cDatum)
+        [InlineData("verej", "VEREJ", "33", typeof(W_Verej), "splatnost")]
+        [InlineData("odtah", "ODTAH", "42", typeof(Odtah), "aktdo")]
+        [InlineData("zmluvy", "ZMLUVY", "40", typeof(ContractDataWindow), "aktod")]
+        public void Vytvor_splatku_z_prehladu(string cUser, string cFormat, string cKS, Type tOkno, string cDatum)
         {
-            using (var p = new Poplatok(cFormat, cKS))
+            DapSession.AkoPouzivatel(cUser, () =>
             {
-                string cPodm = "a_rok='" + G.G_ROK + "' and rodcis=" + VS + " and ks='" + cKS + "'";
-                Prikaz("delete from " + p.Tab + " where abs(rodcis)=" + VS);
-                Prikaz("delete from splatky where " + cPodm);
-                Prikaz("insert into " + p.Tab + " (tmst,rodcis,rodcis1,priezvisko,ks,prav,p_dan," + cDatum + ") values ('T010-SPL'," + VS
-                    + ",1,'Horváth Peter','" + cKS + "','.F.',60,'15.06.2026')");
-                try
+                using (var p = new Poplatok(cFormat, cKS))
                 {
-                    var b = Prehlad(tOkno);
-                    DapSession.Run(() => b.PressButton("btnVytvorSplatku1"));
-                    Assert.Equal(1, Pocet("splatky", cPodm + " and pov_rodcis=1 and suma=60 and spl1=60 and datspl1='15.06.2026'"));
-                }
-                finally
-                {
-                    Prikaz("delete from splatky where " + cPodm);
+                    string cPodm = "a_rok='" + G.G_ROK + "' and rodcis=" + VS + " and ks='" + cKS + "'";
                     Prikaz("delete from " + p.Tab + " where abs(rodcis)=" + VS);
+                    Prikaz("delete from splatky where " + cPodm);
+                    Prikaz("insert into " + p.Tab + " (tmst,rodcis,rodcis1,priezvisko,ks,prav,p_dan," + cDatum + ") values ('T010-SPL'," + VS
+                        + ",1,'Horváth Peter','" + cKS + "','.F.',60,'15.06.2026')");
+                    try
+                    {
+                        var b = Prehlad(tOkno);
+                        b.PressButton("btnVytvorSplatku1");
+                        Assert.Equal(1, Pocet("splatky", cPodm + " and pov_rodcis=1 and suma=60 and spl1=60 and datspl1='15.06.2026'"));
+                    }
+                    finally
+                    {
+                        Prikaz("delete from splatky where " + cPodm);
+                        Prikaz("delete from " + p.Tab + " where abs(rodcis)=" + VS);
+                    }
                 }
-            }
+            });
         }
     }
 }

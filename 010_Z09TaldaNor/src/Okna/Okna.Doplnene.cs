@@ -205,6 +205,16 @@ public partial class ContractDataWindow
 {
     public virtual __Usual PoplZmenaVlastnika(params __Usual[] x) => F.PoplZmenaVlastnika(this);
 
+    // "Vytvor splátku" (btnVytvorSplatku1), as CreateInstallmentWindow's: the contract's fee as one instalment of the row,
+    // due at the start of its validity in the year (AKTOD), as KP4528's
+    public virtual __Usual btnVytvorSplatku1(params __Usual[] x)
+    {
+        G.G_RODCIS = (int)oDCRODCIS.Value;
+        G.G_RODCIS1 = (int)oDCRODCIS1.Value;
+        string cSplatnost = Empty(oDCAKTOD.Value) ? "31.05." + G.G_ROK : AsString(oDCAKTOD.Value.IsDate ? DToC((__Date)oDCAKTOD.Value) : oDCAKTOD.Value);
+        return F.VytvorSplatku(this, oDCRODCIS.Value, oDCp_dan.Value, cSplatnost, AsString(G.G_FORMAT_BEZ_ROK[0]));
+    }
+
     public virtual __Usual _Návrat(params __Usual[] x)
     {
         Utilities.Functions.F_Návrat(x != null && x.Length > 0 ? x[0] : __Usual._NIL, new __Usual((object)this));
