@@ -128,4 +128,7 @@ $SUDO cp "$tmp" "$ODBCINI"; $SUDO chmod 644 "$ODBCINI"; rm -f "$tmp"
 DRIVES=${DAP_DRIVES:-$ROOT/bin/Release/net48/drives}
 mkdir -p "$DRIVES/c/talmelor"
 cp -R -u 000_Global/drives/. "$DRIVES/"
+# the cadastre office's demo delivery (c:\talmelor\kataster): the import (004 btnNovyKataster) reads the delivery of the
+# day, c:\talmelor\kataster<yymmdd>
+KAT="$DRIVES/c/talmelor/kataster$(date +%y%m%d)"; mkdir -p "$KAT"; cp -u "$DRIVES"/c/talmelor/kataster/*.dbf "$KAT/"
 echo "setup: PostgreSQL $VER/$CLUSTER on port $PORT, database $DB, ODBC DSN $DSN"

@@ -151,6 +151,11 @@ namespace Tests.Common
                     Directory.CreateDirectory(Path.GetDirectoryName(ciel));
                     File.Copy(f, ciel, true);
                 }
+                // the cadastre's demo delivery into the folder of the day, where the import reads it (as scripts/setup.sh)
+                string kat = Path.Combine(Environment.GetEnvironmentVariable("DAP_DRIVES"), "c", "talmelor", "kataster");
+                Directory.CreateDirectory(kat + DateTime.Today.ToString("yyMMdd"));
+                foreach (string f in Directory.GetFiles(kat))
+                    File.Copy(f, Path.Combine(kat + DateTime.Today.ToString("yyMMdd"), Path.GetFileName(f)), true);
             }
             if (!File.Exists(ini) && !string.IsNullOrEmpty(root))
             {

@@ -226,8 +226,8 @@ public partial class ShellOkno_external_class : ShellOkno
 				oServer.Skip();
 			}
 			RT.Send(new XSharp.__Usual(Global.Functions.oShellOkno), "Commit");
+			oServer.Close();
 		}
-		oServer.Close();
 		Global.Functions.oInfoOkno.Hide();
 		return XSharp.__Usual._NIL;
 	}
