@@ -63,7 +63,8 @@ SELECT '01.01.' || r || '  08:00:00:00' || n, s, d, p, 0, z, 0, 0, 0, 0, 0, '', 
 FROM unnest(ARRAY['2025', '2026']) r,
      (VALUES (1, 'BYT', '1', 'byty', 0.50), (2, 'STA', '1', 'stavby na bývanie', 0.60), (3, 'POZ', '1', 'záhrady', 0.25)) AS k(n, s, d, p, z);
 
--- taxpayers (rodcis = the taxpayer's number in DaP)
+-- taxpayers (rodcis = the taxpayer's number in DaP; rc = the birth number, of a legal person its IČO, as the card stores
+-- it and 004 links the cadastre owners by it)
 INSERT INTO evidpopl (tmst, rodcis, priezv, meno, titul, ulica, obec, psc, nazov, statt, telefon, fax, ulicap, obecp, pscp, nazovp,
   statp, telefp, faxp, pen_ust, ucet, nskb, pozn, rc, prav, a_rok, priezvisko, ico, priezv_bez_abc, chkdp, foico, fofirma,
   pravna_forma, postav_k_po, pov_rodcis, id_mcasti, datum_podania, pom_ind, chkdp2006)
@@ -75,7 +76,7 @@ VALUES
   '', 0, 0, '', '', '', '', '', '', '', '', '701010/1109', '.F.', '02', 'Horváth Peter', 0, 'horvath peter',
   '.T.', 0, '', '101', '', 0, 0, '30.01.2025', 1, '.F.'),
  ('05.01.2025  09:00:00:003', 3, 'Stavby Staré Mesto s.r.o.', '', '', 'Radničná 3', 0, 81101, 'Bratislava', 'Slovensko', '', '',
-  '', 0, 0, '', '', '', '', '', '', '', '', '', '.T.', '02', 'Stavby Staré Mesto s.r.o.', 35123456, 'stavby stare mesto s.r.o.',
+  '', 0, 0, '', '', '', '', '', '', '', '', '35123456', '.T.', '02', 'Stavby Staré Mesto s.r.o.', 35123456, 'stavby stare mesto s.r.o.',
   '.T.', 0, '', '112', '', 0, 0, '28.01.2025', 3, '.F.');
 
 -- the taxpayers' e-mail addresses (EMAIL.tmst = EVIDPOPL.tmst: the register's e-mail box, GEmail), and the office's

@@ -77,6 +77,15 @@ namespace Tests.Kataster
 				new[] { new object[] { 121, 500, "1", "13", "1", "1", "1", "1", 5, 100, 3, "1", 1, "1", "1", "1", "1", "1", 0 } });
 		}
 
+		// the shipped demo delivery (c:\talmelor\kataster: the demo taxpayers as owners in both areas, the code lists) laid into
+		// the folder of the day, as scripts/setup.sh lays it
+		static void DemoDodavka()
+		{
+			string cKat = Path.Combine(Environment.GetEnvironmentVariable("DAP_DRIVES"), "c", "talmelor", "kataster");
+			foreach (string f in Directory.GetFiles(cKat))
+				File.Copy(f, Path.Combine(cKat + DateTime.Today.ToString("yyMMdd"), Path.GetFileName(f)), true);
+		}
+
 		// the dialog as the register's menu opens it; the modal dialog's buttons are pressed while it shows
 		static void VDialogu(Action<DlgZmeny> a)
 		{
@@ -96,25 +105,25 @@ namespace Tests.Kataster
 			VDialogu(d => d.PressButton("btnNovyKataster"));
 		}
 
+		// the import of the shipped demo delivery and its code lists, then their check
 		[Fact]
 		public void Job1_ImportNovehoKatastraZDbf()
 		{
 			DapSession.Run(() =>
 			{
-				NovyKataster("Kováč Peter");
-				Assert.Equal(2, Pocet("vl where kataster=804096"));
-				Assert.Equal(1, Pocet("uz where kataster=804274 and uzi='Kováč Peter'"));
-				Assert.Equal(2, Pocet("bp"));
+				DemoDodavka();
+				VDialogu(d => d.PressButton("btnNovyKataster"));
+				Assert.Equal(3, Pocet("vl where kataster=804096"));
+				Assert.Equal(2, Pocet("vl where kataster=804274"));
+				Assert.Equal(1, Pocet("uz where kataster=804096 and uzi='Horváth Peter, Obchodná 5, Bratislava'"));
+				Assert.Equal(1, Pocet("bp"));
 				Assert.Equal(2, Pocet("cs"));
 				Assert.Equal(2, Pocet("pa where drp='13'"));
-				Assert.Equal(4, Pocet("vl where pov_ico=ico"));
+				Assert.Equal(5, Pocet("vl where pov_ico=ico"));
 				// the code lists of the same delivery: tables made again and filled from DRP/DRS/DRV/PKK.dbf
-				ZapisDbf("DRP", 0, N("DRP,N,2,0", "POPIS,C,30,0"), new[] { new object[] { 13, "zastavaná plocha" }, new object[] { 2, "orná pôda" } });
-				ZapisDbf("DRS", 0, N("KOD,N,3,0", "POPIS,C,100,0"), new[] { new object[] { 20, "rodinný dom" } });
-				ZapisDbf("DRV", 0, N("ID,N,2,0", "POPIS,C,90,0"), new[] { new object[] { 1, "výlučné vlastníctvo" } });
-				ZapisDbf("PKK", 0, N("ID,N,10,0", "POPIS,C,254,0"), new[] { new object[] { 1, "pozemok v zastavanom území" } });
+				Prikaz("delete from drp");
 				VDialogu(d => d.PressButton("btnCreateCiselniky"));
-				Assert.Equal(2, Pocet("drp"));
+				Assert.Equal(3, Pocet("drp"));
 				Assert.Equal(1, Pocet("drs where kod=20 and popis='rodinný dom'"));
 				Assert.Equal(1, Pocet("pkk"));
 				// every code of the new cadastre is in its list
@@ -181,6 +190,19 @@ namespace Tests.Kataster
 		{
 			DapSession.Run(() =>
 			{
+				// the shipped delivery and the demo taxpayers: the IČO keys made from their RČ/IČO (IČO do evidpopl, the 19 of
+				// the natural persons' cadastre IČO cut), the names without accents, then the owners linked by them; the owner known by
+				// name only stays
+				DemoDodavka();
+				try
+				{
+					VDialogu(d => { d.PressButton("btnNovyKataster"); d.PressButton("btnEvidpoplICO"); d.PressButton("btnDiakritika"); d.PressButton("btnNaplnVLCRC"); });
+					Assert.Equal(1, Pocet("vl where clv=102 and crc='3'"));
+					Assert.Equal(1, Pocet("vl where clv=100 and crc='1'"));
+					Assert.Equal(2, Pocet("vl where clv in (101,200) and crc='2'"));
+					Assert.Equal(1, Pocet("vl where clv=201 and crc='0'"));
+				}
+				finally { Prikaz("update evidpopl set ico=0 where rodcis in (1,2)"); }
 				NovyKataster("Kováč Peter");
 				// the test's own taxpayer of the property tax: a natural person whose IČO key is the owner's
 				string cKs = G.G_DBESKRATKA;
