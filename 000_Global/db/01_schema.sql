@@ -216,7 +216,7 @@ SELECT dap_year_tables('2026');
 -- column order of 004 ImportKatasterDBF's inserts: the DBF fields it copies, then the area (kataster) and the marks
 CREATE TABLE vl (clv numeric(8), pcs numeric(6), cit numeric(12), men numeric(12), pvz numeric(4), kpv numeric(2), ico numeric(12),
   rci varchar(20), vla varchar(150), tvl varchar(150), crc varchar(20), crc1 varchar(20), id integer DEFAULT 0, kataster numeric(8),
-  ind integer DEFAULT 0, pov_ico varchar(20) DEFAULT '', zmena varchar(1) DEFAULT '', vlabezdiakritiky varchar(150) DEFAULT '');
+  ind varchar(1) DEFAULT '', pov_ico varchar(20) DEFAULT '', zmena varchar(1) DEFAULT '', vlabezdiakritiky varchar(150) DEFAULT '');
 CREATE TABLE uz (cel numeric(8), sip varchar(20), sek varchar(20), pks varchar(20), pvz numeric(4), rzp varchar(20), kpv numeric(2),
   ppe varchar(20), ico numeric(12), uzi varchar(150), crc varchar(20), kataster numeric(8), zmena varchar(1) DEFAULT '',
   uzbezdiakritiky varchar(150) DEFAULT '');

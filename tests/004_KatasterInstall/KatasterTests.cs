@@ -156,6 +156,11 @@ namespace Tests.Kataster
 				Assert.Equal(2, Pocet("cs where zmena='E'"));
 				Assert.Equal(2, Pocet("pa where zmena='E'"));
 				Assert.Contains(boxes, b => b.Contains("Počet zmien") && b.Contains("VL:       2") && b.Contains("PA:       0") && b.Contains("UZ:       2"));
+				// the owners' mark IND of the old data carried into the new (Obnov IND), owner by sheet, area and IČO
+				Prikaz("update vlold set ind='A' where clv=101");
+				VDialogu(d => d.PressButton("btnIND"));
+				Assert.Equal(2, Pocet("vl where ind='A'"));
+				Assert.Equal(2, Pocet("vl where clv=101 and ind='A'"));
 			});
 		}
 
