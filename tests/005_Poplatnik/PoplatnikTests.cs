@@ -81,22 +81,25 @@ namespace Tests.KartaPoplatnika
 			return w;
 		}
 
+		// the card keeps what it does not show changed: the e-mail row (read after the taxpayer's select is closed)
 		[Fact]
 		public void Job6_ZmenaExistujucehoPoplatnika()
 		{
 			DapSession.Run(() => SPoplatnikmi(() =>
 			{
+				Prikaz("insert into email (tmst, email) values ('01.12.2026  10:00:00:501', 'jana.testova@example.sk')");
 				var w = Karta();
 				Assert.Equal(FO, G.G_RODCIS);
 				Assert.Equal("Testová Jana", w.GetControl("priezvisko").TextValue.Trim());
 				Assert.Equal("Panská", w.GetControl("ulica").TextValue.Trim());
 				Assert.Equal("12", w.GetControl("cisul").TextValue.Trim());
-				w.GetControl("meno").TextValue = "Jozefína";
-				w.GetControl("telefon").TextValue = "0900 123 456";
+				w.GetControl("meno").TypeText("Jozefína");
+				w.GetControl("telefon").TypeText("0900 123 456");
 				w.PressButton("btnOK");
 				Assert.Equal("Jozefína", Text("select meno from evidpopl where rodcis=" + FO));
 				Assert.Equal("0900 123 456", Text("select telefon from evidpopl where rodcis=" + FO));
 				Assert.Equal("Panská 12", Text("select ulica from evidpopl where rodcis=" + FO));
+				Assert.Equal("jana.testova@example.sk", Text("select email from email where tmst='01.12.2026  10:00:00:501'"));
 			}));
 		}
 

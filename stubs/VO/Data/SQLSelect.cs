@@ -23,6 +23,7 @@ namespace VO
         private int _pos;                               // 0-based current row; _rows.Count = past the end
         private bool _bof = true, _executed;
         private bool _appending;
+        private object[] _closed;                       // the current row when Close came: still readable, as under VO
 
         /// <summary>SQLSelect{cSQLSelect, oSQLConnection}</summary>
         public SQLSelect(params __Usual[] args)
@@ -48,6 +49,7 @@ namespace VO
             }
             _executed = true;
             _status = null;
+            _closed = null;
             _rows.Clear();
             Columns.Clear();
             _pos = 0;
@@ -126,8 +128,8 @@ namespace VO
         protected override __Usual GetValue(int pos)
         {
             EnsureExecuted();
-            if (_pos >= _rows.Count) return __Usual._NIL;
-            return ToUsual(_rows[_pos][pos - 1], Columns[pos - 1]);
+            object[] row = _pos < _rows.Count ? _rows[_pos] : _closed;
+            return row == null ? __Usual._NIL : ToUsual(row[pos - 1], Columns[pos - 1]);
         }
 
         protected override void PutValue(int pos, __Usual value)
@@ -240,6 +242,7 @@ namespace VO
         public override bool Close(params __Usual[] args)
         {
             base.Close();
+            _closed = _pos < _rows.Count ? _rows[_pos] : null;
             _rows.Clear();
             _pos = 0;
             _bof = true;
