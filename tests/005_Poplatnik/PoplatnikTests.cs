@@ -81,24 +81,29 @@ namespace Tests.KartaPoplatnika
 			return w;
 		}
 
-		// the card keeps what it does not show changed: the e-mail row (read after the taxpayer's select is closed)
+		// the card keeps what it does not show changed: the e-mail row (read after the taxpayer's select is closed); the RČ
+		// shows and takes its slash from the edit's picture @R 999999/9999 (the digits typed)
 		[Fact]
 		public void Job6_ZmenaExistujucehoPoplatnika()
 		{
 			DapSession.Run(() => SPoplatnikmi(() =>
 			{
+				Prikaz("update evidpopl set rc='800101/0006' where rodcis=" + FO);
 				Prikaz("insert into email (tmst, email) values ('01.12.2026  10:00:00:501', 'jana.testova@example.sk')");
 				var w = Karta();
 				Assert.Equal(FO, G.G_RODCIS);
 				Assert.Equal("Testová Jana", w.GetControl("priezvisko").TextValue.Trim());
 				Assert.Equal("Panská", w.GetControl("ulica").TextValue.Trim());
 				Assert.Equal("12", w.GetControl("cisul").TextValue.Trim());
+				Assert.Equal("800101/0006", w.GetControl("rc").TextValue);
+				w.GetControl("rc").TypeText("8001010017");
 				w.GetControl("meno").TypeText("Jozefína");
 				w.GetControl("telefon").TypeText("0900 123 456");
 				w.PressButton("btnOK");
 				Assert.Equal("Jozefína", Text("select meno from evidpopl where rodcis=" + FO));
 				Assert.Equal("0900 123 456", Text("select telefon from evidpopl where rodcis=" + FO));
 				Assert.Equal("Panská 12", Text("select ulica from evidpopl where rodcis=" + FO));
+				Assert.Equal("800101/0017", Text("select rc from evidpopl where rodcis=" + FO));
 				Assert.Equal("jana.testova@example.sk", Text("select email from email where tmst='01.12.2026  10:00:00:501'"));
 			}));
 		}
@@ -304,7 +309,7 @@ namespace Tests.KartaPoplatnika
 					string cMeno = Text("select meno from adresar where id_adr=" + nIdAdr);
 					Assert.Equal(cMeno, w.GetControl("meno").TextValue.Trim());
 					Assert.Equal(nIdAdr.ToString(), w.GetControl("IDCA").TextValue.Trim());
-					Assert.Equal(Text("select replace(rodcis, '/', '') from adresar where id_adr=" + nIdAdr), w.GetControl("rc").TextValue.Trim());
+					Assert.Equal(Text("select rodcis from adresar where id_adr=" + nIdAdr), w.GetControl("rc").TextValue.Trim());
 					w.PressButton("btnOK");
 					nVs = G.G_RODCIS;
 					Assert.Equal(nIdAdr.ToString(), Text("select idca from evidpopl where rodcis=" + nVs + " and priezvisko='Centrálna'"));

@@ -142,7 +142,7 @@ namespace Tests.Z09TaldaNor
                 {
                     Assert.Contains("oprava", w.Caption);
                     Vyber(w, "popis", "predajný stánok");          // 0.50 EUR a m2 a day
-                    Pis(w, "DATUMOD", "01.03.2026");
+                    Pis(w, "DATUMOD", "01032026");                  // typed as digits into the date mask
                     Pis(w, "DATUMDO", "10.03.2026");
                     Pis(w, "VYMERA", "12");
                     Assert.Equal(10.0, Hodnota(w, "DNI"));

@@ -105,10 +105,12 @@ namespace VO
         public void TypeText(string text)
         {
             FocusChange(true);
-            Native.Text = text ?? "";
+            PutTyped(text ?? "");
             Modified = true;
             FocusChange(false);
         }
+
+        internal virtual void PutTyped(string text) => Native.Text = text;
 
         // ---- events to the owner ----
         void FocusChange(bool got)
@@ -192,16 +194,77 @@ namespace VO
         {
             var t = new WF.TextBox();
             t.TextChanged += (a, b) => Changed();
+            t.KeyPress += (a, e) => { if (Template != null && !t.ReadOnly && (e.KeyChar >= ' ' || e.KeyChar == '\b')) { e.Handled = true; Key(e.KeyChar); } };
+            t.KeyDown += (a, e) => { if (Template != null && !t.ReadOnly && e.KeyCode == WF.Keys.Delete) { e.Handled = e.SuppressKeyPress = true; Key('\x7f'); } };
             return t;
         }
         internal WF.TextBoxBase Box => (WF.TextBoxBase)Native;
+
+        // ---- the picture: "@R template" (its characters other than 9 are shown and kept in the text, not in Value), and a
+        // date edit's mask from the date format; a typed character goes into the next position of the template ----
+        __Usual _picture;
+        string _tmpl;
+        public override __Usual Picture
+        {
+            get => _picture;
+            set
+            {   // a new picture starts with an empty text, as VO's (the code puts the value again after it)
+                _picture = value;
+                var p = U.Str(value);
+                _tmpl = p.StartsWith("@R ", StringComparison.OrdinalIgnoreCase) ? p.Substring(3) : null;
+                if (_tmpl != null) TextValue = Masked("");
+            }
+        }
+        string Template => _tmpl ?? (FieldSpec?.ValType == "D" ? new string(RuntimeState.DateFormat.Select(c => "DMYdmy".IndexOf(c) >= 0 ? '9' : c).ToArray()) : null);
+        static bool Slot(char t) => t == '9';
+        /// <summary>The characters of a value laid into the template's positions, its other characters between them.</summary>
+        string Masked(string v)
+        {
+            var sb = new System.Text.StringBuilder();
+            int i = 0;
+            foreach (char t in _tmpl) sb.Append(Slot(t) ? (i < v.Length ? v[i++] : ' ') : t);
+            return sb.ToString();
+        }
+        /// <summary>A key typed into a template edit: a digit fills the next position (over the literal characters), the
+        /// literal character itself steps over it, Backspace and Delete blank a position; a selection is blanked first.</summary>
+        void Key(char k)
+        {
+            string tm = Template;
+            var text = (Native.Text ?? "").PadRight(tm.Length).Substring(0, tm.Length).ToCharArray();
+            int p = Box.SelectionStart, n = Box.SelectionLength;
+            for (int i = 0; i < tm.Length; i++) if (!Slot(tm[i])) text[i] = tm[i]; else if (i >= p && i < p + n) text[i] = ' ';
+            if (!Enumerable.Range(0, tm.Length).Any(i => Slot(tm[i]) && text[i] != ' ')) p = 0;   // an empty mask fills from its start
+            if (k == '\b') { if (n == 0) { do p--; while (p >= 0 && !Slot(tm[p])); if (p >= 0) text[p] = ' '; else p = 0; } }
+            else if (k == '\x7f') { if (n == 0 && p < tm.Length && Slot(tm[p])) text[p] = ' '; }
+            else
+            {
+                if (p < tm.Length && !Slot(tm[p]) && k == tm[p]) p++;
+                else
+                {
+                    while (p < tm.Length && !Slot(tm[p])) p++;
+                    if (p < tm.Length && char.IsDigit(k)) text[p++] = k;
+                }
+                while (p < tm.Length && !Slot(tm[p])) p++;
+            }
+            Native.Text = new string(text);
+            Box.SelectionStart = Math.Min(Math.Max(p, 0), tm.Length);
+            Box.SelectionLength = 0;
+        }
+        internal override void PutTyped(string text)
+        {
+            if (Template == null) { base.PutTyped(text); return; }
+            Box.SelectAll();
+            foreach (char k in text) Key(k);
+            if (text.Length == 0) Key('\x7f');
+        }
         public override bool ReadOnly { get => Box.ReadOnly; set => Box.ReadOnly = value; }
         public override __Usual Value
         {
             get
             {
                 if (_shownText != null && Native.Text == _shownText) return _value;
-                return _valType == null ? (__Usual)Native.Text : Parse(Native.Text, _valType);
+                var t = _tmpl == null ? Native.Text : new string(Native.Text.Where((c, i) => i >= _tmpl.Length || Slot(_tmpl[i])).ToArray());
+                return _valType == null ? (__Usual)t : Parse(t, _valType);
             }
             set
             {
@@ -215,7 +278,7 @@ namespace VO
                 if (vt != null && vt != "O") _valType = vt;
                 _value = value;
                 Programmatic = true;
-                Native.Text = Format(value, FieldSpec);
+                Native.Text = _tmpl != null && !(U.Obj(value) is __Date) ? Masked(Format(value, FieldSpec)) : Format(value, FieldSpec);
                 Programmatic = false;
                 _shownText = Native.Text;
                 Modified = false;
