@@ -141,8 +141,10 @@ namespace Tests.Z09TaldaNor
                 var boxy = DapSession.BoxesOf(() =>
                 {
                     Assert.Contains("oprava", w.Caption);
+                    int nHore = w.GetControl("VYMERA").Native.Top;
                     Vyber(w, "popis", "predajný stánok");          // 0.50 EUR a m2 a day
                     Pis(w, "DATUMOD", "01032026");                  // typed as digits into the date mask
+                    Assert.Equal(nHore, w.GetControl("VYMERA").Native.Top);    // what PreValidate hides leaves its place
                     Pis(w, "DATUMDO", "10.03.2026");
                     Pis(w, "VYMERA", "12");
                     Assert.Equal(10.0, Hodnota(w, "DNI"));

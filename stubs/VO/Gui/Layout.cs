@@ -29,7 +29,8 @@ namespace VO
         /// caption, else its name in words ("datum_podania": "Datum podania"); a caption that is the control's own name is
         /// worded so too ("txtDatumOd": "Datum od", "chkSobota": "Sobota"), while such a text or group box that labels
         /// nothing, or one without text, is left out (until the code gives it a text); a FixedText given with a label stands
-        /// as a field. When the code shows or hides one of them, the rest move up or make room. Until the window is shown
+        /// as a field. When the code shows one of them that has no place yet, the rest make room; one it hides leaves its
+        /// place empty once the window is shown (the rest stay where the user sees them, as in VO). Until the window is shown
         /// its inner size fits it all; then it grows where what the code shows needs more room.</summary>
         public static void Arrange(Window w, int columns, params string[] labels)
         {
@@ -64,8 +65,16 @@ namespace VO
                 if (w.IsDestroyed || w.Form.IsDisposed) return;     // (the code hides a control of a window it has closed)
                 var now = all.Where(Shown).ToList();
                 int avail = w.Form.Visible ? host.ClientSize.Height : Tall;     // the height the window has (its opening size: the shell's)
-                var sig = avail + ":" + string.Join(",", now.Select(c => c.GetHashCode() + (c is FixedText && c.Caption.Length == 0 ? "-" : "")));
+                var marks = now.Select(c => c.GetHashCode() + (c is FixedText && c.Caption.Length == 0 ? "-" : "")).ToList();
+                var sig = avail + ":" + string.Join(",", marks);
                 if (sig == shown) return;
+                // on the screen, what the code hides leaves its place empty, as in VO: the rest stay where the user sees them
+                // (they move only for a control shown that has no place yet, or another size of the window)
+                if (w.Form.Visible && shown != null && shown.StartsWith(avail + ":"))
+                {
+                    var had = new HashSet<string>(shown.Substring(shown.IndexOf(':') + 1).Split(','));
+                    if (marks.All(m => had.Contains(m) || (m.EndsWith("-") && had.Contains(m.TrimEnd('-'))))) return;
+                }
                 shown = sig;
                 int field = Math.Min(FieldWidth, (fits - 2 * Margin - (columns - 1) * ColumnGap) / columns - labelWidth - LabelGap);
                 int cell = labelWidth + LabelGap + field, half = (cell - ColumnGap) / 2, width = columns * cell + (columns - 1) * ColumnGap;
