@@ -397,7 +397,8 @@ namespace Tests.KartaPoplatnika
 		}
 
 		// the card's street lists (the register of streets, ExternEvid: NaplnCisUlic): the street picked from the list of
-		// the permanent and of the invoice address fills its PSČ and post office
+		// the permanent, the invoice and the temporary address (the tab page, whose PreValidate knows the field from the
+		// card's EditFocusChange) fills its PSČ and post office
 		[Fact]
 		public void Ulica_zo_zoznamu_doplni_psc_a_postu()
 		{
@@ -406,16 +407,14 @@ namespace Tests.KartaPoplatnika
 				var w = NovaKarta();
 				try
 				{
-					foreach (var p in new[] { ("ulica", "Psc", "Nazov"), ("f_ulica", "f_psc", "f_mesto") })
+					var stranka = VO.Window.OpenWindows.OfType<Prechbydlisko>().Single(x => x.OwnerWindow == w);
+					foreach (var p in new[] { (w, "ulica", "Psc", "Nazov"), (w, "f_ulica", "f_psc", "f_mesto"), ((VO.Window)stranka, "ulicap", "pscp", "nazovp") })
 					{
-						var c = w.GetControl(p.Item1);
-						w.EditFocusChange(new VO.EditFocusChangeEvent(c, true));     // the person clicks into the box
-						var box = (System.Windows.Forms.ComboBox)c.Native;
-						int i = box.Items.Cast<object>().Select(o => o.ToString()).ToList().IndexOf("Panská");
-						Assert.True(i >= 0, p.Item1 + ": no street Panská in the list");
-						box.SelectedIndex = i;
-						Assert.Equal("81101", w.GetControl(p.Item2).TextValue.Replace(" ", "").Trim());
-						Assert.Equal("Bratislava", w.GetControl(p.Item3).TextValue.Trim());
+						var c = p.Item1.GetControl(p.Item2);
+						Assert.Contains("Panská", ((System.Windows.Forms.ComboBox)c.Native).Items.Cast<object>().Select(o => o.ToString()));
+						c.TypeText("Panská");                                      // the person picks the street in the box and leaves it
+						Assert.Equal("81101", p.Item1.GetControl(p.Item3).TextValue.Replace(" ", "").Trim());
+						Assert.Equal("Bratislava", p.Item1.GetControl(p.Item4).TextValue.Trim());
 					}
 				}
 				finally { w.EndWindow(); }

@@ -219,6 +219,9 @@ namespace VO
         public virtual __Usual Commit(params __Usual[] args) => Move("Commit");
         public virtual __Usual Cancel(params __Usual[] args) { Refresh(); return true; }
         public virtual __Usual PreValidate(params __Usual[] args) => true;
+        /// <summary>A sub-window (a tab page) passes its controls' focus changes to its owner's EditFocusChange, which keeps
+        /// the focused field for the page's PreValidate (005 Prechbydlisko, Zastupca: pFokusMenoDBFPrem "ulicap").</summary>
+        public override __Usual EditFocusChange(params __Usual[] args) => IsSubWindow && OwnerWindow != null ? OwnerWindow.EditFocusChange(args) : __Usual._NIL;
         /// <summary>The OK button of a data window: ends the window.</summary>
         public virtual __Usual OK(params __Usual[] args) { EndWindow(); return true; }
 
