@@ -350,13 +350,16 @@ namespace Tests.KartaPoplatnika
 					z.GetControl("priezv").TextValue = "Novák";
 					z.GetControl("sz_meno").TextValue = "Ján";
 					// the offered variable symbol is accepted; pick lists of look-alikes are left without a choice
+					string cOtazka = null, cPonuka = null;
 					VO.Window.OnShowModal = o =>
 					{
-						if (o is Dialog d) d.PressButton("OnOkClicked");
+						if (o is Dialog d) { cOtazka = d.GetControl("FixedText1").Caption; cPonuka = d.GetControl("ReadingEdit").TextValue; d.PressButton("OnOkClicked"); }
 						else if (o is ZoznamPopl zp) zp.PressButton("btnNavrat");
 					};
 					w.PressButton("btnOK");
 					nVs = G.G_RODCIS;
+					Assert.Equal("Variabilný symbol", cOtazka);
+					Assert.Equal(nVs.ToString(), cPonuka.Trim());
 				}
 				finally { VO.Window.OnShowModal = stary; }
 				try

@@ -209,7 +209,8 @@ public partial class Dialog
 {
 	public Dialog(params __Usual[] args) : base(VoArgs.Arg(args, 0), "Dialog", true)
 	{
-		oDCFixedText1 = new FixedText(this, "FixedText1", null, null, "");
+		// every caller takes the number typed as a variable symbol (P_RODCIS; WinEdit offers the next free one)
+		oDCFixedText1 = new FixedText(this, "FixedText1", null, null, "Variabilný symbol");
 		ReadingEdit = new SingleLineEdit(this, "ReadingEdit");
 		oCCdNavrat = new PushButton(this, "dNavrat", null, null, "Návrat");
 		OkButton = new PushButton(this, "OnOkClicked", null, null, "OK");
