@@ -368,6 +368,9 @@ namespace Tests.Z09TaldaNor
                     Assert.Equal("25.03.2026", RT.DToC((__Date)w.GetControl("AKTDO").Value));
                     Assert.Equal(60.0, Hodnota(w, "p_dan"));
                     w.ChooseMenuItem("OK");
+                    // back in the register (the browse's Návrat), the taxpayer's prescription includes the towing
+                    Window.OpenWindows.OfType<Odtah>().Single(x => !x.Caption.Contains("oprava")).ChooseMenuItem("_Návrat");
+                    Assert.Equal(60.0, Cislo(G.oEvidOknoBr.GetControl("single_predpis").Value));
                 });
                 Assert.Equal(1, Pocet(p.Tab, "rodcis=" + VS + " and evc='10.03.2026' and aktdo='25.03.2026' and poplatok=80 and ulava=20 and p_dan=60"
                     + " and pov_ucel='Odťah osobného vozidla'"));

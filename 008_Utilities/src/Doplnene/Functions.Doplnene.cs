@@ -363,11 +363,19 @@ namespace Utilities
 			return true;
 		}
 
-		// Návrat: close the browse window
+		// Návrat: close the browse window and return to the register as WinVymer._Návrat does: the fee the register's
+		// button opened is no longer the open one (OtvorButtonOkno: "Poplatok je už otvorený"), the taxpayer's sums are
+		// read again (NastavPrav) and the focus goes back to its field
 		[ClipperCallingConvention(new string[] { "pPocet", "oOkno" })]
 		public static __Usual F_Návrat(params __Usual[] x)
 		{
 			RT.Send(x[1], "EndWindow", true);
+			if (oEvidOknoBr != null && !oEvidOknoBr.IsDestroyed)
+			{
+				FORMATNAME = "EVIDPOPL";
+				RT.Send(oEvidOknoBr, "NastavPrav");
+				RT.Send(oEvidOkno, "NastavFocus", G_FOCUS_EVIDPOPL);
+			}
 			return __Usual._NIL;
 		}
 
