@@ -71,15 +71,15 @@ namespace Tests.Z09TaldaNor
         [Fact]
         public void Filter_okna_poplatku_a_zrusenie()
         {
-            using (var p = new Poplatok("SPRAVPOPL8", "08"))
+            AkoPoplatok("spravpopl8", cTab =>
             {
-                Prikaz("delete from " + p.Tab + " where abs(rodcis)=" + VS);
-                VlozSpravPopl(p.Tab, "T010-F1", VS, 10);
-                VlozSpravPopl(p.Tab, "T010-F2", VS, 25);
-                VlozSpravPopl(p.Tab, "T010-F3", VS, 40);
+                Prikaz("delete from " + cTab + " where abs(rodcis)=" + VS);
+                VlozSpravPopl(cTab, "T010-F1", VS, 10);
+                VlozSpravPopl(cTab, "T010-F2", VS, 25);
+                VlozSpravPopl(cTab, "T010-F3", VS, 40);
                 try
                 {
-                    var b = PrehladSpravPopl(VS);
+                    var b = Prehlad<W_SpravPopl8>(VS);
                     Assert.Equal(new[] { "T010-F1", "T010-F2", "T010-F3" }, RiadkyOkna(b));
 
                     var f = FiltrujOkno(b, "P_DAN", "=", "25", "btnfilter");
@@ -99,9 +99,9 @@ namespace Tests.Z09TaldaNor
                 finally
                 {
                     G.UnicavoFilter = "";
-                    Prikaz("delete from " + p.Tab + " where abs(rodcis)=" + VS);
+                    Prikaz("delete from " + cTab + " where abs(rodcis)=" + VS);
                 }
-            }
+            });
         }
 
         // a filter the database refuses (letters for a number): the error is shown, the fee window opens all the same
@@ -109,14 +109,14 @@ namespace Tests.Z09TaldaNor
         [Fact]
         public void Chybny_filter_okna_poplatku_a_zrusenie()
         {
-            using (var p = new Poplatok("SPRAVPOPL8", "08"))
+            AkoPoplatok("spravpopl8", cTab =>
             {
                 string cFokus = G.pFokusMenoDBFPrem;
-                Prikaz("delete from " + p.Tab + " where abs(rodcis)=" + VS);
-                VlozSpravPopl(p.Tab, "T010-E1", VS, 10);
+                Prikaz("delete from " + cTab + " where abs(rodcis)=" + VS);
+                VlozSpravPopl(cTab, "T010-E1", VS, 10);
                 try
                 {
-                    var b = PrehladSpravPopl(VS);
+                    var b = Prehlad<W_SpravPopl8>(VS);
                     W_SpravPopl8 f = null;
                     var boxy = DapSession.BoxesOf(() => f = FiltrujOkno(b, "P_DAN", "=", "abc", "btnfilter"));
                     Assert.Contains(boxy, x => x.StartsWith("SQLSelect |"));
@@ -138,9 +138,9 @@ namespace Tests.Z09TaldaNor
                 {
                     G.UnicavoFilter = "";
                     G.pFokusMenoDBFPrem = cFokus;
-                    Prikaz("delete from " + p.Tab + " where abs(rodcis)=" + VS);
+                    Prikaz("delete from " + cTab + " where abs(rodcis)=" + VS);
                 }
-            }
+            });
         }
     }
 }

@@ -1,7 +1,9 @@
 // Tests of parts 009 (public space W_Verej) and 010 (the fee windows of Z09_TaldaNor): the jobs of issue 13 through the
-// program's own code, the way the register's fee button reaches them (EvidOknoBr.OtvorButtonOkno -> 003's
-// Fevid_OpenPoplatokOkno -> Z09_TaldaNor.Functions.F2_CaseFormat), on the demo database (000_Global/db/40_poplatky.sql).
+// program's own code, as the fee's demo user reaches them: the register's fee button "Poplatok" (EvidOknoBr UNIT ->
+// OtvorButtonOkno -> 003's Fevid_OpenPoplatokOkno -> Z09_TaldaNor.Functions.F2_CaseFormat), on the demo database
+// (000_Global/db/40_poplatky.sql).
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using Xunit;
 using XSharp;
@@ -30,56 +32,55 @@ namespace Tests.Z09TaldaNor
             });
         }
 
-        // the fee of format cFormat (KS cKS) as the first fee of the user: what VyberPristup puts in the G_* arrays
-        sealed class Poplatok : IDisposable
+        // as the fee's demo user (one user a fee, README: spravpopl8, verej, vjazd, ...), after whose login the register
+        // shows the fee's button "Poplatok"; a gets the fee's table (G_FORMAT[0]); the fee windows it opened are closed
+        static void AkoPoplatok(string cKod, Action<string> a)
         {
-            readonly __Usual[] povodne;
-            readonly string cKSPodm;
-            public readonly string Tab;
-            public Poplatok(string cFormat, string cKS)
+            DapSession.AkoPouzivatel(cKod, () =>
             {
-                povodne = new[] { G.G_FORMAT[0], G.G_FORMAT_BEZ_ROK[0], G.G_KS[0], G.G_INDKS[0], G.G_PRISTUP[0] };
-                cKSPodm = G.G_KSPodmienka;
-                Tab = cFormat + G.G_ROK;
-                string cPristup = Pocet("cispristup", "format='" + cFormat + "' and a_rok='" + G.G_ROK + "'") > 0
-                    ? Text("cispristup", "pristup", "format='" + cFormat + "' and a_rok='" + G.G_ROK + "'") : "PO1";
-                G.G_FORMAT[0] = Tab;
-                G.G_FORMAT_BEZ_ROK[0] = cFormat;
-                G.G_KS[0] = cKS;
-                G.G_INDKS[0] = cKS;
-                G.G_PRISTUP[0] = cPristup;
-                G.G_KSYMBOL = cKS;
-                G.G_KSPodmienka = "rtrim(ks)='" + cKS + "'";
-            }
-            public void Dispose()
-            {
-                DapSession.Run(() =>
+                try { a(((string)G.G_FORMAT[0]).Trim()); }
+                finally
                 {
                     foreach (var w in Window.OpenWindows.OfType<DataWindow>().Where(w => !(w is EvidOkno) && !(w is EvidOknoBr)).ToList())
                         w.EndWindow();
-                });
-                G.G_FORMAT[0] = povodne[0];
-                G.G_FORMAT_BEZ_ROK[0] = povodne[1];
-                G.G_KS[0] = povodne[2];
-                G.G_INDKS[0] = povodne[3];
-                G.G_PRISTUP[0] = povodne[4];
-                G.G_KSPodmienka = cKSPodm;
-                G.FORMATNAME = "EVIDPOPL";
-            }
+                    G.FORMATNAME = "EVIDPOPL";
+                }
+            });
         }
 
-        // the register stands on taxpayer nVS and its fee button is pressed: the fee window (browse) opens, and for a
-        // taxpayer without the fee a new row is made and its edit window opens (Rôzne_Oprava); returns the edit window
+        // a person types the VS nVS into the register's search box, leaves it, and presses the register's fee button
+        // (captioned with the user's first fee); returns the windows that opened
+        static List<Window> StlacPoplatok(int nVS, string cTlacidlo = "UNIT", int nPoplatok = 0)
+        {
+            var pred = Window.OpenWindows.ToList();
+            DapSession.Run(() =>
+            {
+                DapSession.NaPoplatnika(nVS);
+                var tlacidlo = G.oEvidOknoBr.GetControl(cTlacidlo);
+                Assert.True(tlacidlo.IsVisible(), cTlacidlo + " hidden");
+                Assert.Equal(((string)G.G_NAME[nPoplatok]).Trim(), tlacidlo.Caption.Trim());
+                G.oEvidOknoBr.PressButton(cTlacidlo);
+            });
+            return Window.OpenWindows.Where(w => !pred.Contains(w)).ToList();
+        }
+
+        // the fee button on taxpayer nVS with rows of the fee: the browse of the fee window
+        static T Prehlad<T>(int nVS) where T : DataWindow => (T)Prehlad(nVS, typeof(T));
+        static DataWindow Prehlad(int nVS, Type tOkno)
+        {
+            var b = StlacPoplatok(nVS).OfType<DataWindow>().FirstOrDefault(w => tOkno.IsInstanceOfType(w));
+            Assert.NotNull(b);
+            return b;
+        }
+
+        // the fee button on taxpayer nVS: the fee window (browse) opens, and for a taxpayer without the fee (the question
+        // answered yes) a new row is made and its edit window opens (Rôzne_Oprava); returns the edit window
         static T TlacidloPoplatku<T>(int nVS) where T : DataWindow
         {
             T okno = null;
+            var nove = StlacPoplatok(nVS).OfType<T>().ToList();
             DapSession.Run(() =>
             {
-                EVIDPOPL.Functions.OpenEvidOkno();
-                Assert.True((bool)RT.Send(G.oEvidOkno, "HladajRodcis", nVS));
-                var pred = Window.OpenWindows.ToList();
-                G.oEvidOknoBr.OtvorButtonOkno("UNI");
-                var nove = Window.OpenWindows.OfType<T>().Where(w => !pred.Contains(w)).ToList();
                 okno = nove.LastOrDefault(w => w.Caption.Contains("oprava"));
                 if (okno == null && nove.Count > 0)
                 {   // the browse of the fee opened on the new row: its edit window as the menu's "Oprava" opens it
@@ -133,11 +134,11 @@ namespace Tests.Z09TaldaNor
         [Fact]
         public void Verej_nova_veta_obdobie_dan_zapis_a_vymazanie()
         {
-            using (var p = new Poplatok("VEREJ", "33"))
+            AkoPoplatok("verej", cTab =>
             {
-                Prikaz("delete from " + p.Tab + " where abs(rodcis)=" + VS);
+                Prikaz("delete from " + cTab + " where abs(rodcis)=" + VS);
                 var w = TlacidloPoplatku<W_Verej>(VS);
-                Assert.True(Pocet(p.Tab, "rodcis=" + VS) >= 1);
+                Assert.True(Pocet(cTab, "rodcis=" + VS) >= 1);
                 var boxy = DapSession.BoxesOf(() =>
                 {
                     Assert.Contains("oprava", w.Caption);
@@ -162,15 +163,15 @@ namespace Tests.Z09TaldaNor
                     w.ChooseMenuItem("OK");
                 });
                 Assert.Contains(boxy, x => x.Contains("Nesprávny dátum"));
-                Assert.Equal(1, Pocet(p.Tab, "rodcis=" + VS + " and dni=10 and sadzba=0.4 and ma_dat=48 and p_dan=48 and datumdo='10.03.2026'"
+                Assert.Equal(1, Pocet(cTab, "rodcis=" + VS + " and dni=10 and sadzba=0.4 and ma_dat=48 and p_dan=48 and datumdo='10.03.2026'"
                     + " and popis='predajný stánok' and chkpracdni='.T.' and ztp='.T.'"));
                 DapSession.Run(() =>
                 {
                     var browse = Window.OpenWindows.OfType<W_Verej>().First(x => !x.Caption.Contains("oprava"));
                     browse.ChooseMenuItem("Rôzne_Vymaž_vetu");
                 });
-                Assert.Equal(0, Pocet(p.Tab, "abs(rodcis)=" + VS));
-            }
+                Assert.Equal(0, Pocet(cTab, "abs(rodcis)=" + VS));
+            });
         }
 
         // 2. entry permits (EntryWindow): the fee item of the catalogue sets the rate; the "5 entries" item is free up to
@@ -178,9 +179,9 @@ namespace Tests.Z09TaldaNor
         [Fact]
         public void Vjazd_pat_vjazdov_zadarmo_a_zanik()
         {
-            using (var p = new Poplatok("VJAZD", "35"))
+            AkoPoplatok("vjazd", cTab =>
             {
-                Prikaz("delete from " + p.Tab + " where abs(rodcis)=" + VS);
+                Prikaz("delete from " + cTab + " where abs(rodcis)=" + VS);
                 bool l5 = G.GVjazd5;
                 G.GVjazd5 = true;
                 try
@@ -200,28 +201,28 @@ namespace Tests.Z09TaldaNor
                         Assert.Equal(3, (int)w.GetControl("Pocet").Value);
                         w.ChooseMenuItem("OK");
                     });
-                    Assert.Equal(8, (int)Hodnota(p.Tab, "pocetdni", "rodcis=" + VS));
-                    Assert.Equal(5m, (decimal)Cislo(Hodnota(p.Tab, "sadzba", "rodcis=" + VS)));
-                    Assert.Equal(15m, (decimal)Cislo(Hodnota(p.Tab, "p_dan", "rodcis=" + VS)));
+                    Assert.Equal(8, (int)Hodnota(cTab, "pocetdni", "rodcis=" + VS));
+                    Assert.Equal(5m, (decimal)Cislo(Hodnota(cTab, "sadzba", "rodcis=" + VS)));
+                    Assert.Equal(15m, (decimal)Cislo(Hodnota(cTab, "p_dan", "rodcis=" + VS)));
                     DapSession.Run(() =>                                            // a new row copies the current one
                         Window.OpenWindows.OfType<EntryWindow>().First(x => !x.Caption.Contains("oprava")).ChooseMenuItem("Rôzne_Nová_veta"));
-                    Assert.Equal(2, Pocet(p.Tab, "rodcis=" + VS + " and combopopis='§7-h/FO, PO odvoz- dovoz, opravy  pre FO s TP - 5 vjazdov'"));
+                    Assert.Equal(2, Pocet(cTab, "rodcis=" + VS + " and combopopis='§7-h/FO, PO odvoz- dovoz, opravy  pre FO s TP - 5 vjazdov'"));
                 }
                 finally
                 {
                     G.GVjazd5 = l5;
-                    Prikaz("delete from " + p.Tab + " where abs(rodcis)=" + VS);
+                    Prikaz("delete from " + cTab + " where abs(rodcis)=" + VS);
                 }
-            }
+            });
         }
 
         // 3. parking cards (W_ParkKarty): the card's rate from the catalogue, validity, saved by Updparkkarty
         [Fact]
         public void Parkovacia_karta_nova_a_zapis()
         {
-            using (var p = new Poplatok("PARKKARTY", "36"))
+            AkoPoplatok("parkkarty", cTab =>
             {
-                Prikaz("delete from " + p.Tab + " where abs(rodcis)=" + VS);
+                Prikaz("delete from " + cTab + " where abs(rodcis)=" + VS);
                 var w = TlacidloPoplatku<W_ParkKarty>(VS);
                 DapSession.Run(() =>
                 {
@@ -232,11 +233,11 @@ namespace Tests.Z09TaldaNor
                     Pis(w, "spz", "BA123XY");
                     w.ChooseMenuItem("OK");
                 });
-                Assert.Equal("BA123XY", Text(p.Tab, "spz", "rodcis=" + VS));
-                Assert.Equal(30m, (decimal)Cislo(Hodnota(p.Tab, "p_dan", "rodcis=" + VS)));
-                Assert.Equal("Parkovacia karta rezidenta", Text(p.Tab, "combopopis", "rodcis=" + VS));
-                Prikaz("delete from " + p.Tab + " where abs(rodcis)=" + VS);
-            }
+                Assert.Equal("BA123XY", Text(cTab, "spz", "rodcis=" + VS));
+                Assert.Equal(30m, (decimal)Cislo(Hodnota(cTab, "p_dan", "rodcis=" + VS)));
+                Assert.Equal("Parkovacia karta rezidenta", Text(cTab, "combopopis", "rodcis=" + VS));
+                Prikaz("delete from " + cTab + " where abs(rodcis)=" + VS);
+            });
         }
 
         // 4. terraces (W_Terasy): the decision (kind, year among the window's years, number), the period typed gives the
@@ -246,10 +247,10 @@ namespace Tests.Z09TaldaNor
         [Fact]
         public void Terasy_zapis_a_splatky_podla_zaciatku()
         {
-            using (var p = new Poplatok("TERASY", "37"))
+            AkoPoplatok("terasy", cTab =>
             {
                 string cSplatky = "rodcis=" + VS + " and ks='37'", cDzN = "rodcis=" + VS + " and ks='02'";
-                Prikaz("delete from " + p.Tab + " where abs(rodcis)=" + VS);
+                Prikaz("delete from " + cTab + " where abs(rodcis)=" + VS);
                 Prikaz("delete from splatky where " + cSplatky);
                 decimal nDzN = (decimal)Cislo(Hodnota("splatky", "spl1", cDzN));
                 var w = TlacidloPoplatku<W_Terasy>(VS);
@@ -270,7 +271,7 @@ namespace Tests.Z09TaldaNor
                         w.PressButton("btnVytvorSplatkuTerasy");
                         w.ChooseMenuItem("OK");
                     });
-                    Assert.Equal(1, Pocet(p.Tab, "rodcis=" + VS + " and dni=31 and vymera=12 and p_dan=90 and r_z2=5 and r_z1='2024' and datumod='15.05.2026'"));
+                    Assert.Equal(1, Pocet(cTab, "rodcis=" + VS + " and dni=31 and vymera=12 and p_dan=90 and r_z2=5 and r_z1='2024' and datumod='15.05.2026'"));
                     Assert.Equal("2", Text("splatky", "pocet", cSplatky));
                     Assert.Equal(60m, (decimal)Cislo(Hodnota("splatky", "spl1", cSplatky)));
                     Assert.Equal(30m, (decimal)Cislo(Hodnota("splatky", "spl2", cSplatky)));
@@ -280,9 +281,9 @@ namespace Tests.Z09TaldaNor
                 finally
                 {
                     Prikaz("delete from splatky where " + cSplatky);
-                    Prikaz("delete from " + p.Tab + " where abs(rodcis)=" + VS);
+                    Prikaz("delete from " + cTab + " where abs(rodcis)=" + VS);
                 }
-            }
+            });
         }
 
         // 5. KP4528 (CreateInstallmentWindow): the item of the catalogue sets the fee, the contract's validity is clipped
@@ -291,10 +292,10 @@ namespace Tests.Z09TaldaNor
         [Fact]
         public void KP4528_platnost_orezana_na_rok()
         {
-            using (var p = new Poplatok("KP4528", "41"))
+            AkoPoplatok("kp4528", cTab =>
             {
                 string cSplatky = "rodcis=" + VS + " and ks='41'";
-                Prikaz("delete from " + p.Tab + " where abs(rodcis)=" + VS);
+                Prikaz("delete from " + cTab + " where abs(rodcis)=" + VS);
                 Prikaz("delete from splatky where " + cSplatky);
                 var w = TlacidloPoplatku<CreateInstallmentWindow>(VS);
                 try
@@ -312,7 +313,7 @@ namespace Tests.Z09TaldaNor
                         w.PressButton("btnVytvorSplatku1");
                         w.ChooseMenuItem("OK");
                     });
-                    Assert.Equal(1, Pocet(p.Tab, "rodcis=" + VS + " and aktod='01.01." + G.G_ROK + "' and aktdo='31.12." + G.G_ROK + "' and poplatok=200"
+                    Assert.Equal(1, Pocet(cTab, "rodcis=" + VS + " and aktod='01.01." + G.G_ROK + "' and aktdo='31.12." + G.G_ROK + "' and poplatok=200"
                         + " and ulava=20 and p_dan=180 and pov_ucel='Záber priestranstva'"));
                     Assert.Equal(180m, (decimal)Cislo(Hodnota("splatky", "spl1", cSplatky)));
                     Assert.Equal("01.01." + G.G_ROK, Text("splatky", "datspl1", cSplatky));
@@ -320,9 +321,9 @@ namespace Tests.Z09TaldaNor
                 finally
                 {
                     Prikaz("delete from splatky where " + cSplatky);
-                    Prikaz("delete from " + p.Tab + " where abs(rodcis)=" + VS);
+                    Prikaz("delete from " + cTab + " where abs(rodcis)=" + VS);
                 }
-            }
+            });
         }
 
         // 5b. contracts (ContractDataWindow): the item of the catalogue sets the fee; a contract valid from the middle of
@@ -330,9 +331,9 @@ namespace Tests.Z09TaldaNor
         [Fact]
         public void Zmluva_platnost_v_roku()
         {
-            using (var p = new Poplatok("ZMLUVY", "40"))
+            AkoPoplatok("zmluvy", cTab =>
             {
-                Prikaz("delete from " + p.Tab + " where abs(rodcis)=" + VS);
+                Prikaz("delete from " + cTab + " where abs(rodcis)=" + VS);
                 var w = TlacidloPoplatku<ContractDataWindow>(VS);
                 DapSession.Run(() =>
                 {
@@ -343,10 +344,10 @@ namespace Tests.Z09TaldaNor
                     Assert.Equal("31.12." + G.G_ROK, RT.DToC((__Date)w.GetControl("AKTDO").Value));
                     w.ChooseMenuItem("OK");
                 });
-                Assert.Equal(1, Pocet(p.Tab, "rodcis=" + VS + " and aktod='01.07." + G.G_ROK + "' and aktdo='31.12." + G.G_ROK + "' and p_dan=120"
+                Assert.Equal(1, Pocet(cTab, "rodcis=" + VS + " and aktod='01.07." + G.G_ROK + "' and aktdo='31.12." + G.G_ROK + "' and p_dan=120"
                     + " and pov_ucel='Nájom pozemku'"));
-                Prikaz("delete from " + p.Tab + " where abs(rodcis)=" + VS);
-            }
+                Prikaz("delete from " + cTab + " where abs(rodcis)=" + VS);
+            });
         }
 
         // 6. towing (Odtah): a new row offers the first item of the catalogue; the date of the towing gives the due date
@@ -354,9 +355,9 @@ namespace Tests.Z09TaldaNor
         [Fact]
         public void Odtah_novy_a_zapis()
         {
-            using (var p = new Poplatok("ODTAH", "42"))
+            AkoPoplatok("odtah", cTab =>
             {
-                Prikaz("delete from " + p.Tab + " where abs(rodcis)=" + VS);
+                Prikaz("delete from " + cTab + " where abs(rodcis)=" + VS);
                 var w = TlacidloPoplatku<Odtah>(VS);
                 DapSession.Run(() =>
                 {
@@ -367,10 +368,10 @@ namespace Tests.Z09TaldaNor
                     Assert.Equal(60.0, Hodnota(w, "p_dan"));
                     w.ChooseMenuItem("OK");
                 });
-                Assert.Equal(1, Pocet(p.Tab, "rodcis=" + VS + " and evc='10.03.2026' and aktdo='25.03.2026' and poplatok=80 and ulava=20 and p_dan=60"
+                Assert.Equal(1, Pocet(cTab, "rodcis=" + VS + " and evc='10.03.2026' and aktdo='25.03.2026' and poplatok=80 and ulava=20 and p_dan=60"
                     + " and pov_ucel='Odťah osobného vozidla'"));
-                Prikaz("delete from " + p.Tab + " where abs(rodcis)=" + VS);
-            }
+                Prikaz("delete from " + cTab + " where abs(rodcis)=" + VS);
+            });
         }
 
         // 7. administrative fees (W_SpravPopl8): the item's rate times the count, saved; a copy of the row (Rôzne ->
@@ -378,9 +379,9 @@ namespace Tests.Z09TaldaNor
         [Fact]
         public void Spravny_poplatok_zapis_a_kopia()
         {
-            using (var p = new Poplatok("SPRAVPOPL8", "08"))
+            AkoPoplatok("spravpopl8", cTab =>
             {
-                Prikaz("delete from " + p.Tab + " where abs(rodcis)=" + VS);
+                Prikaz("delete from " + cTab + " where abs(rodcis)=" + VS);
                 var w = TlacidloPoplatku<W_SpravPopl8>(VS);
                 DapSession.Run(() =>
                 {
@@ -389,25 +390,25 @@ namespace Tests.Z09TaldaNor
                     Assert.Equal(15.0, Hodnota(w, "P_DAN"));
                     w.ChooseMenuItem("OK");
                 });
-                Assert.Equal(15m, (decimal)Cislo(Hodnota(p.Tab, "p_dan", "rodcis=" + VS)));
+                Assert.Equal(15m, (decimal)Cislo(Hodnota(cTab, "p_dan", "rodcis=" + VS)));
                 DapSession.Run(() =>
                 {
                     var browse = Window.OpenWindows.OfType<W_SpravPopl8>().First(x => !x.Caption.Contains("oprava"));
                     browse.ChooseMenuItem("Rôzne_Kópia_záznamu");
                 });
-                Assert.Equal(2, Pocet(p.Tab, "rodcis=" + VS + " and p_dan=15"));
-                Prikaz("drop table if exists dbo." + p.Tab + "_kopia");
-                Prikaz("delete from " + p.Tab + " where abs(rodcis)=" + VS);
-            }
+                Assert.Equal(2, Pocet(cTab, "rodcis=" + VS + " and p_dan=15"));
+                Prikaz("drop table if exists dbo." + cTab + "_kopia");
+                Prikaz("delete from " + cTab + " where abs(rodcis)=" + VS);
+            });
         }
 
         // 8. offences (W_Priestupky): the rate less the relief in percent; saved
         [Fact]
         public void Priestupok_novy_a_zapis()
         {
-            using (var p = new Poplatok("PRIESTUPKY", "45"))
+            AkoPoplatok("priestupky", cTab =>
             {
-                Prikaz("delete from " + p.Tab + " where abs(rodcis)=" + VS);
+                Prikaz("delete from " + cTab + " where abs(rodcis)=" + VS);
                 var w = TlacidloPoplatku<W_Priestupky>(VS);
                 DapSession.Run(() =>
                 {
@@ -417,9 +418,9 @@ namespace Tests.Z09TaldaNor
                     Assert.Equal(40.0, Hodnota(w, "P_DAN"));
                     w.ChooseMenuItem("OK");
                 });
-                Assert.Equal(1, Pocet(p.Tab, "rodcis=" + VS + " and zariadenie='Hotel Dunaj' and sadzba=50 and ulava=20 and p_dan=40"));
-                Prikaz("delete from " + p.Tab + " where abs(rodcis)=" + VS);
-            }
+                Assert.Equal(1, Pocet(cTab, "rodcis=" + VS + " and zariadenie='Hotel Dunaj' and sadzba=50 and ulava=20 and p_dan=40"));
+                Prikaz("delete from " + cTab + " where abs(rodcis)=" + VS);
+            });
         }
 
         // 9. instalment-calendar templates (W_SplatkovyKalendar): a new template, its name and dates edited, deleted
@@ -453,11 +454,11 @@ namespace Tests.Z09TaldaNor
         {
             string cTab = "SpravPop_cisel" + G.G_ROK;
             Prikaz("delete from " + cTab + " where popis like 'test p010%'");
-            using (var p = new Poplatok("SPRAVPOPL8", "08"))
+            AkoPoplatok("spravpopl8", cPopl =>
             {
-                Prikaz("delete from " + p.Tab + " where abs(rodcis)=" + VS);
-                VlozSpravPopl(p.Tab, "T010-C1", VS, 10);
-                var b = PrehladSpravPopl(VS);
+                Prikaz("delete from " + cPopl + " where abs(rodcis)=" + VS);
+                VlozSpravPopl(cPopl, "T010-C1", VS, 10);
+                var b = Prehlad<W_SpravPopl8>(VS);
                 DapSession.Run(() =>
                 {
                     b.PressButton("btnEdit");
@@ -491,8 +492,8 @@ namespace Tests.Z09TaldaNor
                     pnl.EndWindow();
                 });
                 Assert.Equal(0, Pocet(cTab, "popis='test p010 položka'"));
-                Prikaz("delete from " + p.Tab + " where abs(rodcis)=" + VS);
-            }
+                Prikaz("delete from " + cPopl + " where abs(rodcis)=" + VS);
+            });
         }
 
         // 11. the batch recalculation of the whole selection (Užívateľ 1 -> CelkPrepocet): every row of the fee gets its
@@ -506,64 +507,55 @@ namespace Tests.Z09TaldaNor
             bool lPrepocet = G.PAR_CPREPOCET, lPrivileg = G.G_PRIVILEG;
             G.PAR_CPREPOCET = true;
             G.G_PRIVILEG = true;        // no list of the differences (ZobrazCezWrite), only "Bez závad"
-            using (var p = new Poplatok(cFormat, cKS))
+            AkoPoplatok(cFormat.ToLowerInvariant(), cTab =>
             {
-                Prikaz("delete from " + p.Tab + " where abs(rodcis)=" + VS);
-                Prikaz("insert into " + p.Tab + " (tmst,rodcis,rodcis1,priezvisko,ks,prav," + cStlpce + ",p_dan) values "
+                Prikaz("delete from " + cTab + " where abs(rodcis)=" + VS);
+                Prikaz("insert into " + cTab + " (tmst,rodcis,rodcis1,priezvisko,ks,prav," + cStlpce + ",p_dan) values "
                     + "('T010-1'," + VS + ",1,'Horváth Peter','" + cKS + "','.F.'," + cHodnoty + ",1)");
+                var browse = Prehlad<DataWindow>(VS);
                 DapSession.Run(() =>
                 {
-                    EVIDPOPL.Functions.OpenEvidOkno();
-                    Assert.True((bool)RT.Send(G.oEvidOkno, "HladajRodcis", VS));
-                    var pred = Window.OpenWindows.ToList();
-                    G.oEvidOknoBr.OtvorButtonOkno("UNI");
-                    var browse = Window.OpenWindows.OfType<DataWindow>().First(x => !pred.Contains(x));
                     Window.OnShowModal = d => { if (d is DialogPrepocet) { d.PressButton("RadioVsetky"); d.PressButton("btnOK"); } };
                     try { browse.ChooseMenuItem("Užívateľ__1"); }
                     finally { Window.OnShowModal = null; }
                 });
-                Assert.Equal((decimal)nDan, (decimal)Cislo(Hodnota(p.Tab, "p_dan", "tmst='T010-1'")));
-                Prikaz("delete from " + p.Tab + " where abs(rodcis)=" + VS);
-            }
+                Assert.Equal((decimal)nDan, (decimal)Cislo(Hodnota(cTab, "p_dan", "tmst='T010-1'")));
+                Prikaz("delete from " + cTab + " where abs(rodcis)=" + VS);
+            });
             G.PAR_CPREPOCET = lPrepocet;
             G.G_PRIVILEG = lPrivileg;
         }
 
-        // the dispatcher: a format no window has; the register's button of the user's second fee makes the new row in
-        // that fee's table (F2_CaseFormat "insert" with the format it is given), not in the first fee's
+        // the dispatcher: a format no window has; a user of two fees (KODY.ROZNE old_dzn: not read-only; the demo's users
+        // have one fee each, so spravpopl8 gets the public space as its second access here): the register's button of the
+        // second fee makes the new row in that fee's table (F2_CaseFormat "insert" with the format it is given), not in
+        // the first fee's
         [Fact]
         public void F2_CaseFormat_neznamy_format_a_novy_riadok_druheho_poplatku()
         {
             var boxy = DapSession.BoxesOf(() => Assert.True(Z09_TaldaNor.Functions.F2_CaseFormat("NEEXISTUJE2026", "init").IsNil));
             Assert.Contains(boxy, b => b.Contains("neexistujúci formát"));
-            using (var p = new Poplatok("SPRAVPOPL8", "08"))
+            string cVerej = "VEREJ" + G.G_ROK, cRozne = Text("kody", "rozne", "kod='spravpopl8'");
+            Prikaz("insert into pristup (kod, program, pristup, spis) values ('spravpopl8', 'POPLATKY', 'PO2', 0)");
+            Prikaz("update kody set rozne='old_dzn " + G.G_ROK + "' where kod='spravpopl8'");   // ROZNE: empty or with the year
+            try
             {
-                string cVerej = "VEREJ" + G.G_ROK;
-                int nPoplatkov = (int)RT.ALen(G.G_FORMAT);
-                Prikaz("delete from " + p.Tab + " where abs(rodcis)=" + VS);
-                Prikaz("delete from " + cVerej + " where abs(rodcis)=" + VS);
-                RT.AAdd(G.G_FORMAT, cVerej);
-                RT.AAdd(G.G_FORMAT_BEZ_ROK, "VEREJ");
-                RT.AAdd(G.G_KS, "33");
-                RT.AAdd(G.G_PRISTUP, "PO99");
-                RT.AAdd(G.G_NAME, "Verejné");
-                try
+                AkoPoplatok("spravpopl8", cTab =>
                 {
-                    DapSession.Run(() =>
-                    {
-                        EVIDPOPL.Functions.OpenEvidOkno();
-                        Assert.True((bool)RT.Send(G.oEvidOkno, "HladajRodcis", VS));
-                        G.oEvidOknoBr.OtvorButtonOkno(G.G_DANZNEHN ? "PO99" : (nPoplatkov + 1).ToString());
-                    });
-                    Assert.Equal(1, Pocet(cVerej, "rodcis=" + VS));
-                    Assert.Equal(0, Pocet(p.Tab, "abs(rodcis)=" + VS));
-                }
-                finally
-                {
-                    foreach (var a in new[] { G.G_FORMAT, G.G_FORMAT_BEZ_ROK, G.G_KS, G.G_PRISTUP, G.G_NAME })
-                        RT.ASize(a, (uint)nPoplatkov);
+                    Assert.Equal(cVerej, ((string)G.G_FORMAT[1]).Trim());
+                    Assert.False(G.G_IbaCitanie);
+                    Prikaz("delete from " + cTab + " where abs(rodcis)=" + VS);
                     Prikaz("delete from " + cVerej + " where abs(rodcis)=" + VS);
-                }
+                    StlacPoplatok(VS, "OpenButtonWindow2", 1);
+                    Assert.Equal(1, Pocet(cVerej, "rodcis=" + VS));
+                    Assert.Equal(0, Pocet(cTab, "abs(rodcis)=" + VS));
+                });
+            }
+            finally
+            {
+                Prikaz("delete from " + cVerej + " where abs(rodcis)=" + VS);
+                Prikaz("delete from pristup where kod='spravpopl8' and pristup='PO2'");
+                Prikaz("update kody set rozne='" + cRozne + "' where kod='spravpopl8'");
             }
         }
     }

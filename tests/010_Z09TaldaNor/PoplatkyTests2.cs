@@ -22,15 +22,6 @@ namespace Tests.Z09TaldaNor
                 + cTmst + "'," + nVS + ",1,'Horváth Peter','08','.F.','Výpis z registra',5,2," + nDan + ")");
         }
 
-        // the fee button on taxpayer nVS with rows of the fee: the browse of the fee window
-        static W_SpravPopl8 PrehladSpravPopl(int nVS)
-        {
-            TlacidloPoplatku<W_SpravPopl8>(nVS);
-            W_SpravPopl8 b = null;
-            DapSession.Run(() => b = Window.OpenWindows.OfType<W_SpravPopl8>().First(x => !x.Caption.Contains("oprava")));
-            return b;
-        }
-
         static void SModalom(Action<Window> hook, Action a)
         {
             DapSession.Run(() =>
@@ -48,33 +39,25 @@ namespace Tests.Z09TaldaNor
         [InlineData("VEREJ", "33")]
         public void Zmena_vlastnika_riadku_poplatku(string cFormat, string cKS)
         {
-            using (var p = new Poplatok(cFormat, cKS))
+            AkoPoplatok(cFormat.ToLowerInvariant(), cTab =>
             {
                 int nRodcis = G.G_RODCIS;
-                Prikaz("delete from " + p.Tab + " where abs(rodcis) in (" + VS + "," + VS2 + ")");
-                Prikaz("insert into " + p.Tab + " (tmst,rodcis,rodcis1,priezvisko,ks,prav) values ('T010-ZV'," + VS + ",1,'Horváth Peter','" + cKS + "','.F.')");
+                Prikaz("delete from " + cTab + " where abs(rodcis) in (" + VS + "," + VS2 + ")");
+                Prikaz("insert into " + cTab + " (tmst,rodcis,rodcis1,priezvisko,ks,prav) values ('T010-ZV'," + VS + ",1,'Horváth Peter','" + cKS + "','.F.')");
                 try
                 {
-                    DataWindow b = null;
-                    DapSession.Run(() =>
-                    {
-                        EVIDPOPL.Functions.OpenEvidOkno();
-                        Assert.True((bool)RT.Send(G.oEvidOkno, "HladajRodcis", VS));
-                        var pred = Window.OpenWindows.ToList();
-                        G.oEvidOknoBr.OtvorButtonOkno("UNI");
-                        b = Window.OpenWindows.OfType<DataWindow>().First(w => !pred.Contains(w));
-                    });
+                    var b = Prehlad<DataWindow>(VS);
                     SModalom(d => { if (d.GetType().Name == "Dialog") { d.GetControl("ReadingEdit").TextValue = VS2.ToString(); d.PressButton("OnOkClicked"); } },
                         () => b.ChooseMenuItem("Užívateľ__7"));
-                    Assert.Equal(1, Pocet(p.Tab, "tmst='T010-ZV' and rodcis=" + VS2));
-                    Assert.Equal(0, Pocet(p.Tab, "rodcis=" + VS));
+                    Assert.Equal(1, Pocet(cTab, "tmst='T010-ZV' and rodcis=" + VS2));
+                    Assert.Equal(0, Pocet(cTab, "rodcis=" + VS));
                 }
                 finally
                 {
                     G.G_RODCIS = nRodcis;
-                    Prikaz("delete from " + p.Tab + " where abs(rodcis) in (" + VS + "," + VS2 + ")");
+                    Prikaz("delete from " + cTab + " where abs(rodcis) in (" + VS + "," + VS2 + ")");
                 }
-            }
+            });
         }
 
         // column tools in the form view of a fee window: fill (VyplnOkno: the column set to an expression for the
@@ -82,15 +65,15 @@ namespace Tests.Z09TaldaNor
         [Fact]
         public void Stlpec_vyplnit_a_sucet()
         {
-            using (var p = new Poplatok("SPRAVPOPL8", "08"))
+            AkoPoplatok("spravpopl8", cTab =>
             {
                 string cFokus = G.pFokusMenoDBFPrem;
-                Prikaz("delete from " + p.Tab + " where abs(rodcis)=" + VS);
-                VlozSpravPopl(p.Tab, "T010-S1", VS, 10);
-                VlozSpravPopl(p.Tab, "T010-S2", VS, 20);
+                Prikaz("delete from " + cTab + " where abs(rodcis)=" + VS);
+                VlozSpravPopl(cTab, "T010-S1", VS, 10);
+                VlozSpravPopl(cTab, "T010-S2", VS, 20);
                 try
                 {
-                    var b = PrehladSpravPopl(VS);
+                    var b = Prehlad<W_SpravPopl8>(VS);
                     string cSuma = null;
                     SModalom(d => { if (d is SumaDlg) cSuma = d.GetControl("Suma").TextValue; },
                         () => { b.ViewForm(); G.pFokusMenoDBFPrem = "P_DAN"; b.ChooseMenuItem("_Suma"); });
@@ -98,27 +81,27 @@ namespace Tests.Z09TaldaNor
                     Assert.Equal(30.0, double.Parse(cSuma.Trim().Replace(",", "."), System.Globalization.CultureInfo.InvariantCulture));
                     SModalom(d => { if (d is VyplnOkno) { d.GetControl("vyraz").TextValue = "7"; d.PressButton("btnVypln"); } },
                         () => { G.pFokusMenoDBFPrem = "SADZBA"; b.ChooseMenuItem("Rôzne_Vyplň"); });
-                    Assert.Equal(2, Pocet(p.Tab, "rodcis=" + VS + " and sadzba=7"));
+                    Assert.Equal(2, Pocet(cTab, "rodcis=" + VS + " and sadzba=7"));
                 }
                 finally
                 {
                     G.pFokusMenoDBFPrem = cFokus;
-                    Prikaz("delete from " + p.Tab + " where abs(rodcis)=" + VS);
+                    Prikaz("delete from " + cTab + " where abs(rodcis)=" + VS);
                 }
-            }
+            });
         }
 
         // print from a fee window (_Tlač -> the print library TalmelorOkno with the fee's templates -> Tlač)
         [Fact]
         public void Tlac_z_okna_poplatku()
         {
-            using (var p = new Poplatok("SPRAVPOPL8", "08"))
+            AkoPoplatok("spravpopl8", cTab =>
             {
-                Prikaz("delete from " + p.Tab + " where abs(rodcis)=" + VS);
-                VlozSpravPopl(p.Tab, "T010-TL", VS, 10);
+                Prikaz("delete from " + cTab + " where abs(rodcis)=" + VS);
+                VlozSpravPopl(cTab, "T010-TL", VS, 10);
                 try
                 {
-                    var b = PrehladSpravPopl(VS);
+                    var b = Prehlad<W_SpravPopl8>(VS);
                     DapSession.Run(() =>
                     {
                         var pred = Window.OpenWindows.ToList();
@@ -126,8 +109,7 @@ namespace Tests.Z09TaldaNor
                         var nove = Window.OpenWindows.Where(w => !pred.Contains(w)).ToList();
                         var kniznica = nove.OfType<TalmelorOkno>().Single();
                         // the library of "[Správne poplatky]": the demo's receipt, filled from the fee row and printed
-                        object s = __Usual.ToObject(RT.IVarGet(__Usual.ToObject(RT.IVarGet(kniznica, "oSFSub_Form3")), "Server"));
-                        Assert.Equal("SPRPOPL", ((string)RT.IVarGet(s, "druhdokl")).Trim());
+                        DapSession.KlikniRiadok((DataWindow)__Usual.ToObject(RT.IVarGet(kniznica, "oSFSub_Form3")), "druhdokl", "SPRPOPL");
                         kniznica.PressButton("btntlac");
                         string cSubor = System.IO.Path.Combine(Environment.GetEnvironmentVariable("DAP_DRIVES"), "c", "talmelor", "_talmelor.txt");
                         string cText = System.IO.File.ReadAllText(cSubor, System.Text.Encoding.GetEncoding(1250));
@@ -138,9 +120,9 @@ namespace Tests.Z09TaldaNor
                 }
                 finally
                 {
-                    Prikaz("delete from " + p.Tab + " where abs(rodcis)=" + VS);
+                    Prikaz("delete from " + cTab + " where abs(rodcis)=" + VS);
                 }
-            }
+            });
         }
 
         // entry permit termination (chkZanik -> DialogOdDo "VjazdZanik" -> ZanikDokladu): the end moves to the
@@ -149,10 +131,10 @@ namespace Tests.Z09TaldaNor
         [Fact]
         public void Vjazd_zanik_a_zrusenie_zaniku()
         {
-            using (var p = new Poplatok("VJAZD", "35"))
+            AkoPoplatok("vjazd", cTab =>
             {
                 __Date dOd = G.G_DATUMOD, dDo = G.G_DATUMDO;
-                Prikaz("delete from " + p.Tab + " where abs(rodcis)=" + VS);
+                Prikaz("delete from " + cTab + " where abs(rodcis)=" + VS);
                 try
                 {
                     var w = TlacidloPoplatku<EntryWindow>(VS);
@@ -171,17 +153,14 @@ namespace Tests.Z09TaldaNor
                         Pis(w, "datumOd", "01.03.2026");
                         Pis(w, "datumDo", "31.12.2026");
                         var chk = w.GetControl("chkZanik");
-                        chk.Value = true;
-                        w.ButtonClick(new ControlEvent(chk));
+                        w.PressButton("chkZanik");
                         Assert.True((bool)chk.Value);
                         Assert.Equal("30.06.2026", RT.DToC((__Date)w.GetControl("datumDo").Value));
                         Assert.Equal("31.12.2026", RT.DToC((__Date)w.GetControl("datumDoPredZanikom").Value));
-                        chk.Value = false;
-                        w.ButtonClick(new ControlEvent(chk));
+                        w.PressButton("chkZanik");
                         Assert.Equal("31.12.2026", RT.DToC((__Date)w.GetControl("datumDo").Value));
                         cZanik = "31.01.2027";                  // after the permit's end: refused
-                        chk.Value = true;
-                        w.ButtonClick(new ControlEvent(chk));
+                        w.PressButton("chkZanik");
                         Assert.False((bool)chk.Value);
                         Assert.Equal("31.12.2026", RT.DToC((__Date)w.GetControl("datumDo").Value));
                     });
@@ -190,9 +169,9 @@ namespace Tests.Z09TaldaNor
                 {
                     G.G_DATUMOD = dOd;
                     G.G_DATUMDO = dDo;
-                    Prikaz("delete from " + p.Tab + " where abs(rodcis)=" + VS);
+                    Prikaz("delete from " + cTab + " where abs(rodcis)=" + VS);
                 }
-            }
+            });
         }
 
         // W_Verej1 (parking): the decision, the period typed gives the days, width x length the area, the tax typed; its
@@ -201,10 +180,10 @@ namespace Tests.Z09TaldaNor
         [Fact]
         public void Verej1_zapis_a_splatky_podla_zaciatku()
         {
-            using (var p = new Poplatok("PARKOVANIE", "38"))
+            AkoPoplatok("parkovanie", cTab =>
             {
                 string cSplatky = "rodcis=" + VS + " and ks='38'", cDzN = "rodcis=" + VS + " and ks='02'";
-                Prikaz("delete from " + p.Tab + " where abs(rodcis)=" + VS);
+                Prikaz("delete from " + cTab + " where abs(rodcis)=" + VS);
                 Prikaz("delete from splatky where " + cSplatky);
                 decimal nDzN = (decimal)Cislo(Hodnota("splatky", "spl1", cDzN));
                 try
@@ -225,7 +204,7 @@ namespace Tests.Z09TaldaNor
                         w.PressButton("btnVytvorSplatkuVerej1");
                         w.ChooseMenuItem("OK");
                     });
-                    Assert.Equal(1, Pocet(p.Tab, "rodcis=" + VS + " and dni=231 and vymera=12.5 and p_dan=90 and r_z2=7 and datumdo='31.12.2026'"));
+                    Assert.Equal(1, Pocet(cTab, "rodcis=" + VS + " and dni=231 and vymera=12.5 and p_dan=90 and r_z2=7 and datumdo='31.12.2026'"));
                     Assert.Equal("2", Text("splatky", "pocet", cSplatky));
                     Assert.Equal(60m, (decimal)Cislo(Hodnota("splatky", "spl1", cSplatky)));
                     Assert.Equal(30m, (decimal)Cislo(Hodnota("splatky", "spl2", cSplatky)));
@@ -235,9 +214,9 @@ namespace Tests.Z09TaldaNor
                 finally
                 {
                     Prikaz("delete from splatky where " + cSplatky);
-                    Prikaz("delete from " + p.Tab + " where abs(rodcis)=" + VS);
+                    Prikaz("delete from " + cTab + " where abs(rodcis)=" + VS);
                 }
-            }
+            });
         }
 
         // the browse's current column is the one named cMeno (as a click into its cell makes it)
@@ -258,14 +237,14 @@ namespace Tests.Z09TaldaNor
         [Fact]
         public void Hladaj_v_okne_poplatku()
         {
-            using (var p = new Poplatok("SPRAVPOPL8", "08"))
+            AkoPoplatok("spravpopl8", cTab =>
             {
-                Prikaz("delete from " + p.Tab + " where abs(rodcis)=" + VS);
-                VlozSpravPopl(p.Tab, "T010-H1", VS, 10);
-                VlozSpravPopl(p.Tab, "T010-H2", VS, 25);
+                Prikaz("delete from " + cTab + " where abs(rodcis)=" + VS);
+                VlozSpravPopl(cTab, "T010-H1", VS, 10);
+                VlozSpravPopl(cTab, "T010-H2", VS, 25);
                 try
                 {
-                    var b = PrehladSpravPopl(VS);
+                    var b = Prehlad<W_SpravPopl8>(VS);
                     bool lOkno = false;
                     SModalom(d =>
                     {
@@ -287,9 +266,9 @@ namespace Tests.Z09TaldaNor
                 }
                 finally
                 {
-                    Prikaz("delete from " + p.Tab + " where abs(rodcis)=" + VS);
+                    Prikaz("delete from " + cTab + " where abs(rodcis)=" + VS);
                 }
-            }
+            });
         }
     }
 }

@@ -24,25 +24,16 @@ namespace Tests.Z09TaldaNor
         [InlineData("KP4528", "41", typeof(CreateInstallmentWindow))]
         public void Stlpec_sucet_vyplnit_hladaj(string cFormat, string cKS, Type tOkno)
         {
-            using (var p = new Poplatok(cFormat, cKS))
+            AkoPoplatok(cFormat.ToLowerInvariant(), cTab =>
             {
                 string cFokus = G.pFokusMenoDBFPrem;
-                Prikaz("delete from " + p.Tab + " where abs(rodcis)=" + VS);
+                Prikaz("delete from " + cTab + " where abs(rodcis)=" + VS);
                 foreach (var r in new[] { ("T010-N1", 10), ("T010-N2", 20) })
-                    Prikaz("insert into " + p.Tab + " (tmst,rodcis,rodcis1,priezvisko,ks,prav,sadzba,p_dan) values ('" + r.Item1 + "',"
+                    Prikaz("insert into " + cTab + " (tmst,rodcis,rodcis1,priezvisko,ks,prav,sadzba,p_dan) values ('" + r.Item1 + "',"
                         + VS + ",1,'Horváth Peter','" + cKS + "','.F.',1," + r.Item2 + ")");
                 try
                 {
-                    DataWindow b = null;
-                    DapSession.Run(() =>
-                    {
-                        EVIDPOPL.Functions.OpenEvidOkno();
-                        Assert.True((bool)RT.Send(G.oEvidOkno, "HladajRodcis", VS));
-                        var pred = Window.OpenWindows.ToList();
-                        G.oEvidOknoBr.OtvorButtonOkno("UNI");
-                        b = Window.OpenWindows.OfType<DataWindow>().FirstOrDefault(w => !pred.Contains(w) && tOkno.IsInstanceOfType(w));
-                    });
-                    Assert.NotNull(b);
+                    var b = Prehlad(VS, tOkno);
                     string cSuma = null;
                     SModalom(d => { if (d is SumaDlg) cSuma = d.GetControl("Suma").TextValue; },
                         () => { b.ViewForm(); G.pFokusMenoDBFPrem = "P_DAN"; b.ChooseMenuItem("_Suma"); });
@@ -65,14 +56,14 @@ namespace Tests.Z09TaldaNor
                     });
                     SModalom(d => { if (d is VyplnOkno) { d.GetControl("vyraz").TextValue = "7"; d.PressButton("btnVypln"); } },
                         () => { b.ViewForm(); G.pFokusMenoDBFPrem = "SADZBA"; b.ChooseMenuItem("Rôzne_Vyplň"); });
-                    Assert.Equal(2, Pocet(p.Tab, "rodcis=" + VS + " and sadzba=7"));
+                    Assert.Equal(2, Pocet(cTab, "rodcis=" + VS + " and sadzba=7"));
                 }
                 finally
                 {
                     G.pFokusMenoDBFPrem = cFokus;
-                    Prikaz("delete from " + p.Tab + " where abs(rodcis)=" + VS);
+                    Prikaz("delete from " + cTab + " where abs(rodcis)=" + VS);
                 }
-            }
+            });
         }
 
         // 11b. the check-only recalculation (Užívateľ 2 -> CelkPrepocet with IbaKontrola): the rows whose tax differs
@@ -82,26 +73,26 @@ namespace Tests.Z09TaldaNor
         {
             bool lPrivileg = G.G_PRIVILEG;
             G.G_PRIVILEG = false;
-            using (var p = new Poplatok("SPRAVPOPL8", "08"))
+            AkoPoplatok("spravpopl8", cTab =>
             {
-                Prikaz("delete from " + p.Tab + " where abs(rodcis)=" + VS);
-                VlozSpravPopl(p.Tab, "T010-K1", VS, 1);
+                Prikaz("delete from " + cTab + " where abs(rodcis)=" + VS);
+                VlozSpravPopl(cTab, "T010-K1", VS, 1);
                 string cZoznam = G.G_TEMP_TXT + "\\notepad.txt";
                 try
                 {
                     XSharp.Core.Functions.MemoWrit(cZoznam, "");
-                    var b = PrehladSpravPopl(VS);
+                    var b = Prehlad<W_SpravPopl8>(VS);
                     SModalom(d => { if (d is DialogPrepocet) d.PressButton("btnOK"); }, () => b.ChooseMenuItem("Užívateľ__2"));
-                    Assert.Equal(1m, (decimal)Cislo(Hodnota(p.Tab, "p_dan", "tmst='T010-K1'")));
+                    Assert.Equal(1m, (decimal)Cislo(Hodnota(cTab, "p_dan", "tmst='T010-K1'")));
                     string cText = XSharp.Core.Functions.MemoRead(cZoznam);
                     Assert.Matches(@"\s" + VS + @"\s+1[.,]00\s+10[.,]00\s+-9[.,]00", cText);
                 }
                 finally
                 {
                     G.G_PRIVILEG = lPrivileg;
-                    Prikaz("delete from " + p.Tab + " where abs(rodcis)=" + VS);
+                    Prikaz("delete from " + cTab + " where abs(rodcis)=" + VS);
                 }
-            }
+            });
         }
 
         // TELVEREL (customer Velrifen): the register's context menu Telverel -> "Evidpopl iba VS" (003's
@@ -137,7 +128,7 @@ namespace Tests.Z09TaldaNor
                 var boxy = DapSession.BoxesOf(() =>
                 {
                     EVIDPOPL.Functions.OpenEvidOkno();
-                    Assert.True((bool)RT.Send(G.oEvidOkno, "HladajRodcis", VS));
+                    DapSession.NaPoplatnika(VS);
                     G.oEvidOkno.ChooseMenuItem("Telverel_Evidpopl_iba_VS");
                 });
                 Assert.Contains(boxy, x => x.Contains("Koniec aktualizácie VS:" + VS));
@@ -150,7 +141,7 @@ namespace Tests.Z09TaldaNor
                 // the former owner now has neither a waste-fee row nor a link: nothing to do
                 boxy = DapSession.BoxesOf(() =>
                 {
-                    Assert.True((bool)RT.Send(G.oEvidOkno, "HladajRodcis", VS2));
+                    DapSession.NaPoplatnika(VS2);
                     G.oEvidOkno.ChooseMenuItem("Telverel_Evidpopl_iba_VS");
                 });
                 Assert.Contains(boxy, x => x.Contains("Koniec aktualizácie VS:" + VS2));
@@ -163,8 +154,8 @@ namespace Tests.Z09TaldaNor
             }
         }
 
-        // DialogTelverel where 003's Telverel menu names it (Telverel_Nadoba, Telverel_tri_kontroly_bez_porovnania): it
-        // opens on the register's VS with the kind's boxes ticked; OK -> the item answers TRUE, Návrat -> FALSE
+        // DialogTelverel where 003's Telverel context menu names it (Nádoba, Tri kontroly bez porovnania, Subjekt): it
+        // opens on the register's VS with the kind's boxes ticked
         [Fact]
         public void Telverel_dialog_z_menu()
         {
@@ -175,7 +166,7 @@ namespace Tests.Z09TaldaNor
                 DapSession.Run(() =>
                 {
                     EVIDPOPL.Functions.OpenEvidOkno();
-                    Assert.True((bool)RT.Send(G.oEvidOkno, "HladajRodcis", VS));
+                    DapSession.NaPoplatnika(VS);
                     string cVS = null;
                     bool lNadoba = false, lPorovnaj = true;
                     Window.OnShowModal = d =>
@@ -190,13 +181,14 @@ namespace Tests.Z09TaldaNor
                     };
                     try
                     {
-                        Assert.True((bool)G.oEvidOkno.Telverel_Nadoba());
+                        G.oEvidOkno.ChooseMenuItem("Telverel_Nadoba");
                         Assert.Equal(VS.ToString(), cVS);
                         Assert.True(lNadoba);
                         Assert.True(lPorovnaj);
-                        Assert.True((bool)G.oEvidOkno.Telverel_tri_kontroly_bez_porovnania());
+                        G.oEvidOkno.ChooseMenuItem("Telverel_tri_kontroly_bez_porovnania");
                         Assert.False(lPorovnaj);
-                        Assert.False((bool)G.oEvidOkno.Telverel_Subjekt());
+                        G.oEvidOkno.ChooseMenuItem("Telverel_Subjekt");
+                        Assert.False(lNadoba);
                     }
                     finally
                     {

@@ -13,22 +13,6 @@ namespace Tests.Z09TaldaNor
 {
     public partial class PoplatkyJobs
     {
-        // the register's fee button on taxpayer VS, who has a row of the fee: its browse window
-        static DataWindow Prehlad(Type tOkno)
-        {
-            DataWindow b = null;
-            DapSession.Run(() =>
-            {
-                EVIDPOPL.Functions.OpenEvidOkno();
-                Assert.True((bool)RT.Send(G.oEvidOkno, "HladajRodcis", VS));
-                var pred = Window.OpenWindows.ToList();
-                G.oEvidOknoBr.OtvorButtonOkno("UNI");
-                b = Window.OpenWindows.OfType<DataWindow>().FirstOrDefault(w => !pred.Contains(w) && tOkno.IsInstanceOfType(w));
-            });
-            Assert.NotNull(b);
-            return b;
-        }
-
         // the menu's Návrat closes the fee's browse window (UPDMENU 13456 -> _Návrat -> F_Návrat)
         [Theory]
         [InlineData("ODTAH", "42", typeof(Odtah))]
@@ -37,18 +21,18 @@ namespace Tests.Z09TaldaNor
         [InlineData("PRIESTUPKY", "45", typeof(W_Priestupky))]
         public void Navrat_z_menu_zavrie_okno_poplatku(string cFormat, string cKS, Type tOkno)
         {
-            using (var p = new Poplatok(cFormat, cKS))
+            AkoPoplatok(cFormat.ToLowerInvariant(), cTab =>
             {
-                Prikaz("delete from " + p.Tab + " where abs(rodcis)=" + VS);
-                Prikaz("insert into " + p.Tab + " (tmst,rodcis,rodcis1,priezvisko,ks,prav) values ('T010-NAV'," + VS + ",1,'Horváth Peter','" + cKS + "','.F.')");
+                Prikaz("delete from " + cTab + " where abs(rodcis)=" + VS);
+                Prikaz("insert into " + cTab + " (tmst,rodcis,rodcis1,priezvisko,ks,prav) values ('T010-NAV'," + VS + ",1,'Horváth Peter','" + cKS + "','.F.')");
                 try
                 {
-                    var b = Prehlad(tOkno);
+                    var b = Prehlad(VS, tOkno);
                     DapSession.Run(() => b.ChooseMenuItem("_Návrat"));
                     Assert.DoesNotContain(b, DapSession.Run(() => Window.OpenWindows.ToList()));
                 }
-                finally { Prikaz("delete from " + p.Tab + " where abs(rodcis)=" + VS); }
-            }
+                finally { Prikaz("delete from " + cTab + " where abs(rodcis)=" + VS); }
+            });
         }
 
         // "Vytvor splátku" of the browse (W_Verej, Odtah: btnVytvorSplatku1): the row's tax as the taxpayer's instalment
@@ -58,25 +42,25 @@ namespace Tests.Z09TaldaNor
         [InlineData("ODTAH", "42", typeof(Odtah), "aktdo")]
         public void Vytvor_splatku_z_prehladu(string cFormat, string cKS, Type tOkno, string cDatum)
         {
-            using (var p = new Poplatok(cFormat, cKS))
+            AkoPoplatok(cFormat.ToLowerInvariant(), cTab =>
             {
                 string cPodm = "a_rok='" + G.G_ROK + "' and rodcis=" + VS + " and ks='" + cKS + "'";
-                Prikaz("delete from " + p.Tab + " where abs(rodcis)=" + VS);
+                Prikaz("delete from " + cTab + " where abs(rodcis)=" + VS);
                 Prikaz("delete from splatky where " + cPodm);
-                Prikaz("insert into " + p.Tab + " (tmst,rodcis,rodcis1,priezvisko,ks,prav,p_dan," + cDatum + ") values ('T010-SPL'," + VS
+                Prikaz("insert into " + cTab + " (tmst,rodcis,rodcis1,priezvisko,ks,prav,p_dan," + cDatum + ") values ('T010-SPL'," + VS
                     + ",1,'Horváth Peter','" + cKS + "','.F.',60,'15.06.2026')");
                 try
                 {
-                    var b = Prehlad(tOkno);
+                    var b = Prehlad(VS, tOkno);
                     DapSession.Run(() => b.PressButton("btnVytvorSplatku1"));
                     Assert.Equal(1, Pocet("splatky", cPodm + " and pov_rodcis=1 and suma=60 and spl1=60 and datspl1='15.06.2026'"));
                 }
                 finally
                 {
                     Prikaz("delete from splatky where " + cPodm);
-                    Prikaz("delete from " + p.Tab + " where abs(rodcis)=" + VS);
+                    Prikaz("delete from " + cTab + " where abs(rodcis)=" + VS);
                 }
-            }
+            });
         }
     }
 }

@@ -7,6 +7,7 @@ using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Runtime.ExceptionServices;
 using System.Threading;
 using Xunit;
@@ -205,18 +206,51 @@ namespace Tests.Common
             });
         }
 
-        // runs a piece of the program as another demo user (its access rights as the login's VyberPristup reads them:
-        // e.g. "vjazd", "najom" of 02_demo.sql), then puts the demo user's back
+        // runs a piece of the program as another demo user, as after its login: its access rights as the login's
+        // VyberPristup reads them (e.g. "vjazd", "najom" of 02_demo.sql) and the register opened for them; then the demo
+        // user's rights and register are back
         public static void AkoPouzivatel(string kod, Action a)
         {
             Run(() =>
             {
                 G.SQL_KOD = G.SQL_KOD_LOGIN = G.CCODE = kod;
+                int n = Boxes.Count;
                 if (!(bool)PropertyTax.Exe.Functions.VyberPristup())
-                    throw new InvalidOperationException("no access rights of " + kod);
+                    throw new InvalidOperationException("no access rights of " + kod + ": " + string.Join(" / ", Boxes.Skip(n)));
+                EVIDPOPL.Functions.OpenEvidOkno();
             });
             try { Run(a); }
-            finally { Relogin(); }
+            finally
+            {
+                Relogin();
+                Run(() => EVIDPOPL.Functions.OpenEvidOkno());
+            }
+        }
+
+        // a person types the VS into the register's search box and leaves it: the register stands on that taxpayer
+        public static void NaPoplatnika(int vs)
+        {
+            Run(() =>
+            {
+                G.oEvidOkno.GetControl("RodcisHladaj").TypeText(vs.ToString());
+                Assert.Equal(vs, G.G_RODCIS);
+            });
+        }
+
+        // a person clicks the row of a list (a window in browse view) whose column cStlpec shows cHodnota: the list's
+        // current row moves the window's server there
+        public static void KlikniRiadok(VO.DataWindow okno, string cStlpec, string cHodnota)
+        {
+            Run(() =>
+            {
+                var g = (System.Windows.Forms.DataGridView)okno.Browser.Native;
+                var stlpec = g.Columns.Cast<System.Windows.Forms.DataGridViewColumn>().First(c => string.Equals(c.Name, cStlpec, StringComparison.OrdinalIgnoreCase));
+                var riadok = g.Rows.Cast<System.Windows.Forms.DataGridViewRow>().FirstOrDefault(r => Convert.ToString(r.Cells[stlpec.Index].Value).Trim() == cHodnota);
+                Assert.True(riadok != null, "no row " + cStlpec + "=" + cHodnota + " in " + okno);
+                g.Focus();
+                g.CurrentCell = riadok.Cells[stlpec.Index];
+                Assert.Equal(cHodnota, ((string)XSharp.RT.Functions.IVarGet(__Usual.ToObject(okno.Server), cStlpec)).Trim());
+            });
         }
 
         // the message boxes shown while running a piece of the program
