@@ -60,7 +60,7 @@ namespace Tests.Talmelor
 		[Fact]
 		public void Decision_is_sent_to_UPVS_through_the_registry()
 		{
-			string popis = "Rozhodnutie - daň z nehnuteľností (ÚPVS)", tmstVzoru = "01.01.2026 08:00:00:027";
+			string popis = "Rozhodnutie - daň z nehnuteľností (ÚPVS)";
 			string kdeFee = "a_rok='" + G.G_ROK + "' and format='" + RT.AsString(G.G_FORMAT_BEZ_ROK[0]) + "'";
 			string registratura = VO.OutLog.Dir("registratura");
 			var pred = Directory.GetFiles(registratura).ToList();
@@ -88,7 +88,7 @@ namespace Tests.Talmelor
 
 					File.Delete(Disk(G.G_TEMP_TALMELOR + "\\_talmelor.doc"));
 					var okna = VO.Window.OpenWindows.ToArray();
-					RT.Send(G.oEvidOkno, "_Tlač");
+					G.oEvidOkno.ChooseMenuItem("_Tlač");
 					w = VO.Window.OpenWindows.OfType<TalmelorOkno>().First(o => !okna.Contains(o));
 					bool dialog = false;
 					VO.Window.OnShowModal = d =>
@@ -103,10 +103,7 @@ namespace Tests.Talmelor
 
 					var boxy = DapSession.BoxesOf(() =>
 					{
-						object server = __Usual.ToObject(RT.IVarGet(__Usual.ToObject(RT.IVarGet(w, "oSFSub_Form3")), "Server"));
-						RT.Send(server, "GoTop");
-						while (!(bool)RT.IVarGet(server, "EOF") && ((string)RT.IVarGet(server, "tmst")).Trim() != tmstVzoru)
-							RT.Send(server, "Skip");
+						DapSession.KlikniRiadok((VO.DataWindow)__Usual.ToObject(RT.IVarGet(w, "oSFSub_Form3")), "druhdokl", "ROZH");
 						w.PressButton("btnGeneruj1");
 					});
 					Assert.True(dialog, string.Join(" / ", boxy));
@@ -167,15 +164,12 @@ namespace Tests.Talmelor
 				{
 					Nastavenia("posta", "posta", "priamyzapisdoposty", "A", "zenmenex", "A");
 					var okna = VO.Window.OpenWindows.ToArray();
-					RT.Send(G.oEvidOkno, "_Tlač");
+					G.oEvidOkno.ChooseMenuItem("_Tlač");
 					w = VO.Window.OpenWindows.OfType<TalmelorOkno>().First(o => !okna.Contains(o));
 					VO.Window.OnShowModal = d => { if (d is TALMELOR.DialogPohladTalmelor) dialog = true; else predDialog?.Invoke(d); };
 					var boxy = DapSession.BoxesOf(() =>
 					{
-						object server = __Usual.ToObject(RT.IVarGet(__Usual.ToObject(RT.IVarGet(w, "oSFSub_Form3")), "Server"));
-						RT.Send(server, "GoTop");
-						while (!(bool)RT.IVarGet(server, "EOF") && ((string)RT.IVarGet(server, "tmst")).Trim() != "01.01.2026 08:00:00:001")
-							RT.Send(server, "Skip");
+						DapSession.KlikniRiadok((VO.DataWindow)__Usual.ToObject(RT.IVarGet(w, "oSFSub_Form3")), "druhdokl", "OZN");
 						w.PressButton("btnGeneruj1");
 					});
 					Assert.Contains(boxy, b => b.Contains("Dokument nemá povolenie na zápis do dokladov, zaslanie do Úpvs je blokované"));

@@ -21,20 +21,9 @@ namespace Tests.UtilitiesPart
 			return VO.Window.OpenWindows.OfType<TalmelorOkno>().First(w => !pred.Contains(w));
 		}
 
-		static void NaVzor(TalmelorOkno w, string druhdokl)
-		{
-			object s = null;
-			for (Type t = w.GetType(); t != null && s == null; t = t.BaseType)
-			{
-				var f = t.GetField("oSFSub_Form3", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.DeclaredOnly);
-				if (f != null)
-					s = __Usual.ToObject(((Sub_Form3)f.GetValue(w)).Server);
-			}
-			RT.Send(s, "GoTop");
-			while (!(bool)RT.IVarGet(s, "EOF") && ((string)RT.IVarGet(s, "druhdokl")).Trim() != druhdokl)
-				RT.Send(s, "Skip");
-			Assert.False((bool)RT.IVarGet(s, "EOF"), "no TLACLIB row " + druhdokl);
-		}
+		// the person clicks the library's row of that keyword (TLACLIB.druhdokl) in its template list
+		static void NaVzor(TalmelorOkno w, string druhdokl) =>
+			DapSession.KlikniRiadok((VO.DataWindow)__Usual.ToObject(RT.IVarGet(w, "oSFSub_Form3")), "druhdokl", druhdokl);
 
 		// "Oprava vzoru" of a ReportPro template (t_riad rpt): the library's owner, the shell, opens the report in the
 		// ReportPro editor over the program's ODBC source (the editor stand-in records what it was asked to open)
@@ -46,7 +35,7 @@ namespace Tests.UtilitiesPart
 				string log = Path.Combine(VO.OutLog.Dir("reportpro"), "editor.log");
 				long pred = File.Exists(log) ? new FileInfo(log).Length : 0;
 				int boxy = DapSession.Boxes.Count;
-				var w = Otvor(() => RT.Send(G.oEvidOkno, "_Tlač"));
+				var w = Otvor(() => G.oEvidOkno.ChooseMenuItem("_Tlač"));
 				try
 				{
 					NaVzor(w, "DENNY-SUMAR");
