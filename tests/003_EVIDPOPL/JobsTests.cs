@@ -95,8 +95,8 @@ namespace Tests.EVIDPOPL003
 			try
 			{
 				Assert.True(Prikaz("insert into splatky (tmst,rodcis,ks,suma,uhrady,preplatok,splzvysok,pocet,spl1,a_rok) values ('01.01.2026  00:00:09:134'," + vs + ",'" + ks + "',50,0,0,10,'1',50,'" + G.G_ROK + "')"));
-				bool ok = DapSession.Run(() => (bool)RT.Send(G.oEvidOkno, "Rôzne_Kontrola_splátok", true));
-				Assert.False(ok);
+				XSharp.Core.Functions.MemoWrit(G.G_TEMP_TXT + "\\kontrola.txt", "");
+				DapSession.Run(() => G.oEvidOkno.ChooseMenuItem("Rôzne_Kontrola_splátok"));
 				Assert.Contains("Nesprávny zvyšok splátok pre VS:  " + vs, Obsah("kontrola.txt"));
 			}
 			finally
@@ -115,7 +115,7 @@ namespace Tests.EVIDPOPL003
 				G.EvidFilter = "rodcis>0";
 				try
 				{
-					Assert.False((bool)RT.Send(G.oEvidOkno, "Rôzne_Kontrola_splátok", true));
+					G.oEvidOkno.ChooseMenuItem("Rôzne_Kontrola_splátok");
 				}
 				finally
 				{

@@ -128,10 +128,10 @@ namespace Tests.EVIDPOPL003
 				G.oEvidOkno.ChooseMenuItem("SkipPrevious");
 				Assert.Equal(p[p.Length - 2], Rodcis);
 
-				Assert.True((bool)RT.Send(G.oEvidOkno, "HladajRodcis", p[0]));
+				DapSession.NaPoplatnika(p[0]);
 				Assert.Equal(p[0], Rodcis);
 				string priezv = ((string)Hodnota("select priezvisko from evidpopl where rodcis=" + p[1])).Trim();
-				Assert.True((bool)RT.Send(G.oEvidOkno, "HladajPriezv", p[1], priezv));
+				G.oEvidOkno.GetControl("PriezvHladaj").TypeText(priezv);
 				Assert.Equal(p[1], G.G_RODCIS);
 			});
 			Assert.DoesNotContain(boxes, b => b.StartsWith("SkipNext |"));   // "Dopredu" moved: no "SkipNext / Chyba"
@@ -145,7 +145,7 @@ namespace Tests.EVIDPOPL003
 			{
 				Evidencia();
 				int pred = Rodcis;
-				Assert.False((bool)RT.Send(G.oEvidOkno, "HladajRodcis", 987654));
+				G.oEvidOkno.GetControl("RodcisHladaj").TypeText("987654");
 				Assert.Equal(pred, Rodcis);
 				// a surname typed into the search box that nobody has: the register stays on its second taxpayer
 				G.oEvidOkno.ChooseMenuItem("SkipNext");
@@ -170,33 +170,25 @@ namespace Tests.EVIDPOPL003
 				int[] p = Poradie();
 				NaZaciatok();
 				var box = (VO.SingleLineEdit)G.oEvidOkno.GetControl("RodcisHladaj");
-				box.TextValue = p[p.Length - 1].ToString();
-				G.oEvidOkno.EditFocusChange(new VO.EditFocusChangeEvent(box, false));
+				box.TypeText(p[p.Length - 1].ToString());
 				Assert.Equal(p[p.Length - 1], Rodcis);
 				Assert.Equal("", box.TextValue.Trim());
 			});
 		}
 
 		// ---- 3. the fee button of the taxpayer's form opens the fee window (OtvorButtonOkno -> Fevid_OpenPoplatokOkno ->
-		// Z09's F2_CaseFormat): with the public-space fee VEREJ (KS 33) as the user's first access ----
+		// Z09's F2_CaseFormat): as the demo user of the public-space fee VEREJ (KS 33), after its login ----
 		[Fact]
 		public void The_fee_button_opens_the_fee_window()
 		{
-			var povodne = new[] { G.G_FORMAT[0], G.G_FORMAT_BEZ_ROK[0], G.G_KS[0], G.G_INDKS[0], G.G_PRISTUP[0] };
-			string ksymbol = G.G_KSYMBOL;
 			try
 			{
-				G.G_FORMAT[0] = "VEREJ" + G.G_ROK;
-				G.G_FORMAT_BEZ_ROK[0] = "VEREJ";
-				G.G_KS[0] = "33";
-				G.G_PRISTUP[0] = "VEREJ";
-				DapSession.Run(() =>
+				DapSession.AkoPouzivatel("verej", () =>
 				{
-					Evidencia();
 					// the demo taxpayer 2 with a public-space fee of his own
 					int vs = 2;
 					Assert.True(Prikaz("insert into verej" + G.G_ROK + " (tmst,rodcis,rodcis1,priezvisko,ks) values ('01.01.2026  00:00:09:201',2,1,'Horváth','33')"));
-					Assert.True((bool)RT.Send(G.oEvidOkno, "HladajRodcis", vs));
+					DapSession.NaPoplatnika(vs);
 					G.oEvidOknoBr.ViewAs(new __Symbol("FORMVIEW"));
 					var pred = Okna();
 					G.oEvidOknoBr.PressButton("UNIT");
@@ -213,12 +205,6 @@ namespace Tests.EVIDPOPL003
 			}
 			finally
 			{
-				G.G_FORMAT[0] = povodne[0];
-				G.G_FORMAT_BEZ_ROK[0] = povodne[1];
-				G.G_KS[0] = povodne[2];
-				G.G_INDKS[0] = povodne[3];
-				G.G_PRISTUP[0] = povodne[4];
-				G.G_KSYMBOL = ksymbol;
 				G.FORMATNAME = "EVIDPOPL";
 				Prikaz("delete from verej" + G.G_ROK + " where tmst='01.01.2026  00:00:09:201'");
 			}
@@ -253,7 +239,7 @@ namespace Tests.EVIDPOPL003
 			DapSession.Run(() =>
 			{
 				Evidencia();
-				Assert.True((bool)RT.Send(G.oEvidOkno, "HladajRodcis", 9101));
+				DapSession.NaPoplatnika(9101);
 				G.oEvidOknoBr.ViewAs(new __Symbol("FORMVIEW"));
 				G.oEvidOkno.ChooseMenuItem(EVIDPOPL.Functions.IDM_MENUEVID_Rôzne_Vymaž_vetu_ID.ToString());
 			});
@@ -286,7 +272,7 @@ namespace Tests.EVIDPOPL003
 				Evidencia();
 				int vs = Convert.ToInt32(Hodnota("select min(rodcis) from " + G.G_DBUHRADY + " where " + G.G_KSPodmienkaUhrady + " and " + G.G_Okruh
 					+ " and rodcis in (select rodcis from evidpopl where " + G.FEvidPodm + ")"));
-				Assert.True((bool)RT.Send(G.oEvidOkno, "HladajRodcis", vs));
+				DapSession.NaPoplatnika(vs);
 				var pred = Okna();
 				G.oEvidOkno.PressButton("btnUhrady");
 				var okno = VO.Window.OpenWindows.OfType<VO.DataWindow>().First(w => !pred.Contains(w));
@@ -525,7 +511,7 @@ namespace Tests.EVIDPOPL003
 		[Fact]
 		public void Info_tells_the_office_and_exit_asks_first()
 		{
-			DapSession.Run(() => RT.Send(G.oEvidOkno, "Evidencia_poplatníkov_Info"));
+			DapSession.Run(() => G.oEvidOkno.ChooseMenuItem("Evidencia_poplatníkov_Info"));
 			string before = Environment.GetEnvironmentVariable("DAP_AUTOREPLY");
 			Environment.SetEnvironmentVariable("DAP_AUTOREPLY", "no");
 			try
@@ -559,7 +545,7 @@ namespace Tests.EVIDPOPL003
 				var boxes = DapSession.BoxesOf(() =>
 				{
 					Evidencia();
-					Assert.True((bool)RT.Send(G.oEvidOkno, "HladajRodcis", vs));
+					DapSession.NaPoplatnika(vs);
 					G.oEvidOkno.PressButton("btnVymer");
 				});
 				Assert.Contains(boxes, b => b.Contains("Prístup je blokovaný"));
@@ -582,8 +568,8 @@ namespace Tests.EVIDPOPL003
 				int vsetci = RecCount;
 				var box = (VO.CheckBox)G.oEvidOkno.GetControl("CheckBoxPrav");
 				bool pred = box.Checked;
-				box.Checked = false;
-				G.oEvidOkno.ButtonClick(new VO.ControlEvent(box));
+				if (pred)
+					G.oEvidOkno.PressButton("CheckBoxPrav");
 				try
 				{
 					Assert.False(G.G_CHECKPRAV);
@@ -593,9 +579,8 @@ namespace Tests.EVIDPOPL003
 				}
 				finally
 				{
-					box = (VO.CheckBox)G.oEvidOkno.GetControl("CheckBoxPrav");
-					box.Checked = pred;
-					G.oEvidOkno.ButtonClick(new VO.ControlEvent(box));
+					if (pred)
+						G.oEvidOkno.PressButton("CheckBoxPrav");
 				}
 				Assert.Equal(vsetci, RecCount);
 			});

@@ -81,15 +81,6 @@ namespace Tests.UtilitiesPart
 			}
 		}
 
-		// the pick list's row of that name, from the top
-		static bool NaFiltri(__Usual server, string cPopis)
-		{
-			RT.Send(server, "GoTop");
-			while (!(bool)RT.IVarGet(server, "EoF") && ((string)RT.IVarGet(server, "popis")).Trim() != cPopis)
-				RT.Send(server, "Skip");
-			return !(bool)RT.IVarGet(server, "EoF");
-		}
-
 		[Fact]
 		public void Filter_ulozit_vybrat_vymazat()
 		{
@@ -112,9 +103,8 @@ namespace Tests.UtilitiesPart
 			FilterRegistra("OnSelect");
 			var vyber = Window.OpenWindows.OfType<sqfilter>().Last();
 			Assert.NotSame(uloz, vyber);
-			var server = vyber.Server;
-			Assert.True(NaFiltri(server, cPopis), "the pick list lacks the saved filter");
-			Assert.True(NaFiltri(server, "Právnické osoby"), "the pick list lacks the demo's filter");
+			DapSession.KlikniRiadok(vyber, "popis", cPopis);                  // the person finds the saved filter in the list
+			DapSession.KlikniRiadok(vyber, "popis", "Právnické osoby");       // and clicks the demo's
 			G.PodmFilter = "";
 			vyber.ChooseMenuItem("OK");
 			Assert.Equal("prav='.T.'", G.PodmFilter);
@@ -122,9 +112,7 @@ namespace Tests.UtilitiesPart
 
 			FilterRegistra("OnDelete");
 			var vymaz = Window.OpenWindows.OfType<sqfilter>().Last();
-			server = vymaz.Server;
-			while (!(bool)RT.IVarGet(server, "EoF") && ((string)RT.IVarGet(server, "popis")).Trim() != cPopis)
-				RT.Send(server, "Skip");
+			DapSession.KlikniRiadok(vymaz, "popis", cPopis);
 			vymaz.ChooseMenuItem("OK");                           // "Skutocne chceš vymazať ?" answered yes (DAP_AUTOREPLY)
 			Assert.Equal(0, (int)U.SelectPocet("sqfilter", "rtrim(popis)='" + cPopis + "'"));
 			Assert.DoesNotContain(vymaz, Window.OpenWindows);
