@@ -175,14 +175,12 @@ namespace Tests.KartaPoplatnika
 		static VO.Window Stranka(WinEdit w, string cPole) =>
 			(VO.Window)typeof(WinEdit).GetField(cPole, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(w);
 
-		// the register on a taxpayer: the card takes the layout (natural/legal person) of the register's current row
+		// the register on a taxpayer (its VS typed into the search box): the card takes the layout (natural/legal person)
+		// of the register's current row
 		static void NaPoplatnika(int nRodcis)
 		{
-			G.oEvidOkno.GoTop();
-			object srv = __Usual.ToObject(G.oEvidOknoBr.Server);
-			for (int i = 0; i < 1000 && !(bool)RT.IVarGet(srv, "EOF") && Convert.ToInt32(__Usual.ToObject(RT.IVarGet(srv, "rodcis"))) != nRodcis; i++)
-				RT.Send(srv, "Skip");
-			Assert.Equal(nRodcis, Convert.ToInt32(__Usual.ToObject(RT.IVarGet(srv, "rodcis"))));
+			DapSession.NaPoplatnika(nRodcis);
+			Assert.Equal(nRodcis, Convert.ToInt32(__Usual.ToObject(RT.IVarGet(__Usual.ToObject(G.oEvidOknoBr.Server), "rodcis"))));
 		}
 
 		// the card for a new taxpayer, as the register's menu item "Nová veta" opens it
