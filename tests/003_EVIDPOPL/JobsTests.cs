@@ -65,7 +65,7 @@ namespace Tests.EVIDPOPL003
 			{
 				G.EvidFilter = "";
 				EVIDPOPL.Functions.OpenEvidOkno(__Usual._NIL, __Usual._NIL, __Usual._NIL, false);
-				G.oEvidOkno.GoTop();
+				G.oEvidOkno.ChooseMenuItem("GoTop");
 				G.oEvidOknoBr.ViewAs(new __Symbol("FORMVIEW"));
 				G.pFokusMenoDBFPrem = "PRIEZVISKO";
 				G.oEvidOkno.ChooseMenuItem("Rôzne_Info");

@@ -69,7 +69,7 @@ namespace Tests.EVIDPOPL003
 
 		static void NaZaciatok()
 		{
-			G.oEvidOkno.GoTop();
+			G.oEvidOkno.ChooseMenuItem("GoTop");
 		}
 
 		// a constant symbol the access's condition G_KSPodmienka lets through
@@ -304,7 +304,6 @@ namespace Tests.EVIDPOPL003
 				Evidencia();
 				NaZaciatok();
 				G.oEvidOknoBr.ViewAs(new __Symbol("FORMVIEW"));
-				G.oEvidOknoBr.NastavPrav(true);
 				var predpis = G.oEvidOknoBr.GetControl("single_predpis");
 				var saldo = G.oEvidOknoBr.GetControl("single_saldo");
 				var uhrady = (double)(__Float)RT.Send(G.oShellOkno, "SumaUhrad", Rodcis.ToString());
