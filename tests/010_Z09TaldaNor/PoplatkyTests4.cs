@@ -35,14 +35,15 @@ namespace Tests.Z09TaldaNor
             });
         }
 
-        // "Vytvor splátku" of the browse (W_Verej, Odtah: btnVytvorSplatku1): the row's tax as the taxpayer's instalment
-        // of the fee for that row (pov_rodcis = rodcis1, as W_Verej's storno and the payments look for it), due on its date
+        // "Vytvor splátku" of the browse (W_Verej, Odtah, ContractDataWindow: btnVytvorSplatku1), as the fee's demo user
+        // presses it: the row's tax as the taxpayer's instalment of the fee, due on the row's date
         [Theory]
-        [InlineData("VEREJ", "33", typeof(W_Verej), "splatnost")]
-        [InlineData("ODTAH", "42", typeof(Odtah), "aktdo")]
-        public void Vytvor_splatku_z_prehladu(string cFormat, string cKS, Type tOkno, string cDatum)
+        [InlineData("verej", "33", typeof(W_Verej), "splatnost")]
+        [InlineData("odtah", "42", typeof(Odtah), "aktdo")]
+        [InlineData("zmluvy", "40", typeof(ContractDataWindow), "aktod")]
+        public void Vytvor_splatku_z_prehladu(string cUser, string cKS, Type tOkno, string cDatum)
         {
-            AkoPoplatok(cFormat.ToLowerInvariant(), cTab =>
+            AkoPoplatok(cUser, cTab =>
             {
                 string cPodm = "a_rok='" + G.G_ROK + "' and rodcis=" + VS + " and ks='" + cKS + "'";
                 Prikaz("delete from " + cTab + " where abs(rodcis)=" + VS);
