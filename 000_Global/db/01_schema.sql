@@ -211,6 +211,9 @@ BEGIN
 END $$;
 SELECT dap_year_tables('2025');
 SELECT dap_year_tables('2026');
+-- the previous year's browse tables of interest and penalties, which ParamOkno's "Pomocné tabuľky" copies empty into the new year
+CREATE TABLE urok_browser2025 (LIKE urok INCLUDING DEFAULTS);
+CREATE TABLE penale_browser2025 (LIKE penale INCLUDING DEFAULTS);
 
 -- ---- the cadastre (the database G_IKNtext names: "<db>.dbo." + VL...; the SQL classes read it as dbo.vl) -----------
 -- column order of 004 ImportKatasterDBF's inserts: the DBF fields it copies, then the area (kataster) and the marks

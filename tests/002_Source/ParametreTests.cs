@@ -490,7 +490,7 @@ namespace Tests.ParametrePart
 			}
 		}
 
-		// ---- 8. database upkeep: the view of the attachments, E_SKRATKA, names without diacritics, coefficients ----
+		// ---- 8. database upkeep: the view of the attachments, E_SKRATKA, names without diacritics, the helper tables of the new year, coefficients ----
 
 		[Fact]
 		public void UdrzbaDatabazy_ViewPrilohaAESkratka()
@@ -515,6 +515,7 @@ namespace Tests.ParametrePart
 					Assert.Equal(0, Pocet(eskratka + " where " + G.G_KSPodmienka));
 					p.PressButton("NastavE_SKRATKA");
 					p.PressButton("btnDiakritika");
+					p.PressButton("CreatePomTables");
 					p.PressButton("btnKoef");
 					Assert.IsType<global::Utilities.CisKoefPnl>(G.oMainWindow);
 					G.oMainWindow.EndWindow();
@@ -529,11 +530,15 @@ namespace Tests.ParametrePart
 				Assert.Equal(Pocet("(select distinct rodcis,parcela from " + G.G_DBSTAVBY + ") x"), Pocet("(select distinct rodcis,parcela from PrilohaPV where tried=2) x"));
 				Assert.True(XSharp.Core.Functions.File(G.G_TEMP_TXT + "\\viewpril.txt"));
 				Assert.Equal(Pocet("evidpopl"), Pocet(eskratka + " where " + G.G_KSPodmienka));
+				// "Pomocné tabuľky": the previous year's browse tables of interest and penalties copied empty into the new year
+				Assert.Contains(boxy, b => b.Contains("UROK_BROWSER" + G.G_ROK_LAST + ", PENALE_BROWSER" + G.G_ROK_LAST + " sú vytvorené"));
+				Assert.Equal(0, Pocet("urok_browser" + G.G_ROK_LAST) + Pocet("penale_browser" + G.G_ROK_LAST));
 			}
 			finally
 			{
 				DapSession.Run(() =>
 				{
+					Prikaz("drop table if exists urok_browser" + G.G_ROK_LAST + ", penale_browser" + G.G_ROK_LAST);
 					Prikaz("drop view if exists PrilohaPV");
 					Prikaz("drop view if exists PredpisPV");
 					foreach (var r in bezAbc)
