@@ -180,9 +180,14 @@ CREATE TABLE IF NOT EXISTS pes2026 (tmst varchar(24), rodcis integer, rodcis1 in
 INSERT INTO pes2026 (tmst, rodcis, priezvisko, ks, prav, pocet, chkvlastnik, chkdrzitel, typ_majit, p_dan, a_rok) VALUES
  ('10.01.2026  10:00:00:411', 1, 'Nováková Jana', '31', '.F.', 2, '.T.', '.F.', 'pes v bytovom dome', 75.00, '2026'),
  ('10.01.2026  10:00:00:412', 2, 'Horváth Peter', '31', '.F.', 1, '.F.', '.T.', 'pes v rodinnom dome', 27.00, '2026');
--- the dog tables of 2025 (GDPR forgetting goes down through the years of e_skratka<year>), empty
+-- the dog tables of 2025 (GDPR forgetting goes down through the years of e_skratka<year>): Nováková's labrador, which
+-- ParamOkno's "Prenos predpisu psov" carries into 2026
 CREATE TABLE pes2025 (LIKE pes2026 INCLUDING DEFAULTS);
-CREATE TABLE sub_pes2025 (LIKE sub_pes2026 INCLUDING DEFAULTS);
+CREATE TABLE sub_pes2025 (LIKE sub_pes2026 INCLUDING DEFAULTS INCLUDING IDENTITY);
+INSERT INTO pes2025 (tmst, rodcis, priezvisko, ks, prav, pocet, chkvlastnik, chkdrzitel, typ_majit, p_dan, a_rok) VALUES
+ ('10.01.2025  10:00:00:411', 1, 'Nováková Jana', '31', '.F.', 1, '.T.', '.F.', 'pes v bytovom dome', 50.00, '2025');
+INSERT INTO sub_pes2025 (tmst, rodcis, rodcis1, porcis, priezvisko, evc, znamka, typ_majit, plemeno, datumod, datumodhl, aktualny, sadzba, predpis, a_rok) VALUES
+ ('10.01.2025  10:00:00:401', 1, 1, 1, 'Nováková Jana', '1', 'BA-0001', 'pes v bytovom dome', 'labrador', '01.01.2025', '', 'A', 50.00, 50.00, '2025');
 -- the administrative fees' print (W_SpravPopl8 opens the library for its caption "[Správne poplatky]": the receipt from
 -- the fee row) and the decision sent to the taxpayer through the registry and ÚPVS (btnGeneruj1: a template that may
 -- write documents, t_doklad .T.; a Word document with its HRM field list beside it). The templates themselves are

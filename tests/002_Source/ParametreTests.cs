@@ -354,6 +354,37 @@ namespace Tests.ParametrePart
 			}
 		}
 
+		// "Prenos predpisu psov": the old year's dogs (pes, and the current rows of sub_pes, whose id the new year's table
+		// numbers itself) into the new year; pressed again, the rows carried are deleted and carried once more
+		[Fact]
+		public void PrenosPredpisuPsov_PesASubPes()
+		{
+			string pes = G.G_DBPES, sub = "sub_" + G.G_DBPES;
+			Func<string, string> stara = t => t.Replace(G.G_ROK, G.G_ROK_PREDCH);
+			Func<string, string> prenesene = t => t + " where tmst in (select tmst from " + stara(t) + ")";
+			try
+			{
+				var boxy = VOkne(p => p.PressButton("btnPrenosPredpisPes"));
+				Assert.True(boxy.Any(b => b.Contains("Prenos predpisu psov") && b.Contains("úspešne vykonaný")), string.Join("\n", boxy));
+				Assert.Equal(Pocet(stara(pes) + " where rodcis>0"), Pocet(prenesene(pes)));
+				Assert.Equal(Pocet(stara(sub) + " where aktualny='A' and rodcis>0"), Pocet(prenesene(sub)));
+				Assert.True(Pocet(prenesene(sub)) > 0);
+				Assert.Equal("labrador", Text("select plemeno from " + prenesene(sub)));
+				VOkne(p => p.PressButton("btnPrenosPredpisPes"));
+				Assert.Equal(Pocet(stara(pes) + " where rodcis>0"), Pocet(prenesene(pes)));
+				Assert.Equal(Pocet("(select distinct id from " + sub + ") x"), Pocet(sub));
+			}
+			finally
+			{
+				DapSession.Run(() =>
+				{
+					Prikaz("delete from " + pes + " where tmst in (select tmst from " + stara(pes) + ")");
+					Prikaz("delete from " + sub + " where tmst in (select tmst from " + stara(sub) + ")");
+					Prikaz("update cispristup set blokuj='.F.' where " + G.G_RokPodmienka);
+				});
+			}
+		}
+
 		[Fact]
 		public void PrenosNedoplatkov_DoNovehoRoku_AKontrola()
 		{

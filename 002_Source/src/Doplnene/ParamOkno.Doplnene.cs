@@ -170,6 +170,19 @@ public partial class ParamOkno : DialogWindow
 		return true;
 	}
 
+	// the columns of table cTab but its identity id, which the new year's table gives itself (as PrenosPredpisAUN/AUP
+	// leave the id out of the sub_ tables they carry)
+	private static string StlpceBezId(string cTab)
+	{
+		SQLSelect oSel = new SQLSelect("select * from " + cTab + " where 1=0", oSpojenie1);
+		oSel.Execute();
+		var aStlpce = new System.Collections.Generic.List<string>();
+		for (int j = 1; j <= oSel.FCount; j++)
+			if (Lower(AllTrim(oSel.FieldName(j))) != "id") aStlpce.Add(AllTrim(oSel.FieldName(j)));
+		oSel.Close();
+		return string.Join(",", aStlpce);
+	}
+
 	// copies the old year's rows into the new year's tables; rows already carried are refused, or (pDelete) deleted first
 	private bool PrenosTabuliek(__Usual pDelete, string[] aNove, string[] aStare, string cNazov, string cFormat)
 	{
@@ -205,7 +218,8 @@ public partial class ParamOkno : DialogWindow
 		}
 		for (int i = 0; i < aNove.Length; i++)
 		{
-			x = "insert into " + aNove[i] + " select * from " + aStare[i] + (aStare[i].Contains(" where ") ? " and" : " where") + " rodcis>0";
+			string cStlpce = StlpceBezId(aStare[i].Split(' ')[0]);
+			x = "insert into " + aNove[i] + " (" + cStlpce + ") select " + cStlpce + " from " + aStare[i] + (aStare[i].Contains(" where ") ? " and" : " where") + " rodcis>0";
 			if (!(bool)Send(oShellOkno, "StmtExec", x))
 			{
 				Send(oShellOkno, "Rollback");
