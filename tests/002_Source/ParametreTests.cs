@@ -442,7 +442,7 @@ namespace Tests.ParametrePart
 			}
 		}
 
-		// ---- 6. the carry-over checks: notes and E_SKRATKA of the two years ----
+		// ---- 6. the carry-over checks: notes, E_SKRATKA and assessments of the two years ----
 
 		[Fact]
 		public void KontrolyPrenosu()
@@ -453,6 +453,8 @@ namespace Tests.ParametrePart
 			{
 				p.PressButton("btnKontrPrenosPoznamka");
 				p.PressButton("btnKOntrola_Prenos_E_skratka");
+				p.PressButton("btnKontrPrenosPredpis");   // not the property tax: nothing to check, the information window goes
+				Assert.False(G.oInfoOkno.NativeForm.Visible, "the information window stays over the register");
 			});
 			Assert.Contains(boxy, b => b.Contains("Všetky poznámky sa rovnajú"));
 			Assert.Contains(boxy, b => b.Contains("Kontrola E_Skratka") && b.Contains("Všetky záznamy sa rovnajú"));

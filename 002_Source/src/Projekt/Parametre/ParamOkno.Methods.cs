@@ -20,6 +20,7 @@ public partial class ParamOkno : VO.DialogWindow
         oInfoOkno.info("Kontrola predpisov");
         if (!G_DANZNEHN)
         {
+            oInfoOkno.Hide();
             return true;
         }
 
