@@ -188,6 +188,7 @@ namespace bTools.bBrowser
         {
             var a = BSrv.Args(args);
             _server = a != null && a.Length > 0 ? a[0] : __Usual._NIL;
+            if (a != null && a.Length > 1 && a[1].ToObject() is __Array) { _open.Clear(); _all.Clear(); }   // the columns given (none: the caller adds its own) replace the old server's
             Reload();
             return true;
         }

@@ -323,6 +323,11 @@ namespace Tests.EVIDPOPL003
 				var saldo = G.oEvidOknoBr.GetControl("single_saldo");
 				var uhrady = (double)(__Float)RT.Send(G.oShellOkno, "SumaUhrad", Rodcis.ToString());
 				Assert.Equal(Cislo(predpis.Value) - uhrady, Cislo(saldo.Value), 2);
+				// the taxpayer's documents below, refreshed as a move refreshes them: their columns once, not once a refresh
+				G.oEvidOknoBr.NastavPrav(true);
+				var doklady = (System.Windows.Forms.DataGridView)G.oEvidOknoBr.GetControl("bBrowser1Doklady").Native;
+				Assert.Equal(7, doklady.Columns.Count);
+				Assert.Equal(Pocet("doklady where rodcis=" + Rodcis + " and " + G.G_KSPodmienka + " and " + G.G_RokPodmienka), doklady.Rows.Count);
 			});
 		}
 
