@@ -81,22 +81,30 @@ namespace Tests.KartaPoplatnika
 			return w;
 		}
 
+		// the card keeps what it does not show changed: the e-mail row (read after the taxpayer's select is closed); the RČ
+		// shows and takes its slash from the edit's picture @R 999999/9999 (the digits typed)
 		[Fact]
 		public void Job6_ZmenaExistujucehoPoplatnika()
 		{
 			DapSession.Run(() => SPoplatnikmi(() =>
 			{
+				Prikaz("update evidpopl set rc='800101/0006' where rodcis=" + FO);
+				Prikaz("insert into email (tmst, email) values ('01.12.2026  10:00:00:501', 'jana.testova@example.sk')");
 				var w = Karta();
 				Assert.Equal(FO, G.G_RODCIS);
 				Assert.Equal("Testová Jana", w.GetControl("priezvisko").TextValue.Trim());
 				Assert.Equal("Panská", w.GetControl("ulica").TextValue.Trim());
 				Assert.Equal("12", w.GetControl("cisul").TextValue.Trim());
-				w.GetControl("meno").TextValue = "Jozefína";
-				w.GetControl("telefon").TextValue = "0900 123 456";
+				Assert.Equal("800101/0006", w.GetControl("rc").TextValue);
+				w.GetControl("rc").TypeText("8001010017");
+				w.GetControl("meno").TypeText("Jozefína");
+				w.GetControl("telefon").TypeText("0900 123 456");
 				w.PressButton("btnOK");
 				Assert.Equal("Jozefína", Text("select meno from evidpopl where rodcis=" + FO));
 				Assert.Equal("0900 123 456", Text("select telefon from evidpopl where rodcis=" + FO));
 				Assert.Equal("Panská 12", Text("select ulica from evidpopl where rodcis=" + FO));
+				Assert.Equal("800101/0017", Text("select rc from evidpopl where rodcis=" + FO));
+				Assert.Equal("jana.testova@example.sk", Text("select email from email where tmst='01.12.2026  10:00:00:501'"));
 			}));
 		}
 
@@ -301,7 +309,7 @@ namespace Tests.KartaPoplatnika
 					string cMeno = Text("select meno from adresar where id_adr=" + nIdAdr);
 					Assert.Equal(cMeno, w.GetControl("meno").TextValue.Trim());
 					Assert.Equal(nIdAdr.ToString(), w.GetControl("IDCA").TextValue.Trim());
-					Assert.Equal(Text("select replace(rodcis, '/', '') from adresar where id_adr=" + nIdAdr), w.GetControl("rc").TextValue.Trim());
+					Assert.Equal(Text("select rodcis from adresar where id_adr=" + nIdAdr), w.GetControl("rc").TextValue.Trim());
 					w.PressButton("btnOK");
 					nVs = G.G_RODCIS;
 					Assert.Equal(nIdAdr.ToString(), Text("select idca from evidpopl where rodcis=" + nVs + " and priezvisko='Centrálna'"));
@@ -342,13 +350,16 @@ namespace Tests.KartaPoplatnika
 					z.GetControl("priezv").TextValue = "Novák";
 					z.GetControl("sz_meno").TextValue = "Ján";
 					// the offered variable symbol is accepted; pick lists of look-alikes are left without a choice
+					string cOtazka = null, cPonuka = null;
 					VO.Window.OnShowModal = o =>
 					{
-						if (o is Dialog d) d.PressButton("OnOkClicked");
+						if (o is Dialog d) { cOtazka = d.GetControl("FixedText1").Caption; cPonuka = d.GetControl("ReadingEdit").TextValue; d.PressButton("OnOkClicked"); }
 						else if (o is ZoznamPopl zp) zp.PressButton("btnNavrat");
 					};
 					w.PressButton("btnOK");
 					nVs = G.G_RODCIS;
+					Assert.Equal("Variabilný symbol", cOtazka);
+					Assert.Equal(nVs.ToString(), cPonuka.Trim());
 				}
 				finally { VO.Window.OnShowModal = stary; }
 				try
@@ -389,7 +400,8 @@ namespace Tests.KartaPoplatnika
 		}
 
 		// the card's street lists (the register of streets, ExternEvid: NaplnCisUlic): the street picked from the list of
-		// the permanent and of the invoice address fills its PSČ and post office
+		// the permanent, the invoice and the temporary address (the tab page, whose PreValidate knows the field from the
+		// card's EditFocusChange) fills its PSČ and post office
 		[Fact]
 		public void Ulica_zo_zoznamu_doplni_psc_a_postu()
 		{
@@ -398,16 +410,14 @@ namespace Tests.KartaPoplatnika
 				var w = NovaKarta();
 				try
 				{
-					foreach (var p in new[] { ("ulica", "Psc", "Nazov"), ("f_ulica", "f_psc", "f_mesto") })
+					var stranka = VO.Window.OpenWindows.OfType<Prechbydlisko>().Single(x => x.OwnerWindow == w);
+					foreach (var p in new[] { (w, "ulica", "Psc", "Nazov"), (w, "f_ulica", "f_psc", "f_mesto"), ((VO.Window)stranka, "ulicap", "pscp", "nazovp") })
 					{
-						var c = w.GetControl(p.Item1);
-						w.EditFocusChange(new VO.EditFocusChangeEvent(c, true));     // the person clicks into the box
-						var box = (System.Windows.Forms.ComboBox)c.Native;
-						int i = box.Items.Cast<object>().Select(o => o.ToString()).ToList().IndexOf("Panská");
-						Assert.True(i >= 0, p.Item1 + ": no street Panská in the list");
-						box.SelectedIndex = i;
-						Assert.Equal("81101", w.GetControl(p.Item2).TextValue.Replace(" ", "").Trim());
-						Assert.Equal("Bratislava", w.GetControl(p.Item3).TextValue.Trim());
+						var c = p.Item1.GetControl(p.Item2);
+						Assert.Contains("Panská", ((System.Windows.Forms.ComboBox)c.Native).Items.Cast<object>().Select(o => o.ToString()));
+						c.TypeText("Panská");                                      // the person picks the street in the box and leaves it
+						Assert.Equal("81101", p.Item1.GetControl(p.Item3).TextValue.Replace(" ", "").Trim());
+						Assert.Equal("Bratislava", p.Item1.GetControl(p.Item4).TextValue.Trim());
 					}
 				}
 				finally { w.EndWindow(); }
