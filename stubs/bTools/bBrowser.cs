@@ -236,7 +236,8 @@ namespace bTools.bBrowser
         __Usual _selBg, _selFg;
         public __Usual SelectedBackground { get => _selBg; set { _selBg = value; var c = ColorOf(value); if (c.HasValue) Grid.DefaultCellStyle.SelectionBackColor = c.Value; } }
         public __Usual SelectedForeground { get => _selFg; set { _selFg = value; var c = ColorOf(value); if (c.HasValue) Grid.DefaultCellStyle.SelectionForeColor = c.Value; } }
-        public int RowHeight { get => Grid.RowTemplate.Height; set { if (value > 0) Grid.RowTemplate.Height = value; } }
+        // mono draws a cell's text only in a row some pixels higher than its font: a lower one (the documents grid's 15) stayed blank
+        public int RowHeight { get => Grid.RowTemplate.Height; set { if (value > 0) Grid.RowTemplate.Height = Math.Max(value, Grid.Font.Height + 6); } }
         public int CaptionHeight
         {
             get => Grid.ColumnHeadersVisible ? Grid.ColumnHeadersHeight : 0;
