@@ -354,6 +354,37 @@ namespace Tests.ParametrePart
 			}
 		}
 
+		// "Prenos predpisu psov": the old year's dogs (pes, and the current rows of sub_pes, whose id the new year's table
+		// numbers itself) into the new year; pressed again, the rows carried are deleted and carried once more
+		[Fact]
+		public void PrenosPredpisuPsov_PesASubPes()
+		{
+			string pes = G.G_DBPES, sub = "sub_" + G.G_DBPES;
+			Func<string, string> stara = t => t.Replace(G.G_ROK, G.G_ROK_PREDCH);
+			Func<string, string> prenesene = t => t + " where tmst in (select tmst from " + stara(t) + ")";
+			try
+			{
+				var boxy = VOkne(p => p.PressButton("btnPrenosPredpisPes"));
+				Assert.True(boxy.Any(b => b.Contains("Prenos predpisu psov") && b.Contains("úspešne vykonaný")), string.Join("\n", boxy));
+				Assert.Equal(Pocet(stara(pes) + " where rodcis>0"), Pocet(prenesene(pes)));
+				Assert.Equal(Pocet(stara(sub) + " where aktualny='A' and rodcis>0"), Pocet(prenesene(sub)));
+				Assert.True(Pocet(prenesene(sub)) > 0);
+				Assert.Equal("labrador", Text("select plemeno from " + prenesene(sub)));
+				VOkne(p => p.PressButton("btnPrenosPredpisPes"));
+				Assert.Equal(Pocet(stara(pes) + " where rodcis>0"), Pocet(prenesene(pes)));
+				Assert.Equal(Pocet("(select distinct id from " + sub + ") x"), Pocet(sub));
+			}
+			finally
+			{
+				DapSession.Run(() =>
+				{
+					Prikaz("delete from " + pes + " where tmst in (select tmst from " + stara(pes) + ")");
+					Prikaz("delete from " + sub + " where tmst in (select tmst from " + stara(sub) + ")");
+					Prikaz("update cispristup set blokuj='.F.' where " + G.G_RokPodmienka);
+				});
+			}
+		}
+
 		[Fact]
 		public void PrenosNedoplatkov_DoNovehoRoku_AKontrola()
 		{
@@ -411,7 +442,7 @@ namespace Tests.ParametrePart
 			}
 		}
 
-		// ---- 6. the carry-over checks: notes and E_SKRATKA of the two years ----
+		// ---- 6. the carry-over checks: notes, E_SKRATKA and assessments of the two years ----
 
 		[Fact]
 		public void KontrolyPrenosu()
@@ -422,6 +453,8 @@ namespace Tests.ParametrePart
 			{
 				p.PressButton("btnKontrPrenosPoznamka");
 				p.PressButton("btnKOntrola_Prenos_E_skratka");
+				p.PressButton("btnKontrPrenosPredpis");   // not the property tax: nothing to check, the information window goes
+				Assert.False(G.oInfoOkno.NativeForm.Visible, "the information window stays over the register");
 			});
 			Assert.Contains(boxy, b => b.Contains("Všetky poznámky sa rovnajú"));
 			Assert.Contains(boxy, b => b.Contains("Kontrola E_Skratka") && b.Contains("Všetky záznamy sa rovnajú"));
@@ -490,7 +523,7 @@ namespace Tests.ParametrePart
 			}
 		}
 
-		// ---- 8. database upkeep: the view of the attachments, E_SKRATKA, names without diacritics, coefficients ----
+		// ---- 8. database upkeep: the view of the attachments, E_SKRATKA, names without diacritics, the helper tables of the new year, coefficients ----
 
 		[Fact]
 		public void UdrzbaDatabazy_ViewPrilohaAESkratka()
@@ -515,6 +548,7 @@ namespace Tests.ParametrePart
 					Assert.Equal(0, Pocet(eskratka + " where " + G.G_KSPodmienka));
 					p.PressButton("NastavE_SKRATKA");
 					p.PressButton("btnDiakritika");
+					p.PressButton("CreatePomTables");
 					p.PressButton("btnKoef");
 					Assert.IsType<global::Utilities.CisKoefPnl>(G.oMainWindow);
 					G.oMainWindow.EndWindow();
@@ -529,11 +563,15 @@ namespace Tests.ParametrePart
 				Assert.Equal(Pocet("(select distinct rodcis,parcela from " + G.G_DBSTAVBY + ") x"), Pocet("(select distinct rodcis,parcela from PrilohaPV where tried=2) x"));
 				Assert.True(XSharp.Core.Functions.File(G.G_TEMP_TXT + "\\viewpril.txt"));
 				Assert.Equal(Pocet("evidpopl"), Pocet(eskratka + " where " + G.G_KSPodmienka));
+				// "Pomocné tabuľky": the previous year's browse tables of interest and penalties copied empty into the new year
+				Assert.Contains(boxy, b => b.Contains("UROK_BROWSER" + G.G_ROK_LAST + ", PENALE_BROWSER" + G.G_ROK_LAST + " sú vytvorené"));
+				Assert.Equal(0, Pocet("urok_browser" + G.G_ROK_LAST) + Pocet("penale_browser" + G.G_ROK_LAST));
 			}
 			finally
 			{
 				DapSession.Run(() =>
 				{
+					Prikaz("drop table if exists urok_browser" + G.G_ROK_LAST + ", penale_browser" + G.G_ROK_LAST);
 					Prikaz("drop view if exists PrilohaPV");
 					Prikaz("drop view if exists PredpisPV");
 					foreach (var r in bezAbc)
