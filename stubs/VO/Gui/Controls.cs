@@ -101,22 +101,24 @@ namespace VO
         public Font Font { get => _font; set { _font = value; if (value != null) Native.Font = value.ToDrawing(); } }
 
         /// <summary>Tests and scripts: as a person does: enters the control, types the text (EditChange) and leaves it
-        /// (the focus change: the owner validates the modified control, then EditFocusChange).</summary>
-        public void TypeText(string text)
+        /// (the focus change: the owner validates the modified control, then EditFocusChange). Given a caret, the person
+        /// clicked into the edit at that position, else entered it with Tab (all its text selected).</summary>
+        public void TypeText(string text, int caret = -1)
         {
             FocusChange(true);
-            PutTyped(text ?? "");
+            PutTyped(text ?? "", caret);
             Modified = true;
             FocusChange(false);
         }
 
-        internal virtual void PutTyped(string text) => Native.Text = text;
+        internal virtual void PutTyped(string text, int caret) => Native.Text = text;
+        internal virtual void Left() { }    // a modified control left, before it is validated
 
         // ---- events to the owner ----
         void FocusChange(bool got)
         {
             if (Owner == null) return;
-            if (!got && Modified) { Owner.ControlValueChanged(this); }   // a modified control that loses the focus is validated
+            if (!got && Modified) { Left(); Owner.ControlValueChanged(this); }   // a modified control that loses the focus is validated
             if (this is TextControl && !(this is FixedText) && !(this is PushButton) && !(this is GroupBox))
                 Owner.EditFocusChange(U.Of(new EditFocusChangeEvent(this, got)));
         }
@@ -250,13 +252,15 @@ namespace VO
             Box.SelectionStart = Math.Min(Math.Max(p, 0), tm.Length);
             Box.SelectionLength = 0;
         }
-        internal override void PutTyped(string text)
+        internal override void PutTyped(string text, int caret)
         {
-            if (Template == null) { base.PutTyped(text); return; }
-            Box.SelectAll();
+            if (Template == null) { base.PutTyped(text, caret); return; }
+            if (caret < 0) Box.SelectAll(); else Box.Select(caret, 0);
             foreach (char k in text) Key(k);
             if (text.Length == 0) Key('\x7f');
         }
+        /// <summary>A date edit left shows the date its text makes (a date that does not exist: the empty date), as VO's.</summary>
+        internal override void Left() { if (_tmpl == null && _valType == "D") { Value = Value; Modified = true; } }
         public override bool ReadOnly { get => Box.ReadOnly; set => Box.ReadOnly = value; }
         public override __Usual Value
         {
