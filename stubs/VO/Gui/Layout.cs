@@ -29,8 +29,9 @@ namespace VO
         /// caption, else its name in words ("datum_podania": "Datum podania"); a caption that is the control's own name is
         /// worded so too ("txtDatumOd": "Datum od", "chkSobota": "Sobota"), while such a text or group box that labels
         /// nothing, or one without text, is left out (until the code gives it a text); a FixedText given with a label stands
-        /// as a field. When the code shows one of them that has no place yet, the rest make room; one it hides leaves its
-        /// place empty once the window is shown (the rest stay where the user sees them, as in VO). Until the window is shown
+        /// as a field. Until the window is shown, what the code shows or hides is laid out anew; once shown, a control keeps
+        /// its place (one hidden leaves it empty) and one shown that has none yet takes the next after them: nothing moves
+        /// under the user, as in VO. Until the window is shown
         /// its inner size fits it all; then it grows where what the code shows needs more room.</summary>
         public static void Arrange(Window w, int columns, params string[] labels)
         {
@@ -60,22 +61,21 @@ namespace VO
             if (inOwner != null) fits -= 2 * Margin + 4;    // inside its owner's margins, as wide as its fields
             bool Field(Control c) => IsField(c) || (c is FixedText && label.ContainsKey(c));    // a text the code fills, with its label
             string shown = null;
+            List<Control> kept = null;
             void Place()
             {
                 if (w.IsDestroyed || w.Form.IsDisposed) return;     // (the code hides a control of a window it has closed)
+                // on the screen, a control keeps its place, as in VO: what the code hides leaves it empty, and one it shows
+                // that has none yet takes the next after them (the rest stay where the user sees them)
+                var keep = w.Form.Visible ? kept : null;
                 var now = all.Where(Shown).ToList();
+                if (keep != null) now = keep.Where(c => !c.Native.IsDisposed && c.Native.Parent != null).Concat(now.Where(c => !keep.Contains(c))).ToList();
                 int avail = w.Form.Visible ? host.ClientSize.Height : Tall;     // the height the window has (its opening size: the shell's)
-                var marks = now.Select(c => c.GetHashCode() + (c is FixedText && c.Caption.Length == 0 ? "-" : "")).ToList();
+                var marks = now.Select(c => c.GetHashCode() + (c is FixedText && c.Caption.Length == 0 ? "-" : "") + (Shown(c) ? "" : "h")).ToList();
                 var sig = avail + ":" + string.Join(",", marks);
-                if (sig == shown) return;
-                // on the screen, what the code hides leaves its place empty, as in VO: the rest stay where the user sees them
-                // (they move only for a control shown that has no place yet, or another size of the window)
-                if (w.Form.Visible && shown != null && shown.StartsWith(avail + ":"))
-                {
-                    var had = new HashSet<string>(shown.Substring(shown.IndexOf(':') + 1).Split(','));
-                    if (marks.All(m => had.Contains(m) || (m.EndsWith("-") && had.Contains(m.TrimEnd('-'))))) return;
-                }
+                if (sig == shown) { host.Invalidate(); return; }
                 shown = sig;
+                var none = new HashSet<Control>();
                 int field = Math.Min(FieldWidth, (fits - 2 * Margin - (columns - 1) * ColumnGap) / columns - labelWidth - LabelGap);
                 int cell = labelWidth + LabelGap + field, half = (cell - ColumnGap) / 2, width = columns * cell + (columns - 1) * ColumnGap;
                 int y = Margin, slot = 0, right = Margin + width;        // a field takes two slots of a row, a check box one
@@ -83,13 +83,13 @@ namespace VO
                 void NewRow() { if (slot > 0) { y += Row; slot = 0; } }
                 void Next(int n) { if ((slot += n) >= 2 * columns) NewRow(); }
                 var grid = new List<WF.Control>();
-                foreach (var p in label.Where(p => p.Value is Control t && !Shown(p.Key) && Shown(t))) ((Control)p.Value).Native.Bounds = SD.Rectangle.Empty;
                 foreach (var c in now.Where(c => !(c is PushButton) && !label.Values.Contains(c)))
                 {
                     var n = c.Native;
-                    if ((c is GroupBox || c is FixedText) && c.Caption.Length == 0 && !label.ContainsKey(c))
+                    if ((c is GroupBox || c is FixedText) && c.Caption.Length == 0 && !label.ContainsKey(c) && !(keep?.Contains(c) ?? false))
                     {
                         n.Bounds = SD.Rectangle.Empty;                         // a label or frame of nothing known
+                        none.Add(c);
                         continue;
                     }
                     grid.Add(n);
@@ -134,6 +134,8 @@ namespace VO
                         Next(2);
                     }
                 }
+                foreach (var p in label.Where(p => p.Value is Control t && !Shown(p.Key) && Shown(t))) ((Control)p.Value).Native.Bounds = SD.Rectangle.Empty;
+                kept = now.Where(c => !none.Contains(c)).ToList();
                 NewRow();
                 var subs = new List<(WF.Control, SD.Rectangle)>();    // a sub-window (a list of the window's rows) under the fields
                 var inner = host.Controls.OfType<VOForm>().Where(f => f.Window is DataWindow d && d.IsSubWindow && !d.IsDestroyed).ToList();
