@@ -38,6 +38,65 @@ namespace Tests.Z09TaldaNor
             }
         }
 
+        // offences: the due date typed as digits into the empty date, clicked into wherever, fills its mask from the
+        // start; a date that does not exist is left as the empty date (the edit shows it so) and saved blank
+        [Theory]
+        [InlineData("15012026", "15.01.2026")]
+        [InlineData("30022026", "")]
+        public void Priestupok_splatnost_pisana(string cPisane, string cUlozene)
+        {
+            using (var p = new Poplatok("PRIESTUPKY", "45"))
+            {
+                Prikaz("delete from " + p.Tab + " where abs(rodcis)=" + VS);
+                var w = TlacidloPoplatku<W_Priestupky>(VS);
+                DapSession.Run(() =>
+                {
+                    w.GetControl("splatnost").TypeText(cPisane, 7);
+                    Assert.Equal(cUlozene, w.GetControl("splatnost").CurrentText.Replace(" ", "").Trim('.'));
+                    w.ChooseMenuItem("OK");
+                });
+                Assert.Equal(cUlozene, Text(p.Tab, "splatnost", "rodcis=" + VS));
+                Prikaz("delete from " + p.Tab + " where abs(rodcis)=" + VS);
+            }
+        }
+
+        // entry permits: the termination's fields, which had no place on the screen, shown when Zánik is ticked take the
+        // next free places; the fields the user sees stay where they are, as in VO
+        [Fact]
+        public void Vjazd_zanik_ukaze_polia_bez_posunu()
+        {
+            using (var p = new Poplatok("VJAZD", "35"))
+            {
+                Prikaz("delete from " + p.Tab + " where abs(rodcis)=" + VS);
+                try
+                {
+                    var w = TlacidloPoplatku<EntryWindow>(VS);
+                    SModalom(d =>
+                    {
+                        if (!(d is DialogOdDo)) return;
+                        d.GetControl("datumod").Value = XSharp.RT.Functions.CToD("15.06.2026");
+                        d.GetControl("datumdo").Value = XSharp.RT.Functions.CToD("30.06.2026");
+                        d.PressButton("btnOK");
+                    }, () =>
+                    {
+                        Pis(w, "datumOd", "01.03.2026");
+                        Pis(w, "datumDo", "31.12.2026");
+                        var zanik = w.GetControl("datumOznameniaZaniku");
+                        var pred = zanik.Native.Parent.Controls.Cast<System.Windows.Forms.Control>().Where(c => c.Visible).ToDictionary(c => c, c => c.Bounds);
+                        Assert.False(zanik.IsVisible());
+                        w.PressButton("chkZanik");
+                        Assert.True(zanik.IsVisible());
+                        foreach (var kv in pred)
+                        {
+                            Assert.Equal(kv.Value, kv.Key.Bounds);
+                            Assert.False(zanik.Native.Bounds.IntersectsWith(kv.Value), kv.Key.Text);
+                        }
+                    });
+                }
+                finally { Prikaz("delete from " + p.Tab + " where abs(rodcis)=" + VS); }
+            }
+        }
+
         // parking cards: Užívateľ 1 (Celkový prepočet, all rows) computes the card's tax anew (rate less the relief in
         // percent) and saves it, the card's empty dates blank
         [Fact]
