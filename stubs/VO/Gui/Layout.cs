@@ -29,7 +29,7 @@ namespace VO
         /// caption, else its name in words ("datum_podania": "Datum podania"); a caption that is the control's own name is
         /// worded so too ("txtDatumOd": "Datum od", "chkSobota": "Sobota"), while such a text or group box that labels
         /// nothing, or one without text, is left out (until the code gives it a text); a FixedText given with a label stands
-        /// as a field. Until the window is shown, what the code shows or hides is laid out anew; once shown, a control keeps
+        /// as a field. Until the window is first shown, what the code shows or hides is laid out anew; then a control keeps
         /// its place (one hidden leaves it empty) and one shown that has none yet takes the next after them: nothing moves
         /// under the user, as in VO. Until the window is shown
         /// its inner size fits it all; then it grows where what the code shows needs more room.</summary>
@@ -62,15 +62,17 @@ namespace VO
             bool Field(Control c) => IsField(c) || (c is FixedText && label.ContainsKey(c));    // a text the code fills, with its label
             string shown = null;
             List<Control> kept = null;
+            bool seen = false;
             void Place()
             {
                 if (w.IsDestroyed || w.Form.IsDisposed) return;     // (the code hides a control of a window it has closed)
                 // on the screen, a control keeps its place, as in VO: what the code hides leaves it empty, and one it shows
                 // that has none yet takes the next after them (the rest stay where the user sees them)
-                var keep = w.Form.Visible ? kept : null;
+                seen |= w.Form.Visible;
+                var keep = seen ? kept : null;
                 var now = all.Where(Shown).ToList();
                 if (keep != null) now = keep.Where(c => !c.Native.IsDisposed && c.Native.Parent != null).Concat(now.Where(c => !keep.Contains(c))).ToList();
-                int avail = w.Form.Visible ? host.ClientSize.Height : Tall;     // the height the window has (its opening size: the shell's)
+                int avail = seen ? host.ClientSize.Height : Tall;     // the height the window has (its opening size: the shell's)
                 var marks = now.Select(c => c.GetHashCode() + (c is FixedText && c.Caption.Length == 0 ? "-" : "") + (Shown(c) ? "" : "h")).ToList();
                 var sig = avail + ":" + string.Join(",", marks);
                 if (sig == shown) { host.Invalidate(); return; }
@@ -177,7 +179,7 @@ namespace VO
                 var fit = new SD.Size(right + Margin + 4 + (y > Tall ? 20 : 0), Math.Min(y, Tall) + (w.Form.IsMdiChild ? 14 : 4) + (w.MenuBar?.Height ?? 0));
                 var has = w.Form.ClientSize;
                 if (inOwner != null) inOwner.Value = right + Margin + 4;    // (its owner gives it its height)
-                else if (!w.Form.Visible) w.Form.ClientSize = fit;
+                else if (!seen) w.Form.ClientSize = fit;
                 else if (inner.Count == 0 && (fit.Width > has.Width || fit.Height > has.Height))    // shown: it grows for what the code shows
                     w.Form.ClientSize = new SD.Size(Math.Max(fit.Width, has.Width), Math.Max(fit.Height, has.Height));
                 foreach (var (f, r) in subs) f.Bounds = r;
