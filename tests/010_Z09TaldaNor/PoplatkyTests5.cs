@@ -45,9 +45,9 @@ namespace Tests.Z09TaldaNor
         [InlineData("30022026", "")]
         public void Priestupok_splatnost_pisana(string cPisane, string cUlozene)
         {
-            using (var p = new Poplatok("PRIESTUPKY", "45"))
+            AkoPoplatok("priestupky", cTab =>
             {
-                Prikaz("delete from " + p.Tab + " where abs(rodcis)=" + VS);
+                Prikaz("delete from " + cTab + " where abs(rodcis)=" + VS);
                 var w = TlacidloPoplatku<W_Priestupky>(VS);
                 DapSession.Run(() =>
                 {
@@ -55,9 +55,9 @@ namespace Tests.Z09TaldaNor
                     Assert.Equal(cUlozene, w.GetControl("splatnost").CurrentText.Replace(" ", "").Trim('.'));
                     w.ChooseMenuItem("OK");
                 });
-                Assert.Equal(cUlozene, Text(p.Tab, "splatnost", "rodcis=" + VS));
-                Prikaz("delete from " + p.Tab + " where abs(rodcis)=" + VS);
-            }
+                Assert.Equal(cUlozene, Text(cTab, "splatnost", "rodcis=" + VS));
+                Prikaz("delete from " + cTab + " where abs(rodcis)=" + VS);
+            });
         }
 
         // entry permits: the termination's fields, which had no place on the screen, shown when Zánik is ticked take the
@@ -65,9 +65,9 @@ namespace Tests.Z09TaldaNor
         [Fact]
         public void Vjazd_zanik_ukaze_polia_bez_posunu()
         {
-            using (var p = new Poplatok("VJAZD", "35"))
+            AkoPoplatok("vjazd", cTab =>
             {
-                Prikaz("delete from " + p.Tab + " where abs(rodcis)=" + VS);
+                Prikaz("delete from " + cTab + " where abs(rodcis)=" + VS);
                 try
                 {
                     var w = TlacidloPoplatku<EntryWindow>(VS);
@@ -93,8 +93,8 @@ namespace Tests.Z09TaldaNor
                         }
                     });
                 }
-                finally { Prikaz("delete from " + p.Tab + " where abs(rodcis)=" + VS); }
-            }
+                finally { Prikaz("delete from " + cTab + " where abs(rodcis)=" + VS); }
+            });
         }
 
         // parking cards: Užívateľ 1 (Celkový prepočet, all rows) computes the card's tax anew (rate less the relief in
