@@ -64,18 +64,20 @@ FROM unnest(ARRAY['2025', '2026']) r,
      (VALUES (1, 'BYT', '1', 'byty', 0.50), (2, 'STA', '1', 'stavby na bývanie', 0.60), (3, 'POZ', '1', 'záhrady', 0.25)) AS k(n, s, d, p, z);
 
 -- taxpayers (rodcis = the taxpayer's number in DaP; rc = the birth number, of a legal person its IČO, as the card stores
--- it and 004 links the cadastre owners by it)
+-- it and 004 links the cadastre owners by it); the names as the card (005 WinEdit) writes them: priezvisko its surname
+-- field (of a legal person the name), meno the first name, priezv ' ' (of a legal person its statutory's surname, none
+-- here) and priezv_bez_abc = BezDiakrit(priezvisko); the rows below copy priezvisko as the fee windows do (G_PRIEZV)
 INSERT INTO evidpopl (tmst, rodcis, priezv, meno, titul, ulica, obec, psc, nazov, statt, telefon, fax, ulicap, obecp, pscp, nazovp,
   statp, telefp, faxp, pen_ust, ucet, nskb, pozn, rc, prav, a_rok, priezvisko, ico, priezv_bez_abc, chkdp, foico, fofirma,
   pravna_forma, postav_k_po, pov_rodcis, id_mcasti, datum_podania, pom_ind, chkdp2006)
 VALUES
- ('05.01.2025  09:00:00:001', 1, 'Nováková', 'Jana', 'Ing.', 'Panská 12', 0, 81101, 'Bratislava', 'Slovensko', '0900111222', '',
-  '', 0, 0, '', '', '', '', '', 'SK3111000000001234567890', '', '', '655512/1232', '.F.', '02', 'Nováková Jana', 0, 'novakova jana',
+ ('05.01.2025  09:00:00:001', 1, ' ', 'Jana', 'Ing.', 'Panská 12', 0, 81101, 'Bratislava', 'Slovensko', '0900111222', '',
+  '', 0, 0, '', '', '', '', '', 'SK3111000000001234567890', '', '', '655512/1232', '.F.', '02', 'Nováková', 0, 'novakova',
   '.T.', 0, '', '101', '', 0, 0, '31.01.2025', 2, '.F.'),
- ('05.01.2025  09:00:00:002', 2, 'Horváth', 'Peter', '', 'Obchodná 5', 0, 81106, 'Bratislava', 'Slovensko', '', '',
-  '', 0, 0, '', '', '', '', '', '', '', '', '701010/1109', '.F.', '02', 'Horváth Peter', 0, 'horvath peter',
+ ('05.01.2025  09:00:00:002', 2, ' ', 'Peter', '', 'Obchodná 5', 0, 81106, 'Bratislava', 'Slovensko', '', '',
+  '', 0, 0, '', '', '', '', '', '', '', '', '701010/1109', '.F.', '02', 'Horváth', 0, 'horvath',
   '.T.', 0, '', '101', '', 0, 0, '30.01.2025', 1, '.F.'),
- ('05.01.2025  09:00:00:003', 3, 'Stavby Staré Mesto s.r.o.', '', '', 'Radničná 3', 0, 81101, 'Bratislava', 'Slovensko', '', '',
+ ('05.01.2025  09:00:00:003', 3, '', '', '', 'Radničná 3', 0, 81101, 'Bratislava', 'Slovensko', '', '',
   '', 0, 0, '', '', '', '', '', '', '', '', '35123456', '.T.', '02', 'Stavby Staré Mesto s.r.o.', 35123456, 'stavby stare mesto s.r.o.',
   '.T.', 0, '', '112', '', 0, 0, '28.01.2025', 3, '.F.');
 
@@ -93,9 +95,9 @@ INSERT INTO e_skratka2026 (rodcis, ks, rozdel, prav) VALUES (1, '02', 2, '.F.'),
 -- objects and the tax on them
 INSERT INTO byt2026 (tmst, rodcis, rodcis1, ks, prav, priezvisko, ulica, supis, cisbytu, parcela, lv, kataster, druh, popis, vymera,
   sadzba, podiel, p_dan, spolu, zvysp_dan, a_rok)
-VALUES ('10.01.2026  10:00:00:001', 1, 1, '02', '.F.', 'Nováková Jana', 'Panská 12', '120', '4', '101/1', '1500', 804096, '1',
+VALUES ('10.01.2026  10:00:00:001', 1, 1, '02', '.F.', 'Nováková', 'Panská 12', '120', '4', '101/1', '1500', 804096, '1',
         'byt', 68.00, 0.50, 1, 34.00, 34.00, 34.00, '02'),
-       ('10.01.2026  10:00:00:002', 2, 1, '02', '.F.', 'Horváth Peter', 'Obchodná 5', '55', '12', '220/3', '2100', 804096, '1',
+       ('10.01.2026  10:00:00:002', 2, 1, '02', '.F.', 'Horváth', 'Obchodná 5', '55', '12', '220/3', '2100', 804096, '1',
         'byt', 82.50, 0.50, 1, 41.25, 41.25, 41.25, '02');
 INSERT INTO stavby2026 (tmst, rodcis, rodcis1, ks, prav, priezvisko, ulica, supis, parcela, lv, kataster, druh, popis, vymera,
   sadzba, podiel, p_dan, spolu, zvysp_dan, a_rok)
@@ -103,7 +105,7 @@ VALUES ('10.01.2026  10:00:00:003', 3, 1, '02', '.T.', 'Stavby Staré Mesto s.r.
         'stavba', 420.00, 0.60, 1, 252.00, 252.00, 252.00, '02');
 INSERT INTO pozemky2026 (tmst, rodcis, rodcis1, ks, prav, priezvisko, ulica, parcela, lv, kataster, druh, popis, vymera,
   sadzba, podiel, p_dan, spolu, zvysp_dan, a_rok)
-VALUES ('10.01.2026  10:00:00:004', 1, 2, '02', '.F.', 'Nováková Jana', 'Panská 12', '101/7', '1500', 804096, '1',
+VALUES ('10.01.2026  10:00:00:004', 1, 2, '02', '.F.', 'Nováková', 'Panská 12', '101/7', '1500', 804096, '1',
         'záhrada', 300.00, 0.25, 1, 75.00, 75.00, 75.00, '02');
 INSERT INTO byt2025 SELECT * FROM byt2026;
 UPDATE byt2025 SET tmst = replace(tmst, '2026', '2025');
@@ -114,20 +116,21 @@ UPDATE pozemky2025 SET tmst = replace(tmst, '2026', '2025');
 
 -- the assessments (doklady), instalments (splatky), payments (uhrady2026) and arrears (nedopl)
 -- of the property tax: its documents are the tax's assessment (druhpredpisu '6', the kind the status report takes) of
--- the instalments with pov_rodcis 1 (rodcis2), and the payments of the tax name the same (rodcis1 1)
+-- the instalments with pov_rodcis 1 (rodcis2), and the payments of the tax name the same (rodcis1 1); an arrear's priezv
+-- is the kind the carry-over marks it with (002 Prevod_SPLATKY_DZN: 'DzN', as the carry-over checks sum it)
 INSERT INTO doklady (tmst, rodcis, rodcis1, rodcis2, a_rok, ks, priezv, priezvisko, druhdokl, druhpredpisu, popis, sumadokl, sumauhr,
   sumazost, datum, datdor, datprav, datprav1)
-VALUES ('20.02.2026  11:00:00:001', 1, 1, 1, '2026', '02', 'Nováková', 'Nováková Jana', '1', '6', 'Rozhodnutie - daň z nehnuteľností 2026',
+VALUES ('20.02.2026  11:00:00:001', 1, 1, 1, '2026', '02', 'Nováková', 'Nováková', '1', '6', 'Rozhodnutie - daň z nehnuteľností 2026',
         109.00, 50.00, 59.00, '20.02.2026', '25.02.2026', '13.03.2026', '13.03.2026'),
-       ('20.02.2026  11:00:00:002', 2, 1, 1, '2026', '02', 'Horváth', 'Horváth Peter', '1', '6', 'Rozhodnutie - daň z nehnuteľností 2026',
+       ('20.02.2026  11:00:00:002', 2, 1, 1, '2026', '02', 'Horváth', 'Horváth', '1', '6', 'Rozhodnutie - daň z nehnuteľností 2026',
         41.25, 0, 41.25, '20.02.2026', '  .  .    ', '  .  .    ', '  .  .    '),
        ('20.02.2026  11:00:00:003', 3, 1, 1, '2026', '02', 'Stavby Staré Mesto s.r.o.', 'Stavby Staré Mesto s.r.o.', '1', '6',
         'Rozhodnutie - daň z nehnuteľností 2026', 252.00, 252.00, 0, '20.02.2026', '23.02.2026', '10.03.2026', '10.03.2026');
 INSERT INTO splatky (tmst, rodcis, ks, prav, priezvisko, suma, splzvysok, pocet, spl1, spl2, splzvys1, splzvys2, datspl1, datspl2,
   a_rok, uhrady, p_dan, pov_rodcis, sumabyty, sumapozemky, sumastavby)
-VALUES ('20.02.2026  11:00:00:101', 1, '02', '.F.', 'Nováková Jana', 109.00, 59.00, '2', 54.50, 54.50, 4.50, 54.50, '13.03.2026', '31.05.2026',
+VALUES ('20.02.2026  11:00:00:101', 1, '02', '.F.', 'Nováková', 109.00, 59.00, '2', 54.50, 54.50, 4.50, 54.50, '13.03.2026', '31.05.2026',
         '2026', 50.00, 109.00, 1, 34.00, 75.00, 0),
-       ('20.02.2026  11:00:00:102', 2, '02', '.F.', 'Horváth Peter', 41.25, 41.25, '1', 41.25, 0, 41.25, 0, '31.03.2026', ' ',
+       ('20.02.2026  11:00:00:102', 2, '02', '.F.', 'Horváth', 41.25, 41.25, '1', 41.25, 0, 41.25, 0, '31.03.2026', ' ',
         '2026', 0, 41.25, 1, 41.25, 0, 0),
        ('20.02.2026  11:00:00:103', 3, '02', '.T.', 'Stavby Staré Mesto s.r.o.', 252.00, 0, '1', 252.00, 0, 0, 0, '10.03.2026', ' ',
         '2026', 252.00, 252.00, 1, 0, 0, 252.00);
@@ -137,7 +140,7 @@ VALUES ('12.03.2026  08:30:00:001', 1, 1, '02', ' ', 'Nováková Jana', 'Nováko
         252.00, 252.00, '3', 'úhrada dane', '2026');
 INSERT INTO nedopl (tmst, rodcis, priezv, ks, prav, nedopl, rok, popis, a_rok, priezvisko, zvysok, rodcis1, povnedopl, uhrady,
   datvyrub, druh, typ, byty)
-VALUES ('02.01.2026  07:00:00:001', 2, 'Horváth', '02', '.F.', 12.00, '2025', 'Nedoplatok 2025', '2026', 'Horváth Peter', 12.00, 1,
+VALUES ('02.01.2026  07:00:00:001', 2, 'DzN', '02', '.F.', 12.00, '2025', 'Nedoplatok 2025', '2026', 'Horváth', 12.00, 1,
         12.00, 0, '20.02.2025', 'Daň z nehnuteľností', '8', 12.00);
 INSERT INTO poznamka (tmst, rodcis, ks, pozn, pov_rodcis, id_mcasti, a_rok)
 VALUES ('05.01.2026  09:00:00:001', 2, '02', 'Upomienka odoslaná', 2, 2026, '2026');

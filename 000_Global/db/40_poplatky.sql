@@ -182,13 +182,13 @@ ALTER TABLE odpady2026 ADD COLUMN IF NOT EXISTS rodcis1 integer DEFAULT 0, ADD C
   ADD COLUMN IF NOT EXISTS pocet integer DEFAULT 0, ADD COLUMN IF NOT EXISTS druhnadoby varchar(30) DEFAULT '';
 -- demo: the household of taxpayer 1 and the company's container (ids of the streets as in cisulic)
 INSERT INTO odpady2026 (tmst, rodcis, rodcis1, priezvisko, ulica, id_ulica, p_dan, uhrp_dan, typ_odpad, stolicky, pocet, druhnadoby) VALUES
- ('05.01.2026  10:00:00:501', 1, 1, 'Nováková Jana', 'Panská 12', 2, 54.00, 20.00, 'fyz.osoby', 0, 3, '110 l'),
+ ('05.01.2026  10:00:00:501', 1, 1, 'Nováková', 'Panská 12', 2, 54.00, 20.00, 'fyz.osoby', 0, 3, '110 l'),
  ('05.01.2026  10:00:00:502', 3, 1, 'Stavby Staré Mesto s.r.o.', 'Radničná 3', 1, 480.00, 480.00, '1100 l, 52 vývozov, vlastná nádoba', 2, 1, '1100 l');
 -- demo entry permits (KS 35, the vjazd user's fee; the statistics VJAZD-STATISTIKA counts them by kind): two cars for a
 -- year, one lorry for three days, at the catalogue's rates
 INSERT INTO vjazd2026 (tmst, rodcis, rodcis1, priezvisko, ks, prav, combopopis, datum, poplatok, sadzba, pocet, pocetdni, datumod, datumdo,
   p_dan, zvysp_dan, spolu) VALUES
- ('10.01.2026  10:00:00:601', 1, 1, 'Nováková Jana', '35', '.F.', 'a1/ vjazd osobné motorové vozidlo', '10.01.2026', 100.00, 100.000, 1, 0,
+ ('10.01.2026  10:00:00:601', 1, 1, 'Nováková', '35', '.F.', 'a1/ vjazd osobné motorové vozidlo', '10.01.2026', 100.00, 100.000, 1, 0,
   '01.01.2026', '31.12.2026', 100.00, 100.00, 100.00),
  ('10.01.2026  10:00:00:602', 3, 1, 'Stavby Staré Mesto s.r.o.', '35', '.T.', 'a1/ vjazd osobné motorové vozidlo', '10.01.2026', 100.00, 100.000, 1, 0,
   '01.01.2026', '31.12.2026', 100.00, 100.00, 100.00),

@@ -519,8 +519,8 @@ namespace Tests.ParametrePart
 					Assert.IsType<global::Utilities.CisKoefPnl>(G.oMainWindow);
 					G.oMainWindow.EndWindow();
 				});
-				Assert.Equal("novakova jana", Text("select priezv_bez_abc from evidpopl where rodcis=1"));
-				Assert.Equal("horvath peter", Text("select priezv_bez_abc from evidpopl where rodcis=2"));
+				Assert.Equal("novakova", Text("select priezv_bez_abc from evidpopl where rodcis=1"));
+				Assert.Equal("horvath", Text("select priezv_bez_abc from evidpopl where rodcis=2"));
 				Assert.Contains(boxy, b => b.Contains("View bol vytvorený"));
 				Assert.Equal(Pocet(G.G_DBBYT) + Pocet(G.G_DBSTAVBY) + Pocet(G.G_DBPOZEMKY), Pocet("PredpisPV"));
 				// the view lists the objects of the three tables by their kind (UNION: equal rows once)
@@ -648,7 +648,7 @@ namespace Tests.ParametrePart
 					Assert.True(C(p, "btnGDPRZabudnutieObnovenie").IsVisible());
 					p.PressButton("btnGDPRZabudnutieObnovenie");
 				});
-				Assert.Contains(boxy, b => b.Contains("Chceš naozaj obnoviť poplatníka Horváth Peter"));
+				Assert.Contains(boxy, b => b.Contains("Chceš naozaj obnoviť poplatníka Horváth"));
 				Assert.Equal(povodna, Text(osoba));
 				Assert.Equal(povodneObjekty, Text(objekty));
 				Assert.Equal(gdpr, Pocet("gdpr"));
