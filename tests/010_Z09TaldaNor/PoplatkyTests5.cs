@@ -1,6 +1,6 @@
 // Tests of part 010, fifth file: the browse menu's Vymaž vetu of the fee windows that had no method for it, and the
-// parking cards' batch recalculation from the menu, as the register's fee button opens the browse (helpers in
-// PoplatkyTests.cs and PoplatkyTests4.cs).
+// parking cards' batch recalculation from the menu, as the fee's demo user's register button opens the browse (helpers
+// in PoplatkyTests.cs).
 using System;
 using System.Linq;
 using Xunit;
@@ -20,19 +20,78 @@ namespace Tests.Z09TaldaNor
         [InlineData("PRIESTUPKY", "45", typeof(W_Priestupky))]
         public void Vymaz_vetu_z_menu(string cFormat, string cKS, Type tOkno)
         {
-            using (var p = new Poplatok(cFormat, cKS))
+            AkoPoplatok(cFormat.ToLowerInvariant(), cTab =>
             {
-                Prikaz("delete from " + p.Tab + " where abs(rodcis)=" + VS);
-                Prikaz("insert into " + p.Tab + " (tmst,rodcis,rodcis1,priezvisko,ks,prav) values ('T010-V1'," + VS + ",1,'Horváth Peter','" + cKS
+                Prikaz("delete from " + cTab + " where abs(rodcis)=" + VS);
+                Prikaz("insert into " + cTab + " (tmst,rodcis,rodcis1,priezvisko,ks,prav) values ('T010-V1'," + VS + ",1,'Horváth Peter','" + cKS
                     + "','.F.'),('T010-V2'," + VS + ",2,'Horváth Peter','" + cKS + "','.F.')");
                 try
                 {
-                    var b = Prehlad(tOkno);
+                    var b = Prehlad(VS, tOkno);
                     string cTmst = DapSession.Run(() => ((string)XSharp.RT.Functions.IVarGet(XSharp.__Usual.ToObject(b.Server), "TMST")).Trim());
                     DapSession.Run(() => b.ChooseMenuItem("Rôzne_Vymaž_vetu"));
-                    Assert.Equal(0, Pocet(p.Tab, "tmst='" + cTmst + "'"));
-                    Assert.Equal(1, Pocet(p.Tab, "abs(rodcis)=" + VS));
+                    Assert.Equal(0, Pocet(cTab, "tmst='" + cTmst + "'"));
+                    Assert.Equal(1, Pocet(cTab, "abs(rodcis)=" + VS));
                     Assert.Contains(b, DapSession.Run(() => Window.OpenWindows.ToList()));
+                }
+                finally { Prikaz("delete from " + cTab + " where abs(rodcis)=" + VS); }
+            });
+        }
+
+        // offences: the due date typed as digits into the empty date, clicked into wherever, fills its mask from the
+        // start; a date that does not exist is left as the empty date (the edit shows it so) and saved blank
+        [Theory]
+        [InlineData("15012026", "15.01.2026")]
+        [InlineData("30022026", "")]
+        public void Priestupok_splatnost_pisana(string cPisane, string cUlozene)
+        {
+            using (var p = new Poplatok("PRIESTUPKY", "45"))
+            {
+                Prikaz("delete from " + p.Tab + " where abs(rodcis)=" + VS);
+                var w = TlacidloPoplatku<W_Priestupky>(VS);
+                DapSession.Run(() =>
+                {
+                    w.GetControl("splatnost").TypeText(cPisane, 7);
+                    Assert.Equal(cUlozene, w.GetControl("splatnost").CurrentText.Replace(" ", "").Trim('.'));
+                    w.ChooseMenuItem("OK");
+                });
+                Assert.Equal(cUlozene, Text(p.Tab, "splatnost", "rodcis=" + VS));
+                Prikaz("delete from " + p.Tab + " where abs(rodcis)=" + VS);
+            }
+        }
+
+        // entry permits: the termination's fields, which had no place on the screen, shown when Zánik is ticked take the
+        // next free places; the fields the user sees stay where they are, as in VO
+        [Fact]
+        public void Vjazd_zanik_ukaze_polia_bez_posunu()
+        {
+            using (var p = new Poplatok("VJAZD", "35"))
+            {
+                Prikaz("delete from " + p.Tab + " where abs(rodcis)=" + VS);
+                try
+                {
+                    var w = TlacidloPoplatku<EntryWindow>(VS);
+                    SModalom(d =>
+                    {
+                        if (!(d is DialogOdDo)) return;
+                        d.GetControl("datumod").Value = XSharp.RT.Functions.CToD("15.06.2026");
+                        d.GetControl("datumdo").Value = XSharp.RT.Functions.CToD("30.06.2026");
+                        d.PressButton("btnOK");
+                    }, () =>
+                    {
+                        Pis(w, "datumOd", "01.03.2026");
+                        Pis(w, "datumDo", "31.12.2026");
+                        var zanik = w.GetControl("datumOznameniaZaniku");
+                        var pred = zanik.Native.Parent.Controls.Cast<System.Windows.Forms.Control>().Where(c => c.Visible).ToDictionary(c => c, c => c.Bounds);
+                        Assert.False(zanik.IsVisible());
+                        w.PressButton("chkZanik");
+                        Assert.True(zanik.IsVisible());
+                        foreach (var kv in pred)
+                        {
+                            Assert.Equal(kv.Value, kv.Key.Bounds);
+                            Assert.False(zanik.Native.Bounds.IntersectsWith(kv.Value), kv.Key.Text);
+                        }
+                    });
                 }
                 finally { Prikaz("delete from " + p.Tab + " where abs(rodcis)=" + VS); }
             }
@@ -46,25 +105,25 @@ namespace Tests.Z09TaldaNor
             bool lPrepocet = G.PAR_CPREPOCET, lPrivileg = G.G_PRIVILEG;
             G.PAR_CPREPOCET = true;
             G.G_PRIVILEG = true;        // no list of the differences, only "Bez závad"
-            using (var p = new Poplatok("PARKKARTY", "36"))
+            AkoPoplatok("parkkarty", cTab =>
             {
-                Prikaz("delete from " + p.Tab + " where abs(rodcis)=" + VS);
-                Prikaz("insert into " + p.Tab + " (tmst,rodcis,rodcis1,priezvisko,ks,prav,combopopis,sadzba,poplatok,ulavaperc,p_dan,datplatod,datplatdo) values "
+                Prikaz("delete from " + cTab + " where abs(rodcis)=" + VS);
+                Prikaz("insert into " + cTab + " (tmst,rodcis,rodcis1,priezvisko,ks,prav,combopopis,sadzba,poplatok,ulavaperc,p_dan,datplatod,datplatdo) values "
                     + "('T010-PK'," + VS + ",1,'Horváth Peter','36','.F.','Parkovacia karta rezidenta',30,30,50,1,'01.01.2026','31.12.2026')");
                 try
                 {
-                    var b = Prehlad(typeof(W_ParkKarty));
+                    var b = Prehlad<W_ParkKarty>(VS);
                     DapSession.Run(() =>
                     {
                         Window.OnShowModal = d => { if (d is DialogPrepocet) { d.PressButton("RadioVsetky"); d.PressButton("btnOK"); } };
                         try { b.ChooseMenuItem("Užívateľ__1"); }
                         finally { Window.OnShowModal = null; }
                     });
-                    Assert.Equal(15.0, Cislo(Hodnota(p.Tab, "p_dan", "tmst='T010-PK'")));
-                    Assert.Equal("", Text(p.Tab, "datum_zac_neplatnosti", "tmst='T010-PK'"));
+                    Assert.Equal(15.0, Cislo(Hodnota(cTab, "p_dan", "tmst='T010-PK'")));
+                    Assert.Equal("", Text(cTab, "datum_zac_neplatnosti", "tmst='T010-PK'"));
                 }
-                finally { Prikaz("delete from " + p.Tab + " where abs(rodcis)=" + VS); }
-            }
+                finally { Prikaz("delete from " + cTab + " where abs(rodcis)=" + VS); }
+            });
             G.PAR_CPREPOCET = lPrepocet;
             G.G_PRIVILEG = lPrivileg;
         }
