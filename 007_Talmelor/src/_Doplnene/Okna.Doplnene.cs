@@ -122,7 +122,17 @@ public partial class Sub_Form3
 	{
 		Rozlozenie.Vytvor(this, 10, "oDBT_POPIS", "T_POPIS", "Popis", "oDBdruhdokl", "druhdokl", "Druh dokl.", "oDBT_FORMAT", "T_FORMAT", "Formát",
 			"oDBT_ROK", "T_ROK", "Rok", "oDBT_RIAD", "T_RIAD", "Riadenie", "oDBt_doklad", "t_doklad", "Doklad", "oDBt_KodObalka", "t_KodObalka", "Kód obálky",
-			"oDBT_PocetKopii", "T_PocetKopii", "Počet kópií");
+			"oDBT_PocetKopii", "T_PocetKopii", "Počet kópií", "oDCSC_T_VZOR", "SC_T_VZOR", "Vzor", "oDCSC_T_POPIS", "SC_T_POPIS", "Popis",
+			"oDCSC_T_RIAD", "SC_T_RIAD", "Riadenie", "oDCSC_T_FORMAT", "SC_T_FORMAT", "Formát", "oDCSC_T_TMPSUB", "SC_T_TMPSUB", "Pomocný súbor",
+			"oDCSC_T_PROGRAM", "SC_T_PROGRAM", "Program", "oDCSC_T_KS", "SC_T_KS", "KS", "oDCSC_T_VZOR1", "SC_T_VZOR1", "Vzor 1",
+			"oDCSC_T_POPIS1", "SC_T_POPIS1", "Popis 1", "oDCtxtGinis", "txtGinis", "Ginis", "oDCtxtSpis", "txtSpis", "Spis", "oDCtxtT_ROK", "txtT_ROK", "Rok",
+			"oDCtxtObalkaGinis", "txtObalkaGinis", "Obálka Ginis", "oDCtxtPocetKopii", "txtPocetKopii", "Počet kópií", "oDCtxtFormular", "txtFormular", "Formulár",
+			"oDCt_doklad", "t_doklad", "Doklad", "oDCT_IbaDMS", "T_IbaDMS", "Iba DMS");
+		// (shown by PostInit where the version or the ÚPVS mailing uses them)
+		foreach (Control oCtl in new Control[] { oDCtxtSpis, oDCt_PidGinis, oDCtxtObalkaGinis, oDCt_obalkaginis }) oCtl.Hide();
+		Layout.Arrange(this, 3, "T_HRM", "SC_T_VZOR1", "druhdokl", "Druh dokl.", "t_typ", "Typ", "DruhPredpisu", "Druh predpisu", "t_kod", "Kód",
+			"t_ginis", "txtGinis", "t_PidGinis", "txtSpis", "t_obalkaginis", "txtObalkaGinis", "T_PocetKopii", "txtPocetKopii", "T_FORMULAR", "txtFormular",
+			"t_KodObalka", "Kód obálky");
 		foreach (var oCol in new DataColumn[] { oDBT_POPIS, oDBdruhdokl, oDBT_FORMAT, oDBT_ROK, oDBT_RIAD, oDBt_doklad, oDBt_KodObalka, oDBT_PocetKopii })
 			__InternalSend(Browser, "AddColumn", new __Usual[] { oCol });
 		if (args.Length > 2 && !args[2].IsNil) Use(args[2]);
