@@ -86,6 +86,7 @@ public partial class ContractDataWindow : VO.DataWindow
         oDCpov_ucel = new ComboBox(this, "pov_ucel", new Point(10, 348), new Dimension(235, 22));
         oCCbtnExport = new PushButton(this, "btnExport", new Point(255, 348), new Dimension(235, 22), "Export");
         oDCpredmet = new ComboBox(this, "predmet", new Point(500, 348), new Dimension(235, 22));
+        oDCtxteur = new FixedText(this, "txteur", new Point(745, 374), new Dimension(235, 22), "EUR");   // the heading of the euro amounts (shown while GEuro)
         oDCespolu = new SingleLineEdit(this, "espolu", new Point(745, 348), new Dimension(235, 22));
         oDCespolu.FieldSpec = new FieldSpec(new HyperLabel("espolu"), "N", 15, 2);
         oDCeuhrp_dan = new SingleLineEdit(this, "euhrp_dan", new Point(10, 374), new Dimension(235, 22));
@@ -93,7 +94,6 @@ public partial class ContractDataWindow : VO.DataWindow
         oDCep_dan = new SingleLineEdit(this, "ep_dan", new Point(255, 374), new Dimension(235, 22));
         oDCep_dan.FieldSpec = new FieldSpec(new HyperLabel("ep_dan"), "N", 15, 2);
         oDCFixedText17 = new FixedText(this, "FixedText17", new Point(500, 374), new Dimension(235, 22), "FixedText17");
-        oDCtxteur = new FixedText(this, "txteur", new Point(745, 374), new Dimension(235, 22), "txteur");
         oDCFixedText18 = new FixedText(this, "FixedText18", new Point(10, 400), new Dimension(235, 22), "FixedText18");
         oDCFixedText42 = new FixedText(this, "FixedText42", new Point(255, 400), new Dimension(235, 22), "FixedText42");
         oDCFixedText38 = new FixedText(this, "FixedText38", new Point(500, 400), new Dimension(235, 22), "FixedText38");

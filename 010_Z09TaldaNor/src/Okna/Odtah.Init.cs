@@ -81,6 +81,7 @@ public partial class Odtah : DataWindow
         oDCVymera = new SingleLineEdit(this, "Vymera", new Point(745, 88), new Dimension(235, 22));
         oDCVymera.FieldSpec = new FieldSpec(new HyperLabel("Vymera"), "N", 15, 2);
         oDCchk_neurcito = new CheckBox(this, "chk_neurcito", new Point(10, 114), new Dimension(235, 22), "chk_neurcito");
+        oDCtxteur = new FixedText(this, "txteur", new Point(500, 218), new Dimension(235, 22), "EUR");   // the heading of the euro amounts (shown while GEuro)
         oDCep_dan = new SingleLineEdit(this, "ep_dan", new Point(255, 114), new Dimension(235, 22));
         oDCep_dan.FieldSpec = new FieldSpec(new HyperLabel("ep_dan"), "N", 15, 2);
         oDCespolu = new SingleLineEdit(this, "espolu", new Point(500, 114), new Dimension(235, 22));
@@ -108,7 +109,6 @@ public partial class Odtah : DataWindow
         oDCspolu.FieldSpec = new FieldSpec(new HyperLabel("spolu"), "N", 15, 2);
         oDCsupisne = new MultiLineEdit(this, "supisne", new Point(255, 218), new Dimension(235, 22));
         oDCsupisne.FieldSpec = new FieldSpec(new HyperLabel("supisne"), "N", 15, 2);
-        oDCtxteur = new FixedText(this, "txteur", new Point(500, 218), new Dimension(235, 22), "txteur");
         oDCucel = new SingleLineEdit(this, "ucel", new Point(745, 218), new Dimension(235, 22));
         oDCuhrp_dan = new SingleLineEdit(this, "uhrp_dan", new Point(10, 244), new Dimension(235, 22));
         oDCuhrp_dan.FieldSpec = new FieldSpec(new HyperLabel("uhrp_dan"), "N", 15, 2);

@@ -36,6 +36,7 @@ namespace VO
         public static void Arrange(Window w, int columns, params string[] labels)
         {
             var all = w.ControlList.ToList();
+            var own = all.ToDictionary(c => c, c => c.Native.Width);     // the width the code gave (a wide control keeps it if wider)
             var label = new Dictionary<Control, object>();          // a FixedText or the text of a drawn label
             for (int i = 0; i + 1 < labels.Length; i += 2)
             {
@@ -108,7 +109,7 @@ namespace VO
                         int x = X(slot), lw = label.ContainsKey(c) ? labelWidth + LabelGap : 0;
                         int h = wide ? Math.Max(c is MultiLineEdit ? 40 : 60, n.Height) : 22;
                         int pages = c is TabControl ? 2 * Margin + 12 : 0;   // a page holds a window laid out as this one
-                        n.Bounds = new SD.Rectangle(x + lw, y, wide ? Math.Max(width - lw + pages, n.Width) : field, h);
+                        n.Bounds = new SD.Rectangle(x + lw, y, wide ? Math.Max(width - lw + pages, own[c]) : field, h);
                         if (label.TryGetValue(c, out var l) && l is Control lc)
                         {
                             lc.Native.Bounds = lc is PushButton ? new SD.Rectangle(x, y - 1, labelWidth, 24) : new SD.Rectangle(x, y + 3, labelWidth, 19);
@@ -181,8 +182,12 @@ namespace VO
                 if (inOwner != null) inOwner.Value = right + Margin + 4;    // (its owner gives it its height)
                 else if (!seen) w.Form.ClientSize = fit;
                 else if (inner.Count == 0 && (fit.Width > has.Width || fit.Height > has.Height))    // shown: it grows for what the code shows
-                    w.Form.ClientSize = new SD.Size(Math.Max(fit.Width, has.Width), Math.Max(fit.Height, has.Height));
+                {   // (within the shell, as it was shown: no scroll bars pushed into the shell)
+                    var most = (w.Form.MdiParent?.Controls.OfType<WF.MdiClient>().FirstOrDefault()?.ClientSize ?? new SD.Size(9999, 9999)) - (w.Form.Size - has);
+                    w.Form.ClientSize = new SD.Size(Math.Min(most.Width, Math.Max(fit.Width, has.Width)), Math.Min(most.Height, Math.Max(fit.Height, has.Height)));
+                }
                 foreach (var (f, r) in subs) f.Bounds = r;
+                if (y > Tall && fits == Fits) { fits -= 20; shown = null; Place(); }    // a window that scrolls: its fields beside the scroll bar
                 host.Invalidate();
             }
             // a menu given later (PostInit) takes its height from the window, not from the controls
