@@ -139,7 +139,7 @@ public partial class ParamOkno : VO.DialogWindow
 		oDCtmst_kody.Hide();
 		oDCtmst_kody.Value = Global.Functions.G_KODY_TMST;
 
-		Size = new Dimension(920, 700);
+		Size = new Dimension(990, 700);
 		PostInit(args);
 	}
 
@@ -148,10 +148,10 @@ public partial class ParamOkno : VO.DialogWindow
 	// the buttons in two columns at the right, in the order made
 	PushButton Tlacidlo(string cName, string cCaption)
 	{
-		int nX = nTlacidlo < 26 ? 520 : 715;
+		int nX = nTlacidlo < 26 ? 520 : 765;     // (the first column wide enough for 'Kontrola prenosu zostatkov z roku ...')
 		int nY = 8 + (nTlacidlo % 26) * 24;
 		nTlacidlo++;
-		return new PushButton(this, cName, new Point(nX, nY), new Dimension(190, 22), cCaption);
+		return new PushButton(this, cName, new Point(nX, nY), new Dimension(nX == 520 ? 240 : 210, 22), cCaption);
 	}
 
 	// a group box holding two radio buttons that press each other out (VO: one radio button group per box)
