@@ -187,7 +187,7 @@ namespace VO
                     w.Form.ClientSize = new SD.Size(Math.Min(most.Width, Math.Max(fit.Width, has.Width)), Math.Min(most.Height, Math.Max(fit.Height, has.Height)));
                 }
                 foreach (var (f, r) in subs) f.Bounds = r;
-                if (y > Tall && fits == Fits) { fits -= 20; shown = null; Place(); }    // a window that scrolls: its fields beside the scroll bar
+                if (y > Math.Max(Tall, avail) && inner.Count == 0 && fits == Fits) { fits -= 20; shown = null; Place(); }    // a window that scrolls: its fields beside the scroll bar
                 host.Invalidate();
             }
             // a menu given later (PostInit) takes its height from the window, not from the controls
