@@ -197,6 +197,10 @@ namespace Tests.EVIDPOPL003
 					var okno = VO.Window.OpenWindows.OfType<VO.DataWindow>().LastOrDefault(w => !pred.Contains(w));
 					Assert.NotNull(okno);
 					Assert.Equal("W_Verej", okno.GetType().Name);
+					// taller than the shell, it scrolls inside it: within the shell (its close box and right edge on the screen)
+					var f = okno.NativeForm;
+					var shell = f.MdiParent.Controls.OfType<System.Windows.Forms.MdiClient>().First().ClientRectangle;
+					Assert.True(shell.Contains(f.Bounds), f.Bounds + " in " + shell);
 					foreach (var w in VO.Window.OpenWindows.Where(w => !pred.Contains(w)).ToArray())
 					{
 						w.EndWindow();

@@ -147,7 +147,8 @@ public partial class DMS_METADATA
 		Caption = "Dokumenty v DMS";
 		Size = new Dimension(760, 460);
 		oDCbBrowserDMS = new bTools.bBrowser.bBrowser(this, "bBrowserDMS", new Point(10, 10), new Dimension(730, 330));
-		Rozlozenie.Vytvor(this, 350);
+		Rozlozenie.Vytvor(this, 350, "oCCbtnZobrazit", "btnZobrazit", "Zobraziť", "oCCbtnNavrat", "btnNavrat", "Návrat", "oCCbtnNovy", "btnNovy", "Nový",
+			"oCCbtnUpvs", "btnUpvs", "ÚPVS", "oCCbtnPripojPrilohu", "btnPripojPrilohu", "Pripoj prílohu", "oCCbtnPokracuj", "btnPokracuj", "Pokračuj");
 		Layout.Arrange(this, 3);
 		PostInit(args);
 	}
