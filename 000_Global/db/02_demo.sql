@@ -31,6 +31,13 @@ VALUES ('demo', '', 'Demo Referent', '02/12345678', 'demo@example.sk', 'demo pou
 -- inhabitants' update select by it; the taxpayers' e_skratka rows of KS 02 carry the same part)
 UPDATE kody SET rozdel = 2 WHERE kod = 'demo';
 INSERT INTO pristup (kod, program, pristup, spis) VALUES ('demo', 'POPLATKY', 'BYT', 0);
+-- the user of the property-tax module DzN (kody.chkdzn '.T.', 001 VyberPristup: G_DANZNEHN): since 2013 its taxes are the
+-- objects' tax, the dogs and the gaming machines of KS 02 (the instalments by id_mcasti DZN/PES/AUP/AUN, the payments
+-- of KS 02/31/23/24); the register sums them (003 NastavPravDzN2013) and only this user changes a taxpayer's base data
+-- (005 WinEdit: a fee-program user of KS 02, as demo, is told "môže vykonať iba daň z nehnuteľností")
+INSERT INTO kody (kod, heslo, priezvisko, telefon, email, komentar, rozne, tmst, chkdzn, rozdel)
+VALUES ('dzn', '', 'Demo Daň z nehnuteľností', '02/12345678', 'dzn@example.sk', 'demo používateľ DzN', '', '01.01.2025  08:00:00:002', '.T.', 2);
+INSERT INTO pristup (kod, program, pristup, spis) VALUES ('dzn', 'POPLATKY', 'BYT', 0);
 INSERT INTO cispristup (a_rok, program, pristup, ksymbol, format, meno, popis, spis)
 SELECT r, 'POPLATKY', 'BYT', '02', 'BYT', 'Daň z nehnuteľností', 'Daň z nehnuteľností', 0 FROM unnest(ARRAY['2025', '2026']) r;
 -- the fee users (demo year 2026), one a fee: the fee windows and the reports work on the user's first fee (G_FORMAT[0],
@@ -134,6 +141,7 @@ VALUES ('20.02.2026  11:00:00:101', 1, '02', '.F.', 'Nováková', 109.00, 59.00,
         '2026', 0, 41.25, 1, 41.25, 0, 0),
        ('20.02.2026  11:00:00:103', 3, '02', '.T.', 'Stavby Staré Mesto s.r.o.', 252.00, 0, '1', 252.00, 0, 0, 0, '10.03.2026', ' ',
         '2026', 252.00, 252.00, 1, 0, 0, 252.00);
+UPDATE splatky SET id_mcasti = 'DZN';   -- the objects' tax of the DzN instalments (008 AktPocetSplatokDzn2013)
 INSERT INTO uhrady2026 (tmst, rodcis, rodcis1, kspopl, druh, podnik, priezvisko, datuhr, datprev, suma, uhradene, vs, popis, a_rok)
 VALUES ('12.03.2026  08:30:00:001', 1, 1, '02', ' ', 'Nováková Jana', 'Nováková Jana', '12.03.2026', '12.03.2026', 50.00, 50.00, '1', 'úhrada dane', '2026'),
        ('09.03.2026  08:30:00:002', 3, 1, '02', ' ', 'Stavby Staré Mesto s.r.o.', 'Stavby Staré Mesto s.r.o.', '09.03.2026', '09.03.2026',

@@ -91,7 +91,7 @@ CREATE TABLE IF NOT EXISTS sub_pes2026 (tmst varchar(24), rodcis integer, rodcis
 INSERT INTO sub_pes2026 (tmst, rodcis, rodcis1, porcis, priezvisko, evc, znamka, typ_majit, plemeno, datumod, datumodhl, aktualny, sadzba, predpis, a_rok) VALUES
  ('10.01.2026  10:00:00:401', 1, 1, 1, 'Nováková', '1', 'BA-0001', 'pes v bytovom dome', 'labrador', '01.01.2026', '', 'A', 50.00, 50.00, '2026'),
  ('10.01.2026  10:00:00:402', 1, 2, 2, 'Nováková', '2', 'BA-0002', 'pes v bytovom dome', 'kríženec', '01.07.2026', '', 'A', 50.00, 25.00, '2026'),
- ('10.01.2026  10:00:00:403', 2, 1, 1, 'Horváth', '1', 'BA-0003', 'pes v rodinnom dome', 'kríženec', '01.01.2026', '', 'N', 20.00, 20.00, '2026'),
+ ('10.01.2026  10:00:00:403', 2, 1, 1, 'Horváth', '1', 'BA-0003', 'pes v rodinnom dome', 'kríženec', '01.01.2026', '', 'N', 20.00, 0, '2026'),
  ('10.01.2026  10:00:00:404', 2, 1, 1, 'Horváth', '1', 'BA-0003', 'pes v rodinnom dome', 'kríženec', '01.01.2026', '', 'A', 20.00, 20.00, '2026'),
  ('10.01.2026  10:00:00:405', 2, 2, 2, 'Horváth', '2', 'BA-0004', 'pes v rodinnom dome', 'labrador', '01.01.2026', '30.04.2026', 'A', 20.00, 7.00, '2026');
 -- the kinds of the dog fee (koef, skratka PES: popis is the kind, pzakl the rate)
@@ -171,8 +171,16 @@ UPDATE pozemky2026 SET cisku = 'Staré Mesto', vlastnik = '.T.';
 -- PES-ERASDATAPRO: the dogs' kind (druh), where they are kept (chovpr) and relief in percent on sub_pes<rok>; the dog
 -- fee table of a dog user PES<rok> (G_FORMAT of KS 31): per taxpayer the number of dogs, owner or keeper
 ALTER TABLE sub_pes2026 ADD COLUMN IF NOT EXISTS druh varchar(30) DEFAULT '', ADD COLUMN IF NOT EXISTS chovpr varchar(60) DEFAULT '',
-  ADD COLUMN IF NOT EXISTS ulavaperc integer DEFAULT 0;
+  ADD COLUMN IF NOT EXISTS ulavaperc integer DEFAULT 0, ADD COLUMN IF NOT EXISTS chkdodvymer varchar(3) DEFAULT '.F.',
+  ADD COLUMN IF NOT EXISTS splatka integer DEFAULT 0;
 UPDATE sub_pes2026 SET druh = plemeno, chovpr = CASE WHEN rodcis = 1 THEN 'Panská 12' ELSE 'Obchodná 5' END;
+-- the dog tax is a part of the property-tax user's taxes since 2013 (kody.chkdzn, 008 AktPocetSplatokDzn2013): its
+-- instalment row per taxpayer (KS 02, id_mcasti 'PES', pov_rodcis 2) holds the sum of the dogs' predpis (the row a change
+-- replaced, aktualny 'N', none), as the register's refresh writes it
+INSERT INTO splatky (tmst, rodcis, ks, prav, priezvisko, suma, splzvysok, pocet, spl1, splzvys1, datspl1, a_rok, pov_rodcis, id_mcasti,
+  suma_pes, sumabsp)
+SELECT '20.02.2026  11:00:00:20' || rodcis, rodcis, '02', '.F.', min(priezvisko), sum(predpis), sum(predpis), '1', sum(predpis), sum(predpis),
+  '31.03.2026', '2026', 2, 'PES', sum(predpis), sum(predpis) FROM sub_pes2026 GROUP BY rodcis;
 CREATE TABLE IF NOT EXISTS pes2026 (tmst varchar(24), rodcis integer, rodcis1 integer DEFAULT 0, priezvisko varchar(100) DEFAULT '',
   ks varchar(5) DEFAULT '', prav varchar(3) DEFAULT '.F.', pocet integer DEFAULT 0, chkvlastnik varchar(3) DEFAULT '.F.',
   chkdrzitel varchar(3) DEFAULT '.F.', typ_majit varchar(60) DEFAULT '', ulava numeric(15,2) DEFAULT 0, p_dan numeric(15,2) DEFAULT 0,

@@ -316,6 +316,31 @@ namespace Tests.EVIDPOPL003
 			});
 		}
 
+		// the user of the property-tax module (dzn: kody.chkdzn, NastavPravDzN2013): the tax of each taxpayer is its objects'
+		// tax and its dogs' (the instalments DZN and PES of KS 02), the payments of the DzN's KS are taken off: the fully
+		// paid company stands at 0
+		[Fact]
+		public void The_DzN_user_sees_the_tax_with_the_dogs_and_the_payments()
+		{
+			DapSession.AkoPouzivatel("dzn", () =>
+			{
+				Assert.True(G.G_DANZNEHN);
+				G.oEvidOknoBr.ViewAs(new __Symbol("FORMVIEW"));
+				foreach (int vs in new[] { 1, 2, 3 })
+				{
+					DapSession.NaPoplatnika(vs);
+					double dan = Convert.ToDouble(Hodnota("select coalesce(sum(p_dan),0) from (select p_dan from byt2026 where rodcis=" + vs + " union all select p_dan from stavby2026 where rodcis=" + vs
+						+ " union all select p_dan from pozemky2026 where rodcis=" + vs + " union all select predpis from sub_pes2026 where rodcis=" + vs + ") o"));
+					double uhrady = Convert.ToDouble(Hodnota("select coalesce(sum(suma),0) from uhrady2026 where rtrim(kspopl) in ('02','31','23','24') and rodcis=" + vs));
+					Assert.Equal(dan, Cislo(G.oEvidOknoBr.GetControl("single_dan").Value), 2);
+					double predpis = Cislo(G.oEvidOknoBr.GetControl("single_predpis").Value);
+					Assert.True(predpis >= dan);
+					Assert.Equal(predpis - uhrady, Cislo(G.oEvidOknoBr.GetControl("single_saldo").Value), 2);
+				}
+				Assert.Equal(0, Cislo(G.oEvidOknoBr.GetControl("single_saldo").Value), 2);
+			});
+		}
+
 		static double Cislo(__Usual v)
 		{
 			object o = __Usual.ToObject(v);

@@ -397,6 +397,44 @@ namespace Tests.KartaPoplatnika
 			}
 		}
 
+		// a taxpayer's base data are changed by the property tax's user only (DzN, kody.chkdzn): the fee-program user of
+		// KS 02 (demo) is told so and its name fields are locked; the DzN user (dzn) changes and saves them
+		[Fact]
+		public void Zakladne_udaje_meni_iba_uzivatel_DzN()
+		{
+			const int nVs = 1;
+			string cMeno = null, cPriezv = null, cRc = null;
+			var boxes = DapSession.BoxesOf(() =>
+			{
+				var w = Karta(nVs);
+				Assert.False(w.GetControl("priezvisko").IsEnabled());
+				w.EndWindow();
+			});
+			Assert.Contains(boxes, b => b.Contains("môže vykonať iba daň z nehnuteľností"));
+			DapSession.AkoPouzivatel("dzn", () =>
+			{
+				cMeno = Text("select meno from evidpopl where rodcis=" + nVs);
+				cPriezv = Text("select priezv from evidpopl where rodcis=" + nVs);
+				cRc = Text("select rc from evidpopl where rodcis=" + nVs);
+				try
+				{
+					boxes = DapSession.BoxesOf(() =>
+					{
+						var w = Karta(nVs);
+						Assert.True(w.GetControl("priezvisko").IsEnabled());
+						w.GetControl("meno").TypeText("Janka");
+						w.PressButton("btnOK");
+					});
+					Assert.DoesNotContain(boxes, b => b.Contains("môže vykonať iba"));
+					Assert.Equal("Janka", Text("select meno from evidpopl where rodcis=" + nVs));
+				}
+				finally
+				{
+					Prikaz("update evidpopl set meno='" + cMeno + "', priezv='" + cPriezv + "', rc='" + cRc + "' where rodcis=" + nVs);
+				}
+			});
+		}
+
 		// the card's street lists (the register of streets, ExternEvid: NaplnCisUlic): the street picked from the list of
 		// the permanent, the invoice and the temporary address (the tab page, whose PreValidate knows the field from the
 		// card's EditFocusChange) fills its PSČ and post office

@@ -200,14 +200,15 @@ namespace Tests.Common
         }
 
         // puts the demo user's login and access rights back (as after the start: SQL_KOD, SQL_HESLO, CCODE,
-        // SQL_KOD_LOGIN, then VyberPristup), for tests that changed them
+        // SQL_KOD_LOGIN, then ReadPARAMSAMO and VyberPristup), for tests that changed them (a fee window puts its own
+        // instalment kinds into G_INDSPLATKY, which the property tax's instalments read)
         public static bool Relogin()
         {
             return Run(() =>
             {
                 G.SQL_KOD = G.SQL_KOD_LOGIN = G.CCODE = Kod;
                 G.SQL_HESLO = Heslo;
-                return (bool)PropertyTax.Exe.Functions.VyberPristup();
+                return (bool)Parametre.Functions.ReadPARAMSAMO() && (bool)PropertyTax.Exe.Functions.VyberPristup();
             });
         }
 
