@@ -205,6 +205,10 @@ BEGIN
   EXECUTE format('CREATE TABLE rozvoj%s (tmst varchar(24), rodcis integer, priezvisko varchar(100), stavpovolenie varchar(60) DEFAULT '''')', r);
   -- the gaming machines (autpred, autnevyh) and their items (sub_): GDPR forgetting (002) ciphers their priezvisko
   -- beside the property tax's of every year the taxpayer has KS 02 in e_skratka<year>
+  -- the waste fee's tables by container that a taxpayer's new street is carried into (005 ZmenaUlice: odpady48/44/04<year>)
+  EXECUTE format('CREATE TABLE odpady48%s (rodcis integer, ulica varchar(60))', r);
+  EXECUTE format('CREATE TABLE odpady44%s (LIKE odpady48%s)', r, r);
+  EXECUTE format('CREATE TABLE odpady04%s (LIKE odpady48%s)', r, r);
   EXECUTE format('CREATE TABLE autpred%s (rodcis integer, priezvisko varchar(100))', r);
   EXECUTE format('CREATE TABLE sub_autpred%s (rodcis integer, priezvisko varchar(100), porcis integer DEFAULT 0,
     predpis numeric(15,2) DEFAULT 0, sadzba numeric(15,2) DEFAULT 0, chkdodvymer varchar(3) DEFAULT ''.F.'', splatka integer DEFAULT 0,
