@@ -177,37 +177,32 @@ namespace Tests.EVIDPOPL003
 		}
 
 		// ---- 3. the fee button of the taxpayer's form opens the fee window (OtvorButtonOkno -> Fevid_OpenPoplatokOkno ->
-		// Z09's F2_CaseFormat): as the demo user of the public-space fee VEREJ (KS 33), after its login ----
+		// Z09's F2_CaseFormat): as the demo user of the entry permits VJAZD (KS 35), after its login ----
 		[Fact]
 		public void The_fee_button_opens_the_fee_window()
 		{
 			try
 			{
-				DapSession.AkoPouzivatel("verej", () =>
+				DapSession.AkoPouzivatel("vjazd", () =>
 				{
-					// the demo taxpayer 2 with a public-space fee of his own
-					int vs = 2;
-					Assert.True(Prikaz("insert into verej" + G.G_ROK + " (tmst,rodcis,rodcis1,priezvisko,ks) values ('01.01.2026  00:00:09:201',2,1,'Horváth','33')"));
+					// the demo taxpayer 1 with her entry permit
+					int vs = 1;
 					DapSession.NaPoplatnika(vs);
 					G.oEvidOknoBr.ViewAs(new __Symbol("FORMVIEW"));
 					var pred = Okna();
 					G.oEvidOknoBr.PressButton("UNIT");
-					Assert.Equal("VEREJ" + G.G_ROK, G.FORMATNAME.ToUpperInvariant());
+					Assert.Equal("VJAZD" + G.G_ROK, G.FORMATNAME.ToUpperInvariant());
 					Assert.Equal(vs, G.G_RODCIS);
 					var okno = VO.Window.OpenWindows.OfType<VO.DataWindow>().LastOrDefault(w => !pred.Contains(w));
 					Assert.NotNull(okno);
-					Assert.Equal("W_Verej", okno.GetType().Name);
+					Assert.Equal("EntryWindow", okno.GetType().Name);
 					foreach (var w in VO.Window.OpenWindows.Where(w => !pred.Contains(w)).ToArray())
 					{
 						w.EndWindow();
 					}
 				});
 			}
-			finally
-			{
-				G.FORMATNAME = "EVIDPOPL";
-				Prikaz("delete from verej" + G.G_ROK + " where tmst='01.01.2026  00:00:09:201'");
-			}
+			finally { G.FORMATNAME = "EVIDPOPL"; }
 		}
 
 		// ---- 4. edit a taxpayer (btnPopl → WinEdit) and delete one (Rôzne_Vymaž_vetu_kromkova) ----

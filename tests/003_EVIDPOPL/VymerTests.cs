@@ -1,7 +1,8 @@
 // Tests of the totals window WinVymer (issue 9, job 6): its button "Aktualizuj" (btnAktual) asks DialogOdDo for the
 // period, recomputes the total assessment C_VYMER (G_VYMERC) through AktualizujVymer, opens the window anew on it and
 // sets the shell caption (NastavShellCaption); with the "do" date filled it makes C_VYMER empty (CreateVymer(true)) and
-// TALMELOR.StavovaZostava(…"celkový výmer"…) fills it as of that date; on own demo taxpayers the tests create and delete.
+// TALMELOR.StavovaZostava(…"celkový výmer"…) fills it as of that date; on the demo's taxpayer Nováková (VS 1: the tax
+// 109.00 of KS 02 in one instalment row and its assessment of 20.02., the payment of 50.00 on 12.03.).
 using System;
 using System.Linq;
 using Xunit;
@@ -15,10 +16,7 @@ namespace Tests.EVIDPOPL003
 	[Collection("DaP")]
 	public class VymerTests
 	{
-		const int Vs = 9131;
-		const string Tmst = "01.01.2026  00:00:09:13";
-		const int VsDatum = 9141;          // the "as of a date" test's own taxpayer
-		const string TmstDatum = "01.01.2026  00:00:09:14";
+		const int Vs = 1;
 
 		static object Hodnota(string sql)
 		{
@@ -36,15 +34,6 @@ namespace Tests.EVIDPOPL003
 			bool ok = (bool)RT.Send(G.oShellOkno, "StmtExec", sql);
 			RT.Send(G.oShellOkno, ok ? "Commit" : "Rollback");
 			return ok;
-		}
-
-		static void Zmaz(int vs = Vs)
-		{
-			Prikaz("delete from evidpopl where rodcis=" + vs);
-			Prikaz("delete from e_skratka" + G.G_ROK + " where rodcis=" + vs);
-			Prikaz("delete from splatky where rodcis=" + vs);
-			Prikaz("delete from doklady where rodcis=" + vs);
-			Prikaz("delete from " + G.G_DBUHRADY + " where rodcis=" + vs);
 		}
 
 		// the totals window as the register opens it: check box "Celkový pohľad", button "Výmer"
@@ -65,16 +54,11 @@ namespace Tests.EVIDPOPL003
 		// from the instalment rows of KS 02 and the payments of KS 02, saldo = tax - payments; "Aktualizovaný" ticked:
 		// what is left to pay (the instalments' remainder), no payments
 		[Theory]
-		[InlineData(false, 120.5, 100.0)]
-		[InlineData(true, 20.5, 0.0)]
+		[InlineData(false, 109.0, 50.0)]
+		[InlineData(true, 59.0, 0.0)]
 		public void Recompute_of_the_totals_builds_the_assessment_anew(bool aktualizovany, double dan, double uhradene)
 		{
 			string rok = G.G_ROK;
-			Zmaz();
-			Assert.True(Prikaz("insert into evidpopl (tmst,rodcis,priezvisko,priezv,a_rok) values ('" + Tmst + "1'," + Vs + ",'Vymerová','VYMEROVA','" + rok + "')"));
-			Assert.True(Prikaz("insert into e_skratka" + rok + " (rodcis,ks,rozdel) values (" + Vs + ",'02'," + G.G_ROZDEL + ")"));
-			Assert.True(Prikaz("insert into splatky (tmst,rodcis,ks,suma,splzvysok,pov_rodcis,a_rok) values ('" + Tmst + "2'," + Vs + ",'02',120.5,20.5,1,'" + rok + "')"));
-			Assert.True(Prikaz("insert into " + G.G_DBUHRADY + " (tmst,rodcis,kspopl,druh,suma,datuhr,a_rok) values ('" + Tmst + "3'," + Vs + ",'02','1',100,'01.03." + rok + "','" + rok + "')"));
 			bool dialog = false;
 			var before = VO.Window.OnShowModal;
 			VO.Window.OnShowModal = w =>
@@ -108,11 +92,11 @@ namespace Tests.EVIDPOPL003
 					Assert.NotSame(stare, vymer);
 					Assert.True(stare.IsDestroyed);
 
-					// C_VYMER: one row per taxpayer of the register, the own taxpayer's sums
+					// C_VYMER: one row per taxpayer of the register, the taxpayer's sums
 					Assert.Equal(Cislo(Hodnota("select count(*) from evidpopl")), Cislo(Hodnota("select count(*) from " + G.G_VYMERC)));
 					Assert.Equal(dan, Cislo(Hodnota("select dan from " + G.G_VYMERC + " where rodcis=" + Vs)), 2);
 					Assert.Equal(uhradene, Cislo(Hodnota("select uhradene from " + G.G_VYMERC + " where rodcis=" + Vs)), 2);
-					Assert.Equal(20.5, Cislo(Hodnota("select saldo from " + G.G_VYMERC + " where rodcis=" + Vs)), 2);
+					Assert.Equal(59.0, Cislo(Hodnota("select saldo from " + G.G_VYMERC + " where rodcis=" + Vs)), 2);
 
 					// the window: its totals are the sums of C_VYMER, its caption the row counter; the shell caption
 					Assert.Equal(Cislo(Hodnota("select sum(dan) from " + G.G_VYMERC)), Cislo(__Usual.ToObject(RT.IVarGet(vymer, "dan"))), 2);
@@ -135,7 +119,6 @@ namespace Tests.EVIDPOPL003
 				{
 					(G.oVymerOkno as VO.Window)?.EndWindow();
 					G.oVymerOkno = null;
-					Zmaz();
 				});
 			}
 		}
@@ -185,23 +168,12 @@ namespace Tests.EVIDPOPL003
 			}
 		}
 
-		// "Aktualizuj" with the "do" date 30.04.: the instalment (120.50, assessed in January, due 31.03.) and the payment
-		// of 01.03. count, the payment of 01.06. (after the date) does not; saldo = instalment - payments up to the date
+		// "Aktualizuj" with the "do" date 11.03.: the tax (assessed 20.02.) counts, the payment of 12.03. (after the date)
+		// does not; saldo = tax - payments up to the date
 		[Fact]
 		public void Recompute_as_of_a_date_counts_only_what_was_there_by_the_date()
 		{
 			string rok = G.G_ROK;
-			Zmaz(VsDatum);
-			Assert.True(Prikaz("insert into evidpopl (tmst,rodcis,priezvisko,priezv,a_rok) values ('" + TmstDatum + "1'," + VsDatum + ",'Dátumová','DATUMOVA','" + rok + "')"));
-			Assert.True(Prikaz("insert into e_skratka" + rok + " (rodcis,ks,rozdel) values (" + VsDatum + ",'02'," + G.G_ROZDEL + ")"));
-			Assert.True(Prikaz("insert into splatky (tmst,rodcis,ks,suma,splzvysok,pocet,spl1,datspl1,pov_rodcis,a_rok) values ('" + TmstDatum + "2'," + VsDatum
-				+ ",'02',120.5,120.5,'1',120.5,'31.03." + rok + "',0,'" + rok + "')"));
-			Assert.True(Prikaz("insert into doklady (tmst,rodcis,rodcis2,a_rok,ks,druhdokl,druhpredpisu,sumadokl,datum,datprav1) values ('" + TmstDatum + "3'," + VsDatum
-				+ ",0,'" + rok + "','02','6','6',120.5,'15.01." + rok + "','15.02." + rok + "')"));
-			Assert.True(Prikaz("insert into " + G.G_DBUHRADY + " (tmst,rodcis,kspopl,druh,suma,datuhr,datprev,a_rok) values ('" + TmstDatum + "4'," + VsDatum
-				+ ",'02',' ',100,'01.03." + rok + "','01.03." + rok + "','" + rok + "')"));
-			Assert.True(Prikaz("insert into " + G.G_DBUHRADY + " (tmst,rodcis,kspopl,druh,suma,datuhr,datprev,a_rok) values ('" + TmstDatum + "5'," + VsDatum
-				+ ",'02',' ',20,'01.06." + rok + "','01.06." + rok + "','" + rok + "')"));
 			bool dialog = false;
 			var before = VO.Window.OnShowModal;
 			VO.Window.OnShowModal = w =>
@@ -209,7 +181,7 @@ namespace Tests.EVIDPOPL003
 				if (w is DialogOdDo)
 				{
 					dialog = true;
-					w.GetControl("datumdo").TextValue = "30.04." + rok;
+					w.GetControl("datumdo").TextValue = "11.03." + rok;
 					w.PressButton("btnOK");
 				}
 				else
@@ -235,13 +207,13 @@ namespace Tests.EVIDPOPL003
 						Assert.DoesNotContain("StavovaZostava", box);
 					}
 
-					// C_VYMER as of 30.04.: the own taxpayer's row with its name and the register's tmst
-					Assert.Equal(1.0, Cislo(Hodnota("select count(*) from " + G.G_VYMERC + " where rodcis=" + VsDatum)));
-					Assert.Equal("Dátumová", Hodnota("select rtrim(priezvisko) from " + G.G_VYMERC + " where rodcis=" + VsDatum));
-					Assert.Equal(TmstDatum + "1", Hodnota("select tmst from " + G.G_VYMERC + " where rodcis=" + VsDatum));
-					Assert.Equal(120.5, Cislo(Hodnota("select dan from " + G.G_VYMERC + " where rodcis=" + VsDatum)), 2);
-					Assert.Equal(100.0, Cislo(Hodnota("select uhradene from " + G.G_VYMERC + " where rodcis=" + VsDatum)), 2);
-					Assert.Equal(20.5, Cislo(Hodnota("select saldo from " + G.G_VYMERC + " where rodcis=" + VsDatum)), 2);
+					// C_VYMER as of 11.03.: the taxpayer's row with his name and the register's tmst
+					Assert.Equal(1.0, Cislo(Hodnota("select count(*) from " + G.G_VYMERC + " where rodcis=" + Vs)));
+					Assert.StartsWith((string)Hodnota("select rtrim(priezvisko) from evidpopl where rodcis=" + Vs), (string)Hodnota("select priezvisko from " + G.G_VYMERC + " where rodcis=" + Vs));
+					Assert.Equal(Hodnota("select tmst from evidpopl where rodcis=" + Vs), Hodnota("select tmst from " + G.G_VYMERC + " where rodcis=" + Vs));
+					Assert.Equal(109.0, Cislo(Hodnota("select dan from " + G.G_VYMERC + " where rodcis=" + Vs)), 2);
+					Assert.Equal(0.0, Cislo(Hodnota("select uhradene from " + G.G_VYMERC + " where rodcis=" + Vs)), 2);
+					Assert.Equal(109.0, Cislo(Hodnota("select saldo from " + G.G_VYMERC + " where rodcis=" + Vs)), 2);
 					Assert.Equal(__Date.NullDate(), G.G_DATUMDO);
 					Assert.Equal(Cislo(Hodnota("select sum(uhradene) from " + G.G_VYMERC)), Cislo(__Usual.ToObject(RT.IVarGet(vymer, "uhradene"))), 2);
 
@@ -256,7 +228,6 @@ namespace Tests.EVIDPOPL003
 				{
 					(G.oVymerOkno as VO.Window)?.EndWindow();
 					G.oVymerOkno = null;
-					Zmaz(VsDatum);
 					Utilities.Functions.AktualizujVymer(false);   // C_VYMER of the whole register again, as the other tests find it
 				});
 			}

@@ -66,9 +66,6 @@ namespace Tests.Talmelor
 			var pred = Directory.GetFiles(registratura).ToList();
 			DapSession.Run(() =>
 			{
-				G.oEvidOkno.GoTop();
-				int rodcis = G.G_RODCIS;
-				string schranka = Text("select datum_podania from evidpopl where rodcis=" + rodcis), faxp = Text("select faxp from evidpopl where rodcis=" + rodcis);
 				string kodPosta = Text("select kod_posta from kody where kod='" + DapSession.Kod + "'");
 				int spis = Convert.ToInt32(Hodnota("select spis from cispristup where " + kdeFee));
 				string zaznam = null;
@@ -83,8 +80,8 @@ namespace Tests.Talmelor
 					Assert.True(Prikaz("update cispristup set spis=12 where " + kdeFee));
 					Assert.True(Prikaz("update kody set kod_posta='demo' where kod='" + DapSession.Kod + "'"));
 					Assert.True(DapSession.Relogin());
-					// the taxpayer's electronic box, active for delivery
-					Assert.True(Prikaz("update evidpopl set datum_podania='rc://sk/8311237190_horvath_peter', faxp='ANO' where rodcis=" + rodcis));
+					// the taxpayer: Horváth, whose electronic box the demo holds (rc://sk/..., active for delivery)
+					DapSession.NaPoplatnika(2);
 
 					File.Delete(Disk(G.G_TEMP_TALMELOR + "\\_talmelor.doc"));
 					var okna = VO.Window.OpenWindows.ToArray();
@@ -111,7 +108,7 @@ namespace Tests.Talmelor
 					// numbered by the registry, with its number made from the registry's pattern
 					zaznam = Text("select id_zaznam from r_zaznam where vec='" + popis + "'");
 					Assert.True(zaznam != "", string.Join(" / ", boxy));
-					Assert.Equal("O|Elektronická schránka|100|rc://sk/8311237190_horvath_peter|demo",
+					Assert.Equal("O|Elektronická schránka|100|rc://sk/7010101109_horvath_peter|demo",
 						Text("select smer_posty || '|' || typ_zasielky || '|' || druh_posty || '|' || id_govis || '|' || vybavuje_kto from r_zaznam where id_zaznam='" + zaznam + "'"));
 					string cislo = Text("select cislo_konania from r_zaznam where id_zaznam='" + zaznam + "'");
 					Assert.Matches(@"^FO/DAN/\d+-\d+/" + G.G_ROK + "/DR$", cislo);
@@ -141,7 +138,6 @@ namespace Tests.Talmelor
 					Nastavenia();
 					Prikaz("update cispristup set spis=" + spis + " where " + kdeFee);
 					Prikaz("update kody set kod_posta='" + kodPosta + "' where kod='" + DapSession.Kod + "'");
-					Prikaz("update evidpopl set datum_podania='" + schranka + "', faxp='" + faxp + "' where rodcis=" + rodcis);
 					DapSession.Relogin();
 				}
 			});
