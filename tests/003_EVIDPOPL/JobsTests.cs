@@ -182,26 +182,25 @@ namespace Tests.EVIDPOPL003
 		}
 
 		// ---- 10. Prepočet splátok: the instalment row's payments and remainder from the tax payments of its KS (no kind;
-		// an arrear payment, kind 9, and a penalty payment, kind 7, stay off the instalments) ----
+		// an arrear payment, kind 9, and a penalty payment, kind 7, stay off the instalments): Nováková's shipped instalment
+		// of 109.00 and her payment of 50.00 ----
 		[Fact]
 		public void Instalment_recalculation_takes_off_the_payments()
 		{
-			const int vs = 9132;
-			string ks = Ks;
-			Poplatnik(vs, "01.01.2026  00:00:09:132", ks);
+			string kde = " where tmst='20.02.2026  11:00:00:101'";
+			Assert.True(Prikaz("update splatky set uhrady=0, splzvysok=109" + kde));
 			try
 			{
-				Assert.True(Prikaz("insert into splatky (tmst,rodcis,ks,suma,uhrady,preplatok,splzvysok,pocet,spl1,a_rok) values ('01.01.2026  00:00:09:136'," + vs + ",'" + ks + "',100,0,0,100,'1',100,'" + G.G_ROK + "')"));
-				foreach (var (druh, suma) in new[] { ("", 30), ("9", 15), ("7", 5) })
-					Assert.True(Prikaz("insert into " + G.G_DBUHRADY + " (tmst,rodcis,kspopl,druh,suma,datuhr,a_rok) values ('01.01.2026  00:00:09:137'," + vs + ",'" + ks + "','" + druh + "'," + suma + ",'01.03." + G.G_ROK + "','" + G.G_ROK + "')"));
+				foreach (var (druh, suma) in new[] { ("9", 15), ("7", 5) })
+					Assert.True(Prikaz("insert into " + G.G_DBUHRADY + " (tmst,rodcis,rodcis1,kspopl,druh,suma,datuhr,a_rok) values ('01.01.2026  00:00:09:137',1,1,'02','" + druh + "'," + suma + ",'01.03." + G.G_ROK + "','" + G.G_ROK + "')"));
 				DapSession.Run(() => G.oEvidOkno.ChooseMenuItem(EVIDPOPL.Functions.IDM_MENUEVID_Rôzne_Prepočet_splátok_ID.ToString()));
-				Assert.Equal(30.0, Convert.ToDouble(Hodnota("select uhrady from splatky where tmst='01.01.2026  00:00:09:136'")), 2);
-				Assert.Equal(70.0, Convert.ToDouble(Hodnota("select splzvysok from splatky where tmst='01.01.2026  00:00:09:136'")), 2);
+				Assert.Equal(50.0, Convert.ToDouble(Hodnota("select uhrady from splatky" + kde)), 2);
+				Assert.Equal(59.0, Convert.ToDouble(Hodnota("select splzvysok from splatky" + kde)), 2);
 			}
 			finally
 			{
-				Zmaz(vs);
-				DapSession.Run(() => EVIDPOPL.Functions.OpenEvidOkno());
+				Prikaz("delete from " + G.G_DBUHRADY + " where tmst='01.01.2026  00:00:09:137'");
+				Prikaz("update splatky set uhrady=50, splzvysok=59" + kde);
 			}
 		}
 	}
