@@ -154,15 +154,16 @@ namespace Tests.KartaPoplatnika
 		[Fact]
 		public void PrazdnePriezvisko_KartaSaNeulozi()
 		{
-			DapSession.Run(() => SPoplatnikmi(() =>
+			DapSession.Run(() =>
 			{
-				var w = Karta();
+				string cPriezvisko = Text("select priezvisko from evidpopl where rodcis=1");   // the demo's Nováková
+				var w = Karta(1);
 				w.GetControl("priezvisko").TextValue = "";
 				var boxes = DapSession.BoxesOf(() => w.PressButton("btnOK"));
 				Assert.Contains(boxes, b => b.Contains("Nezadané priezvisko"));
-				Assert.Equal("Testová Jana", Text("select priezvisko from evidpopl where rodcis=" + FO));
+				Assert.Equal(cPriezvisko, Text("select priezvisko from evidpopl where rodcis=1"));
 				w.EndWindow();
-			}));
+			});
 		}
 
 		static void Prikaz(string sql)
@@ -183,10 +184,10 @@ namespace Tests.KartaPoplatnika
 			Assert.Equal(nRodcis, Convert.ToInt32(__Usual.ToObject(RT.IVarGet(__Usual.ToObject(G.oEvidOknoBr.Server), "rodcis"))));
 		}
 
-		// the card for a new taxpayer, as the register's menu item "Nová veta" opens it
+		// the card for a new taxpayer, as the register's menu item "Nová veta" opens it on a natural person (the demo's Nováková)
 		static WinEdit NovaKarta()
 		{
-			NaPoplatnika(FO);
+			NaPoplatnika(1);
 			G.oEvidOkno.ChooseMenuItem("Rôzne_Nová_veta");
 			var w = Assert.IsType<WinEdit>(G.oAktualneOkno);
 			Assert.Equal("N", G.pAKCIA);
@@ -403,7 +404,7 @@ namespace Tests.KartaPoplatnika
 		[Fact]
 		public void Ulica_zo_zoznamu_doplni_psc_a_postu()
 		{
-			DapSession.Run(() => SPoplatnikmi(() =>
+			DapSession.Run(() =>
 			{
 				var w = NovaKarta();
 				try
@@ -419,19 +420,18 @@ namespace Tests.KartaPoplatnika
 					}
 				}
 				finally { w.EndWindow(); }
-			}));
+			});
 		}
 
 		[Fact]
 		public void RozdelUlicu_OddeliCisloOdUlice()
 		{
-			DapSession.Run(() => SPoplatnikmi(() =>
+			DapSession.Run(() =>
 			{
-				var w = Karta();
-				bool lStary = G.G_CISULIC;
+				var w = Karta(1);
+				bool lStary = G.G_CISULIC;   // on: the demo's PARAMSAMO cisulic
 				try
 				{
-					G.G_CISULIC = true;
 					var a = (__Array)w.RozdelUlicu("Hlavná ulica 12");
 					Assert.Equal("Hlavná ulica", RT.AsString(a[0]));
 					Assert.Equal("12", RT.AsString(a[1]));
@@ -440,7 +440,7 @@ namespace Tests.KartaPoplatnika
 					Assert.Equal("Hlavná ulica 12", RT.AsString(a[0]));
 				}
 				finally { G.G_CISULIC = lStary; w.EndWindow(); }
-			}));
+			});
 		}
 	}
 }
