@@ -193,16 +193,19 @@ CREATE OPERATOR + (LEFTARG = timestamp, RIGHTARG = numeric, FUNCTION = ts_plus_d
 CREATE OPERATOR - (LEFTARG = timestamp, RIGHTARG = numeric, FUNCTION = ts_minus_days);
 CREATE OPERATOR + (LEFTARG = timestamp, RIGHTARG = text, FUNCTION = ts_plus_text);
 
--- sysobjects: the tables and views of the database (name, id, xtype/type 'U' or 'V'), as SQL Server lists them
+-- sysobjects: the tables and views of the database (name, id, xtype/type 'U' or 'V'), as SQL Server lists them;
+-- their names (and syscolumns') as citext: compared (=, in, like) regardless of case, as SQL Server's default
+-- collation does (name='UROK_BROWSER2026' finds urok_browser2026, which PostgreSQL created in lower case)
+CREATE EXTENSION IF NOT EXISTS citext;
 CREATE VIEW sysobjects AS
-  SELECT c.relname::varchar(128) AS name, c.oid::integer AS id,
+  SELECT c.relname::citext AS name, c.oid::integer AS id,
          (CASE c.relkind WHEN 'v' THEN 'V' ELSE 'U' END)::char(2) AS xtype,
          (CASE c.relkind WHEN 'v' THEN 'V' ELSE 'U' END)::char(2) AS type,
          1 AS uid, now()::timestamp AS crdate
   FROM pg_class c JOIN pg_namespace s ON s.oid = c.relnamespace
   WHERE c.relkind IN ('r', 'v', 'p') AND (s.nspname = 'dbo' OR s.oid = pg_my_temp_schema());
 CREATE VIEW syscolumns AS
-  SELECT a.attname::varchar(128) AS name, a.attrelid::integer AS id, a.attnum::integer AS colid
+  SELECT a.attname::citext AS name, a.attrelid::integer AS id, a.attnum::integer AS colid
   FROM pg_attribute a JOIN pg_class c ON c.oid = a.attrelid JOIN pg_namespace s ON s.oid = c.relnamespace
   WHERE a.attnum > 0 AND NOT a.attisdropped AND s.nspname = 'dbo';
 CREATE FUNCTION object_id(name text) RETURNS integer LANGUAGE sql STABLE STRICT AS

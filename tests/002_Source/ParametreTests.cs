@@ -549,6 +549,7 @@ namespace Tests.ParametrePart
 					p.PressButton("NastavE_SKRATKA");
 					p.PressButton("btnDiakritika");
 					p.PressButton("CreatePomTables");
+					p.PressButton("CreatePomTables");
 					p.PressButton("btnKoef");
 					Assert.IsType<global::Utilities.CisKoefPnl>(G.oMainWindow);
 					G.oMainWindow.EndWindow();
@@ -563,8 +564,10 @@ namespace Tests.ParametrePart
 				Assert.Equal(Pocet("(select distinct rodcis,parcela from " + G.G_DBSTAVBY + ") x"), Pocet("(select distinct rodcis,parcela from PrilohaPV where tried=2) x"));
 				Assert.True(XSharp.Core.Functions.File(G.G_TEMP_TXT + "\\viewpril.txt"));
 				Assert.Equal(Pocet("evidpopl"), Pocet(eskratka + " where " + G.G_KSPodmienka));
-				// "Pomocné tabuľky": the previous year's browse tables of interest and penalties copied empty into the new year
-				Assert.Contains(boxy, b => b.Contains("UROK_BROWSER" + G.G_ROK_LAST + ", PENALE_BROWSER" + G.G_ROK_LAST + " sú vytvorené"));
+				// "Pomocné tabuľky": the previous year's browse tables of interest and penalties copied empty into the new year;
+				// pressed again, the code finds them (sysobjects name='UROK_BROWSER...', regardless of case) and copies nothing
+				Assert.Equal(2, boxy.Count(b => b.Contains("UROK_BROWSER" + G.G_ROK_LAST + ", PENALE_BROWSER" + G.G_ROK_LAST + " sú vytvorené")));
+				Assert.DoesNotContain(boxy, b => b.Contains("into dbo."));
 				Assert.Equal(0, Pocet("urok_browser" + G.G_ROK_LAST) + Pocet("penale_browser" + G.G_ROK_LAST));
 			}
 			finally
