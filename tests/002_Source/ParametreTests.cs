@@ -319,14 +319,12 @@ namespace Tests.ParametrePart
 		{
 			var dnes = G.GToDay;
 			bool dzn = G.G_DANZNEHN;
-			int rozdel = G.G_ROZDEL;
 			var tabulky = new[] { G.G_DBBYT, G.G_DBSTAVBY, G.G_DBPOZEMKY };
 			Func<string, string> stara = t => t.Replace(G.G_ROK, G.G_ROK_PREDCH);
 			Func<string, string> prenesene = t => t + " where tmst in (select tmst from " + stara(t) + ")";
 			try
 			{
-				G.G_DANZNEHN = true;
-				G.G_ROZDEL = 2;
+				G.G_DANZNEHN = true;          // the group (G_ROZDEL 2) is the demo user's, as its login reads it
 				G.GToDay = RT.CToD("20.02." + G.G_ROK);
 				var boxy = VOkne(p => p.PressButton("btnPrenosPredpis"));
 				Assert.Contains(boxy, b => b.Contains("Prenos predpisu dane z nehnuteľností") && b.Contains("úspešne vykonaný"));
@@ -343,7 +341,6 @@ namespace Tests.ParametrePart
 			finally
 			{
 				G.G_DANZNEHN = dzn;
-				G.G_ROZDEL = rozdel;
 				G.GToDay = dnes;
 				DapSession.Run(() =>
 				{
