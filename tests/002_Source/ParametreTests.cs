@@ -319,14 +319,12 @@ namespace Tests.ParametrePart
 		{
 			var dnes = G.GToDay;
 			bool dzn = G.G_DANZNEHN;
-			int rozdel = G.G_ROZDEL;
 			var tabulky = new[] { G.G_DBBYT, G.G_DBSTAVBY, G.G_DBPOZEMKY };
 			Func<string, string> stara = t => t.Replace(G.G_ROK, G.G_ROK_PREDCH);
 			Func<string, string> prenesene = t => t + " where tmst in (select tmst from " + stara(t) + ")";
 			try
 			{
-				G.G_DANZNEHN = true;
-				G.G_ROZDEL = 2;
+				G.G_DANZNEHN = true;          // the group (G_ROZDEL 2) is the demo user's, as its login reads it
 				G.GToDay = RT.CToD("20.02." + G.G_ROK);
 				var boxy = VOkne(p => p.PressButton("btnPrenosPredpis"));
 				Assert.Contains(boxy, b => b.Contains("Prenos predpisu dane z nehnuteľností") && b.Contains("úspešne vykonaný"));
@@ -343,7 +341,6 @@ namespace Tests.ParametrePart
 			finally
 			{
 				G.G_DANZNEHN = dzn;
-				G.G_ROZDEL = rozdel;
 				G.GToDay = dnes;
 				DapSession.Run(() =>
 				{
@@ -549,6 +546,7 @@ namespace Tests.ParametrePart
 					p.PressButton("NastavE_SKRATKA");
 					p.PressButton("btnDiakritika");
 					p.PressButton("CreatePomTables");
+					p.PressButton("CreatePomTables");
 					p.PressButton("btnKoef");
 					Assert.IsType<global::Utilities.CisKoefPnl>(G.oMainWindow);
 					G.oMainWindow.EndWindow();
@@ -563,8 +561,10 @@ namespace Tests.ParametrePart
 				Assert.Equal(Pocet("(select distinct rodcis,parcela from " + G.G_DBSTAVBY + ") x"), Pocet("(select distinct rodcis,parcela from PrilohaPV where tried=2) x"));
 				Assert.True(XSharp.Core.Functions.File(G.G_TEMP_TXT + "\\viewpril.txt"));
 				Assert.Equal(Pocet("evidpopl"), Pocet(eskratka + " where " + G.G_KSPodmienka));
-				// "Pomocné tabuľky": the previous year's browse tables of interest and penalties copied empty into the new year
-				Assert.Contains(boxy, b => b.Contains("UROK_BROWSER" + G.G_ROK_LAST + ", PENALE_BROWSER" + G.G_ROK_LAST + " sú vytvorené"));
+				// "Pomocné tabuľky": the previous year's browse tables of interest and penalties copied empty into the new year;
+				// pressed again, the code finds them (sysobjects name='UROK_BROWSER...', regardless of case) and copies nothing
+				Assert.Equal(2, boxy.Count(b => b.Contains("UROK_BROWSER" + G.G_ROK_LAST + ", PENALE_BROWSER" + G.G_ROK_LAST + " sú vytvorené")));
+				Assert.DoesNotContain(boxy, b => b.Contains("into dbo."));
 				Assert.Equal(0, Pocet("urok_browser" + G.G_ROK_LAST) + Pocet("penale_browser" + G.G_ROK_LAST));
 			}
 			finally
