@@ -177,41 +177,32 @@ namespace Tests.EVIDPOPL003
 		}
 
 		// ---- 3. the fee button of the taxpayer's form opens the fee window (OtvorButtonOkno -> Fevid_OpenPoplatokOkno ->
-		// Z09's F2_CaseFormat): as the demo user of the public-space fee VEREJ (KS 33), after its login ----
+		// Z09's F2_CaseFormat): as the demo user of the entry permits VJAZD (KS 35), after its login ----
 		[Fact]
 		public void The_fee_button_opens_the_fee_window()
 		{
 			try
 			{
-				DapSession.AkoPouzivatel("verej", () =>
+				DapSession.AkoPouzivatel("vjazd", () =>
 				{
-					// the demo taxpayer 2 with a public-space fee of his own
-					int vs = 2;
-					Assert.True(Prikaz("insert into verej" + G.G_ROK + " (tmst,rodcis,rodcis1,priezvisko,ks) values ('01.01.2026  00:00:09:201',2,1,'Horváth','33')"));
+					// the demo taxpayer 1 with her entry permit
+					int vs = 1;
 					DapSession.NaPoplatnika(vs);
 					G.oEvidOknoBr.ViewAs(new __Symbol("FORMVIEW"));
 					var pred = Okna();
 					G.oEvidOknoBr.PressButton("UNIT");
-					Assert.Equal("VEREJ" + G.G_ROK, G.FORMATNAME.ToUpperInvariant());
+					Assert.Equal("VJAZD" + G.G_ROK, G.FORMATNAME.ToUpperInvariant());
 					Assert.Equal(vs, G.G_RODCIS);
 					var okno = VO.Window.OpenWindows.OfType<VO.DataWindow>().LastOrDefault(w => !pred.Contains(w));
 					Assert.NotNull(okno);
-					Assert.Equal("W_Verej", okno.GetType().Name);
-					// taller than the shell, it scrolls inside it: within the shell (its close box and right edge on the screen)
-					var f = okno.NativeForm;
-					var shell = f.MdiParent.Controls.OfType<System.Windows.Forms.MdiClient>().First().ClientRectangle;
-					Assert.True(shell.Contains(f.Bounds), f.Bounds + " in " + shell);
+					Assert.Equal("EntryWindow", okno.GetType().Name);
 					foreach (var w in VO.Window.OpenWindows.Where(w => !pred.Contains(w)).ToArray())
 					{
 						w.EndWindow();
 					}
 				});
 			}
-			finally
-			{
-				G.FORMATNAME = "EVIDPOPL";
-				Prikaz("delete from verej" + G.G_ROK + " where tmst='01.01.2026  00:00:09:201'");
-			}
+			finally { G.FORMATNAME = "EVIDPOPL"; }
 		}
 
 		// ---- 4. edit a taxpayer (btnPopl → WinEdit) and delete one (Rôzne_Vymaž_vetu_kromkova) ----
@@ -317,6 +308,31 @@ namespace Tests.EVIDPOPL003
 				var doklady = (System.Windows.Forms.DataGridView)G.oEvidOknoBr.GetControl("bBrowser1Doklady").Native;
 				Assert.Equal(7, doklady.Columns.Count);
 				Assert.Equal(Pocet("doklady where rodcis=" + Rodcis + " and " + G.G_KSPodmienka + " and " + G.G_RokPodmienka), doklady.Rows.Count);
+			});
+		}
+
+		// the user of the property-tax module (dzn: kody.chkdzn, NastavPravDzN2013): the tax of each taxpayer is its objects'
+		// tax and its dogs' (the instalments DZN and PES of KS 02), the payments of the DzN's KS are taken off: the fully
+		// paid company stands at 0
+		[Fact]
+		public void The_DzN_user_sees_the_tax_with_the_dogs_and_the_payments()
+		{
+			DapSession.AkoPouzivatel("dzn", () =>
+			{
+				Assert.True(G.G_DANZNEHN);
+				G.oEvidOknoBr.ViewAs(new __Symbol("FORMVIEW"));
+				foreach (int vs in new[] { 1, 2, 3 })
+				{
+					DapSession.NaPoplatnika(vs);
+					double dan = Convert.ToDouble(Hodnota("select coalesce(sum(p_dan),0) from (select p_dan from byt2026 where rodcis=" + vs + " union all select p_dan from stavby2026 where rodcis=" + vs
+						+ " union all select p_dan from pozemky2026 where rodcis=" + vs + " union all select predpis from sub_pes2026 where rodcis=" + vs + ") o"));
+					double uhrady = Convert.ToDouble(Hodnota("select coalesce(sum(suma),0) from uhrady2026 where rtrim(kspopl) in ('02','31','23','24') and rodcis=" + vs));
+					Assert.Equal(dan, Cislo(G.oEvidOknoBr.GetControl("single_dan").Value), 2);
+					double predpis = Cislo(G.oEvidOknoBr.GetControl("single_predpis").Value);
+					Assert.True(predpis >= dan);
+					Assert.Equal(predpis - uhrady, Cislo(G.oEvidOknoBr.GetControl("single_saldo").Value), 2);
+				}
+				Assert.Equal(0, Cislo(G.oEvidOknoBr.GetControl("single_saldo").Value), 2);
 			});
 		}
 

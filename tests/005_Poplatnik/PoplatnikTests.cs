@@ -154,15 +154,16 @@ namespace Tests.KartaPoplatnika
 		[Fact]
 		public void PrazdnePriezvisko_KartaSaNeulozi()
 		{
-			DapSession.Run(() => SPoplatnikmi(() =>
+			DapSession.Run(() =>
 			{
-				var w = Karta();
+				string cPriezvisko = Text("select priezvisko from evidpopl where rodcis=1");   // the demo's Nováková
+				var w = Karta(1);
 				w.GetControl("priezvisko").TextValue = "";
 				var boxes = DapSession.BoxesOf(() => w.PressButton("btnOK"));
 				Assert.Contains(boxes, b => b.Contains("Nezadané priezvisko"));
-				Assert.Equal("Testová Jana", Text("select priezvisko from evidpopl where rodcis=" + FO));
+				Assert.Equal(cPriezvisko, Text("select priezvisko from evidpopl where rodcis=1"));
 				w.EndWindow();
-			}));
+			});
 		}
 
 		static void Prikaz(string sql)
@@ -183,10 +184,10 @@ namespace Tests.KartaPoplatnika
 			Assert.Equal(nRodcis, Convert.ToInt32(__Usual.ToObject(RT.IVarGet(__Usual.ToObject(G.oEvidOknoBr.Server), "rodcis"))));
 		}
 
-		// the card for a new taxpayer, as the register's menu item "Nová veta" opens it
+		// the card for a new taxpayer, as the register's menu item "Nová veta" opens it on a natural person (the demo's Nováková)
 		static WinEdit NovaKarta()
 		{
-			NaPoplatnika(FO);
+			NaPoplatnika(1);
 			G.oEvidOkno.ChooseMenuItem("Rôzne_Nová_veta");
 			var w = Assert.IsType<WinEdit>(G.oAktualneOkno);
 			Assert.Equal("N", G.pAKCIA);
@@ -397,13 +398,51 @@ namespace Tests.KartaPoplatnika
 			}
 		}
 
+		// a taxpayer's base data are changed by the property tax's user only (DzN, kody.chkdzn): the fee-program user of
+		// KS 02 (demo) is told so and its name fields are locked; the DzN user (dzn) changes and saves them
+		[Fact]
+		public void Zakladne_udaje_meni_iba_uzivatel_DzN()
+		{
+			const int nVs = 1;
+			string cMeno = null, cPriezv = null, cRc = null;
+			var boxes = DapSession.BoxesOf(() =>
+			{
+				var w = Karta(nVs);
+				Assert.False(w.GetControl("priezvisko").IsEnabled());
+				w.EndWindow();
+			});
+			Assert.Contains(boxes, b => b.Contains("môže vykonať iba daň z nehnuteľností"));
+			DapSession.AkoPouzivatel("dzn", () =>
+			{
+				cMeno = Text("select meno from evidpopl where rodcis=" + nVs);
+				cPriezv = Text("select priezv from evidpopl where rodcis=" + nVs);
+				cRc = Text("select rc from evidpopl where rodcis=" + nVs);
+				try
+				{
+					boxes = DapSession.BoxesOf(() =>
+					{
+						var w = Karta(nVs);
+						Assert.True(w.GetControl("priezvisko").IsEnabled());
+						w.GetControl("meno").TypeText("Janka");
+						w.PressButton("btnOK");
+					});
+					Assert.DoesNotContain(boxes, b => b.Contains("môže vykonať iba"));
+					Assert.Equal("Janka", Text("select meno from evidpopl where rodcis=" + nVs));
+				}
+				finally
+				{
+					Prikaz("update evidpopl set meno='" + cMeno + "', priezv='" + cPriezv + "', rc='" + cRc + "' where rodcis=" + nVs);
+				}
+			});
+		}
+
 		// the card's street lists (the register of streets, ExternEvid: NaplnCisUlic): the street picked from the list of
 		// the permanent, the invoice and the temporary address (the tab page, whose PreValidate knows the field from the
 		// card's EditFocusChange) fills its PSČ and post office
 		[Fact]
 		public void Ulica_zo_zoznamu_doplni_psc_a_postu()
 		{
-			DapSession.Run(() => SPoplatnikmi(() =>
+			DapSession.Run(() =>
 			{
 				var w = NovaKarta();
 				try
@@ -419,19 +458,18 @@ namespace Tests.KartaPoplatnika
 					}
 				}
 				finally { w.EndWindow(); }
-			}));
+			});
 		}
 
 		[Fact]
 		public void RozdelUlicu_OddeliCisloOdUlice()
 		{
-			DapSession.Run(() => SPoplatnikmi(() =>
+			DapSession.Run(() =>
 			{
-				var w = Karta();
-				bool lStary = G.G_CISULIC;
+				var w = Karta(1);
+				bool lStary = G.G_CISULIC;   // on: the demo's PARAMSAMO cisulic
 				try
 				{
-					G.G_CISULIC = true;
 					var a = (__Array)w.RozdelUlicu("Hlavná ulica 12");
 					Assert.Equal("Hlavná ulica", RT.AsString(a[0]));
 					Assert.Equal("12", RT.AsString(a[1]));
@@ -440,7 +478,7 @@ namespace Tests.KartaPoplatnika
 					Assert.Equal("Hlavná ulica 12", RT.AsString(a[0]));
 				}
 				finally { G.G_CISULIC = lStary; w.EndWindow(); }
-			}));
+			});
 		}
 	}
 }
