@@ -31,7 +31,7 @@ namespace VO
         /// nothing, or one without text, is left out (until the code gives it a text); a FixedText given with a label stands
         /// as a field. Until the window is first shown, what the code shows or hides is laid out anew; then a control keeps
         /// its place (one hidden leaves it empty) and one shown that has none yet takes the next after them: nothing moves
-        /// under the user, as in VO. Until the window is shown
+        /// under the user, as in VO (in a sub-window it takes its place in the order made). Until the window is shown
         /// its inner size fits it all; then it grows where what the code shows needs more room.</summary>
         public static void Arrange(Window w, int columns, params string[] labels)
         {
@@ -72,7 +72,13 @@ namespace VO
                 seen |= w.Form.Visible;
                 var keep = seen ? kept : null;
                 var now = all.Where(Shown).ToList();
-                if (keep != null) now = keep.Where(c => !c.Native.IsDisposed && c.Native.Parent != null).Concat(now.Where(c => !keep.Contains(c))).ToList();
+                if (keep != null)
+                {   // in a sub-window (the form of the row its owner moves to) one shown anew stands in the window's order, after
+                    // the kept one made before it, not under the lists below the fields
+                    var list = keep.Where(c => !c.Native.IsDisposed && c.Native.Parent != null).ToList();
+                    foreach (var c in now.Where(c => !keep.Contains(c))) list.Insert(inOwner == null ? list.Count : list.FindLastIndex(k => all.IndexOf(k) < all.IndexOf(c)) + 1, c);
+                    now = list;
+                }
                 int avail = seen ? host.ClientSize.Height : Tall;     // the height the window has (its opening size: the shell's)
                 var marks = now.Select(c => c.GetHashCode() + (c is FixedText && c.Caption.Length == 0 ? "-" : "") + (Shown(c) ? "" : "h")).ToList();
                 var sig = avail + ":" + string.Join(",", marks);
