@@ -64,11 +64,15 @@ namespace Tests.UtilitiesPart
 
 		// 2. filter of the register: the current filter stored under a name (the register's menu Filter -> FilterOkno
 		// "Ulož filter" -> sqfilter), listed with the demo's "Právnické osoby", which is picked ("Vyber filter": the saved
-		// filters of the register's window, whose caption part "[Evid. poplatníkov] " ends in a space the stored name lacks),
-		// and deleted ("Vymaž filter": the row and OK)
-		static void FilterRegistra(string tlacidlo)
+		// filters of the register's window, whose caption part "[Evid. poplatníkov] " ends in a space the stored name lacks,
+		// listed modally: the register shows the filter's taxpayers, captioned with its name), and deleted ("Vymaž filter")
+		static void FilterRegistra(string tlacidlo, Action<sqfilter> vyber = null)
 		{
-			KedSaUkaze<FilterOkno>(w => w.PressButton(tlacidlo));
+			Window.OnShowModal = w =>
+			{
+				if (w is FilterOkno) w.PressButton(tlacidlo);
+				else if (w is sqfilter s) vyber(s);
+			};
 			try
 			{
 				G.oEvidOknoBr.ViewAs(new __Symbol("FORMVIEW"));
@@ -100,15 +104,24 @@ namespace Tests.UtilitiesPart
 			Assert.Equal("priezvisko like #N%#", (string)U.SelectValueString("sqfilter", "filter1", "rtrim(popis)='" + cPopis + "'"));
 			Assert.Equal("[Evid. poplatníkov]", ((string)U.SelectValueString("sqfilter", "okno", "rtrim(popis)='" + cPopis + "'")).TrimEnd());
 
-			FilterRegistra("OnSelect");
-			var vyber = Window.OpenWindows.OfType<sqfilter>().Last();
-			Assert.NotSame(uloz, vyber);
-			DapSession.KlikniRiadok(vyber, "popis", cPopis);                  // the person finds the saved filter in the list
-			DapSession.KlikniRiadok(vyber, "popis", "Právnické osoby");       // and clicks the demo's
-			G.PodmFilter = "";
-			vyber.ChooseMenuItem("OK");
-			Assert.Equal("prav='.T.'", G.PodmFilter);
-			Assert.Equal("Právnické osoby", G.GNazovFiltra);
+			DapSession.Run(() =>
+			{
+				try
+				{
+					FilterRegistra("OnSelect", vyber =>
+					{
+						DapSession.KlikniRiadok(vyber, "popis", cPopis);          // the person finds the saved filter in the list
+						DapSession.KlikniRiadok(vyber, "popis", "Právnické osoby"); // and clicks the demo's
+						vyber.ChooseMenuItem("OK");
+					});
+					Assert.EndsWith("Veta:1/1 Filter:Právnické osoby", (string)G.oEvidOkno.Caption);
+					Assert.Equal(3, (int)RT.IVarGet(__Usual.ToObject(G.oEvidOknoBr.Server), "rodcis"));
+				}
+				finally
+				{
+					FilterRegistra("OnCancel");                                   // "Zruš filter"
+				}
+			});
 
 			FilterRegistra("OnDelete");
 			var vymaz = Window.OpenWindows.OfType<sqfilter>().Last();

@@ -355,7 +355,7 @@ public partial class FilterOkno : VO.DialogWindow
             oTable = new sqfilter(this.Owner, XSharp.__Usual._NIL, XSharp.__Usual._NIL, "výber");
             oTable.Use(oSel);
             oTable.ViewAs(ControlSymbols._browseview);
-            oTable.Show();
+            oTable.ShowModal();
             EndDialog();
             return this;
         }
