@@ -253,17 +253,35 @@ namespace Tests.UtilitiesPart
 			Assert.Equal(1, Pocet("splatkovykalendar", "rtrim(popis)='" + cPopis + "'"));
 		}
 
-		// 9. CSV export of a select: the file with a header line, handed to the program that opens it
+		// 9. the Excel exports as CSV (DaP.ini's EXCELCEZCSV=ano, read at the start): the print library's export of the
+		// taxpayers writes its select with a header line to a .csv, handed to the program that opens it
 		[Fact]
 		public void SQLExportDoCSV_zapise_subor()
 		{
-			string cDrives = Environment.GetEnvironmentVariable("DAP_DRIVES");
-			Directory.CreateDirectory(Path.Combine(cDrives, "c", "temp"));
-			U.SQLExportDoCSV("c:\\temp\\p008export", "select rodcis,priezvisko from evidpopl order by rodcis");
-			string cSubor = Path.Combine(cDrives, "c", "temp", "p008export.csv");
-			Assert.True(File.Exists(cSubor));
-			Assert.StartsWith("RODCIS;PRIEZVISKO;", File.ReadAllText(cSubor).ToUpperInvariant());
-			Assert.Contains("p008export.csv", File.ReadAllText(Path.Combine(cDrives, "out", "run", "ShellExecute.txt")));
+			string cIni = Path.GetFullPath("DaP.ini"), cPovodny = File.ReadAllText(cIni);
+			string cSubor = Path.Combine(Environment.GetEnvironmentVariable("DAP_DRIVES"), "c", "talmelor", "Poplatnici.csv");
+			File.Delete(cSubor);
+			DapSession.Run(() =>
+			{
+				try
+				{
+					File.AppendAllText(cIni, "EXCELCEZCSV=ano;\n");              // the person adds the line, starts the program again
+					DapSession.Login(DapSession.Kod, DapSession.Heslo, () => new XApp().Start());
+					var pred = Window.OpenWindows.ToArray();
+					G.oEvidOkno.ChooseMenuItem("_Tlač");                            // Tlač, the export's row, Tlač
+					var w = Window.OpenWindows.OfType<TalmelorOkno>().First(x => !pred.Contains(x));
+					DapSession.KlikniRiadok(Window.OpenWindows.OfType<Sub_Form3>().Last(), "druhdokl", "EXPORT_POPLATNIKOV");
+					w.PressButton("btntlac");
+					w.EndWindow();
+				}
+				finally
+				{
+					File.WriteAllText(cIni, cPovodny);
+					DapSession.Login(DapSession.Kod, DapSession.Heslo, () => new XApp().Start());
+				}
+			});
+			Assert.StartsWith("RODCIS;PRIEZVISKO;ULICA;PSC;NAZOV;ICO;DIC;", File.ReadAllText(cSubor).ToUpperInvariant());
+			Assert.Contains("Poplatnici.csv", File.ReadAllText(Path.Combine(Environment.GetEnvironmentVariable("DAP_DRIVES"), "out", "run", "ShellExecute.txt")));
 		}
 
 		// 7. batch recalculation of arrears: the payments of kind 9 are summed into the arrears row, the rest is

@@ -190,6 +190,8 @@ namespace Utilities
 
             Globals.G_UhradyIba6 = (RtFunctions.__StringEquals(CoreFunctions.Lower((string)VYB_PARAM("UhradyIba6", cHlavicka)),
                 "ano") ? 1 : 0) == 1;
+            Globals.GExcelCezCsv = (RtFunctions.__StringEquals(CoreFunctions.Lower((string)VYB_PARAM("EXCELCEZCSV", cHlavicka)),
+                "ano") ? 1 : 0) == 1;
 
             Globals.GEvidobyvTest = (RtFunctions.__StringEquals(CoreFunctions.Lower((string)VYB_PARAM("EvidobyvTest", cHlavicka)),
                 "ano") ? 1 : 0) == 1;
