@@ -265,7 +265,8 @@ ALTER TABLE pokuty ADD predmet varchar(100) DEFAULT '', ADD pdruh varchar(5) DEF
 CREATE TABLE evidobyv (rodcis varchar(20), pobyt varchar(1), priezvisko varchar(60), meno varchar(40), titul_pred varchar(20),
   titul_za varchar(20), trv_ulica varchar(60), trv_cislo_or varchar(10), trv_cislo_or1 varchar(10), trv_cislo_sup varchar(10),
   trv_psc varchar(6), trv_mesto varchar(60), statprisl varchar(30), dat_umrtia varchar(10) DEFAULT '', dat_prihlasenia timestamp,
-  dat_odhlas varchar(10) DEFAULT '', dat_roz varchar(10) DEFAULT '', id_adr integer DEFAULT 0);
+  dat_odhlas varchar(10) DEFAULT '', dat_roz varchar(10) DEFAULT '', id_adr integer DEFAULT 0, prech_ulica varchar(60) DEFAULT '',
+  prech_cislo_or varchar(10) DEFAULT '', prech_psc varchar(6) DEFAULT '', prech_mesto varchar(60) DEFAULT '');
 CREATE TABLE eo_ulica (ulica varchar(60), obec varchar(60), psc varchar(6), id_ulica integer, or_cislo numeric(6) DEFAULT 0,
   or_cislo1 varchar(5) DEFAULT '', sup_cislo numeric(6) DEFAULT 0);
 -- changes reported by the register (003 VyberOkno: STAV 'N' = not yet settled, 'V' = settled)

@@ -178,6 +178,11 @@ INSERT INTO paramsamo (kod, hodnota, popis, a_rok) VALUES ('evidobyv', 'evidobyv
 INSERT INTO evidobyv (rodcis, pobyt, priezvisko, meno, titul_pred, trv_ulica, trv_cislo_or, trv_psc, trv_mesto, statprisl, dat_prihlasenia)
 VALUES ('655512/1232', 'P', 'Nováková', 'Jana', 'Ing.', 'Panská', '12', '811 01', 'Bratislava', 'SK', '2001-05-04'),
        ('701010/1109', 'P', 'Horváth', 'Peter', '', 'Obchodná', '5', '811 06', 'Bratislava', 'SK', '1995-03-01');
+-- two inhabitants of one name who are no taxpayers (005's new card takes one from the register), one with a temporary address
+INSERT INTO evidobyv (rodcis, pobyt, priezvisko, meno, titul_pred, trv_ulica, trv_cislo_or, trv_psc, trv_mesto, statprisl, dat_prihlasenia,
+  prech_ulica, prech_cislo_or, prech_psc, prech_mesto)
+VALUES ('905101/1002', 'P', 'Obyvateľová', 'Mária', '', 'Radničná', '1', '811 01', 'Bratislava', 'SK', '2010-06-01', 'Krátka', '3', '811 02', 'Bratislava'),
+       ('905102/1001', 'P', 'Obyvateľová', 'Zuzana', '', 'Obchodná', '5', '811 06', 'Bratislava', 'SK', '2012-09-01', '', '', '', '');
 INSERT INTO eo_ulica (ulica, obec, psc, id_ulica, or_cislo, sup_cislo) VALUES
  ('Radničná', 'Bratislava', '81101', 1, 1, 100), ('Panská', 'Bratislava', '81101', 2, 12, 120), ('Obchodná', 'Bratislava', '81106', 3, 5, 55);
 INSERT INTO evobyvciszmien (typzmeny, popis) VALUES ('ADR', 'zmena adresy'), ('MEN', 'zmena mena'), ('UMR', 'úmrtie');

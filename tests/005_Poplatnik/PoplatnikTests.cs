@@ -232,44 +232,49 @@ namespace Tests.KartaPoplatnika
 			}));
 		}
 
+		// a new card's surname twice in the population register (the demo's Obyvateľová, no taxpayer): the one picked fills
+		// the card (its PSČ '811 01' as the card's number, her temporary address on its page) and is saved with it
 		[Fact]
 		public void Job7_VyberZEvidencieObyvatelstva()
 		{
-			DapSession.Run(() => SPoplatnikmi(() =>
+			DapSession.Run(() =>
 			{
-				// two inhabitants of that name in the population register, nobody of that name among the taxpayers
-				Prikaz("insert into evidobyv (rodcis, pobyt, priezvisko, meno, titul_pred, titul_za, trv_ulica, trv_cislo_or, trv_psc, trv_mesto, statprisl) values "
-					+ "('905101/1111', 'P', 'Obyvateľová', 'Mária', '', '', 'Panská', '7', '811 01', 'Bratislava', 'SK'), "
-					+ "('905102/2222', 'P', 'Obyvateľová', 'Zuzana', '', '', 'Obchodná', '9', '811 06', 'Bratislava', 'SK')");
 				var stary = VO.Window.OnShowModal;
-				string cOdkial = null, cVybrane = null;
+				string cOdkial = null;
 				try
 				{
 					var w = NovaKarta();
 					VO.Window.OnShowModal = o =>
 					{
+						if (o is Dialog d) { d.PressButton("OnOkClicked"); return; }      // the offered VS accepted
 						if (!(o is ZoznamPopl z)) return;
 						cOdkial = z.odkial;
 						var lv = (VO.ListView)z.GetControl("PoplView");
-						lv.SelectItem(1);
-						cVybrane = RT.AsString(((VO.ListViewItem)__Usual.ToObject(lv.GetSelectedItem())).GetValue(new __Symbol("RC")));
+						for (int i = 1; i <= lv.ItemCount; i++)
+						{
+							lv.SelectItem(i);
+							if (RT.AsString(((VO.ListViewItem)__Usual.ToObject(lv.GetSelectedItem())).GetValue(new __Symbol("RC"))).Trim() == "905101/1002")
+								break;
+						}
 						z.PressButton("btnVyber");
 					};
 					w.GetControl("priezvisko").TypeText("Obyvateľová");
 					Assert.Equal("evidobyv", cOdkial);
-					string cMeno = Text("select meno from evidobyv where rodcis='" + cVybrane + "'");
-					Assert.Equal(cMeno, w.GetControl("meno").TextValue.Trim());
-					// the register's PSČ '811 0x' becomes the card's number
-					string cPsc = Text("select trv_psc from evidobyv where rodcis='" + cVybrane + "'").Replace(" ", "");
-					Assert.Equal(cPsc, w.GetControl("Psc").TextValue.Trim());
-					w.EndWindow();
+					Assert.Equal("Mária", w.GetControl("meno").TextValue.Trim());
+					Assert.Equal("81101", w.GetControl("Psc").TextValue.Trim());
+					Assert.Equal("Krátka 3", Stranka(w, "oTPPRECHBYDLISKO").GetControl("ulicap").TextValue.Trim());
+					w.PressButton("btnOK");
+					Assert.Equal("Krátka 3|81102|Bratislava", Text("select rtrim(ulicap)+'|'+ltrim(str(pscp))+'|'+rtrim(nazovp) from evidpopl where rodcis=" + G.G_RODCIS + " and meno='Mária'"));
 				}
 				finally
 				{
 					VO.Window.OnShowModal = stary;
-					Prikaz("delete from evidobyv where priezvisko='Obyvateľová'");
+					Prikaz("delete from " + G.G_DBESKRATKA + " where rodcis in (select rodcis from evidpopl where priezvisko='Obyvateľová')");
+					Prikaz("delete from email where tmst in (select tmst from evidpopl where priezvisko='Obyvateľová')");
+					Prikaz("delete from zastupca where tmstevidpopl in (select tmst from evidpopl where priezvisko='Obyvateľová')");
+					Prikaz("delete from evidpopl where priezvisko='Obyvateľová'");
 				}
-			}));
+			});
 		}
 
 		// with the central address list on (G_CA), a new taxpayer typed on the card is looked up in the accounting
