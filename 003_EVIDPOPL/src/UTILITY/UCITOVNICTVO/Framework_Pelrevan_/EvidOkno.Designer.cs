@@ -56,7 +56,7 @@ public partial class EvidOkno : VO.DataWindow
 		{
 			cTxt += " " + XCore.AllTrim((string) X.Send(dbevid, "FIELDGET", FieldSymbols._titul));
 		}
-		cTxt += " " + XCore.AllTrim((string) X.Send(dbevid, "FIELDGET", FieldSymbols._titul)) + "\r\n";
+		cTxt += "\r\n";
 		cTxt = (string) (cTxt + ("Rodné číslo=" + X.Send(dbevid, "FIELDGET", FieldSymbols._rc) + "\r\n"));
 		if (X.Send(dbevid, "FIELDGET", FieldSymbols._foico) > 0)
 		{

@@ -140,7 +140,7 @@ public partial class DlgZmeny : DialogWindow
 		for (int nPocetVyber = 1; nPocetVyber <= RT.Len(aRodc); nPocetVyber++)
 		{
 			oVyr = new __Usual(new VyberRodcis(new __Usual(this)));
-			RT.Send(oVyr, "NaplnTxtVlastnik", aIco[nPocetVyber - 1], RT.Str(nPocetVyber, 6) + "/" + RT.Str(RT.Len(aRodc[nPocetVyber - 1])));
+			RT.Send(oVyr, "NaplnTxtVlastnik", aIco[nPocetVyber - 1], RT.Str(nPocetVyber, 6) + "/" + RT.Str(RT.Len(aRodc)));
 
 			cVyraz = "select * from " + G_IKNtext + "vl where (crc=0 and ico=" + (string)aIco[nPocetVyber - 1] + ") or (crc1=0 and rci=" + (string)aIco[nPocetVyber - 1] + ")";
 			oServer = new SQLSelect(cVyraz, new __Usual(oSpojenie1));
