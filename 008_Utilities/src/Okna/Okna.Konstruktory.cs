@@ -341,7 +341,7 @@ public partial class InfoPanel
 		oCCbtnHelp = new PushButton(this, "btnHelp", null, null, "Help");
 		oCCbtnZobrazCezWrite = new PushButton(this, "btnZobrazCezWrite", null, null, "Zobraz cez Write");
 		oCCbtnNavrat = new PushButton(this, "btnNavrat", null, null, "Návrat");
-		VO.Layout.Arrange(this, 1);
+		VO.Layout.Arrange(this, 1, "MultiLineEdit1", "Text");
 		PostInit(VoArgs.Arg(args, 0), VoArgs.Arg(args, 1));
 	}
 }

@@ -138,6 +138,7 @@ public partial class ParamOkno : DialogWindow
 
 		object oDialog = new DIALOG2(new __Usual(this));
 		XSharp.RT.Functions.IVarPut(oDialog, "Caption", "Zadaj rok a heslo");
+		Layout.Password((SingleLineEdit)((Window)oDialog).GetControl("SecondEdit"));
 		XSharp.RT.Functions.Send(new __Usual(oDialog), "setValue1", XSharp.Core.Functions.AllTrim(XSharp.RT.Functions.Str(XSharp.RT.Functions.Year(Global.Functions.GToDay))));
 
 		XSharp.RT.Functions.Send(new __Usual(oDialog), "setValue2", "");
