@@ -165,7 +165,7 @@ public partial class DlgZmeny : DialogWindow
 			if (RT.Empty(cRiadok))
 			{
 				cSQL = "select clv from  " + G_IKNtext + "VL where clv=" + cClv + " and pcs=" + cPcs;
-				cSQL = cSQL + " and ico=" + cIco + " and vla='" + cVla.Replace("'", "''") + "'";
+				cSQL = cSQL + " and ico=" + cIco + " and vla='" + EscapeSqlText(cVla) + "'";
 				oSel1 = new SQLSelect(cSQL, oSpojenie1);
 				oSel1.Execute();
 				if (!(bool)ShowSelError_xide(false, false, oSel1))
@@ -256,8 +256,8 @@ public partial class DlgZmeny : DialogWindow
 		}
 		while (!(bool)oSql.EoF)
 		{
-			cPodm = " and vlabezdiakritiky like '%" + Core.AllTrim((string)oSql.FIELDGET(DatabaseColumns.SurnameWithoutAbc)).Replace("'", "''") + "%'";
-			cPodm += " and vlabezdiakritiky like '%" + ((string)BezDiakrit(Core.AllTrim((string)oSql.FIELDGET(DatabaseColumns._meno)))).Replace("'", "''") + "%'";
+			cPodm = " and vlabezdiakritiky like '%" + EscapeSqlText(Core.AllTrim((string)oSql.FIELDGET(DatabaseColumns.SurnameWithoutAbc))) + "%'";
+			cPodm += " and vlabezdiakritiky like '%" + EscapeSqlText((string)BezDiakrit(Core.AllTrim((string)oSql.FIELDGET(DatabaseColumns._meno)))) + "%'";
 			if ((int)SelectPocet(G_IKNtext + "vl", "crc=0" + cPodm) > 0)
 			{
 				RT.AAdd(aRodcis, Core.AllTrim(RT.Str(oSql.FIELDGET(DatabaseColumns._rodcis))));
