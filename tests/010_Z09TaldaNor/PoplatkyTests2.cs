@@ -125,9 +125,9 @@ namespace Tests.Z09TaldaNor
             });
         }
 
-        // entry permit termination (chkZanik -> DialogOdDo "VjazdZanik" -> ZanikDokladu): the end moves to the
-        // termination date, the old end is kept; a date after the permit's end is refused; cancelling (ZrusZanikDokladu)
-        // puts the old end back
+        // entry permit termination (chkZanik -> DialogOdDo "VjazdZanik", its dates typed -> ZanikDokladu): the end moves to
+        // the termination date, the old end is kept; a date after the permit's end is refused; cancelling
+        // (ZrusZanikDokladu) puts the old end back
         [Fact]
         public void Vjazd_zanik_a_zrusenie_zaniku()
         {
@@ -142,9 +142,9 @@ namespace Tests.Z09TaldaNor
                     Action<Window> dialog = d =>
                     {
                         if (d is DialogOdDo)
-                        {
-                            d.GetControl("datumod").Value = RT.CToD(cOznam);
-                            d.GetControl("datumdo").Value = RT.CToD(cZanik);
+                        {   // the digits typed at a click behind the empty date's mask
+                            d.GetControl("datumod").TypeText(cOznam.Replace(".", ""), 10);
+                            d.GetControl("datumdo").TypeText(cZanik.Replace(".", ""), 10);
                             d.PressButton("btnOK");
                         }
                     };

@@ -203,7 +203,8 @@ namespace VO
         internal WF.TextBoxBase Box => (WF.TextBoxBase)Native;
 
         // ---- the picture: "@R template" (its characters other than 9 are shown and kept in the text, not in Value), and a
-        // date edit's mask from the date format; a typed character goes into the next position of the template ----
+        // date edit's mask (a date FieldSpec or a date value shown) from the date format; a typed character goes into the
+        // next position of the template ----
         __Usual _picture;
         string _tmpl;
         public override __Usual Picture
@@ -217,7 +218,7 @@ namespace VO
                 if (_tmpl != null) TextValue = Masked("");
             }
         }
-        string Template => _tmpl ?? (FieldSpec?.ValType == "D" ? new string(RuntimeState.DateFormat.Select(c => "DMYdmy".IndexOf(c) >= 0 ? '9' : c).ToArray()) : null);
+        string Template => _tmpl ?? (_valType == "D" ? new string(RuntimeState.DateFormat.Select(c => "DMYdmy".IndexOf(c) >= 0 ? '9' : c).ToArray()) : null);
         static bool Slot(char t) => t == '9';
         /// <summary>The characters of a value laid into the template's positions, its other characters between them.</summary>
         string Masked(string v)
@@ -521,7 +522,9 @@ namespace VO
         protected override WF.Control CreateNative()
         {
             var c = new WF.ComboBox { DropDownStyle = WF.ComboBoxStyle.DropDown };
-            c.SelectedIndexChanged += (a, e) => Selected();
+            // a pick from the dropped list: the program's ListBoxSelect once the list has closed (mono's list holds the
+            // pointer until then, so a click made while the program worked on the pick was lost)
+            c.SelectedIndexChanged += (a, e) => { if (!Programmatic && c.DroppedDown) c.BeginInvoke((Action)Selected); else Selected(); };
             c.TextChanged += (a, e) => Changed();
             return c;
         }

@@ -92,12 +92,13 @@ namespace VO
                 void NewRow() { if (slot > 0) { y += Row; slot = 0; } }
                 void Next(int n) { if ((slot += n) >= 2 * columns) NewRow(); }
                 var grid = new List<WF.Control>();
+                var at = new Dictionary<WF.Control, SD.Rectangle>();   // where each control goes, set once at the end
                 foreach (var c in now.Where(c => !(c is PushButton) && !label.Values.Contains(c)))
                 {
                     var n = c.Native;
                     if ((c is GroupBox || c is FixedText) && c.Caption.Length == 0 && !label.ContainsKey(c) && !(keep?.Contains(c) ?? false))
                     {
-                        n.Bounds = SD.Rectangle.Empty;                         // a label or frame of nothing known
+                        at[n] = SD.Rectangle.Empty;                            // a label or frame of nothing known
                         none.Add(c);
                         continue;
                     }
@@ -105,7 +106,7 @@ namespace VO
                     if (c is GroupBox)
                     {
                         NewRow();
-                        n.Bounds = new SD.Rectangle(Margin, y + 1, width, 19);
+                        at[n] = new SD.Rectangle(Margin, y + 1, width, 19);
                         y += 22;
                     }
                     else if (Field(c) || !(c is TextControl) || c is MultiLineEdit || c is ListBox)
@@ -115,35 +116,35 @@ namespace VO
                         int x = X(slot), lw = label.ContainsKey(c) ? labelWidth + LabelGap : 0;
                         int h = wide ? Math.Max(c is MultiLineEdit ? 40 : 60, n.Height) : 22;
                         int pages = c is TabControl ? 2 * Margin + 12 : 0;   // a page holds a window laid out as this one
-                        n.Bounds = new SD.Rectangle(x + lw, y, wide ? Math.Max(width - lw + pages, own[c]) : field, h);
+                        at[n] = new SD.Rectangle(x + lw, y, wide ? Math.Max(width - lw + pages, own[c]) : field, h);
                         if (label.TryGetValue(c, out var l) && l is Control lc)
                         {
-                            lc.Native.Bounds = lc is PushButton ? new SD.Rectangle(x, y - 1, labelWidth, 24) : new SD.Rectangle(x, y + 3, labelWidth, 19);
+                            at[lc.Native] = lc is PushButton ? new SD.Rectangle(x, y - 1, labelWidth, 24) : new SD.Rectangle(x, y + 3, labelWidth, 19);
                             grid.Add(lc.Native);
                         }
-                        right = Math.Max(right, n.Right);
+                        right = Math.Max(right, at[n].Right);
                         if (wide) y += h + 6; else Next(2);
                     }
                     else if ((c is CheckBox || c is RadioButton) && Measure(c.Caption, host.Font) + 18 <= half)
                     {
-                        n.Bounds = new SD.Rectangle(X(slot), y, half, 22);
+                        at[n] = new SD.Rectangle(X(slot), y, half, 22);
                         Next(1);
                     }
                     else if (c is FixedText && Measure(c.Caption, host.Font) > cell)
                     {   // a longer text (a question the code puts) takes a row, or more lines where it is longer still
                         NewRow();
                         int lines = Math.Min(4, (Measure(c.Caption, host.Font) * 11 / 10 + width - 1) / width);
-                        n.Bounds = new SD.Rectangle(Margin, y, width, 22 + (lines - 1) * 16);
+                        at[n] = new SD.Rectangle(Margin, y, width, 22 + (lines - 1) * 16);
                         y += Row + (lines - 1) * 16;
                     }
                     else
                     {
                         if (slot % 2 == 1) Next(1);
-                        n.Bounds = new SD.Rectangle(X(slot), y, cell, 22);
+                        at[n] = new SD.Rectangle(X(slot), y, cell, 22);
                         Next(2);
                     }
                 }
-                foreach (var p in label.Where(p => p.Value is Control t && !Shown(p.Key) && Shown(t))) ((Control)p.Value).Native.Bounds = SD.Rectangle.Empty;
+                foreach (var p in label.Where(p => p.Value is Control t && !Shown(p.Key) && Shown(t))) at[((Control)p.Value).Native] = SD.Rectangle.Empty;
                 kept = now.Where(c => !none.Contains(c)).ToList();
                 NewRow();
                 var subs = new List<(WF.Control, SD.Rectangle)>();    // a sub-window (a list of the window's rows) under the fields
@@ -162,7 +163,7 @@ namespace VO
                     {
                         int bw = Math.Max(least, Measure(b.Caption, host.Font) + 16);
                         if (bx > Margin && bx + bw > right) { bx = Margin; by += 32; }
-                        if (place) b.Native.Bounds = new SD.Rectangle(bx, by, bw, 26);
+                        if (place) at[b.Native] = new SD.Rectangle(bx, by, bw, 26);
                         bx += bw + 6;
                     }
                     return bx > Margin ? by + 32 : by;
@@ -178,8 +179,8 @@ namespace VO
                 y = Buttons(y, true);
                 if (y > Math.Max(Tall, avail))
                 {   // taller than the shell: the buttons above the fields, where the window opens
-                    foreach (var b in buttons) b.Native.Top -= top - Margin;
-                    foreach (var g in grid) g.Top += y - top;
+                    foreach (var b in buttons) at[b.Native] = new SD.Rectangle(at[b.Native].X, at[b.Native].Y - (top - Margin), at[b.Native].Width, 26);
+                    foreach (var g in grid) at[g] = new SD.Rectangle(at[g].X, at[g].Y + y - top, at[g].Width, at[g].Height);
                     for (int i = 0; i < subs.Count; i++) subs[i] = (subs[i].Item1, new SD.Rectangle(subs[i].Item2.X, subs[i].Item2.Y + y - top, subs[i].Item2.Width, subs[i].Item2.Height));
                 }
                 // (a window inside the shell has a taller title bar than the size counts with)
@@ -192,6 +193,9 @@ namespace VO
                     var most = (w.Form.MdiParent?.Controls.OfType<WF.MdiClient>().FirstOrDefault()?.ClientSize ?? new SD.Size(9999, 9999)) - (w.Form.Size - has);
                     w.Form.ClientSize = new SD.Size(Math.Min(most.Width, Math.Max(fit.Width, has.Width)), Math.Min(most.Height, Math.Max(fit.Height, has.Height)));
                 }
+                // each control moved once, to where it ends (moved twice, a field stood meanwhile where the next row's is, and a
+                // click made while the code showed and hid controls after a pick from a list went to another field)
+                foreach (var p in at) if (p.Key.Bounds != p.Value) p.Key.Bounds = p.Value;
                 foreach (var (f, r) in subs) f.Bounds = r;
                 if (y > Math.Max(Tall, avail) && inner.Count == 0 && fits == Fits) { fits -= 20; shown = null; Place(); }    // a window that scrolls: its fields beside the scroll bar
                 host.Invalidate();
