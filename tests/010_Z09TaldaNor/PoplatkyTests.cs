@@ -116,6 +116,9 @@ namespace Tests.Z09TaldaNor
         // a person types into the control and leaves it (the focus change: PreValidate, the field of the server)
         static void Pis(Window w, string cMeno, string cText) => w.GetControl(cMeno).TypeText(cText);
 
+        // a person clicks into the field (it takes the focus: the window's EditFocusChange)
+        static void Klikni(Window w, string cMeno) => Assert.True(w.GetControl(cMeno).Native.Focus(), cMeno + " takes no focus");
+
         // a person picks the item of that text in the combo box (its value validated, then ListBoxSelect)
         static void Vyber(Window w, string cMeno, string cText)
         {

@@ -60,14 +60,13 @@ namespace Tests.Z09TaldaNor
             });
         }
 
-        // column tools in the form view of a fee window: fill (VyplnOkno: the column set to an expression for the
-        // selection) and sum (SumaDlg shows the total of the selection)
+        // column tools in the form view of a fee window, on the field clicked into: fill (VyplnOkno: the column set to an
+        // expression for the selection) and sum (SumaDlg shows the total of the selection)
         [Fact]
         public void Stlpec_vyplnit_a_sucet()
         {
             AkoPoplatok("spravpopl8", cTab =>
             {
-                string cFokus = G.pFokusMenoDBFPrem;
                 Prikaz("delete from " + cTab + " where abs(rodcis)=" + VS);
                 VlozSpravPopl(cTab, "T010-S1", VS, 10);
                 VlozSpravPopl(cTab, "T010-S2", VS, 20);
@@ -76,18 +75,14 @@ namespace Tests.Z09TaldaNor
                     var b = Prehlad<W_SpravPopl8>(VS);
                     string cSuma = null;
                     SModalom(d => { if (d is SumaDlg) cSuma = d.GetControl("Suma").TextValue; },
-                        () => { b.ViewForm(); G.pFokusMenoDBFPrem = "P_DAN"; b.ChooseMenuItem("_Suma"); });
+                        () => { b.ViewForm(); Klikni(b, "P_DAN"); b.ChooseMenuItem("_Suma"); });
                     Assert.NotNull(cSuma);
                     Assert.Equal(30.0, double.Parse(cSuma.Trim().Replace(",", "."), System.Globalization.CultureInfo.InvariantCulture));
                     SModalom(d => { if (d is VyplnOkno) { d.GetControl("vyraz").TextValue = "7"; d.PressButton("btnVypln"); } },
-                        () => { G.pFokusMenoDBFPrem = "SADZBA"; b.ChooseMenuItem("Rôzne_Vyplň"); });
+                        () => { Klikni(b, "SADZBA"); b.ChooseMenuItem("Rôzne_Vyplň"); });
                     Assert.Equal(2, Pocet(cTab, "rodcis=" + VS + " and sadzba=7"));
                 }
-                finally
-                {
-                    G.pFokusMenoDBFPrem = cFokus;
-                    Prikaz("delete from " + cTab + " where abs(rodcis)=" + VS);
-                }
+                finally { Prikaz("delete from " + cTab + " where abs(rodcis)=" + VS); }
             });
         }
 

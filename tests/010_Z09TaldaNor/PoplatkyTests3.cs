@@ -15,8 +15,9 @@ namespace Tests.Z09TaldaNor
     public partial class PoplatkyJobs
     {
         // 11c. sum, fill and search in the fee windows with their own copy of the column tools (W_SpravPopl8's in
-        // PoplatkyTests2.cs): the browse the register's fee button opens; sum of P_DAN in the form view (SumaDlg), SADZBA
-        // filled with 7 for the selection (VyplnOkno), the row with P_DAN = 20 found (HladajOkno)
+        // PoplatkyTests2.cs): the browse the register's fee button opens; in the form view a click into P_DAN, its sum
+        // (SumaDlg), a click into SADZBA, filled with 7 for the selection (VyplnOkno); the row with P_DAN = 20 found
+        // (HladajOkno)
         [Theory]
         [InlineData("VJAZD", "35", typeof(EntryWindow))]
         [InlineData("PARKKARTY", "36", typeof(W_ParkKarty))]
@@ -26,7 +27,6 @@ namespace Tests.Z09TaldaNor
         {
             AkoPoplatok(cFormat.ToLowerInvariant(), cTab =>
             {
-                string cFokus = G.pFokusMenoDBFPrem;
                 Prikaz("delete from " + cTab + " where abs(rodcis)=" + VS);
                 foreach (var r in new[] { ("T010-N1", 10), ("T010-N2", 20) })
                     Prikaz("insert into " + cTab + " (tmst,rodcis,rodcis1,priezvisko,ks,prav,sadzba,p_dan) values ('" + r.Item1 + "',"
@@ -36,7 +36,7 @@ namespace Tests.Z09TaldaNor
                     var b = Prehlad(VS, tOkno);
                     string cSuma = null;
                     SModalom(d => { if (d is SumaDlg) cSuma = d.GetControl("Suma").TextValue; },
-                        () => { b.ViewForm(); G.pFokusMenoDBFPrem = "P_DAN"; b.ChooseMenuItem("_Suma"); });
+                        () => { b.ViewForm(); Klikni(b, "P_DAN"); b.ChooseMenuItem("_Suma"); });
                     Assert.NotNull(cSuma);
                     Assert.Equal(30.0, double.Parse(cSuma.Trim().Replace(",", "."), System.Globalization.CultureInfo.InvariantCulture));
                     SModalom(d =>
@@ -55,14 +55,10 @@ namespace Tests.Z09TaldaNor
                         Assert.Equal("T010-N2", RT.AsString(RT.IVarGet(__Usual.ToObject(b.Server), "tmst")).Trim());
                     });
                     SModalom(d => { if (d is VyplnOkno) { d.GetControl("vyraz").TextValue = "7"; d.PressButton("btnVypln"); } },
-                        () => { b.ViewForm(); G.pFokusMenoDBFPrem = "SADZBA"; b.ChooseMenuItem("Rôzne_Vyplň"); });
+                        () => { b.ViewForm(); Klikni(b, "SADZBA"); b.ChooseMenuItem("Rôzne_Vyplň"); });
                     Assert.Equal(2, Pocet(cTab, "rodcis=" + VS + " and sadzba=7"));
                 }
-                finally
-                {
-                    G.pFokusMenoDBFPrem = cFokus;
-                    Prikaz("delete from " + cTab + " where abs(rodcis)=" + VS);
-                }
+                finally { Prikaz("delete from " + cTab + " where abs(rodcis)=" + VS); }
             });
         }
 

@@ -1,5 +1,5 @@
-// Tests of parts 009/010, fourth file: the browse windows' own menu item Návrat and button "Vytvor splátku", as the
-// register's fee button opens the browse of a taxpayer who has a row (helpers in PoplatkyTests.cs).
+// Tests of parts 009/010, fourth file: the menu item Návrat of the browse and of the edit window, and the browse's button
+// "Vytvor splátku", as the register's fee button opens the fee window (helpers in PoplatkyTests.cs).
 using System;
 using System.Linq;
 using Xunit;
@@ -32,6 +32,35 @@ namespace Tests.Z09TaldaNor
                     Assert.DoesNotContain(b, DapSession.Run(() => Window.OpenWindows.ToList()));
                 }
                 finally { Prikaz("delete from " + cTab + " where abs(rodcis)=" + VS); }
+            });
+        }
+
+        // the edit window's Návrat (UHRMENU 14183 -> the window's own Opustiť) after a change asks "Chceš skutočne návrat bez
+        // zápisu ?": answered no, the window stays; yes, it closes and what was typed is not saved
+        [Fact]
+        public void Navrat_z_opravy_sa_pyta()
+        {
+            AkoPoplatok("priestupky", cTab =>
+            {
+                string cOdpoved = Environment.GetEnvironmentVariable("DAP_AUTOREPLY");
+                Prikaz("delete from " + cTab + " where abs(rodcis)=" + VS);
+                var w = TlacidloPoplatku<W_Priestupky>(VS);
+                try
+                {
+                    Environment.SetEnvironmentVariable("DAP_AUTOREPLY", "no");
+                    var boxy = DapSession.BoxesOf(() => { Pis(w, "zariadenie", "Hotel Dunaj"); w.ChooseMenuItem("Opustiť"); });
+                    Assert.Contains(boxy, x => x.Contains("Chceš skutočne návrat bez zápisu ?"));
+                    Assert.Contains(w, DapSession.Run(() => Window.OpenWindows.ToList()));
+                    Environment.SetEnvironmentVariable("DAP_AUTOREPLY", "yes");
+                    DapSession.Run(() => w.ChooseMenuItem("Opustiť"));
+                    Assert.DoesNotContain(w, DapSession.Run(() => Window.OpenWindows.ToList()));
+                    Assert.Equal(0, Pocet(cTab, "rodcis=" + VS + " and zariadenie='Hotel Dunaj'"));
+                }
+                finally
+                {
+                    Environment.SetEnvironmentVariable("DAP_AUTOREPLY", cOdpoved);
+                    Prikaz("delete from " + cTab + " where abs(rodcis)=" + VS);
+                }
             });
         }
 

@@ -208,7 +208,7 @@ public partial class UHRMENU : Menu
 		AddItem(14181, "_Späť", "&Späť");
 		AddItem(14182, "_Dopredu", "&Dopredu");
 		AddItem(14184, "OK", "&OK");
-		AddItem(14183, "_Návrat", "&Návrat");
+		AddItem(14183, "Opustiť", "&Návrat");	// the edit windows' own Opustiť (asks before it leaves without saving)
 	}
 }
 

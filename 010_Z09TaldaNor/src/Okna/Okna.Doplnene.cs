@@ -15,6 +15,7 @@ public class Z_UPDATEMENU : UPDMENU
 
 public partial class EntryWindow
 {
+    public override __Usual EditFocusChange(params __Usual[] x) { base.EditFocusChange(x); return W_Poplatok.Fokus(x); }
     public virtual __Usual PoplZmenaVlastnika(params __Usual[] x) => F.PoplZmenaVlastnika(this);
 
     public virtual __Usual _Návrat(params __Usual[] x)
@@ -81,6 +82,7 @@ public partial class EntryWindow
 
 public partial class W_ParkKarty
 {
+    public override __Usual EditFocusChange(params __Usual[] x) { base.EditFocusChange(x); return W_Poplatok.Fokus(x); }
     // the edit window of the card under the browse's cursor (the register's fee button sends it for a new card)
     public virtual __Usual Rôzne_Oprava(params __Usual[] x)
     {
@@ -174,6 +176,7 @@ public partial class W_ParkKarty
 
 public partial class CreateInstallmentWindow
 {
+    public override __Usual EditFocusChange(params __Usual[] x) { base.EditFocusChange(x); return W_Poplatok.Fokus(x); }
     public virtual __Usual PoplZmenaVlastnika(params __Usual[] x) => F.PoplZmenaVlastnika(this);
     public virtual __Usual StavRiadok(params __Usual[] x) => F.StavRiadok(this, x != null && x.Length > 0 ? x[0] : __Usual._NIL);
 
@@ -212,6 +215,7 @@ public partial class Odtah
 
 public partial class ContractDataWindow
 {
+    public override __Usual EditFocusChange(params __Usual[] x) { base.EditFocusChange(x); return W_Poplatok.Fokus(x); }
     public virtual __Usual PoplZmenaVlastnika(params __Usual[] x) => F.PoplZmenaVlastnika(this);
 
     // "Vytvor splátku" (btnVytvorSplatku1), as CreateInstallmentWindow's: the contract's fee as one instalment of the row,
@@ -258,10 +262,21 @@ public partial class W_Verej1
     }
 }
 
-// shared by the windows that turn an object non-taxable (EntryWindow, W_Verej): the inverse of EntryWindow's
-// ZmenaObjektuNaDanovyPopl (which deletes the cancelling document and turns rodcis positive again)
+// shared by the fee windows: the field under the cursor, an object turned non-taxable
 public static class W_Poplatok
 {
+    // the field the cursor entered (EditFocusChange of EntryWindow, W_ParkKarty, ContractDataWindow,
+    // CreateInstallmentWindow), which their Suma, Hľadaj, Vyplň and Index read: as W_SpravPopl8's EditFocusChange
+    public static __Usual Fokus(__Usual[] x)
+    {
+        object oEvent = x != null && x.Length > 0 ? __Usual.ToObject(x[0]) : null;
+        if (oEvent != null && (bool)IVarGet(oEvent, "GotFocus"))
+            G.pFokusMenoDBFPrem = (string)IVarGet(oEvent, "Name");
+        return __Usual._NIL;
+    }
+
+    // an object turned non-taxable (EntryWindow, W_Verej): the inverse of EntryWindow's ZmenaObjektuNaDanovyPopl (which
+    // deletes the cancelling document and turns rodcis positive again)
     public static __Usual NaNedanovy(DataWindow oOkno, string cTab)
     {
         object oServer = __Usual.ToObject(oOkno.Server);
