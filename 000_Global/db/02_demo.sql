@@ -8,8 +8,9 @@ INSERT INTO samo (rok, zakaznik, nazovuradu, ulicauradu, pscmestouradu, icouradu
  ('2025', 'Staré Mesto', 'Mestská časť Staré Mesto', 'Radničná 1', '811 01 Bratislava', '00603147', 'N', 0, ''),
  ('2026', 'Staré Mesto', 'Mestská časť Staré Mesto', 'Radničná 1', '811 01 Bratislava', '00603147', 'N', 1, '');
 
+-- the instalment dates datspl1..4 with the year, as 002's carry-over writes them (left(hodnota,8) + the year's digits)
 INSERT INTO paramsamo (kod, hodnota, popis, a_rok)
-SELECT p.kod, p.hodnota, p.popis, r.rok
+SELECT p.kod, CASE WHEN p.kod LIKE 'datspl_' THEN p.hodnota || r.rok ELSE p.hodnota END, p.popis, r.rok
 FROM (VALUES ('2025'), ('2026')) AS r(rok),
      (VALUES ('splatky', '4', 'počet splátok'),
              ('datspl1', '31.03.', 'dátum 1. splátky'), ('datspl2', '31.05.', 'dátum 2. splátky'),
@@ -19,7 +20,8 @@ FROM (VALUES ('2025'), ('2026')) AS r(rok),
              ('uctzdroj', 'uct', 'databáza účtovníctva'), ('dbuhrady', 'uhrady', 'tabuľka úhrad'),
              ('dbeskratka', 'e_skratka', 'tabuľka skratiek'), ('ikntext', 'N', 'kataster'), ('gdpr', '', 'GDPR'),
              ('funkcia', 'starosta', 'funkcia'), ('meno_starostu', 'Ján Vzorový', 'meno starostu'),
-             ('v_obci', 'Bratislave', 'v obci'), ('cislo_vzn', '1/2025', 'číslo VZN')) AS p(kod, hodnota, popis);
+             ('v_obci', 'Bratislave', 'v obci'), ('cislo_vzn', '1/2025', 'číslo VZN'),
+             ('vjazd5', 'A', 'automatické nastavenie sadzby pre §7-h')) AS p(kod, hodnota, popis);
 
 INSERT INTO paramsam (kod, hodnota, popis) VALUES
  ('NAZOV_SERVERA', 'localhost', 'názov servera'), ('IRSP_URL', '', 'IRSP'), ('GDPR', '', 'GDPR');

@@ -152,6 +152,11 @@ INSERT INTO koef (tmst, skratka, druh, popis, param1, a_rok)
 SELECT '01.01.' || c.a_rok || '  08:00:00:2' || k.n, c.pristup, k.n, k.p, k.s, c.a_rok
 FROM cispristup c, (VALUES ('1', 'predajný stánok', 0.50), ('2', 'letná terasa', 0.20), ('3', 'stavebné zariadenie', 0.30)) AS k(n, p, s)
 WHERE c.format = 'VEREJ';
+-- the places of the terraces (KS 37) and of parking (KS 38): W_Terasy's and W_Verej1's list Umiestnenie (008
+-- NaplnFillUsing_A: the KOEF rows of the fee's KS, of the row's Využitie when it has one)
+INSERT INTO koef (tmst, skratka, druh, popis, a_rok) VALUES
+ ('01.01.2026  08:00:00:231', '37', '', 'Hlavné námestie', '2026'), ('01.01.2026  08:00:00:232', '37', '', 'Panská - pešia zóna', '2026'),
+ ('01.01.2026  08:00:00:233', '38', '', 'Radničná', '2026'), ('01.01.2026  08:00:00:234', '38', '', 'Obchodná', '2026');
 
 -- the demo taxpayers 1..3 may carry these fees (the register's e_skratka rows by KS: VEREJ 33, VJAZD 35, PARKKARTY 36,
 -- TERASY 37, PARKOVANIE 38, ZMLUVY 40, KP4528 41, ODTAH 42, NAJOM 43, SPRAVPOPL8 08, PRIESTUPKY 45)

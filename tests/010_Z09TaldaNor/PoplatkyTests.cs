@@ -179,16 +179,15 @@ namespace Tests.Z09TaldaNor
             });
         }
 
-        // 2. entry permits (EntryWindow): the fee item of the catalogue sets the rate; the "5 entries" item is free up to
-        // five entries of the taxpayer in the year and 5 EUR an entry above; saved; "Nová veta" copies the row with its item
+        // 2. entry permits (EntryWindow): the fee item of the catalogue sets the rate; the "5 entries" item (PARAMSAMO vjazd5)
+        // is free up to five entries of the taxpayer in the year and 5 EUR an entry above; saved; "Nová veta" copies the row
+        // with its item
         [Fact]
         public void Vjazd_pat_vjazdov_zadarmo_a_zanik()
         {
             AkoPoplatok("vjazd", cTab =>
             {
                 Prikaz("delete from " + cTab + " where abs(rodcis)=" + VS);
-                bool l5 = G.GVjazd5;
-                G.GVjazd5 = true;
                 try
                 {
                     var w = TlacidloPoplatku<EntryWindow>(VS);
@@ -213,11 +212,7 @@ namespace Tests.Z09TaldaNor
                         Window.OpenWindows.OfType<EntryWindow>().First(x => !x.Caption.Contains("oprava")).ChooseMenuItem("Rôzne_Nová_veta"));
                     Assert.Equal(2, Pocet(cTab, "rodcis=" + VS + " and combopopis='§7-h/FO, PO odvoz- dovoz, opravy  pre FO s TP - 5 vjazdov'"));
                 }
-                finally
-                {
-                    G.GVjazd5 = l5;
-                    Prikaz("delete from " + cTab + " where abs(rodcis)=" + VS);
-                }
+                finally { Prikaz("delete from " + cTab + " where abs(rodcis)=" + VS); }
             });
         }
 
@@ -245,10 +240,11 @@ namespace Tests.Z09TaldaNor
             });
         }
 
-        // 4. terraces (W_Terasy): the decision (kind, year among the window's years, number), the period typed gives the
-        // days, width x length the area, the tax typed; its instalments: a start in the second quarter splits the tax into
-        // two thirds due 15.10. and the rest (btnVytvorSplatkuTerasy -> btnVytvorSplatku: the splatky row of the fee),
-        // the taxpayer's instalments of another fee stay as they are; saved
+        // 4. terraces (W_Terasy): the place from the list (KOEF of KS 37), the decision (kind, year among the window's years,
+        // number), the period typed gives the days, width x length the area, the tax typed; its instalments: a start in the
+        // second quarter splits the tax into two thirds due (no due date typed) on PARAMSAMO's first instalment date and
+        // the rest due 15.10. (btnVytvorSplatkuTerasy -> btnVytvorSplatku: the splatky row of the fee), the taxpayer's
+        // instalments of another fee stay as they are; saved
         [Fact]
         public void Terasy_zapis_a_splatky_podla_zaciatku()
         {
@@ -263,6 +259,7 @@ namespace Tests.Z09TaldaNor
                 {
                     DapSession.Run(() =>
                     {
+                        Vyber(w, "umiestnenie", "Panská - pešia zóna");
                         Pis(w, "R_Z", "OD");
                         Pis(w, "R_Z1", "2024");
                         Pis(w, "R_Z2", "5");
@@ -276,9 +273,11 @@ namespace Tests.Z09TaldaNor
                         w.PressButton("btnVytvorSplatkuTerasy");
                         w.ChooseMenuItem("OK");
                     });
-                    Assert.Equal(1, Pocet(cTab, "rodcis=" + VS + " and dni=31 and vymera=12 and p_dan=90 and r_z2=5 and r_z1='2024' and datumod='15.05.2026'"));
+                    Assert.Equal(1, Pocet(cTab, "rodcis=" + VS + " and dni=31 and vymera=12 and p_dan=90 and r_z2=5 and r_z1='2024' and datumod='15.05.2026'"
+                        + " and umiestnenie='Panská - pešia zóna'"));
                     Assert.Equal("2", Text("splatky", "pocet", cSplatky));
                     Assert.Equal(60m, (decimal)Cislo(Hodnota("splatky", "spl1", cSplatky)));
+                    Assert.Equal("31.03." + G.G_ROK, Text("splatky", "datspl1", cSplatky));
                     Assert.Equal(30m, (decimal)Cislo(Hodnota("splatky", "spl2", cSplatky)));
                     Assert.Equal("15.10." + G.G_ROK, Text("splatky", "datspl2", cSplatky));
                     Assert.Equal(nDzN, (decimal)Cislo(Hodnota("splatky", "spl1", cDzN)));
@@ -534,15 +533,21 @@ namespace Tests.Z09TaldaNor
             G.G_PRIVILEG = lPrivileg;
         }
 
-        // the dispatcher: a format no window has; a user of two fees (KODY.ROZNE old_dzn: not read-only; the demo's users
-        // have one fee each, so spravpopl8 gets the public space as its second access here): the register's button of the
-        // second fee makes the new row in that fee's table (F2_CaseFormat "insert" with the format it is given), not in
-        // the first fee's
+        // the dispatcher: the najom user's fee button (rent contracts of flats: a format no window has) on a taxpayer without
+        // a contract, the new row asked for: "neexistujúci formát", no row written; a user of two fees (KODY.ROZNE old_dzn:
+        // not read-only; the demo's users have one fee each, so spravpopl8 gets the public space as its second access here):
+        // the register's button of the second fee makes the new row in that fee's table (F2_CaseFormat "insert" with the
+        // format it is given), not in the first fee's
         [Fact]
         public void F2_CaseFormat_neznamy_format_a_novy_riadok_druheho_poplatku()
         {
-            var boxy = DapSession.BoxesOf(() => Assert.True(Z09_TaldaNor.Functions.F2_CaseFormat("NEEXISTUJE2026", "init").IsNil));
-            Assert.Contains(boxy, b => b.Contains("neexistujúci formát"));
+            AkoPoplatok("najom", cNajom =>
+            {   // (then the first commit's OtvorButtonOkno sends Rôzne_Oprava to the FALSE it got back: VO's error)
+                int n = DapSession.Boxes.Count;
+                Assert.Contains("RÔZNE_OPRAVA", Assert.Throws<XSharp.Error>(() => StlacPoplatok(VS)).Message);
+                Assert.Contains(DapSession.Boxes.Skip(n), b => b.Contains("neexistujúci formát"));
+                Assert.Equal(0, Pocet(cNajom, "abs(rodcis)=" + VS));
+            });
             string cVerej = "VEREJ" + G.G_ROK, cRozne = Text("kody", "rozne", "kod='spravpopl8'");
             Prikaz("insert into pristup (kod, program, pristup, spis) values ('spravpopl8', 'POPLATKY', 'PO2', 0)");
             Prikaz("update kody set rozne='old_dzn " + G.G_ROK + "' where kod='spravpopl8'");   // ROZNE: empty or with the year

@@ -169,9 +169,9 @@ namespace Tests.Z09TaldaNor
             });
         }
 
-        // W_Verej1 (parking): the decision, the period typed gives the days, width x length the area, the tax typed; its
-        // instalments (btnVytvorSplatkuVerej1): a start in the second quarter splits the tax into two thirds and the rest
-        // due 15.10., the taxpayer's instalments of another fee stay as they are; saved
+        // W_Verej1 (parking): the place from the list (KOEF of KS 38), the decision, the period typed gives the days, width
+        // x length the area, the tax typed; its instalments (btnVytvorSplatkuVerej1): a start in the second quarter splits
+        // the tax into two thirds and the rest due 15.10., the taxpayer's instalments of another fee stay as they are; saved
         [Fact]
         public void Verej1_zapis_a_splatky_podla_zaciatku()
         {
@@ -186,6 +186,7 @@ namespace Tests.Z09TaldaNor
                     var w = TlacidloPoplatku<W_Verej1>(VS);
                     DapSession.Run(() =>
                     {
+                        Vyber(w, "umiestnenie", "Radničná");
                         Pis(w, "R_Z", "PA");
                         Pis(w, "R_Z1", "2025");
                         Pis(w, "R_Z2", "7");
@@ -199,7 +200,8 @@ namespace Tests.Z09TaldaNor
                         w.PressButton("btnVytvorSplatkuVerej1");
                         w.ChooseMenuItem("OK");
                     });
-                    Assert.Equal(1, Pocet(cTab, "rodcis=" + VS + " and dni=231 and vymera=12.5 and p_dan=90 and r_z2=7 and datumdo='31.12.2026'"));
+                    Assert.Equal(1, Pocet(cTab, "rodcis=" + VS + " and dni=231 and vymera=12.5 and p_dan=90 and r_z2=7 and datumdo='31.12.2026'"
+                        + " and umiestnenie='Radničná'"));
                     Assert.Equal("2", Text("splatky", "pocet", cSplatky));
                     Assert.Equal(60m, (decimal)Cislo(Hodnota("splatky", "spl1", cSplatky)));
                     Assert.Equal(30m, (decimal)Cislo(Hodnota("splatky", "spl2", cSplatky)));

@@ -65,7 +65,8 @@ namespace Tests.Z09TaldaNor
         }
 
         // "Vytvor splátku" of the browse (W_Verej, Odtah, ContractDataWindow: btnVytvorSplatku1), as the fee's demo user
-        // presses it: the row's tax as the taxpayer's instalment of the fee, due on the row's date
+        // presses it: the row's tax as the taxpayer's instalment of that row (pov_rodcis), due on the row's date; the
+        // instalment of the taxpayer's other row stays
         [Theory]
         [InlineData("verej", "33", typeof(W_Verej), "splatnost")]
         [InlineData("odtah", "42", typeof(Odtah), "aktdo")]
@@ -79,11 +80,14 @@ namespace Tests.Z09TaldaNor
                 Prikaz("delete from splatky where " + cPodm);
                 Prikaz("insert into " + cTab + " (tmst,rodcis,rodcis1,priezvisko,ks,prav,p_dan," + cDatum + ") values ('T010-SPL'," + VS
                     + ",1,'Horváth Peter','" + cKS + "','.F.',60,'15.06.2026')");
+                Prikaz("insert into splatky (tmst,rodcis,pov_rodcis,ks,a_rok,suma,spl1) values ('T010-SPL-2'," + VS + ",2,'" + cKS + "','"
+                    + G.G_ROK + "',224,224)");
                 try
                 {
                     var b = Prehlad(VS, tOkno);
                     DapSession.Run(() => b.PressButton("btnVytvorSplatku1"));
                     Assert.Equal(1, Pocet("splatky", cPodm + " and pov_rodcis=1 and suma=60 and spl1=60 and datspl1='15.06.2026'"));
+                    Assert.Equal(1, Pocet("splatky", cPodm + " and pov_rodcis=2 and suma=224"));
                 }
                 finally
                 {

@@ -35,12 +35,13 @@ public partial class W_Verej
     public virtual __Usual ZmenaObjektuNaNedanovyPopl(params __Usual[] x) => W_Poplatok.NaNedanovy(this, "FORMATNAME");
 
     // "Vytvor splátku" of the browse (PostInit hides it in the edit window), as CreateInstallmentWindow's: the row under
-    // the cursor, its tax as one instalment due on its date splatnost
+    // the cursor, its tax as one instalment due on the window's own due date splatnost (NaplnVerej, OK, UpdVerej); without
+    // it, PARAMSAMO's first instalment date (datspl1), as 008 AktPocetSplatok dates a new instalment
     public virtual __Usual btnVytvorSplatku1(params __Usual[] x)
     {
         Global.Functions.G_RODCIS = (int)oDCRODCIS.Value;
         Global.Functions.G_RODCIS1 = (int)oDCrodcis1.Value;
-        string cSplatnost = Empty(oDCsplatnost.Value) ? "31.05." + Global.Functions.G_ROK : AsString(oDCsplatnost.Value.IsDate ? DToC((__Date)oDCsplatnost.Value) : oDCsplatnost.Value);
+        string cSplatnost = Empty(oDCsplatnost.Value) ? AsString(Global.Functions.G_DATSPL1[0]) : AsString(oDCsplatnost.Value.IsDate ? DToC((__Date)oDCsplatnost.Value) : oDCsplatnost.Value);
         return Z09_TaldaNor.Functions.VytvorSplatku(this, oDCRODCIS.Value, oDCP_DAN.Value, cSplatnost, AsString(Global.Functions.G_FORMAT_BEZ_ROK[0]));
     }
 }

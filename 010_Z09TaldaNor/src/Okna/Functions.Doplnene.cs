@@ -58,13 +58,13 @@ namespace Z09_TaldaNor
             __Usual oOkno = x != null && x.Length > 2 ? x[2] : __Usual._NIL;
             __Usual oServer = x != null && x.Length > 3 ? x[3] : __Usual._NIL;
             int n = NajdiFormat(AsString(cFormat));
-            if (cAkcia == "insert")
-                return InsPoplatok(__Usual._NIL, cFormat);
             if (n < 0)
             {
                 Utilities.Functions.OZT((__Usual)"F2_CaseFormat Formát:" + cFormat, "neexistujúci formát");
                 return __Usual._NIL;
             }
+            if (cAkcia == "insert")
+                return InsPoplatok(__Usual._NIL, cFormat);
             switch (cAkcia)
             {
                 case "init":
@@ -301,16 +301,17 @@ namespace Z09_TaldaNor
             return __Usual._NIL;
         }
 
-        // the instalment row (splatky) of the taxpayer's fee for the year: made anew with the whole fee as the first
-        // instalment due on dSplatnost, for the row G_RODCIS1 the callers set (the payments of that row, rodcis1, go to
-        // the instalment of pov_rodcis); the windows then split it (btnVytvorSplatkuTerasy, ...Verej1)
+        // the instalment row (splatky) of the taxpayer's fee for the year: made anew (the row's own replaced, the other rows'
+        // kept) with the whole fee as the first instalment due on dSplatnost, for the row G_RODCIS1 the callers set (the
+        // payments of that row, rodcis1, go to the instalment of pov_rodcis); the windows then split it
+        // (btnVytvorSplatkuTerasy, ...Verej1)
         public static bool VytvorSplatku(DataWindow oOkno, __Usual nRodcis, __Usual nSuma, string cSplatnost, string cDruh)
         {
             string cKS = AsString(G_INDKS[0]);
             string cWhere = G_RokPodmienka + " and rodcis=" + AllTrim(Str(nRodcis)) + " and rtrim(ks)='" + AllTrim(cKS) + "'";
             string cTmst = AsString(Utilities.Functions.ZistiTimeStamp());
             string cSuma = StrTran(AllTrim(Str(nSuma, 13, 2)), ",", ".");
-            string cSql = "delete from splatky where " + cWhere;
+            string cSql = "delete from splatky where " + cWhere + " and pov_rodcis=" + AllTrim(Str(G_RODCIS1));
             object oShell = oShellOkno;
             if (!(bool)Send(new __Usual(oShell), "StmtExec", cSql))
             {

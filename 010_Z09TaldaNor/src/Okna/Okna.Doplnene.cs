@@ -186,10 +186,12 @@ public partial class CreateInstallmentWindow
         return new __Usual((object)this);
     }
 
-    // the instalment of the KP4528 fee: the tax as one instalment, due at the start of its validity in the year
+    // the instalment of the KP4528 fee: the tax as one instalment, due at the start of its validity in the year (AKTOD),
+    // as its first-commit sibling ContractDataWindow's (the same PrepocetDane clips AKTOD/AKTDO to the year); without
+    // AKTOD, PARAMSAMO's first instalment date (datspl1), as 008 AktPocetSplatok dates a new instalment
     public virtual __Usual btnVytvorSplatku(params __Usual[] x)
     {
-        string cSplatnost = Empty(oDCAKTOD.Value) ? "31.05." + G.G_ROK : AsString(oDCAKTOD.Value.IsDate ? DToC((__Date)oDCAKTOD.Value) : oDCAKTOD.Value);
+        string cSplatnost = Empty(oDCAKTOD.Value) ? AsString(G.G_DATSPL1[0]) : AsString(oDCAKTOD.Value.IsDate ? DToC((__Date)oDCAKTOD.Value) : oDCAKTOD.Value);
         return F.VytvorSplatku(this, oDCRODCIS.Value, oDCp_dan.Value, cSplatnost, AsString(G.G_FORMAT_BEZ_ROK[0]));
     }
 }
@@ -203,12 +205,13 @@ public partial class Odtah
     public virtual __Usual PoplZmenaVlastnika(params __Usual[] x) => F.PoplZmenaVlastnika(this);
 
     // "Vytvor splátku" of the browse (PostInit hides it in the edit window), as CreateInstallmentWindow's: the row under
-    // the cursor, its fee as one instalment due on its date AKTDO (15 days after the towing)
+    // the cursor, its fee as one instalment due on AKTDO, which the first commit's PrepocetDane makes the towing's term
+    // (EVC + 15 days); without it, PARAMSAMO's first instalment date (datspl1), as 008 AktPocetSplatok dates one
     public virtual __Usual btnVytvorSplatku1(params __Usual[] x)
     {
         G.G_RODCIS = (int)oDCRODCIS.Value;
         G.G_RODCIS1 = (int)oDCRODCIS1.Value;
-        string cSplatnost = Empty(oDCAKTDO.Value) ? "31.05." + G.G_ROK : AsString(oDCAKTDO.Value.IsDate ? DToC((__Date)oDCAKTDO.Value) : oDCAKTDO.Value);
+        string cSplatnost = Empty(oDCAKTDO.Value) ? AsString(G.G_DATSPL1[0]) : AsString(oDCAKTDO.Value.IsDate ? DToC((__Date)oDCAKTDO.Value) : oDCAKTDO.Value);
         return F.VytvorSplatku(this, oDCRODCIS.Value, oDCp_dan.Value, cSplatnost, AsString(G.G_FORMAT_BEZ_ROK[0]));
     }
 }
@@ -219,12 +222,14 @@ public partial class ContractDataWindow
     public virtual __Usual PoplZmenaVlastnika(params __Usual[] x) => F.PoplZmenaVlastnika(this);
 
     // "Vytvor splátku" (btnVytvorSplatku1), as CreateInstallmentWindow's: the contract's fee as one instalment of the row,
-    // due at the start of its validity in the year (AKTOD), as KP4528's
+    // due at the start of its validity in the year (AKTOD): the window has no due date, and the first commit's 007
+    // StavovaZostavaPredpis counts a contract without an instalment as due from its aktod; without AKTOD, PARAMSAMO's
+    // first instalment date (datspl1), as 008 AktPocetSplatok dates a new instalment
     public virtual __Usual btnVytvorSplatku1(params __Usual[] x)
     {
         G.G_RODCIS = (int)oDCRODCIS.Value;
         G.G_RODCIS1 = (int)oDCRODCIS1.Value;
-        string cSplatnost = Empty(oDCAKTOD.Value) ? "31.05." + G.G_ROK : AsString(oDCAKTOD.Value.IsDate ? DToC((__Date)oDCAKTOD.Value) : oDCAKTOD.Value);
+        string cSplatnost = Empty(oDCAKTOD.Value) ? AsString(G.G_DATSPL1[0]) : AsString(oDCAKTOD.Value.IsDate ? DToC((__Date)oDCAKTOD.Value) : oDCAKTOD.Value);
         return F.VytvorSplatku(this, oDCRODCIS.Value, oDCp_dan.Value, cSplatnost, AsString(G.G_FORMAT_BEZ_ROK[0]));
     }
 
@@ -241,10 +246,11 @@ public partial class W_Terasy
     public virtual __Usual Rôzne_Vymaž_vetu(params __Usual[] x) => F.VymazVetu(this);
     public virtual __Usual _Návrat(params __Usual[] x) => Utilities.Functions.F_Návrat(x != null && x.Length > 0 ? x[0] : __Usual._NIL, new __Usual((object)this));
 
-    // the instalment row of the terrace fee (then split by btnVytvorSplatkuTerasy by the start date)
+    // the instalment row of the terrace fee (then split by btnVytvorSplatkuTerasy by the start date), due on the window's
+    // own due date splatnost; without it, PARAMSAMO's first instalment date (datspl1), as 008 AktPocetSplatok dates one
     public virtual __Usual btnVytvorSplatku(params __Usual[] x)
     {
-        string cSplatnost = Empty(oDCsplatnost.Value) ? "31.05." + G.G_ROK : AsString(oDCsplatnost.Value.IsDate ? DToC((__Date)oDCsplatnost.Value) : oDCsplatnost.Value);
+        string cSplatnost = Empty(oDCsplatnost.Value) ? AsString(G.G_DATSPL1[0]) : AsString(oDCsplatnost.Value.IsDate ? DToC((__Date)oDCsplatnost.Value) : oDCsplatnost.Value);
         return F.VytvorSplatku(this, oDCRODCIS.Value, oDCP_DAN.Value, cSplatnost, x != null && x.Length > 0 ? AsString(x[0]) : "Terasy");
     }
 }
@@ -255,9 +261,10 @@ public partial class W_Verej1
     public virtual __Usual Rôzne_Vymaž_vetu(params __Usual[] x) => F.VymazVetu(this);
     public virtual __Usual _Návrat(params __Usual[] x) => Utilities.Functions.F_Návrat(x != null && x.Length > 0 ? x[0] : __Usual._NIL, new __Usual((object)this));
 
+    // the instalment row of the fee (then split by btnVytvorSplatkuVerej1), due as W_Terasy's
     public virtual __Usual btnVytvorSplatku(params __Usual[] x)
     {
-        string cSplatnost = Empty(oDCsplatnost.Value) ? "31.05." + G.G_ROK : AsString(oDCsplatnost.Value.IsDate ? DToC((__Date)oDCsplatnost.Value) : oDCsplatnost.Value);
+        string cSplatnost = Empty(oDCsplatnost.Value) ? AsString(G.G_DATSPL1[0]) : AsString(oDCsplatnost.Value.IsDate ? DToC((__Date)oDCsplatnost.Value) : oDCsplatnost.Value);
         return F.VytvorSplatku(this, oDCRODCIS.Value, TaxAmountEdit.Value, cSplatnost, x != null && x.Length > 0 ? AsString(x[0]) : "Verej1");
     }
 }
