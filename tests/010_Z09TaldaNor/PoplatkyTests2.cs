@@ -60,14 +60,13 @@ namespace Tests.Z09TaldaNor
             });
         }
 
-        // column tools in the form view of a fee window: fill (VyplnOkno: the column set to an expression for the
-        // selection) and sum (SumaDlg shows the total of the selection)
+        // column tools in the form view of a fee window, on the field clicked into: fill (VyplnOkno: the column set to an
+        // expression for the selection) and sum (SumaDlg shows the total of the selection)
         [Fact]
         public void Stlpec_vyplnit_a_sucet()
         {
             AkoPoplatok("spravpopl8", cTab =>
             {
-                string cFokus = G.pFokusMenoDBFPrem;
                 Prikaz("delete from " + cTab + " where abs(rodcis)=" + VS);
                 VlozSpravPopl(cTab, "T010-S1", VS, 10);
                 VlozSpravPopl(cTab, "T010-S2", VS, 20);
@@ -76,18 +75,14 @@ namespace Tests.Z09TaldaNor
                     var b = Prehlad<W_SpravPopl8>(VS);
                     string cSuma = null;
                     SModalom(d => { if (d is SumaDlg) cSuma = d.GetControl("Suma").TextValue; },
-                        () => { b.ViewForm(); G.pFokusMenoDBFPrem = "P_DAN"; b.ChooseMenuItem("_Suma"); });
+                        () => { b.ViewForm(); Klikni(b, "P_DAN"); b.ChooseMenuItem("_Suma"); });
                     Assert.NotNull(cSuma);
                     Assert.Equal(30.0, double.Parse(cSuma.Trim().Replace(",", "."), System.Globalization.CultureInfo.InvariantCulture));
                     SModalom(d => { if (d is VyplnOkno) { d.GetControl("vyraz").TextValue = "7"; d.PressButton("btnVypln"); } },
-                        () => { G.pFokusMenoDBFPrem = "SADZBA"; b.ChooseMenuItem("Rôzne_Vyplň"); });
+                        () => { Klikni(b, "SADZBA"); b.ChooseMenuItem("Rôzne_Vyplň"); });
                     Assert.Equal(2, Pocet(cTab, "rodcis=" + VS + " and sadzba=7"));
                 }
-                finally
-                {
-                    G.pFokusMenoDBFPrem = cFokus;
-                    Prikaz("delete from " + cTab + " where abs(rodcis)=" + VS);
-                }
+                finally { Prikaz("delete from " + cTab + " where abs(rodcis)=" + VS); }
             });
         }
 
@@ -125,9 +120,9 @@ namespace Tests.Z09TaldaNor
             });
         }
 
-        // entry permit termination (chkZanik -> DialogOdDo "VjazdZanik" -> ZanikDokladu): the end moves to the
-        // termination date, the old end is kept; a date after the permit's end is refused; cancelling (ZrusZanikDokladu)
-        // puts the old end back
+        // entry permit termination (chkZanik -> DialogOdDo "VjazdZanik", its dates typed -> ZanikDokladu): the end moves to
+        // the termination date, the old end is kept; a date after the permit's end is refused; cancelling
+        // (ZrusZanikDokladu) puts the old end back
         [Fact]
         public void Vjazd_zanik_a_zrusenie_zaniku()
         {
@@ -142,9 +137,9 @@ namespace Tests.Z09TaldaNor
                     Action<Window> dialog = d =>
                     {
                         if (d is DialogOdDo)
-                        {
-                            d.GetControl("datumod").Value = RT.CToD(cOznam);
-                            d.GetControl("datumdo").Value = RT.CToD(cZanik);
+                        {   // the digits typed at a click behind the empty date's mask
+                            d.GetControl("datumod").TypeText(cOznam.Replace(".", ""), 10);
+                            d.GetControl("datumdo").TypeText(cZanik.Replace(".", ""), 10);
                             d.PressButton("btnOK");
                         }
                     };
@@ -174,9 +169,9 @@ namespace Tests.Z09TaldaNor
             });
         }
 
-        // W_Verej1 (parking): the decision, the period typed gives the days, width x length the area, the tax typed; its
-        // instalments (btnVytvorSplatkuVerej1): a start in the second quarter splits the tax into two thirds and the rest
-        // due 15.10., the taxpayer's instalments of another fee stay as they are; saved
+        // W_Verej1 (parking): the place from the list (KOEF of KS 38), the decision, the period typed gives the days, width
+        // x length the area, the tax typed; its instalments (btnVytvorSplatkuVerej1): a start in the second quarter splits
+        // the tax into two thirds and the rest due 15.10., the taxpayer's instalments of another fee stay as they are; saved
         [Fact]
         public void Verej1_zapis_a_splatky_podla_zaciatku()
         {
@@ -191,6 +186,7 @@ namespace Tests.Z09TaldaNor
                     var w = TlacidloPoplatku<W_Verej1>(VS);
                     DapSession.Run(() =>
                     {
+                        Vyber(w, "umiestnenie", "Radničná");
                         Pis(w, "R_Z", "PA");
                         Pis(w, "R_Z1", "2025");
                         Pis(w, "R_Z2", "7");
@@ -204,7 +200,8 @@ namespace Tests.Z09TaldaNor
                         w.PressButton("btnVytvorSplatkuVerej1");
                         w.ChooseMenuItem("OK");
                     });
-                    Assert.Equal(1, Pocet(cTab, "rodcis=" + VS + " and dni=231 and vymera=12.5 and p_dan=90 and r_z2=7 and datumdo='31.12.2026'"));
+                    Assert.Equal(1, Pocet(cTab, "rodcis=" + VS + " and dni=231 and vymera=12.5 and p_dan=90 and r_z2=7 and datumdo='31.12.2026'"
+                        + " and umiestnenie='Radničná'"));
                     Assert.Equal("2", Text("splatky", "pocet", cSplatky));
                     Assert.Equal(60m, (decimal)Cislo(Hodnota("splatky", "spl1", cSplatky)));
                     Assert.Equal(30m, (decimal)Cislo(Hodnota("splatky", "spl2", cSplatky)));

@@ -1,5 +1,5 @@
-// Tests of parts 009/010, fourth file: the browse windows' own menu item Návrat and button "Vytvor splátku", as the
-// register's fee button opens the browse of a taxpayer who has a row (helpers in PoplatkyTests.cs).
+// Tests of parts 009/010, fourth file: the menu item Návrat of the browse and of the edit window, and the browse's button
+// "Vytvor splátku", as the register's fee button opens the fee window (helpers in PoplatkyTests.cs).
 using System;
 using System.Linq;
 using Xunit;
@@ -35,8 +35,38 @@ namespace Tests.Z09TaldaNor
             });
         }
 
+        // the edit window's Návrat (UHRMENU 14183 -> the window's own Opustiť) after a change asks "Chceš skutočne návrat bez
+        // zápisu ?": answered no, the window stays; yes, it closes and what was typed is not saved
+        [Fact]
+        public void Navrat_z_opravy_sa_pyta()
+        {
+            AkoPoplatok("priestupky", cTab =>
+            {
+                string cOdpoved = Environment.GetEnvironmentVariable("DAP_AUTOREPLY");
+                Prikaz("delete from " + cTab + " where abs(rodcis)=" + VS);
+                var w = TlacidloPoplatku<W_Priestupky>(VS);
+                try
+                {
+                    Environment.SetEnvironmentVariable("DAP_AUTOREPLY", "no");
+                    var boxy = DapSession.BoxesOf(() => { Pis(w, "zariadenie", "Hotel Dunaj"); w.ChooseMenuItem("Opustiť"); });
+                    Assert.Contains(boxy, x => x.Contains("Chceš skutočne návrat bez zápisu ?"));
+                    Assert.Contains(w, DapSession.Run(() => Window.OpenWindows.ToList()));
+                    Environment.SetEnvironmentVariable("DAP_AUTOREPLY", "yes");
+                    DapSession.Run(() => w.ChooseMenuItem("Opustiť"));
+                    Assert.DoesNotContain(w, DapSession.Run(() => Window.OpenWindows.ToList()));
+                    Assert.Equal(0, Pocet(cTab, "rodcis=" + VS + " and zariadenie='Hotel Dunaj'"));
+                }
+                finally
+                {
+                    Environment.SetEnvironmentVariable("DAP_AUTOREPLY", cOdpoved);
+                    Prikaz("delete from " + cTab + " where abs(rodcis)=" + VS);
+                }
+            });
+        }
+
         // "Vytvor splátku" of the browse (W_Verej, Odtah, ContractDataWindow: btnVytvorSplatku1), as the fee's demo user
-        // presses it: the row's tax as the taxpayer's instalment of the fee, due on the row's date
+        // presses it: the row's tax as the taxpayer's instalment of that row (pov_rodcis), due on the row's date; the
+        // instalment of the taxpayer's other row stays
         [Theory]
         [InlineData("verej", "33", typeof(W_Verej), "splatnost")]
         [InlineData("odtah", "42", typeof(Odtah), "aktdo")]
@@ -50,11 +80,14 @@ namespace Tests.Z09TaldaNor
                 Prikaz("delete from splatky where " + cPodm);
                 Prikaz("insert into " + cTab + " (tmst,rodcis,rodcis1,priezvisko,ks,prav,p_dan," + cDatum + ") values ('T010-SPL'," + VS
                     + ",1,'Horváth Peter','" + cKS + "','.F.',60,'15.06.2026')");
+                Prikaz("insert into splatky (tmst,rodcis,pov_rodcis,ks,a_rok,suma,spl1) values ('T010-SPL-2'," + VS + ",2,'" + cKS + "','"
+                    + G.G_ROK + "',224,224)");
                 try
                 {
                     var b = Prehlad(VS, tOkno);
                     DapSession.Run(() => b.PressButton("btnVytvorSplatku1"));
                     Assert.Equal(1, Pocet("splatky", cPodm + " and pov_rodcis=1 and suma=60 and spl1=60 and datspl1='15.06.2026'"));
+                    Assert.Equal(1, Pocet("splatky", cPodm + " and pov_rodcis=2 and suma=224"));
                 }
                 finally
                 {
