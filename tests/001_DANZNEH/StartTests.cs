@@ -89,6 +89,7 @@ namespace Tests.DANZNEH
         class XAppSAkciou : XApp
         {
             public object PrvyShell;
+            public Action Potom;                            // what the person does in the second start
             public bool Zaseknute;
             readonly Action akcia;
             readonly bool slucka;
@@ -109,6 +110,7 @@ namespace Tests.DANZNEH
             {
                 if (behov++ > 0)
                 {
+                    if (behov == 2) Potom?.Invoke();
                     return base.Exec(args);
                 }
                 PrvyShell = G.oShellOkno;
@@ -142,7 +144,8 @@ namespace Tests.DANZNEH
 
         // the end and the restart of XApp's loop: the register's Návrat answered yes ends the program (one start, no
         // login again); with active work blocked by PARAMSAMO blokuj_aktivnu_pracu, ParamOkno's "Povolenie aktívnej
-        // práce" (btnZrusCitanie) ends the shell and the program starts again (login, a new shell) without the blocking
+        // práce" (btnZrusCitanie) ends the shell and the program starts again (login, a new shell) without the blocking,
+        // once: with the block's row gone meanwhile, the new start's Návrat answered yes ends the program
         [Fact]
         public void XAppStart_NavratEnds_ZrusCitanieStartsAgain()
         {
@@ -161,6 +164,8 @@ namespace Tests.DANZNEH
 
                     // in a real loop: ParamOkno runs its own modal loop, the button is pressed in it and ends the shell
                     XAppSAkciou app = null;
+                    object druhyShell = null, druhaEvidencia = null;
+                    bool iba2 = true, blok2 = true;
                     app = new XAppSAkciou(() =>
                     {
                         iba = G.G_IbaCitanie;
@@ -173,26 +178,30 @@ namespace Tests.DANZNEH
                                 return;
                             }
                             stlac.Stop();
+                            Prikaz("delete from paramsamo where kod='blokuj_aktivnu_pracu' and popis='p001'");
                             app.BezOsoby();                             // the new start answers as the other tests
                             p.PressButton("btnZrusCitanie");
                         };
                         stlac.Start();
                         try { G.oEvidOkno.ChooseMenuItem("Rôzne_Parametre"); }
                         finally { stlac.Dispose(); }
-                    }, true);
+                    }, true) { Potom = () =>
+                    {
+                        druhyShell = G.oShellOkno; druhaEvidencia = G.oEvidOkno;
+                        iba2 = G.G_IbaCitanie; blok2 = G.G_BLOKUJ_BLOKUJ_AKTIVNU_PRACU;
+                        G.oEvidOkno.ChooseMenuItem("_Návrat");
+                    } };
                     DapSession.Login(DapSession.Kod, DapSession.Heslo, () => app.Start());
                     Assert.True(iba);
                     Assert.False(app.Zaseknute, "App.Exec did not return after the shell ended from ParamOkno");
                     Assert.Equal(2, G.G_PocetStartov);
-                    Assert.False(G.G_QueryClose);
-                    Assert.False(G.G_IbaCitanie);
-                    Assert.False(G.G_BLOKUJ_BLOKUJ_AKTIVNU_PRACU);
+                    Assert.False(iba2);
+                    Assert.False(blok2);
                     Assert.NotNull(app.PrvyShell);
-                    Assert.NotSame(app.PrvyShell, G.oShellOkno);
-                    Assert.DoesNotContain(VO.Window.OpenWindows, w => ReferenceEquals(w, app.PrvyShell));
-                    Assert.Contains(VO.Window.OpenWindows, w => ReferenceEquals(w, G.oShellOkno));
-                    Assert.Contains(VO.Window.OpenWindows, w => ReferenceEquals(w, G.oEvidOkno));
-                    Assert.Equal(DapSession.Kod, G.CCODE);
+                    Assert.NotNull(druhaEvidencia);
+                    Assert.NotSame(app.PrvyShell, druhyShell);
+                    Assert.Equal("", G.SQL_KOD);
+                    Assert.DoesNotContain(VO.Window.OpenWindows, w => ReferenceEquals(w, app.PrvyShell) || ReferenceEquals(w, druhyShell));
                 }
                 finally
                 {

@@ -52,12 +52,13 @@ public class XApp : App
         do
         {
             // btnZrusCitanie (ParamOkno) lifts PARAMSAMO's blocking (G_BLOKUJ_BLOKUJ_AKTIVNU_PRACU, which the next
-            // ReadPARAMSAMO reads) and closes the shell: the program starts again; G_QueryClose alone ends it
+            // ReadPARAMSAMO reads) and closes the shell: the program starts again, once; G_QueryClose alone ends it
             G.G_PocetStartov++;
             if (!Spusti())
             {
                 break;
             }
+            G.G_BLOKUJ_BLOKUJ_AKTIVNU_PRACU = false;
             Exec();
         }
         while (G.G_QueryClose && G.G_BLOKUJ_BLOKUJ_AKTIVNU_PRACU);
