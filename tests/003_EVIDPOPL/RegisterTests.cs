@@ -290,19 +290,23 @@ namespace Tests.EVIDPOPL003
 			Assert.Contains(boxes, b => b.Contains("nemá záznam v tabuľke pokuty"));
 		}
 
-		// the form shows the taxpayer's balance: assessment - payments (NastavPrav)
+		// the form shows the taxpayer's balance: assessment - the payments of the user's KS (NastavPrav): the entry permits'
+		// user on the company, whose tax (KS 02) is paid, owes its permits, 106.00 (not -146.00 with a box)
 		[Fact]
 		public void The_form_shows_the_balance_of_the_taxpayer()
 		{
+			var boxes = new System.Collections.Generic.List<string>();
+			DapSession.AkoPouzivatel("vjazd", () => boxes = DapSession.BoxesOf(() =>
+			{
+				DapSession.NaPoplatnika(3);
+				Assert.Equal(106.0, Cislo(G.oEvidOknoBr.GetControl("single_saldo").Value), 2);
+			}));
+			Assert.DoesNotContain(boxes, b => b.Contains("nerovná"));
 			DapSession.Run(() =>
 			{
 				Evidencia();
 				NaZaciatok();
 				G.oEvidOknoBr.ViewAs(new __Symbol("FORMVIEW"));
-				var predpis = G.oEvidOknoBr.GetControl("single_predpis");
-				var saldo = G.oEvidOknoBr.GetControl("single_saldo");
-				var uhrady = (double)(__Float)RT.Send(G.oShellOkno, "SumaUhrad", Rodcis.ToString());
-				Assert.Equal(Cislo(predpis.Value) - uhrady, Cislo(saldo.Value), 2);
 				// the taxpayer's documents below, refreshed as a move refreshes them: their columns once, not once a refresh
 				G.oEvidOknoBr.NastavPrav(true);
 				var doklady = (System.Windows.Forms.DataGridView)G.oEvidOknoBr.GetControl("bBrowser1Doklady").Native;
@@ -312,12 +316,15 @@ namespace Tests.EVIDPOPL003
 		}
 
 		// the user of the property-tax module (dzn: kody.chkdzn, NastavPravDzN2013): the tax of each taxpayer is its objects'
-		// tax and its dogs' (the instalments DZN and PES of KS 02), the payments of the DzN's KS are taken off: the fully
-		// paid company stands at 0
+		// tax and its dogs' (the instalments DZN and PES of KS 02), the payments of the DzN's KS of every kind are taken off:
+		// the fully paid company stands at 0, Horváth with 5.00 of his arrear paid at 80.25 - 5.00
 		[Fact]
 		public void The_DzN_user_sees_the_tax_with_the_dogs_and_the_payments()
 		{
-			DapSession.AkoPouzivatel("dzn", () =>
+			Assert.True(Prikaz("insert into uhrady2026 (tmst,rodcis,rodcis1,kspopl,druh,suma,datuhr,datprev,a_rok) values ('p003 nedopl',2,1,'02','9',5,'10.03.2026','10.03.2026','2026')"));
+			try
+			{
+			var boxes = DapSession.BoxesOf(() => DapSession.AkoPouzivatel("dzn", () =>
 			{
 				Assert.True(G.G_DANZNEHN);
 				G.oEvidOknoBr.ViewAs(new __Symbol("FORMVIEW"));
@@ -331,9 +338,18 @@ namespace Tests.EVIDPOPL003
 					double predpis = Cislo(G.oEvidOknoBr.GetControl("single_predpis").Value);
 					Assert.True(predpis >= dan);
 					Assert.Equal(predpis - uhrady, Cislo(G.oEvidOknoBr.GetControl("single_saldo").Value), 2);
+					if (vs == 2)
+						Assert.Equal(75.25, Cislo(G.oEvidOknoBr.GetControl("single_saldo").Value), 2);
 				}
 				Assert.Equal(0, Cislo(G.oEvidOknoBr.GetControl("single_saldo").Value), 2);
-			});
+			}));
+			Assert.DoesNotContain(boxes, b => b.Contains("nerovná"));
+			}
+			finally
+			{
+				Prikaz("delete from uhrady2026 where tmst='p003 nedopl'");
+				DapSession.AkoPouzivatel("dzn", () => DapSession.NaPoplatnika(2));
+			}
 		}
 
 		static double Cislo(__Usual v)

@@ -36,12 +36,13 @@ public partial class ShellOkno
 		return true;
 	}
 
-	// sum of the taxpayer's payments (G_DBUHRADY) in this section; pDruh: only the payments of that kind
+	// sum of the taxpayer's payments (G_DBUHRADY) of the user's KS in this section; pDruh: only the payments of that kind
 	[ClipperCallingConvention(new string[] { "p_rodcis", "pDruh" })]
 	public virtual __Usual SumaUhrad(params __Usual[] x)
 	{
-		string cPodm = "rodcis=" + Core.AllTrim(RT.AsString(GetArg(x, 0))) + " and " + G_Okruh;
-		cPodm += RT.IsNil(GetArg(x, 1)) ? " and " + G_StmtUhrDan : " and druh='" + Core.AllTrim(RT.AsString(GetArg(x, 1))) + "'";
+		string cPodm = "rodcis=" + Core.AllTrim(RT.AsString(GetArg(x, 0))) + " and " + G_KSPodmienkaUhrady + " and " + G_Okruh;
+		if (!RT.IsNil(GetArg(x, 1)))
+			cPodm += " and druh='" + Core.AllTrim(RT.AsString(GetArg(x, 1))) + "'";
 		return (__Float)(double)Utilities.Functions.SelectValueNumeric(G_DBUHRADY, "sum(suma)", cPodm);
 	}
 
