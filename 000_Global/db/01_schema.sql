@@ -132,8 +132,8 @@ CREATE TABLE splatky (
   datspl13 varchar(10) DEFAULT ' ',
   a_rok varchar(5), uhrady numeric(15,2) DEFAULT 0, preplatok numeric(15,2) DEFAULT 0, dan numeric(15,2) DEFAULT 0,
   p_dan numeric(15,2) DEFAULT 0, ciskon varchar(30) DEFAULT ' ', splatkabezprepoctu varchar(3) DEFAULT '.F.',
-  pov_rodcis integer DEFAULT 0, id_mcasti varchar(10) DEFAULT '', sumabyty numeric(15,3) DEFAULT 0, sumastavby numeric(15,3) DEFAULT 0,
-  sumapozemky numeric(15,3) DEFAULT 0, sumabsp numeric(15,2) DEFAULT 0, suma3 numeric(15,2) DEFAULT 0, suma_aup numeric(15,2) DEFAULT 0,
+  pov_rodcis integer DEFAULT 0, id_mcasti varchar(10) DEFAULT '', sumabyty numeric(15,2) DEFAULT 0, sumastavby numeric(15,2) DEFAULT 0,
+  sumapozemky numeric(15,2) DEFAULT 0, sumabsp numeric(15,2) DEFAULT 0, suma3 numeric(15,2) DEFAULT 0, suma_aup numeric(15,2) DEFAULT 0,
   suma_auz numeric(15,2) DEFAULT 0, suma_pes numeric(15,2) DEFAULT 0, predmet varchar(100) DEFAULT '', rodcis1 integer DEFAULT 0,
   rodcis2 integer DEFAULT 0, ulava numeric(15,2) DEFAULT 0, dodvymer varchar(3) DEFAULT '.F.', kspopl varchar(5) DEFAULT '');
 CREATE TABLE dovpredpis (
