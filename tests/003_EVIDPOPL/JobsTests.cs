@@ -57,6 +57,24 @@ namespace Tests.EVIDPOPL003
 			Prikaz("delete from " + G.G_DBUHRADY + " where rodcis=" + vs);
 		}
 
+		// ---- the check of the status report (context menu "Test stavovej zostavy", its dialog confirmed): the claims
+		// report's sums read from the claims table PohladavkyQualario that 007's claims report fills ----
+		[Fact]
+		public void Status_report_check_reads_the_claims_table()
+		{
+			var pred = VO.Window.OnShowModal;
+			VO.Window.OnShowModal = d => { if (d is DialogPredmet) d.PressButton("btnOK"); else pred?.Invoke(d); };
+			try
+			{
+				var boxes = DapSession.BoxesOf(() => G.oEvidOkno.ChooseMenuItem("TestStavovejZostavy"));
+				Assert.DoesNotContain(boxes, b => b.Contains("does not exist"));
+				var riadky = Obsah("teststavovejzostavy.txt").Split('\n');
+				// saldo, the tax's rest, the arrear: as the status report's non-zero rows
+				Assert.StartsWith("      214,25       202,25        12,00", riadky[Array.FindIndex(riadky, r => r.StartsWith("Zostava pohľadávok")) + 1]);
+			}
+			finally { VO.Window.OnShowModal = pred; }
+		}
+
 		// ---- 2. row info (menu Rôzne_Info): the info panel tells the year, the row's VS and the field that has the focus ----
 		[Fact]
 		public void Row_info_tells_the_taxpayer_and_the_focused_field()

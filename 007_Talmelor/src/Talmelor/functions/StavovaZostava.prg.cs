@@ -1306,7 +1306,7 @@ namespace TALMELOR
                         }
                         else if (excel)
                         {
-                            lcStmt = "select * from PohladavkyVrakuna";
+                            lcStmt = "select * from PohladavkyQualario";
                             lcStmt += " order by poplatnik1";
                             UtilityFunctions.Functions.SQLExportDoExcel("Pohladavky", lcStmt, true);
                             __InternalSend(Global.Functions.GOLEAutoObjectFenrevia, "CAVO_TaskProgressWindow_Hide");

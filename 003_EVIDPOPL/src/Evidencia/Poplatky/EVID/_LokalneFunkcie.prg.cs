@@ -54,7 +54,7 @@ namespace EVIDPOPL
                 string cSql;
                 double nSaldo, nDan, nNedopl, nPokuta, nDovPredpis, nSurok, nUrok;
                 cSql = "";
-                cSql = "delete from pohladavkyvrakuna";
+                cSql = "delete from PohladavkyQualario";
                 if (!(XSharp.RT.Functions.Send(Global.Functions.oShellOkno,"StmtExec",cSql,false)))
                 {
                     XSharp.RT.Functions.Send(Global.Functions.oShellOkno,"Rollback");
@@ -62,20 +62,20 @@ namespace EVIDPOPL
                 XSharp.RT.Functions.Send(Global.Functions.oShellOkno,"Commit");
                 if (TALMELOR.Functions.StavovaZostava(false,"test",true,true,true))
                 {
-                    nSaldo = AssessmentUtils.Functions.SelectValueNumeric("pohladavkyvrakuna","sum(saldo) as saldo");
+                    nSaldo = AssessmentUtils.Functions.SelectValueNumeric("PohladavkyQualario","sum(saldo) as saldo");
                     buff = buff + (pdruh + "\r\n");
                     buff = buff + XSharp.RT.Functions.Str((nSaldo),12,2);
-                    nDan = AssessmentUtils.Functions.SelectValueNumeric("pohladavkyvrakuna","sum(saldo) as dan","druh1='6'");
+                    nDan = AssessmentUtils.Functions.SelectValueNumeric("PohladavkyQualario","sum(saldo) as dan","druh1='6'");
                     buff = buff + " " + XSharp.RT.Functions.Str((nDan),12,2);
-                    nNedopl = AssessmentUtils.Functions.SelectValueNumeric("pohladavkyvrakuna","sum(saldo) as nedopl","druh1 = '9'");
+                    nNedopl = AssessmentUtils.Functions.SelectValueNumeric("PohladavkyQualario","sum(saldo) as nedopl","druh1 = '9'");
                     buff = buff + " " + XSharp.RT.Functions.Str((nNedopl),12,2);
-                    nPokuta = AssessmentUtils.Functions.SelectValueNumeric("pohladavkyvrakuna","sum(saldo) as pokuta","druh1 = '8'");
+                    nPokuta = AssessmentUtils.Functions.SelectValueNumeric("PohladavkyQualario","sum(saldo) as pokuta","druh1 = '8'");
                     buff = buff + " " + XSharp.RT.Functions.Str((nPokuta),12,2);
-                    nDovPredpis = AssessmentUtils.Functions.SelectValueNumeric("pohladavkyvrakuna","sum(saldo) as dovpredpis","druh1='3'");
+                    nDovPredpis = AssessmentUtils.Functions.SelectValueNumeric("PohladavkyQualario","sum(saldo) as dovpredpis","druh1='3'");
                     buff = buff + " " + XSharp.RT.Functions.Str((nDovPredpis),12,2);
-                    nSurok = AssessmentUtils.Functions.SelectValueNumeric("pohladavkyvrakuna","sum(saldo) as surok","druh1 = '7'");
+                    nSurok = AssessmentUtils.Functions.SelectValueNumeric("PohladavkyQualario","sum(saldo) as surok","druh1 = '7'");
                     buff = buff + " " + XSharp.RT.Functions.Str((nSurok),12,2);
-                    nUrok = AssessmentUtils.Functions.SelectValueNumeric("pohladavkyvrakuna","sum(saldo) as urok","druh1 = '4'");
+                    nUrok = AssessmentUtils.Functions.SelectValueNumeric("PohladavkyQualario","sum(saldo) as urok","druh1 = '4'");
                     buff = buff + " " + XSharp.RT.Functions.Str((nUrok),12,2);
                     buff = buff + "\r\n";
                     buff = buff + XSharp.Core.Functions.Replicate("-",103) + "\r\n";
