@@ -76,24 +76,25 @@ namespace TALMELOR
 		public static __Usual StavovaZostavaDovpredpisCelkovyVymer(params __Usual[] x) =>
 			StavovaZostavaDovPredpis(Arg(x, 0), Arg(x, 1), Arg(x, 2), Arg(x, 3), false, false, __Usual._NIL, Arg(x, 4));
 
-		/// <summary>Sum of the payments of a taxpayer (rodcis, pov_rodcis) for a kind, by the payment's druh as StavovaZostava
-		/// picks them: "dovpredpis" 3, "urok1" 4, "urokzomeskania" 7, "pokuta" 8, "nedoplatok" 9; "splatka"/"predpis" the rest.</summary>
+		/// <summary>Sum of the payments of a taxpayer (rodcis, pov_rodcis) for a kind among the payments the status report
+		/// read up to its own date (auhrRodcisDo {rodcis, rodcis1, druh, suma, datuhr, kspopl}), by the payment's druh as
+		/// StavovaZostava picks them: "dovpredpis" 3, "urok1" 4, "urokzomeskania" 7, "pokuta" 8, "nedoplatok" 9; "splatka"/"predpis" the rest.</summary>
 		[XSharp.Internal.ClipperCallingConvention(new string[] { "pDruh", "prodcis", "prodcis1", "pKlic" })]
 		public static __Usual PripocitajUhradyDo(params __Usual[] x)
 		{
 			if (x != null && x.Length == 1 && IsArray(x[0]))
 				x = ((__Array)x[0]).ToArray();
-			string cWhere = "rodcis=" + AllTrim(Str(Arg(x, 1)));
-			if (IsNumeric(Arg(x, 2)) && (int)Arg(x, 2) != 0)
-				cWhere += " and rodcis1=" + AllTrim(Str(Arg(x, 2)));
 			string cKs = IsString(Arg(x, 3)) ? AllTrim((string)Arg(x, 3)) : "";
-			if (!Empty(cKs) && Len(cKs) <= 5)
-				cWhere += " and kspopl='" + StrTran(cKs, "'", "''") + "'";
 			int nDruh = Array.IndexOf(new[] { "dovpredpis", "urok1", "urokzomeskania", "pokuta", "nedoplatok" }, IsString(Arg(x, 0)) ? Lower(AllTrim((string)Arg(x, 0))) : "");
-			cWhere += nDruh >= 0 ? " and druh='" + "34789"[nDruh] + "'" : " and druh not in ('3','4','7','8','9')";
-			if (G_DATUMDO != __Date.NullDate())
-				cWhere += " and convert(datetime,datuhr,103)<=convert(datetime,'" + DToC(G_DATUMDO) + "',103)";
-			return (__Float)Util.SelectValueNumeric(Empty(G_DBUHRADY) ? "uhrady" : G_DBUHRADY, "isnull(sum(suma),0)", cWhere);
+			__Float nSuma = 0;
+			foreach (__Array a in auhrRodcisDo ?? new __Array())
+			{
+				int nDruhUhrady = Array.IndexOf(new[] { "3", "4", "7", "8", "9" }, AllTrim(AsString(a[2])));
+				if (a[0] == Arg(x, 1) && (!IsNumeric(Arg(x, 2)) || (int)Arg(x, 2) == 0 || a[1] == Arg(x, 2))
+					&& (Empty(cKs) || Len(cKs) > 5 || AllTrim(AsString(a[5])) == cKs) && (nDruh >= 0 ? nDruhUhrady == nDruh : nDruhUhrady < 0))
+					nSuma += (__Float)a[3];
+			}
+			return nSuma;
 		}
 
 		/// <summary>One row of the status report: (pIbaNenulove, psumarna, nPocet, cPopis, cDatum, cDruh, rodcis, rodcis1,
