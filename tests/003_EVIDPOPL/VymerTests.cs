@@ -169,9 +169,13 @@ namespace Tests.EVIDPOPL003
 		}
 
 		// "Aktualizuj" with the "do" date 11.03.: the tax (assessed 20.02.) counts, the payment of 12.03. (after the date)
-		// does not; saldo = tax - payments up to the date
-		[Fact]
-		public void Recompute_as_of_a_date_counts_only_what_was_there_by_the_date()
+		// does not; saldo = tax - payments up to the date. Horváth (VS 2: tax 41.25, arrear 12.00) pays 20.00 on his
+		// instalment and 7.00 on a VS suffix without one: as of 30.04. both count, 27.00 as in the plain recompute. The
+		// check of these totals against those the register opened with (KontrolaStavovejZostavy) gives no SQL error box
+		[Theory]
+		[InlineData("11.03.", 1, 109.0, 0.0, 109.0)]
+		[InlineData("30.04.", 2, 41.25, 27.0, 26.25)]
+		public void Recompute_as_of_a_date_counts_only_what_was_there_by_the_date(string datum, int vs, double dan, double uhradene, double saldo)
 		{
 			string rok = G.G_ROK;
 			bool dialog = false;
@@ -181,7 +185,7 @@ namespace Tests.EVIDPOPL003
 				if (w is DialogOdDo)
 				{
 					dialog = true;
-					w.GetControl("datumdo").TextValue = "11.03." + rok;
+					w.GetControl("datumdo").TextValue = datum + rok;
 					w.PressButton("btnOK");
 				}
 				else
@@ -190,6 +194,8 @@ namespace Tests.EVIDPOPL003
 				}
 			};
 			int boxy = DapSession.Boxes.Count;
+			Assert.True(Prikaz("insert into " + G.G_DBUHRADY + " (tmst,rodcis,rodcis1,kspopl,druh,suma,datuhr,datprev,a_rok) values ('p003 vym1',2,1,'02','',20,'15.03.2026','15.03.2026','2026'),"
+				+ " ('p003 vym2',2,3,'02','',7,'16.03.2026','16.03.2026','2026')"));
 			try
 			{
 				DapSession.Run(() =>
@@ -205,15 +211,16 @@ namespace Tests.EVIDPOPL003
 					{
 						Assert.DoesNotContain("StmtExec", box);
 						Assert.DoesNotContain("StavovaZostava", box);
+						Assert.DoesNotContain("does not exist", box);
 					}
 
-					// C_VYMER as of 11.03.: the taxpayer's row with his name and the register's tmst
-					Assert.Equal(1.0, Cislo(Hodnota("select count(*) from " + G.G_VYMERC + " where rodcis=" + Vs)));
-					Assert.StartsWith((string)Hodnota("select rtrim(priezvisko) from evidpopl where rodcis=" + Vs), (string)Hodnota("select priezvisko from " + G.G_VYMERC + " where rodcis=" + Vs));
-					Assert.Equal(Hodnota("select tmst from evidpopl where rodcis=" + Vs), Hodnota("select tmst from " + G.G_VYMERC + " where rodcis=" + Vs));
-					Assert.Equal(109.0, Cislo(Hodnota("select dan from " + G.G_VYMERC + " where rodcis=" + Vs)), 2);
-					Assert.Equal(0.0, Cislo(Hodnota("select uhradene from " + G.G_VYMERC + " where rodcis=" + Vs)), 2);
-					Assert.Equal(109.0, Cislo(Hodnota("select saldo from " + G.G_VYMERC + " where rodcis=" + Vs)), 2);
+					// C_VYMER as of the date: the taxpayer's row with his name and the register's tmst
+					Assert.Equal(1.0, Cislo(Hodnota("select count(*) from " + G.G_VYMERC + " where rodcis=" + vs)));
+					Assert.StartsWith((string)Hodnota("select rtrim(priezvisko) from evidpopl where rodcis=" + vs), (string)Hodnota("select priezvisko from " + G.G_VYMERC + " where rodcis=" + vs));
+					Assert.Equal(Hodnota("select tmst from evidpopl where rodcis=" + vs), Hodnota("select tmst from " + G.G_VYMERC + " where rodcis=" + vs));
+					Assert.Equal(dan, Cislo(Hodnota("select dan from " + G.G_VYMERC + " where rodcis=" + vs)), 2);
+					Assert.Equal(uhradene, Cislo(Hodnota("select uhradene from " + G.G_VYMERC + " where rodcis=" + vs)), 2);
+					Assert.Equal(saldo, Cislo(Hodnota("select saldo from " + G.G_VYMERC + " where rodcis=" + vs)), 2);
 					Assert.Equal(__Date.NullDate(), G.G_DATUMDO);
 					Assert.Equal(Cislo(Hodnota("select sum(uhradene) from " + G.G_VYMERC)), Cislo(__Usual.ToObject(RT.IVarGet(vymer, "uhradene"))), 2);
 
@@ -224,6 +231,8 @@ namespace Tests.EVIDPOPL003
 			finally
 			{
 				VO.Window.OnShowModal = before;
+				Prikaz("delete from " + G.G_DBUHRADY + " where tmst like 'p003 vym%'");
+				DapSession.NaPoplatnika(2);                       // the register puts Horváth's instalment back
 				DapSession.Run(() =>
 				{
 					(G.oVymerOkno as VO.Window)?.EndWindow();

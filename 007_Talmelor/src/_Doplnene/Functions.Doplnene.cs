@@ -70,8 +70,29 @@ namespace TALMELOR
 		/// <summary>The 2013+ DzN form of the status report: StavovaZostava branches on G_ROK/G_DANZNEHN itself.</summary>
 		public static __Usual StavovaZostavaDzn2013(params __Usual[] x) => StavovaZostava(x);
 
-		public static __Usual StavovaZostavaCelkovyVymer6(params __Usual[] x) =>
-			StavovaZostavaCelkovyVymer3478(Arg(x, 0), Arg(x, 1), Arg(x, 2), Arg(x, 3), false, false, __Usual._NIL, Arg(x, 4));
+		/// <summary>Step 6 ("predpis") of the totals as of a date (StavovaZostava "celkový výmer"; pdatumdo, pindks, psumarnazostava,
+		/// pDruh, pIbaNenulove as StavovaZostavaCelkovyVymer3478 takes them): the report's tax payments (auhrRodcisDo, up to its
+		/// date) on a rodcis1 with no instalment row of the year, which the instalment step does not count, one row each as that
+		/// step writes an instalment without its document.</summary>
+		public static __Usual StavovaZostavaCelkovyVymer6(params __Usual[] x)
+		{
+			var aBezSplatky = new System.Collections.Generic.Dictionary<string, __Array>();
+			foreach (__Array a in auhrRodcisDo ?? new __Array())
+			{
+				string cKs = AllTrim(AsString(a[5])), cKluc = Str(a[0]) + Str(a[1]) + cKs;
+				if (Array.IndexOf(new[] { "3", "4", "7", "8", "9" }, AllTrim(AsString(a[2]))) >= 0)
+					continue;
+				if (!aBezSplatky.ContainsKey(cKluc))
+					aBezSplatky[cKluc] = (int)Util.SelectPocet("splatky", G_RokPodmienka + " and rodcis=" + AllTrim(Str(a[0])) + " and pov_rodcis=" + AllTrim(Str(a[1]))
+						+ " and ks='" + StrTran(cKs, "'", "''") + "'") != 0 ? null : new __Array(new __Usual[] { a[0], a[1], (__Float)0 });
+				if (aBezSplatky[cKluc] != null)
+					aBezSplatky[cKluc][2] = aBezSplatky[cKluc][2] + a[3];
+			}
+			foreach (__Array r in aBezSplatky.Values)
+				if (r != null)
+					StavovaZostavaNaplnZostatky(Arg(x, 4), Arg(x, 2), 5, ".splátka", "neex.dokl.", "6", r[0], r[1], -r[2], -r[2], 0, 0, 0, 0, r[2], r[2], 0, "StavovaZostavaCelkovyVymer6");
+			return true;
+		}
 
 		public static __Usual StavovaZostavaDovpredpisCelkovyVymer(params __Usual[] x) =>
 			StavovaZostavaDovPredpis(Arg(x, 0), Arg(x, 1), Arg(x, 2), Arg(x, 3), false, false, __Usual._NIL, Arg(x, 4));
@@ -286,15 +307,9 @@ namespace TALMELOR
 			return PohladavkyQualarioInsert(x);
 		}
 
-		/// <summary>Check of the status report: its balance total against assessments minus payments.</summary>
-		public static __Usual KontrolaStavovejZostavy(params __Usual[] x)
-		{
-			__Float nZostava = (__Float)Util.SelectValueNumeric("stavovazostava", "isnull(sum(saldo),0)", "1=1");
-			string cText = "Stavová zostava k " + AsString(Arg(x, 0)) + ": saldo spolu " + Str(nZostava, 14, 2);
-			MemoWrit(G_TEMP_TXT + "\\kontrola.txt", cText + "\r\n");
-			Util.debugwrite(__Usual._NIL, "DEBUG_CELKOVÝ_VÝMER", "KontrolaStavovejZostavy", AsString(Arg(x, 2)), cText);
-			return true;
-		}
+		/// <summary>The check of the totals as of a date (ldatumdo, lindks, lZdrojPredpisu, lmenodatumu, pibaNenulove):
+		/// KontrolaStavovejZostavy_PoAktDatum, which takes these five.</summary>
+		public static __Usual KontrolaStavovejZostavy(params __Usual[] x) => KontrolaStavovejZostavy_PoAktDatum(x);
 
 		/// <summary>Adds the flat-tax row {rodcis, nByty, nDan12, nDan34} to A_DAN (aParam[1], by reference):
 		/// called as VytvorA_DAN_Byty({@A_DAN, nByty, nDan12, nDan34, cOdkial, nRodcis}).</summary>
