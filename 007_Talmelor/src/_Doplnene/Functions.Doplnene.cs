@@ -70,30 +70,52 @@ namespace TALMELOR
 		/// <summary>The 2013+ DzN form of the status report: StavovaZostava branches on G_ROK/G_DANZNEHN itself.</summary>
 		public static __Usual StavovaZostavaDzn2013(params __Usual[] x) => StavovaZostava(x);
 
-		public static __Usual StavovaZostavaCelkovyVymer6(params __Usual[] x) =>
-			StavovaZostavaCelkovyVymer3478(Arg(x, 0), Arg(x, 1), Arg(x, 2), Arg(x, 3), false, false, __Usual._NIL, Arg(x, 4));
+		/// <summary>Step 6 ("predpis") of the totals as of a date (StavovaZostava "celkový výmer"; pdatumdo, pindks, psumarnazostava,
+		/// pDruh, pIbaNenulove as StavovaZostavaCelkovyVymer3478 takes them): the report's tax payments (auhrRodcisDo, up to its
+		/// date) on a rodcis1 with no instalment row of the year, which the instalment step does not count, one row each as that
+		/// step writes an instalment without its document.</summary>
+		public static __Usual StavovaZostavaCelkovyVymer6(params __Usual[] x)
+		{
+			var aBezSplatky = new System.Collections.Generic.Dictionary<string, __Array>();
+			foreach (__Array a in auhrRodcisDo ?? new __Array())
+			{
+				string cKs = AllTrim(AsString(a[5])), cKluc = Str(a[0]) + Str(a[1]) + cKs;
+				if (Array.IndexOf(new[] { "3", "4", "7", "8", "9" }, AllTrim(AsString(a[2]))) >= 0)
+					continue;
+				if (!aBezSplatky.ContainsKey(cKluc))
+					aBezSplatky[cKluc] = (int)Util.SelectPocet("splatky", G_RokPodmienka + " and rodcis=" + AllTrim(Str(a[0])) + " and pov_rodcis=" + AllTrim(Str(a[1]))
+						+ " and ks='" + StrTran(cKs, "'", "''") + "'") != 0 ? null : new __Array(new __Usual[] { a[0], a[1], (__Float)0 });
+				if (aBezSplatky[cKluc] != null)
+					aBezSplatky[cKluc][2] = aBezSplatky[cKluc][2] + a[3];
+			}
+			foreach (__Array r in aBezSplatky.Values)
+				if (r != null)
+					StavovaZostavaNaplnZostatky(Arg(x, 4), Arg(x, 2), 5, ".splátka", "neex.dokl.", "6", r[0], r[1], -r[2], -r[2], 0, 0, 0, 0, r[2], r[2], 0, "StavovaZostavaCelkovyVymer6");
+			return true;
+		}
 
 		public static __Usual StavovaZostavaDovpredpisCelkovyVymer(params __Usual[] x) =>
 			StavovaZostavaDovPredpis(Arg(x, 0), Arg(x, 1), Arg(x, 2), Arg(x, 3), false, false, __Usual._NIL, Arg(x, 4));
 
-		/// <summary>Sum of the payments of a taxpayer (rodcis, pov_rodcis) for a kind, by the payment's druh as StavovaZostava
-		/// picks them: "dovpredpis" 3, "urok1" 4, "urokzomeskania" 7, "pokuta" 8, "nedoplatok" 9; "splatka"/"predpis" the rest.</summary>
+		/// <summary>Sum of the payments of a taxpayer (rodcis, pov_rodcis) for a kind among the payments the status report
+		/// read up to its own date (auhrRodcisDo {rodcis, rodcis1, druh, suma, datuhr, kspopl}), by the payment's druh as
+		/// StavovaZostava picks them: "dovpredpis" 3, "urok1" 4, "urokzomeskania" 7, "pokuta" 8, "nedoplatok" 9; "splatka"/"predpis" the rest.</summary>
 		[XSharp.Internal.ClipperCallingConvention(new string[] { "pDruh", "prodcis", "prodcis1", "pKlic" })]
 		public static __Usual PripocitajUhradyDo(params __Usual[] x)
 		{
 			if (x != null && x.Length == 1 && IsArray(x[0]))
 				x = ((__Array)x[0]).ToArray();
-			string cWhere = "rodcis=" + AllTrim(Str(Arg(x, 1)));
-			if (IsNumeric(Arg(x, 2)) && (int)Arg(x, 2) != 0)
-				cWhere += " and rodcis1=" + AllTrim(Str(Arg(x, 2)));
 			string cKs = IsString(Arg(x, 3)) ? AllTrim((string)Arg(x, 3)) : "";
-			if (!Empty(cKs) && Len(cKs) <= 5)
-				cWhere += " and kspopl='" + StrTran(cKs, "'", "''") + "'";
 			int nDruh = Array.IndexOf(new[] { "dovpredpis", "urok1", "urokzomeskania", "pokuta", "nedoplatok" }, IsString(Arg(x, 0)) ? Lower(AllTrim((string)Arg(x, 0))) : "");
-			cWhere += nDruh >= 0 ? " and druh='" + "34789"[nDruh] + "'" : " and druh not in ('3','4','7','8','9')";
-			if (G_DATUMDO != __Date.NullDate())
-				cWhere += " and convert(datetime,datuhr,103)<=convert(datetime,'" + DToC(G_DATUMDO) + "',103)";
-			return (__Float)Util.SelectValueNumeric(Empty(G_DBUHRADY) ? "uhrady" : G_DBUHRADY, "isnull(sum(suma),0)", cWhere);
+			__Float nSuma = 0;
+			foreach (__Array a in auhrRodcisDo ?? new __Array())
+			{
+				int nDruhUhrady = Array.IndexOf(new[] { "3", "4", "7", "8", "9" }, AllTrim(AsString(a[2])));
+				if (a[0] == Arg(x, 1) && (!IsNumeric(Arg(x, 2)) || (int)Arg(x, 2) == 0 || a[1] == Arg(x, 2))
+					&& (Empty(cKs) || Len(cKs) > 5 || AllTrim(AsString(a[5])) == cKs) && (nDruh >= 0 ? nDruhUhrady == nDruh : nDruhUhrady < 0))
+					nSuma += (__Float)a[3];
+			}
+			return nSuma;
 		}
 
 		/// <summary>One row of the status report: (pIbaNenulove, psumarna, nPocet, cPopis, cDatum, cDruh, rodcis, rodcis1,
@@ -285,15 +307,9 @@ namespace TALMELOR
 			return PohladavkyQualarioInsert(x);
 		}
 
-		/// <summary>Check of the status report: its balance total against assessments minus payments.</summary>
-		public static __Usual KontrolaStavovejZostavy(params __Usual[] x)
-		{
-			__Float nZostava = (__Float)Util.SelectValueNumeric("stavovazostava", "isnull(sum(saldo),0)", "1=1");
-			string cText = "Stavová zostava k " + AsString(Arg(x, 0)) + ": saldo spolu " + Str(nZostava, 14, 2);
-			MemoWrit(G_TEMP_TXT + "\\kontrola.txt", cText + "\r\n");
-			Util.debugwrite(__Usual._NIL, "DEBUG_CELKOVÝ_VÝMER", "KontrolaStavovejZostavy", AsString(Arg(x, 2)), cText);
-			return true;
-		}
+		/// <summary>The check of the totals as of a date (ldatumdo, lindks, lZdrojPredpisu, lmenodatumu, pibaNenulove):
+		/// KontrolaStavovejZostavy_PoAktDatum, which takes these five.</summary>
+		public static __Usual KontrolaStavovejZostavy(params __Usual[] x) => KontrolaStavovejZostavy_PoAktDatum(x);
 
 		/// <summary>Adds the flat-tax row {rodcis, nByty, nDan12, nDan34} to A_DAN (aParam[1], by reference):
 		/// called as VytvorA_DAN_Byty({@A_DAN, nByty, nDan12, nDan34, cOdkial, nRodcis}).</summary>
