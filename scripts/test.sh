@@ -1,8 +1,9 @@
 #!/usr/bin/env bash
-# Setup (packages, database), build, then run the tests under mono and Xvfb.
+# Setup (packages, the demo database built afresh: the tests expect the shipped rows, which they change), build, then
+# run the tests under mono and Xvfb.
 set -euo pipefail
 cd "$(dirname "$0")/.."
-bash scripts/setup.sh
+bash scripts/setup.sh --reset
 dotnet build tests/Tests.csproj -c Release -nologo -v q
 runner=$(ls ~/.nuget/packages/xunit.runner.console/2.9.3/tools/net472/xunit.console.exe)
 export DAP_ROOT="$PWD"
