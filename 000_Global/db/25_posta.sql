@@ -84,6 +84,12 @@ CREATE TRIGGER r_zaznam_cislo BEFORE INSERT ON r_zaznam FOR EACH ROW EXECUTE FUN
 CREATE TABLE r_spis_index (ico varchar(20), id_spis varchar(24), rok integer);
 CREATE TABLE r_zaznam_ext (id_zaznam varchar(24), id_sprava varchar(60), messagetype varchar(100),
   messageversion varchar(20), messageclass varchar(100));
+-- one record of the demo year: Horváth's message received from his electronic box into the file, with its form's type
+INSERT INTO r_zaznam (id_zaznam, kod_dennik, rok_dennik, id_spis, smer_posty, druh_posty1, druh_media, vec, datum_pod,
+  typ_zasielky, druh_posty, cislo_konania, adr_meno, id_govis) VALUES ('02.02.2026 09:00:00:001', 'SM', 2026,
+  '01.02.2026 08:00:00:001', 'D', 'Daň z nehnuteľností', 'Elektronická pošta', 'Žiadosť o rozhodnutie', '02.02.2026',
+  'Elektronická schránka', 100, 'FO/DAN/12-1/2026/DR', 'Horváth Peter', 'rc://sk/7010101109_horvath_peter');
+INSERT INTO r_zaznam_ext VALUES ('02.02.2026 09:00:00:001', '', 'App.GeneralAgenda', '1.9', 'EGOV_APPLICATION');
 CREATE TABLE druhmedia (value varchar(30));
 INSERT INTO druhmedia (value) VALUES ('listinná'), ('Elektronická pošta');
 -- the office of the demo (Staré Mesto) keeps a taxpayer's ÚPVS box (rc://sk/..., ico://sk/...) in EVIDPOPL.DATUM_PODANIA,

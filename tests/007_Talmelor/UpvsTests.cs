@@ -124,8 +124,12 @@ namespace Tests.Talmelor
 					Assert.Contains("<subject>" + popis + "</subject>", obsah);
 					// the registry took it: the record's message type is kept
 					Assert.Equal("App.GeneralAgenda|1.9", Text("select messagetype || '|' || messageversion from r_zaznam_ext where id_zaznam='" + zaznam + "'"));
-					// and the decision itself was made from the template for printing
-					Assert.StartsWith("[c:\\vzory\\rozhodnutie.doc]", File.ReadAllText(Disk(G.G_TEMP_TALMELOR + "\\_talmelor.doc"), Ansi));
+					// and the decision itself was made from the template on Horváth's row, with no error box on the way
+					string rozhodnutie = File.ReadAllText(Disk(G.G_TEMP_TALMELOR + "\\_talmelor.doc"), Ansi);
+					Assert.StartsWith("[c:\\vzory\\rozhodnutie.doc]", rozhodnutie);
+					Assert.Contains("PRIEZVISKO=Horváth\r\nULICA=Obchodná 5\r\nOBEC=Bratislava\r\n", rozhodnutie);
+					Assert.Empty(boxy);
+					Assert.EndsWith("ShellExecute open c:\\talmelor\\_talmelor.doc", File.ReadLines(Path.Combine(VO.OutLog.Dir("run"), "commands.log")).Last());
 				}
 				finally
 				{

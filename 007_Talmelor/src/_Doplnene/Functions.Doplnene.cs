@@ -55,7 +55,7 @@ namespace TALMELOR
 			if (!lPis && (Lower(cMakro) == "talmelordzn" || At(".doc", Lower(cSubor)) != 0))
 			{
 				bool lBezPosty = !IsNil(Arg(x, 3)) && Arg(x, 3).IsLogic && (bool)Arg(x, 3);
-				if (G_POSTA && !lBezPosty && !GBezZapisuDoPosty)
+				if (G_POSTA && !lBezPosty && !GBezZapisuDoPosty && Left(cMakro, 16) == "TalmelorHromadna")
 					return RunWordSQL_posta(x);
 				if (GDMSCezSQL)
 					return RunWordSQL_IbaDMS(x);
@@ -158,6 +158,7 @@ namespace TALMELOR
 			foreach (FieldListHRMItem oItem in oList.Fields)
 			{
 				oItem.ConditionResult = true;
+				DokDlzkaPola = oItem.Length;
 				if (!Empty(oItem.Condition))
 					try { oItem.ConditionResult = (bool)Evaluate(StrtranPreVista(oItem.Condition)); } catch (Exception) { oItem.ConditionResult = false; }
 				__Usual uHodn = oItem.ConditionResult && !Empty(oItem.Command) ? DOPLN(oItem.Command) : (__Usual)"";
@@ -198,7 +199,8 @@ namespace TALMELOR
 		}
 
 		/// <summary>HRM merge of a template for the current taxpayer: the field values (HRM file next to the template,
-		/// evaluated by DOPLN) go into a data file beside the document, then the document is printed by RunWord.</summary>
+		/// evaluated by DOPLN) go into a data file beside the document, then the document is printed by RunWord. A failure
+		/// is noted as "Error..." in aTalmelorOknoUpvs[6], so Delete_R_ZAZNAM_Po_chybe removes the registry record written for it.</summary>
 		[XSharp.Internal.ClipperCallingConvention(new string[] { "lNep", "cVzor", "cProgram", "ZostavaPointer", "lOpak", "lTlac", "oOkno", "cIns", "cDruhDokl", "cTyp", "cDruhPredpisu", "pEmail", "nCount", "OwnerWindow", "cVystup", "cHeslo", "cTmst" })]
 		public static __Usual HrmPohladTalmelor(params __Usual[] x)
 		{
@@ -207,6 +209,7 @@ namespace TALMELOR
 			if (Empty(cHrm))
 			{
 				Util.OZT("Chýba riadiaci súbor HRM", cVzor);
+				aTalmelorOknoUpvs[6] = "Error - chýba riadiaci súbor HRM " + cVzor;
 				return false;
 			}
 			FieldListHRM oList = CreateFieldListHRM(cHrm, "");
@@ -219,14 +222,17 @@ namespace TALMELOR
 			MemoWrit(cSubor, "[" + cVzor + "]\r\n" + cData);
 			if (Arg(x, 5).IsLogic && !(bool)Arg(x, 5) && Arg(x, 0).IsLogic && (bool)Arg(x, 0))
 				return true;
-			return RunWord(Arg(x, 2), cSubor, "TalmelorDzN", GBezZapisuDoPosty, 1, Arg(x, 11));
+			__Usual lOk = RunWord(Arg(x, 2), cSubor, "TalmelorDzN", GBezZapisuDoPosty, 1, Arg(x, 11));
+			if (lOk == false)
+				aTalmelorOknoUpvs[6] = "Error - tlač " + cVzor;
+			return lOk;
 		}
 
 		/// <summary>HrmPohladTalmelor with the registry (posta) record: the record is written first (INSERT_R_ZAZNAM)
 		/// and removed again when the print fails.</summary>
 		public static __Usual HrmPohladTalmelor_ZapisDoPostySQL(params __Usual[] x)
 		{
-			if (G_POSTA && !GBezZapisuDoPosty && !(bool)INSERT_R_ZAZNAM(Arg(x, 8), G_PRIEZV, Arg(x, 13)))
+			if (G_POSTA && !GBezZapisuDoPosty && !(bool)INSERT_R_ZAZNAM(Arg(x, 7), G_PRIEZV, Arg(x, 13)))
 				return false;
 			__Usual lOk = HrmPohladTalmelor(x);
 			if (lOk == false && G_POSTA && !GBezZapisuDoPosty)
