@@ -2,8 +2,9 @@
 // (.rpt) can't be read without the engine: Preview/Print write what the report was given to
 // $DAP_DRIVES/out/reportpro/<report>.txt — its file name, title, filter and order, the variables the code set, the
 // tables it was pointed at and the rows of those tables (read over the program's ODBC connection), the rows of the
-// SQL table a readable report file names ("table: name", as the demo's report files name theirs), and the rows of
-// the DBF tables the program filled for it since the last report (the report table GENRPT.DBF) — and let the code go on.
+// tables a readable report file names ("table: name", as the demo's report files name theirs: a DBF table the program
+// filled for it since the last report, such as GENRPT.DBF, else an SQL table) — and let the code go on. A report file
+// that does not exist is refused with an error box, nothing written.
 using System;
 using System.Collections.Generic;
 using System.Data.Odbc;
@@ -34,6 +35,13 @@ namespace rp3runtimelibrary
 
         void Write(string how)
         {
+            var rpt = VO.OutLog.MapPath(_file);
+            if (!File.Exists(rpt))
+            {   // the engine can't load a report file that is not there: it says so and shows nothing
+                new VO.ErrorBox(__Usual._NIL, "Unable to open report file " + _file).Show();
+                VO.DbServer.Filled.Clear();
+                return;
+            }
             var sb = new StringBuilder();
             sb.Append("report: ").Append(_file).Append("\r\n");
             sb.Append("title: ").Append(_title).Append("\r\n");
@@ -46,17 +54,16 @@ namespace rp3runtimelibrary
                 sb.Append("table ").Append(t.Key).Append(": ").Append(t.Value).Append("\r\n");
                 if (t.Key.EndsWith("/3000")) AppendRows(sb, t.Value);
             }
-            var rpt = VO.OutLog.MapPath(_file);
-            if (File.Exists(rpt))
-                foreach (var line in File.ReadAllLines(rpt, Encoding.GetEncoding(1250)))
-                {
-                    var m = System.Text.RegularExpressions.Regex.Match(line, @"^table:\s*([\w.]+)\s*$");
-                    if (m.Success) { sb.Append("table ").Append(m.Groups[1].Value).Append("\r\n"); AppendRows(sb, m.Groups[1].Value); }
-                }
-            // a DBF table whose alias the code pointed at an SQL table (genrpt -> genrpt_<user>) is not this report's
-            foreach (var dbf in VO.DbServer.Filled)
-                if (!Report.Tables.Exists(t => t.Key.EndsWith("/3000") && string.Equals(t.Key.Substring(0, t.Key.Length - 5), Path.GetFileNameWithoutExtension(dbf), StringComparison.OrdinalIgnoreCase)))
-                    AppendDbfRows(sb, dbf);
+            // the tables the report file names: a DBF table the program filled for it, else an SQL table; not one whose
+            // alias the code pointed at an SQL table (genrpt -> genrpt_<user>, listed above)
+            foreach (var line in File.ReadAllLines(rpt, Encoding.GetEncoding(1250)))
+            {
+                var m = System.Text.RegularExpressions.Regex.Match(line, @"^table:\s*([\w.]+)");
+                if (!m.Success || Report.Tables.Exists(t => string.Equals(t.Key, m.Groups[1].Value + "/3000", StringComparison.OrdinalIgnoreCase))) continue;
+                var dbf = VO.DbServer.Filled.Find(f => string.Equals(Path.GetFileNameWithoutExtension(f), m.Groups[1].Value, StringComparison.OrdinalIgnoreCase));
+                if (dbf != null) AppendDbfRows(sb, dbf);
+                else { sb.Append("table ").Append(m.Groups[1].Value).Append("\r\n"); AppendRows(sb, m.Groups[1].Value); }
+            }
             VO.DbServer.Filled.Clear();
             var name = Path.GetFileNameWithoutExtension(_file.Replace('\\', '/'));
             File.WriteAllText(Path.Combine(VO.OutLog.Dir("reportpro"), (name.Length == 0 ? "report" : name) + ".txt"), sb.ToString(), Encoding.UTF8);

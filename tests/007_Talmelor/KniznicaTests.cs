@@ -61,31 +61,35 @@ namespace Tests.Talmelor
 			});
 		}
 
-		// ---- a statistic after another (dogs to a text, then entry permits to ReportPro): the preview shows the
-		// report's own table (genrpt_<user>), not the dog statistic's GENRPT.DBF ----
+		// ---- a statistic after another (dogs to a text, then entry permits to ReportPro from c:\talmelor\RP3zost2_sql.rpt,
+		// where the code looks): the preview shows the report's own table (genrpt_<user>), not the dogs' GENRPT.DBF ----
 		[Fact]
 		public void Statistic_preview_shows_its_own_rows_only()
 		{
 			DapSession.Run(() =>
 			{
 				Vytlac("PES-STATISTIKA");
-				Vytlac("VJAZD-STATISTIKA");
+				Assert.Empty(DapSession.BoxesOf(() => Vytlac("VJAZD-STATISTIKA")));
 				string nahlad = File.ReadAllText(Path.Combine(Out("reportpro"), "RP3zost2_sql.txt"));
+				Assert.Contains("report: c:\\talmelor\\RP3zost2_sql.rpt", nahlad);
 				Assert.Contains("genrpt_" + G.SQL_KOD_LOGIN, nahlad);
 				Assert.DoesNotContain("pes v", nahlad);
 			});
 		}
-			// ---- the daily summary of payments (DENNY-SUMAR, a ReportPro report over dennysumar<KS>): the office's payments;
-		// the library's protocols list the protocol table (empty until a protocol is written), no SQL error ----
+			// ---- the daily summary of payments (DENNY-SUMAR, a ReportPro report over dennysumar<KS>) after the dog statistic:
+		// the office's payments, not the dogs' GENRPT.DBF; the library's protocols list the protocol table (empty until a
+		// protocol is written), no SQL error ----
 		[Fact]
 		public void Daily_summary_lists_the_payments_and_protocols_open()
 		{
 			DapSession.Run(() =>
 			{
+				Vytlac("PES-STATISTIKA");
 				Vytlac("DENNY-SUMAR");
 				string nahlad = File.ReadAllText(Path.Combine(Out("reportpro"), "dennysumar.txt"));
 				Assert.Contains("table dennysumar02", nahlad);
 				Assert.Contains("252.00", nahlad);
+				Assert.DoesNotContain("pes v", nahlad);
 				var pred = VO.Window.OpenWindows.ToArray();
 				RT.Send(G.oEvidOkno, "_Tlač");
 				var w = VO.Window.OpenWindows.OfType<TalmelorOkno>().First(x => !pred.Contains(x));
