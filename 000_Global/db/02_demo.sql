@@ -19,7 +19,8 @@ FROM (VALUES ('2025'), ('2026')) AS r(rok),
              ('uctzdroj', 'uct', 'databáza účtovníctva'), ('dbuhrady', 'uhrady', 'tabuľka úhrad'),
              ('dbeskratka', 'e_skratka', 'tabuľka skratiek'), ('ikntext', 'N', 'kataster'), ('gdpr', '', 'GDPR'),
              ('funkcia', 'starosta', 'funkcia'), ('meno_starostu', 'Ján Vzorový', 'meno starostu'),
-             ('v_obci', 'Bratislave', 'v obci'), ('cislo_vzn', '1/2025', 'číslo VZN')) AS p(kod, hodnota, popis);
+             ('v_obci', 'Bratislave', 'v obci'), ('cislo_vzn', '1/2025', 'číslo VZN'),
+             ('pocet_dni', '15', 'počet dní splatnosti od doručenia')) AS p(kod, hodnota, popis);
 
 INSERT INTO paramsam (kod, hodnota, popis) VALUES
  ('NAZOV_SERVERA', 'localhost', 'názov servera'), ('IRSP_URL', '', 'IRSP'), ('GDPR', '', 'GDPR');
@@ -122,16 +123,17 @@ INSERT INTO pozemky2025 SELECT * FROM pozemky2026;
 UPDATE pozemky2025 SET tmst = replace(tmst, '2026', '2025');
 
 -- the assessments (doklady), instalments (splatky), payments (uhrady2026) and arrears (nedopl)
--- of the property tax: its documents are the tax's assessment (druhpredpisu '6', the kind the status report takes) of
+-- of the property tax: its documents are the tax's assessment (druhdokl 'výmer', the library's kind of the assessment
+-- template the print writes and the payment analysis looks for; druhpredpisu '6', the kind the status report takes) of
 -- the instalments with pov_rodcis 1 (rodcis2), and the payments of the tax name the same (rodcis1 1); an arrear's priezv
 -- is the kind the carry-over marks it with (002 Prevod_SPLATKY_DZN: 'DzN', as the carry-over checks sum it)
 INSERT INTO doklady (tmst, rodcis, rodcis1, rodcis2, a_rok, ks, priezv, priezvisko, druhdokl, druhpredpisu, popis, sumadokl, sumauhr,
   sumazost, datum, datdor, datprav, datprav1)
-VALUES ('20.02.2026  11:00:00:001', 1, 1, 1, '2026', '02', 'Nováková', 'Nováková', '1', '6', 'Rozhodnutie - daň z nehnuteľností 2026',
+VALUES ('20.02.2026  11:00:00:001', 1, 1, 1, '2026', '02', 'Nováková', 'Nováková', 'výmer', '6', 'Rozhodnutie - daň z nehnuteľností 2026',
         109.00, 50.00, 59.00, '20.02.2026', '25.02.2026', '13.03.2026', '13.03.2026'),
-       ('20.02.2026  11:00:00:002', 2, 1, 1, '2026', '02', 'Horváth', 'Horváth', '1', '6', 'Rozhodnutie - daň z nehnuteľností 2026',
+       ('20.02.2026  11:00:00:002', 2, 1, 1, '2026', '02', 'Horváth', 'Horváth', 'výmer', '6', 'Rozhodnutie - daň z nehnuteľností 2026',
         41.25, 0, 41.25, '20.02.2026', '  .  .    ', '  .  .    ', '  .  .    '),
-       ('20.02.2026  11:00:00:003', 3, 1, 1, '2026', '02', 'Stavby Staré Mesto s.r.o.', 'Stavby Staré Mesto s.r.o.', '1', '6',
+       ('20.02.2026  11:00:00:003', 3, 1, 1, '2026', '02', 'Stavby Staré Mesto s.r.o.', 'Stavby Staré Mesto s.r.o.', 'výmer', '6',
         'Rozhodnutie - daň z nehnuteľností 2026', 252.00, 252.00, 0, '20.02.2026', '23.02.2026', '10.03.2026', '10.03.2026');
 INSERT INTO splatky (tmst, rodcis, ks, prav, priezvisko, suma, splzvysok, pocet, spl1, spl2, splzvys1, splzvys2, datspl1, datspl2,
   a_rok, uhrady, p_dan, pov_rodcis, sumabyty, sumapozemky, sumastavby)
