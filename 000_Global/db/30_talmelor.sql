@@ -206,3 +206,17 @@ INSERT INTO tlaclib (tmst, t_popis, t_popis1, t_vzor, t_hrm, t_riad, t_format, t
   'c:\talmelor\', 'notepad', '', '.F.', '.F.', '', '', 'SPRPOPL', '', '', '', '', 0, '', 1, ''),
  ('01.01.2026 08:00:00:027', 'Rozhodnutie - daň z nehnuteľností (ÚPVS)', '', 'c:\vzory\rozhodnutie.doc', '', 'hrm', 'Evid. poplatníkov',
   '', '', '', '.T.', '.F.', '', '', 'ROZH', '', '', '', '', 0, '', 1, '');
+
+-- the statement of the property tax (keyword VYKAZ: ShellOkno.Vykaz fills vykazdzn, the report lists it): the values the
+-- land tax report (007 BuildLandTaxReport, rows R1..R9 of land kinds by columns S1..S9) adds to its insert, in their
+-- order after the year; the tax rates' part (VykazDzn_Sadzby_Zalmezo) goes only to the CSV beside it
+CREATE TABLE vykazdzn (rok varchar(4));
+DO $$ DECLARE r integer; s integer; BEGIN
+  FOREACH r IN ARRAY ARRAY[1, 2, 3, 7, 6, 4, 8, 5, 9] LOOP
+    FOR s IN 1..9 LOOP EXECUTE format('ALTER TABLE vykazdzn ADD COLUMN r%ss%s varchar(20)', r, s); END LOOP;
+  END LOOP;
+END $$;
+INSERT INTO tlaclib (tmst, t_popis, t_popis1, t_vzor, t_hrm, t_riad, t_format, t_tmpsub, t_program, t_typ, t_doklad, t_ibadms,
+  t_ks, t_kod, druhdokl, druhpredpisu, t_ginis, t_pidginis, t_obalkaginis, t_kodobalka, t_rok, t_pocetkopii, t_formular) VALUES
+ ('01.01.2026 08:00:28:001', 'Výkaz dane z pozemkov', '', 'c:\vzory\vykaz.rpt', '', 'exe', 'Evid. poplatníkov', '', '', '', '.F.', '.F.',
+  '', '', 'VYKAZ', '', '', '', '', 0, '', 1, '');

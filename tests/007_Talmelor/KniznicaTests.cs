@@ -76,6 +76,29 @@ namespace Tests.Talmelor
 				Assert.DoesNotContain("pes v", nahlad);
 			});
 		}
+		// ---- the statement of the property tax (VYKAZ) of the DzN user dzn, from the program's start as dzn (the cadastral
+		// areas): the land tax of the year by kinds of land into vykazdzn, which the report lists, the CSV beside it ----
+		[Fact]
+		public void Statement_lists_the_land_tax_by_kind()
+		{
+			DapSession.Run(() =>
+			{
+				try
+				{
+					DapSession.Login("dzn", DapSession.Heslo, () => new XApp().Start());
+					Assert.Empty(DapSession.BoxesOf(() => Vytlac("VYKAZ")));
+					// the demo's land (kind 1, none of the statement's kinds a-h): one taxpayer with land (R9 S1), no sums by kind
+					string[] riadok = File.ReadAllLines(Path.Combine(Out("reportpro"), "vykaz.txt")).SkipWhile(r => r != "table vykazdzn").ElementAt(1).Split('|');
+					Assert.Equal(new[] { "2026", "0", "0.00" }, riadok.Take(3).Select(x => x.Trim()));
+					Assert.Equal("1", riadok[73].Trim());
+					// the CSV: the land tax's rows R1-R9 and the rates of the office's area (Staré Mesto)
+					string csv = File.ReadAllText(VO.OutLog.MapPath(G.G_TEMP_TXT + "\\vykaz.csv"), System.Text.Encoding.GetEncoding(1250));
+					Assert.Contains("\"R9\",,\"0.00\"", csv);
+					Assert.Contains("\"sadzby-dane-z-bytov,1\"\r\n\"Sa\",\"S1\",\"S2\"\r\n\"Staré Mesto\",\"", csv);
+				}
+				finally { DapSession.Login(DapSession.Kod, DapSession.Heslo, () => new XApp().Start()); }
+			});
+		}
 			// ---- the daily summary of payments (DENNY-SUMAR, a ReportPro report over dennysumar<KS>) after the dog statistic:
 		// the office's payments, not the dogs' GENRPT.DBF; the library's protocols list the protocol table (empty until a
 		// protocol is written), no SQL error ----

@@ -318,17 +318,24 @@ namespace TALMELOR
 			return BuildTaxRateReport(x);
 		}
 
-		// helpers of the land tax report (VFP2CSharp/VykaztTALMELORCall.cs): each adds its total to the values array
-		static __Array PridajSumu(__Array values, string cTabulka, string cVyraz, string cWhere)
+		// helpers of the land tax report (VFP2CSharp/VykaztTALMELORCall.cs): each gives the report's 8 values by kind of land
+		// (LandKindCodes, substring(druh,1,1)), a sum over the year's land (G_DBPOZEMKY, rodcis>0), which the report rounds
+		static __Array SumyPozemkov(string cVyraz)
 		{
-			AAdd(values, (__Float)Util.SelectValueNumeric(cTabulka, "isnull(sum(" + cVyraz + "),0)", cWhere));
-			return values;
+			__Array aSumy = new __Array();
+			foreach (string cDruh in LandKindCodes)
+				AAdd(aSumy, (__Float)Util.SelectValueNumeric(G_DBPOZEMKY, "isnull(sum(" + cVyraz + "),0)", "rodcis>0 and substring(druh,1,1)='" + cDruh + "'"));
+			return aSumy;
 		}
-		public static __Usual VyrubenaDanPozemky(params __Usual[] x) => PridajSumu((__Array)Arg(x, 0), "doklady", "sumadokl", "druhdokl='6' and a_rok='" + G_ROK + "'");
-		public static __Usual ZaplatenaDanPozemky(params __Usual[] x) => PridajSumu((__Array)Arg(x, 0), Empty(G_DBUHRADY) ? "uhrady" : G_DBUHRADY, "suma", "1=1");
-		public static __Usual NedoplatkyPozemky(params __Usual[] x) => PridajSumu((__Array)Arg(x, 0), "nedopl", "pozemky", "1=1");
-		public static __Usual NedoplatkyNerozdelene(params __Usual[] x) => PridajSumu((__Array)Arg(x, 0), "nedopl", "nedopl-byty-stavby-pozemky", "1=1");
-		public static __Usual Pokuty(params __Usual[] x) => PridajSumu((__Array)Arg(x, 0), "pokuty", "suma", "1=1");
+		public static __Usual VyrubenaDanPozemky(params __Usual[] x) => SumyPozemkov("p_dan");
+		public static __Usual ZaplatenaDanPozemky(params __Usual[] x) => SumyPozemkov("uhrp_dan");
+		public static __Usual NedoplatkyPozemky(params __Usual[] x) => SumyPozemkov("zvysp_dan");
+		public static __Usual Pokuty(params __Usual[] x) => SumyPozemkov("pokuty");
+		// the taxpayers' arrears of the property tax (nedopl, the column pDruh) not divided by kind: each taxpayer's share
+		// to a kind as his tax of that kind to his whole land tax (as 007 NedoplatkyByty divides the flats' arrears)
+		public static __Usual NedoplatkyNerozdelene(params __Usual[] x) => SumyPozemkov("p_dan*(select isnull(sum(n." + AsString(Arg(x, 1)) +
+			"),0) from nedopl n where n.rodcis=" + G_DBPOZEMKY + ".rodcis and n.a_rok='" + G_ROK + "' and n.ks='02' and n.typ='Daň z nehnuteľností')/nullif((select sum(q.p_dan) from " +
+			G_DBPOZEMKY + " q where q.rodcis=" + G_DBPOZEMKY + ".rodcis),0)");
 	}
 
 	/// <summary>State holders of the converted codeblocks {|x|x[1]=lrodcis .and. x[2]=lpov_rodcis .and. x[4]=lks}.</summary>

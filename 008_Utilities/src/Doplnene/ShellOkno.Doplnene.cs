@@ -166,6 +166,27 @@ public partial class ShellOkno
 		return TALMELOR.Functions.ZmluvyZostava(x);
 	}
 
+	// the statement of the property tax (007 library keyword VYKAZ, then the report over vykazdzn): part 007's builders
+	// of the land tax ("Výkaz Dzn <rok> Pozemky") and of the tax rates add their values to the insert into vykazdzn and
+	// fill the CSV buffer, which goes beside it to G_TEMP_TXT\vykaz.csv
+	[ClipperCallingConvention(new string[] { "KeyDokl" })]
+	public virtual __Usual Vykaz(params __Usual[] x)
+	{
+		__Usual[] a = { "insert into vykazdzn values ('" + G_ROK + "'", true, "", 0, 0, 0, 0, 0, 0 };
+		a[0] = TALMELOR.Functions.BuildLandTaxReport(a);
+		if (RT.Empty(a[0]))
+			return false;
+		a[0] = TALMELOR.Functions.VykazDzn_Sadzby_Zalmezo(a);
+		if (!(bool)StmtExec("delete from vykazdzn") || !(bool)StmtExec(RT.AsString(a[0]) + ")"))
+		{
+			Rollback();
+			return false;
+		}
+		Commit();
+		Core.MemoWrit(G_TEMP_TXT + "\\vykaz.csv", RT.AsString(a[2]));
+		return true;
+	}
+
 	// the PUB print fields of multi-purpose buildings (the function of this part)
 	[ClipperCallingConvention(new string[] { "pFree1", "pRodcis" })]
 	public virtual __Usual ViacNaplnPUB(params __Usual[] x)
