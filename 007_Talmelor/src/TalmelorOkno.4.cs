@@ -59,6 +59,7 @@ public partial class TalmelorOkno : DataWindow
                 }
                 else
                 {
+                    oBrowse.EndWindow();
                     OZT("UliceErasDataPro", "Nezapojená verzia " + G_VERSION);
                     return false;
                 }

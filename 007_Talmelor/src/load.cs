@@ -149,6 +149,7 @@ public partial class TalmelorOkno : DataWindow
 		}
 		else
 		{
+			notice.EndWindow();
 			UtilityFunctions.Functions.OZT("AdresyEOErasDataPro", "Nezapojená verzia " + Global.Functions.G_VERSION);
 			return false;
 		}
