@@ -76,6 +76,30 @@ namespace Tests.Talmelor
 				Assert.DoesNotContain("pes v", nahlad);
 			});
 		}
+		// ---- Pomoc on the claims row (its template pohladavky.rpt): the help of the report's columns ----
+		[Fact]
+		public void Claims_row_help_describes_the_report_columns()
+		{
+			DapSession.Run(() =>
+			{
+				var pred = VO.Window.OpenWindows.ToArray();
+				G.oEvidOkno.ChooseMenuItem("_Tlač");
+				var w = VO.Window.OpenWindows.OfType<TalmelorOkno>().First(x => !pred.Contains(x));
+				try
+				{
+					DapSession.KlikniRiadok((VO.DataWindow)__Usual.ToObject(RT.IVarGet(w, "oSFSub_Form3")), "druhdokl", "POHLADAVKY-VRAKUNA");
+					w.PressButton("btnHelp");
+					var pomoc = VO.Window.OpenWindows.OfType<Utilities.RtfHelp>().First(x => !pred.Contains(x));
+					Assert.Contains("Po splatnosti do 30 dní (pohl_out30)", (string)pomoc.GetControl("rtfHelp").TextValue);
+				}
+				finally
+				{
+					foreach (var x in VO.Window.OpenWindows.Where(x => !pred.Contains(x)).ToArray())
+						x.EndWindow();
+				}
+			});
+		}
+
 		// ---- the statement of the property tax (VYKAZ) of the DzN user dzn, from the program's start as dzn (the cadastral
 		// areas): the land tax of the year by kinds of land into vykazdzn, which the report lists, the CSV beside it ----
 		[Fact]

@@ -163,6 +163,11 @@ namespace Tests.Common
                 ini = Path.Combine(root, "000_Global", "DaP.ini");
             }
             Directory.SetCurrentDirectory(Path.GetDirectoryName(Path.GetFullPath(ini)));
+            // the help files the build lays beside the program (help\), where its help looks (WorkDir(): here the runner's folder)
+            string pomoc = Path.Combine(XSharp.Core.Functions.WorkDir(), "help");
+            Directory.CreateDirectory(pomoc);
+            foreach (string f in Directory.Exists(Path.Combine(bin, "help")) ? Directory.GetFiles(Path.Combine(bin, "help")) : new string[0])
+                File.Copy(f, Path.Combine(pomoc, Path.GetFileName(f)), true);
             VO.TextBox.OnShow += (box, reply) => Boxes.Add(box.Caption + " | " + box.Message + " => " + reply);
         }
 
