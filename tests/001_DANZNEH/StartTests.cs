@@ -203,6 +203,40 @@ namespace Tests.DANZNEH
             });
         }
 
+        // a runtime error in the loop (the print library's Zobraz doklady, then Zobraziť on the empty DMS list: the list's
+        // select is NIL, BASE/14): the error box shows the error's text and the program ends, no question to quit
+        [Fact]
+        public void XAppLoop_RuntimeErrorShowsItsTextAndEnds()
+        {
+            DapSession.Run(() =>
+            {
+                XAppSAkciou app = null;
+                try
+                {
+                    app = new XAppSAkciou(() =>
+                    {
+                        G.oEvidOkno.ChooseMenuItem("_Tlač");
+                        VO.Window.OpenWindows.OfType<TalmelorOkno>().Last().PressButton("btnZobraz");
+                        app.BezOsoby();
+                        // the click's error goes where WinForms' loop sends an event's error
+                        try { VO.Window.OpenWindows.OfType<DMS_METADATA>().Last().PressButton("btnZobrazit"); }
+                        catch (Exception e) { System.Windows.Forms.Application.OnThreadException(e); }
+                    }, true);
+                    int n = DapSession.Boxes.Count;
+                    DapSession.Login(DapSession.Kod, DapSession.Heslo, () => app.Start());
+                    Assert.False(app.Zaseknute);
+                    Assert.Contains("Error | BASE/14 access to an ivar of NULL_OBJECT (IVARGET) EVC => 1", DapSession.Boxes.Skip(n));
+                    Assert.DoesNotContain(DapSession.Boxes.Skip(n), b => b.Contains("ukončiť program"));
+                    Assert.DoesNotContain(VO.Window.OpenWindows, w => ReferenceEquals(w, app.PrvyShell));
+                }
+                finally
+                {
+                    if (!VO.Window.OpenWindows.Contains(G.oShellOkno))
+                        DapSession.Login(DapSession.Kod, DapSession.Heslo, () => new XApp().Start());
+                }
+            });
+        }
+
         // 1. the login dialog: the demo password lets in, a wrong one is refused (VyberPristup checks it against KODY)
         [Fact]
         public void Login_WrongPasswordRefused_DemoPasswordLetsIn()

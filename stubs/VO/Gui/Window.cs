@@ -402,7 +402,8 @@ namespace VO
         }
     }
 
-    /// <summary>App: Start() is the program's (XApp overrides it); Exec() runs the message loop until the shell window closes;
+    /// <summary>App: Start() is the program's (XApp overrides it); Exec() runs the message loop until the shell window closes
+    /// (a runtime error in it: the error dialog with its text, then the loop ends);
     /// Run(cCommand) starts another program: the command line is written to $DAP_DRIVES/out/run/commands.log (not run).</summary>
     public class App : VObject
     {
@@ -416,8 +417,19 @@ namespace VO
             if (OutLog.AutoReply() != null) { WF.Application.DoEvents(); return __Usual._NIL; }
             // the loop of this app's shell (the shell window made with the app as its owner), else of the first shell
             var shell = Window.OpenWindows.OfType<ShellWindow>().LastOrDefault(w => ReferenceEquals(U.Obj(w.Owner), this)) ?? Shell;
-            if (shell != null && !shell.IsDestroyed) { Running = shell; try { WF.Application.Run(shell.Form); } finally { Running = null; } }
-            else if (Window.OpenWindows.Count > 0) WF.Application.Run(Window.OpenWindows[0].Form);
+            // a runtime error no error block took ends the loop as VO's does: its error dialog with the error's text, then
+            // the program ends (the loop's window goes without asking); WinForms alone would close the windows (QueryClose)
+            Window hlavne = shell != null && !shell.IsDestroyed ? shell : Window.OpenWindows.FirstOrDefault();
+            Action<Exception> chyba = e => { XSharp.VO.Functions.ErrorDialog(e); hlavne?.EndWindow(); };
+            System.Threading.ThreadExceptionEventHandler udalost = (o, e) => chyba(e.Exception);
+            WF.Application.ThreadException += udalost;
+            try
+            {
+                if (hlavne == shell && shell != null) { Running = shell; try { WF.Application.Run(shell.Form); } finally { Running = null; } }
+                else if (hlavne != null) WF.Application.Run(hlavne.Form);
+            }
+            catch (Exception e) { chyba(e); }
+            finally { WF.Application.ThreadException -= udalost; }
             return __Usual._NIL;
         }
         public virtual __Usual Run(params __Usual[] args)
