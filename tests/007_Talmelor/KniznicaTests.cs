@@ -61,31 +61,82 @@ namespace Tests.Talmelor
 			});
 		}
 
-		// ---- a statistic after another (dogs to a text, then entry permits to ReportPro): the preview shows the
-		// report's own table (genrpt_<user>), not the dog statistic's GENRPT.DBF ----
+		// ---- a statistic after another (dogs to a text, then entry permits to ReportPro from c:\talmelor\RP3zost2_sql.rpt,
+		// where the code looks): the preview shows the report's own table (genrpt_<user>), not the dogs' GENRPT.DBF ----
 		[Fact]
 		public void Statistic_preview_shows_its_own_rows_only()
 		{
 			DapSession.Run(() =>
 			{
 				Vytlac("PES-STATISTIKA");
-				Vytlac("VJAZD-STATISTIKA");
+				Assert.Empty(DapSession.BoxesOf(() => Vytlac("VJAZD-STATISTIKA")));
 				string nahlad = File.ReadAllText(Path.Combine(Out("reportpro"), "RP3zost2_sql.txt"));
+				Assert.Contains("report: c:\\talmelor\\RP3zost2_sql.rpt", nahlad);
 				Assert.Contains("genrpt_" + G.SQL_KOD_LOGIN, nahlad);
 				Assert.DoesNotContain("pes v", nahlad);
 			});
 		}
-			// ---- the daily summary of payments (DENNY-SUMAR, a ReportPro report over dennysumar<KS>): the office's payments;
-		// the library's protocols list the protocol table (empty until a protocol is written), no SQL error ----
+		// ---- Pomoc on the claims row (its template pohladavky.rpt): the help of the report's columns ----
+		[Fact]
+		public void Claims_row_help_describes_the_report_columns()
+		{
+			DapSession.Run(() =>
+			{
+				var pred = VO.Window.OpenWindows.ToArray();
+				G.oEvidOkno.ChooseMenuItem("_Tlač");
+				var w = VO.Window.OpenWindows.OfType<TalmelorOkno>().First(x => !pred.Contains(x));
+				try
+				{
+					DapSession.KlikniRiadok((VO.DataWindow)__Usual.ToObject(RT.IVarGet(w, "oSFSub_Form3")), "druhdokl", "POHLADAVKY-VRAKUNA");
+					w.PressButton("btnHelp");
+					var pomoc = VO.Window.OpenWindows.OfType<Utilities.RtfHelp>().First(x => !pred.Contains(x));
+					Assert.Contains("Po splatnosti do 30 dní (pohl_out30)", (string)pomoc.GetControl("rtfHelp").TextValue);
+				}
+				finally
+				{
+					foreach (var x in VO.Window.OpenWindows.Where(x => !pred.Contains(x)).ToArray())
+						x.EndWindow();
+				}
+			});
+		}
+
+		// ---- the statement of the property tax (VYKAZ) of the DzN user dzn, from the program's start as dzn (the cadastral
+		// areas): the land tax of the year by kinds of land into vykazdzn, which the report lists, the CSV beside it ----
+		[Fact]
+		public void Statement_lists_the_land_tax_by_kind()
+		{
+			DapSession.Run(() =>
+			{
+				try
+				{
+					DapSession.Login("dzn", DapSession.Heslo, () => new XApp().Start());
+					Assert.Empty(DapSession.BoxesOf(() => Vytlac("VYKAZ")));
+					// the demo's land (kind 1, none of the statement's kinds a-h): one taxpayer with land (R9 S1), no sums by kind
+					string[] riadok = File.ReadAllLines(Path.Combine(Out("reportpro"), "vykaz.txt")).SkipWhile(r => r != "table vykazdzn").ElementAt(1).Split('|');
+					Assert.Equal(new[] { "2026", "0", "0.00" }, riadok.Take(3).Select(x => x.Trim()));
+					Assert.Equal("1", riadok[73].Trim());
+					// the CSV: the land tax's rows R1-R9 and the rates of the office's area (Staré Mesto)
+					string csv = File.ReadAllText(VO.OutLog.MapPath(G.G_TEMP_TXT + "\\vykaz.csv"), System.Text.Encoding.GetEncoding(1250));
+					Assert.Contains("\"R9\",,\"0.00\"", csv);
+					Assert.Contains("\"sadzby-dane-z-bytov,1\"\r\n\"Sa\",\"S1\",\"S2\"\r\n\"Staré Mesto\",\"", csv);
+				}
+				finally { DapSession.Login(DapSession.Kod, DapSession.Heslo, () => new XApp().Start()); }
+			});
+		}
+			// ---- the daily summary of payments (DENNY-SUMAR, a ReportPro report over dennysumar<KS>) after the dog statistic:
+		// the office's payments, not the dogs' GENRPT.DBF; the library's protocols list the protocol table (empty until a
+		// protocol is written), no SQL error ----
 		[Fact]
 		public void Daily_summary_lists_the_payments_and_protocols_open()
 		{
 			DapSession.Run(() =>
 			{
+				Vytlac("PES-STATISTIKA");
 				Vytlac("DENNY-SUMAR");
 				string nahlad = File.ReadAllText(Path.Combine(Out("reportpro"), "dennysumar.txt"));
 				Assert.Contains("table dennysumar02", nahlad);
 				Assert.Contains("252.00", nahlad);
+				Assert.DoesNotContain("pes v", nahlad);
 				var pred = VO.Window.OpenWindows.ToArray();
 				RT.Send(G.oEvidOkno, "_Tlač");
 				var w = VO.Window.OpenWindows.OfType<TalmelorOkno>().First(x => !pred.Contains(x));

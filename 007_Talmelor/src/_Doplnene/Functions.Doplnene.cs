@@ -55,7 +55,7 @@ namespace TALMELOR
 			if (!lPis && (Lower(cMakro) == "talmelordzn" || At(".doc", Lower(cSubor)) != 0))
 			{
 				bool lBezPosty = !IsNil(Arg(x, 3)) && Arg(x, 3).IsLogic && (bool)Arg(x, 3);
-				if (G_POSTA && !lBezPosty && !GBezZapisuDoPosty)
+				if (G_POSTA && !lBezPosty && !GBezZapisuDoPosty && Left(cMakro, 16) == "TalmelorHromadna")
 					return RunWordSQL_posta(x);
 				if (GDMSCezSQL)
 					return RunWordSQL_IbaDMS(x);
@@ -180,6 +180,7 @@ namespace TALMELOR
 			foreach (FieldListHRMItem oItem in oList.Fields)
 			{
 				oItem.ConditionResult = true;
+				DokDlzkaPola = oItem.Length;
 				if (!Empty(oItem.Condition))
 					try { oItem.ConditionResult = (bool)Evaluate(StrtranPreVista(oItem.Condition)); } catch (Exception) { oItem.ConditionResult = false; }
 				__Usual uHodn = oItem.ConditionResult && !Empty(oItem.Command) ? DOPLN(oItem.Command) : (__Usual)"";
@@ -220,7 +221,8 @@ namespace TALMELOR
 		}
 
 		/// <summary>HRM merge of a template for the current taxpayer: the field values (HRM file next to the template,
-		/// evaluated by DOPLN) go into a data file beside the document, then the document is printed by RunWord.</summary>
+		/// evaluated by DOPLN) go into a data file beside the document, then the document is printed by RunWord. A failure
+		/// is noted as "Error..." in aTalmelorOknoUpvs[6], so Delete_R_ZAZNAM_Po_chybe removes the registry record written for it.</summary>
 		[XSharp.Internal.ClipperCallingConvention(new string[] { "lNep", "cVzor", "cProgram", "ZostavaPointer", "lOpak", "lTlac", "oOkno", "cIns", "cDruhDokl", "cTyp", "cDruhPredpisu", "pEmail", "nCount", "OwnerWindow", "cVystup", "cHeslo", "cTmst" })]
 		public static __Usual HrmPohladTalmelor(params __Usual[] x)
 		{
@@ -229,6 +231,7 @@ namespace TALMELOR
 			if (Empty(cHrm))
 			{
 				Util.OZT("Chýba riadiaci súbor HRM", cVzor);
+				aTalmelorOknoUpvs[6] = "Error - chýba riadiaci súbor HRM " + cVzor;
 				return false;
 			}
 			FieldListHRM oList = CreateFieldListHRM(cHrm, "");
@@ -241,14 +244,17 @@ namespace TALMELOR
 			MemoWrit(cSubor, "[" + cVzor + "]\r\n" + cData);
 			if (Arg(x, 5).IsLogic && !(bool)Arg(x, 5) && Arg(x, 0).IsLogic && (bool)Arg(x, 0))
 				return true;
-			return RunWord(Arg(x, 2), cSubor, "TalmelorDzN", GBezZapisuDoPosty, 1, Arg(x, 11));
+			__Usual lOk = RunWord(Arg(x, 2), cSubor, "TalmelorDzN", GBezZapisuDoPosty, 1, Arg(x, 11));
+			if (lOk == false)
+				aTalmelorOknoUpvs[6] = "Error - tlač " + cVzor;
+			return lOk;
 		}
 
 		/// <summary>HrmPohladTalmelor with the registry (posta) record: the record is written first (INSERT_R_ZAZNAM)
 		/// and removed again when the print fails.</summary>
 		public static __Usual HrmPohladTalmelor_ZapisDoPostySQL(params __Usual[] x)
 		{
-			if (G_POSTA && !GBezZapisuDoPosty && !(bool)INSERT_R_ZAZNAM(Arg(x, 8), G_PRIEZV, Arg(x, 13)))
+			if (G_POSTA && !GBezZapisuDoPosty && !(bool)INSERT_R_ZAZNAM(Arg(x, 7), G_PRIEZV, Arg(x, 13)))
 				return false;
 			__Usual lOk = HrmPohladTalmelor(x);
 			if (lOk == false && G_POSTA && !GBezZapisuDoPosty)
@@ -328,17 +334,24 @@ namespace TALMELOR
 			return BuildTaxRateReport(x);
 		}
 
-		// helpers of the land tax report (VFP2CSharp/VykaztTALMELORCall.cs): each adds its total to the values array
-		static __Array PridajSumu(__Array values, string cTabulka, string cVyraz, string cWhere)
+		// helpers of the land tax report (VFP2CSharp/VykaztTALMELORCall.cs): each gives the report's 8 values by kind of land
+		// (LandKindCodes, substring(druh,1,1)), a sum over the year's land (G_DBPOZEMKY, rodcis>0), which the report rounds
+		static __Array SumyPozemkov(string cVyraz)
 		{
-			AAdd(values, (__Float)Util.SelectValueNumeric(cTabulka, "isnull(sum(" + cVyraz + "),0)", cWhere));
-			return values;
+			__Array aSumy = new __Array();
+			foreach (string cDruh in LandKindCodes)
+				AAdd(aSumy, (__Float)Util.SelectValueNumeric(G_DBPOZEMKY, "isnull(sum(" + cVyraz + "),0)", "rodcis>0 and substring(druh,1,1)='" + cDruh + "'"));
+			return aSumy;
 		}
-		public static __Usual VyrubenaDanPozemky(params __Usual[] x) => PridajSumu((__Array)Arg(x, 0), "doklady", "sumadokl", "druhdokl='6' and a_rok='" + G_ROK + "'");
-		public static __Usual ZaplatenaDanPozemky(params __Usual[] x) => PridajSumu((__Array)Arg(x, 0), Empty(G_DBUHRADY) ? "uhrady" : G_DBUHRADY, "suma", "1=1");
-		public static __Usual NedoplatkyPozemky(params __Usual[] x) => PridajSumu((__Array)Arg(x, 0), "nedopl", "pozemky", "1=1");
-		public static __Usual NedoplatkyNerozdelene(params __Usual[] x) => PridajSumu((__Array)Arg(x, 0), "nedopl", "nedopl-byty-stavby-pozemky", "1=1");
-		public static __Usual Pokuty(params __Usual[] x) => PridajSumu((__Array)Arg(x, 0), "pokuty", "suma", "1=1");
+		public static __Usual VyrubenaDanPozemky(params __Usual[] x) => SumyPozemkov("p_dan");
+		public static __Usual ZaplatenaDanPozemky(params __Usual[] x) => SumyPozemkov("uhrp_dan");
+		public static __Usual NedoplatkyPozemky(params __Usual[] x) => SumyPozemkov("zvysp_dan");
+		public static __Usual Pokuty(params __Usual[] x) => SumyPozemkov("pokuty");
+		// the taxpayers' arrears of the property tax (nedopl, the column pDruh) not divided by kind: each taxpayer's share
+		// to a kind as his tax of that kind to his whole land tax (as 007 NedoplatkyByty divides the flats' arrears)
+		public static __Usual NedoplatkyNerozdelene(params __Usual[] x) => SumyPozemkov("p_dan*(select isnull(sum(n." + AsString(Arg(x, 1)) +
+			"),0) from nedopl n where n.rodcis=" + G_DBPOZEMKY + ".rodcis and n.a_rok='" + G_ROK + "' and n.ks='02' and n.typ='Daň z nehnuteľností')/nullif((select sum(q.p_dan) from " +
+			G_DBPOZEMKY + " q where q.rodcis=" + G_DBPOZEMKY + ".rodcis),0)");
 	}
 
 	/// <summary>State holders of the converted codeblocks {|x|x[1]=lrodcis .and. x[2]=lpov_rodcis .and. x[4]=lks}.</summary>
