@@ -22,10 +22,7 @@ namespace Tests.Talmelor
 		// before the grid has the focus), then the library's Tlač
 		static void Vytlac(string druhdokl)
 		{
-			var pred = VO.Window.OpenWindows.ToArray();
-			G.oEvidOkno.ChooseMenuItem("_Tlač");
-			var w = VO.Window.OpenWindows.OfType<TalmelorOkno>().First(x => !pred.Contains(x));
-			try
+			VKniznici(w =>
 			{
 				var sub = (Sub_Form3)typeof(TalmelorOkno).GetField("oSFSub_Form3", BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(w);
 				var g = (WF.DataGridView)sub.Browser.Native;
@@ -35,10 +32,18 @@ namespace Tests.Talmelor
 					.Invoke(g, new object[] { new WF.DataGridViewCellEventArgs(0, riadok.Index) });
 				Assert.Equal(druhdokl, ((string)RT.IVarGet(__Usual.ToObject(sub.Server), "druhdokl")).Trim());
 				w.PressButton("btntlac");
-			}
+			});
+		}
+
+		// the library from the register's menu (Tlač), a piece of work on it, then the windows it opened closed
+		static void VKniznici(Action<TalmelorOkno> akcia)
+		{
+			var pred = VO.Window.OpenWindows.ToArray();
+			G.oEvidOkno.ChooseMenuItem("_Tlač");
+			try { akcia(VO.Window.OpenWindows.OfType<TalmelorOkno>().First(x => !pred.Contains(x))); }
 			finally
 			{
-				foreach (var x in VO.Window.OpenWindows.OfType<TalmelorOkno>().Where(x => !pred.Contains(x)).ToArray())
+				foreach (var x in VO.Window.OpenWindows.Where(x => !pred.Contains(x)).ToArray())
 					x.EndWindow();
 			}
 		}
@@ -76,27 +81,21 @@ namespace Tests.Talmelor
 				Assert.DoesNotContain("pes v", nahlad);
 			});
 		}
+
 		// ---- Pomoc on the claims row (its template pohladavky.rpt): the help of the report's columns ----
 		[Fact]
 		public void Claims_row_help_describes_the_report_columns()
 		{
 			DapSession.Run(() =>
 			{
-				var pred = VO.Window.OpenWindows.ToArray();
-				G.oEvidOkno.ChooseMenuItem("_Tlač");
-				var w = VO.Window.OpenWindows.OfType<TalmelorOkno>().First(x => !pred.Contains(x));
-				try
+				VKniznici(w =>
 				{
+					var pred = VO.Window.OpenWindows.ToArray();
 					DapSession.KlikniRiadok((VO.DataWindow)__Usual.ToObject(RT.IVarGet(w, "oSFSub_Form3")), "druhdokl", "POHLADAVKY-VRAKUNA");
 					w.PressButton("btnHelp");
 					var pomoc = VO.Window.OpenWindows.OfType<Utilities.RtfHelp>().First(x => !pred.Contains(x));
 					Assert.Contains("Po splatnosti do 30 dní (pohl_out30)", (string)pomoc.GetControl("rtfHelp").TextValue);
-				}
-				finally
-				{
-					foreach (var x in VO.Window.OpenWindows.Where(x => !pred.Contains(x)).ToArray())
-						x.EndWindow();
-				}
+				});
 			});
 		}
 
@@ -123,7 +122,8 @@ namespace Tests.Talmelor
 				finally { DapSession.Login(DapSession.Kod, DapSession.Heslo, () => new XApp().Start()); }
 			});
 		}
-			// ---- the daily summary of payments (DENNY-SUMAR, a ReportPro report over dennysumar<KS>) after the dog statistic:
+
+		// ---- the daily summary of payments (DENNY-SUMAR, a ReportPro report over dennysumar<KS>) after the dog statistic:
 		// the office's payments, not the dogs' GENRPT.DBF; the library's protocols list the protocol table (empty until a
 		// protocol is written), no SQL error ----
 		[Fact]
@@ -137,18 +137,11 @@ namespace Tests.Talmelor
 				Assert.Contains("table dennysumar02", nahlad);
 				Assert.Contains("252.00", nahlad);
 				Assert.DoesNotContain("pes v", nahlad);
-				var pred = VO.Window.OpenWindows.ToArray();
-				RT.Send(G.oEvidOkno, "_Tlač");
-				var w = VO.Window.OpenWindows.OfType<TalmelorOkno>().First(x => !pred.Contains(x));
-				try { Assert.Empty(DapSession.BoxesOf(() => { w.PressButton("btnOk_Protokol"); w.PressButton("btnError_Protokol"); })); }
-				finally
-				{
-					foreach (var x in VO.Window.OpenWindows.Where(x => !pred.Contains(x)).ToArray())
-						x.EndWindow();
-				}
+				VKniznici(w => Assert.Empty(DapSession.BoxesOf(() => { w.PressButton("btnOk_Protokol"); w.PressButton("btnError_Protokol"); })));
 			});
 		}
-			// ---- the decision to ÚPVS (the library's "ÚPVS" on the demo's row ROZH, first taxpayer Horváth): his electronic
+
+		// ---- the decision to ÚPVS (the library's "ÚPVS" on the demo's row ROZH, first taxpayer Horváth): his electronic
 		// box, shipped active for delivery, passes the check and the send dialog opens for it ----
 		[Fact]
 		public void Upvs_send_opens_for_the_taxpayers_electronic_box()
