@@ -70,6 +70,9 @@ namespace Tests.Common
         }
 
         static Thread ui;
+        // an error in a window's event outside a message loop of the program (WinForms, with no handler, would close every
+        // window of the session): the piece that raised it fails, the session goes on
+        static Exception chybaOkna;
         static readonly BlockingCollection<Action> work = new BlockingCollection<Action>();
 
         // runs the code on the session's STA thread (where the windows were made) and returns its result or exception
@@ -102,7 +105,7 @@ namespace Tests.Common
             {
                 work.Add(() =>
                 {
-                    try { r = f(); }
+                    try { r = f(); if (chybaOkna != null) { ex = chybaOkna; chybaOkna = null; } }
                     catch (Exception e) { ex = e; }
                     finally { done.Set(); }
                 });
@@ -168,6 +171,7 @@ namespace Tests.Common
             Directory.CreateDirectory(pomoc);
             foreach (string f in Directory.Exists(Path.Combine(bin, "help")) ? Directory.GetFiles(Path.Combine(bin, "help")) : new string[0])
                 File.Copy(f, Path.Combine(pomoc, Path.GetFileName(f)), true);
+            System.Windows.Forms.Application.ThreadException += (o, e) => { if (!System.Windows.Forms.Application.MessageLoop) chybaOkna = e.Exception; };
             VO.TextBox.OnShow += (box, reply) => Boxes.Add(box.Caption + " | " + box.Message + " => " + reply);
         }
 

@@ -571,6 +571,20 @@ namespace VO
     /// <summary>A rich edit: LoadFromFile(cFile) shows a .rtf or text file.</summary>
     public class RichEdit : MultiLineEdit
     {
+        // mono's text layout notes the fonts that need kerning in a static table keyed by the font's hash: it looks up a
+        // line's first font before measuring the line and adds the line's first font after, so a line whose first font
+        // changed in between (a .rtf's) can add a key that is there, an error in the window's creation that ends the
+        // program. The table takes a font noted twice once, as the look-up means.
+        static RichEdit()
+        {
+            var f = typeof(WF.TextBoxBase).Assembly.GetType("System.Windows.Forms.Line")?.GetField("kerning_fonts", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static);
+            if (f?.GetValue(null) is System.Collections.Hashtable h && !(h is KerningFonts)) f.SetValue(null, new KerningFonts(h));
+        }
+        sealed class KerningFonts : System.Collections.Hashtable
+        {
+            public KerningFonts(System.Collections.IDictionary d) : base(d) { }
+            public override void Add(object key, object value) => this[key] = value;
+        }
         public RichEdit(Window owner, __Usual id, Point origin = null, Dimension size = null, __Usual extra = default) : base(owner, id, origin, size, extra) { }
         public RichEdit(params __Usual[] args) : base(args) { }
         protected override WF.Control CreateNative()
