@@ -25,7 +25,8 @@ FROM (VALUES ('2025'), ('2026')) AS r(rok),
              ('pocet_dni', '15', 'počet dní splatnosti od doručenia')) AS p(kod, hodnota, popis);
 
 INSERT INTO paramsam (kod, hodnota, popis) VALUES
- ('NAZOV_SERVERA', 'localhost', 'názov servera'), ('IRSP_URL', '', 'IRSP'), ('GDPR', '', 'GDPR');
+ ('NAZOV_SERVERA', 'localhost', 'názov servera'), ('IRSP_URL', '', 'IRSP'), ('GDPR', '', 'GDPR'),
+ ('CESTA_DMS_DOKUMENT', 'c:\dms', 'priečinok dokumentov DMS');
 
 -- the demo user: code "demo" (the PostgreSQL login role of the same name is created by scripts/setup.sh)
 INSERT INTO kody (kod, heslo, priezvisko, telefon, email, komentar, rozne, tmst)

@@ -225,10 +225,10 @@ namespace Tests.DANZNEH
                     app = new XAppSAkciou(() =>
                     {
                         G.oEvidOkno.ChooseMenuItem("_Tlač");
-                        VO.Window.OpenWindows.OfType<TalmelorOkno>().Last().PressButton("btnZobraz");
                         app.BezOsoby();
+                        VO.Window.OnShowModal = d => d.PressButton("btnZobrazit");      // the DMS list, a modal dialog: its Zobraziť
                         // the click's error goes where WinForms' loop sends an event's error
-                        try { VO.Window.OpenWindows.OfType<DMS_METADATA>().Last().PressButton("btnZobrazit"); }
+                        try { VO.Window.OpenWindows.OfType<TalmelorOkno>().Last().PressButton("btnZobraz"); }
                         catch (Exception e) { System.Windows.Forms.Application.OnThreadException(e); }
                     }, true);
                     int n = DapSession.Boxes.Count;

@@ -56,7 +56,9 @@ namespace Tests.Talmelor
 			Parametre.Functions.ReadPARAMSAMO();
 		}
 
-		// ---- 9. send a decision to ÚPVS: the registry record is written, the ÚPVS form with its metadata goes to the registry ----
+		// ---- 9. send a decision to ÚPVS: the registry record is written, the ÚPVS form with its metadata goes to the registry;
+		// the document (its doklady row) is filed in the DMS folder (PARAMSAM CESTA_DMS_DOKUMENT) and list, which "Zobraz doklady"
+		// shows and whose Zobraziť opens it; a second send on the same day is refused ----
 		[Fact]
 		public void Decision_is_sent_to_UPVS_through_the_registry()
 		{
@@ -64,6 +66,7 @@ namespace Tests.Talmelor
 			string kdeFee = "a_rok='" + G.G_ROK + "' and format='" + RT.AsString(G.G_FORMAT_BEZ_ROK[0]) + "'";
 			string registratura = VO.OutLog.Dir("registratura");
 			var pred = Directory.GetFiles(registratura).ToList();
+			var predTlac = Directory.GetFiles(VO.OutLog.Dir("word"));
 			DapSession.Run(() =>
 			{
 				string kodPosta = Text("select kod_posta from kody where kod='" + DapSession.Kod + "'");
@@ -129,12 +132,44 @@ namespace Tests.Talmelor
 					Assert.StartsWith("[c:\\vzory\\rozhodnutie.doc]", rozhodnutie);
 					Assert.Contains("PRIEZVISKO=Horváth\r\nULICA=Obchodná 5\r\nOBEC=Bratislava\r\n", rozhodnutie);
 					Assert.Empty(boxy);
-					Assert.EndsWith("ShellExecute open c:\\talmelor\\_talmelor.doc", File.ReadLines(Path.Combine(VO.OutLog.Dir("run"), "commands.log")).Last());
+					// the document of today, with the record's number, filed in the DMS folder and list under its ID (kodobalka)
+					string dnes = RT.DToC(RT.Today());
+					Assert.Equal(cislo + "|ROZH|2|" + dnes, Text("select obalka || '|' || druhdokl || '|' || rodcis || '|' || datum from doklady where popis='" + popis + "'"));
+					string id = Text("select kodobalka from doklady where popis='" + popis + "'");
+					string subor = Text("select cesta_fs || '\\' || subor_fs from dms_metadata where druh='Pošta' and id=" + id);
+					Assert.StartsWith("c:\\dms\\vlastny\\posta\\" + G.G_ROK + "\\rozhodnutie_", subor);
+					Assert.Contains("priezvisko: Horváth", File.ReadAllText(Disk(subor)));
+					Assert.Contains(Directory.GetFiles(VO.OutLog.Dir("word"), "print_*_rozhodnutie.txt").Except(predTlac), f => File.ReadAllText(f).Contains("priezvisko: Horváth"));
+					// Zobraz doklady lists it, its Zobraziť opens that file
+					string zoznam = null, tlacidlo = "btnZobrazit";
+					VO.Window.OnShowModal = d =>
+					{
+						if (d is TALMELOR.DialogPohladTalmelor) d.PressButton("btnTalmelor");
+						else if (d is DMS_METADATA m)
+						{
+							object sel = __Usual.ToObject(RT.IVarGet(m, "oP_Sel"));
+							zoznam = Convert.ToInt32(__Usual.ToObject(RT.IVarGet(sel, "RecCount"))) + "|" + Convert.ToInt32(__Usual.ToObject(RT.IVarGet(sel, "ID")));
+							m.PressButton(tlacidlo);
+						}
+						else predDialog?.Invoke(d);
+					};
+					Assert.Empty(DapSession.BoxesOf(() => w.PressButton("btnZobraz")));
+					Assert.Equal("1|" + id, zoznam);
+					Assert.EndsWith("ShellExecute open " + subor, File.ReadLines(Path.Combine(VO.OutLog.Dir("run"), "commands.log")).Last());
+					// a second send: the list of the taxpayer's documents, its Nový, and the check of the day's document
+					zoznam = null;
+					tlacidlo = "btnNovy";
+					boxy = DapSession.BoxesOf(() => w.PressButton("btnGeneruj1"));
+					Assert.Equal("1|" + id, zoznam);
+					Assert.Contains(boxy, b => b.Contains("Dokument pre aktuálny dátum " + dnes + " existuje"));
+					Assert.Equal("1", Text("select count(*) from doklady where popis='" + popis + "'"));
 				}
 				finally
 				{
 					VO.Window.OnShowModal = predDialog;
 					if (w != null && VO.Window.OpenWindows.Contains(w)) w.EndWindow();
+					Prikaz("delete from dms_metadata where evc in (select tmst from doklady where popis='" + popis + "')");
+					Prikaz("delete from doklady where popis='" + popis + "'");
 					Prikaz("delete from r_zaznam_ext where id_zaznam in (select id_zaznam from r_zaznam where vec='" + popis + "')");
 					Prikaz("delete from r_spis_index where id_spis in (select id_spis from r_spis where vec='" + popis + "')");
 					Prikaz("delete from r_spis where vec='" + popis + "'");

@@ -36,7 +36,8 @@ namespace TALMELOR
 		}
 
 		/// <summary>Print dispatcher: opens (pMakro "write", notepad/write programs) or prints a document. The Word/DMS
-		/// path goes to RunWordSQL_posta (registry) or RunWordSQL_IbaDMS; else the file goes to the printer host.</summary>
+		/// path goes to RunWordSQL_posta (registry, the mass-print macro; pAutoTalmelor: print) or RunWordSQL_IbaDMS; else the
+		/// file goes to the printer host.</summary>
 		[XSharp.Internal.ClipperCallingConvention(new string[] { "pTalmelorProgram", "pTalmelorVzor", "pMakro", "pAutoTalmelor", "pPocKopii", "pEmail", "pKoniec", "pPocetViet", "pTmstDoklad" })]
 		public static __Usual RunWord(params __Usual[] x)
 		{
@@ -54,8 +55,7 @@ namespace TALMELOR
 			bool lPis = Lower(cMakro) == "write" || At("notepad", Lower(cProgram)) != 0 || At("write", Lower(cProgram)) != 0;
 			if (!lPis && (Lower(cMakro) == "talmelordzn" || At(".doc", Lower(cSubor)) != 0))
 			{
-				bool lBezPosty = !IsNil(Arg(x, 3)) && Arg(x, 3).IsLogic && (bool)Arg(x, 3);
-				if (G_POSTA && !lBezPosty && !GBezZapisuDoPosty && Left(cMakro, 16) == "TalmelorHromadna")
+				if (G_POSTA && !GBezZapisuDoPosty && Left(cMakro, 16) == "TalmelorHromadna")
 					return RunWordSQL_posta(x);
 				if (GDMSCezSQL)
 					return RunWordSQL_IbaDMS(x);
@@ -221,7 +221,9 @@ namespace TALMELOR
 		}
 
 		/// <summary>HRM merge of a template for the current taxpayer: the field values (HRM file next to the template,
-		/// evaluated by DOPLN) go into a data file beside the document, then the document is printed by RunWord. A failure
+		/// evaluated by DOPLN) go into a data file beside the document, then the document is printed by RunWord with the
+		/// timestamp of its doklady row (written for a template that writes documents); with the registry, through Word and
+		/// RunWordSQL_posta, which files it in the DMS folder and list. A failure
 		/// is noted as "Error..." in aTalmelorOknoUpvs[6], so Delete_R_ZAZNAM_Po_chybe removes the registry record written for it.</summary>
 		[XSharp.Internal.ClipperCallingConvention(new string[] { "lNep", "cVzor", "cProgram", "ZostavaPointer", "lOpak", "lTlac", "oOkno", "cIns", "cDruhDokl", "cTyp", "cDruhPredpisu", "pEmail", "nCount", "OwnerWindow", "cVystup", "cHeslo", "cTmst" })]
 		public static __Usual HrmPohladTalmelor(params __Usual[] x)
@@ -244,7 +246,38 @@ namespace TALMELOR
 			MemoWrit(cSubor, "[" + cVzor + "]\r\n" + cData);
 			if (Arg(x, 5).IsLogic && !(bool)Arg(x, 5) && Arg(x, 0).IsLogic && (bool)Arg(x, 0))
 				return true;
-			__Usual lOk = RunWord(Arg(x, 2), cSubor, "TalmelorDzN", GBezZapisuDoPosty, 1, Arg(x, 11));
+			string cTmstDoklad = "";
+			if (__Usual.ToObject(Arg(x, 6)) is TalmelorOkno)
+			{   // a template that writes documents (its callers pass the library window): the document's row, as the e-mail
+				// route of the HRM print writes it (FProcessHRMRecords), which the print's check and the DMS list read
+				cTmstDoklad = ISSAMO.SQL.MSSQL.Functions.GetServerTimeStamp1(ISSAMO.SQL.MSSQL.Connector.DefaultConnector);
+				int nRodcis = (int)IVarGet(Arg(x, 3), "RODCIS");
+				string Q(__Usual u) => "'" + StrTran(AllTrim(AsString(u)), "'", "''") + "'";
+				string cSuma = StrTran(AllTrim(Str(G_TALMELOR_SUMA, 15, 2)), ",", ".");
+				if (!(bool)Send(oShellOkno, "StmtExec", "insert into doklady (tmst,rodcis,rodcis1,rodcis2,a_rok,ks,priezvisko,popis,druhdokl,druhpredpisu,sumadokl,sumazost,datum,obalka) values (" +
+					Q(cTmstDoklad) + "," + nRodcis + "," + vs2012lib.Trimel.DaP.DaP.Instance.DOKLADY_VratNasledujuceRodcis1(G_ROK, G_KSYMBOL, nRodcis) + "," + G_RODCIS1 + "," +
+					Q(G_ROK) + "," + Q(G_KSYMBOL) + "," + Q(IVarGet(Arg(x, 3), "Priezvisko")) + "," + Q(Arg(x, 7)) + "," + Q(Arg(x, 8)) + "," + Q(Arg(x, 10)) + "," +
+					cSuma + "," + cSuma + "," + Q(DToC(Today())) + "," + Q(G_CISLO_KONANIA) + ")"))
+				{
+					Send(oShellOkno, "Rollback");
+					aTalmelorOknoUpvs[6] = "Error - zápis do dokladov " + cVzor;
+					return false;
+				}
+				Send(oShellOkno, "Commit");
+			}
+			__Usual lOk;
+			if (G_POSTA && !GBezZapisuDoPosty && !Empty(cTmstDoklad))
+			{   // the registry's route (RunWordSQL_posta, the mass-print macro): the template open in Word, merged with the
+				// fields from the SQL table, the document saved into the DMS folder with its metadata, printed when lTlac
+				CreateSQLTableHRM2(oList);
+				InsertSQLTableHRM2(oList);
+				__Usual[] aWord = { __Usual._NIL, __Usual._NIL, __Usual._NIL, "", "", "", cVzor };
+				lOk = WordAplication(aWord);
+				if (lOk != false)
+					lOk = RunWord(Arg(x, 2), cVzor, "TalmelorHromadna", Arg(x, 5), 1, Arg(x, 11), __Usual._NIL, 1, cTmstDoklad, __Usual._NIL, __Usual._NIL, __Usual._NIL, aWord[3], aWord[4], aWord[5], "sql");
+			}
+			else
+				lOk = RunWord(Arg(x, 2), cSubor, "TalmelorDzN", GBezZapisuDoPosty, 1, Arg(x, 11), __Usual._NIL, __Usual._NIL, cTmstDoklad);
 			if (lOk == false)
 				aTalmelorOknoUpvs[6] = "Error - tlač " + cVzor;
 			return lOk;
@@ -283,15 +316,16 @@ namespace TALMELOR
 			return true;
 		}
 
-		/// <summary>Writes the document's metadata into the DMS table (SQL_UCTZDROJ.dbo.DMS_METADATA); returns its ID.</summary>
+		/// <summary>Writes the document's metadata into the DMS table (SQL_UCTZDROJ.dbo.DMS_METADATA), with its file (name, folder:
+		/// the 8th and 9th arguments, which Zobraziť opens); returns its ID.</summary>
 		public static __Usual Napln_DMS_METADATA(params __Usual[] x)
 		{
 			string cDms = (Empty(SQL_UCTZDROJ) ? "" : SQL_UCTZDROJ + ".dbo.") + "DMS_METADATA";
 			string cTmst = AsString(Arg(x, 0));
 			string cPopis = AllTrim(AsString(Arg(x, 4)));
-			string cSql = "insert into " + cDms + " (EVC,POPIS,ZAR_DATUM,SUMA,ID_EXT_APP,DRUH) values ('" + StrTran(cTmst, "'", "''") + "','" +
+			string cSql = "insert into " + cDms + " (EVC,POPIS,ZAR_DATUM,SUMA,ID_EXT_APP,DRUH,SUBOR_FS,CESTA_FS) values ('" + StrTran(cTmst, "'", "''") + "','" +
 				StrTran(Left(cPopis, 100), "'", "''") + "','" + DToC(Today()) + "',0,'" + StrTran(AsString(Arg(x, 3)), "'", "''") + "','" +
-				StrTran(AsString(Arg(x, 2)), "'", "''") + "')";
+				StrTran(AsString(Arg(x, 2)), "'", "''") + "','" + StrTran(AsString(Arg(x, 7)), "'", "''") + "','" + StrTran(AsString(Arg(x, 8)), "'", "''") + "')";
 			if (!(bool)Send(oShellOkno, "StmtExec", cSql))
 			{
 				Send(oShellOkno, "Rollback");

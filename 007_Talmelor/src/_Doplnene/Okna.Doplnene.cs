@@ -145,6 +145,7 @@ public partial class DMS_METADATA
 	public DMS_METADATA(params __Usual[] args) : base(args.Length > 0 ? args[0] : __Usual._NIL, "DMS_METADATA")
 	{
 		Caption = "Dokumenty v DMS";
+		IsModal = true;     // a modal dialog: its caller (ZobrazDokumentZPosty) reads E_RETURN, the choice made in it, right after Show
 		Size = new Dimension(760, 460);
 		oDCbBrowserDMS = new bTools.bBrowser.bBrowser(this, "bBrowserDMS", new Point(10, 10), new Dimension(730, 330));
 		Rozlozenie.Vytvor(this, 350, "oCCbtnZobrazit", "btnZobrazit", "Zobraziť", "oCCbtnNavrat", "btnNavrat", "Návrat", "oCCbtnNovy", "btnNovy", "Nový",

@@ -286,7 +286,8 @@ namespace VO
     }
 
     /// <summary>A data window with dialog style: a top-level window of its own (never a sub-window); Show() is modeless,
-    /// Show(SHOWCENTERED) centres it. ShowModal() runs it modally (honouring DAP_AUTOREPLY and Window.OnShowModal).</summary>
+    /// Show(SHOWCENTERED) centres it; a dialog its layout makes modal (IsModal) Show() runs as VO does a dialog, as ShowModal()
+    /// does (honouring DAP_AUTOREPLY and Window.OnShowModal), so its caller reads the choice made in it.</summary>
     public class DataDialog : DataWindow
     {
         public DataDialog(params __Usual[] args) : base(args)
@@ -297,6 +298,8 @@ namespace VO
             var ow = TopForm(OwnerWindow);
             if (ow != null) Form.Owner = ow;
         }
+        public bool IsModal { get; protected set; }
+        public override __Usual Show(params __Usual[] args) => IsModal && !IsDestroyed ? ShowModal(args) : base.Show(args);
         public virtual __Usual ShowModal(params __Usual[] args) { RunModal(); return __Usual._NIL; }
         public __Usual Result { get; set; } = 0;
         public virtual __Usual EndDialog(params __Usual[] args) { if (args != null && args.Length > 0) Result = args[0]; EndWindow(); return Result; }
