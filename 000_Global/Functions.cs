@@ -121,7 +121,7 @@ namespace Global
         public static string G_ROZDEL_PRISTUP = "";
         public static string G_SKRATKA = "";
         public static string G_STAT = "";
-        public static string G_StmtUhrDan = "len(druh)=0";   // the tax payments (no kind) as SumaUhrad and the multi-instalment code read it; no assignment in the parts
+        public static string G_StmtUhrDan = "(len(druh)=0 or druh='6')";   // the principal payments (no kind or 6: the first commit's (druh=' ' or druh='6')), not arrears 9 nor penalties 7; no assignment in the parts
         public static string G_T_FORMULAR = "";
         public static string G_T_Ginis = "";
         public static string G_Talmelor_cez_sql_File = "talmelor_cez_sql";   // the table the SQL print (Talmelor_cez_sql) fills; no assignment in the parts

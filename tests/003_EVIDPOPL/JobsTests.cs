@@ -199,7 +199,7 @@ namespace Tests.EVIDPOPL003
 			}
 		}
 
-		// ---- 10. Prepočet splátok: the instalment row's payments and remainder from the tax payments of its KS (no kind;
+		// ---- 10. Prepočet splátok: the instalment row's payments and remainder from the tax payments of its KS (no kind or 6;
 		// an arrear payment, kind 9, and a penalty payment, kind 7, stay off the instalments): Nováková's shipped instalment
 		// of 109.00 and her payment of 50.00 ----
 		[Fact]

@@ -315,6 +315,40 @@ namespace Tests.EVIDPOPL003
 			});
 		}
 
+		// a paid fee: the fee's principal payments (kind 6 or none) come off its remainder and the form's check counts the
+		// same ones: vjazd on VS 3 with 30.00 of kind 6 and 10.00 of none paid owes 66.00, no box at the move nor the next;
+		// demo (the tax left out of the fee sums) on Nováková's tax payment of 50.00: Uhradené 50.00, SALDO -50.00, no box
+		[Fact]
+		public void A_paid_fee_comes_off_its_remainder_without_a_box()
+		{
+			Assert.True(Prikaz("insert into uhrady2026 (tmst,rodcis,rodcis1,kspopl,druh,suma,datuhr,datprev,a_rok) values ('p003 popl6',3,1,'35','6',30,'10.03.2026','10.03.2026','2026'),"
+				+ " ('p003 popl',3,1,'35','',10,'11.03.2026','11.03.2026','2026')"));
+			try
+			{
+				var boxes = DapSession.BoxesOf(() => DapSession.AkoPouzivatel("vjazd", () =>
+				{
+					G.oEvidOknoBr.ViewAs(new __Symbol("FORMVIEW"));
+					foreach (int vs in new[] { 3, 1, 3 })
+						DapSession.NaPoplatnika(vs);
+					Assert.Equal(66.0, Cislo(G.oEvidOknoBr.GetControl("single_danzvysok").Value), 2);
+					Assert.Equal(40.0, Cislo(G.oEvidOknoBr.GetControl("single_uhrady").Value), 2);
+					Assert.Equal(66.0, Cislo(G.oEvidOknoBr.GetControl("single_saldo").Value), 2);
+				}));
+				boxes.AddRange(DapSession.BoxesOf(() =>
+				{
+					DapSession.NaPoplatnika(1);
+					Assert.Equal(50.0, Cislo(G.oEvidOknoBr.GetControl("single_uhrady").Value), 2);
+					Assert.Equal(-50.0, Cislo(G.oEvidOknoBr.GetControl("single_saldo").Value), 2);
+				}));
+				Assert.DoesNotContain(boxes, b => b.Contains("nerovná"));
+			}
+			finally
+			{
+				Prikaz("delete from uhrady2026 where tmst like 'p003 popl%'");
+				DapSession.AkoPouzivatel("vjazd", () => DapSession.NaPoplatnika(3));
+			}
+		}
+
 		// the user of the property-tax module (dzn: kody.chkdzn, NastavPravDzN2013): the tax of each taxpayer is its objects'
 		// tax and its dogs' (the instalments DZN and PES of KS 02), the payments of the DzN's KS of every kind are taken off:
 		// the fully paid company stands at 0, Horváth with 5.00 of his arrear paid at 80.25 - 5.00

@@ -36,12 +36,21 @@ public partial class ShellOkno
 		return true;
 	}
 
-	// sum of the taxpayer's payments (G_DBUHRADY) of the user's KS in this section; pDruh: only the payments of that kind
+	// sum of the taxpayer's payments (G_DBUHRADY) of the user's KS in this section; pDruh: only the payments of that kind,
+	// "6" the fees' principal payments (G_StmtUhrDan, as the fee recompute sums them) of the accesses SumaPoplatok sums
 	[ClipperCallingConvention(new string[] { "p_rodcis", "pDruh" })]
 	public virtual __Usual SumaUhrad(params __Usual[] x)
 	{
 		string cPodm = "rodcis=" + Core.AllTrim(RT.AsString(GetArg(x, 0))) + " and " + G_KSPodmienkaUhrady + " and " + G_Okruh;
-		if (!RT.IsNil(GetArg(x, 1)))
+		if (!RT.IsNil(GetArg(x, 1)) && Core.AllTrim(RT.AsString(GetArg(x, 1))) == "6")
+		{
+			string cKS = "''";
+			for (int i = 0; i < (int)RT.ALen(G_PRISTUP) && i < (int)RT.ALen(G_KS); i++)
+				if (!PristupDane(G_PRISTUP[i]))
+					cKS += ",'" + Core.AllTrim(RT.AsString(G_KS[i])) + "'";
+			cPodm += " and " + G_StmtUhrDan + " and rtrim(kspopl) in (" + cKS + ")";
+		}
+		else if (!RT.IsNil(GetArg(x, 1)))
 			cPodm += " and druh='" + Core.AllTrim(RT.AsString(GetArg(x, 1))) + "'";
 		return (__Float)(double)Utilities.Functions.SelectValueNumeric(G_DBUHRADY, "sum(suma)", cPodm);
 	}
@@ -54,14 +63,20 @@ public partial class ShellOkno
 		double nSuma = 0;
 		for (int i = 0; !RT.IsNil(G_FORMAT) && i < (int)RT.ALen(G_FORMAT) && i < (int)RT.ALen(G_PRISTUP); i++)
 		{
-			string cPristup = Core.AllTrim(RT.AsString(G_PRISTUP[i]));
-			if (cPristup == "STA" || cPristup == "POZ" || cPristup == "BYT" || (RT.Val(G_ROK) >= 2013 && (cPristup == "PES" || cPristup == "AUP" || cPristup == "AUN")))
+			if (PristupDane(G_PRISTUP[i]))
 				continue;
 			string cTab = Core.AllTrim(RT.AsString(G_FORMAT[i]));
 			if (cTab.Length > 0)
 				nSuma += (double)Utilities.Functions.SelectValueNumeric(cTab, "sum(zvysp_dan)", "rodcis=" + Core.AllTrim(RT.AsString(GetArg(x, 0))) + " and zvysp_dan<0");
 		}
 		return (__Float)Math.Abs(nSuma);
+	}
+
+	// an access of the taxes, which the fee sums (SumaPoplatok) leave out: the property tax, since 2013 the dogs and the machines too
+	private static bool PristupDane(__Usual uPristup)
+	{
+		string cPristup = Core.AllTrim(RT.AsString(uPristup));
+		return cPristup == "STA" || cPristup == "POZ" || cPristup == "BYT" || (RT.Val(G_ROK) >= 2013 && (cPristup == "PES" || cPristup == "AUP" || cPristup == "AUN"));
 	}
 
 	// the tax of one kind of object (BYT, STAVBY, POZEMKY) of the taxpayer; lDovyrub: only the supplementary assessment
