@@ -40,9 +40,10 @@ INSERT INTO pristup (kod, program, pristup, spis) VALUES ('demo', 'POPLATKY', 'B
 -- (005 WinEdit: a fee-program user of KS 02, as demo, is told "môže vykonať iba daň z nehnuteľností")
 INSERT INTO kody (kod, heslo, priezvisko, telefon, email, komentar, rozne, tmst, chkdzn, rozdel)
 VALUES ('dzn', '', 'Demo Daň z nehnuteľností', '02/12345678', 'dzn@example.sk', 'demo používateľ DzN', '', '01.01.2025  08:00:00:002', '.T.', 2);
-INSERT INTO pristup (kod, program, pristup, spis) VALUES ('dzn', 'POPLATKY', 'BYT', 0);
+INSERT INTO pristup (kod, program, pristup, spis) VALUES ('dzn', 'POPLATKY', 'BYT', 0), ('dzn', 'POPLATKY', 'STA', 0), ('dzn', 'POPLATKY', 'POZ', 0);
 INSERT INTO cispristup (a_rok, program, pristup, ksymbol, format, meno, popis, spis)
-SELECT r, 'POPLATKY', 'BYT', '02', 'BYT', 'Daň z nehnuteľností', 'Daň z nehnuteľností', 0 FROM unnest(ARRAY['2025', '2026']) r;
+SELECT r, 'POPLATKY', p, '02', f, 'Daň z nehnuteľností', 'Daň z nehnuteľností', 0
+FROM unnest(ARRAY['2025', '2026']) r, (VALUES ('BYT', 'BYT'), ('STA', 'STAVBY'), ('POZ', 'POZEMKY')) AS c(p, f);
 -- the fee users (demo year 2026), one a fee: the fee windows and the reports work on the user's first fee (G_FORMAT[0],
 -- G_INDKS[0]: a fee window of another fee would delete, copy and recompute in the first one's table), and a user of
 -- several fees works read-only unless KODY.ROZNE carries old_dzn (001 VyberPristup). Each opens its fee from the
