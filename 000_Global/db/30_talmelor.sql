@@ -209,7 +209,8 @@ INSERT INTO tlaclib (tmst, t_popis, t_popis1, t_vzor, t_hrm, t_riad, t_format, t
 
 -- the statement of the property tax (keyword VYKAZ: ShellOkno.Vykaz fills vykazdzn, the report lists it): the values the
 -- land tax report (007 BuildLandTaxReport, rows R1..R9 of land kinds by columns S1..S9) adds to its insert, in their
--- order after the year; the tax rates' part (VykazDzn_Sadzby_Zalmezo) goes only to the CSV beside it
+-- order after the year; the tax rates' part (VykazDzn_Sadzby_Zalmezo) goes only to the CSV beside it. The row is the
+-- DzN user's (t_kod dzn): the rates' part reads the cadastral areas, which only a DzN user's start reads (G_NAZKU)
 CREATE TABLE vykazdzn (rok varchar(4));
 DO $$ DECLARE r integer; s integer; BEGIN
   FOREACH r IN ARRAY ARRAY[1, 2, 3, 7, 6, 4, 8, 5, 9] LOOP
@@ -219,4 +220,4 @@ END $$;
 INSERT INTO tlaclib (tmst, t_popis, t_popis1, t_vzor, t_hrm, t_riad, t_format, t_tmpsub, t_program, t_typ, t_doklad, t_ibadms,
   t_ks, t_kod, druhdokl, druhpredpisu, t_ginis, t_pidginis, t_obalkaginis, t_kodobalka, t_rok, t_pocetkopii, t_formular) VALUES
  ('01.01.2026 08:00:28:001', 'Výkaz dane z pozemkov', '', 'c:\vzory\vykaz.rpt', '', 'exe', 'Evid. poplatníkov', '', '', '', '.F.', '.F.',
-  '', '', 'VYKAZ', '', '', '', '', 0, '', 1, '');
+  '', 'dzn', 'VYKAZ', '', '', '', '', 0, '', 1, '');

@@ -123,6 +123,20 @@ namespace Tests.Talmelor
 			});
 		}
 
+		// ---- the statement's row is the DzN user's (t_kod dzn): demo's library does not list it, so demo can't start the
+		// statement whose rates' part needs the cadastral areas of a DzN user's start ----
+		[Fact]
+		public void Statement_is_listed_to_the_DzN_user_only()
+		{
+			DapSession.Run(() => VKniznici(w =>
+			{
+				var g = (WF.DataGridView)((VO.DataWindow)__Usual.ToObject(RT.IVarGet(w, "oSFSub_Form3"))).Browser.Native;
+				var druhy = g.Rows.Cast<WF.DataGridViewRow>().Select(r => Convert.ToString(r.Cells["druhdokl"].Value).Trim()).ToList();
+				Assert.Contains("DZN2013-SUMAR", druhy);
+				Assert.DoesNotContain("VYKAZ", druhy);
+			}));
+		}
+
 		// ---- the daily summary of payments (DENNY-SUMAR, a ReportPro report over dennysumar<KS>) after the dog statistic:
 		// the office's payments, not the dogs' GENRPT.DBF; the library's protocols list the protocol table (empty until a
 		// protocol is written), no SQL error ----
