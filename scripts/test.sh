@@ -11,7 +11,7 @@ xml=tests/bin/Release/net48/TestResults.xml
 run() {
   rm -f "$xml"
   # the shared lock keeps setup.sh from rebuilding the demo database under a running test
-  flock -s "/tmp/${DAP_DB:-dap}-db.lock" timeout 1200 xvfb-run -a mono "$runner" tests/bin/Release/net48/Tests.dll -parallel none -noshadow -appdomains denied -xml "$xml"
+  flock -s "/tmp/${DAP_DB:-dap}-db.lock" timeout -k 30 1200 xvfb-run -a mono "$runner" tests/bin/Release/net48/Tests.dll -parallel none -noshadow -appdomains denied -xml "$xml"
 }
 # the runner's own totals: all passed, none failed
 passed() {
@@ -27,7 +27,8 @@ if [ "$rc" -eq 124 ] || [ "$rc" -gt 128 ] || { [ "$rc" -eq 0 ] && ! passed; }; t
     echo "test.sh: the runner died (exit $rc) after writing its results: $(grep -o 'total="[0-9]*" passed="[0-9]*" failed="[0-9]*" skipped="[0-9]*"' <<< "$asm")"
     rc=0
   else
-    echo "test.sh: the test runner died (exit $rc) without its results; running the tests once more"
+    echo "test.sh: the test runner died (exit $rc) without its results; running the tests once more, on the demo database afresh"
+    bash scripts/setup.sh --reset
     rc=0; run || rc=$?
     [ "$rc" -eq 0 ] && ! passed && rc=1
   fi
