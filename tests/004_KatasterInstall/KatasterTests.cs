@@ -253,6 +253,7 @@ namespace Tests.Kataster
 				}
 				Assert.Equal(1, nVyber);
 				Assert.Equal(1, Pocet("vl where crc='9521'"));
+				Assert.False(G.oInfoOkno.NativeForm.Visible);     // the count's "Informácia" not left over the register
 			});
 		}
 

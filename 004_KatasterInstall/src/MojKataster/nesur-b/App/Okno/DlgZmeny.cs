@@ -127,6 +127,7 @@ public partial class DlgZmeny : DialogWindow
 			oServer.Skip();
 		}
 		oServer.Close();
+		oInfoOkno.Hide();
 		//------------------------
 		oTextBox = new TextBox(this.Owner, "Počet " + RT.Str(RT.Len(aRodc), 6), "Chceš pokračovať ?");
 		oTextBox.Type = BoxYesNoQuestion;
