@@ -61,7 +61,7 @@ namespace Tests.Z09TaldaNor
         }
 
         // column tools in the form view of a fee window, on the field clicked into: fill (VyplnOkno: the column set to an
-        // expression for the selection) and sum (SumaDlg shows the total of the selection)
+        // expression for the selection), sum (SumaDlg shows the total of the selection) and sort (IndexOkno offers the field)
         [Fact]
         public void Stlpec_vyplnit_a_sucet()
         {
@@ -78,6 +78,10 @@ namespace Tests.Z09TaldaNor
                         () => { b.ViewForm(); Klikni(b, "P_DAN"); b.ChooseMenuItem("_Suma"); });
                     Assert.NotNull(cSuma);
                     Assert.Equal(30.0, double.Parse(cSuma.Trim().Replace(",", "."), System.Globalization.CultureInfo.InvariantCulture));
+                    string cTried = null;
+                    SModalom(d => { if (d is IndexOkno) { cTried = d.GetControl("theSingleLineEdit1").TextValue; ((DialogWindow)d).EndDialog(); } },
+                        () => { Klikni(b, "P_DAN"); b.ChooseMenuItem("_Index"); });
+                    Assert.Equal("P_DAN", cTried?.Trim().ToUpperInvariant());
                     SModalom(d => { if (d is VyplnOkno) { d.GetControl("vyraz").TextValue = "7"; d.PressButton("btnVypln"); } },
                         () => { Klikni(b, "SADZBA"); b.ChooseMenuItem("Rôzne_Vyplň"); });
                     Assert.Equal(2, Pocet(cTab, "rodcis=" + VS + " and sadzba=7"));

@@ -311,13 +311,15 @@ namespace Utilities
 			return cCaption.Contains("pomocn") ? cCaption : "";
 		}
 
-		// Hľadaj: condition on the current column through HladajOkno, then the first row that meets it
+		// Hľadaj: condition on the window's field (the browse's current column, in the form view the field under the cursor,
+		// as the windows' Suma takes it) through HladajOkno, then the first row that meets it
 		[ClipperCallingConvention(new string[] { "oOkno", "oServer" })]
 		public static __Usual _Hladaj(params __Usual[] x)
 		{
 			__Usual oOkno = x[0];
 			__Usual oServer = x.Length > 1 && !RT.IsNil(x[1]) ? x[1] : RT.IVarGet(oOkno, "Server");
-			PodmMeno = Core.AllTrim(RT.AsString(RT.IVarGet(RT.IVarGet(RT.IVarGet(oOkno, "Browser"), "CurrentColumn"), "Name")));
+			PodmMeno = Core.AllTrim(RT.AsString((__Symbol)RT.IVarGet(oOkno, "CurrentView") == FieldSymbols._formview ? (__Usual)pFokusMenoDBFPrem
+				: RT.IVarGet(RT.IVarGet(RT.IVarGet(oOkno, "Browser"), "CurrentColumn"), "Name")));
 			if (PodmMeno.Length == 0 || RT.IsNil(RT.Send(oServer, "FIELDInfo", 2, PodmMeno)))
 			{
 				OZT("Nenastavená položka hľadania", "Nastav kurzor na položku, podľa ktorej chceš hľadať!");
@@ -343,12 +345,14 @@ namespace Utilities
 			return _Pokračuj(oOkno);
 		}
 
-		// Index: sort order of the window through IndexOkno; true when the window must be re-opened in the new order
+		// Index: sort order of the window on its field (as _Hladaj) through IndexOkno; true when the window must be re-opened
+		// in the new order
 		[ClipperCallingConvention(new string[] { "pCaption", "oOkno" })]
 		public static __Usual F_Index(params __Usual[] x)
 		{
 			__Usual oOkno = x[1];
-			string cStlpec = Core.AllTrim(RT.AsString(RT.IVarGet(RT.IVarGet(RT.IVarGet(oOkno, "Browser"), "CurrentColumn"), "Name")));
+			string cStlpec = Core.AllTrim(RT.AsString((__Symbol)RT.IVarGet(oOkno, "CurrentView") == FieldSymbols._formview ? (__Usual)pFokusMenoDBFPrem
+				: RT.IVarGet(RT.IVarGet(RT.IVarGet(oOkno, "Browser"), "CurrentColumn"), "Name")));
 			if (cStlpec.Length > 0)
 				PodmTried = cStlpec;
 			IndexBUTTON = "ESC";
