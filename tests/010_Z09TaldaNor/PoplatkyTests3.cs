@@ -16,8 +16,9 @@ namespace Tests.Z09TaldaNor
     {
         // 11c. sum, fill and search in the fee windows with their own copy of the column tools (W_SpravPopl8's in
         // PoplatkyTests2.cs): the browse the register's fee button opens; in the form view a click into P_DAN, its sum
-        // (SumaDlg); the row with P_DAN = 20 found (HladajOkno) in the table view on the column, the one with 30 in the form
-        // view of the contract windows on the field clicked into; a click into SADZBA, filled with 7 for the selection (VyplnOkno)
+        // (SumaDlg); the row with P_DAN = 20 found (HladajOkno) in the table view on the column, the first one (10) in the
+        // form view of the contract windows on the field clicked into; a click into SADZBA, filled with 7 for the selection
+        // (VyplnOkno)
         [Theory]
         [InlineData("VJAZD", "35", typeof(EntryWindow))]
         [InlineData("PARKKARTY", "36", typeof(W_ParkKarty))]
@@ -28,7 +29,7 @@ namespace Tests.Z09TaldaNor
             AkoPoplatok(cFormat.ToLowerInvariant(), cTab =>
             {
                 Prikaz("delete from " + cTab + " where abs(rodcis)=" + VS);
-                foreach (var r in new[] { ("T010-N1", 10), ("T010-N2", 20), ("T010-N3", 30) })
+                foreach (var r in new[] { ("T010-N1", 10), ("T010-N2", 20) })
                     Prikaz("insert into " + cTab + " (tmst,rodcis,rodcis1,priezvisko,ks,prav,sadzba,p_dan) values ('" + r.Item1 + "',"
                         + VS + ",1,'Horváth Peter','" + cKS + "','.F.',1," + r.Item2 + ")");
                 try
@@ -38,7 +39,7 @@ namespace Tests.Z09TaldaNor
                     SModalom(d => { if (d is SumaDlg) cSuma = d.GetControl("Suma").TextValue; },
                         () => { b.ViewForm(); Klikni(b, "P_DAN"); b.ChooseMenuItem("_Suma"); });
                     Assert.NotNull(cSuma);
-                    Assert.Equal(60.0, double.Parse(cSuma.Trim().Replace(",", "."), System.Globalization.CultureInfo.InvariantCulture));
+                    Assert.Equal(30.0, double.Parse(cSuma.Trim().Replace(",", "."), System.Globalization.CultureInfo.InvariantCulture));
                     string cHladaj = "20";
                     SModalom(d =>
                     {
@@ -56,16 +57,18 @@ namespace Tests.Z09TaldaNor
                         Assert.Equal("T010-N2", RT.AsString(RT.IVarGet(__Usual.ToObject(b.Server), "tmst")).Trim());
                         if (b is ContractDataWindow || b is CreateInstallmentWindow)
                         {   // the contract windows also in the form view, on the field clicked into
-                            cHladaj = "30";
+                            cHladaj = "10";
+                            int nBoxy = DapSession.Boxes.Count;
                             b.ViewForm();
                             Klikni(b, "P_DAN");
                             b.ChooseMenuItem("_Hľadaj");
-                            Assert.Equal("T010-N3", RT.AsString(RT.IVarGet(__Usual.ToObject(b.Server), "tmst")).Trim());
+                            Assert.Equal("T010-N1", RT.AsString(RT.IVarGet(__Usual.ToObject(b.Server), "tmst")).Trim());
+                            Assert.Equal(nBoxy, DapSession.Boxes.Count);        // found, no "Ďalšia veta sa nenašla"
                         }
                     });
                     SModalom(d => { if (d is VyplnOkno) { d.GetControl("vyraz").TextValue = "7"; d.PressButton("btnVypln"); } },
                         () => { b.ViewForm(); Klikni(b, "SADZBA"); b.ChooseMenuItem("Rôzne_Vyplň"); });
-                    Assert.Equal(3, Pocet(cTab, "rodcis=" + VS + " and sadzba=7"));
+                    Assert.Equal(2, Pocet(cTab, "rodcis=" + VS + " and sadzba=7"));
                 }
                 finally { Prikaz("delete from " + cTab + " where abs(rodcis)=" + VS); }
             });

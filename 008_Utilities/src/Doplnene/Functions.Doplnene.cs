@@ -341,7 +341,9 @@ namespace Utilities
 			if (HladajBUTTON != "")
 				return __Usual._NIL;
 			RT.Send(oServer, "GoTop");
-			RT.Send(oServer, "Skip", -1);
+			RT.MAssign(PodmMeno, RT.Send(oServer, "FIELDGET", PodmMeno));
+			if ((bool)RT.Evaluate(PodmHladaj))		// the first row meets it (_Pokračuj looks from the next row on)
+				return __Usual._NIL;
 			return _Pokračuj(oOkno);
 		}
 
