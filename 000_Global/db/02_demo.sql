@@ -46,14 +46,14 @@ SELECT r, 'POPLATKY', 'BYT', '02', 'BYT', 'Daň z nehnuteľností', 'Daň z nehn
 -- the fee users (demo year 2026), one a fee: the fee windows and the reports work on the user's first fee (G_FORMAT[0],
 -- G_INDKS[0]: a fee window of another fee would delete, copy and recompute in the first one's table), and a user of
 -- several fees works read-only unless KODY.ROZNE carries old_dzn (001 VyberPristup). Each opens its fee from the
--- register's button "Poplatok" (EvidOknoBr UNIT). The access codes PO1..PO11 follow the KS order, the order in which
+-- register's button "Poplatok" (EvidOknoBr UNIT). The access codes PO1..PO12 follow the KS order, the order in which
 -- VyberPristup lists a user's accesses (the register's buttons PO1..PO29). The password of every user is demo's.
 INSERT INTO cispristup (a_rok, program, pristup, ksymbol, format, meno, popis, spis)
 SELECT '2026', 'POPLATKY', 'PO' || row_number() OVER (ORDER BY ks), ks, f, m, m, 0
 FROM (VALUES ('08', 'SPRAVPOPL8', 'Správne poplatky'), ('33', 'VEREJ', 'Verejné priestranstvo'), ('35', 'VJAZD', 'Vjazd'),
              ('36', 'PARKKARTY', 'Parkovacie karty'), ('37', 'TERASY', 'Terasy'), ('38', 'PARKOVANIE', 'Parkovanie'),
              ('40', 'ZMLUVY', 'Zmluvy'), ('41', 'KP4528', 'KP4528'), ('42', 'ODTAH', 'Odťahy'), ('43', 'NAJOM', 'Nájom bytov'),
-             ('45', 'PRIESTUPKY', 'Priestupky')) AS c(ks, f, m);
+             ('44', 'ZMLUVYPOZ', 'Zmluvy - pozemky'), ('45', 'PRIESTUPKY', 'Priestupky')) AS c(ks, f, m);
 INSERT INTO kody (kod, heslo, priezvisko, telefon, email, komentar, rozne, tmst)
 SELECT lower(c.format), '', 'Demo ' || c.meno, '02/12345678', lower(c.format) || '@example.sk', 'demo používateľ poplatku',
        '', '01.01.2025  08:00:00:0' || (10 + row_number() OVER (ORDER BY c.ksymbol))

@@ -60,7 +60,7 @@ BEGIN
   EXECUTE format('CREATE TABLE verej1%s (LIKE terasy%s INCLUDING DEFAULTS)', r, r);
   EXECUTE format('CREATE TABLE verej2%s (LIKE terasy%s INCLUDING DEFAULTS)', r, r);
 
-  -- ZMLUVY, ZMLUVYBP, KP4528, ODTAH: contracts, KP4528 and towing (ContractDataWindow, CreateInstallmentWindow, Odtah)
+  -- ZMLUVY, ZMLUVYBP, ZMLUVYPOZ, KP4528, ODTAH: contracts, KP4528 and towing (ContractDataWindow, CreateInstallmentWindow, Odtah)
   EXECUTE format('CREATE TABLE zmluvy%s (tmst varchar(24), rodcis integer, rodcis1 integer DEFAULT 0, priezvisko varchar(100) DEFAULT '''',
     ks varchar(5) DEFAULT '''', prav varchar(3) DEFAULT ''.F.'', druh varchar(30) DEFAULT '''', evc varchar(30) DEFAULT '''',
     evc1 varchar(30) DEFAULT '''', pov_ucel varchar(254) DEFAULT '''', predmet varchar(254) DEFAULT '''', parccislo varchar(60) DEFAULT '''',
@@ -71,6 +71,7 @@ BEGIN
     vs varchar(20) DEFAULT '''', ucel varchar(254) DEFAULT '''', popis varchar(254) DEFAULT '''', pozn varchar(254) DEFAULT '''',
     %s, %s)', r, peniaze, upvs);
   EXECUTE format('CREATE TABLE zmluvybp%s (LIKE zmluvy%s INCLUDING DEFAULTS)', r, r);
+  EXECUTE format('CREATE TABLE zmluvypoz%s (LIKE zmluvy%s INCLUDING DEFAULTS)', r, r);
   EXECUTE format('CREATE TABLE kp4528%s (LIKE zmluvy%s INCLUDING DEFAULTS)', r, r);
   EXECUTE format('CREATE TABLE odtah%s (LIKE zmluvy%s INCLUDING DEFAULTS)', r, r);
   -- the rent contracts of flats and garages (KS 43/46) the register counts when it deletes a taxpayer (003 EvidOkno)
@@ -133,11 +134,14 @@ INSERT INTO cispredmet (popis) VALUES ('Nájom pozemku'), ('Nájom nebytového p
 INSERT INTO ciszml (popis) VALUES ('Nájomná zmluva'), ('Zmluva o výpožičke');
 
 -- a little demo catalogue for 2026 (the entry permits KS 35, the parking cards KS 36, the administrative fees KS 08, the
--- items of the contracts KS 40, KP4528 KS 41 and towing KS 42 their windows' combo pov_ucel offers: a new towing row
--- takes the first one)
+-- items of the contracts KS 40 and 44, KP4528 KS 41 and towing KS 42 their windows' combo pov_ucel offers: a new towing
+-- row takes the first one; the land of the land contracts ZMLUVYPOZ under ks POZ, their "Číselník majetku")
 INSERT INTO spravpop_cisel2026 (tmst, ks, popis, poplatok, cspisu, popis1) VALUES
  ('01.01.2026  08:00:00:109', '36', 'Parkovacia karta rezidenta', 30.00, 361, 'ročná'),
  ('01.01.2026  08:00:00:106', '40', 'Nájom pozemku', 120.00, 401, 'ročný'),
+ ('01.01.2026  08:00:00:110', '44', 'Nájom záhrady', 60.00, 441, 'ročný'),
+ ('01.01.2026  08:00:00:111', 'POZ', 'Pozemok parc. 101/7, záhrada 300 m2', 60.00, 442, 'Panská'),
+ ('01.01.2026  08:00:00:112', 'POZ', 'Pozemok parc. 15/2, zastavaná plocha 420 m2', 210.00, 443, 'Radničná'),
  ('01.01.2026  08:00:00:107', '41', 'Záber priestranstva', 200.00, 411, 'ročný'),
  ('01.01.2026  08:00:00:108', '42', 'Odťah osobného vozidla', 80.00, 421, 'odťah'),
  ('01.01.2026  08:00:00:101', '35', 'a1/ vjazd osobné motorové vozidlo', 100.00, 351, 'ročný'),
@@ -159,9 +163,9 @@ INSERT INTO koef (tmst, skratka, druh, popis, a_rok) VALUES
  ('01.01.2026  08:00:00:233', '38', '', 'Radničná', '2026'), ('01.01.2026  08:00:00:234', '38', '', 'Obchodná', '2026');
 
 -- the demo taxpayers 1..3 may carry these fees (the register's e_skratka rows by KS: VEREJ 33, VJAZD 35, PARKKARTY 36,
--- TERASY 37, PARKOVANIE 38, ZMLUVY 40, KP4528 41, ODTAH 42, NAJOM 43, SPRAVPOPL8 08, PRIESTUPKY 45)
+-- TERASY 37, PARKOVANIE 38, ZMLUVY 40, KP4528 41, ODTAH 42, NAJOM 43, ZMLUVYPOZ 44, SPRAVPOPL8 08, PRIESTUPKY 45)
 INSERT INTO e_skratka2026 (rodcis, ks, rozdel, prav)
-SELECT r, k, 0, '.F.' FROM unnest(ARRAY[1, 2, 3]) r, unnest(ARRAY['33', '35', '36', '37', '38', '40', '41', '42', '43', '08', '45']) k;
+SELECT r, k, 0, '.F.' FROM unnest(ARRAY[1, 2, 3]) r, unnest(ARRAY['33', '35', '36', '37', '38', '40', '41', '42', '43', '44', '08', '45']) k;
 
 -- TELVEREL (customer Velrifen: 003's menu Telverel -> "Evidpopl iba VS", the owner change of an ODPADY row): the exchange
 -- tables with their state (stav 'Z' changed) and the links of containers/properties to taxpayer and odpady<rok> row.

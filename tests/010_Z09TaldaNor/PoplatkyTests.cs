@@ -503,6 +503,44 @@ namespace Tests.Z09TaldaNor
             });
         }
 
+        // 10b. the property catalogue of the land contracts (user zmluvypoz, format ZMLUVYPOZ): the contract window's
+        // "Číselník majetku" opens CiselnikPnl on the land (ks POZ), which lists the demo's two plots and takes a new one
+        [Fact]
+        public void Ciselnik_majetku_zmluv()
+        {
+            string cCis = "SpravPop_cisel" + G.G_ROK;
+            AkoPoplatok("zmluvypoz", cTab =>
+            {
+                Prikaz("delete from " + cTab + " where abs(rodcis)=" + VS);
+                try
+                {
+                    var w = TlacidloPoplatku<ContractDataWindow>(VS);
+                    DapSession.Run(() =>
+                    {
+                        w.PressButton("btnEdit1");
+                        var pnl = Assert.IsType<CiselnikPnl>(G.oMainWindow);
+                        var lv = (ListView)pnl.GetControl("CiselnikList");
+                        Assert.Equal(2, lv.ItemCount);
+                        var pred = Window.OpenWindows.ToList();
+                        pnl.PressButton("btnPridat");
+                        var dlg = Window.OpenWindows.OfType<CiselnikDlg>().Where(x => !pred.Contains(x)).Last();
+                        dlg.GetControl("popis").TextValue = "test p010 parcela 220/3";
+                        Pis(dlg, "poplatok", "45");
+                        Pis(dlg, "cspisu", "444");
+                        dlg.PressButton("btnOK");
+                        Assert.Equal(3, lv.ItemCount);
+                        pnl.EndWindow();
+                    });
+                    Assert.Equal("POZ", Text(cCis, "ks", "popis='test p010 parcela 220/3'"));
+                }
+                finally
+                {
+                    Prikaz("delete from " + cCis + " where popis like 'test p010%'");
+                    Prikaz("delete from " + cTab + " where abs(rodcis)=" + VS);
+                }
+            });
+        }
+
         // 11. the batch recalculation of the whole selection (Užívateľ 1 -> CelkPrepocet): every row of the fee gets its
         // tax computed anew by the fee window and saved: W_SpravPopl8's own method, the shared one of the windows that
         // have none (W_Priestupky; Užívateľ 2, check only: PoplatkyTests3.cs)
