@@ -16,8 +16,9 @@ namespace Tests.Z09TaldaNor
     {
         // 11c. sum, fill and search in the fee windows with their own copy of the column tools (W_SpravPopl8's in
         // PoplatkyTests2.cs): the browse the register's fee button opens; in the form view a click into P_DAN, its sum
-        // (SumaDlg), a click into SADZBA, filled with 7 for the selection (VyplnOkno); the row with P_DAN = 20 found
-        // (HladajOkno)
+        // (SumaDlg); the row with P_DAN = 20 found (HladajOkno) in the table view on the column, the first one (10) in the
+        // form view of the contract windows on the field clicked into; a click into SADZBA, filled with 7 for the selection
+        // (VyplnOkno)
         [Theory]
         [InlineData("VJAZD", "35", typeof(EntryWindow))]
         [InlineData("PARKKARTY", "36", typeof(W_ParkKarty))]
@@ -39,12 +40,13 @@ namespace Tests.Z09TaldaNor
                         () => { b.ViewForm(); Klikni(b, "P_DAN"); b.ChooseMenuItem("_Suma"); });
                     Assert.NotNull(cSuma);
                     Assert.Equal(30.0, double.Parse(cSuma.Trim().Replace(",", "."), System.Globalization.CultureInfo.InvariantCulture));
+                    string cHladaj = "20";
                     SModalom(d =>
                     {
                         if (d is HladajOkno)
                         {
                             ((ComboBox)d.GetControl("theComboBox1")).TextValue = "=";
-                            d.GetControl("theSingleLineEdit1").TextValue = "20";
+                            d.GetControl("theSingleLineEdit1").TextValue = cHladaj;
                             d.PressButton("btnHladaj");
                         }
                     }, () =>
@@ -53,6 +55,16 @@ namespace Tests.Z09TaldaNor
                         StlpecPrehladu(b, "P_DAN");
                         b.ChooseMenuItem("_Hľadaj");
                         Assert.Equal("T010-N2", RT.AsString(RT.IVarGet(__Usual.ToObject(b.Server), "tmst")).Trim());
+                        if (b is ContractDataWindow || b is CreateInstallmentWindow)
+                        {   // the contract windows also in the form view, on the field clicked into
+                            cHladaj = "10";
+                            int nBoxy = DapSession.Boxes.Count;
+                            b.ViewForm();
+                            Klikni(b, "P_DAN");
+                            b.ChooseMenuItem("_Hľadaj");
+                            Assert.Equal("T010-N1", RT.AsString(RT.IVarGet(__Usual.ToObject(b.Server), "tmst")).Trim());
+                            Assert.Equal(nBoxy, DapSession.Boxes.Count);        // found, no "Ďalšia veta sa nenašla"
+                        }
                     });
                     SModalom(d => { if (d is VyplnOkno) { d.GetControl("vyraz").TextValue = "7"; d.PressButton("btnVypln"); } },
                         () => { b.ViewForm(); Klikni(b, "SADZBA"); b.ChooseMenuItem("Rôzne_Vyplň"); });
