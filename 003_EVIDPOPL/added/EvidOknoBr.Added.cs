@@ -118,18 +118,23 @@ public partial class EvidOknoBr : VO.DataWindow
 	}
 
 	// {opakuj, rodcis, uhrady, predpisSplatok, splatkyUhrad, zvysokSplatok, nReturn, aSplatky}: the instalments
-	// of the fee (table splatky), one line per instalment; aSplatky gets {suma, pov_rodcis} per row of splatky
+	// of the fee (table splatky), one line per instalment; aSplatky gets {suma, pov_rodcis} per row of splatky; only the
+	// instalments of the taxes' accesses join the register's sums uhrady/nReturn (the fees' are in SumaPoplatok's sum)
 	[ClipperCallingConvention(new string[] { "opakuj", "rodcis", "uhrady", "PredpisSplatok", "SplatkyUhrad", "ZvysokSplatok", "nReturn", "aSplatky" })]
 	public virtual __Usual NastavPravSplatky(params __Usual[] x)
 	{
 		int argCount = x == null ? 0 : x.Length;
 		string cRodcis = argCount >= 2 && !RT.IsNil(x[1]) ? Core.AllTrim(RT.AsString(x[1])) : Core.AllTrim(RT.Str(oDCRODCIS.Value));
-		__Usual nPredpis = 0, nUhrady = 0, nZvysok = 0;
+		__Usual nPredpis = 0, nUhrady = 0, nZvysok = 0, nPredpisDane = 0, nZvysokDane = 0;
+		string cKSDane = ",";
+		for (int i = 0; i < (int)RT.ALen(Global.Functions.G_PRISTUP) && i < (int)RT.ALen(Global.Functions.G_KS); i++)
+			if (ShellOkno.PristupDane(Global.Functions.G_PRISTUP[i]))
+				cKSDane += Core.AllTrim(RT.AsString(Global.Functions.G_KS[i])) + ",";
 		__Array aSplatky = new __Array(new __Usual[0]);
 		__Array aSpl = new __Array(new __Usual[0]);
 		__Array aZvys = new __Array(new __Usual[0]);
 		bool lOK = true;
-		string cSQL = "select suma,splzvysok,uhrady,pocet,pov_rodcis,spl1,spl2,spl3,spl4,spl5,spl6,spl7,spl8,spl9,spl10,spl11,spl12,";
+		string cSQL = "select suma,splzvysok,uhrady,pocet,pov_rodcis,ks,spl1,spl2,spl3,spl4,spl5,spl6,spl7,spl8,spl9,spl10,spl11,spl12,";
 		cSQL += "splzvys1,splzvys2,splzvys3,splzvys4,splzvys5,splzvys6,splzvys7,splzvys8,splzvys9,splzvys10,splzvys11,splzvys12";
 		cSQL += " from splatky where " + Global.Functions.G_RokPodmienka + " and " + Global.Functions.G_KSPodmienka + " and rodcis=" + cRodcis + " order by pov_rodcis";
 		VO.SQLSelect oSql = new VO.SQLSelect(cSQL, new __Usual(Global.Functions.oSpojenie1));
@@ -139,8 +144,14 @@ public partial class EvidOknoBr : VO.DataWindow
 			while (!(bool)oSql.EoF)
 			{
 				__Usual nSuma = RT.IsNil(oSql.FIELDGET("suma")) ? (__Usual)0 : oSql.FIELDGET("suma");
+				__Usual nZvys = RT.IsNil(oSql.FIELDGET("splzvysok")) ? (__Usual)0 : oSql.FIELDGET("splzvysok");
 				nPredpis = nPredpis + nSuma;
-				nZvysok = nZvysok + (RT.IsNil(oSql.FIELDGET("splzvysok")) ? (__Usual)0 : oSql.FIELDGET("splzvysok"));
+				nZvysok = nZvysok + nZvys;
+				if (cKSDane.Contains("," + Core.AllTrim(RT.AsString(oSql.FIELDGET("ks"))) + ","))
+				{
+					nPredpisDane = nPredpisDane + nSuma;
+					nZvysokDane = nZvysokDane + nZvys;
+				}
 				nUhrady = nUhrady + (RT.IsNil(oSql.FIELDGET("uhrady")) ? (__Usual)0 : oSql.FIELDGET("uhrady"));
 				RT.AAdd(aSplatky, new __Array(new __Usual[] { nSuma, oSql.FIELDGET("pov_rodcis") }));
 				int nPocet = (int)RT.Val(Core.AllTrim(RT.AsString(oSql.FIELDGET("pocet"))));
@@ -182,8 +193,8 @@ public partial class EvidOknoBr : VO.DataWindow
 				aZvyskyCtl[i].Hide();
 			}
 		}
-		if (argCount >= 3) x[2] = x[2] + nPredpis;          // the register's sum of all prescriptions and of all remainders, as NastavPravTabulka adds
-		if (argCount >= 7) x[6] = x[6] + nZvysok;
+		if (argCount >= 3) x[2] = x[2] + nPredpisDane;      // the register's sum of all prescriptions and of all remainders, as NastavPravTabulka adds
+		if (argCount >= 7) x[6] = x[6] + nZvysokDane;
 		if (argCount >= 4) x[3] = nPredpis;
 		if (argCount >= 5) x[4] = nUhrady;
 		if (argCount >= 6) x[5] = nZvysok;

@@ -96,5 +96,50 @@ namespace Tests.Z09TaldaNor
                 }
             });
         }
+
+        // the fee's own instalment in the register's check: verej's new fee on VS 2 (30 days of 6 m2: 90.00), "Vytvor
+        // splátku", Návrat, then 15.00 paid to KS 33 of kind 6 as a bank import writes it: at the login and on the return
+        // to VS 2 the form shows the fee 90.00 and 75, its instalment 90.00 and 75.00, Uhradené 15.00, SALDO 75.00, and
+        // no box (the fee counted once: the instalments of the taxes' accesses only join the sums, as SumaPoplatok's don't)
+        [Fact]
+        public void Splatka_poplatku_a_uhrada_bez_hlasenia()
+        {
+            try
+            {
+                AkoPoplatok("verej", cTab =>
+                {
+                    Prikaz("delete from " + cTab + " where abs(rodcis)=" + VS);
+                    var w = TlacidloPoplatku<W_Verej>(VS);
+                    DapSession.Run(() =>
+                    {
+                        Pis(w, "DATUMOD", "01.03.2026");
+                        Pis(w, "DATUMDO", "30.03.2026");
+                        Pis(w, "VYMERA", "6");
+                        w.ChooseMenuItem("OK");
+                        var b = Window.OpenWindows.OfType<W_Verej>().First(x => !x.Caption.Contains("oprava"));
+                        b.PressButton("btnVytvorSplatku1");
+                        b.ChooseMenuItem("_Návrat");
+                    });
+                    Assert.Equal(1, Pocet("splatky", "rodcis=" + VS + " and ks='33' and suma=90"));
+                });
+                Prikaz("insert into uhrady2026 (tmst,rodcis,rodcis1,kspopl,druh,suma,datuhr,datprev,a_rok) values ('T010-UHR33'," + VS
+                    + ",1,'33','6',15,'10.03.2026','10.03.2026','2026')");
+                var boxy = DapSession.BoxesOf(() => DapSession.AkoPouzivatel("verej", () =>
+                {
+                    foreach (int vs in new[] { 3, VS })
+                        DapSession.NaPoplatnika(vs);
+                    var r = G.oEvidOknoBr;
+                    Assert.Equal(new[] { 90.0, 75, 90, 75, 90, 15, 75 }, new[] { "single_dan", "single_danzvysok", "single_spl1", "single_spl1zvysok",
+                        "single_predpis", "single_uhrady", "single_saldo" }.Select(c => Cislo(r.GetControl(c).Value)));
+                }));
+                Assert.DoesNotContain(boxy, b => b.Contains("nerovná"));
+            }
+            finally
+            {
+                Prikaz("delete from uhrady2026 where tmst='T010-UHR33'");
+                Prikaz("delete from splatky where rodcis=" + VS + " and ks='33'");
+                AkoPoplatok("verej", cTab => Prikaz("delete from " + cTab + " where abs(rodcis)=" + VS));
+            }
+        }
     }
 }

@@ -73,7 +73,7 @@ public partial class ShellOkno
 	}
 
 	// an access of the taxes, which the fee sums (SumaPoplatok) leave out: the property tax, since 2013 the dogs and the machines too
-	private static bool PristupDane(__Usual uPristup)
+	internal static bool PristupDane(__Usual uPristup)
 	{
 		string cPristup = Core.AllTrim(RT.AsString(uPristup));
 		return cPristup == "STA" || cPristup == "POZ" || cPristup == "BYT" || (RT.Val(G_ROK) >= 2013 && (cPristup == "PES" || cPristup == "AUP" || cPristup == "AUN"));
