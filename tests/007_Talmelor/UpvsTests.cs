@@ -113,6 +113,9 @@ namespace Tests.Talmelor
 					Assert.True(zaznam != "", string.Join(" / ", boxy));
 					Assert.Equal("O|Elektronická schránka|100|rc://sk/7010101109_horvath_peter|demo",
 						Text("select smer_posty || '|' || typ_zasielky || '|' || druh_posty || '|' || id_govis || '|' || vybavuje_kto from r_zaznam where id_zaznam='" + zaznam + "'"));
+					// to Horváth at his address, as the register holds them (surname, first name, street, postcode, town)
+					Assert.Equal("Horváth Peter,Obchodná 5,81106 Bratislava|Horváth Peter|Obchodná 5|81106|Bratislava",
+						Text("select odoslane_popis || '|' || rtrim(adr_meno) || '|' || adr_ulica || '|' || adr_psc || '|' || adr_mesto from r_zaznam where id_zaznam='" + zaznam + "'"));
 					string cislo = Text("select cislo_konania from r_zaznam where id_zaznam='" + zaznam + "'");
 					Assert.Matches(@"^FO/DAN/\d+-\d+/" + G.G_ROK + "/DR$", cislo);
 					// the ÚPVS form (general agenda) with its metadata went to the registry: the request written by the host

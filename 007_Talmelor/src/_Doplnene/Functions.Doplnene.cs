@@ -145,7 +145,7 @@ namespace TALMELOR
 		}
 
 		/// <summary>Late-bound field access of the template interpreter: FieldGet/FieldGetTrim of a server field,
-		/// GetRodcis1 fills the taxpayer's name globals; other commands are sent to the server.</summary>
+		/// GetRodcis1 fills the taxpayer's name and address globals; other commands are sent to the server.</summary>
 		public static __Usual VykonajPro(params __Usual[] x)
 		{
 			string cPrikaz = AllTrim(AsString(Arg(x, 1)));
@@ -155,9 +155,12 @@ namespace TALMELOR
 				return "";
 			if (Upper(cPrikaz) == "GETRODCIS1")
 			{
-				G_PRIEZV = AllTrim(AsString(Send(oServer, "FIELDGET", "priezv")));
+				G_PRIEZV = AllTrim(AsString(Send(oServer, "FIELDGET", "priezvisko")));
 				G_MENO = AllTrim(AsString(Send(oServer, "FIELDGET", "meno")));
 				G_TITUL = AllTrim(AsString(Send(oServer, "FIELDGET", "titul")));
+				G_ULICA = AllTrim(AsString(Send(oServer, "FIELDGET", "ulica")));
+				G_PSC = AllTrim(Str(Send(oServer, "FIELDGET", "psc")));
+				G_MESTO = AllTrim(AsString(Send(oServer, "FIELDGET", "nazov")));
 				return G_PRIEZV;
 			}
 			if (Upper(cPrikaz) == "FIELDGET")
