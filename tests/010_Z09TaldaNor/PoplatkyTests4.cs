@@ -1,5 +1,5 @@
-// Tests of parts 009/010, fourth file: the menu item Návrat of the browse and of the edit window, and the browse's button
-// "Vytvor splátku", as the register's fee button opens the fee window (helpers in PoplatkyTests.cs).
+// Tests of parts 009/010, fourth file: the menu item Návrat of the browse and of the edit window, the browse's Suma and
+// its button "Vytvor splátku", as the register's fee button opens the fee window (helpers in PoplatkyTests.cs).
 using System;
 using System.Linq;
 using Xunit;
@@ -30,6 +30,31 @@ namespace Tests.Z09TaldaNor
                     var b = Prehlad(VS, tOkno);
                     DapSession.Run(() => b.ChooseMenuItem("_Návrat"));
                     Assert.DoesNotContain(b, DapSession.Run(() => Window.OpenWindows.ToList()));
+                }
+                finally { Prikaz("delete from " + cTab + " where abs(rodcis)=" + VS); }
+            });
+        }
+
+        // the menu's Suma (UPDMENU 13441 -> _Suma -> 008's _Suma(oOkno)) of the fee windows without their own: in the form
+        // view of the terraces a click into P_DAN, the sum of the window's rows (SumaDlg); a click into a text field,
+        // "Nenumerické pole"
+        [Fact]
+        public void Suma_z_menu_terasy()
+        {
+            AkoPoplatok("terasy", cTab =>
+            {
+                Prikaz("delete from " + cTab + " where abs(rodcis)=" + VS);
+                Prikaz("insert into " + cTab + " (tmst,rodcis,rodcis1,priezvisko,ks,prav,p_dan) values ('T010-S1'," + VS
+                    + ",1,'Horváth Peter','37','.F.',507),('T010-S2'," + VS + ",2,'Horváth Peter','37','.F.',36)");
+                try
+                {
+                    var b = Prehlad<W_Terasy>(VS);
+                    string cSuma = null;
+                    SModalom(d => { if (d is SumaDlg) cSuma = d.GetControl("Suma").TextValue; },
+                        () => { b.ViewForm(); Klikni(b, "P_DAN"); b.ChooseMenuItem("_Suma"); });
+                    Assert.Equal(543.0, double.Parse(cSuma.Trim().Replace(",", "."), System.Globalization.CultureInfo.InvariantCulture));
+                    var boxy = DapSession.BoxesOf(() => { Klikni(b, "PRIEZVISKO"); b.ChooseMenuItem("_Suma"); });
+                    Assert.Contains(boxy, x => x.Contains("Nenumerické pole"));
                 }
                 finally { Prikaz("delete from " + cTab + " where abs(rodcis)=" + VS); }
             });

@@ -27,6 +27,8 @@ public partial class W_Verej
     }
 
     public virtual __Usual StavRiadok(params __Usual[] x) => Z09_TaldaNor.Functions.StavRiadok(this, x != null && x.Length > 0 ? x[0] : __Usual._NIL);
+    public override __Usual EditFocusChange(params __Usual[] x) { base.EditFocusChange(x); return W_Poplatok.Fokus(x); }
+    public virtual __Usual _Suma(params __Usual[] x) => Utilities.Functions._Suma(new __Usual((object)this));
 
     // Užívateľ 7: the row's change of owner, as the fee windows of 010 join their menu item to it
     public virtual __Usual Užívateľ__7(params __Usual[] x) => PoplZmenaVlastnika(oDCRODCIS.Value);

@@ -201,6 +201,8 @@ public partial class Odtah
     public virtual __Usual CelkPrepocet(params __Usual[] x) => F.CelkPrepocet(this, x);
     public virtual __Usual Rôzne_Vymaž_vetu(params __Usual[] x) => F.VymazVetu(this);
     public virtual __Usual _Návrat(params __Usual[] x) => Utilities.Functions.F_Návrat(x != null && x.Length > 0 ? x[0] : __Usual._NIL, new __Usual((object)this));
+    public override __Usual EditFocusChange(params __Usual[] x) { base.EditFocusChange(x); return W_Poplatok.Fokus(x); }
+    public virtual __Usual _Suma(params __Usual[] x) => Utilities.Functions._Suma(new __Usual((object)this));
     public virtual __Usual StavRiadok(params __Usual[] x) => F.StavRiadok(this, x != null && x.Length > 0 ? x[0] : __Usual._NIL);
     public virtual __Usual PoplZmenaVlastnika(params __Usual[] x) => F.PoplZmenaVlastnika(this);
 
@@ -245,6 +247,8 @@ public partial class W_Terasy
     public virtual __Usual CelkPrepocet(params __Usual[] x) => F.CelkPrepocet(this, x);
     public virtual __Usual Rôzne_Vymaž_vetu(params __Usual[] x) => F.VymazVetu(this);
     public virtual __Usual _Návrat(params __Usual[] x) => Utilities.Functions.F_Návrat(x != null && x.Length > 0 ? x[0] : __Usual._NIL, new __Usual((object)this));
+    public override __Usual EditFocusChange(params __Usual[] x) { base.EditFocusChange(x); return W_Poplatok.Fokus(x); }
+    public virtual __Usual _Suma(params __Usual[] x) => Utilities.Functions._Suma(new __Usual((object)this));
 
     // the instalment row of the terrace fee (then split by btnVytvorSplatkuTerasy by the start date), due on the window's
     // own due date splatnost; without it, PARAMSAMO's first instalment date (datspl1), as 008 AktPocetSplatok dates one
@@ -260,6 +264,8 @@ public partial class W_Verej1
     public virtual __Usual CelkPrepocet(params __Usual[] x) => F.CelkPrepocet(this, x);
     public virtual __Usual Rôzne_Vymaž_vetu(params __Usual[] x) => F.VymazVetu(this);
     public virtual __Usual _Návrat(params __Usual[] x) => Utilities.Functions.F_Návrat(x != null && x.Length > 0 ? x[0] : __Usual._NIL, new __Usual((object)this));
+    public override __Usual EditFocusChange(params __Usual[] x) { base.EditFocusChange(x); return W_Poplatok.Fokus(x); }
+    public virtual __Usual _Suma(params __Usual[] x) => Utilities.Functions._Suma(new __Usual((object)this));
 
     // the instalment row of the fee (then split by btnVytvorSplatkuVerej1), due as W_Terasy's
     public virtual __Usual btnVytvorSplatku(params __Usual[] x)
@@ -273,7 +279,8 @@ public partial class W_Verej1
 public static class W_Poplatok
 {
     // the field the cursor entered (EditFocusChange of EntryWindow, W_ParkKarty, ContractDataWindow,
-    // CreateInstallmentWindow), which their Suma, Hľadaj, Vyplň and Index read: as W_SpravPopl8's EditFocusChange
+    // CreateInstallmentWindow, and of W_Verej, W_Verej1, W_Terasy, Odtah, W_Priestupky for 008's _Suma), which their
+    // Suma, Hľadaj, Vyplň and Index read: as W_SpravPopl8's EditFocusChange
     public static __Usual Fokus(__Usual[] x)
     {
         object oEvent = x != null && x.Length > 0 ? __Usual.ToObject(x[0]) : null;
@@ -375,6 +382,8 @@ public partial class W_Priestupky
     public virtual __Usual CelkPrepocet(params __Usual[] x) => F.CelkPrepocet(this, x);
     public virtual __Usual Rôzne_Vymaž_vetu(params __Usual[] x) => F.VymazVetu(this);
     public virtual __Usual _Návrat(params __Usual[] x) => Utilities.Functions.F_Návrat(x != null && x.Length > 0 ? x[0] : __Usual._NIL, new __Usual((object)this));
+    public override __Usual EditFocusChange(params __Usual[] x) { base.EditFocusChange(x); return W_Poplatok.Fokus(x); }
+    public virtual __Usual _Suma(params __Usual[] x) => Utilities.Functions._Suma(new __Usual((object)this));
 }
 
 public partial class W_SpravPopl8
