@@ -193,7 +193,7 @@ public partial class EvidOknoBr : VO.DataWindow
 				aZvyskyCtl[i].Hide();
 			}
 		}
-		if (argCount >= 3) x[2] = x[2] + nPredpisDane;      // the register's sum of all prescriptions and of all remainders, as NastavPravTabulka adds
+		if (argCount >= 3) x[2] = x[2] + nPredpisDane;      // the register's sums of prescriptions and of remainders: the taxes' instalments only
 		if (argCount >= 7) x[6] = x[6] + nZvysokDane;
 		if (argCount >= 4) x[3] = nPredpis;
 		if (argCount >= 5) x[4] = nUhrady;
