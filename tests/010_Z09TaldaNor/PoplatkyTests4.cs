@@ -60,6 +60,47 @@ namespace Tests.Z09TaldaNor
             });
         }
 
+        // the same Suma in the table view (Rôzne -> Riadok) of public space: a click on the P_DAN cell of the other row (the
+        // grid makes it current, then its CellClick) moves the server there and the column stays, so Suma sums P_DAN over
+        // the two rows (75.00, not RODCIS), from either row; a click on the other row's PRIEZVISKO, "Nenumerické pole"
+        [Fact]
+        public void Suma_z_menu_v_riadkoch_po_kliku_na_iny_riadok()
+        {
+            AkoPoplatok("verej", cTab =>
+            {
+                Prikaz("delete from " + cTab + " where abs(rodcis)=" + VS);
+                Prikaz("insert into " + cTab + " (tmst,rodcis,rodcis1,priezvisko,ks,prav,p_dan) values ('T010-R1'," + VS
+                    + ",1,'Horváth Peter','33','.F.',60),('T010-R2'," + VS + ",2,'Horváth Peter','33','.F.',15)");
+                try
+                {
+                    var b = Prehlad<W_Verej>(VS);
+                    Func<string> tmst = () => RT.AsString(RT.IVarGet(__Usual.ToObject(b.Server), "tmst")).Trim();
+                    Action<string> klikni = cStlpec =>
+                    {
+                        var g = (System.Windows.Forms.DataGridView)b.Browser.Native;
+                        int r = 1 - g.CurrentCell.RowIndex, k = g.Columns.Cast<System.Windows.Forms.DataGridViewColumn>()
+                            .First(c => string.Equals(c.Name, cStlpec, StringComparison.OrdinalIgnoreCase)).Index;
+                        string cPred = tmst();
+                        g.Focus();
+                        g.CurrentCell = g.Rows[r].Cells[k];
+                        typeof(System.Windows.Forms.DataGridView).GetMethod("OnCellClick", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
+                            .Invoke(g, new object[] { new System.Windows.Forms.DataGridViewCellEventArgs(k, r) });
+                        Assert.NotEqual(cPred, tmst());
+                    };
+                    DapSession.Run(() => b.ChooseMenuItem("Rôzne_Riadok"));
+                    for (int i = 0; i < 2; i++)
+                    {
+                        string cSuma = null;
+                        SModalom(d => { if (d is SumaDlg) cSuma = d.GetControl("Suma").TextValue; }, () => { klikni("P_DAN"); b.ChooseMenuItem("_Suma"); });
+                        Assert.Equal(75.0, double.Parse(cSuma.Trim().Replace(",", "."), System.Globalization.CultureInfo.InvariantCulture));
+                    }
+                    var boxy = DapSession.BoxesOf(() => { klikni("PRIEZVISKO"); b.ChooseMenuItem("_Suma"); });
+                    Assert.Contains(boxy, x => x.Contains("Nenumerické pole"));
+                }
+                finally { Prikaz("delete from " + cTab + " where abs(rodcis)=" + VS); }
+            });
+        }
+
         // the edit window's Návrat (UHRMENU 14183 -> the window's own Opustiť) after a change asks "Chceš skutočne návrat bez
         // zápisu ?": answered no, the window stays; yes, it closes and what was typed is not saved
         [Fact]

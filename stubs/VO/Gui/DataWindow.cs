@@ -440,6 +440,7 @@ namespace VO
         {
             var s = U.Obj(_server);
             var g = Grid;
+            int nCol = g.CurrentCell?.ColumnIndex ?? -1;   // the column the user is on stays (VO), also when the browser itself moved the server
             if (_loading) return;
             _loading = true;
             try
@@ -468,7 +469,7 @@ namespace VO
                 if (cur > 0) Srv.GoTo(s, cur); else Srv.Get(s, "GoTop");
             }
             finally { _loading = false; }
-            ShowCurrent();
+            ShowCurrent(nCol);
         }
         string Cell(object s, DataColumn c)
         {
@@ -482,14 +483,16 @@ namespace VO
             var s = U.Obj(_server);
             return s == null ? __Usual._NIL : Srv.FieldGet(s, c.Name);
         }
-        internal void ShowCurrent()
+        internal void ShowCurrent(int nCol = -1)
         {
             var s = U.Obj(_server);
             if (s == null || Grid.Rows.Count == 0) return;
             int i = _recnos.IndexOf(Srv.RecNo(s));
             if (i < 0 || Grid.Columns.Count == 0) return;
+            if (nCol < 0) nCol = Grid.CurrentCell?.ColumnIndex ?? 0;
+            if (nCol >= Grid.Columns.Count || !Grid.Columns[nCol].Visible) nCol = 0;   // a hidden column can't be current
             _loading = true;
-            try { Grid.CurrentCell = Grid.Rows[i].Cells[0]; } catch (InvalidOperationException) { } catch (ArgumentOutOfRangeException) { }   // mono, grid not laid out yet
+            try { Grid.CurrentCell = Grid.Rows[i].Cells[nCol]; } catch (InvalidOperationException) { } catch (ArgumentOutOfRangeException) { }   // mono, grid not laid out yet
             finally { _loading = false; }
         }
         void RowChanged(bool lKlik = false)
