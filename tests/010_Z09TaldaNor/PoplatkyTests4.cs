@@ -166,5 +166,57 @@ namespace Tests.Z09TaldaNor
                 AkoPoplatok("verej", cTab => Prikaz("delete from " + cTab + " where abs(rodcis)=" + VS));
             }
         }
+
+        // an overpaid fee in the register's check: verej's new fee on VS 2 (predajný stánok, 30 days of 6 m2: 90.00), 15.00
+        // and 10.00 paid to KS 33 of kind 6 as a bank import writes them, then Oprava to Vymera 0 (overpaid by 25.00) and
+        // Návrat: no box, neither then nor at the login and the return to VS 2, whose form shows the fee 0.00 and -25,
+        // Uhradené 25.00, SALDO -25.00 (the overpayment counted once: the payments hold it, the check's preplatok is only
+        // the one the fee took over from the arrears)
+        [Fact]
+        public void Preplateny_poplatok_bez_hlasenia()
+        {
+            try
+            {
+                var boxy = DapSession.BoxesOf(() => AkoPoplatok("verej", cTab =>
+                {
+                    Prikaz("delete from " + cTab + " where abs(rodcis)=" + VS);
+                    var w = TlacidloPoplatku<W_Verej>(VS);
+                    DapSession.Run(() =>
+                    {
+                        Vyber(w, "popis", "predajný stánok");
+                        Pis(w, "DATUMOD", "01.05.2026");
+                        Pis(w, "DATUMDO", "30.05.2026");
+                        Pis(w, "VYMERA", "6");
+                        Assert.Equal(90.0, Hodnota(w, "P_DAN"));
+                        w.ChooseMenuItem("OK");
+                    });
+                    Prikaz("insert into uhrady2026 (tmst,rodcis,rodcis1,kspopl,druh,suma,datuhr,datprev,a_rok) values ('T010-PRE1'," + VS
+                        + ",1,'33','6',15,'10.05.2026','10.05.2026','2026'),('T010-PRE2'," + VS + ",1,'33','6',10,'12.05.2026','12.05.2026','2026')");
+                    var b = DapSession.Run(() => Window.OpenWindows.OfType<W_Verej>().First(x => !x.Caption.Contains("oprava")));
+                    var o = Oprava(b);
+                    DapSession.Run(() =>
+                    {
+                        Pis(o, "VYMERA", "0");
+                        o.ChooseMenuItem("OK");
+                        b.ChooseMenuItem("_Návrat");
+                    });
+                    Assert.Equal(1, Pocet(cTab, "rodcis=" + VS + " and p_dan=0 and uhrp_dan=25 and zvysp_dan=-25"));
+                }));
+                boxy.AddRange(DapSession.BoxesOf(() => DapSession.AkoPouzivatel("verej", () =>
+                {
+                    foreach (int vs in new[] { 3, VS })
+                        DapSession.NaPoplatnika(vs);
+                    var r = G.oEvidOknoBr;
+                    Assert.Equal(new[] { 0.0, -25, 25, -25 }, new[] { "single_dan", "single_danzvysok", "single_uhrady", "single_saldo" }
+                        .Select(c => Cislo(r.GetControl(c).Value)));
+                })));
+                Assert.DoesNotContain(boxy, x => x.Contains("nerovná"));
+            }
+            finally
+            {
+                Prikaz("delete from uhrady2026 where tmst like 'T010-PRE%'");
+                AkoPoplatok("verej", cTab => Prikaz("delete from " + cTab + " where abs(rodcis)=" + VS));
+            }
+        }
     }
 }

@@ -55,8 +55,8 @@ public partial class ShellOkno
 		return (__Float)(double)Utilities.Functions.SelectValueNumeric(G_DBUHRADY, "sum(suma)", cPodm);
 	}
 
-	// the overpayment standing in the taxpayer's fees (negative remainders zvysp_dan of the fee tables G_FORMAT of the
-	// non-tax accesses, as SumaPoplatok sums them), as a positive amount
+	// the overpayment carried over from arrears into the taxpayer's fees (column preplatok of the fee tables G_FORMAT of the
+	// non-tax accesses, which the fee recompute fills from nedopl and takes off zvysp_dan), as a positive amount
 	[ClipperCallingConvention(new string[] { "p_rodcis" })]
 	public virtual __Usual SumaPoplatokPreplatok(params __Usual[] x)
 	{
@@ -67,7 +67,7 @@ public partial class ShellOkno
 				continue;
 			string cTab = Core.AllTrim(RT.AsString(G_FORMAT[i]));
 			if (cTab.Length > 0)
-				nSuma += (double)Utilities.Functions.SelectValueNumeric(cTab, "sum(zvysp_dan)", "rodcis=" + Core.AllTrim(RT.AsString(GetArg(x, 0))) + " and zvysp_dan<0");
+				nSuma += (double)Utilities.Functions.SelectValueNumeric(cTab, "sum(preplatok)", "rodcis=" + Core.AllTrim(RT.AsString(GetArg(x, 0))));
 		}
 		return (__Float)Math.Abs(nSuma);
 	}
