@@ -41,7 +41,7 @@ if [ -z "${VER:-}" ]; then
 fi
 HBA=/etc/postgresql/$VER/$CLUSTER/pg_hba.conf
 MARK="# DaP (scripts/setup.sh) $DB"
-if ! $SUDO grep -qF "$MARK" "$HBA"; then
+if ! $SUDO grep -qF "$MARK:" "$HBA"; then   # with the colon: a line of dap_x is not dap's
   tmp=$(mktemp)
   { echo "$MARK: the program's users log in from this machine with an empty ODBC password;"
     echo "# the program checks their passwords itself against KODY (DaP.ini KontrolaHesla=iba_kody)."
