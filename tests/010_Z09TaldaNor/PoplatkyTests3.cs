@@ -209,5 +209,39 @@ namespace Tests.Z09TaldaNor
                 G.G_VERSION = cVerzia;
             }
         }
+
+        // towing's edit window (Rôzne -> Oprava, menu UHRMENU): Späť and Dopredu move between the taxpayer's rows, the form
+        // and the browse's title "Veta:n/2" follow them, at either end the move stays put; a change there and OK writes
+        // that row
+        [Fact]
+        public void Odtah_oprava_spat_dopredu()
+        {
+            AkoPoplatok("odtah", cTab =>
+            {
+                Prikaz("delete from " + cTab + " where abs(rodcis)=" + VS);
+                Prikaz("insert into " + cTab + " (tmst,rodcis,rodcis1,priezvisko,ks,prav,poplatok,p_dan) values ('T010-O1'," + VS
+                    + ",1,'Horváth Peter','42','.F.',80,80),('T010-O2'," + VS + ",2,'Horváth Peter','42','.F.',80,40)");
+                try
+                {
+                    var b = Prehlad<Odtah>(VS);
+                    var w = Oprava(b);
+                    DapSession.Run(() =>
+                    {
+                        foreach (var (cMenu, nRiadok, nDan) in new[] { ("_Späť", 1, 80), ("_Dopredu", 2, 40), ("_Dopredu", 2, 40), ("_Späť", 1, 80) })
+                        {
+                            w.ChooseMenuItem(cMenu);
+                            Assert.Equal(nRiadok, Hodnota(w, "RODCIS1"));
+                            Assert.Equal(nDan, Hodnota(w, "p_dan"));
+                            Assert.Contains("Veta:" + nRiadok + "/2", b.Caption);
+                        }
+                        Pis(w, "ulava_perc", "25");
+                        w.ChooseMenuItem("OK");
+                    });
+                    Assert.Equal(60.0, Cislo(Hodnota(cTab, "p_dan", "tmst='T010-O1'")));
+                    Assert.Equal(40.0, Cislo(Hodnota(cTab, "p_dan", "tmst='T010-O2'")));
+                }
+                finally { Prikaz("delete from " + cTab + " where abs(rodcis)=" + VS); }
+            });
+        }
     }
 }

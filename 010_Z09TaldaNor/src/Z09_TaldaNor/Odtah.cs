@@ -159,6 +159,46 @@ public partial class Odtah : VO.DataWindow
 	}
 
 	[XSharp.Internal.ClipperCallingConvention(new string[] { })]
+	public virtual __Usual _Dopredu(params __Usual[] x)
+	{
+		__Usual server = XSharp.RT.Functions.IVarGet(oAktBrowser, "server");
+		if (!__Usual.__InexactEquals(XSharp.RT.Functions.IVarGet(__Usual.ToObject(server), "RECNO"), XSharp.RT.Functions.IVarGet(__Usual.ToObject(server), "RECCOUNT")))
+		{
+			XSharp.RT.Functions.Send(Global.Functions.oHodinyOkno, "Info", "     >>", " ");
+			if (BolaZmena)
+			{
+				UpdOdtah();
+				XSharp.RT.Functions.Send(this.Menu, "DisableItem", 14181);
+			}
+			XSharp.RT.Functions.Send(server, "skip");
+			XSharp.RT.Functions.Send(Global.Functions.oHodinyOkno, "hide");
+			NaplnOdtah();
+			StavRiadok(__Usual.op_Implicit(oAktBrowser));
+		}
+		return __Usual._NIL;
+	}
+
+	[XSharp.Internal.ClipperCallingConvention(new string[] { })]
+	public virtual __Usual _Späť(params __Usual[] x)
+	{
+		__Usual server = XSharp.RT.Functions.IVarGet(oAktBrowser, "server");
+		if (!__Usual.__InexactEquals(XSharp.RT.Functions.IVarGet(__Usual.ToObject(server), "RECCOUNT"), (__Usual)1))
+		{
+			XSharp.RT.Functions.Send(Global.Functions.oHodinyOkno, "Info", "     <<", " ");
+			if (BolaZmena)
+			{
+				UpdOdtah();
+				XSharp.RT.Functions.Send(this.Menu, "DisableItem", 14182);
+			}
+			XSharp.RT.Functions.Send(server, "skip", -1);
+			XSharp.RT.Functions.Send(Global.Functions.oHodinyOkno, "hide");
+			NaplnOdtah();
+			StavRiadok(__Usual.op_Implicit(oAktBrowser));
+		}
+		return __Usual._NIL;
+	}
+
+	[XSharp.Internal.ClipperCallingConvention(new string[] { })]
 	public override __Usual OK(params __Usual[] x)
 	{
 		__Usual server = XSharp.RT.Functions.IVarGet(oAktBrowser, "server");
