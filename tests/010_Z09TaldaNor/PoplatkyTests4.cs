@@ -1,5 +1,5 @@
-// Tests of parts 009/010, fourth file: the menu item Návrat of the browse and of the edit window, the browse's Suma and
-// its button "Vytvor splátku", as the register's fee button opens the fee window (helpers in PoplatkyTests.cs).
+// Tests of parts 009/010, fourth file: the menu item Návrat of the browse and of the edit window, the browse's Index, Suma
+// and its button "Vytvor splátku", as the register's fee button opens the fee window (helpers in PoplatkyTests.cs).
 using System;
 using System.Linq;
 using Xunit;
@@ -32,6 +32,45 @@ namespace Tests.Z09TaldaNor
                     Assert.DoesNotContain(b, DapSession.Run(() => Window.OpenWindows.ToList()));
                 }
                 finally { Prikaz("delete from " + cTab + " where abs(rodcis)=" + VS); }
+            });
+        }
+
+        // the menu's Index with OK (IndexOkno "Index") in the table view (Rôzne -> Riadok) on the column P_DAN: the fee window
+        // opens again in P_DAN order and the old one is gone (F_Index ends it, as _Filter does), so one Návrat returns to the
+        // register
+        [Fact]
+        public void Index_z_menu_zavrie_stare_okno()
+        {
+            AkoPoplatok("spravpopl8", cTab =>
+            {
+                string cOrder = G.SQL_BYORDER;
+                Prikaz("delete from " + cTab + " where abs(rodcis)=" + VS);
+                VlozSpravPopl(cTab, "T010-I1", VS, 20);
+                VlozSpravPopl(cTab, "T010-I2", VS, 10);
+                try
+                {
+                    var b = Prehlad<W_SpravPopl8>(VS);
+                    SModalom(d => { if (d is IndexOkno) d.PressButton("btnIndex"); },
+                        () => { b.ChooseMenuItem("Rôzne_Riadok"); StlpecPrehladu(b, "P_DAN"); b.ChooseMenuItem("_Index"); });
+                    var n = Assert.Single(DapSession.Run(() => Window.OpenWindows.OfType<W_SpravPopl8>().ToList()));
+                    Assert.NotSame(b, n);
+                    Assert.Contains("Index:P_DAN", n.Caption);
+                    Assert.Equal(new[] { "T010-I2", "T010-I1" }, DapSession.Run(() =>
+                    {
+                        object o = __Usual.ToObject(n.Server);
+                        RT.Send(o, "GoTop");
+                        string c1 = RT.AsString(RT.IVarGet(o, "tmst")).Trim();
+                        RT.Send(o, "Skip");
+                        return new[] { c1, RT.AsString(RT.IVarGet(o, "tmst")).Trim() };
+                    }));
+                    DapSession.Run(() => n.ChooseMenuItem("_Návrat"));
+                    Assert.Empty(DapSession.Run(() => Window.OpenWindows.OfType<W_SpravPopl8>().ToList()));
+                }
+                finally
+                {
+                    G.SQL_BYORDER = cOrder;
+                    Prikaz("delete from " + cTab + " where abs(rodcis)=" + VS);
+                }
             });
         }
 

@@ -348,7 +348,7 @@ namespace Utilities
 		}
 
 		// Index: sort order of the window on its field (as _Hladaj) through IndexOkno; true when the window must be re-opened
-		// in the new order
+		// in the new order; the window is ended, as _Filter ends it
 		[ClipperCallingConvention(new string[] { "pCaption", "oOkno" })]
 		public static __Usual F_Index(params __Usual[] x)
 		{
@@ -366,7 +366,14 @@ namespace Utilities
 			if (PodmTried == "_Zrus_index")
 				PodmTried = "";
 			SQL_BYORDER = PodmTried;
-			return true;
+			RT.Send(oOkno, "EndWindow", true);
+			if (__Usual.__InexactEquals(x[0], "[Žurnál práce]"))		// the journals again through the register, as _Filter
+				RT.Send(oEvidOkno, "Rôzne_Žurnál_práce");
+			else if (__Usual.__InexactEquals(x[0], "[Žurnál adries]"))
+				RT.Send(oEvidOkno, "Rôzne_Žurnál_adries");
+			else
+				return true;
+			return false;
 		}
 
 		// Návrat: close the browse window and return to the register as WinVymer._Návrat does: the fee the register's
