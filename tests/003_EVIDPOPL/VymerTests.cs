@@ -50,6 +50,43 @@ namespace Tests.EVIDPOPL003
 			return (WinVymer)G.oVymerOkno;
 		}
 
+		// the menu's Index with OK (IndexOkno "Index") on the sub-window's column SALDO: the window opens anew in that order
+		// (its select and caption read SQL_VYMERORDER)
+		[Fact]
+		public void Index_opens_the_totals_sorted()
+		{
+			var before = VO.Window.OnShowModal;
+			VO.Window.OnShowModal = w => { if (w is IndexOkno) w.PressButton("btnIndex"); else before?.Invoke(w); };
+			try
+			{
+				DapSession.Run(() =>
+				{
+					var stare = Otvor();
+					object oBrowser = __Usual.ToObject(RT.IVarGet(RT.IVarGet(stare, "oSFVymerSubOkno"), "Browser"));
+					var g = (System.Windows.Forms.DataGridView)((VO.Control)oBrowser).Native;
+					g.CurrentCell = g.Rows[0].Cells.Cast<System.Windows.Forms.DataGridViewCell>().First(c =>
+						{ g.CurrentCell = c; return RT.AsString(RT.IVarGet(RT.IVarGet(oBrowser, "CurrentColumn"), "Name")).Trim().ToUpper() == "SALDO"; });
+					stare.ChooseMenuItem("_Index");
+					var vymer = (WinVymer)G.oVymerOkno;
+					Assert.True(stare.IsDestroyed);
+					Assert.Contains("INDEX:SALDO", vymer.Caption.ToUpper());
+					object oSub = __Usual.ToObject(RT.IVarGet(RT.IVarGet(vymer, "oSFVymerSubOkno"), "Server"));
+					RT.Send(oSub, "GoTop");
+					Assert.Equal(Cislo(Hodnota("select min(saldo) from " + G.G_VYMERC)), Cislo(__Usual.ToObject(RT.IVarGet(oSub, "saldo"))), 2);
+					vymer.ChooseMenuItem("_Návrat");
+				});
+			}
+			finally
+			{
+				VO.Window.OnShowModal = before;
+				DapSession.Run(() =>
+				{
+					(G.oVymerOkno as VO.Window)?.EndWindow();
+					G.oVymerOkno = null;
+				});
+			}
+		}
+
 		// "Aktualizuj" with the period's end left empty: the total assessment of the whole register anew; plain: the tax
 		// from the instalment rows of KS 02 and the payments of KS 02, saldo = tax - payments; "Aktualizovaný" ticked:
 		// what is left to pay (the instalments' remainder), no payments

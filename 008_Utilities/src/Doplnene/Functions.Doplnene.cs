@@ -365,7 +365,10 @@ namespace Utilities
 				return false;
 			if (PodmTried == "_Zrus_index")
 				PodmTried = "";
-			SQL_BYORDER = PodmTried;
+			if (Core.Upper(RT.AsString(x[0])).StartsWith("[CELK"))		// WinVymer's select and caption read its own order
+				SQL_VYMERORDER = PodmTried;
+			else
+				SQL_BYORDER = PodmTried;
 			RT.Send(oOkno, "EndWindow", true);
 			if (__Usual.__InexactEquals(x[0], "[Žurnál práce]"))		// the journals again through the register, as _Filter
 				RT.Send(oEvidOkno, "Rôzne_Žurnál_práce");
