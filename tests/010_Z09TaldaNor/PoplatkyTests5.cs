@@ -38,6 +38,43 @@ namespace Tests.Z09TaldaNor
             });
         }
 
+        // a taxpayer's two rows: Oprava, Dopredu to the second, Späť back to the first, its fee changed (typed, or the
+        // offence's rate) and OK leave the browse on the first (the select's order keeps each row's place, though
+        // PostgreSQL returns the updated row last)
+        [Theory]
+        [InlineData("TERASY", "37", typeof(W_Terasy), true, "P_DAN")]
+        [InlineData("PARKOVANIE", "38", typeof(W_Verej1), true, "P_DAN")]
+        [InlineData("PRIESTUPKY", "45", typeof(W_Priestupky), false, "SADZBA")]
+        public void Oprava_OK_ostane_na_riadku(string cFormat, string cKS, Type tOkno, bool lRozhodnutie, string cPole)
+        {
+            AkoPoplatok(cFormat.ToLowerInvariant(), cTab =>
+            {
+                // the decision's year and number, which OK of the public-space windows checks
+                string Riadok(int n, int nDan) => "('T010-R" + n + "'," + VS + "," + n + ",'Horváth Peter','" + cKS + "','.F.'," + nDan + (lRozhodnutie ? ",'2024'," + n : "") + ")";
+                Prikaz("delete from " + cTab + " where abs(rodcis)=" + VS);
+                Prikaz("insert into " + cTab + " (tmst,rodcis,rodcis1,priezvisko,ks,prav,p_dan" + (lRozhodnutie ? ",r_z1,r_z2" : "") + ") values " + Riadok(1, 100) + "," + Riadok(2, 50));
+                try
+                {
+                    var b = Prehlad(VS, tOkno);
+                    var o = Oprava(b);
+                    DapSession.Run(() =>
+                    {
+                        o.ChooseMenuItem("_Dopredu");
+                        o.ChooseMenuItem("_Späť");
+                        Pis(o, cPole, "150");
+                        o.ChooseMenuItem("OK");
+                    });
+                    Assert.Equal(new[] { 150.0, 50 }, new[] { 1, 2 }.Select(n => Cislo(Hodnota(cTab, "p_dan", "tmst='T010-R" + n + "'"))));
+                    DapSession.Run(() =>
+                    {
+                        Assert.Contains("Veta:1/2", b.Caption);
+                        Assert.Equal("T010-R1", ((string)XSharp.RT.Functions.IVarGet(XSharp.__Usual.ToObject(b.Server), "TMST")).Trim());
+                    });
+                }
+                finally { Prikaz("delete from " + cTab + " where abs(rodcis)=" + VS); }
+            });
+        }
+
         // offences: the due date typed as digits into the empty date, clicked into wherever, fills its mask from the
         // start; a date that does not exist is left as the empty date (the edit shows it so) and saved blank
         [Theory]
