@@ -37,7 +37,7 @@ namespace Tests.Z09TaldaNor
 
         // the menu's Index with OK (IndexOkno "Index") in the table view (Rôzne -> Riadok) on the column P_DAN: the fee window
         // opens again in P_DAN order and the old one is gone (F_Index ends it, as _Filter does), so one Návrat returns to the
-        // register
+        // register, and the order ends with it
         [Fact]
         public void Index_z_menu_zavrie_stare_okno()
         {
@@ -65,6 +65,9 @@ namespace Tests.Z09TaldaNor
                     }));
                     DapSession.Run(() => n.ChooseMenuItem("_Návrat"));
                     Assert.Empty(DapSession.Run(() => Window.OpenWindows.OfType<W_SpravPopl8>().ToList()));
+                    var c = Prehlad<W_SpravPopl8>(VS);      // the order ended with Návrat: the button opens it in its own
+                    Assert.DoesNotContain("Index:", c.Caption);
+                    DapSession.Run(() => c.ChooseMenuItem("_Návrat"));
                 }
                 finally
                 {

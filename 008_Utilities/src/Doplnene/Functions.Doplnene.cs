@@ -381,10 +381,13 @@ namespace Utilities
 
 		// Návrat: close the browse window and return to the register as WinVymer._Návrat does: the fee the register's
 		// button opened is no longer the open one (OtvorButtonOkno: "Poplatok je už otvorený"), the taxpayer's sums are
-		// read again (NastavPrav) and the focus goes back to its field
+		// read again (NastavPrav) and the focus goes back to its field; the window's order and filter end with it, as in
+		// W_SplatkovyKalendar._Návrat
 		[ClipperCallingConvention(new string[] { "pPocet", "oOkno" })]
 		public static __Usual F_Návrat(params __Usual[] x)
 		{
+			SQL_BYORDER = "";
+			UnicavoFilter = "";
 			RT.Send(x[1], "EndWindow", true);
 			if (oEvidOknoBr != null && !oEvidOknoBr.IsDestroyed)
 			{
