@@ -74,7 +74,7 @@ public partial class SQL_LOGIN : DialogWindow
             {
                 GlobalFunctions.SQL_KOD = CoreFunctions.AllTrim(cKod);
                 GlobalFunctions.SQL_KOD_LOGIN = GlobalFunctions.SQL_KOD;
-                GlobalFunctions.SQL_HESLO = cHeslo;
+                GlobalFunctions.SQL_HESLO = (string)oDCheslo.CurrentText;
                 GlobalFunctions.CCODE = "OK";
                 Utilities.Functions.NastavRok(GlobalFunctions.G_ROK);
                 GlobalFunctions.GBezLogin = true;
