@@ -168,7 +168,6 @@ namespace PropertyTax.Exe
             {
                 if (__Usual.__InexactEquals(oSel.FieldInfo(1, ((IIndexer)pAName)[(int)i - 1]), __Usual._NIL))
                 {
-                    oSel.Close();
                     ret = false;
                     continue;
                 }
