@@ -653,7 +653,7 @@ namespace PropertyTax.Exe
                 {
                     if (G_ZENMENEX)
                     {
-                        if (G_DANZNEHN && RT.__StringEquals(typWs, "001") && (RT.__StringEquals(Core.Upper(pristup), "STA") || RT.__StringEquals(Core.Upper(pristup), "POZ")))
+                        if (G_DANZNEHN && Core.At("001", typWs) > 0 && (RT.__StringEquals(Core.Upper(pristup), "STA") || RT.__StringEquals(Core.Upper(pristup), "POZ")))
                         {
                             RT.AAdd(G_TYP_WS, "");
                         }
@@ -747,6 +747,7 @@ namespace PropertyTax.Exe
                 h.Skip();
             }
             G_KSPodmienkaALL += ")";
+            bool maTypWs = __Usual.__InexactNotEquals(h.FieldInfo(1, "TYP_WS"), __Usual._NIL);
             h.Close();
 
             if (RT.__StringEquals(G_VERSION, "Podunajské Biskupice") || RT.__StringEquals(G_VERSION, "Stupava"))
@@ -855,7 +856,7 @@ namespace PropertyTax.Exe
                         RT.AAdd(G_NAME, "Aut.pred.");
                         RT.AAdd(G_NAME, "Aut.nevyh.");
                     }
-                    if (__Usual.__InexactNotEquals(h.FieldInfo(1, "TYP_WS"), __Usual._NIL))
+                    if (maTypWs)
                     {
                         typWs = "esmao.eforms.bratislava.obec_036";
                         RT.AAdd(G_TYP_WS, typWs);
