@@ -103,7 +103,7 @@ namespace PropertyTax.Exe
 				return "";
 			}
 			rad = Core.Left((string)pRC, 2);
-			if (Rt.Val(rad) < 2000)
+			if (Rt.Val(rad) + 2000 > Rt.Val(G.G_ROK))
 			{
 				rad = "19" + rad;
 			}
