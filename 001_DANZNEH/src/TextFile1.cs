@@ -78,7 +78,7 @@ namespace PropertyTax.Exe
             XSharp.RT.Functions.Send(Global.Functions.oSpojenie, "DriverConnect", XSharp.__Usual._NIL, SQL_DRIVER_COMPLETE, cPripojenie);
             if (!XSharp.RT.Functions.IsNil(XSharp.RT.Functions.IVarGet(Global.Functions.oSpojenie, "ERRINFO")))
             {
-                Utilities.Functions.OZT("Chyba pripojenia oSpojenie", cPripojenie);
+                Utilities.Functions.OZT("Chyba pripojenia oSpojenie", cPripojenie.Substring(0, cPripojenie.IndexOf(";PWD=")));
                 return false;
             }
 
@@ -116,7 +116,7 @@ namespace PropertyTax.Exe
                 XSharp.RT.Functions.Send(Global.Functions.oSpojenie1, "DriverConnect", XSharp.__Usual._NIL, SQL_DRIVER_NOPROMPT, cPripojenie);
                 if (!XSharp.RT.Functions.IsNil(XSharp.RT.Functions.IVarGet(Global.Functions.oSpojenie1, "ERRINFO")))
                 {
-                    Utilities.Functions.OZT("Chyba pripojenia oSpojenie1", cPripojenie);
+                    Utilities.Functions.OZT("Chyba pripojenia oSpojenie1", cPripojenie.Substring(0, cPripojenie.IndexOf(";PWD=")));
                     return false;
                 }
                 VO.SQLStatement oSPripoj = new VO.SQLStatement("use " + Global.Functions.SQL_DATABAZA, Global.Functions.oSpojenie1);
@@ -159,7 +159,7 @@ namespace PropertyTax.Exe
                 XSharp.RT.Functions.Send(Global.Functions.oSpojenie1, "DriverConnect", XSharp.__Usual._NIL, SQL_DRIVER_NOPROMPT, cPripojenie);
                 if (!XSharp.RT.Functions.IsNil(XSharp.RT.Functions.IVarGet(Global.Functions.oSpojenie1, "ERRINFO")))
                 {
-                    Utilities.Functions.OZT("Chyba pripojenia", cPripojenie);
+                    Utilities.Functions.OZT("Chyba pripojenia", cPripojenie.Substring(0, cPripojenie.IndexOf(";PWD=")));
                     return false;
                 }
             }
