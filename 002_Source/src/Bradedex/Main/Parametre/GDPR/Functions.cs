@@ -325,6 +325,7 @@ namespace Parametre
                             if (!XSharp.__Usual.__InexactEquals(((VO.DataServer)oq).Status, XSharp.__Usual._NIL))
                             {
                                 XSharp.RT.Functions.Send(oq.ErrInfo, "ShowErrorMsg");
+                                XSharp.RT.Functions.Send(Global.Functions.oShellOkno, "Rollback");
                                 oq = null;
                                 return "";
                             }
