@@ -154,7 +154,7 @@ public partial class ParamOkno : DialogWindow
 		cRok = XSharp.Core.Functions.AllTrim((string)XSharp.RT.Functions.IVarGet(oDialog, "P_DIALOG1"));
 		cHeslo = (string)XSharp.RT.Functions.IVarGet(oDialog, "P_DIALOG2");
 
-		if (XSharp.RT.Functions.__StringEquals(XSharp.Core.Functions.Lower(Global.Functions.CCODE), "devuser") || Global.Functions.SQL_HESLO == cHeslo)
+		if (Global.Functions.SQL_HESLO == cHeslo)
 		{
 		}
 		else
