@@ -141,9 +141,10 @@ public partial class ParamOkno : DialogWindow
 		{
 			pDelete = false;
 		}
-		if (!PrenosTabuliek(pDelete, aNove, aStare, "dane z nehnuteľností", "BYT"))
+		bool? lPrenos = PrenosTabuliek(pDelete, aNove, aStare, "dane z nehnuteľností", "BYT");
+		if (lPrenos != true)
 		{
-			return false;
+			return lPrenos == null;
 		}
 		Nastav_E_SKRATKA();
 		OZT("Upozornenie", "Prenos predpisu dane z nehnuteľností z roku " + G_ROK_OLD + " do " + G_ROK_LAST + " úspešne vykonaný" + NoticeText);
@@ -161,9 +162,10 @@ public partial class ParamOkno : DialogWindow
 		{
 			pDelete = false;
 		}
-		if (!PrenosTabuliek(pDelete, aNove, aStare, "psov", "PES"))
+		bool? lPrenos = PrenosTabuliek(pDelete, aNove, aStare, "psov", "PES");
+		if (lPrenos != true)
 		{
-			return false;
+			return lPrenos == null;
 		}
 		Nastav_E_SKRATKA();
 		OZT("Upozornenie", "Prenos predpisu psov z " + P_PES_OLD + " do " + G_DBPES + " úspešne vykonaný" + NoticeText);
@@ -183,8 +185,9 @@ public partial class ParamOkno : DialogWindow
 		return string.Join(",", aStlpce);
 	}
 
-	// copies the old year's rows into the new year's tables; rows already carried are refused, or (pDelete) deleted first
-	private bool PrenosTabuliek(__Usual pDelete, string[] aNove, string[] aStare, string cNazov, string cFormat)
+	// copies the old year's rows into the new year's tables; rows already carried are refused, or (pDelete) deleted first;
+	// null when nothing was carried (refused or not confirmed)
+	private bool? PrenosTabuliek(__Usual pDelete, string[] aNove, string[] aStare, string cNazov, string cFormat)
 	{
 		string x;
 		string cPodm = "tmst in (select tmst from " + aStare[0].Split(' ')[0] + ")";
@@ -194,11 +197,11 @@ public partial class ParamOkno : DialogWindow
 			if (!(bool)pDelete)
 			{
 				OZT("Upozornenie", aNove[0] + " pre rok " + G_ROK_LAST + " obsahuje " + AllTrim(Str(nPocet)) + " záznamov z roku " + G_ROK_OLD + ", prenos je blokovaný");
-				return true;
+				return null;
 			}
 			if (!(bool)OznamOtazka("Upozornenie", "Chceš naozaj vymazať prenesený predpis a opakovať prenos predpisu " + cNazov + " z roku " + G_ROK_OLD + " do " + G_ROK_LAST + "?"))
 			{
-				return true;
+				return null;
 			}
 			for (int i = 0; i < aNove.Length; i++)
 			{
@@ -214,7 +217,7 @@ public partial class ParamOkno : DialogWindow
 		}
 		else if (!(bool)OznamOtazka("Prevod predpisu " + cNazov + " ešte nebol vykonaný", "Chceš prevod predpisu " + cNazov + " z " + G_ROK_PREDCH + " do " + G_ROK_LAST + " ?"))
 		{
-			return true;
+			return null;
 		}
 		for (int i = 0; i < aNove.Length; i++)
 		{
