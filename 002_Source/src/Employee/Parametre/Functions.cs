@@ -395,7 +395,7 @@ namespace Parametre
 				else if (RT.__StringEquals(lkod, "emailport"))
 					G.GEmailPort = (int)RT.Val(hodnota);
 				else if (RT.__StringEquals(lkod, "emailssl"))
-					G.GEmailSSL = (bool)(__Usual)hodnota;
+					G.GEmailSSL = ano;
 				else if (RT.__StringEquals(lkod, "emailfrom"))
 					G.GEmailFrom = hodnota;
 				else if (RT.__StringEquals(lkod, "emailto"))
@@ -514,7 +514,7 @@ namespace Parametre
 							// 16 comma-separated letter boundaries, four per group
 							for (int poradie = 1; poradie <= 16; poradie++)
 							{
-								int ciarka = checked((int)Core.At(",", rozdelenie));
+								int ciarka = checked((int)Core.At(",", rozdelenie + ","));
 								string pismeno = Core.AllTrim(RT.SubStr(rozdelenie, 1, checked(ciarka - 1)));
 								if (RT.Len(pismeno) == 0)
 									pismeno = " ";
