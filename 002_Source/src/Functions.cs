@@ -63,6 +63,7 @@ namespace Parametre
             for (i = 1; i <= 3; i++)
             {
                 cTabulka = (string)aTabulky[i-1];
+                atmst = new __Array(); apov_rodcis = new __Array();
                 pom = "update "+cTabulka+" set pov_rodcis=0";
                 lOk = __InternalSend(oShellOkno, "StmtExec", pom);
                 if (!lOk)
@@ -99,7 +100,7 @@ namespace Parametre
 
                if (oSql.EoF)
                {
-                   return __Usual._NIL;
+                   continue;
                }
                arod = (__Array)oSql.GetLookupTable(oSql.RecCount, ControlSymbols._rodcis, ControlSymbols._rodcis);
                oSql.Close();
