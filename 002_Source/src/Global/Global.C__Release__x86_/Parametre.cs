@@ -351,7 +351,10 @@ public partial class ParamOkno : DialogWindow
         }
         else
         {
-            PrenosPredpisPOplatku(pbtnPredpis);
+            if (!(bool)PrenosPredpisPOplatku(pbtnPredpis))
+            {
+                OZT("Prevod predpisu", "Chyba pre prevode " + cPoplatok);
+            }
         }
 
         return true;
