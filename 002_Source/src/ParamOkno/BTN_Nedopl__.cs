@@ -136,7 +136,7 @@ public partial class ParamOkno : VO.DialogWindow
 
             if (Global.Functions.G_ROZDEL == RozdelDzn)
             {
-                if (nByty + nStavby + nPozemky != nPokuta)
+                if ((nByty + nStavby + nPozemky != 0) && (nByty + nStavby + nPozemky != nPokuta))
                 {
                     cSql += ",";
                     cSql += XSharp.RT.Functions.StrTran(XSharp.Core.Functions.AllTrim(XSharp.RT.Functions.Str(nNoveByty, 14, 2)), ",", ".") + ",";
