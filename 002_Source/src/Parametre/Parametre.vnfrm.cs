@@ -83,14 +83,14 @@ public partial class ParamOkno : DialogWindow
 		}
 		else if (__Usual.__InexactEquals(pTyp, "Fenrevia"))
 		{
-			if (Left(cPrikaz, 2) != cKod)
+			if (Left(cPrikaz, 6) != cKod)
 			{
 				OZT("Chyba", "Nezadaný kód");
 				return false;
 			}
 			else
 			{
-				cPrikaz = SubStr(cPrikaz, 3, Len(cPrikaz));
+				cPrikaz = SubStr(cPrikaz, 7, Len(cPrikaz));
 			}
 		}
 		if (!OznamOtazka("Chceš naozaj vykonať príkaz ?", cPrikaz))
