@@ -406,7 +406,6 @@ public partial class ParamOkno : DialogWindow
                 {
                     cAs = (string)Parametre.Functions.Odkryptuj(cAs);
                 }
-                oDCtxtOldHeslo.Value = (__Usual)cAs;
             }
 
             oDCtxtOldHeslo.Show();
