@@ -88,7 +88,7 @@ public partial class ParamOkno : DialogWindow
 		cSQL = cSQL + " and name not like '%COLUMN%' and name not like '%add%' ";
 		cSQL = cSQL + " and name not like '%dt_%' and name not like '%PK_%' ";
 		cSQL = cSQL + " and name not like '%TABLE%' and name not like '%SCHEMA%' ";
-		cSQL = cSQL + " and name not like '%DOMAIN%' and name not like '%_VC_2%' ";
+		cSQL = cSQL + " and name not like '%DOMAIN%' ";
 		cSQL = cSQL + " order by name";
 		oRS = new SQLSelect(cSQL, Functions.oSpojenie1);
 		oRS.Execute();
