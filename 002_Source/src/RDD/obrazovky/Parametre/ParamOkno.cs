@@ -139,7 +139,7 @@ public partial class ParamOkno
             {
                 UpdateTable("pristup", "spis=0", SQLW, true);
                 G_SPIS_PRISTUP = 0;
-                lSelectSpisCisPristup = (int)SelectValueNumeric("cispristup", "spis", cE_Registratura);
+                lSelectSpisCisPristup = (int)SelectValueNumeric(G_OPBK == "OPBK" ? "cispristup_opbk" : "cispristup", "spis", cE_Registratura);
                 if (lSelectSpisCisPristup > 0)
                 {
                     if ((bool)OznamOtazka("Otázka",
