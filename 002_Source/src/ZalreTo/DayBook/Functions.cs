@@ -97,7 +97,7 @@ namespace Parametre
 
                 if (!Rt.IsNil(pRodcis))
                 {
-                    if (Core.At((string)pDEF_GDPR_RC, (string)pDAP_GDPR) > 0 && Rt.Val((string)rok) >= 2018)
+                    if (Core.At((string)pDEF_GDPR_RC, Rt.AsString(pDAP_GDPR)) > 0 && Rt.Val((string)rok) >= 2018)
                         mysql = (string)("select rodcis,[" + SqlNazov(pCryptZdroj) + "].[dbo].[Crypt](RTrim(rc),31) as rc,priezvisko,prav,ulica,titul,meno,psc,nazov from " + psql_popl + ".dbo.evidpopl where rodcis=" + rodcisText);
                     else
                         mysql = (string)("select rodcis,rc,priezvisko,prav,ulica,titul,meno,psc,nazov from " + psql_popl + ".dbo.evidpopl where rodcis=" + rodcisText);
@@ -322,16 +322,14 @@ namespace Parametre
                             }
                             else
                             {
-                                priezviskoRok = Pole(oSql, ControlSymbols._priezvisko);
-                                menoRok = Pole(oSql, ControlSymbols._meno);
-                                ulicaRok = Pole(oSql, ControlSymbols._ulica);
-                                pscRok = Core.AllTrim(Rt.Str(Hodnota(oSql, ControlSymbols._psc)));
-                                mestoRok = Pole(oSql, ControlSymbols._nazov);
-                                rcRok = Pole(oSql, ControlSymbols._rc);
-                                Zatvor(oSql);
-
                                 while (!JeKoniec(oSql))
                                 {
+                                    priezviskoRok = Pole(oSql, ControlSymbols._priezvisko);
+                                    menoRok = Pole(oSql, ControlSymbols._meno);
+                                    ulicaRok = Pole(oSql, ControlSymbols._ulica);
+                                    pscRok = Core.AllTrim(Rt.Str(Hodnota(oSql, ControlSymbols._psc)));
+                                    mestoRok = Pole(oSql, ControlSymbols._nazov);
+                                    rcRok = Pole(oSql, ControlSymbols._rc);
                                     if (!(Rt.__StringEquals(RCIO, rcRok)
                                         && Rt.__StringEquals(PriezviskoNazov, priezviskoRok)
                                         && Rt.__StringEquals(Meno, menoRok)
@@ -343,6 +341,7 @@ namespace Parametre
                                     }
                                     Dalsi(oSql);
                                 }
+                                Zatvor(oSql);
                             }
                         }
 
