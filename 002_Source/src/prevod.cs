@@ -97,6 +97,10 @@ public partial class ParamOkno : DialogWindow
             {
                 cInsert += "'Vodné/stočné'";
             }
+            else
+            {
+                cInsert += "''";
+            }
             cInsert += ",'6',";
             cInsert += "0,0,0";
             cInsert += ",''";
