@@ -401,6 +401,8 @@ public partial class EvidOkno : VO.DataWindow
         else
         {
             oBrOkno.EndDialog();
+            RT.Send(dbevidpopl, "ResetNotification");
+            RT.Send(dbevidpopl, "ResetNotification");
         }
 
         if (lrus)
