@@ -50,8 +50,6 @@ public partial class EvidOkno : VO.DataWindow
             XSharp.RT.Functions.AAdd(aNehnut, aNehnut1[(int)nPolOdp - 1]);
         }
 
-        // Znovu nanovo aktualizacia evidpopl
-        AssessmentUtils.Functions.UpdateTable("telverel_evidpopl", "stav='Z'", "rodcis=" + cRodCis, true);
         fTest = false;
         fTestAll = false;
         if (Global.Functions.G_THINK || XSharp.Core.Functions.Lower(Global.Functions.SQL_KOD_LOGIN) == "tester")
@@ -71,6 +69,8 @@ public partial class EvidOkno : VO.DataWindow
         }
         if (!XSharp.__Usual.__InexactEquals(AssessmentUtils.Functions.VYB_PARAM("BlokujEvidpopl", cSuper), "ano"))
         {
+            // Znovu nanovo aktualizacia evidpopl
+            AssessmentUtils.Functions.UpdateTable("telverel_evidpopl", "stav='Z'", "rodcis=" + cRodCis, true);
             if (!(bool)Z09_TaldaNor.Functions.TELVEREL_Aktualizuj_Evidpopl(fTest, cRodCis, fTestAll))
             {
                 if (!(bool)AssessmentUtils.Functions.OznamOtazka("Chyba TELVEREL_Aktualizuj_Evidpopl", "Chceš pokračovať?"))
