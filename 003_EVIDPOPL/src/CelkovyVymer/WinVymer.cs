@@ -504,7 +504,7 @@ public partial class WinVymer : DataWindow
 			if (RtF.Len(Global.Functions.EvidFilter) != 0)
 				cview = cview + " where rodcis IN (" + Global.Functions.EvidStmt + ")";
 			if (RtF.Len(Global.Functions.VymercFilter) != 0)
-				cview = cview + " where " + Global.Functions.VymercFilter;
+				cview = cview + (RtF.Len(Global.Functions.EvidFilter) != 0 ? " and (" + Global.Functions.VymercFilter + ")" : " where " + Global.Functions.VymercFilter);
 			cview = cview + ci_order;
 		}
 
