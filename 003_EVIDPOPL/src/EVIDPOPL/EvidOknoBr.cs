@@ -260,6 +260,8 @@ public partial class EvidOknoBr : VO.DataWindow
 
 		XSharp.RT.Functions.Send(Global.Functions.oShellOkno, "AktualizujVsetko", nMoje, true, false);
 
+		AssessmentUtils.Functions.SetTrigger(true);
+
 		NastavPravDzN2013(true);
 
 		AssessmentUtils.Functions.MONITOR("################ koniec AktualizujNastavPrav");
