@@ -611,6 +611,14 @@ namespace EVIDPOPL
 						return lOk;
 					}
 					cProgres = (string)G_KS[(int)j - 1];
+					if (G_SumyCezVIEW)
+					{
+						break;
+					}
+					if (Val(G_ROK) >= 2013 && G_DANZNEHN)
+					{
+						break;
+					}
 				}
 			}
 			__InternalSend(oShellOkno, "Commit", new __Usual[0]);
