@@ -66,10 +66,12 @@ namespace EVIDPOPL
             cSql = "SELECT * FROM [" + Global.Functions.G_EVIDOBYV + "].[DBO].[EVOBYVZMENY] WHERE [STAV] = 'N'";
             if (Len(typZmeny) != 0)
             {
+                cSql += " AND (";
                 for (int i = 1; i <= Len(typZmeny); i += 1)
                 {
-                    cSql += (" AND [TYPZMENY] = '" + SqlText(typZmeny[i - 1].ToString()) + "'");
+                    cSql += ((i > 1 ? " OR " : "") + "[TYPZMENY] = '" + SqlText(typZmeny[i - 1].ToString()) + "'");
                 }
+                cSql += ")";
             }
             // && Vyradime z prikazu 
             if (kontrolaEvidpopl)
