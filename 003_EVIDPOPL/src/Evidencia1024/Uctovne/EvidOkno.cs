@@ -192,7 +192,7 @@ public partial class EvidOkno : DataWindow
 		
    		if(Len(AllTrim(Global.Functions.UnicavoFilter)) != 0)
         {
-   			if(Global.Functions.G_ALLPOPL)
+   			if((bool)Global.Functions.G_ALLPOPL && (bool)IVarGet(Global.Functions.oEvidOkno,"CheckBox2"))
 		      cSqlString+=" where "+Global.Functions.UnicavoFilter;
     		else
 			  cSqlString+=" and "+Global.Functions.UnicavoFilter;
