@@ -252,7 +252,7 @@ namespace EVIDPOPL
                     }
                     if ( (bool)pprav )
                     {
-                        oIdentity = new __Array ( new __Usual[0] );
+                        oIdentity = (__Array)AssessmentUtils.Functions.VratIdentitu ( pedesk, "", "", "", pico, prodcis, pOpakTalmelor );
                         if ( Empty ( oIdentity[0, 1] ) && Empty ( oIdentity[1, 1] ) )
                         {
                             cInfo = cError;
