@@ -68,11 +68,11 @@ public partial class ShellOkno_external_class : ShellOkno {
 					}
 					cUpdHelp = "update "+Global.Functions.G_VYMERC+" set dan=dan+";
 					cUpdHelp +="(select SUM(zvysp_dan) from "+cVymer+" where rodcis="+Global.Functions.G_VYMERC+".rodcis ";
-					if (XSharp.RT.Functions.__StringEquals(Global.Functions.G_VERSION,"Dralatix") && XSharp.RT.Functions.__StringEquals(XSharp.Core.Functions.Upper((string)Global.Functions.G_FORMAT_BEZ_ROK[0]),"VEREJ")) {
+					if (XSharp.RT.Functions.__StringEquals(Global.Functions.G_VERSION,"Dralatix") && XSharp.RT.Functions.__StringEquals(XSharp.Core.Functions.Upper((string)Global.Functions.G_FORMAT_BEZ_ROK[(int)K-1]),"VEREJ")) {
 						cUpdHelp = (string)(cUpdHelp+" and ks='"+Global.Functions.G_KS[(int)K-1]+"'");
 					}
 					cUpdHelp +=")"+" where rodcis in (select rodcis from "+cVymer;
-					if (XSharp.RT.Functions.__StringEquals(Global.Functions.G_VERSION,"Dralatix") && XSharp.RT.Functions.__StringEquals(XSharp.Core.Functions.Upper((string)Global.Functions.G_FORMAT_BEZ_ROK[0]),"VEREJ")) {
+					if (XSharp.RT.Functions.__StringEquals(Global.Functions.G_VERSION,"Dralatix") && XSharp.RT.Functions.__StringEquals(XSharp.Core.Functions.Upper((string)Global.Functions.G_FORMAT_BEZ_ROK[(int)K-1]),"VEREJ")) {
 						cUpdHelp = (string)(cUpdHelp+" where ks='"+Global.Functions.G_KS[(int)K-1]+"')");
 					}else {
 						cUpdHelp +=")";
