@@ -30,14 +30,14 @@ public partial class DlgZmeny : DialogWindow
             VALUE_UZOLD = "";
             oInfoOkno.info((usual)"Označenie zmien v katastri UZ");
             VALUE_UZ = @"update " + G_IKNtext + @"UZ set zmena='E' where ";
-            VALUE_UZ = VALUE_UZ + @"RTrim(LTrim(Str(cel)))+RTrim(LTrim(Str(sip)))+RTrim(LTrim(Str(sek)))";
-            VALUE_UZ = VALUE_UZ + @"+RTrim(LTrim(Str(pks)))+RTrim(LTrim(Str(pvz)))+RTrim(LTrim(Str(rzp)))";
-            VALUE_UZ = VALUE_UZ + @"+RTrim(LTrim(Str(kpv)))+RTrim(LTrim(Str(ppe)))+RTrim(LTrim(str(ico)))";
-            VALUE_UZ = VALUE_UZ + @"+RTrim(LTrim(uzi))+RTrim(LTrim(Str(kataster))) in (select ";
-            VALUE_UZ = VALUE_UZ + @"RTrim(LTrim(Str(cel)))+RTrim(LTrim(Str(sip)))+RTrim(LTrim(Str(sek)))";
-            VALUE_UZ = VALUE_UZ + @"+RTrim(LTrim(Str(pks)))+RTrim(LTrim(Str(pvz)))+RTrim(LTrim(Str(rzp)))";
-            VALUE_UZ = VALUE_UZ + @"+RTrim(LTrim(Str(kpv)))+RTrim(LTrim(Str(ppe)))+RTrim(LTrim(str(ico)))";
-            VALUE_UZ = VALUE_UZ + @"+RTrim(LTrim(uzi))+RTrim(LTrim(Str(kataster))) from " + G_IKNtext + "UZOLD)";
+            VALUE_UZ = VALUE_UZ + @"RTrim(LTrim(Str(cel)))+'|'+RTrim(LTrim(Str(sip)))+'|'+RTrim(LTrim(Str(sek)))";
+            VALUE_UZ = VALUE_UZ + @"+'|'+RTrim(LTrim(Str(pks)))+'|'+RTrim(LTrim(Str(pvz)))+'|'+RTrim(LTrim(Str(rzp)))";
+            VALUE_UZ = VALUE_UZ + @"+'|'+RTrim(LTrim(Str(kpv)))+'|'+RTrim(LTrim(Str(ppe)))+'|'+RTrim(LTrim(str(ico)))";
+            VALUE_UZ = VALUE_UZ + @"+'|'+RTrim(LTrim(uzi))+'|'+RTrim(LTrim(Str(kataster))) in (select ";
+            VALUE_UZ = VALUE_UZ + @"RTrim(LTrim(Str(cel)))+'|'+RTrim(LTrim(Str(sip)))+'|'+RTrim(LTrim(Str(sek)))";
+            VALUE_UZ = VALUE_UZ + @"+'|'+RTrim(LTrim(Str(pks)))+'|'+RTrim(LTrim(Str(pvz)))+'|'+RTrim(LTrim(Str(rzp)))";
+            VALUE_UZ = VALUE_UZ + @"+'|'+RTrim(LTrim(Str(kpv)))+'|'+RTrim(LTrim(Str(ppe)))+'|'+RTrim(LTrim(str(ico)))";
+            VALUE_UZ = VALUE_UZ + @"+'|'+RTrim(LTrim(uzi))+'|'+RTrim(LTrim(Str(kataster))) from " + G_IKNtext + "UZOLD)";
             if ((logic)(__InternalSend((usual)oShellOkno, "StmtExec", (usual)VALUE_UZ)) == false)
             {
                 oInfoOkno.Hide();
@@ -55,14 +55,14 @@ public partial class DlgZmeny : DialogWindow
             __InternalSend((usual)oShellOkno, "Commit");
             oInfoOkno.info((usual)"Označenie zmien v katastri UZOLD");
             VALUE_UZOLD = @"update " + G_IKNtext + @"UZOLD set zmena='E' where ";
-            VALUE_UZOLD = VALUE_UZOLD + @"RTrim(LTrim(Str(cel)))+RTrim(LTrim(Str(sip)))+RTrim(LTrim(Str(sek)))";
-            VALUE_UZOLD = VALUE_UZOLD + @"+RTrim(LTrim(Str(pks)))+RTrim(LTrim(Str(pvz)))+RTrim(LTrim(Str(rzp)))";
-            VALUE_UZOLD = VALUE_UZOLD + @"+RTrim(LTrim(Str(kpv)))+RTrim(LTrim(Str(ppe)))+RTrim(LTrim(str(ico)))";
-            VALUE_UZOLD = VALUE_UZOLD + @"+RTrim(LTrim(uzi))+RTrim(LTrim(Str(kataster))) in (select ";
-            VALUE_UZOLD = VALUE_UZOLD + @"RTrim(LTrim(Str(cel)))+RTrim(LTrim(Str(sip)))+RTrim(LTrim(Str(sek)))";
-            VALUE_UZOLD = VALUE_UZOLD + @"+RTrim(LTrim(Str(pks)))+RTrim(LTrim(Str(pvz)))+RTrim(LTrim(Str(rzp)))";
-            VALUE_UZOLD = VALUE_UZOLD + @"+RTrim(LTrim(Str(kpv)))+RTrim(LTrim(Str(ppe)))+RTrim(LTrim(str(ico)))";
-            VALUE_UZOLD = VALUE_UZOLD + @"+RTrim(LTrim(uzi))+RTrim(LTrim(Str(kataster))) from " + G_IKNtext + "UZ)";
+            VALUE_UZOLD = VALUE_UZOLD + @"RTrim(LTrim(Str(cel)))+'|'+RTrim(LTrim(Str(sip)))+'|'+RTrim(LTrim(Str(sek)))";
+            VALUE_UZOLD = VALUE_UZOLD + @"+'|'+RTrim(LTrim(Str(pks)))+'|'+RTrim(LTrim(Str(pvz)))+'|'+RTrim(LTrim(Str(rzp)))";
+            VALUE_UZOLD = VALUE_UZOLD + @"+'|'+RTrim(LTrim(Str(kpv)))+'|'+RTrim(LTrim(Str(ppe)))+'|'+RTrim(LTrim(str(ico)))";
+            VALUE_UZOLD = VALUE_UZOLD + @"+'|'+RTrim(LTrim(uzi))+'|'+RTrim(LTrim(Str(kataster))) in (select ";
+            VALUE_UZOLD = VALUE_UZOLD + @"RTrim(LTrim(Str(cel)))+'|'+RTrim(LTrim(Str(sip)))+'|'+RTrim(LTrim(Str(sek)))";
+            VALUE_UZOLD = VALUE_UZOLD + @"+'|'+RTrim(LTrim(Str(pks)))+'|'+RTrim(LTrim(Str(pvz)))+'|'+RTrim(LTrim(Str(rzp)))";
+            VALUE_UZOLD = VALUE_UZOLD + @"+'|'+RTrim(LTrim(Str(kpv)))+'|'+RTrim(LTrim(Str(ppe)))+'|'+RTrim(LTrim(str(ico)))";
+            VALUE_UZOLD = VALUE_UZOLD + @"+'|'+RTrim(LTrim(uzi))+'|'+RTrim(LTrim(Str(kataster))) from " + G_IKNtext + "UZ)";
             if ((logic)(__InternalSend((usual)oShellOkno, "StmtExec", (usual)VALUE_UZOLD)) == false)
             {
                 oInfoOkno.Hide();
@@ -113,14 +113,14 @@ public partial class DlgZmeny : DialogWindow
             VALUE_VLOLD = "";
             oInfoOkno.info((usual)"Označenie zmien v katastri VL");
             VALUE_VL = @"update " + G_IKNtext + @"VL set zmena='E' where ";
-            VALUE_VL = VALUE_VL + @"RTrim(LTrim(Str(clv)))+RTrim(LTrim(Str(pcs)))+RTrim(LTrim(Str(cit)))";
-            VALUE_VL = VALUE_VL + @"+RTrim(LTrim(Str(men)))+RTrim(LTrim(Str(pvz)))+RTrim(LTrim(Str(kpv)))";
-            VALUE_VL = VALUE_VL + @"+RTrim(LTrim(Str(ico)))+RTrim(LTrim(Str(rci)))+RTrim(LTrim(vla))";
-            VALUE_VL = VALUE_VL + @"+RTrim(LTrim(Str(tvl)))+RTrim(LTrim(Str(kataster))) IN (select ";
-            VALUE_VL = VALUE_VL + @"RTrim(LTrim(Str(clv)))+RTrim(LTrim(Str(pcs)))+RTrim(LTrim(Str(cit)))";
-            VALUE_VL = VALUE_VL + @"+RTrim(LTrim(Str(men)))+RTrim(LTrim(Str(pvz)))+RTrim(LTrim(Str(kpv)))";
-            VALUE_VL = VALUE_VL + @"+RTrim(LTrim(Str(ico)))+RTrim(LTrim(Str(rci)))+RTrim(LTrim(vla))";
-            VALUE_VL = VALUE_VL + @"+RTrim(LTrim(Str(tvl)))+RTrim(LTrim(Str(kataster))) from " + G_IKNtext + "VLOLD)";
+            VALUE_VL = VALUE_VL + @"RTrim(LTrim(Str(clv)))+'|'+RTrim(LTrim(Str(pcs)))+'|'+RTrim(LTrim(Str(cit)))";
+            VALUE_VL = VALUE_VL + @"+'|'+RTrim(LTrim(Str(men)))+'|'+RTrim(LTrim(Str(pvz)))+'|'+RTrim(LTrim(Str(kpv)))";
+            VALUE_VL = VALUE_VL + @"+'|'+RTrim(LTrim(Str(ico)))+'|'+RTrim(LTrim(Str(rci)))+'|'+RTrim(LTrim(vla))";
+            VALUE_VL = VALUE_VL + @"+'|'+RTrim(LTrim(Str(tvl)))+'|'+RTrim(LTrim(Str(kataster))) IN (select ";
+            VALUE_VL = VALUE_VL + @"RTrim(LTrim(Str(clv)))+'|'+RTrim(LTrim(Str(pcs)))+'|'+RTrim(LTrim(Str(cit)))";
+            VALUE_VL = VALUE_VL + @"+'|'+RTrim(LTrim(Str(men)))+'|'+RTrim(LTrim(Str(pvz)))+'|'+RTrim(LTrim(Str(kpv)))";
+            VALUE_VL = VALUE_VL + @"+'|'+RTrim(LTrim(Str(ico)))+'|'+RTrim(LTrim(Str(rci)))+'|'+RTrim(LTrim(vla))";
+            VALUE_VL = VALUE_VL + @"+'|'+RTrim(LTrim(Str(tvl)))+'|'+RTrim(LTrim(Str(kataster))) from " + G_IKNtext + "VLOLD)";
             if ((logic)(__InternalSend((usual)oShellOkno, "StmtExec", (usual)VALUE_VL)) == false)
             {
                 oInfoOkno.Hide();
@@ -138,14 +138,14 @@ public partial class DlgZmeny : DialogWindow
             __InternalSend((usual)oShellOkno, "Commit");
             oInfoOkno.info((usual)"Označenie zmien v katastri VLOLD");
             VALUE_VLOLD = @"update " + G_IKNtext + @"VLOLD set zmena='E' where ";
-            VALUE_VLOLD = VALUE_VLOLD + @"RTrim(LTrim(Str(clv)))+RTrim(LTrim(Str(pcs)))+RTrim(LTrim(Str(cit)))";
-            VALUE_VLOLD = VALUE_VLOLD + @"+RTrim(LTrim(Str(men)))+RTrim(LTrim(Str(pvz)))+RTrim(LTrim(Str(kpv)))";
-            VALUE_VLOLD = VALUE_VLOLD + @"+RTrim(LTrim(Str(ico)))+RTrim(LTrim(Str(rci)))+RTrim(LTrim(vla))";
-            VALUE_VLOLD = VALUE_VLOLD + @"+RTrim(LTrim(Str(tvl)))+RTrim(LTrim(Str(kataster))) IN (select ";
-            VALUE_VLOLD = VALUE_VLOLD + @"RTrim(LTrim(Str(clv)))+RTrim(LTrim(Str(pcs)))+RTrim(LTrim(Str(cit)))";
-            VALUE_VLOLD = VALUE_VLOLD + @"+RTrim(LTrim(Str(men)))+RTrim(LTrim(Str(pvz)))+RTrim(LTrim(Str(kpv)))";
-            VALUE_VLOLD = VALUE_VLOLD + @"+RTrim(LTrim(Str(ico)))+RTrim(LTrim(Str(rci)))+RTrim(LTrim(vla))";
-            VALUE_VLOLD = VALUE_VLOLD + @"+RTrim(LTrim(Str(tvl)))+RTrim(LTrim(Str(kataster))) from " + G_IKNtext + "VL)";
+            VALUE_VLOLD = VALUE_VLOLD + @"RTrim(LTrim(Str(clv)))+'|'+RTrim(LTrim(Str(pcs)))+'|'+RTrim(LTrim(Str(cit)))";
+            VALUE_VLOLD = VALUE_VLOLD + @"+'|'+RTrim(LTrim(Str(men)))+'|'+RTrim(LTrim(Str(pvz)))+'|'+RTrim(LTrim(Str(kpv)))";
+            VALUE_VLOLD = VALUE_VLOLD + @"+'|'+RTrim(LTrim(Str(ico)))+'|'+RTrim(LTrim(Str(rci)))+'|'+RTrim(LTrim(vla))";
+            VALUE_VLOLD = VALUE_VLOLD + @"+'|'+RTrim(LTrim(Str(tvl)))+'|'+RTrim(LTrim(Str(kataster))) IN (select ";
+            VALUE_VLOLD = VALUE_VLOLD + @"RTrim(LTrim(Str(clv)))+'|'+RTrim(LTrim(Str(pcs)))+'|'+RTrim(LTrim(Str(cit)))";
+            VALUE_VLOLD = VALUE_VLOLD + @"+'|'+RTrim(LTrim(Str(men)))+'|'+RTrim(LTrim(Str(pvz)))+'|'+RTrim(LTrim(Str(kpv)))";
+            VALUE_VLOLD = VALUE_VLOLD + @"+'|'+RTrim(LTrim(Str(ico)))+'|'+RTrim(LTrim(Str(rci)))+'|'+RTrim(LTrim(vla))";
+            VALUE_VLOLD = VALUE_VLOLD + @"+'|'+RTrim(LTrim(Str(tvl)))+'|'+RTrim(LTrim(Str(kataster))) from " + G_IKNtext + "VL)";
             if ((logic)(__InternalSend((usual)oShellOkno, "StmtExec", (usual)VALUE_VLOLD)) == false)
             {
                 oInfoOkno.Hide();
