@@ -168,7 +168,7 @@ public partial class ShellOkno_external_class : ShellOkno
 					{
 						continue;
 					}
-					if (j > 1)
+					if (!test.EndsWith("("))
 					{
 						test = test + ",";
 					}
