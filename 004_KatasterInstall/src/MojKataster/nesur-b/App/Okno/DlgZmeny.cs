@@ -166,7 +166,7 @@ public partial class DlgZmeny : DialogWindow
 				PosClv = Core.AllTrim((string)oServer.FIELDGET("vla"));
 				nId = (int)oServer.FIELDGET("id");
 				k = Core.AllTrim(RT.Str(oServer.FIELDGET("kataster")));
-				RT.Send(oVyr, "NaplnListViewVL", cVyraz1, cVyraz, PosClv, cVyraz2, cVyraz3, k, cVyraz4, nId, cVyraz2);
+				RT.Send(oVyr, "NaplnListViewVL", cVyraz1, cVyraz, PosClv, cVyraz2, cVyraz3, k, cVyraz4, nId, Core.AllTrim(RT.Str(oServer.FIELDGET("crc1"))));
 
 				oServer.Skip();
 			}
