@@ -182,7 +182,7 @@ public partial class DlgZmeny : VO.DialogWindow
     public virtual XSharp.__Usual btnKatasterIco(params XSharp.__Usual[] args)
     {
         string cText = "";
-        cText = "drop table kataster_ico";
+        cText = "if exists (select * from sysobjects where name='kataster_ico') drop table kataster_ico";
         if (!(bool)XSharp.RT.Functions.Send(Global.Functions.oShellOkno, "StmtExec", cText))
         {
             XSharp.RT.Functions.Send(Global.Functions.oShellOkno, "Rollback");
