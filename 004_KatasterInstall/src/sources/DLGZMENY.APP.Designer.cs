@@ -149,7 +149,7 @@ public partial class DlgZmeny : DialogWindow
             }
             XSharp.RT.Functions.Send(this.Owner, "Commit");
             c = "update  " + ((__Usual)Global.Functions.G_IKNtext) + "vl set rci=convert(int,substring(LTrim(RTrim(Str(rci))),3,12))";
-            c = c + " where kpv=3 and len(ico)=8 and substring(LTrim(RTrim(Str(rci))),1,2)='19'";
+            c = c + " where kpv=3 and len(rci)=8 and substring(LTrim(RTrim(Str(rci))),1,2)='19'";
             if (!(bool)( XSharp.RT.Functions.Send(this.Owner, "StmtExec", c))) {
                 XSharp.RT.Functions.Send(this.Owner, "Rollback");
                 return __Usual._NIL;
