@@ -82,7 +82,10 @@ namespace Poplatnik
 			}
 			cSQLcmd = cSQLcmd + " and foico=" + ico;
 			cSQLcmd = cSQLcmd + " and ulica='" + SqlText(ulica) + "'";
-			cSQLcmd = cSQLcmd + " and rodcis in (select rodcis from " + G_DBESKRATKA + " where " + G_KSPodmienka + ")";
+			if (!__Usual.__InexactEquals(pTyp, "PoplSRozdel1"))
+			{
+				cSQLcmd = cSQLcmd + " and rodcis in (select rodcis from " + G_DBESKRATKA + " where " + G_KSPodmienka + ")";
+			}
 
 			if (__Usual.__InexactEquals(pTyp, "DZN"))
 			{
@@ -99,7 +102,7 @@ namespace Poplatnik
 			}
 			else if (__Usual.__InexactEquals(pTyp, "PoplSRozdel"))
 			{
-				cSQLcmd = cSQLcmd + " and rodcis in (select rodcis from " + G_DBESKRATKA + " where ks='" + G_KSPodmienka + " and rozdel=" + AllTrim(Str(G_ROZDEL)) + ")";
+				cSQLcmd = cSQLcmd + " and rodcis in (select rodcis from " + G_DBESKRATKA + " where " + G_KSPodmienka + " and rozdel=" + AllTrim(Str(G_ROZDEL)) + ")";
 			}
 			if (!IsNil(pPrav))
 			{
