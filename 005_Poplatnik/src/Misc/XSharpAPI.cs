@@ -299,7 +299,8 @@ public partial class WinEdit : VO.DataWindow
 			{
 				IdentVysledok = new XSharp.__Array(new XSharp.__Usual[0]);
 			}
-			NAVRAT2 = (string)(NAVRAT2+("GET_IDENTITY:          "+identita+"                           "+IdentVysledok[0,1]+" "+IdentVysledok[1,1]));
+			if (XSharp.RT.Functions.ALen(IdentVysledok) >= 2)
+				NAVRAT2 = (string)(NAVRAT2+("GET_IDENTITY:          "+identita+"                           "+IdentVysledok[0,1]+" "+IdentVysledok[1,1]));
 			hlaska = hlaska+NAVRAT2+"\r\n"+"\r\n";
 			cSQL = "select * from "+Global.Functions.SQL_UCTZDROJ+".DBO.Adresar where id_adr="+(long.TryParse(vidadres, out hladaneIdAdr) ? hladaneIdAdr.ToString() : "NULL")+" or ico_org like '%"+(RC ?? "").Replace("'", "''")+"%'";
 			Adresar1 = new VO.SQLSelect(cSQL, Global.Functions.oSpojenie1);
