@@ -175,7 +175,7 @@ public partial class WinEdit : DataWindow
             if (i == 0)
             {
                 oDCcisul.Value = "";
-                oDCulica.Value = "";
+                oDCulica.Value = cUl;
             }
             else
             {
