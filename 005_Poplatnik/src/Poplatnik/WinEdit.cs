@@ -249,7 +249,7 @@ public partial class WinEdit : DataWindow
                         cRcKataster = SubStr(cRcKataster, 1, 2) + AllTrim(Str(Val(SubStr(cRcKataster, 3, 1)) - 5)) + SubStr(cRcKataster, 4, 3);
                     }
                 }
-                cSql += "," + cRcKataster;
+                cSql += "," + AllTrim(Str(Val(cRcKataster)));
             }
         }
         else
@@ -259,7 +259,7 @@ public partial class WinEdit : DataWindow
 
         cSql += ",'" + SqlText(AllTrim((string)BezDiakrit(oDCPriezvisko.CurrentText))) + "'";
         cSql += ",'" + ((bool)oDCchkDP.Value ? ".T." : ".F.") + "'";
-        cSql += "," + AllTrim((string)oDCFOico.CurrentText);
+        cSql += "," + AllTrim(Str(Val(AllTrim((string)oDCFOico.CurrentText))));
         cSql += ",'" + SqlText(AllTrim((string)oDCFOfirma.CurrentText)) + "'";
         cSql += ",'" + SqlText(Left(AllTrim((string)oDCpravna_forma.CurrentText), 3)) + "'";
         cSql += ",'" + SqlText(AllTrim((string)oTPPRECHBYDLISKO.VratHodnotuPola("postav_k_po"))) + "'";
