@@ -178,7 +178,13 @@ public partial class WinEdit : VO.DataWindow
 		{
 			if (pRozdel != G_ROZDEL)
 			{
-				maxRodcisNew = (int)ZistiMaxRodcis();
+				__Usual uMaxRodcis = ZistiMaxRodcis();
+				if (RT.IsNil(uMaxRodcis) || (int)uMaxRodcis < 0)
+				{
+					RT.Send(oShellOkno, "Rollback");
+					return __Usual._NIL;
+				}
+				maxRodcisNew = (int)uMaxRodcis;
 				cSQL = "insert into evidpopl select convert(char(24),CURRENT_TIMESTAMP,113)," + Core.AllTrim(RT.Str(maxRodcisNew));
 				cSQL += ",PRIEZV,MENO,TITUL,ULICA,OBEC,PSC,NAZOV,STATT,TELEFON,FAX,ULICAP,";
 				cSQL += "OBECP,PSCP,NAZOVP,STATP,TELEFP,FAXP,PEN_UST,UCET,NSKB,POZN";
@@ -212,6 +218,10 @@ public partial class WinEdit : VO.DataWindow
 					return __Usual._NIL;
 				}
 				G_RODCIS1 = maxRodcisNew;
+				orig = G_RODCIS1;
+			}
+			else
+			{
 				orig = G_RODCIS1;
 			}
 		}
