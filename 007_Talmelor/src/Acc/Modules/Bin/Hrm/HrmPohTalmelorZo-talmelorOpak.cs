@@ -194,7 +194,7 @@ namespace TALMELOR {
 
                     if (XSharp.Core.Functions.At("SLOVNE", XSharp.Core.Functions.Upper((string)aHRMsql2[dokdl - 1])) != 0) {
                         nPole = HrmNajdiPole(aHRMvzorcovanie, aHRMmenopola[dokdl - 1]);
-                        Global.Functions.DokDlzkaPola = (uint)((IIndexer)aHRMvzorcovanie[(int)nPole - 1])[2];
+                        if (nPole != 0) Global.Functions.DokDlzkaPola = (uint)((IIndexer)aHRMvzorcovanie[(int)nPole - 1])[2];
                     }
 
                     rc = XSharp.RT.Functions.AScanExact(aHRMhrm, (__Usual)"*" + aHRMmenopola[dokdl - 1]);
@@ -247,7 +247,7 @@ namespace TALMELOR {
 
                         if (XSharp.Core.Functions.At("SLOVNE", XSharp.Core.Functions.Upper((string)aHRMsql2[dokdl - 1])) != 0) {
                             nPole = HrmNajdiPole(aHRMvzorcovanie, aHRMmenopola[dokdl - 1]);
-                            Global.Functions.DokDlzkaPola = (uint)((IIndexer)aHRMvzorcovanie[(int)nPole - 1])[2];
+                            if (nPole != 0) Global.Functions.DokDlzkaPola = (uint)((IIndexer)aHRMvzorcovanie[(int)nPole - 1])[2];
                         }
 
                         rc = XSharp.RT.Functions.AScanExact(aHRMhrm, (__Usual)"*" + aHRMmenopola[dokdl - 1]);
@@ -263,7 +263,7 @@ namespace TALMELOR {
                             nPole = HrmNajdiPole(aHRMvzorcovanie, aHRMmenopola[dokdl - 1]); // rozsireny format fomatovacieho prikazu
                             if (nPole != 0) {
                                 __Usual aRiadok = aHRMvzorcovanie[(int)nPole - 1];
-                                uint nDlzkaFormatu = checked(XSharp.RT.Functions.Len(aHRMtlacove[(int)rc - 1]) - 3u);
+                                uint nDlzkaFormatu = (uint)Math.Max(0, (int)XSharp.RT.Functions.Len(aHRMtlacove[(int)rc - 1]) - 3);
                                 if (__Usual.__InexactNotEquals(((IIndexer)aRiadok)[2], nDlzkaFormatu)) {
                                     UtilityFunctions.Functions.OZT("HrmPohladTalmelorZostava-UPOZORNENIE", "Dĺžka poľa " + XSharp.RT.Functions.AsString(((IIndexer)aRiadok)[0]) + " (" + XSharp.RT.Functions.AsString(((IIndexer)aRiadok)[2]) + ") sa nezhoduje s dĺžkou formátovacieho príkazu " + XSharp.RT.Functions.AsString(aHRMtlacove[(int)rc - 1]) + " (" + XSharp.RT.Functions.AsString(nDlzkaFormatu) + ")");
                                 }
