@@ -29,7 +29,7 @@ namespace TALMELOR
 
 			bool JeJasleOpatrujZaciatok() =>
 				G.G_VERSION == "Nové Mesto" &&
-				(Core.Left((string)G.G_FORMAT_BEZ_ROK[0], 6) == "JASLE" || __Usual.__InexactEquals(G.G_FORMAT_BEZ_ROK[0], "OPATRUJ"));
+				(Core.Left((string)G.G_FORMAT_BEZ_ROK[0], 5) == "JASLE" || __Usual.__InexactEquals(G.G_FORMAT_BEZ_ROK[0], "OPATRUJ"));
 
 			var state = new PaymentState();
 			VO.SQLSelect oPollish;
