@@ -273,6 +273,7 @@ namespace TALMELOR
 				}
 
 				string lcID_SPIS = "";
+				string lcRokOdpovede = lcRokDennik;
 				__Usual uServer = RT.IVarGet(__Usual.ToObject(pVlastnikOkno), "server");
 				if (!__Usual.__InexactEquals(RT.__InternalSend(uServer, "FIELDInfo", new __Usual[] { 1, "EVC_ZAZNAM_D" }), __Usual._NIL))
 				{
@@ -292,6 +293,7 @@ namespace TALMELOR
 						else
 							lcSelect = "select * from " + G_POSTA_DATABAZA + ".dbo.r_zaznam where ROK_DENNIK=" + ReportYear;
 						lcSelect += " and evc_zaznam_rok=" + lcEvcSql;
+						lcRokOdpovede = ReportYear;
 						oSqlSelect = RunSelect(lcSelect);
 						if (SelectFailed(oSqlSelect))
 							return false;
@@ -304,6 +306,7 @@ namespace TALMELOR
 								if (!(bool)Util.OznamOtazka("Chyba", (__Usual)"Záznam " + uEvcD + " neexistuje v prijatej pošte" + "\r\n" + "Chceš hľadať záznam v predchádzajúcom roku?"))
 									return false;
 								lcSelect = "select * from " + G_POSTA_DATABAZA + ".dbo.r_zaznam where ROK_DENNIK=" + Core.AllTrim(RT.Str(RT.Val(lcRokDennik) - 1));
+								lcRokOdpovede = Core.AllTrim(RT.Str(RT.Val(lcRokDennik) - 1));
 								lcSelect += " and evc_zaznam_rok=" + lcEvcSql;
 								oSqlSelect = RunSelect(lcSelect);
 								if (SelectFailed(oSqlSelect))
@@ -442,7 +445,10 @@ namespace TALMELOR
 					}
 					lcID_SPIS = (string)Util.SelectValueString(G_POSTA_DATABAZA + ".DBO.R_SPIS", "id_spis", "ROK_DENNIK=" + lcRokDennik + " and EVC_ROK = " + Core.AllTrim(RT.Str(lnSpis)));
 					if (RT.Empty(lcID_SPIS))
+					{
 						Util.OZT("Upozornenie", "Neexistujúci spis " + Core.AllTrim(RT.Str(lnSpis)));
+						return false;
+					}
 				}
 
 				int lnPORADIE = 0;
@@ -641,11 +647,11 @@ namespace TALMELOR
 					!RT.Empty(RT.IVarGet(__Usual.ToObject(pVlastnikOkno), "evc_zaznam_D")))
 				{
 					lcSql = "update " + G_POSTA_DATABAZA + ".dbo.r_zaznam set VYBAVENE_POZNAMKA='Odpoveď-" + Core.AllTrim(RT.Str(GEvcZaznamRok)) + "'";
-					lcSql += " where ROK_DENNIK=" + lcRokDennik + " and evc_zaznam_rok=" + SqlNumberText((string)RT.IVarGet(__Usual.ToObject(pVlastnikOkno), "evc_zaznam_D"));
+					lcSql += " where ROK_DENNIK=" + lcRokOdpovede + " and evc_zaznam_rok=" + SqlNumberText((string)RT.IVarGet(__Usual.ToObject(pVlastnikOkno), "evc_zaznam_D"));
 					if (!ExecuteStatement(lcSql, "Chyba pri update"))
 						return false;
 					lcSql = "update " + G_POSTA_DATABAZA + ".dbo.r_zaznam set id_spis='" + SqlEscape(lcID_SPIS) + "'";
-					lcSql += " where ROK_DENNIK=" + lcRokDennik + "  and evc_zaznam_rok=" + SqlNumberText((string)RT.IVarGet(__Usual.ToObject(pVlastnikOkno), "evc_zaznam_D"));
+					lcSql += " where ROK_DENNIK=" + lcRokOdpovede + "  and evc_zaznam_rok=" + SqlNumberText((string)RT.IVarGet(__Usual.ToObject(pVlastnikOkno), "evc_zaznam_D"));
 					lcSql += " and len(id_spis)=0";
 					if (!ExecuteStatement(lcSql, "Chyba pri update"))
 						return false;
