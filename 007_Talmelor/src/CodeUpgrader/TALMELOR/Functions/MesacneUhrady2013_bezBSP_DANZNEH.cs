@@ -240,7 +240,7 @@ namespace TALMELOR
                 mu_dec_spolu = 0;
 
                 datumPpred = " (convert(Datetime,DatPrev,103)<convert(Datetime,'01.01." + Global.Functions.G_ROK + "',103)";
-                datumPpred += " and  convert(Datetime,DatPrev,103) > convert (Datetime,'31.12." + Global.Functions.G_ROK + "',103))";
+                datumPpred += " or  convert(Datetime,DatPrev,103) > convert (Datetime,'31.12." + Global.Functions.G_ROK + "',103))";
 
                 datumPpoDov = " (convert(Datetime,DatPrev,103)>=convert(Datetime,'01.01." + Global.Functions.G_ROK + "',103)";
                 datumPpoDov += " and  convert(Datetime,DatPrev,103) <= convert (Datetime,'31.12." + Global.Functions.G_ROK + "',103))";
@@ -276,7 +276,7 @@ namespace TALMELOR
                 if (Global.Functions.G_DANZNEHN)
                 {
                     sqls = "select substring(datprev,4,2) as mesiac,druh,suma,rodcis,rodcis1,kspopl,kspopl1 from " + Global.Functions.G_DBUHRADY + " where ";
-                    sqls += sKS_pre_podmienky;
+                    sqls += sKS_pre_podmienky + " and " + datumPpoDov;
                     sqls += " order by 1";
                 }
 
@@ -793,12 +793,12 @@ namespace TALMELOR
                 lDOSPR = UtilityFunctions.Functions.SelectValueNumeric(Global.Functions.G_DBUHRADY, "sum(suma) as suma", "druh='3' and " + sKS_pre_podmienky + " and " + datumPpoDov);
 
                 nez_spolu = (double)UtilityFunctions.Functions.SelectValueNumeric(Global.Functions.G_DBUHRADY, "sum(suma) as suma", sKS_pre_podmienky + " and (DatPrev='          ' or " + datumPpred + ")");
-                lDABDR = UtilityFunctions.Functions.SelectValueNumeric(Global.Functions.G_DBUHRADY, "sum(suma) as suma", "(druh='6' or druh=' ') and (DatPrev='          ' or " + datumPpred + ")");
-                lNEBDR = UtilityFunctions.Functions.SelectValueNumeric(Global.Functions.G_DBUHRADY, "sum(suma) as suma", "druh='9' and (DatPrev='          ' or " + datumPpred + ")");
-                lPOBDR = UtilityFunctions.Functions.SelectValueNumeric(Global.Functions.G_DBUHRADY, "sum(suma) as suma", "druh='8' and (DatPrev='          ' or " + datumPpred + ")");
-                lPEBDR = UtilityFunctions.Functions.SelectValueNumeric(Global.Functions.G_DBUHRADY, "sum(suma) as suma", "druh='7' and (DatPrev='          '  or " + datumPpred + ")");
-                lURBDR = UtilityFunctions.Functions.SelectValueNumeric(Global.Functions.G_DBUHRADY, "sum(suma) as suma", "druh='4' and (DatPrev='          ' or " + datumPpred + ")");
-                lDOBDR = UtilityFunctions.Functions.SelectValueNumeric(Global.Functions.G_DBUHRADY, "sum(suma) as suma", "druh='3' and (DatPrev='          ' or " + datumPpred + ")");
+                lDABDR = UtilityFunctions.Functions.SelectValueNumeric(Global.Functions.G_DBUHRADY, "sum(suma) as suma", "(druh='6' or druh=' ') and " + sKS_pre_podmienky + " and (DatPrev='          ' or " + datumPpred + ")");
+                lNEBDR = UtilityFunctions.Functions.SelectValueNumeric(Global.Functions.G_DBUHRADY, "sum(suma) as suma", "druh='9' and " + sKS_pre_podmienky + " and (DatPrev='          ' or " + datumPpred + ")");
+                lPOBDR = UtilityFunctions.Functions.SelectValueNumeric(Global.Functions.G_DBUHRADY, "sum(suma) as suma", "druh='8' and " + sKS_pre_podmienky + " and (DatPrev='          ' or " + datumPpred + ")");
+                lPEBDR = UtilityFunctions.Functions.SelectValueNumeric(Global.Functions.G_DBUHRADY, "sum(suma) as suma", "druh='7' and " + sKS_pre_podmienky + " and (DatPrev='          '  or " + datumPpred + ")");
+                lURBDR = UtilityFunctions.Functions.SelectValueNumeric(Global.Functions.G_DBUHRADY, "sum(suma) as suma", "druh='4' and " + sKS_pre_podmienky + " and (DatPrev='          ' or " + datumPpred + ")");
+                lDOBDR = UtilityFunctions.Functions.SelectValueNumeric(Global.Functions.G_DBUHRADY, "sum(suma) as suma", "druh='3' and " + sKS_pre_podmienky + " and (DatPrev='          ' or " + datumPpred + ")");
 
                 mu_spolu1 = mu_spolu_test + nez_spolu;
                 mu_spolu2 = (double)(lDASPR + lDABDR);
