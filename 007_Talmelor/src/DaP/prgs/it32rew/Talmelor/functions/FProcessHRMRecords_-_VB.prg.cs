@@ -166,7 +166,7 @@ namespace TALMELOR
                     mailMerger = new ISSAMO.Core.HTML.HTMLMailMerger(printFilePath, newFilePath);
                     for (index = 0; index <= ((FieldListHRM)printParameters.FieldList).Fields.Count - 1; index += 1)
                     {
-                        itemFieldListHRM = (FieldListHRMItem)((FieldListHRM)printParameters.FieldList).Fields[index - 1];
+                        itemFieldListHRM = (FieldListHRMItem)((FieldListHRM)printParameters.FieldList).Fields[index];
                         if (itemFieldListHRM.Empty == true)
                         {
                             continue;
