@@ -82,7 +82,7 @@ namespace TALMELOR
                     if (__Usual.__InexactEquals(pDruh, "uhradene"))
                     {
                         __Float nStavZos = (__Float)lobjekt.FIELDGET(FieldNames._uhradene);
-                        __Float nSum6 = (__Float)UtilityFunctions.Functions.SelectValueNumeric(Global.Functions.G_VYMERC + "_kopia", "uhradene", KontrolaRodcisFilter(rodcis));
+                        __Float nSum6 = (__Float)UtilityFunctions.Functions.SelectValueNumeric(Global.Functions.G_VYMERC, "uhradene", KontrolaRodcisFilter(rodcis));
                         if (KontrolaSuma(nStavZos) != KontrolaSuma(nSum6))
                         {
                             uhradeneCount++;
