@@ -289,7 +289,8 @@ public partial class TalmelorOkno : VO.DataWindow
 						break;
 					nOrder = nOrder + 1;
 				}
-				Global.Functions.G_TalmelorVzor_meno = XSharp.RT.Functions.SubStr(cVzorDayType, 1, checked(XSharp.Core.Functions.At(".", cVzorDayType) - 1));
+				nPoz = XSharp.Core.Functions.At(".", cVzorDayType);
+				Global.Functions.G_TalmelorVzor_meno = nPoz == 0 ? cVzorDayType : XSharp.RT.Functions.SubStr(cVzorDayType, 1, checked(nPoz - 1));
 
 				if (XSharp.RT.Functions.Val(Global.Functions.G_ROK) >= 2015 && XSharp.Core.Functions.At("rozh99eods10", Global.Functions.G_TalmelorVzor_dzn) != 0)
 				{
