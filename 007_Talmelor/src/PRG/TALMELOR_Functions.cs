@@ -167,7 +167,7 @@ namespace TALMELOR
                             u_finc = (__Float)aPohlArgs[9];
                             _hu = (__Float)aPohlArgs[10];
                         }
-                        PohladavkyQualarioInsert(rodcis, rodcis1, _vs, _poplatnik, _ulica, _popis_formatovany, pPopis, _text, u_inic, u_sysd, u_syse, u_zao, u_pre, u_term, u_finc, _hu, __Usual._NIL, (__Usual)"8", _stvrtrok, _poskytnutyuver);
+                        PohladavkyQualarioInsert(rodcis, rodcis1, _vs, _poplatnik, _ulica, _popis_formatovany, pPopis, _text, u_inic, u_sysd, u_syse, u_zao, u_pre, u_term, u_finc, _hu, __Usual._NIL, pDruhpredpisu, _stvrtrok, _poskytnutyuver);
                     }
                     else
                     {
