@@ -293,8 +293,8 @@ namespace TALMELOR
 							hrmsql = hrmsql + "Numeric(";
 							hrmsql = hrmsql + AllTrim(Str((__Usual)fieldDefinition.Length));
 							hrmsql = hrmsql + "," + AllTrim(Str((__Usual)fieldDefinition.Decimals));
+							hrmsql = hrmsql + ")";
 						}
-						hrmsql = hrmsql + ")";
 					}
 					else
 					{
