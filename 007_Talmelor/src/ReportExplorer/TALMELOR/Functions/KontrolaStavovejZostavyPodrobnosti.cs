@@ -104,6 +104,8 @@ namespace TALMELOR
                                 lsql = lsql + ",sum(autpred) as sumadokl";
                             else if (Global.Functions.G_ROZDEL == 24)
                                 lsql = lsql + ",sum(autnevyh) as sumadokl ";
+                            else
+                                lsql = lsql + ",sum(sumadokl) as sumadokl";
                             lsql = lsql + " from doklady where " + lq1 + " and druhpredpisu='6' group by rodcis";
                         }
                         else
