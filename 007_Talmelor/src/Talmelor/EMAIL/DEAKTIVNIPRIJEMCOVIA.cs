@@ -78,11 +78,13 @@ namespace TALMELOR
 					"select * from " + Global.Functions.G_DBUHRADY + " where neexistuje splátka -  Počet:" + "0" +
 					"- RETURN",
 					(__Usual)("Rozdel=" + XSharp.Core.Functions.AllTrim(XSharp.RT.Functions.Str(Global.Functions.G_ROZDEL)) + " KS=") + Global.Functions.G_INDKS[0]);
+				XSharp.RT.Functions.__InternalSend(oTrimel, "CAVO_TaskProgressWindow_Hide", new __Usual[0]);
 				return false;
 			}
 			else if ((bool)lcSelect.EoF && (bool)lcSelect.BoF)
 			{
 				lcSelect.Close();
+				XSharp.RT.Functions.__InternalSend(oTrimel, "CAVO_TaskProgressWindow_Hide", new __Usual[0]);
 				UtilityFunctions.Functions.debugwrite(__Usual._NIL, "DEBUG_CELKOVÝ_VÝMER", "StavovaZostavaSplatkyDzn2013CelkovyVymer1",
 					"select * from " + Global.Functions.G_DBUHRADY + " where neexistuje splátka -  Počet:" + "0" +
 					"- RETURN",
@@ -129,6 +131,7 @@ namespace TALMELOR
 					lcSelect.Skip();
 				}
 			}
+			XSharp.RT.Functions.__InternalSend(oTrimel, "CAVO_TaskProgressWindow_Hide", new __Usual[0]);
 			lcSelect.Close();
 			return true;
 		}
@@ -201,11 +204,13 @@ namespace TALMELOR
 					"select * from doklady where neexistuje splátka -  Počet:" + "" +
 					"0 t.j. neexistuje - RETURN",
 					(__Usual)("Rozdel=" + XSharp.Core.Functions.AllTrim(XSharp.RT.Functions.Str(Global.Functions.G_ROZDEL)) + " KS=") + Global.Functions.G_INDKS[0]);
+				XSharp.RT.Functions.__InternalSend(oTrimel, "CAVO_TaskProgressWindow_Hide", new __Usual[0]);
 				return false;
 			}
 			else if ((bool)lcSelect.EoF && (bool)lcSelect.BoF)
 			{
 				lcSelect.Close();
+				XSharp.RT.Functions.__InternalSend(oTrimel, "CAVO_TaskProgressWindow_Hide", new __Usual[0]);
 				return true;
 			}
 			nStart = 0;
