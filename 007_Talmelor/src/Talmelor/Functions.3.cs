@@ -106,6 +106,28 @@ namespace TALMELOR
                 }
             }
 
+            nBCEL = (__Float)SumaZaBSP(pUhradaVeobec, "BYTY");
+            nSCEL = (__Float)SumaZaBSP(pUhradaVeobec, "STAVBY");
+            nPCEL = (__Float)SumaZaBSP(pUhradaVeobec, "POZEMKY");
+            nBNED = (__Float)SumaZaBSP(pUhradaVeobec + " and druh ='9'", "BYTY");
+            nSNED = (__Float)SumaZaBSP(pUhradaVeobec + " and druh ='9'", "STAVBY");
+            nPNED = (__Float)SumaZaBSP(pUhradaVeobec + " and druh ='9'", "POZEMKY");
+            nBPOK = (__Float)SumaZaBSP(pUhradaVeobec + " and druh ='8'", "BYTY");
+            nSPOK = (__Float)SumaZaBSP(pUhradaVeobec + " and druh ='8'", "STAVBY");
+            nPPOK = (__Float)SumaZaBSP(pUhradaVeobec + " and druh ='8'", "POZEMKY");
+            nBPEN = (__Float)SumaZaBSP(pUhradaVeobec + " and druh ='7'", "BYTY");
+            nSPEN = (__Float)SumaZaBSP(pUhradaVeobec + " and druh ='7'", "STAVBY");
+            nPPEN = (__Float)SumaZaBSP(pUhradaVeobec + " and druh ='7'", "POZEMKY");
+            nBDAN = (__Float)SumaZaBSP(pUhradaVeobec + " and (druh = '6' or druh = ' ')", "BYTY");
+            nSDAN = (__Float)SumaZaBSP(pUhradaVeobec + " and (druh = '6' or druh = ' ')", "STAVBY");
+            nPDAN = (__Float)SumaZaBSP(pUhradaVeobec + " and (druh = '6' or druh = ' ')", "POZEMKY");
+            nBURO = (__Float)SumaZaBSP(pUhradaVeobec + " and druh ='4'", "BYTY");
+            nSURO = (__Float)SumaZaBSP(pUhradaVeobec + " and druh ='4'", "STAVBY");
+            nPURO = (__Float)SumaZaBSP(pUhradaVeobec + " and druh ='4'", "POZEMKY");
+            nBDOV = (__Float)SumaZaBSP(pUhradaVeobec + " and druh ='3'", "BYTY");
+            nSDOV = (__Float)SumaZaBSP(pUhradaVeobec + " and druh ='3'", "STAVBY");
+            nPDOV = (__Float)SumaZaBSP(pUhradaVeobec + " and druh ='3'", "POZEMKY");
+
             cky = "insert into " + Global.Functions.G_Talmelor_cez_sql_File + " values (";
             cky += "'" + ppK1 + "','" + odDatum + "','" + doDatum + "'";
             cky += ",'" + cas + "'";
