@@ -95,7 +95,7 @@ namespace TALMELOR
 				if (splatky != (__Float)0)
 				{
 					++c;
-					if (nREAD > Rt.Len(aPor_cis))
+					if (c > Rt.Len(aPor_cis))
 					{
 						ncol = (int)zOSTATKYZostavaInsertEmpty3060(pRodcis, ppoplatnik, pulica, prc_ico);
 						Rt.AAdd((__Array)aPor_cis, (__Usual)ncol);
