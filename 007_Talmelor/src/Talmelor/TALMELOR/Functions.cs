@@ -136,11 +136,11 @@ namespace TALMELOR
 
                 if (XSharp.__Usual.__InexactEquals(pzdrojpredpisu, "doklady") )
                 {
-                    lScan = XSharp.RT.Functions.AScan(aDokladRodcis, (XSharp.__Usual) new CodeBlock(new Projector<XSharp.__Usual, XSharp.__Usual>(r => (XSharp.__Usual)(r[7] == ptmst && r[5] == Global.Functions.G_INDKS[1] && r[3] == "6")), "{|x|x[7]=ptmst .and. x[5]=G_INDKS[1] .and. x[3]=\"6\" }"));
+                    lScan = XSharp.RT.Functions.AScan(aDokladRodcis, (XSharp.__Usual) new CodeBlock(new Projector<XSharp.__Usual, XSharp.__Usual>(r => (XSharp.__Usual)(r[6] == ptmst && r[4] == Global.Functions.G_INDKS[0] && r[2] == "6")), "{|x|x[7]=ptmst .and. x[5]=G_INDKS[1] .and. x[3]=\"6\" }"));
                 }
                 else
                 {
-                    lScan = XSharp.RT.Functions.AScan(aDokladRodcis, (XSharp.__Usual) new CodeBlock(new Projector<XSharp.__Usual, XSharp.__Usual>(r => (XSharp.__Usual)(r[1] == lrodcis && r[2] == lrodcis1 && r[5] == lks && r[3] == pDruhPredpisu)), "{|x|x[1]=lrodcis .and. x[2]=lrodcis1 .and. x[5]=lks .and. x[3]=pDruhPredpisu }"));
+                    lScan = XSharp.RT.Functions.AScan(aDokladRodcis, (XSharp.__Usual) new CodeBlock(new Projector<XSharp.__Usual, XSharp.__Usual>(r => (XSharp.__Usual)(r[0] == lrodcis && r[1] == lrodcis1 && r[4] == lks && r[2] == pDruhPredpisu)), "{|x|x[1]=lrodcis .and. x[2]=lrodcis1 .and. x[5]=lks .and. x[3]=pDruhPredpisu }"));
                 }
                 if (lScan != 0)
                 {
