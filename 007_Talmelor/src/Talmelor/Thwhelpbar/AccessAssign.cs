@@ -138,6 +138,14 @@ using TALMELOR;
                             return __Usual._NIL;
                         }
 
+                        splatka1 = default(__Float);
+                        splatka2 = default(__Float);
+                        splatka3 = default(__Float);
+                        splatka4 = default(__Float);
+                        preplatok = 0;
+                        datSpl2 = "";
+                        datSpl3 = "";
+                        datSpl4 = "";
                         if ((!(bool) nakna2.BoF) && (!(bool) nakna2.EoF))
                         {
                             splatka1 = (__Float) nakna2.FIELDGET((__Usual) ControlSymbols._spl1);
@@ -162,6 +170,8 @@ using TALMELOR;
                             return __Usual._NIL;
                         }
 
+                        datVysl = "";
+                        datDoru = "";
                         if ((!(bool) nakna3.BoF) && (!(bool) nakna3.EoF))
                         {
                             datVysl = (string) nakna3.FIELDGET((__Usual) ControlSymbols._datum);
