@@ -199,7 +199,10 @@ namespace TALMELOR
 
                 cString = (string)(" select rodcis,rodcis1,suma from " + G_DBUHRADY + " where kspopl='" + cKs + "' and " + G_Okruh + " and druh in (' ','6')");
 
-                cString = cString + " and convert(Datetime,DatPrev,103)<=convert(Datetime,'" + RT.DToC((__Date)pdatumdo) + "',103)";
+                if (__Usual.__InexactNotEquals(pdatumdo, (__Usual)__Date.NullDate()))
+                {
+                    cString = cString + " and convert(Datetime,DatPrev,103)<=convert(Datetime,'" + RT.DToC((__Date)pdatumdo) + "',103)";
+                }
 
                 cString = cString + " and rodcis in (" + EvidStmt + ")";
 
