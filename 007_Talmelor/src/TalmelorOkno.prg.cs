@@ -93,7 +93,7 @@ using TALMELOR;
                     return Usual._NIL;
                 }
                 else if ((XSharp.Core.Functions.At("PRIESTUPKY SUMA",XSharp.Core.Functions.Upper(chencode)) != 0)) {
-                    Vystup = String.Concat("false");
+                    Vystup = String.Concat("FALSE");
                     if ((Vystup == "FALSE")) {
                         UtilityFunctions.Functions.OZT(new Usual[] {"PRIESTUPKY SUMA","Chyba ZostavaSuma"});
                         return Usual._NIL;
