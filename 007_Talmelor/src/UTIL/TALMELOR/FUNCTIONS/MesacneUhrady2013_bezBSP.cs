@@ -70,7 +70,7 @@ namespace TALMELOR
 					filter = (string)((__Usual)" kspopl='" + (__Usual)((string)Global.Functions.G_INDKS[0] ?? "").Replace("'", "''") + (__Usual)"' and " + Global.Functions.G_Okruh);
 				}
 
-				string query = string.Concat("select substring(datprev,4,2) as mesiac,druh,sum(suma) as suma from ", Global.Functions.G_DBUHRADY, " where ", filter);
+				string query = string.Concat("select substring(datprev,4,2) as mesiac,druh,sum(suma) as suma from ", Global.Functions.G_DBUHRADY, " where ", filter, " and ", inYear);
 				query = string.Concat(query, " group by substring(datprev,4,2),druh order by 1");
 				VO.SQLSelect selection = new VO.SQLSelect(query, __Usual.op_Implicit((object)Global.Functions.oSpojenie1));
 				selection.Execute();
@@ -201,12 +201,12 @@ namespace TALMELOR
 				lDOSPR = UtilityFunctions.Functions.SelectValueNumeric(Global.Functions.G_DBUHRADY, "sum(suma) as suma", string.Concat("druh='3' and ", filter, " and ", inYear));
 
 				__Float outsideTotal = (__Float)UtilityFunctions.Functions.SelectValueNumeric(Global.Functions.G_DBUHRADY, "sum(suma) as suma", string.Concat(filter, " and (DatPrev='          ' or ", outsideYear, ")"));
-				lDABDR = UtilityFunctions.Functions.SelectValueNumeric(Global.Functions.G_DBUHRADY, "sum(suma) as suma", string.Concat("(druh='6' or druh=' ') and (DatPrev='          ' or ", outsideYear, ")"));
-				lNEBDR = UtilityFunctions.Functions.SelectValueNumeric(Global.Functions.G_DBUHRADY, "sum(suma) as suma", string.Concat("druh='9' and (DatPrev='          ' or ", outsideYear, ")"));
-				lPOBDR = UtilityFunctions.Functions.SelectValueNumeric(Global.Functions.G_DBUHRADY, "sum(suma) as suma", string.Concat("druh='8' and (DatPrev='          ' or ", outsideYear, ")"));
-				lPEBDR = UtilityFunctions.Functions.SelectValueNumeric(Global.Functions.G_DBUHRADY, "sum(suma) as suma", string.Concat("druh='7' and (DatPrev='          '  or ", outsideYear, ")"));
-				lURBDR = UtilityFunctions.Functions.SelectValueNumeric(Global.Functions.G_DBUHRADY, "sum(suma) as suma", string.Concat("druh='4' and (DatPrev='          ' or ", outsideYear, ")"));
-				lDOBDR = UtilityFunctions.Functions.SelectValueNumeric(Global.Functions.G_DBUHRADY, "sum(suma) as suma", string.Concat("druh='3' and (DatPrev='          ' or ", outsideYear, ")"));
+				lDABDR = UtilityFunctions.Functions.SelectValueNumeric(Global.Functions.G_DBUHRADY, "sum(suma) as suma", string.Concat("(druh='6' or druh=' ') and ", filter, " and (DatPrev='          ' or ", outsideYear, ")"));
+				lNEBDR = UtilityFunctions.Functions.SelectValueNumeric(Global.Functions.G_DBUHRADY, "sum(suma) as suma", string.Concat("druh='9' and ", filter, " and (DatPrev='          ' or ", outsideYear, ")"));
+				lPOBDR = UtilityFunctions.Functions.SelectValueNumeric(Global.Functions.G_DBUHRADY, "sum(suma) as suma", string.Concat("druh='8' and ", filter, " and (DatPrev='          ' or ", outsideYear, ")"));
+				lPEBDR = UtilityFunctions.Functions.SelectValueNumeric(Global.Functions.G_DBUHRADY, "sum(suma) as suma", string.Concat("druh='7' and ", filter, " and (DatPrev='          '  or ", outsideYear, ")"));
+				lURBDR = UtilityFunctions.Functions.SelectValueNumeric(Global.Functions.G_DBUHRADY, "sum(suma) as suma", string.Concat("druh='4' and ", filter, " and (DatPrev='          ' or ", outsideYear, ")"));
+				lDOBDR = UtilityFunctions.Functions.SelectValueNumeric(Global.Functions.G_DBUHRADY, "sum(suma) as suma", string.Concat("druh='3' and ", filter, " and (DatPrev='          ' or ", outsideYear, ")"));
 
 				__Float grandTotal = yearTotal + outsideTotal;
 				__Float totalDA = (__Float)(lDASPR + lDABDR);
