@@ -216,7 +216,9 @@ namespace TALMELOR
                     XSharp.RT.Functions.IVarPut(oZdroj, "LastRecord", pPocetViet);
                     XSharp.RT.Functions.Send(oMailMerge, "Execute");
                     oDokument = AktivnyDokument();
-                    UlozDokument(oDokument, (string)(Global.Functions.G_TEMP_TALMELOR + "\\" + lvzor));
+                    cNazovSuboru = (string)lvzor;
+                    nazovFileWord = (string)(Global.Functions.G_TEMP_TALMELOR + "\\" + lvzor);
+                    UlozDokument(oDokument, nazovFileWord);
                 }
                 else
                 {
@@ -371,7 +373,8 @@ namespace TALMELOR
                             }
                         }
 
-                        if (!(Global.Functions.G_DocDoPDF_Creator && lDocDoPDF && !lDvePrilohy))
+                        if (!(Global.Functions.G_DocDoPDF_Creator && lDocDoPDF &&
+                              (!lDvePrilohy || !__Usual.__InexactEquals(Global.Functions.aTalmelorOknoUpvs[3], "UPVS_POHLAD"))))
                         {
                             ((Word._Document)oDokument).Close(Word.WdSaveOptions.wdDoNotSaveChanges);
                         }
