@@ -303,7 +303,10 @@ namespace TALMELOR
 		{
 			bool lStare = GBezZapisuDoPosty;
 			GBezZapisuDoPosty = true;
-			try { return HrmPohladTalmelor(x); }
+			__Usual[] y = x == null ? x : (__Usual[])x.Clone();
+			if (y != null && y.Length > 6)
+				y[6] = __Usual._NIL;
+			try { return HrmPohladTalmelor(y); }
 			finally { GBezZapisuDoPosty = lStare; }
 		}
 
