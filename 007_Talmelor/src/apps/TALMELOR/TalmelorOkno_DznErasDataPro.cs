@@ -100,10 +100,9 @@ public partial class TalmelorOkno : VO.DataWindow
             }
             if ((bool)oSel.EoF && (bool)oSel.BoF)
             {
-                oDlg.EndWindow();
                 UtilityFunctions.Functions.OZT("Dzn;ErasDataPro-žiaden záznam", cSqlSelect);
                 oSel.Close();
-                return false;
+                continue;
             }
             while (!(bool)oSel.EoF)
             {
