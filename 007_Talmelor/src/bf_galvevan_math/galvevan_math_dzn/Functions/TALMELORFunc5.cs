@@ -138,7 +138,7 @@ namespace TALMELOR
                 {
                     if (G_ROZDEL == 2)
                     {
-                        ln_doklcis = 1;
+        ln_CelSuma = (double)((XSharp.__Float)aDokladRodcis1[counter-1][3]);
                     }
                     else if (G_ROZDEL == 31)
                     {
