@@ -255,6 +255,12 @@ public partial class TalmelorOkno : DataWindow
                 cOdDoKam = Global.Functions.G_TalmelorVzor;
             }
         }
+        else
+        {
+            cOdDoKam = SubStr(cVzorPath, 1, (Len(cVzorPath) - 1u));
+
+            cVzorPath = "";
+        }
 
         if ((bool)UtilityFunctions.Functions.DownloadFenrevia("upgrade\\vzory\\" + (string)UtilityFunctions.Functions.BezDiakrit(cEmailPod) + "\\" + cVzorNazov, cOdDoKam + "\\" + cVzorPath) == false)
         {
