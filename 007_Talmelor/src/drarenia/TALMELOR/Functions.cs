@@ -86,7 +86,10 @@ namespace TALMELOR
 						return XSharp.__Usual.__InexactEquals(((XSharp.__Array)row)[0], ((XSharp.__Array)aHRMmenopola)[(int)nPoz - 1]);
 					}
 					, "{|x|x[1]=aHRMmenopola[pocc]}"));
-					Global.Functions.DokDlzkaPola = (uint)((XSharp.__Array)((XSharp.__Array)aDBF)[(int)nI - 1])[2];
+					if (nI != 0)
+					{
+						Global.Functions.DokDlzkaPola = (uint)((XSharp.__Array)((XSharp.__Array)aDBF)[(int)nI - 1])[2];
+					}
 				}
 				nArrayAt = XSharp.RT.Functions.AScanExact((XSharp.__Array)aHRMformat, (XSharp.__Usual)"*" + ((XSharp.__Array)aHRMmenopola)[(int)nPoz - 1]);
 				if (((XSharp.__Array)aHRMtyp)[(int)nPoz - 1] == (XSharp.__Usual)"N" || nArrayAt != 0)
@@ -229,7 +232,10 @@ namespace TALMELOR
 						return XSharp.__Usual.__InexactEquals(((XSharp.__Array)row)[0], ((XSharp.__Array)aHRMmenopola)[(int)nPoz - 1]);
 					}
 					, "{|x|x[1]=aHRMmenopola[pocc]}"));
-					Global.Functions.DokDlzkaPola = (uint)((XSharp.__Array)((XSharp.__Array)aDBF)[(int)nI - 1])[2];
+					if (nI != 0)
+					{
+						Global.Functions.DokDlzkaPola = (uint)((XSharp.__Array)((XSharp.__Array)aDBF)[(int)nI - 1])[2];
+					}
 				}
 				nArrayAt = XSharp.RT.Functions.AScanExact((XSharp.__Array)aHRMformat, (XSharp.__Usual)"*" + ((XSharp.__Array)aHRMmenopola)[(int)nPoz - 1]);
 				if (((XSharp.__Array)aHRMtyp)[(int)nPoz - 1] == (XSharp.__Usual)"N" || nArrayAt != 0)
