@@ -363,6 +363,10 @@ public static partial class Functions {
                     {
                         cPath += ",'',''";
                     }
+                    else
+                    {
+                        cPath += ",'',''";
+                    }
                     cPath += ",0,";
                     cPath += StrTran(AllTrim(Str(aUhradyDan[p3 - 1], 14, 2)), ",", ".");
                     cPath += ",'" + AllTrim((string)aUhradyDatum[p3 - 1]) + "'";
