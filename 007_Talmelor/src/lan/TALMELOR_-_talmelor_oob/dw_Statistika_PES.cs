@@ -7,7 +7,7 @@ public partial class TalmelorOkno : VO.DataWindow
 	{
 		__Float rate = default, relief = default, total = default;
 		VO.DbServer reportServer = null;
-		string query, line, category, timestamp, statement, deregistered;
+		string query, line, category, timestamp, statement, deregistered, text;
 		VO.SQLSelect select;
 		int ownerSlot, recordCount, changeCount, index, row;
 		__Array categories, sums, counts, structure, reliefs;
@@ -154,6 +154,7 @@ public partial class TalmelorOkno : VO.DataWindow
 				if (select.FIELDGET(ControlSymbols._p_dan) > 0)
 				{
 					changeSum += (__Float)select.FIELDGET(ControlSymbols._p_dan2);
+					changeCount = changeCount + 1;
 				}
 			}
 			else if (ownerSlot == 2)
@@ -195,17 +196,16 @@ public partial class TalmelorOkno : VO.DataWindow
 		select.Close();
 		select = null;
 
+		text = line;
 		row = 1;
 		while (row <= XSharp.RT.Functions.Len(categories))
 		{
 			line = (string)UtilityFunctions.Functions.leftJustify(categories[row - 1], 40) + " ";
 			line = line + XSharp.RT.Functions.Str(counts[row - 1], 5, 0) + " ";
 			line = line + XSharp.RT.Functions.Str(sums[row - 1], 12, 2);
-			reportServer.Append();
-			reportServer.FIELDPUT(ControlSymbols._aaa, line);
+			PesRiadok(reportServer, ref text, line);
 			line = "";
-			reportServer.Append();
-			reportServer.FIELDPUT(ControlSymbols._aaa, line);
+			PesRiadok(reportServer, ref text, line);
 			row = row + 1;
 		}
 
@@ -213,24 +213,19 @@ public partial class TalmelorOkno : VO.DataWindow
 		line = line + XSharp.RT.Functions.Str(changeCount, 5, 0) + " ";
 		line = line + XSharp.RT.Functions.Str(changeSum, 12, 2);
 
-		reportServer.Append();
-		reportServer.FIELDPUT(ControlSymbols._aaa, line);
+		PesRiadok(reportServer, ref text, line);
 		line = XSharp.Core.Functions.Replicate("-", 60);
-		reportServer.Append();
-		reportServer.FIELDPUT(ControlSymbols._aaa, line);
+		PesRiadok(reportServer, ref text, line);
 		line = (string)UtilityFunctions.Functions.leftJustify(" ", 40) + " ";
 		line = line + XSharp.RT.Functions.Str(recordCount, 5, 0) + " ";
 		line = line + XSharp.RT.Functions.Str(total + changeSum, 12, 2);
-		reportServer.Append();
-		reportServer.FIELDPUT(ControlSymbols._aaa, line);
-		reportServer.Append();
-		reportServer.FIELDPUT(ControlSymbols._aaa, "");
+		PesRiadok(reportServer, ref text, line);
+		PesRiadok(reportServer, ref text, "");
 		line = "Poznámka: Vyradený - zadaný dátum odhlásenia";
-		reportServer.Append();
-		reportServer.FIELDPUT(ControlSymbols._aaa, line);
+		PesRiadok(reportServer, ref text, line);
 
 		Global.Functions.oInfoOkno.Hide();
-		line = line + "$$$";
+		line = text + "$$$";
 		if (Global.Functions.G_PAR_GENRPT)
 		{
 			reportServer.Close();
@@ -241,5 +236,18 @@ public partial class TalmelorOkno : VO.DataWindow
 		TALMELOR.Functions.RunWord("write ", Global.Functions.G_TEMP_TXT + "\\pesstatistika.txt", "write");
 
 		return __Usual._NIL;
+	}
+
+	private void PesRiadok(VO.DbServer server, ref string text, string value)
+	{
+		if (server != null)
+		{
+			server.Append();
+			server.FIELDPUT(ControlSymbols._aaa, value);
+		}
+		else
+		{
+			text = text + value + "\r\n";
+		}
 	}
 }
