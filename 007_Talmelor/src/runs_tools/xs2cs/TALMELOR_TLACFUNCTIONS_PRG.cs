@@ -612,9 +612,9 @@ namespace TALMELOR
                 nSumMimoBSP = fSumBDR + fSumPokuty;
 
                 //mimo roka
-                cDatPrev = " datprev='          ' or (convert(Datetime,DatPrev,103)<convert(Datetime,'01.01." + Global.Functions.ReportYear +
+                cDatPrev = " (datprev='          ' or convert(Datetime,DatPrev,103)<convert(Datetime,'01.01." + Global.Functions.ReportYear +
                            "',103)";
-                cDatPrev = cDatPrev + " and  convert(Datetime,DatPrev,103) > convert (Datetime,'31.12." +
+                cDatPrev = cDatPrev + " or  convert(Datetime,DatPrev,103) > convert (Datetime,'31.12." +
                            Global.Functions.ReportYear + "',103))";
 
                 fMimoByty = UtilityFunctions.Functions.SelectValueNumeric(Global.Functions.G_DBUHRADY, "sum(byty) as byty",
@@ -720,8 +720,8 @@ namespace TALMELOR
                        UtilityFunctions.Functions.fTransform(fMimoSpolu, "9,999,999.99") + "'";
                 stmt = stmt + ",'" + UtilityFunctions.Functions.fTransform(fCelkByty, "9,999,999.99") + "','" + UtilityFunctions.Functions.fTransform(fCelkStavby, "9,999,999.99") + "','" +
                        UtilityFunctions.Functions.fTransform(fCelkPozemky, "9,999,999.99") + "','" + UtilityFunctions.Functions.fTransform(fCelkBSP, "9,999,999.99") + "'";
-                stmt = stmt + ",'" + UtilityFunctions.Functions.fTransform(fSumBDR, "9,999,999.99") + "','" + UtilityFunctions.Functions.fTransform(fSumPokuty, "9,999,999.99") + "','" +
-                       UtilityFunctions.Functions.fTransform(fSumRok, "9,999,999.99") + "'";
+                stmt = stmt + ",'" + UtilityFunctions.Functions.fTransform(fSumBDR + fMimoBDR, "9,999,999.99") + "','" + UtilityFunctions.Functions.fTransform(fSumPokuty + fMimoPokuty, "9,999,999.99") + "','" +
+                       UtilityFunctions.Functions.fTransform(fSumRok + fMimoSpolu, "9,999,999.99") + "'";
                 stmt = stmt + ")";
             }
 
