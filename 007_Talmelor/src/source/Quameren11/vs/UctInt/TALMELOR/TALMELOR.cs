@@ -43,8 +43,7 @@ public partial class TalmelorOkno : VO.DataWindow
             {
                 ExecuteShellStatement("drop table NeplaticiZverejnenieS", false);
 
-                if (RT.__StringEquals(Globals.G_VERSION, "Dralatix"))
-                    ExecuteShellStatement("drop table NeplaticiZverejnenieS1", false);
+                ExecuteShellStatement("drop table NeplaticiZverejnenieS1", false);
 
                 statement = "create table dbo.NeplaticiZverejnenieS1(";
                 statement += "[rodcis] [int] not null,";
