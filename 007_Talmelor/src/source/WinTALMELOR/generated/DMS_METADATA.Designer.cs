@@ -27,6 +27,16 @@ public partial class DMS_METADATA : DataDialog
         return value == null ? value : value.Replace("'", "''");
     }
 
+    private static string UpvsStav(object server)
+    {
+        string evc = Core.AllTrim((string)RT.IVarGet(server, "EVC"));
+        if (RT.Empty(evc)) return "";
+        int stav = (int)UtilityFunctions.Functions.SelectValueNumeric("doklady", "pov_rodcis", "a_rok='" + Global.Functions.G_ROK + "' and cisposta='" + EscapeSql(evc) + "'");
+        if (stav == 1) return "pripravený pre Úpvs";
+        if (stav == 2) return "odoslaný do Úpvs";
+        return "";
+    }
+
     [XSharp.Internal.ClipperCallingConvention(new string[] { })]
     public virtual __Usual btnEmail(params __Usual[] uument) { 
         string P_Adresar;
@@ -48,6 +58,12 @@ public partial class DMS_METADATA : DataDialog
 
     [XSharp.Internal.ClipperCallingConvention(new string[] { })]
     public virtual __Usual btnNovy(params __Usual[] uument) { 
+        if (oP_Sel == null)
+        {
+            E_RETURN = -2;
+            this.EndWindow(true);
+            return this;
+        }
         this.P_DokladUpvs = (int)UtilityFunctions.Functions.SelectValueNumeric("doklady", "pov_rodcis", "a_rok='" + Global.Functions.G_ROK + "' and cisposta='" + EscapeSql(Core.AllTrim((string)RT.IVarGet(oP_Sel, "EVC"))) + "'");
         if (this.P_DokladUpvs <= 0)
         {
@@ -77,6 +93,7 @@ public partial class DMS_METADATA : DataDialog
 
     [XSharp.Internal.ClipperCallingConvention(new string[] { })]
     public virtual __Usual btnPripojPrilohu(params __Usual[] uument) { 
+        if (oP_Sel == null) return this;
         string P_IdZaznam = "";
         string P_Prilcesta = "";
         this.P_DokladUpvs = (int)UtilityFunctions.Functions.SelectValueNumeric("doklady", "pov_rodcis", "a_rok='" + Global.Functions.G_ROK + "' and cisposta='" + EscapeSql(Core.AllTrim((string)RT.IVarGet(oP_Sel, "EVC"))) + "'");
@@ -104,6 +121,7 @@ public partial class DMS_METADATA : DataDialog
 
     [XSharp.Internal.ClipperCallingConvention(new string[] { })]
     public virtual __Usual btnUpvs(params __Usual[] uument) { 
+        if (oP_Sel == null) return this;
         bool DMControl;
         string P_Cesta;
         string P_CurFile;
@@ -148,6 +166,7 @@ public partial class DMS_METADATA : DataDialog
 
     [XSharp.Internal.ClipperCallingConvention(new string[] { })]
     public virtual __Usual btnZobrazit(params __Usual[] uument) { 
+        if (oP_Sel == null) return this;
         this.P_DokladUpvs = (int)UtilityFunctions.Functions.SelectValueNumeric("doklady", "pov_rodcis", "a_rok='" + Global.Functions.G_ROK + "' and cisposta='" + EscapeSql(Core.AllTrim((string)RT.IVarGet(oP_Sel, "EVC"))) + "'");
         if (this.P_DokladUpvs <= 0)
         {
@@ -272,7 +291,7 @@ public partial class DMS_METADATA : DataDialog
         oDCbBrowserDMS.OpenColumn(oCol, 5);
         if (this.P_DokladUpvs == 0)
         {
-            oCol = new bTools.bBrowser.bDataColumn(oDCbBrowserDMS, oP_Sel, new CodeBlock(new Projector<__Usual, __Usual>(Server => ""), " {|Server| \"\"}"), ControlSymbols._expression);
+            oCol = new bTools.bBrowser.bDataColumn(oDCbBrowserDMS, oP_Sel, new CodeBlock(new Projector<__Usual, __Usual>(Server => UpvsStav(__Usual.ToObject(Server))), " {|Server| UpvsStav(Server)}"), ControlSymbols._expression);
             oCol.Caption = "Úpvs";
             oCol.ValType = "C";
             oCol.Width = 60;
@@ -283,7 +302,7 @@ public partial class DMS_METADATA : DataDialog
         }
         else if (this.P_DokladUpvs == 1)
         {
-            oCol = new bTools.bBrowser.bDataColumn(oDCbBrowserDMS, oP_Sel, new CodeBlock(new Projector<__Usual, __Usual>(Server => "pripravený pre Úpvs"), " {|Server| \"pripravený pre Úpvs\"}"), ControlSymbols._expression);
+            oCol = new bTools.bBrowser.bDataColumn(oDCbBrowserDMS, oP_Sel, new CodeBlock(new Projector<__Usual, __Usual>(Server => UpvsStav(__Usual.ToObject(Server))), " {|Server| UpvsStav(Server)}"), ControlSymbols._expression);
             oCol.Caption = "Úpvs";
             oCol.ValType = "C";
             oCol.Width = 60;
@@ -294,7 +313,7 @@ public partial class DMS_METADATA : DataDialog
         }
         else if (this.P_DokladUpvs == 2)
         {
-            oCol = new bTools.bBrowser.bDataColumn(oDCbBrowserDMS, oP_Sel, new CodeBlock(new Projector<__Usual, __Usual>(Server => "odoslaný do Úpvs"), " {|Server| \"odoslaný do Úpvs\"}"), ControlSymbols._expression);
+            oCol = new bTools.bBrowser.bDataColumn(oDCbBrowserDMS, oP_Sel, new CodeBlock(new Projector<__Usual, __Usual>(Server => UpvsStav(__Usual.ToObject(Server))), " {|Server| UpvsStav(Server)}"), ControlSymbols._expression);
             oCol.Caption = "Úpvs";
             oCol.ValType = "C";
             oCol.Width = 120;
