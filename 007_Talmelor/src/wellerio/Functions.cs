@@ -80,6 +80,7 @@ namespace TALMELOR
 
                 cSQLPrik = "insert into zmluvyzostbp2 values(" + cPoradcislo;
                 cSQLPrik += "," + Core.AllTrim(RT.Str(Prvok(aStavovaZostavaPoplatnik, i, 2), 5));
+                cVs = "";
 
                 if (RT.__StringEquals(Global.Functions.G_VERSION, "Dralatix") && (Global.Functions.G_FORMAT_BEZ_ROK[0] == (__Usual)"ZMLUVYBP" || Global.Functions.G_FORMAT_BEZ_ROK[0] == (__Usual)"ZMLUVYB" || Global.Functions.G_FORMAT_BEZ_ROK[0] == (__Usual)"ZMLUVY"))
                 {
