@@ -292,7 +292,7 @@ namespace Utilities
 					{
 						if (__Usual.__InexactEquals(Glob.G_SUMASPL[0], 0))
 						{
-							return true;
+							continue;
 						}
 					}
 
