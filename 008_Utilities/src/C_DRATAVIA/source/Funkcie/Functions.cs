@@ -55,7 +55,7 @@ namespace Utilities
         oRegisterUlica.Close();
       }
       ////////////////// (16.1)  ak nenašiel v evidencii obyvatelov, tak si nájde v katastri           cislo1 je C
-      if (XSharp.RT.Functions.Empty(aUdaj[1 - 1]))
+      if (XSharp.RT.Functions.Len(aUdaj) == 0 || XSharp.RT.Functions.Empty(aUdaj[1 - 1]))
       {
         aUdaj = new __Array();
         cSql = "select * from CISULIC where id_ulica=" + XSharp.Core.Functions.AllTrim(XSharp.RT.Functions.Str(id_ulica));
