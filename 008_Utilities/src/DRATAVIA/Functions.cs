@@ -343,7 +343,7 @@ namespace Utilities
                     {
                         if (__Usual.__InexactEquals(defcap2, "DOP_PARCELY"))
                         {
-                            Global.Functions.UnicavoFilter = Global.Functions.UnicavoFilter + @"and tmst IN(select tmstobj from dopparcely ";
+                            Global.Functions.UnicavoFilter = Global.Functions.UnicavoFilter + @" and tmst IN(select tmstobj from dopparcely ";
                             Global.Functions.UnicavoFilter = Global.Functions.UnicavoFilter + @" where skratka='poz' and " + Global.Functions.PodmFilter + ")";
                         }
                         else
