@@ -161,6 +161,7 @@ public partial class SplatkovyKalendar : DataDialog
         RTFunctions.Send(new __Usual(Global.Functions.oHodinyOkno), "Hide");
         if ((bool)RTFunctions.IVarGet(__Usual.ToObject(RTFunctions.IVarGet(oAktBrowser, "server")), "EOF"))
         {
+            RTFunctions.Send(RTFunctions.IVarGet(oAktBrowser, "server"), "skip", -1);
             RTFunctions.Tone(100, 3);
         }
         else
