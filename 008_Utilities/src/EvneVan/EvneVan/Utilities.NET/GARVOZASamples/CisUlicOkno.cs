@@ -274,7 +274,7 @@ public partial class CisUlicOkno : DataWindow
             oDCMesto.Value = Core.AllTrim((string)RT.IVarGet(__Usual.ToObject(oSFCisUlicList.Server), "Posta"));
         }
 
-        if (__Usual.__InexactEquals(RT.IVarGet(__Usual.ToObject(oSFCisUlicList.Server), "id"), __Usual._NIL))
+        if (!RT.__StringEquals(expTabulka, "rajon") && __Usual.__InexactEquals(RT.IVarGet(__Usual.ToObject(oSFCisUlicList.Server), "id"), __Usual._NIL))
         {
             oCCbtnOk.Disable();
             Utils.OZT("Oznam", "Tabuľka Cisulic neobsahuje ID identity, úprava nie je možná");
@@ -312,14 +312,17 @@ public partial class CisUlicOkno : DataWindow
         string cPomocna5 = "";
         int nID = 0;
 
-        if (__Usual.__InexactEquals(RT.IVarGet(__Usual.ToObject(oSFCisUlicList.Server), "id"), __Usual._NIL))
+        if (!RT.__StringEquals(expTabulka, "rajon") && __Usual.__InexactEquals(RT.IVarGet(__Usual.ToObject(oSFCisUlicList.Server), "id"), __Usual._NIL))
         {
             oCCbtnOk.Disable();
             Utils.OZT("Oznam", "Tabuľka Cisulic neobsahuje ID identity, vymazanie nie je možné");
             return this;
         }
 
-        nID = (int)RT.IVarGet(__Usual.ToObject(oSFCisUlicList.Server), "id");
+        if (!RT.__StringEquals(expTabulka, "rajon"))
+        {
+            nID = (int)RT.IVarGet(__Usual.ToObject(oSFCisUlicList.Server), "id");
+        }
 
         if (RT.__StringEquals(expTabulka, "rajon"))
         {
@@ -653,7 +656,7 @@ public partial class CisUlicOkno : DataWindow
             oPomocnaTable.Close();
             oPomocnaTable = null;
             RT.__InternalSend(oSFCisUlicList.Browser, "Hide");
-            return false;
+            return nPomocnaRec;
         }
 
         RT.__InternalSend(oSFCisUlicList.Browser, "Show");
