@@ -40,6 +40,9 @@ public partial class Dialog1 : DialogWindow
 			if (!__StringEquals(XSharp.Core.Functions.AllTrim(P_DIALOG1), "A") && !__StringEquals(XSharp.Core.Functions.AllTrim(P_DIALOG1), "B") && !__StringEquals(XSharp.Core.Functions.AllTrim(P_DIALOG1), "C") && !__StringEquals(XSharp.Core.Functions.AllTrim(P_DIALOG1), "D"))
 			{
 				Utilities.Functions.OZT("Nesprávna sekcia", "Povolené sekcie sú A,B,C,D");
+				oDCtheSingleLineEdit1.TextValue = "";
+				P_DIALOG1 = "_NAVRAT";
+				Global.Functions.CLIP_DIALOG1 = "_NAVRAT";
 				return this;
 			}
 		}
