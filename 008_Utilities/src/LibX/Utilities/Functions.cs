@@ -27,7 +27,7 @@ nZostava  =  ( ( XSharp.RT.Functions.CToD ( ( "31.12."+ (G_ROK) ) ) - XSharp.RT.
 }  else if ( (bool) (XSharp.__Usual.__InexactEquals (DatumOd, XSharp.__Date.NullDate()) ||XSharp.__Usual.__InexactEquals (DatumDo, XSharp.__Date.NullDate())) ) {
  nZostava  =  0; 
 }  else {
-nZostava  =  ( ( XSharp.RT.Functions.CToD ( ( "31.12." + ( XSharp.Core.Functions.Right ( ( XSharp.RT.Functions.DToC ( DatumDo ) ), 4 ) ) ) ) - XSharp.RT.Functions.CToD ( ( "01.01." + ( XSharp.Core.Functions.Right ( ( XSharp.RT.Functions.DToC ( DatumOd ) ), 4 ) ) ) ) ) + 1 ); 
+nZostava  =  (int) ( ( DatumDo - DatumOd ) + 1 ); 
 }; if ( nZostava < 0 ) {
 OZT ( ( XSharp.RT.Functions.DToC ( DatumDo ) ) + " - " + ( XSharp.RT.Functions.DToC ( DatumOd ) ) + " = " + ( XSharp.Core.Functions.AllTrim ( ( XSharp.RT.Functions.Str ( nZostava ) ) ) ), "VS:" + ( XSharp.Core.Functions.AllTrim ( ( XSharp.RT.Functions.Str ( pRodcis ) ) ) ) + " -  nesprávne zadané obdobie od - do" ); 
 }; if ( nZostava > 366 ) {
