@@ -359,7 +359,7 @@ namespace Utilities
 
 			VO.SQLSelect kExistujeSelect = (VO.SQLSelect)__Usual.ToObject(SQLSel(cSelect));
 
-			if (kExistujeSelect == null || (bool)kExistujeSelect.EoF)
+			if (kExistujeSelect == null)
 			{
 				OZT("Existenia položky " + pMeno, "Neexistujúca tabulka " + pTabulka);
 
