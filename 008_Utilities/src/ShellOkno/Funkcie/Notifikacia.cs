@@ -99,7 +99,7 @@ public partial class ShellOkno : VO.ShellWindow
                 }
                 else
                 {
-                    Utilities.Functions.FileOpen(cpath + "\\notifikacie\\" + Global.Functions.G_ROK + "\\notifikacia_" + cid_app + ".txt");
+                    Utilities.Functions.FileOpen(cpath + "\\notifikacie\\" + Global.Functions.G_ROK + "\\notifikacia_" + XSharp.RT.Functions.StrTran(cid_app, "/", "_") + ".txt");
                     return false;
                 }
             }
@@ -135,7 +135,7 @@ public partial class ShellOkno : VO.ShellWindow
         }
         else
         {
-            XSharp.Core.Functions.MemoWrit(cpath + "\\notifikacie\\" + Global.Functions.G_ROK + "\\notifikacia_" + cid_app + ".txt", (string)XSharp.RT.Functions.IVarGet(oW_notifikacia, "E_TextNotifikacie"));
+            XSharp.Core.Functions.MemoWrit(cpath + "\\notifikacie\\" + Global.Functions.G_ROK + "\\notifikacia_" + XSharp.RT.Functions.StrTran(cid_app, "/", "_") + ".txt", (string)XSharp.RT.Functions.IVarGet(oW_notifikacia, "E_TextNotifikacie"));
         }
 
         if (__Usual.__InexactEquals(XSharp.RT.Functions.IVarGet(oW_notifikacia, "E_Prijatie"), "OK"))
