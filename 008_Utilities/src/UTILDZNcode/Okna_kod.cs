@@ -32,22 +32,22 @@ public partial class HladajOkno : DialogWindow
 		{
 			if ((string)oDCtheComboBox1.TextValue == "$")
 			{
-				PodmHladaj = "'" + Upper(xtemp) + "'$" + cPodmUpper;
+				PodmHladaj = Citat(Upper(xtemp)) + "$" + cPodmUpper;
 			}
 			else
 			{
-				PodmHladaj += "'" + xtemp + "'";
+				PodmHladaj += Citat(xtemp);
 			}
 		}
 		else if (SG_TYPE == "D")
 		{
 			if ((string)oDCtheComboBox1.TextValue == "$")
 			{
-				PodmHladaj = "'" + Upper(xtemp) + "'$" + cPodmUpper;
+				PodmHladaj = Citat(Upper(xtemp)) + "$" + cPodmUpper;
 			}
 			else
 			{
-				PodmHladaj += "'" + xtemp + "'";
+				PodmHladaj += Citat(xtemp);
 			}
 
 			if (!IsDigit(xtemp))
@@ -61,12 +61,9 @@ public partial class HladajOkno : DialogWindow
 		{
 			PodmHladaj += xtemp;
 
-			if (!IsDigit(xtemp))
+			if (!IsDigit(xtemp) && Left(xtemp, 1) != "-")
 			{
-				if (Left(xtemp, 1) != "-")
-				{
-					HladajBUTTON = "BAD";
-				}
+				HladajBUTTON = "BAD";
 				EndDialog();
 				return __Usual._NIL;
 			}
@@ -74,7 +71,7 @@ public partial class HladajOkno : DialogWindow
 		}
 		else if (SG_TYPE == "L")
 		{
-			PodmHladaj += "'" + xtemp + "'";
+			PodmHladaj += Citat(xtemp);
 			PodmHladaj = StrTran(PodmHladaj, ".", "");
 		}
 
@@ -82,6 +79,13 @@ public partial class HladajOkno : DialogWindow
 
 		EndDialog();
 		return __Usual._NIL;
+	}
+
+	private static string Citat(string s)
+	{
+		if (s.IndexOf('\'') < 0) return "'" + s + "'";
+		if (s.IndexOf('"') < 0) return "\"" + s + "\"";
+		return "[" + s + "]";
 	}
 
 	[ClipperCallingConvention(new string[] { "obsah_pola" })]
