@@ -196,7 +196,12 @@ public partial class CisKoefDlg : VO.DataDialog
                 else
                 {
                     oSqlSel.Close();
-                    G_CISKOEF = (string)InsertCoefficient();
+                    string cNewKoef = (string)InsertCoefficient();
+                    if (RT.Empty(cNewKoef))
+                    {
+                        return __Usual._NIL;
+                    }
+                    G_CISKOEF = cNewKoef;
                     SendToPartner(oMainWindow, "NaplnListView", -1);
                 }
             }
