@@ -43,7 +43,7 @@ namespace Utilities
             string UL_CIS = "";
             string cWhere = "";
             iID_ADR = SQLMAX_ID_ADR();
-            if (iID_ADR == 0)
+            if (iID_ADR == 0 && !AdresarPrazdny())
             {
                 OZT("Chyba pri zápise do ADRESAR", "iID_ADR = 0, zápis bude ukončený.");
                 return "";
@@ -283,6 +283,17 @@ namespace Utilities
                 osqlMDZamestnanecAp.Close();
                 return IVarGet(AdresyOknoX, "P_RET");
             }
+        }
+
+        private static bool AdresarPrazdny()
+        {
+            VO.SQLSelect osqlPocet = new VO.SQLSelect("Select hodn=count(*) from " + SQL_UCTZDROJ + ".dbo.ADRESAR", Global.Functions.oSpojenie1);
+            (osqlPocet).Execute();
+            if ((ShowSelError_xide(false, false, osqlPocet) == false))
+                return false;
+            bool prazdny = ((int)osqlPocet.FieldGet("hodn")) == 0;
+            ((VO.DataServer)osqlPocet).Close();
+            return prazdny;
         }
 
         private static __Usual SqlText(__Usual value)
