@@ -277,6 +277,10 @@ namespace Utilities
                                                             {
                                                                 k = 3;
                                                             }
+                                                            else
+                                                            {
+                                                                k = 2;
+                                                            }
                                                             ipodm = (string)("Left(DD," + Str(k, 1, 0) + ")='" + EscapeSql(Left((string)dd, k)) + "' and ROK='" + EscapeSql(rok) + "'");
                                                             tr = (string)FindSqlValue("DD", "ACIS", ipodm);
                                                             if (tr == "M")
