@@ -76,8 +76,8 @@ namespace Utilities
 				p_sqlerror = p_sqlerror + Environment.NewLine;
 				p_sqlerror = p_sqlerror + ("-----------------------------------------------------------------------------------------------------------------------------------" + Environment.NewLine);
 				cSqlString = ((System.String)(XSharp.RT.Functions.IVarGet(XSharp.__Usual.ToObject(oServer),"SQLString")));
-				p_sqlerror = p_sqlerror + ("SQL podmienka=" + XSharp.RT.Functions.SubStr(cSqlString, 1, checked(XSharp.Core.Functions.At("from", cSqlString) - 1u)) + Environment.NewLine);
-				p_sqlerror = p_sqlerror + ("              " + XSharp.RT.Functions.SubStr(cSqlString, XSharp.Core.Functions.At("from", cSqlString)) + Environment.NewLine);
+				p_sqlerror = p_sqlerror + ("SQL podmienka=" + XSharp.RT.Functions.SubStr(cSqlString, 1, checked(XSharp.Core.Functions.AtC("from", cSqlString) > 0u ? XSharp.Core.Functions.AtC("from", cSqlString) - 1u : 0u)) + Environment.NewLine);
+				p_sqlerror = p_sqlerror + ("              " + XSharp.RT.Functions.SubStr(cSqlString, XSharp.Core.Functions.AtC("from", cSqlString)) + Environment.NewLine);
 				if (XSharp.__Usual.__InexactNotEquals(_x_columname, XSharp.__Usual._NIL) && XSharp.__Usual.__InexactNotEquals(XSharp.RT.Functions.__InternalSend(oServer, "FIELDInfo", 2, _x_columname), XSharp.__Usual._NIL))
 				{
 					p_sqlerror = p_sqlerror + ("-----------------------------------------------------------------------------------------------------------------------------------" + Environment.NewLine);
