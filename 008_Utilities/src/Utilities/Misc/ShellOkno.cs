@@ -36,6 +36,9 @@ public partial class ShellOkno : VO.ShellWindow {
         string definizn_podm = "";
         string definizn_podm2 = "";
         Utilities.Functions.MONITOR("******************AktualizujDoklady(p_rodcis)", p_rodcis);
+        if (Global.Functions.G_IbaCitanie) {
+            return XSharp.__Usual._NIL;
+        }
         odtah = Global.Functions.G_KSPodmienka;
         if (XSharp.__Usual.__InexactNotEquals(p_rodcis, XSharp.__Usual._NIL)) {
             odtah = odtah + " and rodcis=" + XSharp.Core.Functions.AllTrim(XSharp.RT.Functions.Str(p_rodcis));
