@@ -64,7 +64,7 @@ namespace Utilities
             }
             else if (Rt.SubStr(Global.Functions.PodmVypln, 1, 1) == "(")
             {
-                cPodc = Rt.SubStr(Global.Functions.PodmVypln, 2, checked(Core.At(")", Global.Functions.PodmVypln) - 2u));
+                cPodc = Core.At(")", Global.Functions.PodmVypln) == 0 ? Rt.SubStr(Global.Functions.PodmVypln, 2) : Rt.SubStr(Global.Functions.PodmVypln, 2, checked(Core.At(")", Global.Functions.PodmVypln) - 2u));
             }
             else
             {
@@ -115,15 +115,15 @@ namespace Utilities
                 {
                     if (nPocetMiest == 2)
                     {
-                        cSql = cSql + "convert(int,((" + cPole + "/30.126)*100)+1)/100.00";
+                        cSql = cSql + "convert(int,ceiling((" + cPole + "/30.126)*100))/100.00";
                     }
                     else if (nPocetMiest == 3)
                     {
-                        cSql = cSql + "convert(int,((" + cPole + "/30.126)*1000)+1)/1000.00";
+                        cSql = cSql + "convert(int,ceiling((" + cPole + "/30.126)*1000))/1000.00";
                     }
                     else if (nPocetMiest == 4)
                     {
-                        cSql = cSql + "convert(int,((" + cPole + "/30.126)*10000)+1)/10000.00";
+                        cSql = cSql + "convert(int,ceiling((" + cPole + "/30.126)*10000))/10000.00";
                     }
                 }
             }
