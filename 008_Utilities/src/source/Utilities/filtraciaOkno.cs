@@ -104,8 +104,17 @@ public partial class FilterOkno : VO.DialogWindow
             {
                 if (SG_TYPE == "N")
                 {
-                    PodmFilter = (string)(PodmFilter + nalias);
-                    PodmFilter = StrTran(PodmFilter, ",", ".");
+                    if (oDCComboBox1.TextValue == (__Usual)"$")
+                    {
+                        PodmFilter = (string)(PodmFilter + ((__Usual)"'%" + nalias));
+                        PodmFilter = StrTran(PodmFilter, "$", "LIKE");
+                        PodmFilter = string.Concat(PodmFilter, "%'");
+                    }
+                    else
+                    {
+                        PodmFilter = (string)(PodmFilter + nalias);
+                        PodmFilter = StrTran(PodmFilter, ",", ".");
+                    }
                 }
                 else
                 {
