@@ -217,12 +217,14 @@ public partial class ShellOkno : VO.ShellWindow
                 cSql = (string)pFilter;
             }
 
-            Global.Functions.dbevidpopl = __Usual.ToObject(Utilities.Functions.SQLSel(!Global.Functions.G_IbaJeden ? (__Usual)cSql : cWhere));
+            object oNovaEvid = __Usual.ToObject(Utilities.Functions.SQLSel(!Global.Functions.G_IbaJeden ? (__Usual)cSql : cWhere));
 
-            if (Global.Functions.dbevidpopl == null)
+            if (oNovaEvid == null)
             {
                 XSharp.RT.Functions.Send(Global.Functions.oShellOkno, "WarningMessage", Global.Functions.EvidFilter, "Pravdepodobne chybne nastavený filter");
+                return __Usual._NIL;
             }
+            Global.Functions.dbevidpopl = oNovaEvid;
             if ((bool)XSharp.RT.Functions.IVarGet(Global.Functions.dbevidpopl, "BOF"))
             {
                 Global.Functions.EvidPocetViet = 0;
