@@ -109,6 +109,10 @@ public partial class W_Verej : VO.DataWindow
                     break;
                 }
                 this.oDCsplview.Skip();
+                if ((int)this.oDCsplview.SelectionFirstRow() == nPoloha)
+                {
+                    break;
+                }
             }
         }
         return __Usual._NIL;
@@ -117,6 +121,7 @@ public partial class W_Verej : VO.DataWindow
     [ClipperCallingConvention(new string[] { "pRodcis", "pRodcis1", "pBlokujDefinujBrowser" })]
     public virtual __Usual NaplnDokladyView(params __Usual[] args)
     {
+        __Usual pBlokujDefinujBrowser = (args != null && args.Length >= 3) ? args[2] : __Usual._NIL;
         __Float zostdokladu;
         __Float zost_uhraf;
 
@@ -170,7 +175,10 @@ public partial class W_Verej : VO.DataWindow
             oDB1.Close();
         }
 
-        this.ZadefinujbBrowserDokladyView();
+        if (pBlokujDefinujBrowser.IsNil || !(bool)pBlokujDefinujBrowser)
+        {
+            this.ZadefinujbBrowserDokladyView();
+        }
 
         return __Usual._NIL;
     }
