@@ -303,7 +303,11 @@ public partial class W_Priestupky : VO.DataWindow
 	{
 		Usual lcTmst = RT.IVarGet(Usual.ToObject(RT.IVarGet(oAktBrowser, "server")), "RECNO");
 		RT.__InternalSend(new Usual((object)Global.Functions.oHodinyOkno), "Info", new Usual[] { "OK", RT.IVarGet(Usual.ToObject(RT.IVarGet(oAktBrowser, "server")), "Name") });
-		this.UpdPriestupky();
+		if (!(bool)this.UpdPriestupky())
+		{
+			RT.__InternalSend(new Usual((object)Global.Functions.oHodinyOkno), "hide", new Usual[0]);
+			return Usual._NIL;
+		}
 		RT.__InternalSend(new Usual((object)Global.Functions.oHodinyOkno), "hide", new Usual[0]);
 		BolaZmena = false;
 		this.EndWindow();
@@ -433,7 +437,7 @@ public partial class W_Priestupky : VO.DataWindow
 	{
 		string cUdaj = "";
 		Usual where = RT.__InternalSend(this.Owner, "ZistiWhere", new Usual[] { RT.IVarGet(Usual.ToObject(Server), "SQLString") });
-		string select1 = (string)("select POcetViet=Max(rodcis1) from " + Global.Functions.G_FORMAT[0] + " where " + where);
+		string select1 = (string)("select POcetViet=case when max(rodcis1) is null then 0 else max(rodcis1) end from " + Global.Functions.G_FORMAT[0] + " where " + where);
 		VO.SQLSelect oSel = new VO.SQLSelect(select1, new Usual((object)Global.Functions.oSpojenie1));
 		oSel.Execute();
 		if (!(bool)UtilityFunctions.Functions.ShowSelError_xide(false, false, new Usual((object)oSel)))
