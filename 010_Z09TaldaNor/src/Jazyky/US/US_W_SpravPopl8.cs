@@ -1355,7 +1355,7 @@ public partial class W_SpravPopl8 : VO.DataWindow
 			return __Usual._NIL;
 		}
 		nrecnum = nrecnum - 1;
-		SendTo(Owner, "P_Zurnal", c_tmst, G.CCODE, c_RODCIS, "V", "M", "stocne", 0, __Usual._NIL, c_p_dan);
+		SendTo(Owner, "P_Zurnal", c_tmst, G.CCODE, c_RODCIS, "V", "M", G.G_FORMAT[0], 0, __Usual._NIL, c_p_dan);
 		SendTo(Owner, "Commit");
 
 		if (__Usual.__InexactEquals(nrecnum, 0))
