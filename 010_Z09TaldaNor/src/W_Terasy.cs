@@ -40,6 +40,12 @@ public partial class W_Terasy : VO.DataWindow
                 platnyRok = true;
             }
         }
+        string rokZ1 = Core.AllTrim((string)oDCR_Z1.Value);
+        int rokCislo;
+        if (rokZ1.Length == 4 && int.TryParse(rokZ1, out rokCislo) && rokCislo >= 2011)
+        {
+            platnyRok = true;
+        }
         if (!platnyRok)
         {
             RT.Send(Global.Functions.oHodinyOkno, "hide");
