@@ -31,7 +31,7 @@ public partial class W_Verej1 : DataWindow
 		}
 
 		__Usual cRok = oDCR_Z1.Value;
-		if (!__Usual.__InexactEquals(cRok, "2012") && !__Usual.__InexactEquals(cRok, "2011") && !__Usual.__InexactEquals(cRok, "2013") && !__Usual.__InexactEquals(cRok, "2014") && !__Usual.__InexactEquals(cRok, "2015") && !__Usual.__InexactEquals(cRok, "2016") && !__Usual.__InexactEquals(cRok, "2017") && !__Usual.__InexactEquals(cRok, "2018") && !__Usual.__InexactEquals(cRok, "2019") && !__Usual.__InexactEquals(cRok, "2020") && !__Usual.__InexactEquals(cRok, "2021") && !__Usual.__InexactEquals(cRok, "2022") && !__Usual.__InexactEquals(cRok, "2023") && !__Usual.__InexactEquals(cRok, "2024") && !__Usual.__InexactEquals(cRok, "2025"))
+		if (!__Usual.__InexactEquals(cRok, "2012") && !__Usual.__InexactEquals(cRok, "2011") && !__Usual.__InexactEquals(cRok, "2013") && !__Usual.__InexactEquals(cRok, "2014") && !__Usual.__InexactEquals(cRok, "2015") && !__Usual.__InexactEquals(cRok, "2016") && !__Usual.__InexactEquals(cRok, "2017") && !__Usual.__InexactEquals(cRok, "2018") && !__Usual.__InexactEquals(cRok, "2019") && !__Usual.__InexactEquals(cRok, "2020") && !__Usual.__InexactEquals(cRok, "2021") && !__Usual.__InexactEquals(cRok, "2022") && !__Usual.__InexactEquals(cRok, "2023") && !__Usual.__InexactEquals(cRok, "2024") && !__Usual.__InexactEquals(cRok, "2025") && !(int.TryParse(Core.AllTrim((string)cRok), out int nRokCislo) && nRokCislo > 2025))
 		{
 			RT.Send(oHodinyOkno, "hide");
 			OZT("Rozhodnutie:" + Core.AllTrim(RT.Str(oDCR_Z2.Value)) + "/" + Core.AllTrim((string)oDCR_Z.Value) + "/" + Core.AllTrim((string)oDCR_Z1.Value), "Nesprávny rok");
