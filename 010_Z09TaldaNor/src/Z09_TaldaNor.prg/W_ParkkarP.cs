@@ -62,7 +62,7 @@ public partial class W_ParkKarty : VO.DataWindow
             }
             else if (XSharp.RT.Functions.SubStr(Global.Functions.PodmVypln, 1, 1) == "(")
             {
-                PodmVyplnPocitana = XSharp.RT.Functions.SubStr(Global.Functions.PodmVypln, 2, checked(XSharp.Core.Functions.At(")", Global.Functions.PodmVypln) - 2u));
+                PodmVyplnPocitana = XSharp.Core.Functions.At(")", Global.Functions.PodmVypln) > 0u ? XSharp.RT.Functions.SubStr(Global.Functions.PodmVypln, 2, checked(XSharp.Core.Functions.At(")", Global.Functions.PodmVypln) - 2u)) : XSharp.RT.Functions.SubStr(Global.Functions.PodmVypln, 2);
             }
             else
             {
