@@ -49,7 +49,9 @@ public partial class ContractDataWindow : VO.DataWindow
 		}
 		else if (RT.SubStr(Global.Functions.PodmVypln, 1, 1) == "(")
 		{
-			cFunc = RT.SubStr(Global.Functions.PodmVypln, 2, checked(Core.At(")", Global.Functions.PodmVypln) - 2u));
+			cFunc = Core.At(")", Global.Functions.PodmVypln) > 1u
+				? RT.SubStr(Global.Functions.PodmVypln, 2, checked(Core.At(")", Global.Functions.PodmVypln) - 2u))
+				: RT.SubStr(Global.Functions.PodmVypln, 2);
 		}
 		else
 		{
