@@ -275,9 +275,9 @@ public partial class Odtah : VO.DataWindow
 		{
 			oDCPLATNDO.Value = oDCPLATNOD.Value + (__Usual)15;
 		}
-		if (!XSharp.RT.Functions.Empty(oDCEVC.Value))
+		if (!XSharp.RT.Functions.Empty(oDCAKTOD.Value))
 		{
-			oDCAKTDO.Value = oDCEVC.Value + (__Usual)15;
+			oDCAKTDO.Value = oDCAKTOD.Value + (__Usual)15;
 		}
 		if (XSharp.RT.Functions.Empty(oDCAKTDO.Value))
 		{
