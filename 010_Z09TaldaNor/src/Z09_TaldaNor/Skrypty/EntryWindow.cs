@@ -233,7 +233,7 @@ public partial class EntryWindow : DataWindow
                             OZT(cOznam + "Rodcis1=" + AllTrim(Str(nRecOut)), "Tento záznam je prvý záznam so sadzbou 5 eur" + "\r\n" + "\r\n" + " Sadzba zostáva 5 Eur");
                         }
                         oDCPocet.Value = lpocetdovoz_celkom - 5;
-                        if (oDCPocet.Value < 0)
+                        if (oDCPocet.Value <= 0)
                         {
                             oDCPocet.Value = 0;
                             RateEdit.Value = 0;
