@@ -118,6 +118,7 @@ public partial class EntryWindow : DataWindow
                 if (!ZrusZanikDokladu())
                 {
                     ((Control)oDCchkZanik).Value = true;
+                    return __Usual._NIL;
                 }
                 ((Control)oDCPoplatokPredZanikom).Value = 0;
                 ((Control)oDCdatumDo).Value = ((Control)oDCdatumDoPredZanikom).Value;
