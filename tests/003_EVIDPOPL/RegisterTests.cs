@@ -475,6 +475,32 @@ namespace Tests.EVIDPOPL003
 			}
 		}
 
+		// "Dátum narodenia z RC" (the register's context menu): the taxpayer's date of birth from his birth number, of one
+		// born in 2000 or later too
+		[Fact]
+		public void Date_of_birth_comes_from_the_birth_number()
+		{
+			string rc = ((string)Hodnota("select rc from evidpopl where rodcis=2")).Trim();
+			try
+			{
+				foreach (var r in new[] { new[] { "050312/1234", "12.03.2005" }, new[] { rc, "10.10.1970" } })
+				{
+					Assert.True(Prikaz("update evidpopl set rc='" + r[0] + "', datplatztp='' where rodcis=2"));
+					DapSession.Run(() =>
+					{
+						Evidencia();
+						DapSession.NaPoplatnika(2);
+						G.oEvidOkno.ChooseMenuItem("DatumNarodeniaZRC");
+					});
+					Assert.Equal(r[1], ((string)Hodnota("select datplatztp from evidpopl where rodcis=2")).Trim());
+				}
+			}
+			finally
+			{
+				Prikaz("update evidpopl set rc='" + rc + "', datplatztp='' where rodcis=2");
+			}
+		}
+
 		// ---- 8. population-register changes (VyberOkno): while the dialog runs, its list shows the unsettled ones ----
 		[Fact]
 		public void Population_register_changes_list_the_unsettled_ones()
