@@ -494,9 +494,13 @@ namespace Tests.ParametrePart
 					Assert.Equal(komentar, Text("select komentar from kody where tmst='" + G.G_KODY_TMST + "'"));
 					C(p, "MultiLinePrikaz").TextValue = DennyKod() + prikaz;
 					p.PressButton("btnPrikazSQL");
+					// "Príkaz Fenrevia" takes the day's code as well
+					C(p, "MultiLinePrikaz").TextValue = DennyKod() + " update evidpopl set pozn='fenrevia p002' where rodcis=3";
+					p.PressButton("btnPrikazFenrevia");
 				});
 				Assert.Contains(boxy, b => b.Contains("Nezadaný alebo nesprávny kód"));
 				Assert.Equal("prikaz p002", Text("select komentar from kody where tmst='" + G.G_KODY_TMST + "'"));
+				Assert.Equal(1, Pocet("evidpopl where pozn='fenrevia p002' and rodcis=3"));
 				// "for the VS": the command is limited to the current taxpayer
 				G.G_RODCIS = 2;
 				boxy = VOkne(p =>
