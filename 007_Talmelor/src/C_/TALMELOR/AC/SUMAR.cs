@@ -125,6 +125,8 @@ namespace TALMELOR
 
 				cSqlDatum = " and convert(datetime,datum,103)<=convert(datetime,'" + RT.DToC((__Date)pdatumdo) + "',103)";
 				cSqlDatum += " and (len(datstorno)=0 or (len(datstorno)>0 and sumadokl<>0 and convert(datetime,datstorno,103)>convert(datetime,'" + RT.DToC((__Date)pdatumdo) + "',103)))";
+				if (!maDatumDo)
+					cSqlDatum = "";
 
 				nDoklady = (int)Util.SelectPocet("doklady", cSqlDoklad + cSqlDatum);
 
