@@ -218,7 +218,9 @@ namespace TALMELOR
 				// spracovanie uhrad, ku ktorym neexistuje doklad
 				sqlpredpis1=(string)((__Usual)(" select rodcis,rodcis1,suma from "+Global.Functions.G_DBUHRADY+" where kspopl='"+XSharp.RT.Functions.StrTran(kspopl,"'","''")+"' and ")
 					+Global.Functions.G_Okruh+(__Usual)(" and druh='"+cDruhPredpis+"'"));
-				sqlpredpis1=sqlpredpis1+" and convert(Datetime,DatPrev,103)<=convert(Datetime,'"+XSharp.RT.Functions.DToC((__Date)pdatumdo)+"',103)";
+				if (pdatumdo!=(__Usual)__Date.NullDate())
+				{	sqlpredpis1=sqlpredpis1+" and convert(Datetime,DatPrev,103)<=convert(Datetime,'"+XSharp.RT.Functions.DToC((__Date)pdatumdo)+"',103)";
+				}
 				sqlpredpis1=sqlpredpis1+" and rodcis in ("+Global.Functions.EvidStmt+")";
 				sqlpredpis1=sqlpredpis1+" and str(rodcis)+str(rodcis1) not in (select str(rodcis)+str(rodcis2) from doklady where "+vyraz+" and  druhpredpisu='"+cDruhPredpis+"')";
 				if ((Global.Functions.G_VERSION=="Staré Mesto") && __Usual.__InexactEquals(Global.Functions.G_FORMAT_BEZ_ROK[0],"VEREJ") && !XSharp.RT.Functions.Empty(ppredmet))
