@@ -153,6 +153,8 @@ namespace TALMELOR
 				lcPodm6 = lcPodm6 + " and sumadokl<>0";
 				lcPodm7 = " and convert(datetime,datum,103)<=convert(datetime,'" + RT.DToC((__Date)pdatumdo) + "',103)";
 				lcPodm7 = lcPodm7 + " and (len(datstorno)=0 or (len(datstorno)>0 and sumadokl<>0 and convert(datetime,datstorno,103)>convert(datetime,'" + RT.DToC((__Date)pdatumdo) + "',103)))";
+				if (!lDatum)
+					lcPodm7 = "";
 				nZeroSplatka = (int)Util.SelectPocet("doklady", lcPodm6 + lcPodm7);
 
 				if (nZeroSplatka == 0)
