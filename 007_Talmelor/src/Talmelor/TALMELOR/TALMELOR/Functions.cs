@@ -316,6 +316,10 @@ namespace TALMELOR
 						{
 							kam = kam + ",'',''";
 						}
+						else
+						{
+							kam = kam + ",'',''";
+						}
 						kam = kam + ",0,";
 						kam = kam + VFPIF.StrTran(XCore.AllTrim(VFPIF.Str(hod[nah - 1], 14, 2)), ",", ".");
 						kam = kam + ",'" + XCore.AllTrim((string)datpreppomocne[nah - 1]) + "'";
