@@ -212,8 +212,8 @@ namespace Tests.DANZNEH
             });
         }
 
-        // a runtime error in the loop (the print library's Zobraz doklady, then Zobraziť on the empty DMS list: the list's
-        // select is NIL, BASE/14): the error box shows the error's text and the program ends, no question to quit
+        // a runtime error in the loop (a message the shell has not, as the print library's report keywords of modules not
+        // here send it: no exported method): the error box shows the error's text and the program ends, no question to quit
         [Fact]
         public void XAppLoop_RuntimeErrorShowsItsTextAndEnds()
         {
@@ -224,17 +224,15 @@ namespace Tests.DANZNEH
                 {
                     app = new XAppSAkciou(() =>
                     {
-                        G.oEvidOkno.ChooseMenuItem("_Tlač");
                         app.BezOsoby();
-                        VO.Window.OnShowModal = d => d.PressButton("btnZobrazit");      // the DMS list, a modal dialog: its Zobraziť
-                        // the click's error goes where WinForms' loop sends an event's error
-                        try { VO.Window.OpenWindows.OfType<TalmelorOkno>().Last().PressButton("btnZobraz"); }
+                        // the error goes where WinForms' loop sends an event's error
+                        try { RT.Send(G.oShellOkno, "Najom_TalmelorSocDavka"); }
                         catch (Exception e) { System.Windows.Forms.Application.OnThreadException(e); }
                     }, true);
                     int n = DapSession.Boxes.Count;
                     DapSession.Login(DapSession.Kod, DapSession.Heslo, () => app.Start());
                     Assert.False(app.Zaseknute);
-                    Assert.Contains("Error | BASE/14 access to an ivar of NULL_OBJECT (IVARGET) EVC => 1", DapSession.Boxes.Skip(n));
+                    Assert.Contains("Error | BASE/13 no exported method NAJOM_TALMELORSOCDAVKA in class ShellOkno_external_class (SEND) Najom_TalmelorSocDavka => 1", DapSession.Boxes.Skip(n));
                     Assert.DoesNotContain(DapSession.Boxes.Skip(n), b => b.Contains("ukončiť program"));
                     Assert.DoesNotContain(VO.Window.OpenWindows, w => ReferenceEquals(w, app.PrvyShell));
                 }
