@@ -48,6 +48,29 @@ namespace Tests.Talmelor
 			}
 		}
 
+		// ---- Zobraz doklady of a taxpayer with no document in the DMS: on the empty list Zobraziť leaves the list open without
+		// an error, Nový goes on to a new document ----
+		[Fact]
+		public void Empty_document_list_takes_its_buttons()
+		{
+			var pred = VO.Window.OnShowModal;
+			bool otvoreny = false;
+			VO.Window.OnShowModal = d =>
+			{
+				if (d is DMS_METADATA m)
+				{
+					m.PressButton("btnZobrazit");
+					otvoreny = !m.IsDestroyed;
+					m.PressButton("btnNovy");
+					Assert.Equal(-2, m.E_RETURN);
+				}
+				else pred?.Invoke(d);
+			};
+			try { DapSession.Run(() => VKniznici(w => Assert.Empty(DapSession.BoxesOf(() => w.PressButton("btnZobraz"))))); }
+			finally { VO.Window.OnShowModal = pred; }
+			Assert.True(otvoreny);
+		}
+
 		// ---- a Word report over an SQL table (Mesačné úhrady): the template is merged with the table's rows and printed ----
 		[Fact]
 		public void Word_report_prints_the_template_merged_with_the_report_table()
