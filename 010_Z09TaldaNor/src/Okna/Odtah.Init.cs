@@ -63,7 +63,6 @@ public partial class Odtah : DataWindow
         oDCAKTOD.FieldSpec = new DATUM();
         oDCDruh = new SingleLineEdit(this, "Druh", new Point(745, 10), new Dimension(235, 22));
         oDCEVC = new SingleLineEdit(this, "EVC", new Point(10, 36), new Dimension(235, 22));
-        oDCEVC.FieldSpec = new DATUM();   // the date of the towing: PrepocetDane pays 15 days after it (AKTDO)
         oDCEVC1 = new SingleLineEdit(this, "EVC1", new Point(255, 36), new Dimension(235, 22));
         oDCKorekcia = new CheckBox(this, "Korekcia", new Point(500, 36), new Dimension(235, 22), "Korekcia");
         oDCKs = new SingleLineEdit(this, "Ks", new Point(745, 36), new Dimension(235, 22));

@@ -208,7 +208,7 @@ public partial class Odtah
 
     // "Vytvor splátku" of the browse (PostInit hides it in the edit window), as CreateInstallmentWindow's: the row under
     // the cursor, its fee as one instalment due on AKTDO, which the first commit's PrepocetDane makes the towing's term
-    // (EVC + 15 days); without it, PARAMSAMO's first instalment date (datspl1), as 008 AktPocetSplatok dates one
+    // (AKTOD + 15 days); without it, PARAMSAMO's first instalment date (datspl1), as 008 AktPocetSplatok dates one
     public virtual __Usual btnVytvorSplatku1(params __Usual[] x)
     {
         G.G_RODCIS = (int)oDCRODCIS.Value;
