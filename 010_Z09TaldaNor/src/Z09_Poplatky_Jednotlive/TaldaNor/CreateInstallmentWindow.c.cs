@@ -51,7 +51,7 @@ public partial class CreateInstallmentWindow : DataWindow
 		}
 
 		reccount = reccount - 1;
-		RT.Send(Owner, "P_Zurnal", cmsgA, Global.Functions.CCODE, rodcis, "V", "M", "stocne", 0, __Usual._NIL, pDan);
+		RT.Send(Owner, "P_Zurnal", cmsgA, Global.Functions.CCODE, rodcis, "V", "M", Global.Functions.G_FORMAT[0], 0, __Usual._NIL, pDan);
 		RT.Send(Owner, "Commit");
 
 		if (reccount == 0)
