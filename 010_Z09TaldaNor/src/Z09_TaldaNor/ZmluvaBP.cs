@@ -55,7 +55,7 @@ public partial class ContractDataWindow : VO.DataWindow
 		else
 		{
 			_pocet -= 1;
-			XSharp.RT.Functions.__InternalSend(this.Owner, "P_Zurnal", new __Usual[]{_mst, Global.Functions.CCODE, _rodcis, "V", "M", "stocne", 0, __Usual._NIL, _dan});
+			XSharp.RT.Functions.__InternalSend(this.Owner, "P_Zurnal", new __Usual[]{_mst, Global.Functions.CCODE, _rodcis, "V", "M", Global.Functions.G_FORMAT[0], 0, __Usual._NIL, _dan});
 			XSharp.RT.Functions.__InternalSend(this.Owner, "Commit", new __Usual[0]);
 			if ( _pocet==0 )
 			{
