@@ -51,7 +51,7 @@ public partial class W_ParkKarty : DataWindow
         }
 
         recCount = (int)recCount - 1;
-        Send(Owner, "P_Zurnal", tmst, Global.Functions.CCODE, rodCis, "V", "M", "stocne", 0, __Usual._NIL, pDan);
+        Send(Owner, "P_Zurnal", tmst, Global.Functions.CCODE, rodCis, "V", "M", Global.Functions.G_FORMAT[0], 0, __Usual._NIL, pDan);
         Send(Owner, "Commit");
 
         Send(Global.Functions.oHodinyOkno, "hide");
