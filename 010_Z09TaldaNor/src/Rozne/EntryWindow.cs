@@ -51,7 +51,7 @@ public partial class EntryWindow : DataWindow
 
         nRecCnt = nRecCnt - 1;
 
-        RT.Send(Owner, "P_Zurnal", cXideKey, Global.Functions.CCODE, cRodcis, "V", "M", "stocne", 0, __Usual._NIL, nPDan);
+        RT.Send(Owner, "P_Zurnal", cXideKey, Global.Functions.CCODE, cRodcis, "V", "M", Global.Functions.G_FORMAT[0], 0, __Usual._NIL, nPDan);
         RT.Send(Owner, "Commit");
 
         if (__Usual.__InexactEquals(nRecCnt, 0))
