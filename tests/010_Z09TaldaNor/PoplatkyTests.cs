@@ -354,8 +354,8 @@ namespace Tests.Z09TaldaNor
             });
         }
 
-        // 6. towing (Odtah): a new row offers the first item of the catalogue; the date of the towing gives the due date
-        // (15 days), the reduction in percent the tax; saved
+        // 6. towing (Odtah): a new row offers the first item of the catalogue; AKTOD gives the due date AKTDO (15 days), the
+        // registration number EVC stays text; the reduction in percent the tax; saved
         [Fact]
         public void Odtah_novy_a_zapis()
         {
@@ -366,7 +366,8 @@ namespace Tests.Z09TaldaNor
                 DapSession.Run(() =>
                 {
                     Assert.Equal("Odťah osobného vozidla", w.GetControl("pov_ucel").CurrentText.Trim());
-                    Pis(w, "EVC", "10.03.2026");
+                    Pis(w, "EVC", "BA123XY");
+                    Pis(w, "AKTOD", "10.03.2026");
                     Pis(w, "ulava_perc", "25");
                     Assert.Equal("25.03.2026", RT.DToC((__Date)w.GetControl("AKTDO").Value));
                     Assert.Equal(60.0, Hodnota(w, "p_dan"));
@@ -375,7 +376,7 @@ namespace Tests.Z09TaldaNor
                     Window.OpenWindows.OfType<Odtah>().Single(x => !x.Caption.Contains("oprava")).ChooseMenuItem("_Návrat");
                     Assert.Equal(60.0, Cislo(G.oEvidOknoBr.GetControl("single_predpis").Value));
                 });
-                Assert.Equal(1, Pocet(cTab, "rodcis=" + VS + " and evc='10.03.2026' and aktdo='25.03.2026' and poplatok=80 and ulava=20 and p_dan=60"
+                Assert.Equal(1, Pocet(cTab, "rodcis=" + VS + " and evc='BA123XY' and aktdo='25.03.2026' and poplatok=80 and ulava=20 and p_dan=60"
                     + " and pov_ucel='Odťah osobného vozidla'"));
                 Prikaz("delete from " + cTab + " where abs(rodcis)=" + VS);
             });
