@@ -216,6 +216,40 @@ namespace Tests.Z09TaldaNor
             });
         }
 
+        // the "5 entries" item: its first 5-euro row (8 entries, 3 above five) changed by Oprava to 5 entries in all is free
+        // (rate 0, tax 0), saved so
+        [Fact]
+        public void Vjazd_oprava_na_pat_vjazdov_zadarmo()
+        {
+            AkoPoplatok("vjazd", cTab =>
+            {
+                Prikaz("delete from " + cTab + " where abs(rodcis)=" + VS);
+                try
+                {
+                    var w = TlacidloPoplatku<EntryWindow>(VS);
+                    DapSession.Run(() =>
+                    {
+                        Vyber(w, "ComboPopis", "§7-h/FO, PO odvoz- dovoz, opravy  pre FO s TP - 5 vjazdov");
+                        Pis(w, "PocetVozidiel", "1");
+                        Pis(w, "datumOd", "02.03.2026");
+                        Pis(w, "datumDo", "09.03.2026");
+                        w.ChooseMenuItem("OK");
+                    });
+                    Assert.Equal(15m, (decimal)Cislo(Hodnota(cTab, "p_dan", "rodcis=" + VS)));
+                    var o = Oprava(DapSession.Run(() => Window.OpenWindows.OfType<EntryWindow>().First(x => !x.Caption.Contains("oprava"))));
+                    DapSession.Run(() =>
+                    {
+                        Pis(o, "datumDo", "06.03.2026");
+                        Assert.Equal(5, (int)o.GetControl("PocetDni").Value);
+                        Assert.Equal(0.0, Cislo(o.GetControl("sadzba").Value));
+                        o.ChooseMenuItem("OK");
+                    });
+                    Assert.Equal(0m, (decimal)Cislo(Hodnota(cTab, "p_dan", "rodcis=" + VS)));
+                }
+                finally { Prikaz("delete from " + cTab + " where abs(rodcis)=" + VS); }
+            });
+        }
+
         // 3. parking cards (W_ParkKarty): the card's rate from the catalogue, validity, saved by Updparkkarty
         [Fact]
         public void Parkovacia_karta_nova_a_zapis()

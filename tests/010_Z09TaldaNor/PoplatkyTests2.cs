@@ -173,6 +173,49 @@ namespace Tests.Z09TaldaNor
             });
         }
 
+        // the termination's cancelling answered No ("Chceš zrušiť zánik povolenia ?"): the permit stays terminated, its end
+        // and the old end as they were
+        [Fact]
+        public void Vjazd_zrusenie_zaniku_odmietnute()
+        {
+            AkoPoplatok("vjazd", cTab =>
+            {
+                __Date dOd = G.G_DATUMOD, dDo = G.G_DATUMDO;
+                string cOdpoved = Environment.GetEnvironmentVariable("DAP_AUTOREPLY");
+                Prikaz("delete from " + cTab + " where abs(rodcis)=" + VS);
+                try
+                {
+                    var w = TlacidloPoplatku<EntryWindow>(VS);
+                    SModalom(d =>
+                    {
+                        if (d is DialogOdDo)
+                        {
+                            d.GetControl("datumod").TypeText("15062026", 10);
+                            d.GetControl("datumdo").TypeText("30062026", 10);
+                            d.PressButton("btnOK");
+                        }
+                    }, () =>
+                    {
+                        Pis(w, "datumOd", "01.03.2026");
+                        Pis(w, "datumDo", "31.12.2026");
+                        w.PressButton("chkZanik");
+                        Environment.SetEnvironmentVariable("DAP_AUTOREPLY", "no");
+                        w.PressButton("chkZanik");
+                        Assert.True((bool)w.GetControl("chkZanik").Value);
+                        Assert.Equal("30.06.2026", RT.DToC((__Date)w.GetControl("datumDo").Value));
+                        Assert.Equal("31.12.2026", RT.DToC((__Date)w.GetControl("datumDoPredZanikom").Value));
+                    });
+                }
+                finally
+                {
+                    Environment.SetEnvironmentVariable("DAP_AUTOREPLY", cOdpoved);
+                    G.G_DATUMOD = dOd;
+                    G.G_DATUMDO = dDo;
+                    Prikaz("delete from " + cTab + " where abs(rodcis)=" + VS);
+                }
+            });
+        }
+
         // W_Verej1 (parking): the place from the list (KOEF of KS 38), the decision, the period typed gives the days, width
         // x length the area, the tax typed; its instalments (btnVytvorSplatkuVerej1): a start in the second quarter splits
         // the tax into two thirds and the rest due 15.10., the taxpayer's instalments of another fee stay as they are; saved

@@ -74,6 +74,28 @@ namespace Tests.Z09TaldaNor
             });
         }
 
+        // Vyplň with an expression opened by "(" and not closed: the rest of it fills the column
+        [Theory]
+        [InlineData("PARKKARTY", "36", typeof(W_ParkKarty))]
+        [InlineData("ZMLUVY", "40", typeof(ContractDataWindow))]
+        public void Vyplnit_vyrazom_bez_zatvorky(string cFormat, string cKS, Type tOkno)
+        {
+            AkoPoplatok(cFormat.ToLowerInvariant(), cTab =>
+            {
+                Prikaz("delete from " + cTab + " where abs(rodcis)=" + VS);
+                Prikaz("insert into " + cTab + " (tmst,rodcis,rodcis1,priezvisko,ks,prav,sadzba,p_dan) values ('T010-Z1'," + VS
+                    + ",1,'Horváth Peter','" + cKS + "','.F.',1,10)");
+                try
+                {
+                    var b = Prehlad(VS, tOkno);
+                    SModalom(d => { if (d is VyplnOkno) { d.GetControl("vyraz").TextValue = "(7"; d.PressButton("btnVypln"); } },
+                        () => { b.ViewForm(); Klikni(b, "SADZBA"); b.ChooseMenuItem("Rôzne_Vyplň"); });
+                    Assert.Equal(1, Pocet(cTab, "rodcis=" + VS + " and sadzba=7"));
+                }
+                finally { Prikaz("delete from " + cTab + " where abs(rodcis)=" + VS); }
+            });
+        }
+
         // 11b. the check-only recalculation (Užívateľ 2 -> CelkPrepocet with IbaKontrola): the rows whose tax differs
         // are listed (ZobrazCezWrite: G_TEMP_TXT\notepad.txt), nothing is written
         [Fact]

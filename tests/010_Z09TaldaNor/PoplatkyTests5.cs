@@ -75,6 +75,28 @@ namespace Tests.Z09TaldaNor
             });
         }
 
+        // a decision of the working year (r_z1 2026): OK saves it, no "Nesprávny rok"
+        [Theory]
+        [InlineData("TERASY", "37", typeof(W_Terasy))]
+        [InlineData("PARKOVANIE", "38", typeof(W_Verej1))]
+        public void Rozhodnutie_roku_zapis(string cFormat, string cKS, Type tOkno)
+        {
+            AkoPoplatok(cFormat.ToLowerInvariant(), cTab =>
+            {
+                Prikaz("delete from " + cTab + " where abs(rodcis)=" + VS);
+                Prikaz("insert into " + cTab + " (tmst,rodcis,rodcis1,priezvisko,ks,prav,p_dan,r_z1,r_z2) values ('T010-R1'," + VS + ",1,'Horváth Peter','"
+                    + cKS + "','.F.',100,'" + G.G_ROK + "',1)");
+                try
+                {
+                    var o = Oprava(Prehlad(VS, tOkno));
+                    var boxy = DapSession.BoxesOf(() => DapSession.Run(() => { Pis(o, "P_DAN", "150"); o.ChooseMenuItem("OK"); }));
+                    Assert.DoesNotContain(boxy, x => x.Contains("Nesprávny rok"));
+                    Assert.Equal(150.0, Cislo(Hodnota(cTab, "p_dan", "tmst='T010-R1'")));
+                }
+                finally { Prikaz("delete from " + cTab + " where abs(rodcis)=" + VS); }
+            });
+        }
+
         // offences: the due date typed as digits into the empty date, clicked into wherever, fills its mask from the
         // start; a date that does not exist is left as the empty date (the edit shows it so) and saved blank
         [Theory]
