@@ -24,16 +24,16 @@ public partial class DlgZmeny : VO.DialogWindow
             oInfoOkno.info("Označenie zmien v katastri BP");
 
             cSql = "update " + G_IKNtext + "BP set zmena='E' where ";
-            cSql += "RTrim(LTrim(Str(icp)))+RTrim(LTrim(Str(clv)))+RTrim(LTrim(Str(pcs)))";
-            cSql += "+RTrim(LTrim(Str(bnp)))+RTrim(LTrim(Str(cip,5,1)))+RTrim(LTrim(Str(cib)))";
-            cSql += "+RTrim(LTrim(cnp))+RTrim(LTrim(civ))+RTrim(LTrim(vym))";
-            cSql += "+RTrim(LTrim(Str(pec)))+RTrim(LTrim(Str(cit)))+RTrim(LTrim(str(men)))";
-            cSql += "+RTrim(LTrim(Str(pvz)))+RTrim(LTrim(Str(kpv)))+RTrim(LTrim(Str(kataster))) IN (select ";
-            cSql += "RTrim(LTrim(Str(icp)))+RTrim(LTrim(Str(clv)))+RTrim(LTrim(Str(pcs)))";
-            cSql += "+RTrim(LTrim(Str(bnp)))+RTrim(LTrim(Str(cip,5,1)))+RTrim(LTrim(Str(cib)))";
-            cSql += "+RTrim(LTrim(cnp))+RTrim(LTrim(civ))+RTrim(LTrim(vym))";
-            cSql += "+RTrim(LTrim(Str(pec)))+RTrim(LTrim(Str(cit)))+RTrim(LTrim(str(men)))";
-            cSql += "+RTrim(LTrim(Str(pvz)))+RTrim(LTrim(Str(kpv)))+RTrim(LTrim(Str(kataster))) from " + G_IKNtext + "BPOLD)";
+            cSql += "RTrim(LTrim(Str(icp)))+'|'+RTrim(LTrim(Str(clv)))+'|'+RTrim(LTrim(Str(pcs)))";
+            cSql += "+'|'+RTrim(LTrim(Str(bnp)))+'|'+RTrim(LTrim(Str(cip,5,1)))+'|'+RTrim(LTrim(Str(cib)))";
+            cSql += "+'|'+RTrim(LTrim(cnp))+'|'+RTrim(LTrim(civ))+'|'+RTrim(LTrim(vym))";
+            cSql += "+'|'+RTrim(LTrim(Str(pec)))+'|'+RTrim(LTrim(Str(cit)))+'|'+RTrim(LTrim(str(men)))";
+            cSql += "+'|'+RTrim(LTrim(Str(pvz)))+'|'+RTrim(LTrim(Str(kpv)))+'|'+RTrim(LTrim(Str(kataster))) IN (select ";
+            cSql += "RTrim(LTrim(Str(icp)))+'|'+RTrim(LTrim(Str(clv)))+'|'+RTrim(LTrim(Str(pcs)))";
+            cSql += "+'|'+RTrim(LTrim(Str(bnp)))+'|'+RTrim(LTrim(Str(cip,5,1)))+'|'+RTrim(LTrim(Str(cib)))";
+            cSql += "+'|'+RTrim(LTrim(cnp))+'|'+RTrim(LTrim(civ))+'|'+RTrim(LTrim(vym))";
+            cSql += "+'|'+RTrim(LTrim(Str(pec)))+'|'+RTrim(LTrim(Str(cit)))+'|'+RTrim(LTrim(str(men)))";
+            cSql += "+'|'+RTrim(LTrim(Str(pvz)))+'|'+RTrim(LTrim(Str(kpv)))+'|'+RTrim(LTrim(Str(kataster))) from " + G_IKNtext + "BPOLD)";
 
             lOk = Send(oShellOkno, "StmtExec", cSql);
             if (!lOk)
@@ -59,16 +59,16 @@ public partial class DlgZmeny : VO.DialogWindow
             oInfoOkno.info("Označenie zmien v katastri BPOLD");
 
             cSql = "update " + G_IKNtext + "BPOLD set zmena='E' where ";
-            cSql += "RTrim(LTrim(Str(icp)))+RTrim(LTrim(Str(clv)))+RTrim(LTrim(Str(pcs)))";
-            cSql += "+RTrim(LTrim(Str(bnp)))+RTrim(LTrim(Str(cip,5,1)))+RTrim(LTrim(Str(cib)))";
-            cSql += "+RTrim(LTrim(cnp))+RTrim(LTrim(civ))+RTrim(LTrim(vym))";
-            cSql += "+RTrim(LTrim(Str(pec)))+RTrim(LTrim(Str(cit)))+RTrim(LTrim(str(men)))";
-            cSql += "+RTrim(LTrim(Str(pvz)))+RTrim(LTrim(Str(kpv)))+RTrim(LTrim(Str(kataster))) IN (select ";
-            cSql += "RTrim(LTrim(Str(icp)))+RTrim(LTrim(Str(clv)))+RTrim(LTrim(Str(pcs)))";
-            cSql += "+RTrim(LTrim(Str(bnp)))+RTrim(LTrim(Str(cip,5,1)))+RTrim(LTrim(Str(cib)))";
-            cSql += "+RTrim(LTrim(cnp))+RTrim(LTrim(civ))+RTrim(LTrim(vym))";
-            cSql += "+RTrim(LTrim(Str(pec)))+RTrim(LTrim(Str(cit)))+RTrim(LTrim(str(men)))";
-            cSql += "+RTrim(LTrim(Str(pvz)))+RTrim(LTrim(Str(kpv)))+RTrim(LTrim(Str(kataster))) from " + G_IKNtext + "BP)";
+            cSql += "RTrim(LTrim(Str(icp)))+'|'+RTrim(LTrim(Str(clv)))+'|'+RTrim(LTrim(Str(pcs)))";
+            cSql += "+'|'+RTrim(LTrim(Str(bnp)))+'|'+RTrim(LTrim(Str(cip,5,1)))+'|'+RTrim(LTrim(Str(cib)))";
+            cSql += "+'|'+RTrim(LTrim(cnp))+'|'+RTrim(LTrim(civ))+'|'+RTrim(LTrim(vym))";
+            cSql += "+'|'+RTrim(LTrim(Str(pec)))+'|'+RTrim(LTrim(Str(cit)))+'|'+RTrim(LTrim(str(men)))";
+            cSql += "+'|'+RTrim(LTrim(Str(pvz)))+'|'+RTrim(LTrim(Str(kpv)))+'|'+RTrim(LTrim(Str(kataster))) IN (select ";
+            cSql += "RTrim(LTrim(Str(icp)))+'|'+RTrim(LTrim(Str(clv)))+'|'+RTrim(LTrim(Str(pcs)))";
+            cSql += "+'|'+RTrim(LTrim(Str(bnp)))+'|'+RTrim(LTrim(Str(cip,5,1)))+'|'+RTrim(LTrim(Str(cib)))";
+            cSql += "+'|'+RTrim(LTrim(cnp))+'|'+RTrim(LTrim(civ))+'|'+RTrim(LTrim(vym))";
+            cSql += "+'|'+RTrim(LTrim(Str(pec)))+'|'+RTrim(LTrim(Str(cit)))+'|'+RTrim(LTrim(str(men)))";
+            cSql += "+'|'+RTrim(LTrim(Str(pvz)))+'|'+RTrim(LTrim(Str(kpv)))+'|'+RTrim(LTrim(Str(kataster))) from " + G_IKNtext + "BP)";
 
             lOk = Send(oShellOkno, "StmtExec", cSql);
             if (!lOk)
@@ -127,14 +127,14 @@ public partial class DlgZmeny : VO.DialogWindow
             oInfoOkno.info("Označenie zmien v katastri CS");
 
             cSql = "update " + G_IKNtext + "CS set zmena='E' where ";
-            cSql += "RTrim(LTrim(Str(ics)))+RTrim(LTrim(Str(clv)))+RTrim(LTrim(Str(cel)))";
-            cSql += "+RTrim(LTrim(Str(cpa)))+RTrim(LTrim(Str(pec)))+RTrim(LTrim(Str(vym)))";
-            cSql += "+RTrim(LTrim(pkk))+RTrim(LTrim(str(drs)))+RTrim(LTrim(pvz))";
-            cSql += "+RTrim(LTrim(Str(kpv)))+RTrim(LTrim(Str(kataster))) IN (select ";
-            cSql += "RTrim(LTrim(Str(ics)))+RTrim(LTrim(Str(clv)))+RTrim(LTrim(Str(cel)))";
-            cSql += "+RTrim(LTrim(Str(cpa)))+RTrim(LTrim(Str(pec)))+RTrim(LTrim(Str(vym)))";
-            cSql += "+RTrim(LTrim(pkk))+RTrim(LTrim(str(drs)))+RTrim(LTrim(pvz))";
-            cSql += "+RTrim(LTrim(Str(kpv)))+RTrim(LTrim(Str(kataster))) from " + G_IKNtext + "CSOLD)";
+            cSql += "RTrim(LTrim(Str(ics)))+'|'+RTrim(LTrim(Str(clv)))+'|'+RTrim(LTrim(Str(cel)))";
+            cSql += "+'|'+RTrim(LTrim(Str(cpa)))+'|'+RTrim(LTrim(Str(pec)))+'|'+RTrim(LTrim(Str(vym)))";
+            cSql += "+'|'+RTrim(LTrim(pkk))+'|'+RTrim(LTrim(str(drs)))+'|'+RTrim(LTrim(pvz))";
+            cSql += "+'|'+RTrim(LTrim(Str(kpv)))+'|'+RTrim(LTrim(Str(kataster))) IN (select ";
+            cSql += "RTrim(LTrim(Str(ics)))+'|'+RTrim(LTrim(Str(clv)))+'|'+RTrim(LTrim(Str(cel)))";
+            cSql += "+'|'+RTrim(LTrim(Str(cpa)))+'|'+RTrim(LTrim(Str(pec)))+'|'+RTrim(LTrim(Str(vym)))";
+            cSql += "+'|'+RTrim(LTrim(pkk))+'|'+RTrim(LTrim(str(drs)))+'|'+RTrim(LTrim(pvz))";
+            cSql += "+'|'+RTrim(LTrim(Str(kpv)))+'|'+RTrim(LTrim(Str(kataster))) from " + G_IKNtext + "CSOLD)";
 
             lOk = Send(oShellOkno, "StmtExec", cSql);
             if (!lOk)
@@ -158,14 +158,14 @@ public partial class DlgZmeny : VO.DialogWindow
             oInfoOkno.info("Označenie zmien v katastri CSOLD");
 
             cSql = "update " + G_IKNtext + "CSOLD set zmena='E' where ";
-            cSql += "RTrim(LTrim(Str(ics)))+RTrim(LTrim(Str(clv)))+RTrim(LTrim(Str(cel)))";
-            cSql += "+RTrim(LTrim(Str(cpa)))+RTrim(LTrim(Str(pec)))+RTrim(LTrim(Str(vym)))";
-            cSql += "+RTrim(LTrim(pkk))+RTrim(LTrim(str(drs)))+RTrim(LTrim(pvz))";
-            cSql += "+RTrim(LTrim(Str(kpv)))+RTrim(LTrim(Str(kataster))) IN (select ";
-            cSql += "RTrim(LTrim(Str(ics)))+RTrim(LTrim(Str(clv)))+RTrim(LTrim(Str(cel)))";
-            cSql += "+RTrim(LTrim(Str(cpa)))+RTrim(LTrim(Str(pec)))+RTrim(LTrim(Str(vym)))";
-            cSql += "+RTrim(LTrim(pkk))+RTrim(LTrim(str(drs)))+RTrim(LTrim(pvz))";
-            cSql += "+RTrim(LTrim(Str(kpv)))+RTrim(LTrim(Str(kataster))) from " + G_IKNtext + "CS)";
+            cSql += "RTrim(LTrim(Str(ics)))+'|'+RTrim(LTrim(Str(clv)))+'|'+RTrim(LTrim(Str(cel)))";
+            cSql += "+'|'+RTrim(LTrim(Str(cpa)))+'|'+RTrim(LTrim(Str(pec)))+'|'+RTrim(LTrim(Str(vym)))";
+            cSql += "+'|'+RTrim(LTrim(pkk))+'|'+RTrim(LTrim(str(drs)))+'|'+RTrim(LTrim(pvz))";
+            cSql += "+'|'+RTrim(LTrim(Str(kpv)))+'|'+RTrim(LTrim(Str(kataster))) IN (select ";
+            cSql += "RTrim(LTrim(Str(ics)))+'|'+RTrim(LTrim(Str(clv)))+'|'+RTrim(LTrim(Str(cel)))";
+            cSql += "+'|'+RTrim(LTrim(Str(cpa)))+'|'+RTrim(LTrim(Str(pec)))+'|'+RTrim(LTrim(Str(vym)))";
+            cSql += "+'|'+RTrim(LTrim(pkk))+'|'+RTrim(LTrim(str(drs)))+'|'+RTrim(LTrim(pvz))";
+            cSql += "+'|'+RTrim(LTrim(Str(kpv)))+'|'+RTrim(LTrim(Str(kataster))) from " + G_IKNtext + "CS)";
 
             lOk = Send(oShellOkno, "StmtExec", cSql);
             if (!lOk)
@@ -222,18 +222,18 @@ public partial class DlgZmeny : VO.DialogWindow
             oInfoOkno.info("Označenie zmien v katastri PA");
 
             cSql = "update " + G_IKNtext + "PA set zmena='E' where ";
-            cSql += "RTrim(LTrim(Str(cpa)))+RTrim(LTrim(Str(vym)))+RTrim(LTrim(Str(kvv)))";
-            cSql += "+RTrim(LTrim(Str(drp)))+RTrim(LTrim(Str(don)))+RTrim(LTrim(Str(pkk)))";
-            cSql += "+RTrim(LTrim(Str(mss)))+RTrim(LTrim(Str(pec)))+RTrim(LTrim(str(cel)))+RTrim(LTrim(str(clv)))";
-            cSql += "+RTrim(LTrim(Str(kpv)))+RTrim(LTrim(Str(ump)))+RTrim(LTrim(str(pvz)))";
-            cSql += "+RTrim(LTrim(Str(miv)))+RTrim(LTrim(Str(clm)))+RTrim(LTrim(str(drv)))";
-            cSql += "+RTrim(LTrim(Str(prp)))+RTrim(LTrim(Str(spn)))+RTrim(LTrim(Str(kataster))) IN (select ";
-            cSql += "RTrim(LTrim(Str(cpa)))+RTrim(LTrim(Str(vym)))+RTrim(LTrim(Str(kvv)))";
-            cSql += "+RTrim(LTrim(Str(drp)))+RTrim(LTrim(Str(don)))+RTrim(LTrim(Str(pkk)))";
-            cSql += "+RTrim(LTrim(Str(mss)))+RTrim(LTrim(Str(pec)))+RTrim(LTrim(str(cel)))+RTrim(LTrim(str(clv)))";
-            cSql += "+RTrim(LTrim(Str(kpv)))+RTrim(LTrim(Str(ump)))+RTrim(LTrim(str(pvz)))";
-            cSql += "+RTrim(LTrim(Str(miv)))+RTrim(LTrim(Str(clm)))+RTrim(LTrim(str(drv)))";
-            cSql += "+RTrim(LTrim(Str(prp)))+RTrim(LTrim(Str(spn)))+RTrim(LTrim(Str(kataster))) from " + G_IKNtext + "PAOLD)";
+            cSql += "RTrim(LTrim(Str(cpa)))+'|'+RTrim(LTrim(Str(vym)))+'|'+RTrim(LTrim(Str(kvv)))";
+            cSql += "+'|'+RTrim(LTrim(Str(drp)))+'|'+RTrim(LTrim(Str(don)))+'|'+RTrim(LTrim(Str(pkk)))";
+            cSql += "+'|'+RTrim(LTrim(Str(mss)))+'|'+RTrim(LTrim(Str(pec)))+'|'+RTrim(LTrim(str(cel)))+'|'+RTrim(LTrim(str(clv)))";
+            cSql += "+'|'+RTrim(LTrim(Str(kpv)))+'|'+RTrim(LTrim(Str(ump)))+'|'+RTrim(LTrim(str(pvz)))";
+            cSql += "+'|'+RTrim(LTrim(Str(miv)))+'|'+RTrim(LTrim(Str(clm)))+'|'+RTrim(LTrim(str(drv)))";
+            cSql += "+'|'+RTrim(LTrim(Str(prp)))+'|'+RTrim(LTrim(Str(spn)))+'|'+RTrim(LTrim(Str(kataster))) IN (select ";
+            cSql += "RTrim(LTrim(Str(cpa)))+'|'+RTrim(LTrim(Str(vym)))+'|'+RTrim(LTrim(Str(kvv)))";
+            cSql += "+'|'+RTrim(LTrim(Str(drp)))+'|'+RTrim(LTrim(Str(don)))+'|'+RTrim(LTrim(Str(pkk)))";
+            cSql += "+'|'+RTrim(LTrim(Str(mss)))+'|'+RTrim(LTrim(Str(pec)))+'|'+RTrim(LTrim(str(cel)))+'|'+RTrim(LTrim(str(clv)))";
+            cSql += "+'|'+RTrim(LTrim(Str(kpv)))+'|'+RTrim(LTrim(Str(ump)))+'|'+RTrim(LTrim(str(pvz)))";
+            cSql += "+'|'+RTrim(LTrim(Str(miv)))+'|'+RTrim(LTrim(Str(clm)))+'|'+RTrim(LTrim(str(drv)))";
+            cSql += "+'|'+RTrim(LTrim(Str(prp)))+'|'+RTrim(LTrim(Str(spn)))+'|'+RTrim(LTrim(Str(kataster))) from " + G_IKNtext + "PAOLD)";
 
             lOk = Send(oShellOkno, "StmtExec", cSql);
             if (!lOk)
@@ -258,18 +258,18 @@ public partial class DlgZmeny : VO.DialogWindow
 
 
             cSql = "update " + G_IKNtext + "PAOLD set zmena='E' where ";
-            cSql += "RTrim(LTrim(Str(cpa)))+RTrim(LTrim(Str(vym)))+RTrim(LTrim(Str(kvv)))";
-            cSql += "+RTrim(LTrim(Str(drp)))+RTrim(LTrim(Str(don)))+RTrim(LTrim(Str(pkk)))";
-            cSql += "+RTrim(LTrim(Str(mss)))+RTrim(LTrim(Str(pec)))+RTrim(LTrim(str(cel)))+RTrim(LTrim(str(clv)))";
-            cSql += "+RTrim(LTrim(Str(kpv)))+RTrim(LTrim(Str(ump)))+RTrim(LTrim(str(pvz)))";
-            cSql += "+RTrim(LTrim(Str(miv)))+RTrim(LTrim(Str(clm)))+RTrim(LTrim(str(drv)))";
-            cSql += "+RTrim(LTrim(Str(prp)))+RTrim(LTrim(Str(spn)))+RTrim(LTrim(Str(kataster))) IN (select ";
-            cSql += "RTrim(LTrim(Str(cpa)))+RTrim(LTrim(Str(vym)))+RTrim(LTrim(Str(kvv)))";
-            cSql += "+RTrim(LTrim(Str(drp)))+RTrim(LTrim(Str(don)))+RTrim(LTrim(Str(pkk)))";
-            cSql += "+RTrim(LTrim(Str(mss)))+RTrim(LTrim(Str(pec)))+RTrim(LTrim(str(cel)))+RTrim(LTrim(str(clv)))";
-            cSql += "+RTrim(LTrim(Str(kpv)))+RTrim(LTrim(Str(ump)))+RTrim(LTrim(str(pvz)))";
-            cSql += "+RTrim(LTrim(Str(miv)))+RTrim(LTrim(Str(clm)))+RTrim(LTrim(str(drv)))";
-            cSql += "+RTrim(LTrim(Str(prp)))+RTrim(LTrim(Str(spn)))+RTrim(LTrim(Str(kataster))) from " + G_IKNtext + "PA)";
+            cSql += "RTrim(LTrim(Str(cpa)))+'|'+RTrim(LTrim(Str(vym)))+'|'+RTrim(LTrim(Str(kvv)))";
+            cSql += "+'|'+RTrim(LTrim(Str(drp)))+'|'+RTrim(LTrim(Str(don)))+'|'+RTrim(LTrim(Str(pkk)))";
+            cSql += "+'|'+RTrim(LTrim(Str(mss)))+'|'+RTrim(LTrim(Str(pec)))+'|'+RTrim(LTrim(str(cel)))+'|'+RTrim(LTrim(str(clv)))";
+            cSql += "+'|'+RTrim(LTrim(Str(kpv)))+'|'+RTrim(LTrim(Str(ump)))+'|'+RTrim(LTrim(str(pvz)))";
+            cSql += "+'|'+RTrim(LTrim(Str(miv)))+'|'+RTrim(LTrim(Str(clm)))+'|'+RTrim(LTrim(str(drv)))";
+            cSql += "+'|'+RTrim(LTrim(Str(prp)))+'|'+RTrim(LTrim(Str(spn)))+'|'+RTrim(LTrim(Str(kataster))) IN (select ";
+            cSql += "RTrim(LTrim(Str(cpa)))+'|'+RTrim(LTrim(Str(vym)))+'|'+RTrim(LTrim(Str(kvv)))";
+            cSql += "+'|'+RTrim(LTrim(Str(drp)))+'|'+RTrim(LTrim(Str(don)))+'|'+RTrim(LTrim(Str(pkk)))";
+            cSql += "+'|'+RTrim(LTrim(Str(mss)))+'|'+RTrim(LTrim(Str(pec)))+'|'+RTrim(LTrim(str(cel)))+'|'+RTrim(LTrim(str(clv)))";
+            cSql += "+'|'+RTrim(LTrim(Str(kpv)))+'|'+RTrim(LTrim(Str(ump)))+'|'+RTrim(LTrim(str(pvz)))";
+            cSql += "+'|'+RTrim(LTrim(Str(miv)))+'|'+RTrim(LTrim(Str(clm)))+'|'+RTrim(LTrim(str(drv)))";
+            cSql += "+'|'+RTrim(LTrim(Str(prp)))+'|'+RTrim(LTrim(Str(spn)))+'|'+RTrim(LTrim(Str(kataster))) from " + G_IKNtext + "PA)";
 
             lOk = Send(oShellOkno, "StmtExec", cSql);
             if (!lOk)
