@@ -268,5 +268,34 @@ namespace Tests.Kataster
 				Prikaz("delete from kataster_ico where rodcis=9522");
 			});
 		}
+
+		// on a database that has no kataster_ico yet the button makes it
+		[Fact]
+		public void KatasterIco_VytvoriChybajucuTabulku()
+		{
+			DapSession.Run(() =>
+			{
+				Prikaz("drop table kataster_ico");
+				VDialogu(d => d.PressButton("btnKatasterIco"));
+				Assert.Equal(1, Pocet("sysobjects where name='kataster_ico'"));
+			});
+		}
+
+		// an owner moved from sheet 100, order 11 to sheet 1001, order 1 (the same digits one after another) is a change
+		[Fact]
+		public void OznacZmeny_ZmenaListuAPoradia()
+		{
+			DapSession.Run(() =>
+			{
+				NovyKataster("Kováč Peter");
+				Prikaz("update vl set pcs=11 where clv=100");
+				VDialogu(d => d.PressButton("btnOldTabulky"));
+				NovyKataster("Kováč Peter");
+				Prikaz("update vl set clv=1001 where clv=100");
+				VDialogu(d => d.PressButton("btnOznacZmeny"));
+				Assert.Equal(2, Pocet("vl where clv=1001 and zmena='Z'"));
+				Assert.Equal(2, Pocet("vlold where clv=100 and zmena='Z'"));
+			});
+		}
 	}
 }
