@@ -485,5 +485,25 @@ namespace Tests.KartaPoplatnika
 				finally { G.G_CISULIC = lStary; w.EndWindow(); }
 			});
 		}
+
+		// with the central address list on (G_CA), the button ID CA of the card of a legal person whose eDesk is filled (the
+		// office's: the date of filing) lists the person's rows of the list into ZobrazAdresar.txt
+		[Fact]
+		public void TlacidloIDCA_PravnickejOsobySEDeskom()
+		{
+			DapSession.Run(() =>
+			{
+				bool lCA = G.G_CA;
+				G.G_CA = true;
+				XSharp.Core.Functions.FErase(G.G_TEMP_TXT + "\\ZobrazAdresar.txt");
+				var w = Karta(3);
+				try
+				{
+					w.PressButton("btnIDCA");
+					Assert.Contains("EVIDPOPL:35123456", XSharp.Core.Functions.MemoRead(G.G_TEMP_TXT + "\\ZobrazAdresar.txt"));
+				}
+				finally { G.G_CA = lCA; w.EndWindow(); }
+			});
+		}
 	}
 }
