@@ -80,6 +80,7 @@ public partial class W_SplatkovyKalendar : DataWindow
 		RT.__InternalSend(Global.Functions.oHodinyOkno, "Hide");
 		if ((bool)RT.IVarGet(__Usual.ToObject(RT.IVarGet(oAktBrowser, "server")), "EOF"))
 		{
+			RT.__InternalSend(RT.IVarGet(oAktBrowser, "server"), "skip", -1);
 			RT.Tone(100, 3);
 			return __Usual._NIL;
 		}
