@@ -82,13 +82,13 @@ public partial class EntryWindow : VO.DataWindow
             } else
             if (XSharp.RT.Functions.IVarGet(oVyplOkno, "E_Zaokruhlenie") == "H") {
                 if (XSharp.RT.Functions.IVarGet(oVyplOkno, "E_PocetMiest") == 2) {
-                    ccmd = ccmd + "convert(int,((" + emeno + "/30.126)*100)+1)/100.00";
+                    ccmd = ccmd + "convert(int,ceiling((" + emeno + "/30.126)*100))/100.00";
                 } else
                 if (XSharp.RT.Functions.IVarGet(oVyplOkno, "E_PocetMiest") == 3) {
-                    ccmd = ccmd + "convert(int,((" + emeno + "/30.126)*1000)+1)/1000.00";
+                    ccmd = ccmd + "convert(int,ceiling((" + emeno + "/30.126)*1000))/1000.00";
                 } else
                 if (XSharp.RT.Functions.IVarGet(oVyplOkno, "E_PocetMiest") == 4) {
-                    ccmd = ccmd + "convert(int,((" + emeno + "/30.126)*10000)+1)/10000.00";
+                    ccmd = ccmd + "convert(int,ceiling((" + emeno + "/30.126)*10000))/10000.00";
                 }
             }
         } else {
