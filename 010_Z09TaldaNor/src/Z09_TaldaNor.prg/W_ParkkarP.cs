@@ -110,15 +110,15 @@ public partial class W_ParkKarty : VO.DataWindow
             {
                 if (XSharp.RT.Functions.IVarGet(VyplnObj, "E_PocetMiest") == 2)
                 {
-                    dotaz = dotaz + "convert(int,((" + pMENOPOLA + "/30.126)*100)+1)/100.00";
+                    dotaz = dotaz + "convert(int,ceiling((" + pMENOPOLA + "/30.126)*100))/100.00";
                 }
                 else if (XSharp.RT.Functions.IVarGet(VyplnObj, "E_PocetMiest") == 3)
                 {
-                    dotaz = dotaz + "convert(int,((" + pMENOPOLA + "/30.126)*1000)+1)/1000.00";
+                    dotaz = dotaz + "convert(int,ceiling((" + pMENOPOLA + "/30.126)*1000))/1000.00";
                 }
                 else if (XSharp.RT.Functions.IVarGet(VyplnObj, "E_PocetMiest") == 4)
                 {
-                    dotaz = dotaz + "convert(int,((" + pMENOPOLA + "/30.126)*10000)+1)/10000.00";
+                    dotaz = dotaz + "convert(int,ceiling((" + pMENOPOLA + "/30.126)*10000))/10000.00";
                 }
             }
         }
