@@ -100,15 +100,15 @@ public partial class ContractDataWindow : VO.DataWindow
 			{
 				if (RT.IVarGet(oVyplnOkno, "E_PocetMiest") == 2)
 				{
-					cPom += "convert(int,((" + cField + "/30.126)*100)+1)/100.00";
+					cPom += "convert(int,ceiling((" + cField + "/30.126)*100))/100.00";
 				}
 				else if (RT.IVarGet(oVyplnOkno, "E_PocetMiest") == 3)
 				{
-					cPom += "convert(int,((" + cField + "/30.126)*1000)+1)/1000.00";
+					cPom += "convert(int,ceiling((" + cField + "/30.126)*1000))/1000.00";
 				}
 				else if (RT.IVarGet(oVyplnOkno, "E_PocetMiest") == 4)
 				{
-					cPom += "convert(int,((" + cField + "/30.126)*10000)+1)/10000.00";
+					cPom += "convert(int,ceiling((" + cField + "/30.126)*10000))/10000.00";
 				}
 			}
 		}
