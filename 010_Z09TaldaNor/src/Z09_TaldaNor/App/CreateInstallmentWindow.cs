@@ -132,19 +132,19 @@ public partial class CreateInstallmentWindow : DataWindow
                     {
                         if (IVarGet(oVyplnOkno, "E_PocetMiest") == 2)
                         {
-                            PsSqlString2 = PsSqlString2 + "convert(int,((" + VypFieldMeno + "/30.126)*100)+1)/100.00";
+                            PsSqlString2 = PsSqlString2 + "convert(int,ceiling((" + VypFieldMeno + "/30.126)*100))/100.00";
                         }
                         else
                         {
                             if (IVarGet(oVyplnOkno, "E_PocetMiest") == 3)
                             {
-                                PsSqlString2 = PsSqlString2 + "convert(int,((" + VypFieldMeno + "/30.126)*1000)+1)/1000.00";
+                                PsSqlString2 = PsSqlString2 + "convert(int,ceiling((" + VypFieldMeno + "/30.126)*1000))/1000.00";
                             }
                             else
                             {
                                 if (IVarGet(oVyplnOkno, "E_PocetMiest") == 4)
                                 {
-                                    PsSqlString2 = PsSqlString2 + "convert(int,((" + VypFieldMeno + "/30.126)*10000)+1)/10000.00";
+                                    PsSqlString2 = PsSqlString2 + "convert(int,ceiling((" + VypFieldMeno + "/30.126)*10000))/10000.00";
                                 }
                             }
                         }
