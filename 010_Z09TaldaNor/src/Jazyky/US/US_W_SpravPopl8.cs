@@ -906,15 +906,15 @@ public partial class W_SpravPopl8 : VO.DataWindow
 			{
 				if (__Usual.__InexactEquals(RT.IVarGet(objVyplnOkno, "E_PocetMiest"), 2))
 				{
-					cString = cString + "convert(int,((" + cField + "/30.126)*100)+1)/100.00";
+					cString = cString + "convert(int,ceiling((" + cField + "/30.126)*100))/100.00";
 				}
 				else if (__Usual.__InexactEquals(RT.IVarGet(objVyplnOkno, "E_PocetMiest"), 3))
 				{
-					cString = cString + "convert(int,((" + cField + "/30.126)*1000)+1)/1000.00";
+					cString = cString + "convert(int,ceiling((" + cField + "/30.126)*1000))/1000.00";
 				}
 				else if (__Usual.__InexactEquals(RT.IVarGet(objVyplnOkno, "E_PocetMiest"), 4))
 				{
-					cString = cString + "convert(int,((" + cField + "/30.126)*10000)+1)/10000.00";
+					cString = cString + "convert(int,ceiling((" + cField + "/30.126)*10000))/10000.00";
 				}
 			}
 		}
