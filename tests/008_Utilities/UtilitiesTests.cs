@@ -192,6 +192,31 @@ namespace Tests.UtilitiesPart
 			Assert.Equal(1, Pocet("cisulic", "rtrim(ulica)='" + cUlica + "'"));
 		}
 
+		// 4b. the delivery districts (CisUlicOkno "rajon", the card's "Rajóny"): "Upraviť" on the first row (Obchodná,
+		// district 2) and the new house numbers go to doruc_rajon
+		[Fact]
+		public void CisUlic_rajon_uprava()
+		{
+			var shell = (ShellOkno)G.oShellOkno;
+			try
+			{
+				DapSession.Run(() =>
+				{
+					var okno = new CisUlicOkno(G.oShellOkno, __Usual._NIL, __Usual._NIL, "rajon");
+					okno.PressButton("btnUpravit");
+					okno.GetControl("psc").TextValue = "1-70";
+					okno.PressButton("btnOk");
+					okno.EndWindow();
+				});
+				Assert.Equal(1, Pocet("doruc_rajon", "ulica='Obchodná' and cislo='1-70' and rajon='2'"));
+			}
+			finally
+			{
+				shell.StmtExec("update doruc_rajon set cislo='1-60' where ulica='Obchodná'");
+				shell.Commit();
+			}
+		}
+
 		// 5. coefficient list: the list window (as Parametre opens it) adds a coefficient through CisKoefDlg ("Pridať");
 		// a second one with the same code and kind is refused
 		[Fact]
@@ -251,6 +276,39 @@ namespace Tests.UtilitiesPart
 			oprava.ChooseMenuItem("OK");
 			okno.EndWindow();
 			Assert.Equal(1, Pocet("splatkovykalendar", "rtrim(popis)='" + cPopis + "'"));
+		}
+
+		// 6b. a template's edit window: ">>" past the last template stays on it, so the date typed in then is saved to it
+		[Fact]
+		public void SplatkovyKalendar_oprava_po_dopredu_za_poslednou()
+		{
+			string cPopis = "kalendar p008 dopredu " + (DateTime.Now.Ticks % 100000);
+			var shell = (ShellOkno)G.oShellOkno;
+			foreach (string c in new[] { "A", "B" })
+				shell.StmtExec("insert into splatkovykalendar (tmst,ks,odkial,popis,datspl1) values ('T008-SK" + c + "','02','XXXXXXXXXX','" + cPopis + c + "',' ')");
+			shell.Commit();
+			try
+			{
+				DapSession.Run(() =>
+				{
+					var server = new SQLSelect("select * from splatkovykalendar where popis like '" + cPopis + "%' order by popis", G.oSpojenie1);
+					server.Execute();
+					var okno = new SplatkovyKalendar(G.oShellOkno, __Usual._NIL, server, __Usual._NIL);
+					okno.ChooseMenuItem("Rôzne_Oprava");                      // on A
+					var oprava = Window.OpenWindows.OfType<SplatkovyKalendar>().Last(w => w != okno);
+					oprava.ChooseMenuItem("_Dopredu");                         // B, the last one
+					oprava.ChooseMenuItem("_Dopredu");                         // past it: a tone, B stays shown
+					oprava.GetControl("datspl1").TextValue = "30.09.";
+					oprava.ChooseMenuItem("OK");
+					okno.EndWindow();
+				});
+				Assert.Equal(1, Pocet("splatkovykalendar", "tmst='T008-SKB' and datspl1='30.09.'"));
+			}
+			finally
+			{
+				shell.StmtExec("delete from splatkovykalendar where tmst like 'T008-SK%'");
+				shell.Commit();
+			}
 		}
 
 		// 9. the Excel exports as CSV (DaP.ini's EXCELCEZCSV=ano, read at the start): the print library's export of the
