@@ -96,6 +96,35 @@ namespace Tests.Z09TaldaNor
             });
         }
 
+        // 11d. the fill command's conversion to euro rounded up (VyplnOkno "Prepočet na euro", Nahor, 2 places) on a rate
+        // that converts exactly: 30.126 becomes 1.00, not 1.01
+        [Fact]
+        public void Vyplnit_prepocet_na_euro_nahor()
+        {
+            AkoPoplatok("vjazd", cTab =>
+            {
+                Prikaz("delete from " + cTab + " where abs(rodcis)=" + VS);
+                Prikaz("insert into " + cTab + " (tmst,rodcis,rodcis1,priezvisko,ks,prav,sadzba,p_dan) values ('T010-EU'," + VS
+                    + ",1,'Horváth Peter','35','.F.',30.126,10)");
+                try
+                {
+                    var b = Prehlad(VS, typeof(EntryWindow));
+                    SModalom(d =>
+                    {
+                        if (d is VyplnOkno)
+                        {
+                            d.PressButton("btnPrepocetNaEuro");
+                            ((RadioButton)d.GetControl("RadioH")).Press();
+                            ((RadioButton)d.GetControl("Radio2")).Press();
+                            d.PressButton("btnVypln");
+                        }
+                    }, () => { b.ViewForm(); Klikni(b, "SADZBA"); b.ChooseMenuItem("Rôzne_Vyplň"); });
+                    Assert.Equal(1, Pocet(cTab, "rodcis=" + VS + " and sadzba=1"));
+                }
+                finally { Prikaz("delete from " + cTab + " where abs(rodcis)=" + VS); }
+            });
+        }
+
         // 11b. the check-only recalculation (Užívateľ 2 -> CelkPrepocet with IbaKontrola): the rows whose tax differs
         // are listed (ZobrazCezWrite: G_TEMP_TXT\notepad.txt), nothing is written
         [Fact]
