@@ -1,4 +1,4 @@
-// Tests of parts 009/010, fourth file: the menu item Návrat of the browse and of the edit window, the browse's Index, Suma
+// Tests of parts 009/010: the menu item Návrat of the browse and of the edit window, the browse's Index, Suma
 // and its button "Vytvor splátku", as the register's fee button opens the fee window (helpers in PoplatkyTests.cs).
 using System;
 using System.Linq;

@@ -1,6 +1,6 @@
-// Tests of parts 009/010 (issue 13), third file: the column tools of the fee windows that have their own copy of them,
+// Tests of parts 009/010 (issue 13): the column tools of the fee windows that have their own copy of them,
 // the check-only recalculation (Užívateľ 2) and the TELVEREL update of one taxpayer (customer Velrifen) from the
-// register's menu (helpers in PoplatkyTests.cs, PoplatkyTests2.cs).
+// register's menu (helpers in PoplatkyTests.cs, PoplatkyTests.OwnerPrintColumns.cs).
 using System;
 using System.Linq;
 using Xunit;
@@ -15,7 +15,7 @@ namespace Tests.Z09TaldaNor
     public partial class PoplatkyJobs
     {
         // 11c. sum, fill and search in the fee windows with their own copy of the column tools (W_SpravPopl8's in
-        // PoplatkyTests2.cs): the browse the register's fee button opens; in the form view a click into P_DAN, its sum
+        // PoplatkyTests.OwnerPrintColumns.cs): the browse the register's fee button opens; in the form view a click into P_DAN, its sum
         // (SumaDlg); the row with P_DAN = 20 found (HladajOkno) in the table view on the column, the first one (10) in the
         // form view of the contract windows on the field clicked into; a click into SADZBA, filled with 7 for the selection
         // (VyplnOkno)

@@ -1,4 +1,4 @@
-// Tests of part 010, fifth file: the browse menu's Vymaž vetu of the fee windows that had no method for it, and the
+// Tests of part 010: the browse menu's Vymaž vetu of the fee windows that had no method for it, and the
 // parking cards' batch recalculation from the menu, as the fee's demo user's register button opens the browse (helpers
 // in PoplatkyTests.cs).
 using System;

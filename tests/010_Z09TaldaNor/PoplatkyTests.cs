@@ -578,7 +578,7 @@ namespace Tests.Z09TaldaNor
 
         // 11. the batch recalculation of the whole selection (Užívateľ 1 -> CelkPrepocet): every row of the fee gets its
         // tax computed anew by the fee window and saved: W_SpravPopl8's own method, the shared one of the windows that
-        // have none (W_Priestupky; Užívateľ 2, check only: PoplatkyTests3.cs)
+        // have none (W_Priestupky; Užívateľ 2, check only: PoplatkyTests.OwnColumnToolsTelverel.cs)
         [Theory]
         [InlineData("SPRAVPOPL8", "08", "combopopis,sadzba,pocet", "'Výpis z registra',5,2", 10)]
         [InlineData("PRIESTUPKY", "45", "sadzba,ulava", "50,20", 40)]
