@@ -13,7 +13,7 @@ namespace TALMELOR
 	public static partial class Functions
 	{
 
-		// the delegate and cache types the converter put inside Functions (TALMELORFunctions.2.cs)
+		// the delegate and cache types the converter put inside Functions (Functions.EvalMakro.cs)
 		public delegate TResult Callback<T1, TResult>(T1 p0);
 		public sealed class CallbackCache
 		{

@@ -113,7 +113,7 @@ namespace Utilities
 				return false;
 			return true;
 		}
-		private static __Usual EscapeSql_Genesis(__Usual value) // second copy of Functions.4.cs EscapeSql(__Usual): the calls here use that one
+		private static __Usual EscapeSql_Genesis(__Usual value) // second copy of Functions.Acis.cs EscapeSql(__Usual): the calls here use that one
 		{
 			if (XSharp.RT.Functions.IsString(value))
 				return ((string)value).Replace("'", "''");
