@@ -107,7 +107,7 @@ namespace Tests.Kataster
 
 		// the import of the shipped demo delivery and its code lists, then their check
 		[Fact]
-		public void Job1_ImportNovehoKatastraZDbf()
+		public void ImportNovehoKatastraZDbf()
 		{
 			DapSession.Run(() =>
 			{
@@ -139,7 +139,7 @@ namespace Tests.Kataster
 		}
 
 		[Fact]
-		public void Job2_PrevodDoOldAOznacenieZmien()
+		public void PrevodDoOldAOznacenieZmien()
 		{
 			DapSession.Run(() =>
 			{
@@ -165,7 +165,7 @@ namespace Tests.Kataster
 		}
 
 		[Fact]
-		public void Job3_ZostavyZmienCezTlacovyProgram()
+		public void ZostavyZmienCezTlacovyProgram()
 		{
 			DapSession.Run(() =>
 			{
@@ -191,7 +191,7 @@ namespace Tests.Kataster
 		}
 
 		[Fact]
-		public void Job4_PriradenieVlastnikovPoplatnikom()
+		public void PriradenieVlastnikovPoplatnikom()
 		{
 			DapSession.Run(() =>
 			{

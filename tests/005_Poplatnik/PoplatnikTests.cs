@@ -84,7 +84,7 @@ namespace Tests.KartaPoplatnika
 		// the card keeps what it does not show changed: the e-mail row (read after the taxpayer's select is closed); the RČ
 		// shows and takes its slash from the edit's picture @R 999999/9999 (the digits typed)
 		[Fact]
-		public void Job6_ZmenaExistujucehoPoplatnika()
+		public void ZmenaExistujucehoPoplatnika()
 		{
 			DapSession.Run(() => SPoplatnikmi(() =>
 			{
@@ -195,7 +195,7 @@ namespace Tests.KartaPoplatnika
 		}
 
 		[Fact]
-		public void Job5_NovyPoplatnik_DuplicityPriPisani()
+		public void NovyPoplatnik_DuplicityPriPisani()
 		{
 			DapSession.Run(() => SPoplatnikmi(() =>
 			{
@@ -235,7 +235,7 @@ namespace Tests.KartaPoplatnika
 		// a new card's surname twice in the population register (the demo's Obyvateľová, no taxpayer): the one picked fills
 		// the card (its PSČ '811 01' as the card's number, her temporary address on its page) and is saved with it
 		[Fact]
-		public void Job7_VyberZEvidencieObyvatelstva()
+		public void VyberZEvidencieObyvatelstva()
 		{
 			DapSession.Run(() =>
 			{
@@ -280,7 +280,7 @@ namespace Tests.KartaPoplatnika
 		// with the central address list on (G_CA), a new taxpayer typed on the card is looked up in the accounting
 		// database's ADRESAR: the one picked fills the card, and the saved taxpayer keeps its id_adr (evidpopl.idca)
 		[Fact]
-		public void Job7_VyberZCentralnehoAdresara()
+		public void VyberZCentralnehoAdresara()
 		{
 			DapSession.Run(() => SPoplatnikmi(() =>
 			{
@@ -334,7 +334,7 @@ namespace Tests.KartaPoplatnika
 		}
 
 		[Fact]
-		public void Job5_NovyPoplatnik_UlozenieSoZastupcomAPrechodnymBydliskom()
+		public void NovyPoplatnik_UlozenieSoZastupcomAPrechodnymBydliskom()
 		{
 			DapSession.Run(() => SPoplatnikmi(() =>
 			{
