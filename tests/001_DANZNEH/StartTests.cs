@@ -244,7 +244,7 @@ namespace Tests.DANZNEH
             });
         }
 
-        // 1. the login dialog: the demo password lets in, a wrong one is refused (VyberPristup checks it against KODY)
+        // the login dialog: the demo password lets in, a wrong one is refused (VyberPristup checks it against KODY)
         [Fact]
         public void Login_WrongPasswordRefused_DemoPasswordLetsIn()
         {
@@ -273,7 +273,7 @@ namespace Tests.DANZNEH
             });
         }
 
-        // 2. both connections are open on the DSN that DaP.ini names; the second one is read-only
+        // both connections are open on the DSN that DaP.ini names; the second one is read-only
         [Fact]
         public void Connections_BothOpenOnTheDsnOfDaPIni()
         {
@@ -293,7 +293,7 @@ namespace Tests.DANZNEH
             });
         }
 
-        // 3. VyberPristup: the rights of the user come from KODY, PRISTUP and CISPRISTUP
+        // VyberPristup: the rights of the user come from KODY, PRISTUP and CISPRISTUP
         [Fact]
         public void VyberPristup_SetsRightsFromKodyPristupCispristup()
         {
@@ -326,7 +326,7 @@ namespace Tests.DANZNEH
             });
         }
 
-        // 4. the start-time checks ran (ExternEvid), the schema upgrade is done and the taxpayer register is open
+        // the start-time checks ran (ExternEvid), the schema upgrade is done and the taxpayer register is open
         [Fact]
         public void ExternEvid_ChecksRunSchemaUpgradedRegisterOpen()
         {
@@ -380,7 +380,7 @@ namespace Tests.DANZNEH
             });
         }
 
-        // 5. the start wrote its journal row ("Š") and closing the shell writes the logout row ("K")
+        // the start wrote its journal row ("Š") and closing the shell writes the logout row ("K")
         [Fact]
         public void Journal_StartRowWritten_LogoutRowOnClosingShell()
         {

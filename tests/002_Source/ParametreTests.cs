@@ -1,5 +1,5 @@
 // Tests of part 002 (the parameters window ParamOkno, the PARAMSAMO list, the year carry-over, GDPR): one test per job
-// of issue 10, through the program's own code as the register's menu item Rôzne_Parametre reaches it (the window is
+// of the part, through the program's own code as the register's menu item Rôzne_Parametre reaches it (the window is
 // modal: the test acts while it is shown, as a person would), then rules and error paths of the same code.
 using System;
 using System.Collections.Generic;
@@ -93,7 +93,7 @@ namespace Tests.ParametrePart
 			return "trim" + n.ToString("00");
 		}
 
-		// ---- 1. open the parameters window, save the PAR flags (WriteParamMem: into the user's KODY row, read back at
+		// ---- open the parameters window, save the PAR flags (WriteParamMem: into the user's KODY row, read back at
 		// the next start by VyberPristup; the user's list of fee codes G_INDKS stays as it was) ----
 
 		[Fact]
@@ -138,7 +138,7 @@ namespace Tests.ParametrePart
 			}
 		}
 
-		// ---- 2. the user's password: the old one must be right ----
+		// ---- the user's password: the old one must be right ----
 
 		[Fact]
 		public void ZmenaHesla_ZlePovodneOdmietnute()
@@ -175,7 +175,7 @@ namespace Tests.ParametrePart
 			}
 		}
 
-		// ---- 3. the user's card ----
+		// ---- the user's card ----
 
 		[Fact]
 		public void ZmenaKartyPouzivatela()
@@ -198,7 +198,7 @@ namespace Tests.ParametrePart
 			}
 		}
 
-		// ---- 4. PARAMSAMO: add, edit (checked against ReadPARAMSAMO's codes and values), delete ----
+		// ---- PARAMSAMO: add, edit (checked against ReadPARAMSAMO's codes and values), delete ----
 
 		static int Riadok(VO.ListView l, string kod)
 		{
@@ -276,7 +276,7 @@ namespace Tests.ParametrePart
 			}
 		}
 
-		// ---- 5. year carry-over: assessments (January/February only) and arrears into the new year's tables ----
+		// ---- year carry-over: assessments (January/February only) and arrears into the new year's tables ----
 
 		[Fact]
 		public void PrenosPredpisu_DoNovehoRoku()
@@ -439,7 +439,7 @@ namespace Tests.ParametrePart
 			}
 		}
 
-		// ---- 6. the carry-over checks: notes, E_SKRATKA and assessments of the two years ----
+		// ---- the carry-over checks: notes, E_SKRATKA and assessments of the two years ----
 
 		[Fact]
 		public void KontrolyPrenosu()
@@ -468,7 +468,7 @@ namespace Tests.ParametrePart
 			}
 		}
 
-		// ---- 7. ad-hoc SQL: only with the day's code ----
+		// ---- ad-hoc SQL: only with the day's code ----
 
 		[Fact]
 		public void PrikazSQL_IbaSDennymKodom()
@@ -524,7 +524,7 @@ namespace Tests.ParametrePart
 			}
 		}
 
-		// ---- 8. database upkeep: the view of the attachments, E_SKRATKA, names without diacritics, the helper tables of the new year, coefficients ----
+		// ---- database upkeep: the view of the attachments, E_SKRATKA, names without diacritics, the helper tables of the new year, coefficients ----
 
 		[Fact]
 		public void UdrzbaDatabazy_ViewPrilohaAESkratka()
@@ -584,7 +584,7 @@ namespace Tests.ParametrePart
 			}
 		}
 
-		// ---- 9. GDPR: forgetting a person asks for the year and the user's password ----
+		// ---- GDPR: forgetting a person asks for the year and the user's password ----
 
 		[Fact]
 		public void GDPRZabudnutie_ZleHesloOdmietnute()
@@ -608,7 +608,7 @@ namespace Tests.ParametrePart
 			}
 		}
 
-		// ---- 10. administrator's checks that name tables of other databases: Podrobná kontrola compares the totals of the
+		// ---- administrator's checks that name tables of other databases: Podrobná kontrola compares the totals of the
 		// two years (db.schema.table, the user's schema), Prečísluj psov reads the dog register as .dbo.table ----
 
 		[Fact]
@@ -703,7 +703,7 @@ namespace Tests.ParametrePart
 			}
 		}
 
-		// ---- 11. registry settings: the registry product (not rebuilt here) is asked which registry the office has ----
+		// ---- registry settings: the registry product (not rebuilt here) is asked which registry the office has ----
 
 		// the office's registry database in PARAMSAMO (kod 'posta'; null: none), read again as after a PARAMSAMO change;
 		// a removed code keeps its value until the next start (InitGlobalSamo), so none puts the start's values back
@@ -792,7 +792,7 @@ namespace Tests.ParametrePart
 			Assert.Contains(boxy, b => b.StartsWith("Vyber spis |"));
 		}
 
-		// ---- 10. administrator's toggles; read-only release only where read-only is on ----
+		// ---- administrator's toggles; read-only release only where read-only is on ----
 
 		[Fact]
 		public void Spravca_PrepinaceAUvolnenieCitania()

@@ -1,4 +1,4 @@
-// Tests of the register's filter (issue 9, job 2): the menu "Filter" of EvidOkno -> EvidOknoBr._Filter -> 008's
+// Tests of the register's filter: the menu "Filter" of EvidOkno -> EvidOknoBr._Filter -> 008's
 // FilterOkno on the field that has the focus -> the register opens again (OpenEvidOkno) with the taxpayers of the
 // filter (EvidFilter); on own demo taxpayers the test creates and deletes.
 using System;

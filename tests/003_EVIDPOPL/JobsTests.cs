@@ -1,6 +1,6 @@
-// Tests of issue 9's jobs that RegisterTests leaves open: the row info (job 2, Rôzne_Info), the instalment check (job 9, Rôzne_Kontrola_splátok), the
-// print-library check (job 9, Evidencia_poplatníkov_Kontrola_TLACLIB) and the batch recalculations of the penalties and the
-// instalments (job 10), each from the register's menu MENUEVID, on own rows the tests create and delete.
+// Tests of part 003's jobs that RegisterTests leaves open: the row info (Rôzne_Info), the instalment check (Rôzne_Kontrola_splátok), the
+// print-library check (Evidencia_poplatníkov_Kontrola_TLACLIB) and the batch recalculations of the penalties and the
+// instalments, each from the register's menu MENUEVID, on own rows the tests create and delete.
 using System;
 using System.Linq;
 using Xunit;
@@ -75,7 +75,7 @@ namespace Tests.EVIDPOPL003
 			finally { VO.Window.OnShowModal = pred; }
 		}
 
-		// ---- 2. row info (menu Rôzne_Info): the info panel tells the year, the row's VS and the field that has the focus ----
+		// ---- row info (menu Rôzne_Info): the info panel tells the year, the row's VS and the field that has the focus ----
 		[Fact]
 		public void Row_info_tells_the_taxpayer_and_the_focused_field()
 		{
@@ -103,7 +103,7 @@ namespace Tests.EVIDPOPL003
 			});
 		}
 
-		// ---- 9. Kontrola splátok: an instalment row whose remainder is not assessment - payments is reported ----
+		// ---- Kontrola splátok: an instalment row whose remainder is not assessment - payments is reported ----
 		[Fact]
 		public void Instalment_check_reports_a_wrong_remainder()
 		{
@@ -143,7 +143,7 @@ namespace Tests.EVIDPOPL003
 			Assert.Contains(boxes, b => b.Contains("Kontrola blokovaná - zruš filter"));
 		}
 
-		// ---- 9. Kontrola TLACLIB: a template in the library without its file, and a file without its library row ----
+		// ---- Kontrola TLACLIB: a template in the library without its file, and a file without its library row ----
 		[Fact]
 		public void Print_library_check_lists_missing_templates_both_ways()
 		{
@@ -176,7 +176,7 @@ namespace Tests.EVIDPOPL003
 			}
 		}
 
-		// ---- 10. Hromadný prepočet sankčného úroku: what is left of a penalty after the payments of kind 7 ----
+		// ---- Hromadný prepočet sankčného úroku: what is left of a penalty after the payments of kind 7 ----
 		[Fact]
 		public void Batch_penalty_recalculation_takes_off_the_payments()
 		{
@@ -199,7 +199,7 @@ namespace Tests.EVIDPOPL003
 			}
 		}
 
-		// ---- 10. Prepočet splátok: the instalment row's payments and remainder from the tax payments of its KS (no kind or 6;
+		// ---- Prepočet splátok: the instalment row's payments and remainder from the tax payments of its KS (no kind or 6;
 		// an arrear payment, kind 9, and a penalty payment, kind 7, stay off the instalments): Nováková's shipped instalment
 		// of 109.00 and her payment of 50.00 ----
 		[Fact]

@@ -88,7 +88,7 @@ namespace Tests.EVIDPOPL003
 			EVIDPOPL.Functions.OpenEvidOkno(__Usual._NIL, __Usual._NIL, __Usual._NIL, false);
 		}
 
-		// ---- 1. the register opens at start with the taxpayers (OpenEvidOkno from the start) ----
+		// ---- the register opens at start with the taxpayers (OpenEvidOkno from the start) ----
 		[Fact]
 		public void Register_opens_at_start_with_the_taxpayers()
 		{
@@ -107,7 +107,7 @@ namespace Tests.EVIDPOPL003
 			});
 		}
 
-		// ---- 2. navigation (menu Rôzne: Začiatok, Dopredu, Koniec, Späť), search by VS and surname ----
+		// ---- navigation (menu Rôzne: Začiatok, Dopredu, Koniec, Späť), search by VS and surname ----
 		[Fact]
 		public void Register_navigates_and_finds_a_taxpayer()
 		{
@@ -176,7 +176,7 @@ namespace Tests.EVIDPOPL003
 			});
 		}
 
-		// ---- 3. the fee button of the taxpayer's form opens the fee window (OtvorButtonOkno -> Fevid_OpenPoplatokOkno ->
+		// ---- the fee button of the taxpayer's form opens the fee window (OtvorButtonOkno -> Fevid_OpenPoplatokOkno ->
 		// Z09's F2_CaseFormat): as the demo user of the entry permits VJAZD (KS 35), after its login ----
 		[Fact]
 		public void The_fee_button_opens_the_fee_window()
@@ -205,7 +205,7 @@ namespace Tests.EVIDPOPL003
 			finally { G.FORMATNAME = "EVIDPOPL"; }
 		}
 
-		// ---- 4. edit a taxpayer (btnPopl → WinEdit) and delete one (Rôzne_Vymaž_vetu_kromkova) ----
+		// ---- edit a taxpayer (btnPopl → WinEdit) and delete one (Rôzne_Vymaž_vetu_kromkova) ----
 		[Fact]
 		public void The_taxpayer_button_opens_the_edit_window()
 		{
@@ -258,7 +258,7 @@ namespace Tests.EVIDPOPL003
 			Assert.Contains(boxes, b => b.Contains("Vymazanie je možné iba v obrazovkovom režime"));
 		}
 
-		// ---- 5. the taxpayer's payments, instalments, arrears ... (btnUhrady, btnSplatky, btnNedopl, btnDoklady) ----
+		// ---- the taxpayer's payments, instalments, arrears ... (btnUhrady, btnSplatky, btnNedopl, btnDoklady) ----
 		[Fact]
 		public void The_payments_button_shows_the_taxpayers_payments()
 		{
@@ -393,7 +393,7 @@ namespace Tests.EVIDPOPL003
 			return Convert.ToDouble(o is __Float f ? (double)f : o);
 		}
 
-		// ---- 6. the Výmer button: without "Celkový pohľad" the current taxpayer's assessment (ListVymer1, G_TYP 1),
+		// ---- the Výmer button: without "Celkový pohľad" the current taxpayer's assessment (ListVymer1, G_TYP 1),
 		// with it ticked the totals window WinVymer ----
 		[Fact]
 		public void The_totals_window_shows_the_total_assessment()
@@ -422,7 +422,7 @@ namespace Tests.EVIDPOPL003
 			});
 		}
 
-		// ---- 7. work journal and address journal ----
+		// ---- work journal and address journal ----
 		[Fact]
 		public void The_work_journal_shows_the_taxpayers_rows()
 		{
@@ -501,7 +501,7 @@ namespace Tests.EVIDPOPL003
 			}
 		}
 
-		// ---- 8. population-register changes (VyberOkno): while the dialog runs, its list shows the unsettled ones ----
+		// ---- population-register changes (VyberOkno): while the dialog runs, its list shows the unsettled ones ----
 		[Fact]
 		public void Population_register_changes_list_the_unsettled_ones()
 		{
@@ -534,7 +534,7 @@ namespace Tests.EVIDPOPL003
 			Assert.Equal(Pocet("evobyvzmeny where stav='N'"), riadky);
 		}
 
-		// ---- 9. the checks that write a text report ----
+		// ---- the checks that write a text report ----
 		[Fact]
 		public void Pairing_check_finds_a_payment_on_an_unknown_VS()
 		{
@@ -571,7 +571,7 @@ namespace Tests.EVIDPOPL003
 			}
 		}
 
-		// ---- 10. batch recalculation of interest from the menu: what is left after the payments of kind 4 ----
+		// ---- batch recalculation of interest from the menu: what is left after the payments of kind 4 ----
 		[Fact]
 		public void Batch_interest_recalculation_takes_off_the_payments()
 		{
@@ -591,7 +591,7 @@ namespace Tests.EVIDPOPL003
 			}
 		}
 
-		// ---- 11. print from the register (_Tlač → the report engine's window) ----
+		// ---- print from the register (_Tlač → the report engine's window) ----
 		[Fact]
 		public void Print_opens_the_report_window()
 		{
@@ -607,7 +607,7 @@ namespace Tests.EVIDPOPL003
 			});
 		}
 
-		// ---- 12. the info panel and the exit (answered "no": the program stays) ----
+		// ---- the info panel and the exit (answered "no": the program stays) ----
 		[Fact]
 		public void Info_tells_the_office_and_exit_asks_first()
 		{

@@ -1,4 +1,4 @@
-// Tests of the totals window WinVymer (issue 9, job 6): its button "Aktualizuj" (btnAktual) asks DialogOdDo for the
+// Tests of the totals window WinVymer: its button "Aktualizuj" (btnAktual) asks DialogOdDo for the
 // period, recomputes the total assessment C_VYMER (G_VYMERC) through AktualizujVymer, opens the window anew on it and
 // sets the shell caption (NastavShellCaption); with the "do" date filled it makes C_VYMER empty (CreateVymer(true)) and
 // TALMELOR.StavovaZostava(…"celkový výmer"…) fills it as of that date; on the demo's taxpayer Nováková (VS 1: the tax

@@ -1,4 +1,4 @@
-// Tests of part 007: the send of a document to ÚPVS through the office's registry (issue 12 job 9, issue 15): from the
+// Tests of part 007: the send of a document to ÚPVS through the office's registry: from the
 // register's _Tlač, a template of the print library, the ÚPVS button (btnGeneruj1) and its dialog DialogPohladTalmelor.
 // The office's settings are those of an office with ISSAMO's registry (PARAMSAMO posta, priamyzapisdoposty, zenmenex),
 // set for the test and put back after it.
@@ -56,7 +56,7 @@ namespace Tests.Talmelor
 			Parametre.Functions.ReadPARAMSAMO();
 		}
 
-		// ---- 9. send a decision to ÚPVS: the registry record is written, the ÚPVS form with its metadata goes to the registry;
+		// ---- send a decision to ÚPVS: the registry record is written, the ÚPVS form with its metadata goes to the registry;
 		// the document (its doklady row) is filed in the DMS folder (PARAMSAM CESTA_DMS_DOKUMENT) and list, which "Zobraz doklady"
 		// shows and whose Zobraziť opens it; a second send on the same day is refused ----
 		[Fact]

@@ -1,4 +1,4 @@
-// Tests of part 008 (Utilities), jobs 9 and 10: the street check of the waste-fee register (KontrolaIdUlicaOdpady, as 001's
+// Tests of part 008 (Utilities): the street check of the waste-fee register (KontrolaIdUlicaOdpady, as 001's
 // start calls it) and the transfer to the accounting database (zapTRANS_HL, zapisFAK, zapisADRESY), on the demo
 // database's tables of 000_Global/db/60_utilities.sql.
 using System;
@@ -23,7 +23,7 @@ namespace Tests.UtilitiesPart
 		static int Pocet(string cTab, string cPodm) => (int)U.SelectPocet(cTab, cPodm);
 		static void Sql(string c) { ((ShellOkno)G.oShellOkno).StmtExec(c); ((ShellOkno)G.oShellOkno).Commit(); }
 
-		// 9. street check: a waste-fee row with id_ulica=0 whose street + number is in eo_ulica gets its id, the list is written
+		// street check: a waste-fee row with id_ulica=0 whose street + number is in eo_ulica gets its id, the list is written
 		[Fact]
 		public void KontrolaIdUlicaOdpady_doplni_id_ulica()
 		{
@@ -46,7 +46,7 @@ namespace Tests.UtilitiesPart
 			});
 		}
 
-		// 10. accounting transfer: the header, the invoice and the address rows land in the accounting database
+		// accounting transfer: the header, the invoice and the address rows land in the accounting database
 		[Fact]
 		public void Prenos_do_uctovnictva_zapise_riadky()
 		{

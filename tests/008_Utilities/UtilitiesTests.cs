@@ -1,4 +1,4 @@
-// Tests of part 008 (Utilities): the jobs of issue 8 through the program's own code, on the demo database,
+// Tests of part 008 (Utilities): the part's jobs through the program's own code, on the demo database,
 // after the program has started as XApp starts it (tests/Common DapSession).
 using System;
 using System.IO;
@@ -34,7 +34,7 @@ namespace Tests.UtilitiesPart
 			Window.OnShowModal = w => { if (w is T t) akcia(t); };
 		}
 
-		// 1. the shell window: keeps both connections alive, asks before closing and writes the logout journal row
+		// the shell window: keeps both connections alive, asks before closing and writes the logout journal row
 		[Fact]
 		public void Shell_Timer_a_QueryClose_zapise_odhlasenie_do_zurnalu()
 		{
@@ -62,7 +62,7 @@ namespace Tests.UtilitiesPart
 			Assert.Equal(nPred + 1, Pocet(cZurnal, "cinnost='K' and skupina='K'"));
 		}
 
-		// 2. filter of the register: the current filter stored under a name (the register's menu Filter -> FilterOkno
+		// filter of the register: the current filter stored under a name (the register's menu Filter -> FilterOkno
 		// "Ulož filter" -> sqfilter), listed with the demo's "Právnické osoby", which is picked ("Vyber filter": the saved
 		// filters of the register's window, whose caption part "[Evid. poplatníkov] " ends in a space the stored name lacks,
 		// listed modally: the register shows the filter's taxpayers, captioned with its name), and deleted ("Vymaž filter")
@@ -131,7 +131,7 @@ namespace Tests.UtilitiesPart
 			Assert.DoesNotContain(vymaz, Window.OpenWindows);
 		}
 
-		// 3. search: HladajOkno turns "=" and the value into the search condition of the current column
+		// search: HladajOkno turns "=" and the value into the search condition of the current column
 		[Fact]
 		public void Hladaj_podmienka_z_okna()
 		{
@@ -158,7 +158,7 @@ namespace Tests.UtilitiesPart
 			Assert.Equal("", G.HladajBUTTON);
 		}
 
-		// 3. sort: "Zruš index" in IndexOkno drops the order
+		// sort: "Zruš index" in IndexOkno drops the order
 		[Fact]
 		public void Index_zrus_triedenie()
 		{
@@ -177,7 +177,7 @@ namespace Tests.UtilitiesPart
 			Assert.Equal("_Zrus_index", G.PodmTried);
 		}
 
-		// 4. street register: a new street through CisUlicOkno goes to cisulic
+		// street register: a new street through CisUlicOkno goes to cisulic
 		[Fact]
 		public void CisUlic_nova_ulica()
 		{
@@ -192,7 +192,7 @@ namespace Tests.UtilitiesPart
 			Assert.Equal(1, Pocet("cisulic", "rtrim(ulica)='" + cUlica + "'"));
 		}
 
-		// 4b. the delivery districts (CisUlicOkno "rajon", the card's "Rajóny"): "Upraviť" on the first row (Obchodná,
+		// the delivery districts (CisUlicOkno "rajon", the card's "Rajóny"): "Upraviť" on the first row (Obchodná,
 		// district 2) and the new house numbers go to doruc_rajon
 		[Fact]
 		public void CisUlic_rajon_uprava()
@@ -217,7 +217,7 @@ namespace Tests.UtilitiesPart
 			}
 		}
 
-		// 5. coefficient list: the list window (as Parametre opens it) adds a coefficient through CisKoefDlg ("Pridať");
+		// coefficient list: the list window (as Parametre opens it) adds a coefficient through CisKoefDlg ("Pridať");
 		// a second one with the same code and kind is refused
 		[Fact]
 		public void CisKoef_novy_koeficient_a_duplicita()
@@ -259,7 +259,7 @@ namespace Tests.UtilitiesPart
 			Assert.Equal(1, Pocet("koef", G.G_RokPodmienka + " and skratka='BYT' and rtrim(druh)='" + cDruh + "'"));
 		}
 
-		// 6. instalment calendar templates: "Nová veta" adds a template, its edit window writes the name and the dates
+		// instalment calendar templates: "Nová veta" adds a template, its edit window writes the name and the dates
 		[Fact]
 		public void SplatkovyKalendar_nova_sablona()
 		{
@@ -278,7 +278,7 @@ namespace Tests.UtilitiesPart
 			Assert.Equal(1, Pocet("splatkovykalendar", "rtrim(popis)='" + cPopis + "'"));
 		}
 
-		// 6b. a template's edit window: ">>" past the last template stays on it, so the date typed in then is saved to it
+		// a template's edit window: ">>" past the last template stays on it, so the date typed in then is saved to it
 		[Fact]
 		public void SplatkovyKalendar_oprava_po_dopredu_za_poslednou()
 		{
@@ -311,7 +311,7 @@ namespace Tests.UtilitiesPart
 			}
 		}
 
-		// 9. the Excel exports as CSV (DaP.ini's EXCELCEZCSV=ano, read at the start): the print library's export of the
+		// the Excel exports as CSV (DaP.ini's EXCELCEZCSV=ano, read at the start): the print library's export of the
 		// taxpayers writes its select with a header line to a .csv, handed to the program that opens it
 		[Fact]
 		public void SQLExportDoCSV_zapise_subor()
@@ -342,7 +342,7 @@ namespace Tests.UtilitiesPart
 			Assert.Contains("Poplatnici.csv", File.ReadAllText(Path.Combine(Environment.GetEnvironmentVariable("DAP_DRIVES"), "out", "run", "ShellExecute.txt")));
 		}
 
-		// 7. batch recalculation of arrears: the payments of kind 9 are summed into the arrears row, the rest is
+		// batch recalculation of arrears: the payments of kind 9 are summed into the arrears row, the rest is
 		// arrears - overpayment - payments
 		[Fact]
 		public void AktualizujNedoplatok_zvysok_po_uhradach()
@@ -376,7 +376,7 @@ namespace Tests.UtilitiesPart
 			Assert.Equal(60, (double)U.SelectValueNumeric("nedopl", "zvysok", "rodcis=99901"), 6);
 		}
 
-		// 7. a 2013 property-tax payment is split among flats, buildings and land in the ratio of their tax (start of the day)
+		// a 2013 property-tax payment is split among flats, buildings and land in the ratio of their tax (start of the day)
 		[Fact]
 		public void RozdelenieUhrad2013_rozdeli_platbu_podla_dane()
 		{
@@ -411,7 +411,7 @@ namespace Tests.UtilitiesPart
 			Assert.Equal(5, (double)U.SelectValueNumeric(G.G_DBUHRADY, "pozemky", "rodcis=99902"), 6);
 		}
 
-		// 7. the recalculations do nothing in read-only mode
+		// the recalculations do nothing in read-only mode
 		[Fact]
 		public void AktualizujVsetko_v_rezime_iba_citanie_nic()
 		{
@@ -429,7 +429,7 @@ namespace Tests.UtilitiesPart
 			}
 		}
 
-		// 8. ABC split: the surname decides the clerk group (pom_ind) of the taxpayer, written to the register
+		// ABC split: the surname decides the clerk group (pom_ind) of the taxpayer, written to the register
 		[Fact]
 		public void RozdelenieABC_priezvisko_urci_skupinu()
 		{
@@ -468,7 +468,7 @@ namespace Tests.UtilitiesPart
 			Assert.Equal(nOcakavana, nZapisana);
 		}
 
-		// 11. the input dialog fdialog1 hands what was typed to its caller (CLIP_DIALOG1)
+		// the input dialog fdialog1 hands what was typed to its caller (CLIP_DIALOG1)
 		[Fact]
 		public void Fdialog1_vrati_zadanu_hodnotu()
 		{
@@ -488,7 +488,7 @@ namespace Tests.UtilitiesPart
 			Assert.Equal("12345", ((string)G.CLIP_DIALOG1).Trim());
 		}
 
-		// 11. two values (fdialog2) and an amount (fdialogsuma) come back to the caller; "Návrat" returns nothing
+		// two values (fdialog2) and an amount (fdialogsuma) come back to the caller; "Návrat" returns nothing
 		[Fact]
 		public void Fdialog2_a_fdialogsuma_vratia_zadane()
 		{
@@ -523,7 +523,7 @@ namespace Tests.UtilitiesPart
 			}
 		}
 
-		// 12. InfoSQL: the diagnostic panel of a window's server shows the settings of the session
+		// InfoSQL: the diagnostic panel of a window's server shows the settings of the session
 		[Fact]
 		public void InfoSQL_ukaze_nastavenia()
 		{
@@ -536,7 +536,7 @@ namespace Tests.UtilitiesPart
 			server.Close();
 		}
 
-		// 12. help: an .rtf help file of the program's help folder opens in RtfHelp; a missing Word help is reported
+		// help: an .rtf help file of the program's help folder opens in RtfHelp; a missing Word help is reported
 		[Fact]
 		public void Help_rtf_v_RtfHelp_a_chybajuci_doc()
 		{
@@ -564,7 +564,7 @@ namespace Tests.UtilitiesPart
 			Assert.Contains("sa nenašiel", G.OZT_BUF);
 		}
 
-		// 12. the info panel shows the text it is given
+		// the info panel shows the text it is given
 		[Fact]
 		public void InfoPanel_ukaze_text()
 		{

@@ -1,4 +1,4 @@
-// Tests of the filter tool (008's FilterOkno through Utilities._Filter) on a fee window of 010 (issues 8 and 13): the
+// Tests of the filter tool (008's FilterOkno through Utilities._Filter) on a fee window of 010: the
 // fee window's menu "Filter" -> _Filter -> FilterOkno on the current column -> the window opens again through
 // F_OpenPoplatokOkno (003's Fevid_OpenPoplatokOkno -> 008's OpenPOplatokOknoSelect) with the rows of the filter
 // (helpers in PoplatkyTests.cs / PoplatkyTests.OwnerPrintColumns.cs).

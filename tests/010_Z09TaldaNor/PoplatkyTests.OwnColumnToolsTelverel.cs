@@ -1,4 +1,4 @@
-// Tests of parts 009/010 (issue 13): the column tools of the fee windows that have their own copy of them,
+// Tests of parts 009/010: the column tools of the fee windows that have their own copy of them,
 // the check-only recalculation (Užívateľ 2) and the TELVEREL update of one taxpayer (customer Velrifen) from the
 // register's menu (helpers in PoplatkyTests.cs, PoplatkyTests.OwnerPrintColumns.cs).
 using System;
@@ -14,7 +14,7 @@ namespace Tests.Z09TaldaNor
 {
     public partial class PoplatkyJobs
     {
-        // 11c. sum, fill and search in the fee windows with their own copy of the column tools (W_SpravPopl8's in
+        // sum, fill and search in the fee windows with their own copy of the column tools (W_SpravPopl8's in
         // PoplatkyTests.OwnerPrintColumns.cs): the browse the register's fee button opens; in the form view a click into P_DAN, its sum
         // (SumaDlg); the row with P_DAN = 20 found (HladajOkno) in the table view on the column, the first one (10) in the
         // form view of the contract windows on the field clicked into; a click into SADZBA, filled with 7 for the selection
@@ -96,7 +96,7 @@ namespace Tests.Z09TaldaNor
             });
         }
 
-        // 11d. the fill command's conversion to euro rounded up (VyplnOkno "Prepočet na euro", Nahor, 2 places) on a rate
+        // the fill command's conversion to euro rounded up (VyplnOkno "Prepočet na euro", Nahor, 2 places) on a rate
         // that converts exactly: 30.126 becomes 1.00, not 1.01
         [Fact]
         public void Vyplnit_prepocet_na_euro_nahor()
@@ -125,7 +125,7 @@ namespace Tests.Z09TaldaNor
             });
         }
 
-        // 11b. the check-only recalculation (Užívateľ 2 -> CelkPrepocet with IbaKontrola): the rows whose tax differs
+        // the check-only recalculation (Užívateľ 2 -> CelkPrepocet with IbaKontrola): the rows whose tax differs
         // are listed (ZobrazCezWrite: G_TEMP_TXT\notepad.txt), nothing is written
         [Fact]
         public void Celkovy_prepocet_iba_kontrola()

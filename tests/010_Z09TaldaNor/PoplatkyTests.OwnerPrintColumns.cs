@@ -1,4 +1,4 @@
-// Tests of parts 009/010 (issue 13): change of owner, entry-permit termination, W_Verej1 instalments,
+// Tests of parts 009/010: change of owner, entry-permit termination, W_Verej1 instalments,
 // print and the column tools (fill, sum, search) of a fee window, each reached as the register's fee button
 // reaches the fee window (helpers in PoplatkyTests.cs).
 using System;

@@ -1,4 +1,4 @@
-// Tests of parts 009 (public space W_Verej) and 010 (the fee windows of Z09_TaldaNor): the jobs of issue 13 through the
+// Tests of parts 009 (public space W_Verej) and 010 (the fee windows of Z09_TaldaNor): their jobs through the
 // program's own code, as the fee's demo user reaches them: the register's fee button "Poplatok" (EvidOknoBr UNIT ->
 // OtvorButtonOkno -> 003's Fevid_OpenPoplatokOkno -> Z09_TaldaNor.Functions.F2_CaseFormat), on the demo database
 // (000_Global/db/40_poplatky.sql).
@@ -130,7 +130,7 @@ namespace Tests.Z09TaldaNor
 
         static double Hodnota(Window w, string cMeno) => Cislo(w.GetControl(cMeno).Value);
 
-        // 1. public space (W_Verej): a new row from the fee button; the kind of use picked sets the rate (KOEF of the fee),
+        // public space (W_Verej): a new row from the fee button; the kind of use picked sets the rate (KOEF of the fee),
         // the period typed gives the days, the area the tax (days x m2 x rate), each recomputed as a field is left;
         // working days only (without weekends and holidays); typed days and rate (ztp); a wrong date is refused at OK;
         // saved; delete
@@ -179,7 +179,7 @@ namespace Tests.Z09TaldaNor
             });
         }
 
-        // 2. entry permits (EntryWindow): the fee item of the catalogue sets the rate; the "5 entries" item (PARAMSAMO vjazd5)
+        // entry permits (EntryWindow): the fee item of the catalogue sets the rate; the "5 entries" item (PARAMSAMO vjazd5)
         // is free up to five entries of the taxpayer in the year and 5 EUR an entry above; saved; "Nová veta" copies the row
         // with its item
         [Fact]
@@ -250,7 +250,7 @@ namespace Tests.Z09TaldaNor
             });
         }
 
-        // 3. parking cards (W_ParkKarty): the card's rate from the catalogue, validity, saved by Updparkkarty
+        // parking cards (W_ParkKarty): the card's rate from the catalogue, validity, saved by Updparkkarty
         [Fact]
         public void Parkovacia_karta_nova_a_zapis()
         {
@@ -274,7 +274,7 @@ namespace Tests.Z09TaldaNor
             });
         }
 
-        // 4. terraces (W_Terasy): the place from the list (KOEF of KS 37), the decision (kind, year among the window's years,
+        // terraces (W_Terasy): the place from the list (KOEF of KS 37), the decision (kind, year among the window's years,
         // number), the period typed gives the days, width x length the area, the tax typed; its instalments: a start in the
         // second quarter splits the tax into two thirds due (no due date typed) on PARAMSAMO's first instalment date and
         // the rest due 15.10. (btnVytvorSplatkuTerasy -> btnVytvorSplatku: the splatky row of the fee), the taxpayer's
@@ -324,7 +324,7 @@ namespace Tests.Z09TaldaNor
             });
         }
 
-        // 5. KP4528 (CreateInstallmentWindow): the item of the catalogue sets the fee, the contract's validity is clipped
+        // KP4528 (CreateInstallmentWindow): the item of the catalogue sets the fee, the contract's validity is clipped
         // to the year into AKTOD/AKTDO, the reduction in percent; its instalment (btnVytvorSplatku1) due at the start;
         // saved
         [Fact]
@@ -364,7 +364,7 @@ namespace Tests.Z09TaldaNor
             });
         }
 
-        // 5b. contracts (ContractDataWindow): the item of the catalogue sets the fee; a contract valid from the middle of
+        // contracts (ContractDataWindow): the item of the catalogue sets the fee; a contract valid from the middle of
         // the year keeps its own start; saved
         [Fact]
         public void Zmluva_platnost_v_roku()
@@ -388,7 +388,7 @@ namespace Tests.Z09TaldaNor
             });
         }
 
-        // 6. towing (Odtah): a new row offers the first item of the catalogue; AKTOD gives the due date AKTDO (15 days), the
+        // towing (Odtah): a new row offers the first item of the catalogue; AKTOD gives the due date AKTDO (15 days), the
         // registration number EVC stays text; the reduction in percent the tax; saved
         [Fact]
         public void Odtah_novy_a_zapis()
@@ -416,7 +416,7 @@ namespace Tests.Z09TaldaNor
             });
         }
 
-        // 7. administrative fees (W_SpravPopl8): the item's rate times the count, saved; a copy of the row (Rôzne ->
+        // administrative fees (W_SpravPopl8): the item's rate times the count, saved; a copy of the row (Rôzne ->
         // Kópia záznamu)
         [Fact]
         public void Spravny_poplatok_zapis_a_kopia()
@@ -444,7 +444,7 @@ namespace Tests.Z09TaldaNor
             });
         }
 
-        // 8. offences (W_Priestupky): the rate less the relief in percent; saved
+        // offences (W_Priestupky): the rate less the relief in percent; saved
         [Fact]
         public void Priestupok_novy_a_zapis()
         {
@@ -465,7 +465,7 @@ namespace Tests.Z09TaldaNor
             });
         }
 
-        // 9. instalment-calendar templates (W_SplatkovyKalendar): a new template, its name and dates edited, deleted
+        // instalment-calendar templates (W_SplatkovyKalendar): a new template, its name and dates edited, deleted
         [Fact]
         public void Splatkovy_kalendar_novy_oprava_vymaz()
         {
@@ -490,7 +490,7 @@ namespace Tests.Z09TaldaNor
             Prikaz("delete from SplatkovyKalendar where popis='" + cPopis + "'");
         }
 
-        // 10. the fee catalogue (CiselnikPnl, opened by the fee window's btnEdit; CiselnikDlg adds and edits an item; delete)
+        // the fee catalogue (CiselnikPnl, opened by the fee window's btnEdit; CiselnikDlg adds and edits an item; delete)
         [Fact]
         public void Ciselnik_pridat_upravit_vymazat()
         {
@@ -538,7 +538,7 @@ namespace Tests.Z09TaldaNor
             });
         }
 
-        // 10b. the property catalogue of the land contracts (user zmluvypoz, format ZMLUVYPOZ): the contract window's
+        // the property catalogue of the land contracts (user zmluvypoz, format ZMLUVYPOZ): the contract window's
         // "Číselník majetku" opens CiselnikPnl on the land (ks POZ), which lists the demo's two plots and takes a new one
         [Fact]
         public void Ciselnik_majetku_zmluv()
@@ -576,7 +576,7 @@ namespace Tests.Z09TaldaNor
             });
         }
 
-        // 11. the batch recalculation of the whole selection (Užívateľ 1 -> CelkPrepocet): every row of the fee gets its
+        // the batch recalculation of the whole selection (Užívateľ 1 -> CelkPrepocet): every row of the fee gets its
         // tax computed anew by the fee window and saved: W_SpravPopl8's own method, the shared one of the windows that
         // have none (W_Priestupky; Užívateľ 2, check only: PoplatkyTests.OwnColumnToolsTelverel.cs)
         [Theory]
