@@ -1,4 +1,4 @@
--- Part 002 (Parametre, helper p002): what the parameters window's jobs need beyond 01_schema.sql and 02_demo.sql.
+-- Part 002 (Parametre): what the parameters window's jobs need beyond 01_schema.sql and 02_demo.sql.
 
 -- nedopl: the year carry-over inserts its rows by position (34 values: 002 BTN_Nedopl, BTN_Popl, BTN_Pokuta,
 -- BTN_DovPredpis, Prevod_SPLATKY_NAJOM...). The 24th value is the fee's type ('Daň z nehnuteľností', 'Pes', 'Automaty

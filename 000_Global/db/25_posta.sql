@@ -1,4 +1,4 @@
--- Part 002 (the parameters window, job 11 of issue 10) and the registry sends of 007: the office's registry.
+-- Part 002 (the parameters window's registry settings) and the registry sends of 007: the office's registry.
 -- The registry is ISSAMO's registry database, named by PARAMSAMO kod 'posta' (G_POSTA_DATABAZA); the program reaches
 -- its tables as <posta>.dbo.<table>, which the SQL dialect maps to dbo.<table>, so they live here beside DaP's own.
 -- The demo sets no 'posta' (with it every Word print of the print library writes a registry record): an office

@@ -1,4 +1,4 @@
--- Part 007 (TALMELOR, the print library): the demo rows of TLACLIB the print jobs start from (issue 12).
+-- Part 007 (TALMELOR, the print library): the demo rows of TLACLIB the print jobs start from.
 -- TalmelorOkno lists the rows whose t_format is the bracketed part of the calling window's caption
 -- ("[Evid. poplatníkov]") or 'Automatická zostava'; t_riad picks the way (txt: a text template filled field by field,
 -- exe: a report started by the keyword in druhdokl, see TalmelorOkno.TalmelorEXE). A report file named RP3zost2...
@@ -44,7 +44,7 @@ INSERT INTO ciszmlbyt (tmst, popis, a_rok) VALUES ('01.01.2026 08:00:00:101', 'n
 CREATE TABLE IF NOT EXISTS dms_metadata (id serial, evc varchar(30) DEFAULT '', popis varchar(254) DEFAULT '',
   zar_datum varchar(10) DEFAULT '', suma numeric(15,2) DEFAULT 0, id_ext_app varchar(40) DEFAULT '', druh varchar(20) DEFAULT '',
   cesta_fs varchar(254) DEFAULT '', subor_fs varchar(254) DEFAULT '');
--- ---- job 4 (ZOSTATKY3060) and job 7 (ZMLUVY-ZOSTAVA): rent contracts of flats, G_DBNAJOM = NAJOM<rok> (KS 43) ----------
+-- ---- ZOSTATKY3060 and ZMLUVY-ZOSTAVA: rent contracts of flats, G_DBNAJOM = NAJOM<rok> (KS 43) ----------
 -- read as the fee table G_FORMAT[0] of a rent user: select * ... where rodcis=.. [and pov_ucel=..] order by rodcis1
 -- (ZostatkyZostava3060), and evc, spos_uhrady, p_dan, platnod, platndo (ZmluvyZostava), vs, predmet, ucel, spolu (the
 -- rest to pay: ZmluvyBP2Zostava); 001 also reads cisbyt, poschodie
@@ -79,7 +79,7 @@ CREATE TABLE IF NOT EXISTS zmluvyzost (por_cis integer, rodcis integer, druh var
   rodcis1 varchar(20), nedopl numeric(14,2), nedopluhr numeric(14,2), nedopldoklad varchar(60), nedoplzvysok numeric(14,2),
   saldo varchar(20), saldo1 numeric(14,2));
 
--- ---- job 6 (PES-STATISTIKA): the dogs, sub_<G_DBPES> = sub_pes<rok>, one row a dog and change (id), the current rows
+-- ---- PES-STATISTIKA: the dogs, sub_<G_DBPES> = sub_pes<rok>, one row a dog and change (id), the current rows
 -- aktualny='A'; read by VytvorPesZverejnenieId_statistika (id, rodcis, znamka, porcis, typ_majit, datumodhl) and
 -- PesStatistika2013 (+ priezvisko, predpis, predpis1, ulava), 008 (evc, farba, id_upvs, tmst, rodcis1), 002 (datumdo)
 CREATE TABLE IF NOT EXISTS sub_pes2026 (tmst varchar(24), rodcis integer, rodcis1 integer DEFAULT 0, porcis integer DEFAULT 0,
@@ -108,7 +108,7 @@ INSERT INTO tlaclib (tmst, t_popis, t_popis1, t_vzor, t_hrm, t_riad, t_format, t
   '', '', 'ZMLUVY-ZOSTAVA', '', '', '', '', 0, '', 1, ''),
  ('01.01.2026 08:00:00:009', 'Zostava nájomných zmlúv s úhradami', '', 'c:\vzory\zmluvybp2.rpt', '', 'exe', 'Evid. poplatníkov', '', '', '', '.F.', '.F.',
   '', '', 'ZMLUVYBP2-ZOSTAVA', '', '', '', '', 0, '', 1, '');
--- ---- job 8 (CreateExcel): excelcip, the waste collection points the office loads for the waste firm's database;
+-- ---- CreateExcel: excelcip, the waste collection points the office loads for the waste firm's database;
 -- CreateExcel exports it to Excel under the column titles the firm wants (the SQL dialect writes [x] as lower case)
 CREATE TABLE IF NOT EXISTS excelcip ("číslo zberného miesta/wcp" varchar(20), priezvisko varchar(100), pocetosob integer DEFAULT 0,
   psč varchar(6), obec varchar(60), ulica varchar(60), cisor varchar(10), "druh odpadu" varchar(60), "typ nádoby" varchar(60));
@@ -117,7 +117,7 @@ INSERT INTO tlaclib (tmst, t_popis, t_popis1, t_vzor, t_hrm, t_riad, t_format, t
   t_ks, t_kod, druhdokl, druhpredpisu, t_ginis, t_pidginis, t_obalkaginis, t_kodobalka, t_rok, t_pocetkopii, t_formular) VALUES
  ('01.01.2026 08:00:00:010', 'Zberné miesta pre databázu odpadov', '', 'c:\vzory\excelcip.rpt', '', 'exe', 'Evid. poplatníkov', '', '', '', '.F.', '.F.',
   '', '', 'CreateExcel', '', '', '', '', 0, '', 1, '');
--- ---- job 6 (POPLATKY-ZOSTAVA): pescelkzost, the fee report per taxpayer (TalmelorOkno.PoplatkyZostava truncates it
+-- ---- POPLATKY-ZOSTAVA: pescelkzost, the fee report per taxpayer (TalmelorOkno.PoplatkyZostava truncates it
 -- and inserts 14 values by position: row, taxpayer, name, street, charge, relief, kind, payment, its date and kind,
 -- arrear, additional assessment, the balance as text and as a number)
 CREATE TABLE IF NOT EXISTS pescelkzost (por_cis integer, rodcis integer, meno varchar(150), ulica varchar(100), dan numeric(14,2),
@@ -135,7 +135,7 @@ INSERT INTO tlaclib (tmst, t_popis, t_popis1, t_vzor, t_hrm, t_riad, t_format, t
   t_ks, t_kod, druhdokl, druhpredpisu, t_ginis, t_pidginis, t_obalkaginis, t_kodobalka, t_rok, t_pocetkopii, t_formular) VALUES
  ('01.01.2026 08:00:00:013', 'Pohľadávky podľa splatnosti', '', 'c:\vzory\pohladavky.rpt', '', 'exe', 'Evid. poplatníkov', '', '', '', '.F.', '.F.',
   '', '', 'POHLADAVKY-VRAKUNA', '', '', '', '', 0, '', 1, '');
--- ---- jobs 5, 6 and 8 (p007b): the payments reports (UHRADY-OBDOBIE, MESACNEUHRADY2013, DZN2013-SUMAR: the Word mail
+-- ---- the payments reports (UHRADY-OBDOBIE, MESACNEUHRADY2013, DZN2013-SUMAR: the Word mail
 -- merge over the table G_Talmelor_cez_sql_File; ANALÝZA ÚHRAD: the payments against the instalments), the entry permits
 -- statistics (VJAZD-STATISTIKA) and the exports to Excel for the waste firm's ErasDataPro and the TKO lists
 INSERT INTO tlaclib (tmst, t_popis, t_popis1, t_vzor, t_hrm, t_riad, t_format, t_tmpsub, t_program, t_typ, t_doklad, t_ibadms,

@@ -1,4 +1,4 @@
--- Part 008 (Utilities) jobs 9 and 10: the tables their SQL names, plainest form, columns as the code uses them.
+-- Part 008 (Utilities): the tables its SQL names, plainest form, columns as the code uses them.
 -- odpady<rok>, the waste-fee register whose street ids KontrolaIdUlicaOdpady checks against eo_ulica, is in 40_poplatky.sql.
 -- the accounting database (SQL_UCTZDROJ.dbo.x; the SQL dialect maps db.dbo.x to dbo.x), inserted by position:
 -- TRANS_HL<first 4 characters of the period> (zapTRANS_HL)

@@ -1,4 +1,4 @@
-// Part 007 (TALMELOR): members the first commit's code calls but nobody defines (issue 12, "missing own code").
+// Part 007 (TALMELOR): members the first commit's code calls but nobody defines.
 // Written from their callers; hosts (Word, notepad) go through the stand-ins that write to <drives>/out/.
 using System;
 using XSharp;

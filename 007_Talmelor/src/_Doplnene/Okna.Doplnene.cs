@@ -1,5 +1,5 @@
 // Part 007 (TALMELOR): the window layouts the VO window editor made (constructors), the menu KNIZNICAMENU, the dialog
-// DlgUpdTyp and the TalmelorOkno members its code calls but nobody defines (issue 12). Plainest working layout; the
+// DlgUpdTyp and the TalmelorOkno members its code calls but nobody defines. Plainest working layout; the
 // dialogs' controls placed by VO.Layout.Arrange, each label beside its field.
 using System;
 using System.Reflection;
