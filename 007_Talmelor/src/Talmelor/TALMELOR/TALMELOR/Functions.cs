@@ -1,9 +1,9 @@
 #pragma warning disable 105
 using System;
 using XSharp;
-using VFPIF = global::XSharp.RT.Functions;
+using RT = global::XSharp.RT.Functions;
 using XCore = global::XSharp.Core.Functions;
-using ppp1 = global::Global.Functions;
+using G = global::Global.Functions;
 using utildzn = global::Utilities.Functions;
 
 namespace TALMELOR
@@ -20,7 +20,7 @@ namespace TALMELOR
 			string pod = "";
 			string prikaz = "";
 			bool nepriradeneUroky = false;
-			string indKs = (string)ppp1.G_INDKS[0];
+			string indKs = (string)G.G_INDKS[0];
 			int pozs = 0;
 			int sle = 0;
 			__Usual urokKumul = 0;
@@ -37,11 +37,11 @@ namespace TALMELOR
 			string chybneUroky = "";
 
 			pod = "zmluvyzostbp2U";
-			ppp1.G_PRE_PRENOS1 = "";
+			G.G_PRE_PRENOS1 = "";
 			pok = "delete from " + pod;
-			if (!(bool)VFPIF.__InternalSend(new __Usual((object)ppp1.oShellOkno), "StmtExec", new __Usual[] { pok, false }))
+			if (!(bool)RT.__InternalSend(new __Usual((object)G.oShellOkno), "StmtExec", new __Usual[] { pok, false }))
 			{
-				VFPIF.__InternalSend(new __Usual((object)ppp1.oShellOkno), "Rollback", new __Usual[0]);
+				RT.__InternalSend(new __Usual((object)G.oShellOkno), "Rollback", new __Usual[0]);
 				pok = "create table dbo." + pod + " (";
 				pok = pok + "[por_cis] [int] NOT NULL,";
 				pok = pok + "[rodcis] [int] NOT NULL,";
@@ -66,31 +66,31 @@ namespace TALMELOR
 				pok = pok + "[saldo] [char](14) COLLATE SQL_Slovak_CP1250_CI_AS NOT NULL,";
 				pok = pok + "[saldo1] [numeric](14, 2) NOT NULL";
 				pok = pok + ")";
-				if (!(bool)VFPIF.__InternalSend(new __Usual((object)ppp1.oShellOkno), "StmtExec", new __Usual[] { pok }))
+				if (!(bool)RT.__InternalSend(new __Usual((object)G.oShellOkno), "StmtExec", new __Usual[] { pok }))
 				{
-					VFPIF.__InternalSend(new __Usual((object)ppp1.oShellOkno), "Rollback", new __Usual[0]);
+					RT.__InternalSend(new __Usual((object)G.oShellOkno), "Rollback", new __Usual[0]);
 					return __Usual._NIL;
 				}
 			}
-			VFPIF.__InternalSend(new __Usual((object)ppp1.oShellOkno), "Commit", new __Usual[0]);
+			RT.__InternalSend(new __Usual((object)G.oShellOkno), "Commit", new __Usual[0]);
 			utildzn.NaplnG_Zmluvy();
-			if (VFPIF.Len((__Usual)ppp1.G_ZMLUVY) > 1)
+			if (RT.Len((__Usual)G.G_ZMLUVY) > 1)
 			{
-				object zm = new DialogPredmetPribevex(new __Usual((object)ppp1.oShellOkno));
-				VFPIF.IVarPut(zm, "Caption", "Zadaj miesto nájmu");
-				VFPIF.__InternalSend(new __Usual(zm), "NaplnBox", new __Usual[0]);
-				VFPIF.__InternalSend(new __Usual(zm), "show", new __Usual[0]);
-				if (VFPIF.__StringEquals(ppp1.G_PRE_PRENOS1, "všetky"))
+				object zm = new DialogPredmetPribevex(new __Usual((object)G.oShellOkno));
+				RT.IVarPut(zm, "Caption", "Zadaj miesto nájmu");
+				RT.__InternalSend(new __Usual(zm), "NaplnBox", new __Usual[0]);
+				RT.__InternalSend(new __Usual(zm), "show", new __Usual[0]);
+				if (RT.__StringEquals(G.G_PRE_PRENOS1, "všetky"))
 				{
-					ppp1.G_PRE_PRENOS1 = "";
+					G.G_PRE_PRENOS1 = "";
 				}
-				ppp1.G_TALMELOR_RP2HLAV = ppp1.G_PRE_PRENOS1;
+				G.G_TALMELOR_RP2HLAV = G.G_PRE_PRENOS1;
 			}
-			pok = "select rodcis,priezvisko,pov_rodcis,rodcis1 from urok where " + ppp1.G_RokPodmienka + " and ks='" + indKs + "'";
+			pok = "select rodcis,priezvisko,pov_rodcis,rodcis1 from urok where " + G.G_RokPodmienka + " and ks='" + indKs + "'";
 			pok = pok + " and (pov_rodcis is null ";
-			pok = pok + " or convert(int,pov_rodcis) not IN (select rodcis1 from " + (string)ppp1.G_FORMAT[0] + " where rodcis=urok.rodcis))";
-			pok = pok + " and rodcis IN (" + ppp1.EvidStmt + ")";
-			VO.SQLSelect ks = new VO.SQLSelect(pok, new __Usual((object)ppp1.oSpojenie1));
+			pok = pok + " or convert(int,pov_rodcis) not IN (select rodcis1 from " + (string)G.G_FORMAT[0] + " where rodcis=urok.rodcis))";
+			pok = pok + " and rodcis IN (" + G.EvidStmt + ")";
+			VO.SQLSelect ks = new VO.SQLSelect(pok, new __Usual((object)G.oSpojenie1));
 			ks.Execute();
 			if (!utildzn.ShowSelError_xide(false, false, new __Usual((object)ks)))
 			{
@@ -101,17 +101,17 @@ namespace TALMELOR
 				nepriradeneUroky = true;
 				while (!(bool)((VO.DataServer)ks).EoF)
 				{
-					chybneUroky = chybneUroky + "Úrok Rodcis:" + VFPIF.Str(((VO.DataServer)ks).FIELDGET(ColumnNames._rodcis), 5)
-						+ "  neex. zmluva:" + XCore.AllTrim(VFPIF.Str(((VO.DataServer)ks).FIELDGET(ColumnNames._pov_rodcis))) + "\r\n";
+					chybneUroky = chybneUroky + "Úrok Rodcis:" + RT.Str(((VO.DataServer)ks).FIELDGET(ColumnNames._rodcis), 5)
+						+ "  neex. zmluva:" + XCore.AllTrim(RT.Str(((VO.DataServer)ks).FIELDGET(ColumnNames._pov_rodcis))) + "\r\n";
 					((VO.DataServer)ks).Skip();
 				}
 				((VO.DataServer)ks).Close();
 			}
 			if (nepriradeneUroky)
 			{
-				XCore.MemoWrit(ppp1.G_TEMP_TXT + "\\Urok2.txt", chybneUroky);
-				prikaz = "notepad \"" + ppp1.G_TEMP_TXT + "\\Urok2.txt\"";
-				int kv = (int)VFPIF.__InternalSend(VFPIF.IVarGet((object)ppp1.oShellOkno, "Owner"), "run", new __Usual[] { prikaz });
+				XCore.MemoWrit(G.G_TEMP_TXT + "\\Urok2.txt", chybneUroky);
+				prikaz = "notepad \"" + G.G_TEMP_TXT + "\\Urok2.txt\"";
+				int kv = (int)RT.__InternalSend(RT.IVarGet((object)G.oShellOkno, "Owner"), "run", new __Usual[] { prikaz });
 				if (kv > 0 && kv <= 32)
 				{
 					utildzn.OZT(prikaz, "Chyba");
@@ -121,10 +121,10 @@ namespace TALMELOR
 					return false;
 				}
 			}
-			ppp1.oInfoOkno.info("Celková zostava", "Čakaj - pracujem");
-			pok = "select rodcis,meno,titul,prav,ulica,nazov from evidpopl where rodcis in (" + ppp1.EvidStmt + ") ";
-			pok = pok + " and rodcis in (select rodcis from  " + (string)ppp1.G_FORMAT[0] + " )";
-			VO.SQLSelect kspop = new VO.SQLSelect(pok, new __Usual((object)ppp1.oSpojenie1));
+			G.oInfoOkno.info("Celková zostava", "Čakaj - pracujem");
+			pok = "select rodcis,meno,titul,prav,ulica,nazov from evidpopl where rodcis in (" + G.EvidStmt + ") ";
+			pok = pok + " and rodcis in (select rodcis from  " + (string)G.G_FORMAT[0] + " )";
+			VO.SQLSelect kspop = new VO.SQLSelect(pok, new __Usual((object)G.oSpojenie1));
 			kspop.Execute();
 			if (!utildzn.ShowSelError_xide(false, false, new __Usual((object)kspop)))
 			{
@@ -136,14 +136,14 @@ namespace TALMELOR
 			((VO.DataServer)kspop).GoTop();
 			__Array UlicyL = (__Array)kspop.GetLookupTable(((VO.DataServer)kspop).RecCount, ColumnNames._ulica, ColumnNames._nazov);
 			((VO.DataServer)kspop).Close();
-			pok = "select * from " + (string)ppp1.G_FORMAT[0] + " where rodcis IN (" + ppp1.EvidStmt + ")";
-			pok = pok + " and rodcis in (select rodcis from  urok where " + ppp1.G_RokPodmienka + " and ks='" + (string)ppp1.G_INDKS[0] + "')";
-			if (!VFPIF.Empty(ppp1.G_PRE_PRENOS1))
+			pok = "select * from " + (string)G.G_FORMAT[0] + " where rodcis IN (" + G.EvidStmt + ")";
+			pok = pok + " and rodcis in (select rodcis from  urok where " + G.G_RokPodmienka + " and ks='" + (string)G.G_INDKS[0] + "')";
+			if (!RT.Empty(G.G_PRE_PRENOS1))
 			{
-				pok = pok + " and  pov_ucel='" + SqlText(ppp1.G_PRE_PRENOS1) + "'";
+				pok = pok + " and  pov_ucel='" + SqlText(G.G_PRE_PRENOS1) + "'";
 			}
 			pok = pok + " order by priezvisko,tmst";
-			VO.SQLSelect ksbp = new VO.SQLSelect(pok, new __Usual((object)ppp1.oSpojenie1));
+			VO.SQLSelect ksbp = new VO.SQLSelect(pok, new __Usual((object)G.oSpojenie1));
 			ksbp.Execute();
 			if (!utildzn.ShowSelError_xide(false, false, new __Usual((object)ksbp)))
 			{
@@ -152,12 +152,12 @@ namespace TALMELOR
 			while (!(bool)((VO.DataServer)ksbp).EoF)
 			{
 				sle += 1;
-				ppp1.oInfoOkno.info(VFPIF.Str(sle, 5), "Celková zostava");
+				G.oInfoOkno.info(RT.Str(sle, 5), "Celková zostava");
 				urokKumul = 0;
 				blokhodt.lrodcis = (int)((VO.DataServer)ksbp).FIELDGET(ColumnNames._rodcis);
 				lpovrodc = (int)((VO.DataServer)ksbp).FIELDGET(ColumnNames._rodcis1);
 				poplatnik = XCore.AllTrim((string)((VO.DataServer)ksbp).FIELDGET(ColumnNames._priezvisko));
-				var nslot = VFPIF.AScan(MenoL, new __Usual((object)new CodeBlock(new Callback<__Usual, __Usual>(blokhodt.MatchesValueMatcherCode), "{|x|x[1]=lrodcis}")));
+				var nslot = RT.AScan(MenoL, new __Usual((object)new CodeBlock(new Callback<__Usual, __Usual>(blokhodt.MatchesValueMatcherCode), "{|x|x[1]=lrodcis}")));
 				if (nslot == 0)
 				{
 					utildzn.OZT(blokhodt.lrodcis, "Neexistuje v EvidPopl");
@@ -172,43 +172,43 @@ namespace TALMELOR
 
 				pozs += 1;
 				kam = "insert into " + pod + " values(";
-				kam = kam + XCore.AllTrim(VFPIF.Str(pozs, 5));
-				kam = kam + "," + XCore.AllTrim(VFPIF.Str(blokhodt.lrodcis, 5));
+				kam = kam + XCore.AllTrim(RT.Str(pozs, 5));
+				kam = kam + "," + XCore.AllTrim(RT.Str(blokhodt.lrodcis, 5));
 				kam = kam + ",'" + SqlText(XCore.AllTrim((string)((VO.DataServer)ksbp).FIELDGET(ColumnNames._vs))) + "'";
 				kam = kam + ",'" + SqlText(poplatnik) + "'";
 				kam = kam + ",'" + SqlText(ulica) + "'";
 				kam = kam + ",'" + SqlText(XCore.AllTrim((string)((VO.DataServer)ksbp).FIELDGET(ColumnNames._predmet))) + "'";
 				kam = kam + ",'" + SqlText(XCore.AllTrim((string)((VO.DataServer)ksbp).FIELDGET(ColumnNames._ucel))) + "'";
 				kam = kam + ",'" + SqlText(XCore.AllTrim((string)((VO.DataServer)ksbp).FIELDGET(ColumnNames._platnod))) + "'";
-				kam = kam + ",'" + (!VFPIF.Empty(((VO.DataServer)ksbp).FIELDGET(ColumnNames._platndo))
+				kam = kam + ",'" + (!RT.Empty(((VO.DataServer)ksbp).FIELDGET(ColumnNames._platndo))
 					? SqlText(XCore.AllTrim((string)((VO.DataServer)ksbp).FIELDGET(ColumnNames._platndo)))
 					: "neurčitá") + "'";
-				kam = kam + "," + VFPIF.StrTran(XCore.AllTrim(VFPIF.Str(((VO.DataServer)ksbp).FIELDGET(ColumnNames._p_dan))), ",", ".");
+				kam = kam + "," + RT.StrTran(XCore.AllTrim(RT.Str(((VO.DataServer)ksbp).FIELDGET(ColumnNames._p_dan))), ",", ".");
 				kam = kam + ",0,' '";
 				kam = kam + ",' ',0";
 
-				pok = "select rodcis,urokcelkom,datprep,indurok,urokzvysok from urok where " + ppp1.G_RokPodmienka + " and ks='" + indKs + "'";
-				pok = pok + " and rodcis=" + XCore.AllTrim(VFPIF.Str(blokhodt.lrodcis));
-				pok = pok + " and pov_rodcis=" + XCore.AllTrim(VFPIF.Str(lpovrodc));
-				ks = new VO.SQLSelect(pok, new __Usual((object)ppp1.oSpojenie1));
+				pok = "select rodcis,urokcelkom,datprep,indurok,urokzvysok from urok where " + G.G_RokPodmienka + " and ks='" + indKs + "'";
+				pok = pok + " and rodcis=" + XCore.AllTrim(RT.Str(blokhodt.lrodcis));
+				pok = pok + " and pov_rodcis=" + XCore.AllTrim(RT.Str(lpovrodc));
+				ks = new VO.SQLSelect(pok, new __Usual((object)G.oSpojenie1));
 				ks.Execute();
 				if (!utildzn.ShowSelError_xide(false, false, new __Usual((object)ks)))
 				{
-					((VO.Window)ppp1.oInfoOkno).Hide();
+					((VO.Window)G.oInfoOkno).Hide();
 					return false;
 				}
 				if (((VO.DataServer)ks).RecCount > 0)
 				{
 					kam = kam + ",'" + XCore.AllTrim((string)((VO.DataServer)ks).FIELDGET(ColumnNames._datprep)) + "'";
-					kam = kam + "," + VFPIF.StrTran(XCore.AllTrim(VFPIF.Str(((VO.DataServer)ks).FIELDGET(ColumnNames._urokcelkom), 14, 2)), ",", ".");
+					kam = kam + "," + RT.StrTran(XCore.AllTrim(RT.Str(((VO.DataServer)ks).FIELDGET(ColumnNames._urokcelkom), 14, 2)), ",", ".");
 					urokKumul = urokKumul + ((VO.DataServer)ks).FIELDGET(ColumnNames._urokzvysok);
 					if (((VO.DataServer)ks).RecCount > 1)
 					{
 						for (int nm = 2; nm <= ((VO.DataServer)ks).RecCount; nm++)
 						{
 							((VO.DataServer)ks).Skip();
-							VFPIF.AAdd(urokUkum, ((VO.DataServer)ks).FIELDGET(ColumnNames._urokcelkom));
-							VFPIF.AAdd(datUrok, XCore.AllTrim((string)((VO.DataServer)ks).FIELDGET(ColumnNames._datprep)));
+							RT.AAdd(urokUkum, ((VO.DataServer)ks).FIELDGET(ColumnNames._urokcelkom));
+							RT.AAdd(datUrok, XCore.AllTrim((string)((VO.DataServer)ks).FIELDGET(ColumnNames._datprep)));
 							urokKumul = urokKumul + ((VO.DataServer)ks).FIELDGET(ColumnNames._urokzvysok);
 						}
 					}
@@ -222,31 +222,31 @@ namespace TALMELOR
 				((VO.DataServer)ks).Close();
 				kam = kam + ",0,' '";
 
-				pok = " select rodcis,suma,datuhr,datprev from " + ppp1.G_DBUHRADY + " where kspopl='" + indKs + "' and " + (string)ppp1.G_Okruh;
+				pok = " select rodcis,suma,datuhr,datprev from " + G.G_DBUHRADY + " where kspopl='" + indKs + "' and " + (string)G.G_Okruh;
 				pok = pok + " and druh='4'";
-				pok = pok + " and rodcis=" + XCore.AllTrim(VFPIF.Str(blokhodt.lrodcis));
-				pok = pok + " and rodcis1 IN (select rodcis1 from urok where " + ppp1.G_RokPodmienka + " and rodcis=" + XCore.AllTrim(VFPIF.Str(blokhodt.lrodcis));
-				pok = pok + " and pov_rodcis=" + XCore.AllTrim(VFPIF.Str(lpovrodc));
+				pok = pok + " and rodcis=" + XCore.AllTrim(RT.Str(blokhodt.lrodcis));
+				pok = pok + " and rodcis1 IN (select rodcis1 from urok where " + G.G_RokPodmienka + " and rodcis=" + XCore.AllTrim(RT.Str(blokhodt.lrodcis));
+				pok = pok + " and pov_rodcis=" + XCore.AllTrim(RT.Str(lpovrodc));
 				pok = pok + ")";
 				pok = pok + " order by convert(datetime,datprev,103)";
-				kt = new VO.SQLSelect(pok, new __Usual((object)ppp1.oSpojenie1));
+				kt = new VO.SQLSelect(pok, new __Usual((object)G.oSpojenie1));
 				kt.Execute();
 				if (!utildzn.ShowSelError_xide(false, false, new __Usual((object)kt)))
 				{
-					((VO.Window)ppp1.oInfoOkno).Hide();
+					((VO.Window)G.oInfoOkno).Hide();
 					return false;
 				}
 				if (((VO.DataServer)kt).RecCount > 0)
 				{
-					kam = kam + "," + VFPIF.StrTran(XCore.AllTrim(VFPIF.Str(((VO.DataServer)kt).FIELDGET(ColumnNames._suma), 14, 2)), ",", ".");
+					kam = kam + "," + RT.StrTran(XCore.AllTrim(RT.Str(((VO.DataServer)kt).FIELDGET(ColumnNames._suma), 14, 2)), ",", ".");
 					kam = kam + ",'" + XCore.AllTrim((string)((VO.DataServer)kt).FIELDGET(ColumnNames._datprev)) + "'";
 					if (((VO.DataServer)kt).RecCount > 1)
 					{
 						for (int nm = 2; nm <= ((VO.DataServer)kt).RecCount; nm++)
 						{
 							((VO.DataServer)kt).Skip();
-							VFPIF.AAdd(uhrady, ((VO.DataServer)kt).FIELDGET(ColumnNames._suma));
-							VFPIF.AAdd(datUhrady, ((VO.DataServer)kt).FIELDGET(ColumnNames._datprev));
+							RT.AAdd(uhrady, ((VO.DataServer)kt).FIELDGET(ColumnNames._suma));
+							RT.AAdd(datUhrady, ((VO.DataServer)kt).FIELDGET(ColumnNames._datprev));
 						}
 					}
 				}
@@ -256,38 +256,38 @@ namespace TALMELOR
 				}
 				((VO.DataServer)kt).Close();
 
-				masLen = VFPIF.Len(hod);
-				if (VFPIF.Len(uhrady) > masLen)
+				masLen = RT.Len(hod);
+				if (RT.Len(uhrady) > masLen)
 				{
-					masLen = VFPIF.Len(uhrady);
+					masLen = RT.Len(uhrady);
 				}
-				if (VFPIF.Len(urokUkum) > masLen)
+				if (RT.Len(urokUkum) > masLen)
 				{
-					masLen = VFPIF.Len(urokUkum);
+					masLen = RT.Len(urokUkum);
 				}
 				if (masLen == 0)
 				{
-					kam = kam + ",'" + VFPIF.StrTran(XCore.AllTrim(VFPIF.Str(urokKumul, 14, 2)), ",", ".") + "'";
-					kam = kam + "," + VFPIF.StrTran(XCore.AllTrim(VFPIF.Str(urokKumul, 14, 2)), ",", ".") + ")";
+					kam = kam + ",'" + RT.StrTran(XCore.AllTrim(RT.Str(urokKumul, 14, 2)), ",", ".") + "'";
+					kam = kam + "," + RT.StrTran(XCore.AllTrim(RT.Str(urokKumul, 14, 2)), ",", ".") + ")";
 				}
 				else
 				{
 					kam = kam + ",' ',0)";
 				}
-				if (!(bool)VFPIF.__InternalSend(new __Usual((object)ppp1.oShellOkno), "StmtExec", new __Usual[] { kam }))
+				if (!(bool)RT.__InternalSend(new __Usual((object)G.oShellOkno), "StmtExec", new __Usual[] { kam }))
 				{
-					((VO.Window)ppp1.oInfoOkno).Hide();
-					VFPIF.__InternalSend(new __Usual((object)ppp1.oShellOkno), "Rollback", new __Usual[0]);
+					((VO.Window)G.oInfoOkno).Hide();
+					RT.__InternalSend(new __Usual((object)G.oShellOkno), "Rollback", new __Usual[0]);
 					return false;
 				}
 				if (masLen > 0)
 				{
-					VFPIF.ASize(hod, masLen);
-					VFPIF.ASize(datpreppomocne, masLen);
-					VFPIF.ASize(uhrady, masLen);
-					VFPIF.ASize(datUhrady, masLen);
-					VFPIF.ASize(urokUkum, masLen);
-					VFPIF.ASize(datUrok, masLen);
+					RT.ASize(hod, masLen);
+					RT.ASize(datpreppomocne, masLen);
+					RT.ASize(uhrady, masLen);
+					RT.ASize(datUhrady, masLen);
+					RT.ASize(urokUkum, masLen);
+					RT.ASize(datUrok, masLen);
 					for (int nah = 1; nah <= masLen; nah++)
 					{
 						if (__Usual.__InexactEquals(hod[nah - 1], __Usual._NIL))
@@ -310,9 +310,9 @@ namespace TALMELOR
 					{
 						pozs += 1;
 						kam = "insert into " + pod + " values(";
-						kam = kam + XCore.AllTrim(VFPIF.Str(pozs)) + ",";
+						kam = kam + XCore.AllTrim(RT.Str(pozs)) + ",";
 						kam = kam + "0,'',' ',' ',' ',''";
-						if (VFPIF.__StringEquals(XCore.Lower((string)ppp1.G_FORMAT_BEZ_ROK[0]), "zmluvybp"))
+						if (RT.__StringEquals(XCore.Lower((string)G.G_FORMAT_BEZ_ROK[0]), "zmluvybp"))
 						{
 							kam = kam + ",'',''";
 						}
@@ -321,11 +321,11 @@ namespace TALMELOR
 							kam = kam + ",'',''";
 						}
 						kam = kam + ",0,";
-						kam = kam + VFPIF.StrTran(XCore.AllTrim(VFPIF.Str(hod[nah - 1], 14, 2)), ",", ".");
+						kam = kam + RT.StrTran(XCore.AllTrim(RT.Str(hod[nah - 1], 14, 2)), ",", ".");
 						kam = kam + ",'" + XCore.AllTrim((string)datpreppomocne[nah - 1]) + "'";
 						kam = kam + ",''";
 						kam = kam + ",0";
-						if (VFPIF.Empty(XCore.AllTrim((string)datUrok[nah - 1])) && __Usual.__InexactNotEquals(uhrady[nah - 1], 0))
+						if (RT.Empty(XCore.AllTrim((string)datUrok[nah - 1])) && __Usual.__InexactNotEquals(uhrady[nah - 1], 0))
 						{
 							kam = kam + ",'" + XCore.Right((string)datUhrady[nah - 1], 4u) + "'";
 						}
@@ -333,29 +333,29 @@ namespace TALMELOR
 						{
 							kam = kam + ",'" + XCore.AllTrim((string)datUrok[nah - 1]) + "'";
 						}
-						kam = kam + "," + VFPIF.StrTran(XCore.AllTrim(VFPIF.Str(urokUkum[nah - 1], 14, 2)), ",", ".");
+						kam = kam + "," + RT.StrTran(XCore.AllTrim(RT.Str(urokUkum[nah - 1], 14, 2)), ",", ".");
 						kam = kam + ",0";
 						kam = kam + ",''";
-						kam = kam + "," + VFPIF.StrTran(XCore.AllTrim(VFPIF.Str(uhrady[nah - 1], 14, 2)), ",", ".");
+						kam = kam + "," + RT.StrTran(XCore.AllTrim(RT.Str(uhrady[nah - 1], 14, 2)), ",", ".");
 						kam = kam + ",'" + XCore.AllTrim((string)datUhrady[nah - 1]) + "'";
 						if (nah == masLen)
 						{
-							kam = kam + ",'" + VFPIF.StrTran(XCore.AllTrim(VFPIF.Str(urokKumul, 14, 2)), ",", ".") + "'";
-							kam = kam + "," + VFPIF.StrTran(XCore.AllTrim(VFPIF.Str(urokKumul, 14, 2)), ",", ".") + ")";
+							kam = kam + ",'" + RT.StrTran(XCore.AllTrim(RT.Str(urokKumul, 14, 2)), ",", ".") + "'";
+							kam = kam + "," + RT.StrTran(XCore.AllTrim(RT.Str(urokKumul, 14, 2)), ",", ".") + ")";
 						}
 						else
 						{
 							kam = kam + ",' ',0)";
 						}
-						if (!(bool)VFPIF.__InternalSend(new __Usual((object)ppp1.oShellOkno), "StmtExec", new __Usual[] { kam }))
+						if (!(bool)RT.__InternalSend(new __Usual((object)G.oShellOkno), "StmtExec", new __Usual[] { kam }))
 						{
-							((VO.Window)ppp1.oInfoOkno).Hide();
-							VFPIF.__InternalSend(new __Usual((object)ppp1.oShellOkno), "Rollback", new __Usual[0]);
+							((VO.Window)G.oInfoOkno).Hide();
+							RT.__InternalSend(new __Usual((object)G.oShellOkno), "Rollback", new __Usual[0]);
 							return false;
 						}
 					}
 				}
-				VFPIF.__InternalSend(new __Usual((object)ppp1.oShellOkno), "Commit", new __Usual[0]);
+				RT.__InternalSend(new __Usual((object)G.oShellOkno), "Commit", new __Usual[0]);
 				hod = new __Array(new __Usual[0]);
 				datpreppomocne = new __Array(new __Usual[0]);
 				uhrady = new __Array(new __Usual[0]);
@@ -366,7 +366,7 @@ namespace TALMELOR
 				((VO.DataServer)ksbp).Skip();
 			}
 			((VO.DataServer)ksbp).Close();
-			((VO.Window)ppp1.oInfoOkno).Hide();
+			((VO.Window)G.oInfoOkno).Hide();
 			return true;
 		}
 	}
