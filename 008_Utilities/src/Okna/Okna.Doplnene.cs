@@ -174,30 +174,30 @@ public partial class UPDMENU : Menu
 	public UPDMENU(params __Usual[] args) : base(args)
 	{
 		string r = "&Rôzne", u = "&Užívateľ";
-		AddItem(13419, "Rôzne_Nová_veta", "&Nová veta", r);
-		AddItem(13436, "Rôzne_Kópia_záznamu", "&Kópia záznamu", r);
-		AddItem(13427, "Rôzne_Oprava", "&Oprava", r);
-		AddItem(13420, "Rôzne_Vymaž_vetu", "&Vymaž vetu", r);
-		AddItem(13428, "Rôzne_Vyplň", "V&yplň", r);
-		AddItem(13422, "Rôzne_Späť", "&Späť", r);
-		AddItem(13423, "Rôzne_Dopredu", "&Dopredu", r);
-		AddItem(13424, "Rôzne_Začiatok_súboru", "&Začiatok súboru", r);
-		AddItem(13425, "Rôzne_Koniec_súboru", "K&oniec súboru", r);
-		AddItem(13429, "Rôzne_Info", "&Info", r);
-		AddItem(13430, "Rôzne_Žurnál_práce", "Žurnál &práce", r);
-		AddItem(13432, "Rôzne_Obraz", "O&braz", r);
-		AddItem(13433, "Rôzne_Riadok", "&Riadok", r);
-		AddItem(13435, "Rôzne_Kataster", "K&ataster", r);
-		AddItem(13437, "_Hľadaj", "&Hľadaj");
-		AddItem(13438, "_Pokračuj", "&Pokračuj");
-		AddItem(13439, "_Index", "&Index");
-		AddItem(13440, "_Filter", "&Filter");
-		AddItem(13441, "_Suma", "&Suma");
-		AddItem(13442, "_Tlač", "&Tlač");
+		AddItem(Utilities.Functions.IDM_UPDMENU_Rôzne_Nová_veta_ID, "Rôzne_Nová_veta", "&Nová veta", r);
+		AddItem(Utilities.Functions.IDM_UPDMENU_Rôzne_Kópia_záznamu_ID, "Rôzne_Kópia_záznamu", "&Kópia záznamu", r);
+		AddItem(Utilities.Functions.IDM_UPDMENU_Rôzne_Oprava_ID, "Rôzne_Oprava", "&Oprava", r);
+		AddItem(Utilities.Functions.IDM_UPDMENU_Rôzne_Vymaž_vetu_ID, "Rôzne_Vymaž_vetu", "&Vymaž vetu", r);
+		AddItem(Utilities.Functions.IDM_UPDMENU_Rôzne_Vyplň_ID, "Rôzne_Vyplň", "V&yplň", r);
+		AddItem(Utilities.Functions.IDM_UPDMENU_Rôzne_Späť_ID, "Rôzne_Späť", "&Späť", r);
+		AddItem(Utilities.Functions.IDM_UPDMENU_Rôzne_Dopredu_ID, "Rôzne_Dopredu", "&Dopredu", r);
+		AddItem(Utilities.Functions.IDM_UPDMENU_Rôzne_Začiatok_súboru_ID, "Rôzne_Začiatok_súboru", "&Začiatok súboru", r);
+		AddItem(Utilities.Functions.IDM_UPDMENU_Rôzne_Koniec_súboru_ID, "Rôzne_Koniec_súboru", "K&oniec súboru", r);
+		AddItem(Utilities.Functions.IDM_UPDMENU_Rôzne_Info_ID, "Rôzne_Info", "&Info", r);
+		AddItem(Utilities.Functions.IDM_UPDMENU_Rôzne_Žurnál_práce_ID, "Rôzne_Žurnál_práce", "Žurnál &práce", r);
+		AddItem(Utilities.Functions.IDM_UPDMENU_Rôzne_Obraz_ID, "Rôzne_Obraz", "O&braz", r);
+		AddItem(Utilities.Functions.IDM_UPDMENU_Rôzne_Riadok_ID, "Rôzne_Riadok", "&Riadok", r);
+		AddItem(Utilities.Functions.IDM_UPDMENU_Rôzne_Kataster_ID, "Rôzne_Kataster", "K&ataster", r);
+		AddItem(Utilities.Functions.IDM_UPDMENU_Hľadaj_ID, "_Hľadaj", "&Hľadaj");
+		AddItem(Utilities.Functions.IDM_UPDMENU_Pokračuj_ID, "_Pokračuj", "&Pokračuj");
+		AddItem(Utilities.Functions.IDM_UPDMENU_Index_ID, "_Index", "&Index");
+		AddItem(Utilities.Functions.IDM_UPDMENU_Filter_ID, "_Filter", "&Filter");
+		AddItem(Utilities.Functions.IDM_UPDMENU_Suma_ID, "_Suma", "&Suma");
+		AddItem(Utilities.Functions.IDM_UPDMENU_Tlač_ID, "_Tlač", "&Tlač");
 		for (int i = 1; i <= 11; i++)
-			AddItem(13443 + i, "Užívateľ__" + i.ToString(), "Užívateľ " + i.ToString(), u);
-		AddItem(13455, "_Help", "H&elp");
-		AddItem(13456, "_Návrat", "&Návrat");
+			AddItem(Utilities.Functions.IDM_UPDMENU_Užívateľ_ID + i, "Užívateľ__" + i.ToString(), "Užívateľ " + i.ToString(), u);
+		AddItem(Utilities.Functions.IDM_UPDMENU_Help_ID, "_Help", "H&elp");
+		AddItem(Utilities.Functions.IDM_UPDMENU_Návrat_ID, "_Návrat", "&Návrat");
 	}
 }
 
@@ -205,10 +205,10 @@ public partial class UHRMENU : Menu
 {
 	public UHRMENU(params __Usual[] args) : base(args)
 	{
-		AddItem(14181, "_Späť", "&Späť");
-		AddItem(14182, "_Dopredu", "&Dopredu");
-		AddItem(14184, "OK", "&OK");
-		AddItem(14183, "Opustiť", "&Návrat");	// the edit windows' own Opustiť (asks before it leaves without saving)
+		AddItem(Utilities.Functions.IDM_UHRMENU_Späť_ID, "_Späť", "&Späť");
+		AddItem(Utilities.Functions.IDM_UHRMENU_Dopredu_ID, "_Dopredu", "&Dopredu");
+		AddItem(Utilities.Functions.IDM_UHRMENU_OK_ID, "OK", "&OK");
+		AddItem(Utilities.Functions.IDM_UHRMENU_Návrat_ID, "Opustiť", "&Návrat");	// the edit windows' own Opustiť (asks before it leaves without saving)
 	}
 }
 
@@ -232,7 +232,7 @@ public partial class ZAPMENU : Menu
 {
 	public ZAPMENU(params __Usual[] args) : base(args)
 	{
-		AddItem(303, "_OK", "&OK");
-		AddItem(6087, "_Návrat", "&Návrat");
+		AddItem(Utilities.Functions.IDM_ZAPMENU_OK_ID, "_OK", "&OK");
+		AddItem(Utilities.Functions.IDM_ZAPMENU_Návrat_ID, "_Návrat", "&Návrat");
 	}
 }
