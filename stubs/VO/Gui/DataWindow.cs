@@ -115,7 +115,7 @@ namespace VO
         public virtual __Usual Notify(params __Usual[] args)
         {
             int kind = U.Int(U.Arg(args, 0));
-            if (kind == 6) { _fields.Clear(); foreach (var c in ControlList) c.Bound = false; return true; }   // the server closed
+            if (kind == DataServer.NotifyClose) { _fields.Clear(); foreach (var c in ControlList) c.Bound = false; return true; }   // the server closed
             if (!_inNav && !_writing && !(_browser != null && _browser.Loading)) Refresh();
             return true;
         }
