@@ -82,6 +82,9 @@ namespace Tests.Kataster
 		static void DemoDodavka()
 		{
 			string cKat = Path.Combine(Environment.GetEnvironmentVariable("DAP_DRIVES"), "c", "talmelor", "kataster");
+			// an earlier import of the code lists closes only its last server (PKK): DRP, DRS and DRV stay open until collected
+			GC.Collect();
+			GC.WaitForPendingFinalizers();
 			foreach (string f in Directory.GetFiles(cKat))
 				File.Copy(f, Path.Combine(cKat + DateTime.Today.ToString("yyMMdd"), Path.GetFileName(f)), true);
 		}
