@@ -88,7 +88,7 @@ namespace Tests.EVIDPOPL003
 			EVIDPOPL.Functions.OpenEvidOkno(__Usual._NIL, __Usual._NIL, __Usual._NIL, false);
 		}
 
-		// ---- 1. the register opens at start with the taxpayers (OpenEvidOkno from the start) ----
+		// ---- the register opens at start with the taxpayers (OpenEvidOkno from the start) ----
 		[Fact]
 		public void Register_opens_at_start_with_the_taxpayers()
 		{
@@ -107,7 +107,7 @@ namespace Tests.EVIDPOPL003
 			});
 		}
 
-		// ---- 2. navigation (menu Rôzne: Začiatok, Dopredu, Koniec, Späť), search by VS and surname ----
+		// ---- navigation (menu Rôzne: Začiatok, Dopredu, Koniec, Späť), search by VS and surname ----
 		[Fact]
 		public void Register_navigates_and_finds_a_taxpayer()
 		{
@@ -176,7 +176,7 @@ namespace Tests.EVIDPOPL003
 			});
 		}
 
-		// ---- 3. the fee button of the taxpayer's form opens the fee window (OtvorButtonOkno -> Fevid_OpenPoplatokOkno ->
+		// ---- the fee button of the taxpayer's form opens the fee window (OtvorButtonOkno -> Fevid_OpenPoplatokOkno ->
 		// Z09's F2_CaseFormat): as the demo user of the entry permits VJAZD (KS 35), after its login ----
 		[Fact]
 		public void The_fee_button_opens_the_fee_window()
@@ -205,7 +205,7 @@ namespace Tests.EVIDPOPL003
 			finally { G.FORMATNAME = "EVIDPOPL"; }
 		}
 
-		// ---- 4. edit a taxpayer (btnPopl → WinEdit) and delete one (Rôzne_Vymaž_vetu_kromkova) ----
+		// ---- edit a taxpayer (btnPopl → WinEdit) and delete one (Rôzne_Vymaž_vetu_kromkova) ----
 		[Fact]
 		public void The_taxpayer_button_opens_the_edit_window()
 		{
@@ -258,7 +258,7 @@ namespace Tests.EVIDPOPL003
 			Assert.Contains(boxes, b => b.Contains("Vymazanie je možné iba v obrazovkovom režime"));
 		}
 
-		// ---- 5. the taxpayer's payments, instalments, arrears ... (btnUhrady, btnSplatky, btnNedopl, btnDoklady) ----
+		// ---- the taxpayer's payments, instalments, arrears ... (btnUhrady, btnSplatky, btnNedopl, btnDoklady) ----
 		[Fact]
 		public void The_payments_button_shows_the_taxpayers_payments()
 		{
@@ -393,7 +393,7 @@ namespace Tests.EVIDPOPL003
 			return Convert.ToDouble(o is __Float f ? (double)f : o);
 		}
 
-		// ---- 6. the Výmer button: without "Celkový pohľad" the current taxpayer's assessment (ListVymer1, G_TYP 1),
+		// ---- the Výmer button: without "Celkový pohľad" the current taxpayer's assessment (ListVymer1, G_TYP 1),
 		// with it ticked the totals window WinVymer ----
 		[Fact]
 		public void The_totals_window_shows_the_total_assessment()
@@ -422,7 +422,7 @@ namespace Tests.EVIDPOPL003
 			});
 		}
 
-		// ---- 7. work journal and address journal ----
+		// ---- work journal and address journal ----
 		[Fact]
 		public void The_work_journal_shows_the_taxpayers_rows()
 		{
@@ -475,7 +475,33 @@ namespace Tests.EVIDPOPL003
 			}
 		}
 
-		// ---- 8. population-register changes (VyberOkno): while the dialog runs, its list shows the unsettled ones ----
+		// "Dátum narodenia z RC" (the register's context menu): the taxpayer's date of birth from his birth number, of one
+		// born in 2000 or later too
+		[Fact]
+		public void Date_of_birth_comes_from_the_birth_number()
+		{
+			string rc = ((string)Hodnota("select rc from evidpopl where rodcis=2")).Trim();
+			try
+			{
+				foreach (var r in new[] { new[] { "050312/1234", "12.03.2005" }, new[] { rc, "10.10.1970" } })
+				{
+					Assert.True(Prikaz("update evidpopl set rc='" + r[0] + "', datplatztp='' where rodcis=2"));
+					DapSession.Run(() =>
+					{
+						Evidencia();
+						DapSession.NaPoplatnika(2);
+						G.oEvidOkno.ChooseMenuItem("DatumNarodeniaZRC");
+					});
+					Assert.Equal(r[1], ((string)Hodnota("select datplatztp from evidpopl where rodcis=2")).Trim());
+				}
+			}
+			finally
+			{
+				Prikaz("update evidpopl set rc='" + rc + "', datplatztp='' where rodcis=2");
+			}
+		}
+
+		// ---- population-register changes (VyberOkno): while the dialog runs, its list shows the unsettled ones ----
 		[Fact]
 		public void Population_register_changes_list_the_unsettled_ones()
 		{
@@ -508,7 +534,7 @@ namespace Tests.EVIDPOPL003
 			Assert.Equal(Pocet("evobyvzmeny where stav='N'"), riadky);
 		}
 
-		// ---- 9. the checks that write a text report ----
+		// ---- the checks that write a text report ----
 		[Fact]
 		public void Pairing_check_finds_a_payment_on_an_unknown_VS()
 		{
@@ -545,7 +571,7 @@ namespace Tests.EVIDPOPL003
 			}
 		}
 
-		// ---- 10. batch recalculation of interest from the menu: what is left after the payments of kind 4 ----
+		// ---- batch recalculation of interest from the menu: what is left after the payments of kind 4 ----
 		[Fact]
 		public void Batch_interest_recalculation_takes_off_the_payments()
 		{
@@ -565,7 +591,7 @@ namespace Tests.EVIDPOPL003
 			}
 		}
 
-		// ---- 11. print from the register (_Tlač → the report engine's window) ----
+		// ---- print from the register (_Tlač → the report engine's window) ----
 		[Fact]
 		public void Print_opens_the_report_window()
 		{
@@ -581,7 +607,7 @@ namespace Tests.EVIDPOPL003
 			});
 		}
 
-		// ---- 12. the info panel and the exit (answered "no": the program stays) ----
+		// ---- the info panel and the exit (answered "no": the program stays) ----
 		[Fact]
 		public void Info_tells_the_office_and_exit_asks_first()
 		{

@@ -82,6 +82,9 @@ namespace Tests.Kataster
 		static void DemoDodavka()
 		{
 			string cKat = Path.Combine(Environment.GetEnvironmentVariable("DAP_DRIVES"), "c", "talmelor", "kataster");
+			// an earlier import of the code lists closes only its last server (PKK): DRP, DRS and DRV stay open until collected
+			GC.Collect();
+			GC.WaitForPendingFinalizers();
 			foreach (string f in Directory.GetFiles(cKat))
 				File.Copy(f, Path.Combine(cKat + DateTime.Today.ToString("yyMMdd"), Path.GetFileName(f)), true);
 		}
@@ -107,7 +110,7 @@ namespace Tests.Kataster
 
 		// the import of the shipped demo delivery and its code lists, then their check
 		[Fact]
-		public void Job1_ImportNovehoKatastraZDbf()
+		public void ImportNovehoKatastraZDbf()
 		{
 			DapSession.Run(() =>
 			{
@@ -139,7 +142,7 @@ namespace Tests.Kataster
 		}
 
 		[Fact]
-		public void Job2_PrevodDoOldAOznacenieZmien()
+		public void PrevodDoOldAOznacenieZmien()
 		{
 			DapSession.Run(() =>
 			{
@@ -165,7 +168,7 @@ namespace Tests.Kataster
 		}
 
 		[Fact]
-		public void Job3_ZostavyZmienCezTlacovyProgram()
+		public void ZostavyZmienCezTlacovyProgram()
 		{
 			DapSession.Run(() =>
 			{
@@ -191,7 +194,7 @@ namespace Tests.Kataster
 		}
 
 		[Fact]
-		public void Job4_PriradenieVlastnikovPoplatnikom()
+		public void PriradenieVlastnikovPoplatnikom()
 		{
 			DapSession.Run(() =>
 			{
@@ -266,6 +269,35 @@ namespace Tests.Kataster
 				Prikaz("insert into kataster_ico values ('01.12.2026  10:00:03:522',9522,'02',1,1,0,0)");
 				Assert.Equal(1, Pocet("kataster_ico where rodcis=9522"));
 				Prikaz("delete from kataster_ico where rodcis=9522");
+			});
+		}
+
+		// on a database that has no kataster_ico yet the button makes it
+		[Fact]
+		public void KatasterIco_VytvoriChybajucuTabulku()
+		{
+			DapSession.Run(() =>
+			{
+				Prikaz("drop table kataster_ico");
+				VDialogu(d => d.PressButton("btnKatasterIco"));
+				Assert.Equal(1, Pocet("sysobjects where name='kataster_ico'"));
+			});
+		}
+
+		// an owner moved from sheet 100, order 11 to sheet 1001, order 1 (the same digits one after another) is a change
+		[Fact]
+		public void OznacZmeny_ZmenaListuAPoradia()
+		{
+			DapSession.Run(() =>
+			{
+				NovyKataster("Kováč Peter");
+				Prikaz("update vl set pcs=11 where clv=100");
+				VDialogu(d => d.PressButton("btnOldTabulky"));
+				NovyKataster("Kováč Peter");
+				Prikaz("update vl set clv=1001 where clv=100");
+				VDialogu(d => d.PressButton("btnOznacZmeny"));
+				Assert.Equal(2, Pocet("vl where clv=1001 and zmena='Z'"));
+				Assert.Equal(2, Pocet("vlold where clv=100 and zmena='Z'"));
 			});
 		}
 	}

@@ -1,4 +1,4 @@
-// Part 007 (TALMELOR): members the first commit's code calls but nobody defines (issue 12, "missing own code").
+// Part 007 (TALMELOR): members the first commit's code calls but nobody defines.
 // Written from their callers; hosts (Word, notepad) go through the stand-ins that write to <drives>/out/.
 using System;
 using XSharp;
@@ -13,7 +13,7 @@ namespace TALMELOR
 	public static partial class Functions
 	{
 
-		// the delegate and cache types the converter put inside Functions (TALMELORFunctions.2.cs)
+		// the delegate and cache types the converter put inside Functions (Functions.EvalMakro.cs)
 		public delegate TResult Callback<T1, TResult>(T1 p0);
 		public sealed class CallbackCache
 		{
@@ -303,7 +303,10 @@ namespace TALMELOR
 		{
 			bool lStare = GBezZapisuDoPosty;
 			GBezZapisuDoPosty = true;
-			try { return HrmPohladTalmelor(x); }
+			__Usual[] y = x == null ? x : (__Usual[])x.Clone();
+			if (y != null && y.Length > 6)
+				y[6] = __Usual._NIL;
+			try { return HrmPohladTalmelor(y); }
 			finally { GBezZapisuDoPosty = lStare; }
 		}
 

@@ -29,7 +29,7 @@ namespace TALMELOR
 
 			bool JeJasleOpatrujZaciatok() =>
 				G.G_VERSION == "Nové Mesto" &&
-				(Core.Left((string)G.G_FORMAT_BEZ_ROK[0], 6) == "JASLE" || __Usual.__InexactEquals(G.G_FORMAT_BEZ_ROK[0], "OPATRUJ"));
+				(Core.Left((string)G.G_FORMAT_BEZ_ROK[0], 5) == "JASLE" || __Usual.__InexactEquals(G.G_FORMAT_BEZ_ROK[0], "OPATRUJ"));
 
 			var state = new PaymentState();
 			VO.SQLSelect oPollish;
@@ -125,6 +125,8 @@ namespace TALMELOR
 
 				cSqlDatum = " and convert(datetime,datum,103)<=convert(datetime,'" + RT.DToC((__Date)pdatumdo) + "',103)";
 				cSqlDatum += " and (len(datstorno)=0 or (len(datstorno)>0 and sumadokl<>0 and convert(datetime,datstorno,103)>convert(datetime,'" + RT.DToC((__Date)pdatumdo) + "',103)))";
+				if (!maDatumDo)
+					cSqlDatum = "";
 
 				nDoklady = (int)Util.SelectPocet("doklady", cSqlDoklad + cSqlDatum);
 

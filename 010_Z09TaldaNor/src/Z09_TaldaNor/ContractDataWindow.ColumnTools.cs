@@ -49,7 +49,9 @@ public partial class ContractDataWindow : VO.DataWindow
 		}
 		else if (RT.SubStr(Global.Functions.PodmVypln, 1, 1) == "(")
 		{
-			cFunc = RT.SubStr(Global.Functions.PodmVypln, 2, checked(Core.At(")", Global.Functions.PodmVypln) - 2u));
+			cFunc = Core.At(")", Global.Functions.PodmVypln) > 1u
+				? RT.SubStr(Global.Functions.PodmVypln, 2, checked(Core.At(")", Global.Functions.PodmVypln) - 2u))
+				: RT.SubStr(Global.Functions.PodmVypln, 2);
 		}
 		else
 		{
@@ -98,15 +100,15 @@ public partial class ContractDataWindow : VO.DataWindow
 			{
 				if (RT.IVarGet(oVyplnOkno, "E_PocetMiest") == 2)
 				{
-					cPom += "convert(int,((" + cField + "/30.126)*100)+1)/100.00";
+					cPom += "convert(int,ceiling((" + cField + "/30.126)*100))/100.00";
 				}
 				else if (RT.IVarGet(oVyplnOkno, "E_PocetMiest") == 3)
 				{
-					cPom += "convert(int,((" + cField + "/30.126)*1000)+1)/1000.00";
+					cPom += "convert(int,ceiling((" + cField + "/30.126)*1000))/1000.00";
 				}
 				else if (RT.IVarGet(oVyplnOkno, "E_PocetMiest") == 4)
 				{
-					cPom += "convert(int,((" + cField + "/30.126)*10000)+1)/10000.00";
+					cPom += "convert(int,ceiling((" + cField + "/30.126)*10000))/10000.00";
 				}
 			}
 		}

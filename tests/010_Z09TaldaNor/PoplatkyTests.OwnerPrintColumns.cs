@@ -1,4 +1,4 @@
-// Tests of parts 009/010 (issue 13), second file: change of owner, entry-permit termination, W_Verej1 instalments,
+// Tests of parts 009/010: change of owner, entry-permit termination, W_Verej1 instalments,
 // print and the column tools (fill, sum, search) of a fee window, each reached as the register's fee button
 // reaches the fee window (helpers in PoplatkyTests.cs).
 using System;
@@ -166,6 +166,49 @@ namespace Tests.Z09TaldaNor
                 }
                 finally
                 {
+                    G.G_DATUMOD = dOd;
+                    G.G_DATUMDO = dDo;
+                    Prikaz("delete from " + cTab + " where abs(rodcis)=" + VS);
+                }
+            });
+        }
+
+        // the termination's cancelling answered No ("Chceš zrušiť zánik povolenia ?"): the permit stays terminated, its end
+        // and the old end as they were
+        [Fact]
+        public void Vjazd_zrusenie_zaniku_odmietnute()
+        {
+            AkoPoplatok("vjazd", cTab =>
+            {
+                __Date dOd = G.G_DATUMOD, dDo = G.G_DATUMDO;
+                string cOdpoved = Environment.GetEnvironmentVariable("DAP_AUTOREPLY");
+                Prikaz("delete from " + cTab + " where abs(rodcis)=" + VS);
+                try
+                {
+                    var w = TlacidloPoplatku<EntryWindow>(VS);
+                    SModalom(d =>
+                    {
+                        if (d is DialogOdDo)
+                        {
+                            d.GetControl("datumod").TypeText("15062026", 10);
+                            d.GetControl("datumdo").TypeText("30062026", 10);
+                            d.PressButton("btnOK");
+                        }
+                    }, () =>
+                    {
+                        Pis(w, "datumOd", "01.03.2026");
+                        Pis(w, "datumDo", "31.12.2026");
+                        w.PressButton("chkZanik");
+                        Environment.SetEnvironmentVariable("DAP_AUTOREPLY", "no");
+                        w.PressButton("chkZanik");
+                        Assert.True((bool)w.GetControl("chkZanik").Value);
+                        Assert.Equal("30.06.2026", RT.DToC((__Date)w.GetControl("datumDo").Value));
+                        Assert.Equal("31.12.2026", RT.DToC((__Date)w.GetControl("datumDoPredZanikom").Value));
+                    });
+                }
+                finally
+                {
+                    Environment.SetEnvironmentVariable("DAP_AUTOREPLY", cOdpoved);
                     G.G_DATUMOD = dOd;
                     G.G_DATUMDO = dDo;
                     Prikaz("delete from " + cTab + " where abs(rodcis)=" + VS);

@@ -1,6 +1,6 @@
-// Tests of parts 009/010 (issue 13), third file: the column tools of the fee windows that have their own copy of them,
+// Tests of parts 009/010: the column tools of the fee windows that have their own copy of them,
 // the check-only recalculation (Užívateľ 2) and the TELVEREL update of one taxpayer (customer Velrifen) from the
-// register's menu (helpers in PoplatkyTests.cs, PoplatkyTests2.cs).
+// register's menu (helpers in PoplatkyTests.cs, PoplatkyTests.OwnerPrintColumns.cs).
 using System;
 using System.Linq;
 using Xunit;
@@ -14,8 +14,8 @@ namespace Tests.Z09TaldaNor
 {
     public partial class PoplatkyJobs
     {
-        // 11c. sum, fill and search in the fee windows with their own copy of the column tools (W_SpravPopl8's in
-        // PoplatkyTests2.cs): the browse the register's fee button opens; in the form view a click into P_DAN, its sum
+        // sum, fill and search in the fee windows with their own copy of the column tools (W_SpravPopl8's in
+        // PoplatkyTests.OwnerPrintColumns.cs): the browse the register's fee button opens; in the form view a click into P_DAN, its sum
         // (SumaDlg); the row with P_DAN = 20 found (HladajOkno) in the table view on the column, the first one (10) in the
         // form view of the contract windows on the field clicked into; a click into SADZBA, filled with 7 for the selection
         // (VyplnOkno)
@@ -74,7 +74,58 @@ namespace Tests.Z09TaldaNor
             });
         }
 
-        // 11b. the check-only recalculation (Užívateľ 2 -> CelkPrepocet with IbaKontrola): the rows whose tax differs
+        // Vyplň with an expression opened by "(" and not closed: the rest of it fills the column
+        [Theory]
+        [InlineData("PARKKARTY", "36", typeof(W_ParkKarty))]
+        [InlineData("ZMLUVY", "40", typeof(ContractDataWindow))]
+        public void Vyplnit_vyrazom_bez_zatvorky(string cFormat, string cKS, Type tOkno)
+        {
+            AkoPoplatok(cFormat.ToLowerInvariant(), cTab =>
+            {
+                Prikaz("delete from " + cTab + " where abs(rodcis)=" + VS);
+                Prikaz("insert into " + cTab + " (tmst,rodcis,rodcis1,priezvisko,ks,prav,sadzba,p_dan) values ('T010-Z1'," + VS
+                    + ",1,'Horváth Peter','" + cKS + "','.F.',1,10)");
+                try
+                {
+                    var b = Prehlad(VS, tOkno);
+                    SModalom(d => { if (d is VyplnOkno) { d.GetControl("vyraz").TextValue = "(7"; d.PressButton("btnVypln"); } },
+                        () => { b.ViewForm(); Klikni(b, "SADZBA"); b.ChooseMenuItem("Rôzne_Vyplň"); });
+                    Assert.Equal(1, Pocet(cTab, "rodcis=" + VS + " and sadzba=7"));
+                }
+                finally { Prikaz("delete from " + cTab + " where abs(rodcis)=" + VS); }
+            });
+        }
+
+        // the fill command's conversion to euro rounded up (VyplnOkno "Prepočet na euro", Nahor, 2 places) on a rate
+        // that converts exactly: 30.126 becomes 1.00, not 1.01
+        [Fact]
+        public void Vyplnit_prepocet_na_euro_nahor()
+        {
+            AkoPoplatok("vjazd", cTab =>
+            {
+                Prikaz("delete from " + cTab + " where abs(rodcis)=" + VS);
+                Prikaz("insert into " + cTab + " (tmst,rodcis,rodcis1,priezvisko,ks,prav,sadzba,p_dan) values ('T010-EU'," + VS
+                    + ",1,'Horváth Peter','35','.F.',30.126,10)");
+                try
+                {
+                    var b = Prehlad(VS, typeof(EntryWindow));
+                    SModalom(d =>
+                    {
+                        if (d is VyplnOkno)
+                        {
+                            d.PressButton("btnPrepocetNaEuro");
+                            ((RadioButton)d.GetControl("RadioH")).Press();
+                            ((RadioButton)d.GetControl("Radio2")).Press();
+                            d.PressButton("btnVypln");
+                        }
+                    }, () => { b.ViewForm(); Klikni(b, "SADZBA"); b.ChooseMenuItem("Rôzne_Vyplň"); });
+                    Assert.Equal(1, Pocet(cTab, "rodcis=" + VS + " and sadzba=1"));
+                }
+                finally { Prikaz("delete from " + cTab + " where abs(rodcis)=" + VS); }
+            });
+        }
+
+        // the check-only recalculation (Užívateľ 2 -> CelkPrepocet with IbaKontrola): the rows whose tax differs
         // are listed (ZobrazCezWrite: G_TEMP_TXT\notepad.txt), nothing is written
         [Fact]
         public void Celkovy_prepocet_iba_kontrola()
