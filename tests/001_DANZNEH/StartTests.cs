@@ -273,6 +273,30 @@ namespace Tests.DANZNEH
             });
         }
 
+        // a password made from today's date (digit sum of dd.mm.yyyy after "trim") lets no one in: DaP.ini sets no
+        // service password (HlavneHeslo), so the KODY password is checked
+        [Fact]
+        public void Login_DatePasswordRefused()
+        {
+            DapSession.Run(() =>
+            {
+                var spat = Zapamataj();
+                try
+                {
+                    string heslo = "trim" + RT.DToC(RT.Today()).Where(char.IsDigit).Sum(c => c - '0').ToString("00");
+                    DapSession.Login(DapSession.Kod, heslo, () => new SQL_LOGIN(G.oShellOkno).Show());
+                    Assert.Equal(heslo, G.SQL_HESLO);
+                    var boxy = DapSession.BoxesOf(() => Assert.False((bool)F.VyberPristup()));
+                    Assert.Contains(boxy, b => b.Contains("Chybné heslo"));
+                }
+                finally
+                {
+                    spat();
+                    DapSession.Relogin();
+                }
+            });
+        }
+
         // both connections are open on the DSN that DaP.ini names; the second one is read-only
         [Fact]
         public void Connections_BothOpenOnTheDsnOfDaPIni()

@@ -19,8 +19,8 @@ namespace PropertyTax.Exe
             string typWs = "";
             string podm = "";
             string zoznam = "";
-            string datum, Heslo, hesloKody, formatTab, Par, Adresa;
-            int year, spis, spisPristup, vysledok;
+            string Heslo, hesloKody, formatTab, Par, Adresa;
+            int spis, spisPristup, vysledok;
             uint pos, u;
             bool IbaCitanieAdmin = false;
 
@@ -33,17 +33,12 @@ namespace PropertyTax.Exe
             G_NAME = new __Array(new __Usual[0]);
             G_INDKS = new __Array(new __Usual[0]);
             G_SUMAKS = new __Array(new __Usual[0]);
-            datum = RT.DToC(RT.Today());
-            year = (int)(RT.Val(RT.SubStr(datum, 1, 1)) + RT.Val(RT.SubStr(datum, 2, 1)));
-            year = (int)(year + (RT.Val(RT.SubStr(datum, 4, 1)) + RT.Val(RT.SubStr(datum, 5, 1))));
-            year = (int)(year + (RT.Val(RT.SubStr(datum, 7, 1)) + RT.Val(RT.SubStr(datum, 8, 1))
-                + RT.Val(RT.SubStr(datum, 9, 1)) + RT.Val(RT.SubStr(datum, 10, 1))));
-
-            Heslo = "trim" + (string)Utilities.Functions.rightJustify(Core.AllTrim(RT.Str(year)), 2, "0");
+            // servisné heslo je v DaP.ini (HlavneHeslo); bez neho servisné heslo neplatí
+            Heslo = (string)Utilities.Functions.VYB_PARAM("HlavneHeslo", Utilities.Functions.Vrat_Dap_ini("VyberPristup"));
 
             // ak je definovane heslo je nacitany to co nasleduje kontrola proti tomu
             // G_KontrolaHesla znamena kontrolu proti heslam v tabulke KODY
-            if (!RT.__StringEquals(SQL_HESLO, Heslo) && !G_THINK && (RT.Len(G_PRISTUPP) <= 0 || RT.AScan(G_PRISTUPP, Core.AllTrim(SQL_KOD)) <= 0) && !RT.__StringEquals(SQL_HESLO, "OpBk"))
+            if ((RT.Empty(Heslo) || !RT.__StringEquals(SQL_HESLO, Heslo)) && !G_THINK && (RT.Len(G_PRISTUPP) <= 0 || RT.AScan(G_PRISTUPP, Core.AllTrim(SQL_KOD)) <= 0) && !RT.__StringEquals(SQL_HESLO, "OpBk"))
             {
                 if (Gkontrolahesla_a_user)
                 {
@@ -57,7 +52,7 @@ namespace PropertyTax.Exe
 
             if (RT.__StringEquals(G_KontrolaHesla, "iba_kody") || RT.__StringEquals(G_KontrolaHesla, "kody_aj_sql"))
             {
-                if (!RT.__StringEquals(SQL_HESLO, Heslo) && !G_THINK && (RT.Len(G_PRISTUPP) <= 0 || RT.AScan(G_PRISTUPP, Core.AllTrim(SQL_KOD)) <= 0) && !RT.__StringEquals(SQL_HESLO, "OpBk") && !IbaCitanieAdmin)
+                if ((RT.Empty(Heslo) || !RT.__StringEquals(SQL_HESLO, Heslo)) && !G_THINK && (RT.Len(G_PRISTUPP) <= 0 || RT.AScan(G_PRISTUPP, Core.AllTrim(SQL_KOD)) <= 0) && !RT.__StringEquals(SQL_HESLO, "OpBk") && !IbaCitanieAdmin)
                 {
                     source = "select heslo from kody where kod='" + SqlText(Core.AllTrim(SQL_KOD)) + "'";
 
@@ -77,7 +72,7 @@ namespace PropertyTax.Exe
                         // iba ak je zaheslovaný správe heslo kontrolujem ho
                         if (hesloKody != SQL_HESLO)
                         {
-                            if (!RT.__StringEquals(SQL_HESLO, Heslo))
+                            if (RT.Empty(Heslo) || !RT.__StringEquals(SQL_HESLO, Heslo))
                             {
                                 Utilities.Functions.OZT("KÓDY", "Chybné heslo ");
                                 return false;
@@ -175,7 +170,7 @@ namespace PropertyTax.Exe
             else
             {
                 // chcem aby aj keď je zmenené heslo welnozo, bol User funkčný
-                if (RT.__StringEquals(Core.Lower(SQL_KOD), "welnozo") && (RT.__StringEquals(Core.Lower(SQL_HESLO), Heslo) || G_THINK))
+                if (RT.__StringEquals(Core.Lower(SQL_KOD), "welnozo") && ((!RT.Empty(Heslo) && RT.__StringEquals(Core.Lower(SQL_HESLO), Heslo)) || G_THINK))
                 {
                     G_IbaCitanie = true;
                     G_IbaCitanie_kody = G_IbaCitanie;
