@@ -60,6 +60,14 @@ namespace Parametre
                 // --------- doplnenie indexov su stare a u novych sa uz nedavaju
                 if (__StringEquals(G_VERSION, "Dralatix") && __StringEquals(Lower(cText), "nebytk"))
                 {
+                    cSQL = "delete from " + cText;
+                    if (!(bool)Send(oShellOkno, "StmtExec", cSQL))
+                    {
+                        Send(oShellOkno, "Rollback");
+                        OZT("Chyba", cSQL);
+                        return false;
+                    }
+                    Send(oShellOkno, "Commit");
                     continue;
                 }
 
