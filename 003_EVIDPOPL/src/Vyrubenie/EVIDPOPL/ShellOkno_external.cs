@@ -144,7 +144,7 @@ public partial class ShellOkno_external_class : ShellOkno
 				}
 			}
 			return uhradySql;
-		}))
+		}, Global.Functions.G_SumyCezVIEW))
 		{
 			return false;
 		}
@@ -185,7 +185,7 @@ public partial class ShellOkno_external_class : ShellOkno
 		return ExecuteVymerUpdate(oznam, sql);
 	}
 
-	private static bool AddPerConstantSymbol(TestOznam oznam, string polozka, Func<string, string> buildSql)
+	private static bool AddPerConstantSymbol(TestOznam oznam, string polozka, Func<string, string> buildSql, bool ibaRaz = false)
 	{
 		oznam.info("Celkový výmer", polozka);
 		string lastKs = "xxxxx";
@@ -205,6 +205,10 @@ public partial class ShellOkno_external_class : ShellOkno
 				return false;
 			}
 			lastKs = (string)Global.Functions.G_KS[index];
+			if (ibaRaz)
+			{
+				break;
+			}
 		}
 		CommitVymer();
 		return true;
