@@ -146,7 +146,7 @@ public partial class TalmelorOkno : DataWindow
             {
                 oReport = new ReportQueue(new __Usual(OwnerWindow));
 
-                oReport.ConnectToDB(Global.Functions.SQL_ODBC_ZDROJ, "t", "t");
+                oReport.ConnectToDB(Global.Functions.SQL_ODBC_ZDROJ, Global.Functions.SQL_KOD, (string)IVarGet(Global.Functions.oSpojenie, "Password"));
 
                 oReport.Open(cVzor);
 
