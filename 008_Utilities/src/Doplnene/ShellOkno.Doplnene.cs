@@ -232,7 +232,7 @@ public partial class ShellOkno
 	public virtual __Usual OpenReport(params __Usual[] x)
 	{
 		ReportQueue oReport = new ReportQueue(this);
-		oReport.ConnectToDB(SQL_ODBC_ZDROJ, "t", "t");
+		oReport.ConnectToDB(SQL_ODBC_ZDROJ, SQL_KOD, (string)RT.IVarGet(oSpojenie, "Password"));
 		oReport.Open(RT.AsString(GetArg(x, 0)));
 		oReport.Edit();
 		oReport.Show(1);
