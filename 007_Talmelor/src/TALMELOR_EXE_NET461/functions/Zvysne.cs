@@ -155,9 +155,9 @@ namespace TALMELOR
                 {
                     UtilityFunctions.Functions.debugwrite(XSharp.__Usual._NIL, "DEBUG_TLAČ", Global.Functions.G_TALMELOR_MIESTO, "RunWordSQL_IbaDMS", "GDMSCezSQL=ANO");
 
+                    ld = (int)UtilityFunctions.Functions.SelectValueNumeric("doklady", "rodcis1", "tmst='" + ltmstSql + "'");
                     lcislo2 = System.String.Concat(XSharp.Core.Functions.AllTrim(XSharp.RT.Functions.Str(Global.Functions.G_RODCIS)), "/", XSharp.Core.Functions.AllTrim(XSharp.RT.Functions.Str(Global.Functions.G_RODCIS1)), "/", XSharp.Core.Functions.AllTrim(XSharp.RT.Functions.Str(ld)));
 
-                    ld = (int)UtilityFunctions.Functions.SelectValueNumeric("doklady", "rodcis1", "tmst='" + ltmstSql + "'");
                     lmiesto = @"c:\talmelor";
 
                     lcislo = (string)(lvzor1 + "_" + Global.Functions.G_FORMAT[0] + "_" + UtilityFunctions.Functions.rightJustify(XSharp.Core.Functions.AllTrim(XSharp.RT.Functions.Str(Global.Functions.G_RODCIS)), 5, "0") + UtilityFunctions.Functions.rightJustify(XSharp.Core.Functions.AllTrim(XSharp.RT.Functions.Str(Global.Functions.G_RODCIS1)), 2, "0") + UtilityFunctions.Functions.rightJustify(XSharp.Core.Functions.AllTrim(XSharp.RT.Functions.Str(ld)), 2, "0") + ldocx);
@@ -262,9 +262,9 @@ namespace TALMELOR
                     UtilityFunctions.Functions.debugwrite(XSharp.__Usual._NIL, "DEBUG_TLAČ", Global.Functions.G_TALMELOR_MIESTO, "RunWordSQL_IbaDMS", "Otherwise - GDMSCezSQL=NIE");
 
 
+                    ld = (int)UtilityFunctions.Functions.SelectValueNumeric("doklady", "rodcis1", "tmst='" + ltmstSql + "'");
                     lcislo2 = System.String.Concat(XSharp.Core.Functions.AllTrim(XSharp.RT.Functions.Str(Global.Functions.G_RODCIS)), "/", XSharp.Core.Functions.AllTrim(XSharp.RT.Functions.Str(Global.Functions.G_RODCIS1)), "/", XSharp.Core.Functions.AllTrim(XSharp.RT.Functions.Str(ld)));
 
-                    ld = (int)UtilityFunctions.Functions.SelectValueNumeric("doklady", "rodcis1", "tmst='" + ltmstSql + "'");
                     lmiesto = Global.Functions.G_TalmelorDMS + @"\vlastny\vymer\" + Global.Functions.G_ROK;
 
                     lcislo = (string)(lvzor1 + "_" + Global.Functions.G_FORMAT[0] + "_" + UtilityFunctions.Functions.rightJustify(XSharp.Core.Functions.AllTrim(XSharp.RT.Functions.Str(Global.Functions.G_RODCIS)), 5, "0") + UtilityFunctions.Functions.rightJustify(XSharp.Core.Functions.AllTrim(XSharp.RT.Functions.Str(Global.Functions.G_RODCIS1)), 2, "0") + UtilityFunctions.Functions.rightJustify(XSharp.Core.Functions.AllTrim(XSharp.RT.Functions.Str(ld)), 2, "0") + ldocx);
