@@ -315,7 +315,10 @@ namespace TALMELOR
 		public static __Usual RunWordSQL_Otherwise(params __Usual[] x)
 		{
 			Microsoft.Office.Interop.Word.Document oVzor = G_oVzor;
-			oVzor.MailMerge.OpenDataSource("", SQLStatement: "select * from " + G_Talmelor_cez_sql_File + " order by id_wordsql");
+			string cPripojenie = "dsn=" + AsString(IVarGet(oSpojenie, "DataSource")) + ";database=" + SQL_DATABAZA + (GFenreviaOwner
+				? ";UID=" + GFenreviaUser + ";PWD=" + GFenreviaPassword : ";UID=" + SQL_KOD + ";PWD=" + AsString(IVarGet(oSpojenie, "Password")));
+			oVzor.MailMerge.OpenDataSource("", Connection: cPripojenie, SQLStatement: "select * from " + G_Talmelor_cez_sql_File + " order by id_wordsql",
+				SubType: Microsoft.Office.Interop.Word.WdMergeSubType.wdMergeSubTypeWord2000);
 			oVzor.MailMerge.Destination = Microsoft.Office.Interop.Word.WdMailMergeDestination.wdSendToNewDocument;
 			oVzor.MailMerge.Execute();
 			((Microsoft.Office.Interop.Word._Application)G_oApp).ActiveDocument.PrintOut(false, Copies: IsNumeric(Arg(x, 4)) ? (int)Arg(x, 4) : 1);
