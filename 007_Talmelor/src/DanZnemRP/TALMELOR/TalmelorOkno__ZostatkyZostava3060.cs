@@ -152,6 +152,7 @@ using TALMELOR;
                 cStmt += " order by rodcis1";
 
                 aZost = (__Array)TALMELOR.Functions.ZostatkyZostavaPredpis3060(cStmt, rodcis, ppTypZmluvy, aHistory, poplatnik, ulica, RC_ICO, odkedy, dokedy);
+                zostatokPodZost = (__Float)(aZost[0] + aZost[1]);
                 if (Len(aHistory) != 0)
                 {
                     cReportDrop = "update ZostatkyZostava3060 set ";
