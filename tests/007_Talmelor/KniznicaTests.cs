@@ -146,6 +146,36 @@ namespace Tests.Talmelor
 			});
 		}
 
+		// ---- the statement's rates of flats as dzn: a kind the flats' rates lack is 0, not the rate of the buildings'
+		// section before it (a building rate of kind a, the flats have no kind a) ----
+		[Fact]
+		public void Statement_rates_of_flats_keep_no_building_rate()
+		{
+			DapSession.Run(() =>
+			{
+				Func<string, bool> prikaz = sql =>
+				{
+					bool ok = (bool)RT.Send(G.oShellOkno, "StmtExec", sql);
+					RT.Send(G.oShellOkno, ok ? "Commit" : "Rollback");
+					return ok;
+				};
+				Assert.True(prikaz("insert into koef (tmst, skratka, druh, popis, pzakl, a_rok) values ('p007-sta-a', 'STA', 'a', 'stavby na bývanie a', 0.33, '" + G.G_ROK_LAST + "')"));
+				try
+				{
+					DapSession.Login("dzn", DapSession.Heslo, () => new XApp().Start());
+					Assert.Empty(DapSession.BoxesOf(() => Vytlac("VYKAZ")));
+					string csv = File.ReadAllText(VO.OutLog.MapPath(G.G_TEMP_TXT + "\\vykaz.csv"), System.Text.Encoding.GetEncoding(1250));
+					Assert.Contains("\"sadzby-dane-zo-stavieb,1\"\r\n\"Sa\",\"S1\",\"S2\",\"S3\",\"S4\",\"S5\",\"S6\",\"S7\",\"S8\",\"S9\"\r\n\"Staré Mesto\",\"0.3300\",", csv);
+					Assert.Contains("\"sadzby-dane-z-bytov,1\"\r\n\"Sa\",\"S1\",\"S2\"\r\n\"Staré Mesto\",\"0.0000\",", csv);
+				}
+				finally
+				{
+					prikaz("delete from koef where tmst='p007-sta-a'");
+					DapSession.Login(DapSession.Kod, DapSession.Heslo, () => new XApp().Start());
+				}
+			});
+		}
+
 		// ---- the statement's row is the DzN user's (t_kod dzn): demo's library does not list it, so demo can't start the
 		// statement whose rates' part needs the cadastral areas of a DzN user's start ----
 		[Fact]

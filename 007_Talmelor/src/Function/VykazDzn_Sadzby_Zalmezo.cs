@@ -50,6 +50,7 @@ namespace TALMELOR
 
                 for (uint i = 1; i <= (!__StringEquals(G_VERSION, "Zalmezo") ? Len((__Usual)aCasti) : Len((__Usual)G_CISNAZKU)); i++)
                 {
+                    kp = kq = kr = ks = kt = ku = kv = kw = kx = ky = kz = (__Float)0;
                     cSql = "select * from KOEF where A_ROK='" + G_ROK_LAST + "' and skratka='POZ'";
                     cSql += " and druh not like '%x%'";
                     if (__StringEquals(G_VERSION, "Galrivan"))
@@ -159,6 +160,7 @@ namespace TALMELOR
                     }
                 }
 
+                kp = kq = kr = ks = kt = ku = kv = kw = kx = (__Float)0;
                 cSql = "select * from KOEF where A_ROK='" + G_ROK_LAST + "' and skratka='STA' order by druh";
 
                 oDataSet_ = new SQLSelect(cSql, new __Usual((object)oSpojenie1));
@@ -233,6 +235,7 @@ namespace TALMELOR
                         "\",\"" + AllTrim((string)UtilityFunctions.Functions.fTransform(kx, "999.9999")) + "\"";
                 }
 
+                kp = kq = (__Float)0;
                 cSql = "select * from KOEF where A_ROK='" + G_ROK_LAST + "' and skratka='BYT' order by druh";
 
                 oDataSet_ = new SQLSelect(cSql, new __Usual((object)oSpojenie1));
