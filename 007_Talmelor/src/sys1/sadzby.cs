@@ -117,6 +117,7 @@ namespace TALMELOR
                     }
                 }
 
+                kp = kq = kr = ks = kt = ku = kv = kw = kx = (__Float)0;
                 lcSql = "select * from KOEF where A_ROK='" + (Global.Functions.G_ROK_LAST ?? "").Replace("'", "''") + "' and skratka='STA'";
                 lcSql += " and druh not like '%x%'"; // TYP SAZBY MOZEM UPRAVIT
                 lcSql += " order by druh";
@@ -206,6 +207,7 @@ namespace TALMELOR
                     }
                 }
 
+                kp = kq = (__Float)0;
                 lcSql = "select * from KOEF where A_ROK='" + (Global.Functions.G_ROK_LAST ?? "").Replace("'", "''") + "' and skratka='BYT'";
                 lcSql += " and druh not like '%x%'"; // TYP SAZBY MOZEM UPRAVIT
                 lcSql += " order by druh";
