@@ -283,7 +283,7 @@ namespace Utilities
 
                     if (Global.Functions.G_KSPodsubor && __Usual.__InexactNotEquals(pFormat, "EVIDPOPL"))
                     {
-                        qSQL = qSQL + " and " + Global.Functions.G_KSPodmienka;
+                        qSQL = qSQL + (pRodcis.IsNil ? " where " : " and ") + Global.Functions.G_KSPodmienka;
                     }
                 }
 
