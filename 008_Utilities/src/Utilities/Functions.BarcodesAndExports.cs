@@ -300,6 +300,7 @@ namespace Utilities
 
 			if (Global.Functions.G_THINK)
 			{
+				oserver0 = Global.Functions.GServerName;
 				if (RT.Empty(oserver0))
 				{
 					oZostava = new SQLSelect("select @@servername as servername", new __Usual(Global.Functions.oSpojenie1));
@@ -313,7 +314,6 @@ namespace Utilities
 					oZostava.Close();
 					oserver0 = cServerName;
 				}
-				oserver0 = Global.Functions.GServerName;
 				databaza = Global.Functions.SQL_DATABAZA;
 				cUser = "sa";
 				cHeslo = "<password>";
