@@ -275,10 +275,10 @@ namespace Tests.Z09TaldaNor
         }
 
         // terraces (W_Terasy): the place from the list (KOEF of KS 37), the decision (kind, year among the window's years,
-        // number), the period typed gives the days, width x length the area, the tax typed; its instalments: a start in the
-        // second quarter splits the tax into two thirds due (no due date typed) on PARAMSAMO's first instalment date and
-        // the rest due 15.10. (btnVytvorSplatkuTerasy -> btnVytvorSplatku: the splatky row of the fee), the taxpayer's
-        // instalments of another fee stay as they are; saved
+        // number), the period typed gives the days, width x length the area, the tax typed, a description with an
+        // apostrophe; its instalments: a start in the second quarter splits the tax into two thirds due (no due date typed)
+        // on PARAMSAMO's first instalment date and the rest due 15.10. (btnVytvorSplatkuTerasy -> btnVytvorSplatku: the
+        // splatky row of the fee), the taxpayer's instalments of another fee stay as they are; saved
         [Fact]
         public void Terasy_zapis_a_splatky_podla_zaciatku()
         {
@@ -302,13 +302,14 @@ namespace Tests.Z09TaldaNor
                         Pis(w, "sirka", "3");
                         Pis(w, "dlzka", "4");
                         Pis(w, "P_DAN", "90");
+                        Pis(w, "popis", "Terasa 'Pod lipou'");
                         Assert.Equal(31.0, Hodnota(w, "DNI"));
                         Assert.Equal(12.0, Hodnota(w, "VYMERA"));
                         w.PressButton("btnVytvorSplatkuTerasy");
                         w.ChooseMenuItem("OK");
                     });
                     Assert.Equal(1, Pocet(cTab, "rodcis=" + VS + " and dni=31 and vymera=12 and p_dan=90 and r_z2=5 and r_z1='2024' and datumod='15.05.2026'"
-                        + " and umiestnenie='Panská - pešia zóna'"));
+                        + " and umiestnenie='Panská - pešia zóna' and popis='Terasa ''Pod lipou'''"));
                     Assert.Equal("2", Text("splatky", "pocet", cSplatky));
                     Assert.Equal(60m, (decimal)Cislo(Hodnota("splatky", "spl1", cSplatky)));
                     Assert.Equal("31.03." + G.G_ROK, Text("splatky", "datspl1", cSplatky));

@@ -84,29 +84,29 @@ public partial class W_Terasy : VO.DataWindow
 
             ccasoper = (string)("update " + Global.Functions.G_FORMAT[0] + " set rodcis=" + AllTrim((string)((VO.TextControl)oDCRODCIS).CurrentText));
             ccasoper += (",rodcis1='" + AllTrim((string)((VO.TextControl)oDCrodcis1).CurrentText));
-            ccasoper += ("',priezvisko='" + AllTrim((string)((VO.TextControl)oDCPRIEZVISKO).CurrentText));
-            ccasoper += ("',ks='" + AllTrim((string)((VO.TextControl)oDCKS).CurrentText));
+            ccasoper += ("',priezvisko='" + SqlText(AllTrim((string)((VO.TextControl)oDCPRIEZVISKO).CurrentText)));
+            ccasoper += ("',ks='" + SqlText(AllTrim((string)((VO.TextControl)oDCKS).CurrentText)));
             ccasoper += ("',prav='" + (((VO.Control)oDCprav).Value ? ".T." : ".F."));
-            ccasoper += ("',r_z='" + AllTrim((string)((VO.TextControl)oDCR_Z).CurrentText));
+            ccasoper += ("',r_z='" + SqlText(AllTrim((string)((VO.TextControl)oDCR_Z).CurrentText)));
             if (string.CompareOrdinal(SubStr((string)((VO.TextControl)oDCDAT_ROZ).CurrentText, 1, 1), "0") < 0) { ccasoper += ("',dat_roz='" + Space(10)); } else { ccasoper += ("',dat_roz='" + AllTrim((string)((VO.TextControl)oDCDAT_ROZ).CurrentText)); }
-            ccasoper += ("',rozhodnutie='" + AllTrim((string)((VO.TextControl)oDCrozhodnutie).CurrentText));
-            ccasoper += ("',ciskon='" + AllTrim((string)((VO.TextControl)oDCciskon).CurrentText));
+            ccasoper += ("',rozhodnutie='" + SqlText(AllTrim((string)((VO.TextControl)oDCrozhodnutie).CurrentText)));
+            ccasoper += ("',ciskon='" + SqlText(AllTrim((string)((VO.TextControl)oDCciskon).CurrentText)));
             ccasoper += ("',ztp='" + (((VO.Control)oDCztp).Value ? ".T." : ".F."));
             ccasoper += ("',korekcia='" + (((VO.Control)oDCkorekcia).Value ? ".T." : ".F."));
-            ccasoper += ("',R_Z1='" + AllTrim((string)((VO.TextControl)oDCR_Z1).CurrentText));
-            ccasoper += ("',popis='" + AllTrim((string)((VO.TextControl)oDCpopis).CurrentText));
+            ccasoper += ("',R_Z1='" + SqlText(AllTrim((string)((VO.TextControl)oDCR_Z1).CurrentText)));
+            ccasoper += ("',popis='" + SqlText(AllTrim((string)((VO.TextControl)oDCpopis).CurrentText)));
             ccasoper += ("',zrusenie='" + (((VO.Control)oDCZrusenie).Value ? ".T." : ".F."));
-            ccasoper += ("',vyuzitie='" + AllTrim((string)((VO.TextControl)oDCvyuzitie).CurrentText));
-            ccasoper += ("',umiestnenie='" + AllTrim((string)((VO.TextControl)oDCumiestnenie).CurrentText));
-            ccasoper += ("',spz='" + AllTrim((string)((VO.TextControl)oDCSPZ).CurrentText));
+            ccasoper += ("',vyuzitie='" + SqlText(AllTrim((string)((VO.TextControl)oDCvyuzitie).CurrentText)));
+            ccasoper += ("',umiestnenie='" + SqlText(AllTrim((string)((VO.TextControl)oDCumiestnenie).CurrentText)));
+            ccasoper += ("',spz='" + SqlText(AllTrim((string)((VO.TextControl)oDCSPZ).CurrentText)));
             ccasoper += ("',vymera=" + StrTran(AllTrim(Str(((VO.Control)oDCVYMERA).Value, 13, 2)), ",", "."));
             if (string.CompareOrdinal(SubStr((string)((VO.TextControl)oDCDATUMOD).CurrentText, 1, 1), "0") < 0) { ccasoper += (",datumod='" + Space(10)); } else { ccasoper += (",datumod='" + AllTrim((string)((VO.TextControl)oDCDATUMOD).CurrentText)); }
             if (string.CompareOrdinal(SubStr((string)((VO.TextControl)oDCDATUMDO).CurrentText, 1, 1), "0") < 0) { ccasoper += ("',datumdo='" + Space(10)); } else { ccasoper += ("',datumdo='" + AllTrim((string)((VO.TextControl)oDCDATUMDO).CurrentText)); }
             ccasoper += ("',dni=" + AllTrim(Str(((VO.Control)oDCDNI).Value)));
             ccasoper += (",sadzba=" + StrTran(AllTrim(Str(((VO.Control)oDCSADZBA).Value, 8, 3)), ",", "."));
             ccasoper += (",ma_dat=" + StrTran(AllTrim(Str(((VO.Control)oDCMA_DAT).Value, 13, 2)), ",", "."));
-            ccasoper += (",ulica='" + AllTrim((string)((VO.TextControl)oDCulica).CurrentText));
-            ccasoper += ("',evc_zaznam_D='" + AllTrim((string)((VO.TextControl)oDCevc_zaznam_D).CurrentText));
+            ccasoper += (",ulica='" + SqlText(AllTrim((string)((VO.TextControl)oDCulica).CurrentText)));
+            ccasoper += ("',evc_zaznam_D='" + SqlText(AllTrim((string)((VO.TextControl)oDCevc_zaznam_D).CurrentText)));
             ccasoper += ("',pocmiest=" + AllTrim(Str(((VO.Control)oDCpocmiest).Value)));
             ccasoper += (",dlzka=" + StrTran(AllTrim(Str(((VO.Control)oDCdlzka).Value, 7, 2)), ",", "."));
             ccasoper += (",sirka=" + StrTran(AllTrim(Str(((VO.Control)oDCsirka).Value, 7, 2)), ",", "."));
@@ -124,17 +124,17 @@ public partial class W_Terasy : VO.DataWindow
             ccasoper += (",uhrpok=" + StrTran(AllTrim(Str(((VO.Control)oDCuhrpok).Value, 13, 2)), ",", "."));
             ccasoper += (",zvysp_dan=" + StrTran(AllTrim(Str(((VO.Control)oDCzvysp_dan).Value, 13, 2)), ",", "."));
             ccasoper += (",zvyspok=" + StrTran(AllTrim(Str(((VO.Control)oDCzvyspok).Value, 13, 2)), ",", "."));
-            ccasoper += (",pozn='" + AllTrim((string)((VO.Control)oDCpozn).Value) + "'");
+            ccasoper += (",pozn='" + SqlText(AllTrim((string)((VO.Control)oDCpozn).Value)) + "'");
             ccasoper += (",pokuta10='" + AllTrim((string)((VO.Control)oDCpokuta10).Value) + "'");
             ccasoper += (",pokuta=" + StrTran(AllTrim(Str(((VO.Control)oDCpokuta).Value, 13, 2)), ",", "."));
-            ccasoper += (",dodavatel='" + AllTrim((string)((VO.TextControl)oDCdodavatel).CurrentText) + "'");
-            ccasoper += (",ulica_dod='" + AllTrim((string)((VO.TextControl)oDCulica_dod).CurrentText) + "'");
+            ccasoper += (",dodavatel='" + SqlText(AllTrim((string)((VO.TextControl)oDCdodavatel).CurrentText)) + "'");
+            ccasoper += (",ulica_dod='" + SqlText(AllTrim((string)((VO.TextControl)oDCulica_dod).CurrentText)) + "'");
             ccasoper += (",cis_ul_dod=" + AllTrim(Str(((VO.Control)oDCcis_ul_dod).Value)));
-            ccasoper += (",mesto_dod='" + AllTrim((string)((VO.TextControl)oDCmesto_dod).CurrentText) + "'");
-            ccasoper += (",psc_dod='" + AllTrim((string)((VO.TextControl)oDCpsc_dod).CurrentText) + "'");
-            ccasoper += (",zodp_ziad='" + AllTrim((string)((VO.TextControl)oDCzodp_ziad).CurrentText) + "'");
-            ccasoper += (",zodp_dod='" + AllTrim((string)((VO.TextControl)oDCzodp_dod).CurrentText) + "'");
-            ccasoper += (",rozmer_ext1='" + AllTrim((string)((VO.TextControl)oDCrozmer_ext1).CurrentText) + "'");
+            ccasoper += (",mesto_dod='" + SqlText(AllTrim((string)((VO.TextControl)oDCmesto_dod).CurrentText)) + "'");
+            ccasoper += (",psc_dod='" + SqlText(AllTrim((string)((VO.TextControl)oDCpsc_dod).CurrentText)) + "'");
+            ccasoper += (",zodp_ziad='" + SqlText(AllTrim((string)((VO.TextControl)oDCzodp_ziad).CurrentText)) + "'");
+            ccasoper += (",zodp_dod='" + SqlText(AllTrim((string)((VO.TextControl)oDCzodp_dod).CurrentText)) + "'");
+            ccasoper += (",rozmer_ext1='" + SqlText(AllTrim((string)((VO.TextControl)oDCrozmer_ext1).CurrentText)) + "'");
 
             ccasoper = (string)(ccasoper + Send(Global.Functions.oShellOkno, "UpdUpvs", pnotifikacia, oDCtyp_ws, oDCpopis_ws, oDCDatumNotifikacie));
             ccasoper = (string)(ccasoper + (" where tmst='" + IVarGet(XSharp.__Usual.ToObject(ppointer), "tmst") + "'"));
