@@ -491,7 +491,8 @@ namespace Tests.Z09TaldaNor
             Prikaz("delete from SplatkovyKalendar where popis='" + cPopis + "'");
         }
 
-        // the fee catalogue (CiselnikPnl, opened by the fee window's btnEdit; CiselnikDlg adds and edits an item; delete)
+        // the fee catalogue (CiselnikPnl, opened by the fee window's btnEdit; CiselnikDlg adds an item with both descriptions and
+        // edits it; delete)
         [Fact]
         public void Ciselnik_pridat_upravit_vymazat()
         {
@@ -513,9 +514,11 @@ namespace Tests.Z09TaldaNor
                     dlg.GetControl("popis").TextValue = "test p010 položka";
                     Pis(dlg, "poplatok", "7.5");
                     Pis(dlg, "cspisu", "99");
+                    Pis(dlg, "popis1", "Radničná 1");
                     dlg.PressButton("btnOK");
                 });
                 Assert.Equal(7.5m, (decimal)Cislo(Hodnota(cTab, "poplatok", "popis='test p010 položka'")));
+                Assert.Equal("Radničná 1", Text(cTab, "popis1", "popis='test p010 položka'"));
                 Assert.Equal("08", Text(cTab, "ks", "popis='test p010 položka'"));
                 DapSession.Run(() =>
                 {

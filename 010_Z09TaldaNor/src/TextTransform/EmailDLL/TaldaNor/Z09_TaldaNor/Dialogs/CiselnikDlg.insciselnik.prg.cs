@@ -11,7 +11,7 @@ public partial class CiselnikDlg
         cSQL += "','" + SqlText(XSharp.RT.Functions.AsString(XSharp.RT.Functions.IVarGet(XSharp.__Usual.ToObject(this.Owner), "E_KSYMBOL"))) + "','" + SqlText((string)oDCpopis.Value) + "',";
         cSQL += XSharp.RT.Functions.StrTran(XSharp.Core.Functions.AllTrim(XSharp.RT.Functions.Str(oDCpoplatok.Value, 8, 3)), ",", ".") + ",";
         cSQL += XSharp.Core.Functions.AllTrim(XSharp.RT.Functions.Str(oDCcspisu.Value));
-        cSQL += ",''";
+        cSQL += ",'" + SqlText((string)oDCpopis1.Value) + "'";
         cSQL += ")";
 
         if (!(bool)XSharp.RT.Functions.Send(Global.Functions.oShellOkno, "StmtExec", cSQL))
