@@ -406,8 +406,6 @@ public partial class WinEdit : DataWindow
 				this.BirthNumberEdit.Value = AllTrim((string)oEvidpopl.FIELDGET(FormSymbols._rc));
 			}
 
-			oEvidpopl.Close();
-
 			this.oDCID_MCASTI.Value = oEvidpopl.FIELDGET(FormSymbols._id_mcasti);
 
 			this.oDCpov_rodcis.Value = oEvidpopl.FIELDGET(FormSymbols._pov_rodcis);
@@ -546,6 +544,8 @@ public partial class WinEdit : DataWindow
 			this.oDCrcmanzel.Value = AllTrim((string)oEvidpopl.FIELDGET(FormSymbols._rcmanzel));
 			this.oDCchkZtp.Value = __Usual.__InexactEquals(oEvidpopl.FIELDGET(FormSymbols._chkztp), ".T.");
 			this.oDCdatplatztp.Value = Empty(AllTrim((string)oEvidpopl.FIELDGET(FormSymbols._datplatztp))) ? CToD("") : CToD((string)oEvidpopl.FIELDGET(FormSymbols._datplatztp));
+
+			oEvidpopl.Close();
 		}
 		else if (pAKCIA == "N")
 		{
