@@ -287,7 +287,7 @@ public partial class TaxpayerListDialog : DialogWindow
             }
             while (!sel2.EoF)
             {
-                AAdd(aP, AllTrim((string)sel2.FIELDGET(FormSymbols._format)) + ((Val(Global.Functions.G_ROK) > 2011) ? Global.Functions.G_ROK : ""));
+                AAdd(aP, AllTrim((string)sel2.FIELDGET(FormSymbols._format)));
                 AAdd(aks, AllTrim((string)sel2.FIELDGET(FormSymbols._ksymbol)));
                 sel2.Skip(1);
             }
@@ -492,7 +492,7 @@ public partial class TaxpayerListDialog : DialogWindow
             }
             while (!sel2.EoF)
             {
-                AAdd(aP, AllTrim((string)sel2.FIELDGET(FormSymbols._format)) + ((Val(Global.Functions.G_ROK) > 2011) ? Global.Functions.G_ROK : ""));
+                AAdd(aP, AllTrim((string)sel2.FIELDGET(FormSymbols._format)));
                 AAdd(aks, AllTrim((string)sel2.FIELDGET(FormSymbols._ksymbol)));
                 sel2.Skip(1);
             }
