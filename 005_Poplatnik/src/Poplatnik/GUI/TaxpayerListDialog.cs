@@ -333,7 +333,7 @@ public partial class TaxpayerListDialog : DialogWindow
                         cRozdpol = (string)aP[(int)nPoz - 1];
                         if (Lower(cRozdpol) == "byt" || Lower(cRozdpol) == "stavby" || Lower(cRozdpol) == "pozemky")
                         {
-                            if (At("", cObjekt) == 0)
+                            if (At("Daň z nehn.", cObjekt) == 0)
                             {
                                 cObjekt = cObjekt + "Daň z nehn. ";
                             }
@@ -558,7 +558,7 @@ public partial class TaxpayerListDialog : DialogWindow
 
                             if (Lower(cRozdpol) == "byt" || Lower(cRozdpol) == "stavby" || Lower(cRozdpol) == "pozemky")
                             {
-                                if (At("", cObjekt) == 0)
+                                if (At("Daň z nehn.", cObjekt) == 0)
                                 {
                                     cObjekt = cObjekt + "Daň z nehn. ";
                                 }
