@@ -287,7 +287,7 @@ public partial class TaxpayerListDialog : DialogWindow
             }
             while (!sel2.EoF)
             {
-                AAdd(aP, AllTrim((string)sel2.FIELDGET(FormSymbols._format)) + ((Val(Global.Functions.G_ROK) > 2011) ? Global.Functions.G_ROK : ""));
+                AAdd(aP, AllTrim((string)sel2.FIELDGET(FormSymbols._format)));
                 AAdd(aks, AllTrim((string)sel2.FIELDGET(FormSymbols._ksymbol)));
                 sel2.Skip(1);
             }
@@ -333,7 +333,7 @@ public partial class TaxpayerListDialog : DialogWindow
                         cRozdpol = (string)aP[(int)nPoz - 1];
                         if (Lower(cRozdpol) == "byt" || Lower(cRozdpol) == "stavby" || Lower(cRozdpol) == "pozemky")
                         {
-                            if (At("", cObjekt) == 0)
+                            if (At("Daň z nehn.", cObjekt) == 0)
                             {
                                 cObjekt = cObjekt + "Daň z nehn. ";
                             }
@@ -492,7 +492,7 @@ public partial class TaxpayerListDialog : DialogWindow
             }
             while (!sel2.EoF)
             {
-                AAdd(aP, AllTrim((string)sel2.FIELDGET(FormSymbols._format)) + ((Val(Global.Functions.G_ROK) > 2011) ? Global.Functions.G_ROK : ""));
+                AAdd(aP, AllTrim((string)sel2.FIELDGET(FormSymbols._format)));
                 AAdd(aks, AllTrim((string)sel2.FIELDGET(FormSymbols._ksymbol)));
                 sel2.Skip(1);
             }
@@ -558,7 +558,7 @@ public partial class TaxpayerListDialog : DialogWindow
 
                             if (Lower(cRozdpol) == "byt" || Lower(cRozdpol) == "stavby" || Lower(cRozdpol) == "pozemky")
                             {
-                                if (At("", cObjekt) == 0)
+                                if (At("Daň z nehn.", cObjekt) == 0)
                                 {
                                     cObjekt = cObjekt + "Daň z nehn. ";
                                 }
