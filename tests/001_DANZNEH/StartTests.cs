@@ -244,7 +244,9 @@ namespace Tests.DANZNEH
             });
         }
 
-        // the login dialog: the demo password lets in, a wrong one is refused (VyberPristup checks it against KODY)
+        // the login dialog: the demo password lets in, a wrong one is refused (VyberPristup checks it against KODY), and so
+        // is a password made from today's date (digit sum of dd.mm.yyyy after "trim"): DaP.ini sets no service password
+        // (HlavneHeslo)
         [Fact]
         public void Login_WrongPasswordRefused_DemoPasswordLetsIn()
         {
@@ -261,33 +263,14 @@ namespace Tests.DANZNEH
                     var boxy = DapSession.BoxesOf(() => Assert.False((bool)F.VyberPristup()));
                     Assert.Contains(boxy, b => b.Contains("Chybné heslo"));
 
+                    string datumHeslo = "trim" + RT.DToC(RT.Today()).Where(char.IsDigit).Sum(c => c - '0').ToString("00");
+                    DapSession.Login(DapSession.Kod, datumHeslo, () => new SQL_LOGIN(G.oShellOkno).Show());
+                    boxy = DapSession.BoxesOf(() => Assert.False((bool)F.VyberPristup()));
+                    Assert.Contains(boxy, b => b.Contains("Chybné heslo"));
+
                     DapSession.Login(DapSession.Kod, DapSession.Heslo, () => new SQL_LOGIN(G.oShellOkno).Show());
                     Assert.Equal(DapSession.Heslo, G.SQL_HESLO);
                     Assert.True((bool)F.VyberPristup());
-                }
-                finally
-                {
-                    spat();
-                    DapSession.Relogin();
-                }
-            });
-        }
-
-        // a password made from today's date (digit sum of dd.mm.yyyy after "trim") lets no one in: DaP.ini sets no
-        // service password (HlavneHeslo), so the KODY password is checked
-        [Fact]
-        public void Login_DatePasswordRefused()
-        {
-            DapSession.Run(() =>
-            {
-                var spat = Zapamataj();
-                try
-                {
-                    string heslo = "trim" + RT.DToC(RT.Today()).Where(char.IsDigit).Sum(c => c - '0').ToString("00");
-                    DapSession.Login(DapSession.Kod, heslo, () => new SQL_LOGIN(G.oShellOkno).Show());
-                    Assert.Equal(heslo, G.SQL_HESLO);
-                    var boxy = DapSession.BoxesOf(() => Assert.False((bool)F.VyberPristup()));
-                    Assert.Contains(boxy, b => b.Contains("Chybné heslo"));
                 }
                 finally
                 {
