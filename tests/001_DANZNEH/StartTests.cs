@@ -244,7 +244,9 @@ namespace Tests.DANZNEH
             });
         }
 
-        // the login dialog: the demo password lets in, a wrong one is refused (VyberPristup checks it against KODY)
+        // the login dialog: the demo password lets in, a wrong one is refused (VyberPristup checks it against KODY), and so
+        // is a password made from today's date (digit sum of dd.mm.yyyy after "trim"): DaP.ini sets no service password
+        // (HlavneHeslo)
         [Fact]
         public void Login_WrongPasswordRefused_DemoPasswordLetsIn()
         {
@@ -259,6 +261,11 @@ namespace Tests.DANZNEH
                     Assert.Equal("zle-heslo", G.SQL_HESLO);
                     Assert.Equal(DapSession.Kod, G.SQL_KOD_LOGIN);
                     var boxy = DapSession.BoxesOf(() => Assert.False((bool)F.VyberPristup()));
+                    Assert.Contains(boxy, b => b.Contains("Chybné heslo"));
+
+                    string datumHeslo = "trim" + RT.DToC(RT.Today()).Where(char.IsDigit).Sum(c => c - '0').ToString("00");
+                    DapSession.Login(DapSession.Kod, datumHeslo, () => new SQL_LOGIN(G.oShellOkno).Show());
+                    boxy = DapSession.BoxesOf(() => Assert.False((bool)F.VyberPristup()));
                     Assert.Contains(boxy, b => b.Contains("Chybné heslo"));
 
                     DapSession.Login(DapSession.Kod, DapSession.Heslo, () => new SQL_LOGIN(G.oShellOkno).Show());
